@@ -1,0 +1,9 @@
+using UnityEngine;
+using Spine.Unity;
+
+/// <summary>
+/// An empty component with no fields or methods.
+/// </summary>
+public class AnimationConfig : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component; adding it has no effect.
+/// </summary>
+public class ControllersInteract : MonoBehaviour
+{
+}

@@ -1,0 +1,203 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Titan boss behaviour: picks melee or ranged attacks from the distance to the nearest pet or
+/// living player, and toggles the capsule and sphere hit colliders to match the attack.
+/// </summary>
+public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Base
+{
+	public override void CompleteAnim_IdleHit()
+	{
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = false;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = false;
+	}
+
+	/// <summary>
+	/// Hit colliders are switched off only after the animation finishes, so an attack keeps hitting
+	/// for its whole length.
+	/// </summary>
+	public override IEnumerator CompleteAnim(string DoneAnim, bool idleAfterFlee, float divisor = 1f, int skillRand = -1, string skillName = "")
+	{
+		yield return StartCoroutine(m_pStageBoss.CompleteAnimTimeScale(DoneAnim, divisor));
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = false;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = false;
+	}
+
+	public override void EnemyAttackAnimRand2()
+	{
+		m_pStageBoss.EnemyAnim(false, "Attack3", m_pStageBoss.enemyAttackSpeedTimescale);
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = true;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = false;
+		// Only the master client broadcasts the animation, so other clients play it without
+		// running their own attack choice.
+		if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
+		{
+			transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, false, "Attack3", m_pStageBoss.enemyAttackSpeedTimescale, transform.parent.GetComponent<PhotonView>().viewID);
+		}
+		StartCoroutine(m_pStageBoss.CompleteAnim("Attack3", false, 1f, -1, string.Empty));
+		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem("StageBoss" + m_pStageBoss.OriginalName + "Attack3", false, m_pStageBoss.m_pEnemyInfo.Sound_Attack3Delay, 1f);
+	}
+
+	public override void EnemyAttackAnimRand1()
+	{
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = false;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = true;
+	}
+
+	public override void EnemyAttackAnimRand0()
+	{
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = false;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = true;
+	}
+
+	/// <summary>
+	/// An "EnemyMaxRange" tag always gives attack 2; otherwise attack 0 or 1 is picked, because
+	/// Random.Range with int bounds excludes the upper bound.
+	/// </summary>
+	public override int EnemyAttackAnimRand(int _nRand)
+	{
+		// Clearing the flag here lets the next range check set a new tag.
+		m_pStageBoss.IsTagSwitch = false;
+		if (base.gameObject.tag == "EnemyMaxRange")
+		{
+			return 2;
+		}
+		return Random.Range(0, 2);
+	}
+
+	public override void WalkToPlayer()
+	{
+		StageBossRange();
+	}
+
+	/// <summary>
+	/// Sets this object's tag to "EnemyLongMelee" or "EnemyMaxRange". Pets are measured by x
+	/// distance only, networked players by squared 3D distance, and an offline player by x
+	/// distance.
+	/// </summary>
+	public override void StageBossRange()
+	{
+		GameObject gameObject = null;
+		GameObject gameObject2 = null;
+		GameObject gameObject3 = null;
+		GameObject[] array = null;
+		GameObject[] array2 = null;
+		float num = float.PositiveInfinity;
+		float num2 = float.PositiveInfinity;
+		array = GameObject.FindGameObjectsWithTag("PetObject");
+		Vector3 position = base.transform.parent.position;
+		if (PhotonNetwork.connected)
+		{
+			array2 = GameObject.FindGameObjectsWithTag("Player");
+		}
+		GameObject[] array3 = array;
+		foreach (GameObject gameObject4 in array3)
+		{
+			float num3 = Mathf.Abs(gameObject4.transform.position.x - base.transform.parent.position.x);
+			if (!(num3 < num))
+			{
+				continue;
+			}
+			gameObject = gameObject4;
+			num = num3;
+		}
+		if (PhotonNetwork.connected)
+		{
+			GameObject[] array4 = array2;
+			for (int j = 0; j < array4.Length; j++)
+			{
+				// Dead players are skipped so the boss does not aim at them.
+				if (array4[j].GetComponent<PlayerController>().playerHp <= 0f)
+				{
+					continue;
+				}
+				Vector3 vector = array4[j].transform.parent.position - position;
+				float num4 = vector.sqrMagnitude;
+				if (num4 < num2)
+				{
+					gameObject3 = array4[j];
+					num2 = num4;
+				}
+			}
+		}
+		else
+		{
+			// Offline play assumes an object tagged "Player" exists; its parent's position is
+			// used.
+			m_pStageBoss.Player = GameObject.FindWithTag("Player");
+			float num5 = Mathf.Abs(m_pStageBoss.Player.transform.parent.position.x - base.transform.parent.position.x);
+			if (num5 < num2)
+			{
+				gameObject3 = m_pStageBoss.Player;
+				num2 = num5;
+			}
+		}
+		// No pets were found, so only the player distance decides.
+		if (num == float.PositiveInfinity)
+		{
+			int num6 = Random.Range(0, 3);
+			// With no pets, a close player always forces melee, even when a tag switch has already
+			// happened this round.
+			if (num2 < m_pStageBoss.rangeDistance2)
+			{
+				base.gameObject.tag = "EnemyLongMelee";
+			}
+			else if (num6 == 0 || num6 == 1)
+			{
+				if (!m_pStageBoss.IsTagSwitch)
+				{
+					base.gameObject.tag = "EnemyMaxRange";
+					m_pStageBoss.IsTagSwitch = true;
+				}
+			}
+			else if (!m_pStageBoss.IsTagSwitch)
+			{
+				base.gameObject.tag = "EnemyLongMelee";
+				m_pStageBoss.IsTagSwitch = true;
+			}
+			return;
+		}
+		// Values 0 and 1 give about a two-in-three chance of melee when the target is in range.
+		int num7 = Random.Range(0, 3);
+		// A tie goes to the player. The two distances can differ in kind, because a networked
+		// player's value is squared.
+		if (num2 <= num)
+		{
+			gameObject2 = gameObject3;
+		}
+		else
+		{
+			gameObject2 = gameObject;
+		}
+		if (Mathf.Abs(gameObject2.transform.position.x - position.x) <= m_pStageBoss.rangeDistance2)
+		{
+			if (num7 == 0 || num7 == 1)
+			{
+				if (!m_pStageBoss.IsTagSwitch)
+				{
+					base.gameObject.tag = "EnemyLongMelee";
+					m_pStageBoss.IsTagSwitch = true;
+				}
+			}
+			else if (!m_pStageBoss.IsTagSwitch)
+			{
+				base.gameObject.tag = "EnemyMaxRange";
+				m_pStageBoss.IsTagSwitch = true;
+			}
+		}
+		else
+		{
+			// A target out of range always forces ranged, whether or not the switch flag is set.
+			base.gameObject.tag = "EnemyMaxRange";
+		}
+	}
+
+	public override void InitContainBoss()
+	{
+		m_pStageBoss.Damage.GetComponent<CapsuleCollider>().enabled = false;
+		m_pStageBoss.Damage.GetComponent<SphereCollider>().enabled = false;
+		// This is the melee range, compared against x distance in StageBossRange.
+		m_pStageBoss.rangeDistance2 = 5f;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it does nothing when attached.
+/// </summary>
+public class EnemyDetectNearCamera : MonoBehaviour {
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.Events;
+
+// Token: 0x020003C0 RID: 960
+public class EventServerFunction
+{
+	// Token: 0x0600141D RID: 5149 RVA: 0x0003773C File Offset: 0x00035B3C
+	public static IEnumerator Execute(int eventID, int eventType, int executeID = 0, UnityAction<JSONNode> action = null, bool openLoadingWindow = true)
+	{
+		string url = "https://www.belretor.com/DatabasePhp/Event/EventExecute.php";
+		WWWForm form = new WWWForm();
+		form.AddField("uuid", GameInformation.UserUniqueID);
+		form.AddField("EventID", eventID);
+		form.AddField("EventType", eventType);
+		form.AddField("ExecuteID", executeID);
+		WWWUtility utility = new WWWUtility();
+		JSONNode JsonData = null;
+		// The callback returns an Exception when retCode is below 1 and null on success. action
+		// still runs after a failure, with the parsed JSON or with null if no reply came.
+		yield return CoroutineHandler.Instance.StartCoroutine(utility.CreateWWW(url, form, delegate(string EchoData)
+		{
+			// Parses the reply before checking retCode, so JsonData is set even when the call
+			// fails.
+			JsonData = JSON.Parse(EchoData);
+			int asInt = JsonData["Inventory"]["retCode"].AsInt;
+			if (asInt < 1)
+			{
+				return new Exception(utility.ErrorString(asInt));
+			}
+			EventServerFunction.AfterExecuteEvent(asInt);
+			return null;
+		}, false, openLoadingWindow));
+		if (action != null)
+		{
+			action(JsonData);
+		}
+		yield return null;
+		yield break;
+	}
+
+	// Token: 0x0600141E RID: 5150 RVA: 0x00037767 File Offset: 0x00035B67
+	private static void AfterExecuteEvent(int returnCode)
+	{
+	}
+
+	// Token: 0x0600141F RID: 5151 RVA: 0x0003776F File Offset: 0x00035B6F
+	public EventServerFunction()
+	{
+	}
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class FriendDataFunc_Request : FriendDataFunc
+{
+	public FriendDataFunc_Request()
+	{
+        m_strDownloadURL = "Friends/Players_FriendRequest.php";
+    }
+
+    /// <summary>
+    /// Runs on CoroutineHandler.Instance, so the download does not depend on the caller.
+    /// _pMonoBehaviour is not used.
+    /// </summary>
+    public override IEnumerator CorDownLoad(MonoBehaviour _pMonoBehaviour)
+    {
+        m_bDownLoad = false;
+
+        yield return CoroutineHandler.Instance.StartCoroutine(
+            ServerFunction.Friend.FriendRequest(
+            (result) =>
+            {
+                // Cleared before the null check, so a null reply leaves an empty list that still
+                // counts as downloaded.
+                m_listData.Clear();
+
+                if(result == null)
+                {
+                    m_bDownLoad = true;
+                    return;
+                }
+
+                // The row count comes from "name", so the other six arrays must be at least as
+                // long. Gender goes to SEX (2) and date to DATE (6).
+                for(int i = 0 ; i < result["name"].Length; ++i)
+                {
+                    tagData data = new tagData();
+                    data.arrStr = new string[(int)EData.END];
+                    data.arrStr[0] = result["name"][i];
+                    data.arrStr[1] = result["level"][i];
+                    data.arrStr[3] = result["id"][i];
+                    data.arrStr[2] = result["gender"][i];
+                    data.arrStr[6] = result["date"][i];
+                    data.arrStr[4] = result["online"][i];
+                    data.arrStr[5] = result["channel"][i];
+
+                    m_listData.Add(data);
+                }
+                m_bDownLoad = true;
+                return;
+            }
+            )
+            );
+    }
+
+	public override bool IsDownLoad ()
+	{
+		return m_bDownLoad;
+	}
+}

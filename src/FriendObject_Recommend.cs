@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Util;
+using UnityEngine.SceneManagement;
+
+
+/// <summary>
+/// Row script for the suggested-players list; OnClick index 0 views the profile and 1 sends a
+/// friend request.
+/// </summary>
+public class FriendObject_Recommend : FriendObject {
+
+
+    void Awake()
+    {
+        // Adding order fixes the button indices, so a new method must go after these two.
+        m_listMethod.Add(new FriendMethod_ViewInfo());
+        m_listMethod.Add(new FriendMethod_Request());
+    }
+
+    private void Start()
+    {
+        foreach (FriendMethod pMethod in m_listMethod)
+        {
+            pMethod.m_pFriendListScreenManager = m_pFriendListScreenManager;
+        }
+        // Copies the row's displayed texts into slots 0 to 6 of each method once, at Start; later
+        // edits to the Text components do not reach the methods.
+        for (int i = 0; i < m_listMethod.Count; i++)
+        {
+            m_listMethod[i].m_arrData[0] = gameObject.transform.Find("Name").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[3] = gameObject.transform.Find("ID").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[2] = gameObject.transform.Find("Sex").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[1] = gameObject.transform.Find("Level").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[4] = gameObject.transform.Find("Online").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[5] = gameObject.transform.Find("Channel").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[6] = gameObject.transform.Find("Date").GetComponent<Text>().text;
+        }
+    }
+
+    ///기능안에서는 무슨기능인지 상관없이 실행만시키면됩니다.
+    public void OnClick(int n_nCnt)       //0 = 정보보기 1 = 요청보내기
+    {
+        SoundManager.Instance.PlaySFX("ButtonTap");
+
+        m_listMethod[n_nCnt].Execute();
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+using PacketData_Drasalia;
+
+/// <summary>
+/// Clears the entry flags, then loads account and companion data before waiting for the bar.
+/// </summary>
+public class LoadingFirst_Lobby : LoadingFirst
+{
+    public override void Init(timerLoadingScreen _pTimerLoadingScreen)
+    {
+        
+        base.Init(_pTimerLoadingScreen);
+
+        MacroString.status = MacroString.CharStatus.LOBBY;
+
+
+        GameInformation.Entry = false; // Clear Entry.
+        GameInformation.EntryImpossible = false; // Clear EntryImpossible.
+        GameInformation.WaitEntry = false; // Clear WaitEntry.
+        GameInformation.CurMap = timerLoadingScreen.Stage[(int)timerLoadingScreen.EAccountStatusStage.LOBBY];
+        // Set GameSceneName.
+        GameInformation.SceneName = GameSceneName = "Lobby";
+
+        ImageBundleManager.Instance.Reset();
+        StartCoroutine(CorRun());
+    }
+    public override IEnumerator CorRun()
+    {
+        // Marked COMPLETE before the fetch, so the account status is requested only once even if
+        // this runs again.
+        if (GameInformation.g_eAccountLoading == GameInformation.EBitAccountLoading.LOAD)
+        {
+            GameInformation.g_eAccountLoading = GameInformation.EBitAccountLoading.COMPLETE;
+            //코스튬 착용 상태
+            yield return StartCoroutine(m_pTimerLoadingScreen.AccountCharacterStatus());
+        }
+
+        // Each companion fetch is skipped once its first load has been done, so returning to the
+        // lobby does not fetch it again.
+        if (!PetInventoryDataHandler.Instance.IsFirstLoadPetInventory)
+        {
+            yield return StartCoroutine(
+            ServerFunction.Inventory.LoadCompanionInventoryData(GameInformation.UserIDRandNumber.ToString(),
+                                                                GameInformation.Gender.ToString(), false, null));
+        }
+
+        if (!PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory)
+        {
+            yield return StartCoroutine(ServerFunction.ServerLoadCompanionEquipmentData(null, string.Empty, string.Empty, false, false));
+            
+        }
+
+        yield return StartCoroutine(base.CorRun());
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using SimpleJSON;
+using Spine;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+// Token: 0x020003BF RID: 959
+public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
+{
+	// Token: 0x06001416 RID: 5142 RVA: 0x00037AAA File Offset: 0x00035EAA
+	public override void Show()
+	{
+		// The lines below index attendenceObject with MyCount, so the array must hold an entry at
+		// that index.
+		base.Show();
+		AttendenceEventDataHandler dataHandler = EventManager.Instance.GetEventData<AttendenceEventDataHandler>();
+		this.attendenceObject[dataHandler.MyCount].AddComponent<Button>().onClick.AddListener(delegate()
+		{
+			this.OnClickAttendenceButton(dataHandler.MyCount);
+		});
+		this.activeButton = this.attendenceObject[dataHandler.MyCount];
+		// Clears every callback added by EventManager so the screen does not reopen itself.
+		DailyRewardsScreen.onBackAction = null;
+	}
+
+	// Token: 0x06001417 RID: 5143 RVA: 0x00037AC4 File Offset: 0x00035EC4
+	protected override void AfterServerFunction(JSONNode node)
+	{
+		// Whichever finishes last, the reply or the animation, opens the message. If the animation
+		// is still running the reply is kept for AnimationState_End.
+		if (this.endAttendenceAnimation)
+		{
+			this.OpenMessage(node["Count"].AsInt);
+			return;
+		}
+		this.data = node;
+	}
+
+	// Token: 0x06001418 RID: 5144 RVA: 0x00037AF8 File Offset: 0x00035EF8
+	protected override void AttendenceAnimation()
+	{
+		SkeletonAnimation component = this.attendenceAnimation.GetComponent<SkeletonAnimation>();
+		Transform component2 = this.attendenceAnimation.GetComponent<Transform>();
+		component2.position = this.activeButton.transform.position;
+		this.attendenceAnimation.SetActive(true);
+		component.OneShotStart();
+		// The handler is added on each run and never removed, so the flag below keeps the message
+		// from opening twice.
+		component.AnimationState.End += this.AnimationState_End;
+	}
+
+	// Token: 0x06001419 RID: 5145 RVA: 0x00037B76 File Offset: 0x00035F76
+	private void AnimationState_End(TrackEntry trackEntry)
+	{
+		// If no reply has arrived yet, AfterServerFunction will open the message when it comes.
+		if (!this.endAttendenceAnimation)
+		{
+			this.endAttendenceAnimation = true;
+			if (this.data != null)
+			{
+				this.OpenMessage(this.data["Count"].AsInt);
+			}
+		}
+	}
+
+	// Token: 0x0600141A RID: 5146 RVA: 0x00037BB0 File Offset: 0x00035FB0
+	private void OpenMessage(int myCount)
+	{
+		DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1) as DynamicErrorScreen;
+		AttendenceEventDataHandler eventData = EventManager.Instance.GetEventData<AttendenceEventDataHandler>();
+		dynamicErrorScreen.InitializeMessage(myCount + "일차 출석 완료!\n보상은 메일함을 확인해 주세요.");
+		// Okay closes this screen as well; OnBack removes the handler again so it does not stack.
+		dynamicErrorScreen.onOkayButtonClick = (UnityAction)Delegate.Combine(dynamicErrorScreen.onOkayButtonClick, new UnityAction(this.OnBack));
+	}
+
+	// Token: 0x0600141B RID: 5147 RVA: 0x00037C0C File Offset: 0x0003600C
+	public override void OnBack()
+	{
+		DynamicErrorScreen activeScreen = UIScreenManager.Instance.GetActiveScreen<DynamicErrorScreen>();
+		activeScreen.onOkayButtonClick = (UnityAction)Delegate.Remove(activeScreen.onOkayButtonClick, new UnityAction(this.OnBack));
+		base.OnBack();
+	}
+
+	// Token: 0x04001467 RID: 5223
+	private bool endAttendenceAnimation;
+
+	// Token: 0x04001468 RID: 5224
+	private JSONNode data;
+
+	private GameObject activeButton;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class PlayerSkillMotor : MonoBehaviour
+{
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// Token: 0x020004A3 RID: 1187
+public class StaminaTimerDisplay : MonoBehaviour
+{
+	// Token: 0x0600198A RID: 6538 RVA: 0x00044F60 File Offset: 0x00043360
+	private void Awake()
+	{
+		// Localizes the label's starting text, then replaces the font with the bundled CJK font.
+		this.displayTimer.text = Localization.Localize(this.displayTimer.text);
+		this.displayTimer.font = AssetBundleLoader.Instance.GetAssetBundleFont("https://www.belretor.com/DatabasePhp/AssetBundles/NewVer3/textbundle", GameInformation.textBundleVersion, "NotoSansCJKkr-Black");
+		this.displayTimer.fontStyle = FontStyle.Normal;
+		// Needs an object tagged StaminaTimer with a StaminaTimer component, or this throws.
+		this.staminaTimer = GameObject.FindWithTag("StaminaTimer").GetComponent<StaminaTimer>();
+	}
+
+	// Token: 0x0600198B RID: 6539 RVA: 0x00044FD6 File Offset: 0x000433D6
+	private void Update()
+	{
+		if (GameInformation.PlayerStamina < GameInformation.PlayerMaxStamina)
+		{
+			this.ShowTimer();
+			return;
+		}
+		// At full stamina the label is cleared once rather than written again every frame.
+		if (!string.IsNullOrEmpty(this.displayTimer.text))
+		{
+			this.displayTimer.text = string.Empty;
+		}
+	}
+
+	// Token: 0x0600198C RID: 6540 RVA: 0x00045010 File Offset: 0x00043410
+	private void ShowTimer()
+	{
+		// The timer can pass its limit for one frame, so the remaining time is clamped at 0.
+		float num = GameInformation.MaxStaminaTimer - GameInformation.CurrentStaminaTimer;
+		if (num < 0f)
+		{
+			num = 0f;
+		}
+		int num2 = (int)(num / 60f);
+		// Float % 60 stays below 60, so the check below only guards the cast. Example: 125.7 s
+		// shows "2: 05".
+		int num3 = (int)(num % 60f);
+		if (num3 == 60)
+		{
+			num2++;
+			num3 = 0;
+		}
+		this.displayTimer.text = string.Format("{0}: {1:00}", num2, num3);
+	}
+
+	// Token: 0x0400177C RID: 6012
+	public Text displayTimer;
+
+	// Token: 0x0400177D RID: 6013
+	private StaminaTimer staminaTimer;
+}

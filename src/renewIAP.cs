@@ -1,0 +1,6 @@
+public static partial class ServerFunction
+{
+    public partial class renewIAP : IAP_Instance
+    {
+    }
+}
