@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using TcpProtocol;
 using TMPro;
 
 public static partial class ServerFunction

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ToyRPG.Pattern;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;

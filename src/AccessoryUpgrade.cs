@@ -1,5 +1,4 @@
 using System.Collections;
-using Core.Log;
 using SimpleJSON;
 using Spine.Unity;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using TransitionPackage;
 using UnityEngine;
 using UnityEngine.UI;
 

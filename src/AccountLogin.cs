@@ -1,14 +1,12 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TapToFadeIn;
+using static TapToFadeIn;
 using System;
-using uSequencer;
 using SimpleJSON;
 using System.Security.Cryptography;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using UnityEngine.SocialPlatforms;
 using Firebase.Messaging;
 using Firebase;
 using UnityEngine.UI;

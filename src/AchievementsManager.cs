@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-using Logging;
 
 /// <summary>
 /// Lobby achievements screen: animates the header bars, opens one of four category views, and loads

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Spine.Unity;
-using SEUtil;
 
 public class ArenaGenerator : GeneratorParent {
     // -------------------------- Variable Management --------------------------

@@ -1,5 +1,4 @@
 using ExitGames.Client.Photon;
-using OutGameForSubCoroutine;
 using Photon;
 using System;
 using System.Collections;

@@ -9,7 +9,6 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.Analytics;
 
 public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandler
 {	
@@ -250,11 +249,11 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
 
         if (inventoryScreen.IsWeaponTabOpen == true)
         {
-            yield return StartCoroutine(inventoryScreen.InitializeWeaponTab(needUpdate: false, needLoadingScreen: false));
+            yield return StartCoroutine(inventoryScreen.InitializeWeaponTab(isForUpgrade: false, isArrowButton: false));
         }
         else if (inventoryScreen.IsArmorTabOpen == true)
         {
-            yield return StartCoroutine(inventoryScreen.InitializeArmorTab(needUpdate: false, needLoadingScreen: false));
+            yield return StartCoroutine(inventoryScreen.InitializeArmorTab(isForUpgrade: false, isArrowButton: false));
         }
 
         OnBack();
@@ -1130,12 +1129,12 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
             {
 
                 InventoryDataHandler.Instance.FirstLoadWeapon = false;
-                yield return StartCoroutine(inventoryScreen.InitializeWeaponTab(needUpdate: true, needLoadingScreen: false));
+                yield return StartCoroutine(inventoryScreen.InitializeWeaponTab(isForUpgrade: true, isArrowButton: false));
             }
             else
             {
                 InventoryDataHandler.Instance.FirstLoadArmor = false;
-                yield return StartCoroutine(inventoryScreen.InitializeArmorTab(needUpdate: true, needLoadingScreen: false));
+                yield return StartCoroutine(inventoryScreen.InitializeArmorTab(isForUpgrade: true, isArrowButton: false));
             }
         }
         else if (confirm_equips_post.text == "error db")
@@ -1809,12 +1808,12 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
         if (upgradeSlotItem.WeaponItemData != null)
         {
             InventoryDataHandler.Instance.FirstLoadWeapon = false;
-            yield return StartCoroutine(inventorySystemScreen.InitializeWeaponTab(needUpdate: true, needLoadingScreen: false));
+            yield return StartCoroutine(inventorySystemScreen.InitializeWeaponTab(isForUpgrade: true, isArrowButton: false));
         }
         else
         {
             InventoryDataHandler.Instance.FirstLoadArmor = false;
-            yield return StartCoroutine(inventorySystemScreen.InitializeArmorTab(needUpdate: true, needLoadingScreen: false));
+            yield return StartCoroutine(inventorySystemScreen.InitializeArmorTab(isForUpgrade: true, isArrowButton: false));
         }
 
         InitializeUpgradeSlot();

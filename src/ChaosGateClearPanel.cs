@@ -4,7 +4,6 @@ using UnityEngine;
 using Spine.Unity;
 using Spine;
 using UnityEngine.UI;
-using BaseSpline;
 
 public class ChaosGateClearPanel : MonoBehaviour {
 

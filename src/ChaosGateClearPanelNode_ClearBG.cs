@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
 using Spine;
-using BaseSpline;
 
 public class ChaosGateClearPanelNode_ClearBG : ChaosGateClearPanelNode {
 

@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Spine.Unity;
 using System.Collections.Generic;
-using ObjectExtensions;
 
 //This code is to make a 3D Sprite Avatar
 

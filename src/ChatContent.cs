@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
-using PathologicalGames;
 
 /// <summary>
 /// Chat panel that holds up to about 100 TextGroup lines and switches between a one-line HUD strip,

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using PathologicalGames;
 
 /// <summary>
 /// Quick-phrase buttons with a shared cooldown, and the toggle between the chat states.

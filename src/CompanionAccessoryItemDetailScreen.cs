@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-using ServerFunction;
-using CustomFunction;
+using static ServerFunction;
 
 public class CompanionAccessoryItemDetailScreen : ActiveScreen
 {

@@ -5,96 +5,50 @@ using System.Linq;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
-using UnityStandardAssets.CinematicEffects;
 using UnityEngine.UI;
-using UnityStandardAssets.Utility;
 using Photon;
-using Opencoding.Console;
 
-public class EnemyControlEvent_Stage : EnemyControlEvent_Base {
+public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
 
-    public float skillBounceSpeed;
 
-    public bool isCanBounce;
 
-    public int strengthBounce;
 
-    public int smokeAnimCount;
 
-    public bool returnEnemy;
 
-    public bool isEntranceAnimDone = false;
-    public bool isUpAlreadyByNormalAttack;
 
-    public EnemyControlEvent.EnemyBehaviourEvent enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.WalkToPlayer;
 
-    public ControllerScreen controllerScreen;
 
-    public SkeletonAnimation enemy;
 
-    public SkeletonAnimation hitEffect;
 
-    public GameObject freezeEffect;
 
-    public GameObject stunEffect;
 
-    public GameObject hitEffectObj;
 
-    public GameObject Player;
 
-    public float enemyMoveSpeed;
 
-    public float enemyMoveSpeedTimescale;
 
-    [HideInInspector]
-    public float enemyAttackSpeedTimescale;
 
-    public float tempPos;
 
-    public bool isSwordWillDamage;
 
-    public bool isSkillWillDamage;
 
-    public bool isStun;
 
-    public bool isSkillBouncePlaying;
 
-    public bool isSecondBounceIsPlaying;
 
-    public bool isPushBackPlaying;
 
-    public bool isBouncing;
 
-    public float stunDuration;
 
-    public float freezeDuration;
 
-    public bool isStunFragment;
 
-    public bool isFreezeFragment;
 
-    public float[] tempPetSubtractAttackToEnemy;
 
-    public float[] tempPetSubtractDefToEnemy;
 
-    public float[] tempPetSubtractMovementSpeedToEnemy;
 
-    public float[] tempPetSubtractAttackSpeedToEnemy;
 
-    public float[] tempPetSubtractAttackToEnemyDuration;
 
-    public float[] tempPetSubtractDefToEnemyDuration;
 
-    public float[] tempPetSubtractMovementSpeedToEnemyDuration;
 
-    public float[] tempPetSubtractAttackSpeedToEnemyDuration;
 
-    public EnemyInfo m_pEnemyInfo = new EnemyInfo();
 
-    public Animation enemyBounceGround;
 
-    public bool isPetWillDamage;
 
     public void InstantiateSkillHitEffect(string skillNameUsed, bool isFlipX, GameObject hitter)
     {

@@ -2,76 +2,41 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-public class EnemyControlEvent_Stage : EnemyControlEvent_Base {
+public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
 
     // Bounce And Zaxis 
-    public bool isCanBounce;
 
-    public Transform parentTransform;
 
-    public float zAxis;
 
     // Distance Variables
-    public float distanceToPlayer;
-    public bool isRandomDistanceDone;
 
 	// Monster states
-	public EnemyControlEvent.EnemyBehaviourEvent enemyBehaviourEvent;
 
 	// Monster animations
-	public ControllerScreen controllerScreen; 
-	public Spine.Unity.SkeletonAnimation enemy;
-	public Spine.Unity.SkeletonAnimation hitEffect;
-    public GameObject poisonEffect;
-    public GameObject freezeEffect;
-    public GameObject stunEffect;
 
     // Player
-    public GameObject Player;
-	public float rangeDistance1; // Temporary store for finding character distance
 
 	// Enemy movement
-	public float enemyMoveSpeed;
-	public float tempPos; // Distance the enemy moves backwards after being hit
 
 	// When the sword or skill hits the enemy will do damage
-	public bool isSwordWillDamage;
-	public bool isSkillWillDamage;
 
 	// Pet
-	public GameObject petUseSkillIgnoreBounce;
 
     // Generate monster text
-    public GameObject spawnPointMonsterText;
 
 	// Generate clone damage for client 
-	public GameObject damageReference;
 
-    public bool isSkillUsed;
-    public bool isStun;
-	public bool isPushBackPlaying;
 
-	public bool isBouncing; // When an enemy is bounced into the air, only affects PhotonPlayer
 
 	// Normal Attack
-	public float randomCrit;
 
 	// For tutorial
-	public bool isGuideTutorialOpen;
-	public bool isCanMove;
-	public bool isGuideOk;
 
 	// Temporary variable
-	public float poisonDuration;
 
 	// Prevents skill overlapping
-	public bool isPoisonFragment;
-	public bool isStunFragment;
-	public bool isFreezeFragment;
 
 	// No splitting of the authority of Script A
-	public EnemyInfo m_pEnemyInfo;
-    public Animation enemyBounceGround;
 
     /*  Function
 	 * RunFixedPushBackPlaying
@@ -899,21 +864,6 @@ public class EnemyControlEvent_Stage : EnemyControlEvent_Base {
 	 * RunOnTriggerEnterSkill_RandomDistanceDone
 	 * 
 	*/
-
-    public void RunOnTriggerEnterSkill(Collider col)
-    {
-        if(RunOnTriggerEnterSkill_IsExit(col))
-            return;
-
-        // As with the sword, the flag is cleared only after the exit checks pass, so one skill
-        // cast damages once.
-        isSkillWillDamage = false;
-
-        RunOnTriggerEnterSkill_Tutorial();
-
-        // Hit Enemy reduce HP, Update
-        RunOnTriggerEnterSkill_RandomDistanceDone();
-    }
 
     public bool RunOnTriggerEnterSkill_IsExit(Collider col)
     {

@@ -239,6 +239,10 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 			return;
 		}
 
+		// As with the sword, the flag is cleared only after the exit checks pass, so one skill
+		// cast damages once.
+		isSkillWillDamage = false;
+
 		RunOnTriggerEnterSkill_Tutorial();
 		RunOnTriggerEnterSkill_RandomDistanceDone();
 		RunOnTriggerEnterSkill_Stop();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Spine;
 using Spine.Unity;
-using Spine.Unity.Examples;
 using UnityEngine;
 
 public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base

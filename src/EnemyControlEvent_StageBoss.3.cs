@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Spine;
 using Spine.Unity;
-using DigitalRubyShared;
 using UnityEngine;
 
 public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ForestMonster;
 using System.Linq;
 
 public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {

@@ -12,54 +12,10 @@ using UnityEngine.UI;
 /// skill sprite sheets, picks a melee or ranged tag, and mirrors attacks and death to other clients
 /// over Photon.
 /// </summary>
-public class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
+public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 {
-    public float                    tempSkillCooldown_one;
-    public float                    tempSkillCooldown_two;
-    public float                    tempSkillCooldown_three;
-    public float                    skillBounceSpeed;
-    public Transform                parentTransform;
-    public int                      strengthBounce;
-    public float                    distanceToPlayer;
-    public bool                     isRandomDistanceDone;
-    public bool                     IsTagSwitch;
-    public float                    KutanSkilltime;
-    public bool                     isUpAlreadyByNormalAttack;
-    public eMonsterType             ForestMonsterType;
-    public EnemyControlEvent.EnemyBehaviourEvent enemyBehaviourEvent;
-    public SpriteSheetAnimation     f_anim;
-    public ControllerScreen         controllerScreen;
-    public SkeletonAnimation        enemy;
-    public SkeletonAnimation        hitEffect;
-    public GameObject               stunEffect;
-    public GameObject               Player;
-    public GameObject               m_pChaosGatePlayer;
-    public GameObject               m_pChaosGateCastle;
-    public float                    tempPosition;
-    public float                    rangeDistance1 = 20;
-    public float                    rangeDistance2 = 7;
-    public GameObject               spawnPointMonsterText;
-    public bool                     isSkillBouncePlaying;
-    public bool                     isPushBackPlaying;
-    public bool                     isBouncing;
-    public float                    stunDuration;
-    public bool                     isStunFragment;
-    public UnityEngine.Animation    enemyBounceGround;
-    public EnemyControlEvent_StageBossHandler m_pStageBossHandler;
 
-    /// <summary>
-    /// Names listed here get the custom end-of-frame sprite mode, a fixed 2.5 scale and a lowered
-    /// collider in InstantiateBullet; matching is against the full object name, so it must be
-    /// exact.
-    /// </summary>
-    public readonly List<string> EndOfFrame = new List<string>
-    {
-        "Medusa","Mimic noir"
-    };
 
-    public bool                     UseSkill_One = true;
-    public bool                     UseSkill_Two = true;
-    public bool                     UseSkill_Three = true;
 
     /// <summary>
     /// Fires one bullet per entry, each after its own delay, so frameAtk needs at least

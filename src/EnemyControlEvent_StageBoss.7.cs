@@ -4,23 +4,12 @@ using System;
 using Spine.Unity;
 using Spine;
 
-public class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {// EnemyControlEvent_StageBoss
+public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {// EnemyControlEvent_StageBoss
 
-    public float skillBounceSpeed = 1;
-    public int strengthBounce = 0;
-    public bool isUpAlreadyByNormalAttack = false;
-    public SkeletonAnimation enemy;
-    public SkeletonAnimation hitEffect;
-    public SkeletonAnimation HitEffect { get; set; }
     
-    public bool isStun = false;
-    public bool isSkillBouncePlaying = false;
-    public bool isPushBackPlaying = false;
 
-    public bool isBouncing = false;
 
     // GROUND BOUNCE
-    public Animation enemyBounceGround;
 
     #region Skill
     /// <summary>

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Spine.Unity;
 using Spine;
-using UniRx.Triggers;
-using UniRx;
 using System;
 
 /// <summary>

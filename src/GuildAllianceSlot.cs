@@ -1,5 +1,5 @@
 using System.Collections;
-using ServerFunction;
+using static ServerFunction;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.Text.RegularExpressions;
 using Spine;
 using Spine.Unity;
-using SharedLib;
 
 /// <summary>
 /// Drives the guild boss scene: map loading, HP and MP regeneration, potion cooldowns and auto-use,

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ServerFunction;
+using static ServerFunction;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SHOP;
-using ServerFunctionLibrary.IAP;
 
 
 public struct IAPInformation

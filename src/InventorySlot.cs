@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Utility;
 
 public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler 
 {

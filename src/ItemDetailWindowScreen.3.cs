@@ -137,7 +137,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		// window closes; the multiple-sell panel path below is used otherwise.
 		if (inventorySystemScreen != null)
 		{
-			inventorySystemScreen.ShowBundleSellScreen(isSingle: true);
+			inventorySystemScreen.ShowBundleSellScreen(isSell: true);
 			OnBack();
 			return;
 		}
@@ -284,7 +284,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		// inventory panel nothing happens.
 		if (inventorySystemScreen != null)
 		{
-			inventorySystemScreen.ShowBundleSellScreen(isSingle: false);
+			inventorySystemScreen.ShowBundleSellScreen(isSell: false);
 			OnBack();
 		}
 	}

@@ -3424,7 +3424,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
             //ITEM DESCRIPTION
             itemsLabel.text = _Inventory.CurrentSlot.AccessoryItemData.MainOptionContents
                 (_Inventory.CurrentSlot.AccessoryItemData.MainOption.OptionKinds,
-                centerPosition: _Inventory.CurrentSlot.AccessoryItemData.MainOption.Value);
+                value: _Inventory.CurrentSlot.AccessoryItemData.MainOption.Value);
 
             //SET SUB OPTION
             AccessoryPanel.SetActive(true);
@@ -3447,7 +3447,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                         AccessoryPanel.transform.GetChild(i).GetChild(1).GetComponent<Text>().text
                             = string.Format("{0}", _Inventory.CurrentSlot.AccessoryItemData.SubOptionContents
                             (_Inventory.CurrentSlot.AccessoryItemData.SubOptions[i].OptionKinds,
-                            centerPosition: _Inventory.CurrentSlot.AccessoryItemData.SubOptions[i].Value));
+                            value: _Inventory.CurrentSlot.AccessoryItemData.SubOptions[i].Value));
                     }
                     else
                     {

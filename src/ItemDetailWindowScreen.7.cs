@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 using Spine.Unity;
 using Spine;
-using Ez.Pooly;
 
 public partial class ItemDetailWindowScreen : ActiveScreen
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using PacketData_Drasalia;
 
 /// <summary>
 /// Base loading handler; a subclass sets GameSceneName in Init, and CorRun waits for the loading

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PacketData_Drasalia;
 
 public class LoadingFirst_ArenaField : LoadingFirst {
 

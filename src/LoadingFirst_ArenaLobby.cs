@@ -1,4 +1,3 @@
-using PacketData_Drasalia;
 using UnityEngine;
 
 public class LoadingFirst_ArenaLobby : LoadingFirst

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PacketData_Drasalia;
 
 /// <summary>
 /// Loads the "ForestBoss" scene after the bar finishes, with no server fetch.

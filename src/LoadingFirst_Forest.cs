@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PacketData_Drasalia;
 
 public class LoadingFirst_Forest : LoadingFirst
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PacketData_Drasalia;
 using SimpleJSON;
 /// <summary>
 /// Both coroutines run side by side: ToIntroScene changes scenes itself, while CorRun waits for the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PacketData_Drasalia;
 
 /// <summary>
 /// Clears the entry flags, then loads account and companion data before waiting for the bar.

@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using Photon;
 using System.IO;
 using System;
-using UnityEngine.Assertions;
 
 public class LobbyHUDScreen_Normal : LobbyHUDScreen_Base
 {

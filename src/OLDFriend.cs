@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class ServerFunction {
-    public class OLDFriend : Friend_Instance {
+    public partial class OLDFriend : Friend_Instance {
         public OLDFriend() { }
         public override IEnumerator FriendBlockList(Action<Dictionary<string, string[]>> action) {
 

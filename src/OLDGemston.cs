@@ -1,4 +1,3 @@
-using Photon.Pun.Demo.Asteroids;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +8,7 @@ public static partial class ServerFunction
 {
     // =========== QUERIES ABOUT CURRENT GEMS EQUIPPED ON ITEM (WEAPONS OR ARMOR).
     // =========== INSERT / REMOVE AND UPGRADE A CERTAIN GEM SLOT.
-    public class OLDGemston : GemStone_Instance
+    public partial class OLDGemston : GemStone_Instance
     {
         //Insert
         public override IEnumerator Insert_Gemstone(AddGemStoneSlot addGemStoneSlot, Action<int> action)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using ServerFunction;
+using static ServerFunction;
 
 public class ObtainScreen : ActiveScreen
 {

@@ -1,5 +1,5 @@
 using System.Collections;
-using CustomUtility;
+using static CustomUtility;
 using UnityEngine;
 
 public class PetBullet : ComponenetCaching

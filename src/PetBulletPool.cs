@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CustomUtility;
+using static CustomUtility;
 using UnityEngine;
 
 /// <summary>

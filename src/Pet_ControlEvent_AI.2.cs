@@ -4,13 +4,6 @@ using Spine;
 
 public partial class Pet_ControlEvent_AI : MonoBehaviour {
 
-	enum PetBehaviourEvent
-	{
-		Clear,
-		ChaseEnemy,
-		PlayerHurt
-	};
-
 
 	void FixedUpdate ()
 	{

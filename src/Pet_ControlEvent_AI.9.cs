@@ -7,14 +7,6 @@ using UnityEngine.UI;
 
 public partial class Pet_ControlEvent_AI : MonoBehaviour
 {
-    public enum PetBehaviourEvent
-    {
-        Attack,
-        Hit,
-        Dying,
-        Clear,
-    }
-
     /// <summary>
     /// Picks the nearest target for this pet and may set randomAttack. A candidate must be active
     /// and alive. In Guild Wars2 that means pet hp on the root; elsewhere it means enemy hp on

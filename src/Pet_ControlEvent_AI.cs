@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public partial class Pet_ControlEvent_AI : MonoBehaviour {
 
-	private enum PetBehaviourEvent { Clear, Chase, NearPlayer, Attack, Dead };
+	private enum PetBehaviourEvent { Clear, Chase, NearPlayer, Attack, Dead, ChaseEnemy, PlayerHurt, Hit, Dying };
 	private PetBehaviourEvent petBehaviourEvent = PetBehaviourEvent.Clear;
 	public string OriginalName;
 	public string InitialName;

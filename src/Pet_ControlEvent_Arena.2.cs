@@ -3,7 +3,6 @@ using Spine.Unity;
 using Spine;
 using System;
 using System.Linq;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public partial class Pet_ControlEvent_Arena : MonoBehaviour
 {

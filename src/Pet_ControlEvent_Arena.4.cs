@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UnityStandardAssets.ImageEffects;
 using Spine.Unity;
 
 public partial class Pet_ControlEvent_Arena : MonoBehaviour

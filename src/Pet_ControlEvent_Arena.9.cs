@@ -991,15 +991,4 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 			col.GetComponent<EnemyBulletDamage>().bullet.DestroyObject(col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<SkeletonAnimation>().AnimationName, false);
 		}
 	}
-
-	/// <summary>
-	/// Dying blocks updates in CheckUpdates; Clear is set when the owning player dies.
-	/// </summary>
-	public enum PetBehaviourEvent
-	{
-		Attack,
-		Hit,
-		Dying,
-		Clear
-	}
 }

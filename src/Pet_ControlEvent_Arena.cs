@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using JalvoBex;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,7 +21,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		EnemyStun,
 		EnemyPoison,
 		EnemyFreeze,
-		Clear
+		Clear,
+		Attack,
+		Hit,
+		Dying
 	}
 
 	private Pet_ControlEvent_Arena.PetBehaviourEvent petBehaviourEvent;

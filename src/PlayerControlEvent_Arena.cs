@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
-using ArenaPVE;
 
 public class PlayerControlEvent_Arena : MonoBehaviour {
 

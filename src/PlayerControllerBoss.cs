@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Spine.Unity;
-using CnControls;
 using Spine;
 using System.Linq;
 

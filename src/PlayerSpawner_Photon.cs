@@ -1,6 +1,5 @@
 using Photon;
 using System;
-using SolmeliaStaticData;
 using Spine.Unity;
 using UnityEngine;
 using Random = UnityEngine.Random;

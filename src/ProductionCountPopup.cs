@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using SimpleJSON;
-using Holoville.HOTween;
 
 public class ProductionCountPopup : ActiveScreen{
 	[HideInInspector]

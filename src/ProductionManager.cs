@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Midgard.BackEnd;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

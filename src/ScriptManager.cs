@@ -4,7 +4,6 @@ using System.Collections;
 
 using CustomDebug;
 using UnityEngine;
-using Scripting;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
 using encode;
 using Firebase.Messaging;
 public static partial class ServerFunction {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using uSequencer;
 using System.Linq;
 
 public static partial class ServerFunction{

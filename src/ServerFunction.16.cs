@@ -9,14 +9,11 @@ using System.Security.Cryptography;
 
 using Photon;
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.Chat;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
-using Developer;
 using Firebase;
 using Firebase.Messaging;
-using uSequencer;
 
 public static partial class ServerFunction
 {		

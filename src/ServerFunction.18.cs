@@ -1,13 +1,9 @@
-using Completed;
-using Bro;
-using PlayerController;
+using static PlayerController;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ServerFunctionLibrary;
-using ServerFunctionLibrary.anyJsonLib;
 using static SkillsItem;
 using UnityEngine.UI;
 public static partial class ServerFunction

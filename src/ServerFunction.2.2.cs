@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Idea.RewardBox;
-using Idea.UI;
 
 public static partial class ServerFunction
 {

@@ -7,12 +7,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using uSequencer;
 using Photon;
-using Photon.Pun;
-using Photon.Chat;
-using com.elrenix.warwings.util;
-using com.elrenix.warwings.network;
 
 public static partial class ServerFunction{
     public class renewLogin : Login_Instance{

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using uSequencer;
 
 public static partial class ServerFunction {
     public partial class renewMail : Mail_Instance{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
 using System;
-using tpl;
 
 public static partial class ServerFunction
 {

@@ -8,7 +8,7 @@ public static partial class ServerFunction
     /// <summary>
     /// 예전 서버 스크립트 포맷. 더 이상 사용되지 않으므로, 샘플 용으로만 사용되어야 할 것.
     /// </summary>
-    public class OLDBlackSmith : BlackSmith_Instance
+    public partial class OLDBlackSmith : BlackSmith_Instance
     {
         public override IEnumerator ManuFacturingPotion()
         {

@@ -1,14 +1,10 @@
-using Michsky.UI.ShopUI;
-using Michsky.UI.Shift;
 using SimpleJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public static partial class ServerFunction
 {

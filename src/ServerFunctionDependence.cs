@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using Idea.network.http.WWW;
-using Idea.window;
 using SimpleJSON;
 
 public static partial class ServerFunction

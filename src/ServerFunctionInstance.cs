@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientData;
-using ShopV2.UI.Market;
 using SimpleJSON;
 using UnityEngine;
 

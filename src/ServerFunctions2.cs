@@ -1,6 +1,3 @@
-using ArenaHandlerNameSpace;
-using GetPropertyServerHandler;
-using Paladin;
 using System;
 using System.Collections;
 using System.Collections.Generic;

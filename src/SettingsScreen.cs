@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Firebase.Messaging;
-using server;
-using ResolutionFix;
 using PRODUCTION;
 
 public class SettingsScreen : ActiveScreen {

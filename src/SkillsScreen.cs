@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Network;
-using ServerFunction;
+using static ServerFunction;
 using UnityEngine;
 using UnityEngine.UI;
 

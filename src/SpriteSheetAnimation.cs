@@ -1,4 +1,3 @@
-using COSMOS.System;
 using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using COSMOS.System;
 using System.Collections;
 using UnityEngine;
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using StoryUtility;
-using CustomUtility;
+using static CustomUtility;
 using System;
 using UnityEngine.SceneManagement;
 

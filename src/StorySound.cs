@@ -1,4 +1,4 @@
-using CustomUtility;
+using static CustomUtility;
 using UnityEngine;
 
 /// <summary>

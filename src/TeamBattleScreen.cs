@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Evolution;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using SimpleJSON;

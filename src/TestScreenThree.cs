@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using CodeStage;
 public class TestScreenThree : ActiveScreen
 {
     void Start()

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine;
 using Spine.Unity;
-using CodeStage.AntiCheat.ObscuredTypes;
 using AnimationState = Spine.AnimationState;
 using Random = UnityEngine.Random;
 

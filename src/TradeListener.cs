@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using DarkTonic.MasterAudio;
 
 public class TradeListener : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using TigerForge;
 
 public class TutorialScreen : ActiveScreen {
     private string guideNPCMessage = "Guide [Maya]";

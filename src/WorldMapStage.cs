@@ -5,16 +5,12 @@ using System.Linq;
 
 using UnityEngine;
 using UnityEngine.UI;
-using PreviewLabs;
 using Spine.Unity;
 using SocketIO;
 
 using UnityEngine.SceneManagement;
-using BestHTTP;
 using StoryUtility;
-using Quests;
 
-using HedgehogTeam.EasyTouch;
 
 // ReSharper disable once CheckNamespace
 public class WorldMapStage : MonoBehaviour

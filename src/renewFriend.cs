@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static partial class ServerFunction
 {
-    public class renewFriend : Friend_Instance
+    public partial class renewFriend : Friend_Instance
     {
         public override IEnumerator RemoveFriend(string name, Action action)
         {

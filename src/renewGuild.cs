@@ -1,4 +1,3 @@
-using Photon.Pun.Demo.Asteroids.Forest;
 using SimpleJSON;
 using System;
 using System.Collections;
@@ -6,7 +5,7 @@ using UnityEngine;
 
 public static partial class ServerFunction
 {
-    public class renewGuild : Guild_Instance
+    public partial class renewGuild : Guild_Instance
     {
         public override IEnumerator Guild_Alliance(int eventType, string GuildName, Action<int> action)
         {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 
-using ClientData;
 using SimpleJSON;
 using UnityEngine;
-using mixpanel;
-using GameServerFunction;
 
 public static partial class ServerFunction
 {

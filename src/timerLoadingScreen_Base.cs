@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Mod;
 
 /// <summary>
 /// Behaviour for the loading screen; state and UI live on the timerLoadingScreen passed to Init, so
