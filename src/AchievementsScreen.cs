@@ -2157,7 +2157,7 @@ public class AchievementsScreen : ActiveScreen {
     /// </summary>
     void OnTriggerEnter()
     {
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.SlotStatus.None)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
         {
             return;
         }
@@ -2311,7 +2311,7 @@ public class AchievementsScreen : ActiveScreen {
             // both hold.
             if (GameInformation.PlayerLevel >= 20)
             {
-                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.SlotStatus.None)
+                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
                 {
                     TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize("No Weapon Equipped!"));
                     TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
@@ -2346,7 +2346,7 @@ public class AchievementsScreen : ActiveScreen {
 
             if (GameInformation.PlayerLevel >= 20)
             {
-                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.SlotStatus.None)
+                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
                 {
                     TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize("No Weapon Equipped!"));
                     TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
@@ -2384,7 +2384,7 @@ public class AchievementsScreen : ActiveScreen {
 
             if (GameInformation.PlayerLevel >= 20)
             {
-                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.SlotStatus.None)
+                if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
                 {
                     TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize("No Weapon Equipped!"));
                     TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();

@@ -110,7 +110,7 @@ public class AssetBundleLoader
 	/// version 3 gives ".../jsonbundle3". Every lookup below must build the key the same way it was
 	/// stored.
 	/// </summary>
-	public Dictionary<string, AssetBundle> dictAssetBundleRef = new Dictionary<string, AssetBundle>();
+	public Dictionary<string, AssetBundle> dictAssetBundleRef = new Dictionary<string, AssetBundle>(AssetBundleURLAddress.KeyComparer);
 
 	public string[] petSkillName = new string[]
 	{

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Spine.Unity;
 using Spine;
+using Animation = UnityEngine.Animation;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Linq;

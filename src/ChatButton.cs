@@ -13,7 +13,7 @@ public class ChatButton : MonoBehaviour
         // Blocked during the forest tutorial on the forest map or until the equipment upgrade
         // tutorial is done; the notice hides after 5 seconds.
         if ((!GameInformation.IsForestTutorialDones && 
-			GameInformation.CurMap == timerLoadingScreen.Stage[(int)GameInformation.MAP.FOREST]) || 
+			GameInformation.CurMap == timerLoadingScreen.Stage[(int)timerLoadingScreen.EAccountStatusStage.FOREST]) || 
 			!GameInformation.IsUpgradeEquipmentTutorialDone)
         {
             TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize("Cannot chat during tutorial"));

@@ -561,7 +561,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 	void OnTriggerEnter()
 	{
 		// Leaving for the world map needs an equipped weapon.
-		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlotState.EMPTY) {
+		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY) {
 			return;
 		}
 
@@ -595,7 +595,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 	/// </summary>
 	public void OnGoButtonClick ()
 	{
-		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlotState.EMPTY) {
+		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY) {
 			return;
 		}
 

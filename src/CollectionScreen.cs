@@ -1619,7 +1619,7 @@ public class CollectionScreen : ActiveScreen
     /// </summary>
     private void OnTriggerEnter()
     {
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlotHolder.SlotStatus.Locked)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
         {
             return;
         }
@@ -1650,7 +1650,7 @@ public class CollectionScreen : ActiveScreen
     public void OnGoButtonClick()
     {
         SoundManager.Instance.PlaySFX("ButtonTap");
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlotHolder.SlotStatus.Locked)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
         {
             return;
         }

@@ -245,7 +245,7 @@ public class CompanionInfo : MonoBehaviour
     /// </summary>
     public void OnGoButtonClick(CompanionInfo compInfo)
     {
-        if(EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == CharEquipSlot.TYPE.SLOT_OPEN)
+        if(EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
         {
             return;   
         }

@@ -61,7 +61,7 @@ public class CompanionPremiumInfo : MonoBehaviour {
 	public void OnGoButtonClick(CompanionPremiumInfo compInfo)
 	{
 		// Without a weapon equipped, the click returns with no message.
-		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.EQUIPSLOTSTATUS.NOWEAPONEQUIPPED) {
+		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY) {
 			return;
 		}
 		if(GameInformation.InBattleArea)

@@ -23,7 +23,7 @@ public class CompanionRelocator : MonoBehaviour {
 	/// </summary>
 	public void OnGoButtonClick(CompanionRelocator compInfo)
 	{
-		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipSlot.EQUIPSLOTSTATUS.NOWEAPONEQUIPPED) {
+		if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY) {
 			return;
 		}
 		if(GameInformation.InBattleArea)

@@ -22,6 +22,11 @@ using Text = UnityEngine.UI.Text;
 /// </summary>
 public class ControllerScreen : MonoBehaviour
 {
+    /// <summary>
+    /// Names of the combat HUD's events; none is sent yet.
+    /// </summary>
+    public enum EventName { }
+
     public GameObject m_pAutoPlay;
     public GameObject m_pAutoRepeat;
 

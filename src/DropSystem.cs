@@ -73,7 +73,7 @@ public class DropSystem : ScriptableObject
                 break;
             }
 
-            if (InventoryDataHandler.Instance.ArmorInventorySlot[_i].InventorySlotState == InventorySlotState.EMPTY)
+            if (InventoryDataHandler.Instance.ArmorInventorySlot[_i].InventorySlotState == InventorySlot.SlotState.EMPTY)
             {
                 armorEmptySlotIndexList.Add(InventoryDataHandler.Instance.ArmorInventorySlot[_i].SlotIndex);
             }
@@ -86,7 +86,7 @@ public class DropSystem : ScriptableObject
                 break;
             }
 
-            if (InventoryDataHandler.Instance.WeaponInventorySlot[_i].InventorySlotState == InventorySlotState.EMPTY)
+            if (InventoryDataHandler.Instance.WeaponInventorySlot[_i].InventorySlotState == InventorySlot.SlotState.EMPTY)
             {
                 weaponEmptySlotIndexList.Add(InventoryDataHandler.Instance.WeaponInventorySlot[_i].SlotIndex);
             }
@@ -99,7 +99,7 @@ public class DropSystem : ScriptableObject
                 break;
             }
 
-            if (InventoryDataHandler.Instance.ItemInventorySlot[_i].InventorySlotState == InventorySlotState.EMPTY)
+            if (InventoryDataHandler.Instance.ItemInventorySlot[_i].InventorySlotState == InventorySlot.SlotState.EMPTY)
             {
                 itemEmptySlotIndexList.Add(InventoryDataHandler.Instance.ItemInventorySlot[_i].SlotIndex);
             }
@@ -112,7 +112,7 @@ public class DropSystem : ScriptableObject
                 break;
             }
 
-            if (PetInventoryDataHandler.Instance.PetInventorySlotList[_i].PetSlotState == PetSlotState.EMPTY)
+            if (PetInventoryDataHandler.Instance.PetInventorySlotList[_i].PetSlotState == PetInventorySlot.SlotState.EMPTY)
             {
                 companionEmptySlotIndexList.Add(PetInventoryDataHandler.Instance.PetInventorySlotList[_i].SlotIndex);
             }
@@ -125,7 +125,7 @@ public class DropSystem : ScriptableObject
                 break;
             }
 
-            if (PetInventoryDataHandler.Instance.PetInventorySlotList[_i].PetSlotState == PetSlotState.EMPTY)
+            if (PetInventoryDataHandler.Instance.PetInventorySlotList[_i].PetSlotState == PetInventorySlot.SlotState.EMPTY)
             {
                 companionEmptySlotIndexList.Add(PetInventoryDataHandler.Instance.PetInventorySlotList[_i].SlotIndex);
             }

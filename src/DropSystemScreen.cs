@@ -674,7 +674,7 @@ public class DropSystemScreen : ActiveScreen
             return;
         
         // Leaving for the world map or the next stage is refused while no weapon is equipped.
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus ==  InventoryEquipment.SLOT_EQUIP_STATUS.EMPTY)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus ==  EquipmentSlot.SlotStatus.EMPTY)
         {
             return;
         }
@@ -708,7 +708,7 @@ public class DropSystemScreen : ActiveScreen
         if (GameInformation.ePartyMaster == GameInformation.E_PARTYMASTER.E_NORMAL)
             return;
 
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus ==  InventoryEquipment.SLOT_EQUIP_STATUS.EMPTY)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus ==  EquipmentSlot.SlotStatus.EMPTY)
         {
             return;
         }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Spine;
 using Spine.Unity;
+using Animation = UnityEngine.Animation;
 using UnityEngine;
 
 public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base

@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using Spine.Unity;
 using Spine;
+using Animation = UnityEngine.Animation;
 
 public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {// EnemyControlEvent_StageBoss
 

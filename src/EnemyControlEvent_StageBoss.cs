@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Spine;
 using Spine.Unity;
+using Animation = UnityEngine.Animation;
 using UnityEngine.UI;
 
 public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base

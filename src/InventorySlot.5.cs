@@ -156,13 +156,13 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         // panel only while their upgrade slot is EMPTY. Socketing is checked before the plain
         // equipment screen, which is used only when neither the advance nor the upgrade screen is
         // active.
-        if (blacksmithUpgradeEquipmentScreen != null && blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlotItem.State.EMPTY) {
+        if (blacksmithUpgradeEquipmentScreen != null && blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.EMPTY) {
             UIScreenManager.Instance.Show ("BlacksmithUpgradeInventoryItemDetailPanel");
             LoadingWindowScreen screenDetails = UIScreenManager.Instance.GetActiveScreen ("LoadingWindowPanel2") as LoadingWindowScreen;
             if (screenDetails != null) {
                 screenDetails.OnBack ();
             }
-        } else if (blacksmithAdvanceScreen != null && blacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlotItem.State.EMPTY) {
+        } else if (blacksmithAdvanceScreen != null && blacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.EMPTY) {
             UIScreenManager.Instance.Show ("BlacksmithAdvanceInventoryItemDetailPanel");
             LoadingWindowScreen screenDetails = UIScreenManager.Instance.GetActiveScreen ("LoadingWindowPanel2") as LoadingWindowScreen;
             if (screenDetails != null) {
@@ -325,13 +325,13 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         }
         // The routing matches the armour version in the same order. It must stay in step with it,
         // since both open the same detail panels.
-        if (blacksmithUpgradeEquipmentScreen != null && blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlotItem.State.EMPTY) {
+        if (blacksmithUpgradeEquipmentScreen != null && blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.EMPTY) {
             UIScreenManager.Instance.Show ("BlacksmithUpgradeInventoryItemDetailPanel");
             LoadingWindowScreen screenDetails = UIScreenManager.Instance.GetActiveScreen ("LoadingWindowPanel2") as LoadingWindowScreen;
             if (screenDetails != null) {
                 screenDetails.OnBack ();
             }
-        } else if (blacksmithAdvanceScreen != null && blacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlotItem.State.EMPTY) {
+        } else if (blacksmithAdvanceScreen != null && blacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.EMPTY) {
             UIScreenManager.Instance.Show ("BlacksmithAdvanceInventoryItemDetailPanel");
             LoadingWindowScreen screenDetails = UIScreenManager.Instance.GetActiveScreen ("LoadingWindowPanel2") as LoadingWindowScreen;
             if (screenDetails != null) {

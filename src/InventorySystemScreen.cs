@@ -2385,7 +2385,7 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeItemCountLabel(((ItemItem)inventorySlotList[i].ItemData).itemCount);
+                inventorySlotList[i].InitializeItemCountLabel(((Item)inventorySlotList[i].ItemData).itemCount);
                 inventorySlotList[i].ResetLabels();
 
                 if(inventorySlotList[i].ItemData.itemStatus == Item.ItemStatus.EQUIPPED)

@@ -707,7 +707,7 @@ public class LeaderboardScreen : ActiveScreen
 	public IEnumerator LoadTotalSums()
 	{
 		UIScreenManager.Instance.Show("LoadingWindowPanel2");
-		string idRN = GameInformation.UserIDRandNumber;
+		string idRN = GameInformation.UserIDRandNumber.ToString();
 		string charplayer = GameInformation.CharacterPlayer.ToString();
 		string key_vall = timerLoadingScreen.key_val;
 		// The request is signed with an MD5 of the id, character and key joined in that order. The

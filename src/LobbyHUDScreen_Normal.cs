@@ -750,7 +750,7 @@ public class LobbyHUDScreen_Normal : LobbyHUDScreen_Base
 		System.GC.Collect();
 		// The arena requires an equipped weapon; otherwise an error is shown and nothing else
 		// changes.
-		if ( EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == WeaponSlot.SlotStatus.EMPTY )
+		if ( EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY )
 		{
 			UIScreenManager.Instance.Show("DynamicErrorPanel");
 			DynamicErrorScreen	dynamic_error				= UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;

@@ -61,7 +61,7 @@ public class MerchantPurchaseScreen : ActiveScreen
         // (25 - 10) = 65.
         for (int i = 0; i < InventoryDataHandler.Instance.ItemInventorySlot.Count; i++)
         {
-            if (InventoryDataHandler.Instance.ItemInventorySlot[i].InventorySlotState == InventorySlot.InventorySlotStateEnum.Empty)
+            if (InventoryDataHandler.Instance.ItemInventorySlot[i].InventorySlotState == InventorySlot.SlotState.EMPTY)
             {
                 maxPotionCanBuy += 25;
             }

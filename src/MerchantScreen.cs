@@ -386,7 +386,7 @@ public class MerchantScreen : ActiveScreen
     {
         for (int i = 0; i < InventoryDataHandler.Instance.ItemInventorySlot.Count; i++)
         {
-            if (InventoryDataHandler.Instance.ItemInventorySlot[i].InventorySlotState == InventorySlot.InventorySlotStateEnum.Empty)
+            if (InventoryDataHandler.Instance.ItemInventorySlot[i].InventorySlotState == InventorySlot.SlotState.EMPTY)
             {
                 inventorySlotStateInt[i] = 0;
             }

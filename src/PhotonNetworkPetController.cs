@@ -580,7 +580,7 @@ public class PhotonNetworkPetController : Photon.MonoBehaviour
 
     private bool CheckTeam()
     {
-        if (LocalTeam == TestStaticData.eTeam.NonSelected)
+        if (LocalTeam == TestStaticData.eTeam.none)
             return false;
 
         if (LocalTeam == TestStaticData.m_eTeam)

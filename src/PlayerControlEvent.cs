@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Spine;
 using Spine.Unity;
+using Animation = UnityEngine.Animation;
 
 /// <summary>
 /// Handles the local player's hits, death, revive, damage text and pet buff triggers, sending each

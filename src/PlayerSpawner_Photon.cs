@@ -400,10 +400,10 @@ public class PlayerSpawner_Photon : Photon.MonoBehaviour
                Vector3 spawnPoint = Vector3.zero;
                 switch (ArenaStaticData.m_eTeam)
                 {
-                    case ArenaStaticData.eTeam.Blue:
+                    case eTeam.Blue:
                         spawnPoint = arenaBluePos;
                         break;
-                    case ArenaStaticData.eTeam.Red:
+                    case eTeam.Red:
                         spawnPoint = arenaRedPos;
                         break;
                 }
@@ -568,10 +568,10 @@ public class PlayerSpawner_Photon : Photon.MonoBehaviour
                     Vector3 spawnPoint = Vector3.zero;
                     switch (ArenaStaticData.m_eTeam)
                     {
-                        case ArenaStaticData.eTeam.Blue:
+                        case eTeam.Blue:
                             spawnPoint = arenaBluePos;
                             break;
-                        case ArenaStaticData.eTeam.Red:
+                        case eTeam.Red:
                             spawnPoint = arenaRedPos;
                             break;
                     }

@@ -24,7 +24,7 @@ public class Portal_Normal : Portal_Base
             col.GetComponentInParent<PhotonView>() != null && !col.GetComponentInParent<PhotonView>().isMine)
             return;
 
-        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentDataSetupVer2.SLOT_STATUS.NONE)
+        if (EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EMPTY)
         {
             UIScreenManager.Instance.Show("DynamicErrorPanel");
             DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");

@@ -166,7 +166,7 @@ public class RequirementItemLoader : MonoBehaviour
             if (this.gameObject.name.Contains("LevelUp"))
             {
                 LevelUpTokenSlot levelUpTokenSlot = this.gameObject.GetComponent<LevelUpTokenSlot>();
-                if (levelUpTokenSlot.LvlUPTokenType == GameInformation.LevelUpTokenType.EMPTY)
+                if (levelUpTokenSlot.LvlUPTokenType == LevelUpTokenSlot.LevelUPTokenType.EMPTY)
                 {
                     UIScreenManager.Instance.Show("RequirementNavPanel", string.Empty);
                     RequirementNavScreen requirementNavScreen = UIScreenManager.Instance.GetActiveScreen("RequirementNavPanel") as RequirementNavScreen;
@@ -193,7 +193,7 @@ public class RequirementItemLoader : MonoBehaviour
             {
             // The same flow as the level-up token, using the rank-up token slot.
             RankUpTokenSlot rankUpTokenSlot = gameObject.GetComponent<RankUpTokenSlot>();
-                if (rankUpTokenSlot.RnkUPTokenType == GameInformation.RankUpTokenType.EMPTY)
+                if (rankUpTokenSlot.RnkUPTokenType == RankUpTokenSlot.RankUPTokenType.EMPTY)
                 {
                     UIScreenManager.Instance.Show("RequirementNavPanel", string.Empty);
                     RequirementNavScreen requirementNavScreen = UIScreenManager.Instance.GetActiveScreen("RequirementNavPanel") as RequirementNavScreen;

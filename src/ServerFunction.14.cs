@@ -107,7 +107,7 @@ public static partial class ServerFunction{
 					} else {
 						// The last slot still holds zero here, so this looks for an inventory
 						// weapon with ID 0 and bumps the slot to 1 when one is found.
-						if (GameInformation.Instance.Player_WeaponInventory.Find (x => x.WeaponItemData.itemID.Equals (Weapon_InventoryID [counter])) != null) {
+						if (InventoryDataHandler.Instance.WeaponInventorySlot.Find (x => x.WeaponItemData.itemID.Equals (Weapon_InventoryID [counter])) != null) {
 							++Weapon_InventoryID [counter];
 							++value;
 						}
@@ -132,7 +132,7 @@ public static partial class ServerFunction{
 					{
 						// If the weapon is already in the inventory, its stored ID is incremented
 						// by one before it is sent.
-						if (GameInformation.Instance.Player_WeaponInventory.Find (x => x.WeaponItemData.itemID.Equals (Weapon_InventoryID [counter - 1])) != null) {
+						if (InventoryDataHandler.Instance.WeaponInventorySlot.Find (x => x.WeaponItemData.itemID.Equals (Weapon_InventoryID [counter - 1])) != null) {
 							++Weapon_InventoryID [counter - 1];
 							++value;
 						}
@@ -163,7 +163,7 @@ public static partial class ServerFunction{
 						Armor_InventoryID [counter] = itemID_List [i * 2];
 						++counter;
 					} else {
-						if (GameInformation.Instance.Player_ArmorInventory.Find (x => x.ArmorItemData.itemID.Equals (Armor_InventoryID [counter])) != null) {
+						if (InventoryDataHandler.Instance.ArmorInventorySlot.Find (x => x.ArmorItemData.itemID.Equals (Armor_InventoryID [counter])) != null) {
 							++Armor_InventoryID [counter];
 							++value;
 						}
@@ -182,7 +182,7 @@ public static partial class ServerFunction{
 					++counter;
 
 					{
-						if (GameInformation.Instance.Player_ArmorInventory.Find (x => x.ArmorItemData.itemID.Equals (Armor_InventoryID [counter - 1])) != null) {
+						if (InventoryDataHandler.Instance.ArmorInventorySlot.Find (x => x.ArmorItemData.itemID.Equals (Armor_InventoryID [counter - 1])) != null) {
 							++Armor_InventoryID [counter - 1];
 							++value;
 						}

@@ -87,7 +87,7 @@ public static partial class ServerFunction {
 										myWeapon.requiredExp = NNN["Required_Exp"].AsInt;
 										myWeapon.expGiven = NNN["Exp_Rate"].AsInt;
 										myWeapon.itemPrice = NNN["Sell_Price"].AsInt;
-										EquipmentDataHandlerVer2.Instance.OtherWeaponSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+										(isMyCharacter ? EquipmentDataHandlerVer2.Instance.WeaponSlot : EquipmentDataHandlerVer2.Instance.OtherWeaponSlot).EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 
 										// A grade outside ONESTAR to SIXSTAR leaves itemGrade at
 										// whatever value the slot already held.
@@ -120,22 +120,22 @@ public static partial class ServerFunction {
 											case "SHIRT":
 												Item = myShirt;
 												MyShirtName = NNN["Equipment_Name"].ToString();
-												EquipmentDataHandlerVer2.Instance.OtherShirtSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+												(isMyCharacter ? EquipmentDataHandlerVer2.Instance.ShirtSlot : EquipmentDataHandlerVer2.Instance.OtherShirtSlot).EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 												break;
 											case "PANTS":
 												Item = myPants;
 												MyPantsName = NNN["Equipment_Name"].ToString();
-												EquipmentDataHandlerVer2.Instance.OtherPantsSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+												(isMyCharacter ? EquipmentDataHandlerVer2.Instance.PantsSlot : EquipmentDataHandlerVer2.Instance.OtherPantsSlot).EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 												break;
 											case "GAUNTLET":
 												Item = myGauntlet;
 												MyGauntletName = NNN["Equipment_Name"].ToString();
-												EquipmentDataHandlerVer2.Instance.OtherGauntletSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+												(isMyCharacter ? EquipmentDataHandlerVer2.Instance.GauntletSlot : EquipmentDataHandlerVer2.Instance.OtherGauntletSlot).EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 												break;
 											case "SHOES":
 												Item = myShoes;
 												MyShoesName = NNN["Equipment_Name"].ToString();
-												EquipmentDataHandlerVer2.Instance.OtherShoesSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+												(isMyCharacter ? EquipmentDataHandlerVer2.Instance.ShoesSlot : EquipmentDataHandlerVer2.Instance.OtherShoesSlot).EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 												break;
 										}
 

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using Spine;
 using Spine.Unity;
+using Animation = UnityEngine.Animation;
 
 public class TutorialRewardScreen : ActiveScreen
 {

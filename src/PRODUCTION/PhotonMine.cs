@@ -244,7 +244,7 @@ public class PhotonMine : MonoBehaviour
         // inventory, and that click does not drink it.
         if (islotnumber == 0)
         {
-            if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.PotionSlotStatus == PotionSlot.SlotStatus.UNEQUIPPED)
+            if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.PotionSlotStatus == PotionSlot.SlotStatus.EMPTY)
             {
 
                 SetHPPotion();
@@ -313,7 +313,7 @@ public class PhotonMine : MonoBehaviour
         }
         else if (islotnumber == 1)
         {
-            if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.PotionSlotStatus == PotionSlot.SlotStatus.UNEQUIPPED)
+            if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.PotionSlotStatus == PotionSlot.SlotStatus.EMPTY)
             {
                 SetMPPotion();
             }

@@ -1,0 +1,124 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The back bar shown over the lobby screens (BackPanel): the player's currency and a back button.
+/// The button first lets the top screen handle it (OnBackButtonRun); a screen that does not close
+/// itself there is closed here together with the screens under it, Count screens in all. Closing
+/// the bar hands the HUD back to the screen at the bottom of the history (CloseRun).
+/// </summary>
+public class BackScreen : ActiveScreen
+{
+	public GameObject BackButton;
+
+	[SerializeField]
+	private Text goldValueLabel;
+	[SerializeField]
+	private Text gemValueLabel;
+	[SerializeField]
+	private Text staminaValueLabel;
+
+	/// <summary>
+	/// How many screens one back closes.
+	/// </summary>
+	public int Count = 1;
+
+	/// <summary>
+	/// Set once the tutorial has taken the back button out of its own sorting layer.
+	/// </summary>
+	public bool isChangeOrderLayer;
+
+	public override void Show()
+	{
+		base.Show();
+		InitializePlayerCurrency();
+	}
+
+	public void InitializePlayerCurrency()
+	{
+		goldValueLabel.text = GameInformation.PlayerGold.ToString();
+		gemValueLabel.text = GameInformation.PlayerGem.ToString();
+		staminaValueLabel.text = GameInformation.PlayerStamina.ToString() + "/" + GameInformation.PlayerMaxStamina.ToString();
+	}
+
+	public void OnBackButtonClick()
+	{
+		ActiveScreen top = TopScreen();
+		if (top != null)
+		{
+			top.OnBackButtonRun();
+		}
+
+		// Still up: the top screen left the closing to the bar.
+		if (UIScreenManager.Instance.GetActiveScreen(ScreenName) == this)
+		{
+			Close();
+		}
+	}
+
+	public override void OnBack()
+	{
+		Close();
+	}
+
+	/// <summary>
+	/// Closes the Count screens on top and then the bar itself.
+	/// </summary>
+	public void Close()
+	{
+		int count = Count;
+		for (int i = 0; i < count; i++)
+		{
+			ActiveScreen top = TopScreen();
+			if (top == null)
+			{
+				break;
+			}
+			UIScreenManager.Instance.ForceHide(top.ScreenName);
+		}
+		RunBackButtonMine();
+	}
+
+	/// <summary>
+	/// Closes the bar and lets the screen at the bottom of the history take the HUD back.
+	/// </summary>
+	public void RunBackButtonMine()
+	{
+		Count = 1;
+		UIScreenManager.Instance.ForceHide(ScreenName);
+
+		ActiveScreen bottom = BottomScreen();
+		if (bottom != null)
+		{
+			bottom.CloseRun();
+		}
+	}
+
+	/// <summary>
+	/// The topmost screen that the bar covers for: not the bar, a loading window or the bottom
+	/// screen of the history.
+	/// </summary>
+	private ActiveScreen TopScreen()
+	{
+		ActiveScreen bottom = BottomScreen();
+		foreach (ActiveScreen screen in UIScreenManager.Instance.GetActiveScreenList())
+		{
+			if (screen == null || screen == this || screen == bottom || screen.IsRootScreen || screen.ScreenName.StartsWith("LoadingWindowPanel"))
+			{
+				continue;
+			}
+			return screen;
+		}
+		return null;
+	}
+
+	private ActiveScreen BottomScreen()
+	{
+		int count = UIScreenManager.Instance.ScreenStacks.Count;
+		if (count == 0)
+		{
+			return null;
+		}
+		return UIScreenManager.Instance.GetActiveScreen(UIScreenManager.Instance.ScreenStacks[count - 1]);
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// State of a CustomAI behaviour node.
+/// </summary>
+public enum BehaviorState
+{
+	None,
+	Attack
+}

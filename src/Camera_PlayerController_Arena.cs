@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Camera_PlayerController_Arena : MonoBehaviour
+{
+}

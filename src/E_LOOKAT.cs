@@ -1,0 +1,7 @@
+/// <summary>
+/// Facing of a forest player icon (PhotonNetworkMovement_Forest.LookAt).
+/// </summary>
+public enum E_LOOKAT
+{
+	LEFT
+}

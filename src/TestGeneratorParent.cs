@@ -1,0 +1,19 @@
+/// <summary>
+/// Finds the generator of the scene being played, for code shared by several battle scenes.
+/// </summary>
+public static class TestGeneratorParent
+{
+	public static GeneratorParent GetClass()
+	{
+		GeneratorParent generator = GuildGenerator.guildGenerator;
+		if (generator == null)
+		{
+			generator = BossGenerator.bossGenerator;
+		}
+		if (generator == null)
+		{
+			generator = GeneratorParent.forestGenerator;
+		}
+		return generator;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Log level for DebugLogHandler.
+/// </summary>
+public enum eDebugkind
+{
+	Log,
+	Warning,
+	Error
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of a forest monster (EnemyControlEvent.ForestMonsterType).
+/// </summary>
+public enum eMonsterType
+{
+	None,
+	Normal,
+	Boss,
+	Ignorance
+}

@@ -1,0 +1,123 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+/// <summary>
+/// The loading screen of the LoadingScreen scene (the "Timer" object). It holds the bar, texts and
+/// images; timerLoadingScreenFactory gives it its behaviour (m_pCore), which picks the LoadingFirst
+/// handler of the scene to load and loads it once the bar is full. The object may be kept into the
+/// next scene, whose generator finishes the bar and destroys it.
+/// </summary>
+public class timerLoadingScreen : MonoBehaviour
+{
+	public enum EAccountStatusStage { LOBBY, FOREST }
+
+	/// <summary>
+	/// GameInformation.CurMap for each EAccountStatusStage: the town, or a battle area.
+	/// </summary>
+	public static readonly string[] Stage = { "Lobby", "Battle" };
+
+	/// <summary>
+	/// The key the legacy requests sign their codec with. The source does not hold its value.
+	/// </summary>
+	public static string key_val = string.Empty;
+
+	/// <summary>
+	/// Set for the first lobby load after the character select (or the intro), until the lobby has
+	/// used it.
+	/// </summary>
+	public static bool FromCharSelToLobby;
+
+	/// <summary>
+	/// The sword atlas to load again once the mine has been left.
+	/// </summary>
+	public static string swordName = string.Empty;
+
+	public Image loadingPanel;
+	public Image loadingImage;
+	public Slider loadingSlider;
+	public Text loadingText;
+	public Text loadingTipsMessage;
+	public Text downloadingDescription;
+	public Text loadingTextName;
+	public GameObject staminaTimer;
+	public GameObject playerUi;
+	public GameObject mainCamera;
+	public GameObject forestWorld;
+	public Image BGLoadingImage;
+	public Image Tips;
+	public GameObject Newloading;
+
+	[HideInInspector]
+	public string passcode;
+
+	/// <summary>
+	/// The fake progress of the bar, 0 to 1.
+	/// </summary>
+	[HideInInspector]
+	public float loadingG;
+
+	public timerLoadingScreen_Base m_pCore;
+
+	private void Start()
+	{
+		passcode = key_val;
+
+		if (GameInformation.g_eAccountLoading == GameInformation.EBitAccountLoading.LOAD && GameInformation.ToLobby)
+		{
+			FromCharSelToLobby = true;
+		}
+
+		m_pCore = timerLoadingScreenFactory.Create(this);
+		m_pCore.Init(this);
+	}
+
+	private void Update()
+	{
+		if (m_pCore != null)
+		{
+			m_pCore.Run();
+		}
+	}
+
+	/// <summary>
+	/// Loads the account's character status (guild, guild position and buff, character) once
+	/// after the character select.
+	/// </summary>
+	public IEnumerator AccountCharacterStatus()
+	{
+		if (!ReadOnlyValue.LocalServer)
+		{
+			yield break;
+		}
+
+		string url = "https://game-server.example/DatabasePhp/InsertNewData/renew_LoadPlayerCharacterStatus.php";
+
+		WWWForm form = new WWWForm();
+		form.AddField("uuid", GameInformation.UserUniqueID);
+		WWWUtility web = new WWWUtility();
+		yield return StartCoroutine(web.CreateWWW(url, form, (string EchoData) =>
+		{
+			try
+			{
+				SimpleJSON.JSONNode N = SimpleJSON.JSON.Parse(EchoData);
+				if (N["loadCharacter"]["retCode"].AsInt < 0)
+				{
+					return new System.Exception(web.ErrorString(N["loadCharacter"]["retCode"].AsInt));
+				}
+				GameInformation.GuildMemeberApply = false;
+				if (N["loadCharacter"]["guildName"] != null)
+				{
+					GameInformation.GuildNames = N["loadCharacter"]["guildName"].Value;
+					GameInformation.GuildPoition = N["loadCharacter"]["playerPosition"].AsInt;
+					GameInformation.GuildBuff = N["loadCharacter"]["guildBuffID"].AsInt;
+				}
+				return null;
+			}
+			catch (System.Exception e)
+			{
+				return e;
+			}
+		}, false, true));
+	}
+}

@@ -1,0 +1,231 @@
+// Stand-in for Unity (UnityEngine): Resources, AssetBundle and TextAsset; assets are blank placeholders, prefabs named after a script carry it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		byte[] m_Bytes = new byte[0];
+
+		public TextAsset() { }
+		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+
+		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
+
+		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+		public byte[] bytes { get { return m_Bytes; } }
+		public override string ToString() { return text; }
+	}
+
+	public static class Resources
+	{
+		public static Object Load(string path) { return Assets.Resolve(path, typeof(Object), Assets.s_Resources); }
+		public static Object Load(string path, Type systemTypeInstance) { return Assets.Resolve(path, systemTypeInstance, Assets.s_Resources); }
+		public static T Load<T>(string path) where T : Object { return (T)Assets.Resolve(path, typeof(T), Assets.s_Resources); }
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			AsyncOperation op = new AsyncOperation();
+			op.Complete();
+			return op;
+		}
+	}
+
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
+	}
+
+	// A downloaded or loaded bundle: its assets are made on demand (see Assets.Resolve); it lists no asset names.
+	public class AssetBundle : Object
+	{
+		readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+
+		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { name = "memory" }; }
+		public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
+
+		public static AssetBundle LoadFromFile(string path)
+		{
+			if (!File.Exists(path))
+			{
+				Debug.LogError("Unable to open archive file: " + path);
+				return null;
+			}
+			return new AssetBundle { name = Path.GetFileNameWithoutExtension(path) };
+		}
+
+		public string[] GetAllAssetNames() { return new string[0]; }
+		public Object LoadAsset(string name) { return Assets.Resolve(name, typeof(Object), m_Loaded); }
+		public Object LoadAsset(string name, Type type) { return Assets.Resolve(name, type, m_Loaded); }
+		public T LoadAsset<T>(string name) where T : Object { return (T)Assets.Resolve(name, typeof(T), m_Loaded); }
+		public Object[] LoadAllAssets() { return new Object[0]; }
+		public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { return new T[] { LoadAsset<T>(name) }; }
+		public void Unload(bool unloadAllLoadedObjects) { m_Loaded.Clear(); }
+	}
+
+	internal static class Assets
+	{
+		internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
+		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		static int s_AssemblyCount;
+		static Dictionary<string, string> s_Files;
+
+		internal static void ClearCache() { s_Resources.Clear(); }
+
+		// The asset at a path: a prefab carrying the script that its last part names (X, or XScreen for XPanel),
+		// a shipped text file for a TextAsset, else a blank placeholder of the asked type. Assets are made once a cache.
+		internal static Object Resolve(string path, Type type, Dictionary<string, Object> cache)
+		{
+			if (path == null)
+				return null;
+			string key = type.FullName + ":" + path;
+			Object asset;
+			if (cache.TryGetValue(key, out asset) && asset != null)
+				return asset;
+			string last = path.Replace('\\', '/');
+			last = last.Substring(last.LastIndexOf('/') + 1);
+			if (last.Contains("."))
+				last = last.Substring(0, last.LastIndexOf('.'));
+
+			if (type == typeof(Object) || type == typeof(GameObject))
+			{
+				Type script = PrefabScript(last);
+				if (script == null && type == typeof(Object) && ShippedFile(path) != null)
+					asset = TextFile(path, last);
+				else
+					asset = Prefab(last, script);
+			}
+			else if (type == typeof(TextAsset))
+				asset = TextFile(path, last);
+			else if (typeof(Component).IsAssignableFrom(type))
+				asset = Prefab(last, type).GetComponent(type);
+			else
+				asset = Placeholders.BlankAsset(type, last);
+			cache[key] = asset;
+			return asset;
+		}
+
+		static Type PrefabScript(string name)
+		{
+			Type t = FindType(name, typeof(MonoBehaviour));
+			if (t == null && name.EndsWith("Panel", StringComparison.Ordinal))
+				t = FindType(name.Substring(0, name.Length - 5) + "Screen", typeof(MonoBehaviour));
+			return t;
+		}
+
+		// A prefab asset: a GameObject that is not in any scene (no Update) until it is instantiated.
+		static GameObject Prefab(string name, Type script)
+		{
+			GameObject go = new GameObject(name, true);
+			go.AddComponent<RectTransform>();
+			if (script != null)
+				go.AddComponent(script);
+			return go;
+		}
+
+		static TextAsset TextFile(string path, string name)
+		{
+			string file = ShippedFile(path);
+			TextAsset text = file == null ? new TextAsset() : new TextAsset(File.ReadAllBytes(file));
+			text.name = name;
+			return text;
+		}
+
+		// A file the repo ships for an asset path: same name (any extension) under a folder whose path ends like the asset's.
+		static string ShippedFile(string path)
+		{
+			if (s_Files == null)
+				s_Files = IndexRepoFiles();
+			string wanted = path.Replace('\\', '/').ToLowerInvariant();
+			if (wanted.Contains(".") && wanted.LastIndexOf('.') > wanted.LastIndexOf('/'))
+				wanted = wanted.Substring(0, wanted.LastIndexOf('.'));
+			string best = null;
+			foreach (KeyValuePair<string, string> f in s_Files)
+				if (f.Key == wanted || f.Key.EndsWith("/" + wanted, StringComparison.Ordinal))
+					if (best == null || f.Key.Length < best.Length)
+						best = f.Key;
+			return best == null ? null : s_Files[best];
+		}
+
+		// The repo's data files (not code, build output or git), by lower-case relative path without extension.
+		static Dictionary<string, string> IndexRepoFiles()
+		{
+			Dictionary<string, string> files = new Dictionary<string, string>();
+			string root = RepoRoot();
+			if (root == null)
+				return files;
+			Stack<string> dirs = new Stack<string>();
+			dirs.Push(root);
+			while (dirs.Count > 0)
+			{
+				string dir = dirs.Pop();
+				foreach (string d in Directory.GetDirectories(dir))
+				{
+					string n = Path.GetFileName(d);
+					if (n != "bin" && n != "obj" && !n.StartsWith(".", StringComparison.Ordinal))
+						dirs.Push(d);
+				}
+				foreach (string f in Directory.GetFiles(dir))
+				{
+					string ext = Path.GetExtension(f).ToLowerInvariant();
+					if (ext == ".cs" || ext == ".csproj" || ext == ".slnx" || ext == ".md" || ext == ".meta")
+						continue;
+					string rel = Path.GetRelativePath(root, f).Replace('\\', '/').ToLowerInvariant();
+					rel = rel.Substring(0, rel.Length - ext.Length);
+					if (!files.ContainsKey(rel))
+						files[rel] = f;
+				}
+			}
+			return files;
+		}
+
+		// The repo: the first folder above the program (or the working folder) that holds both src and stubs.
+		static string RepoRoot()
+		{
+			foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			{
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+					if (Directory.Exists(Path.Combine(d.FullName, "src")) && Directory.Exists(Path.Combine(d.FullName, "stubs")))
+						return d.FullName;
+			}
+			return null;
+		}
+
+		// A class of the loaded assemblies by its name, derived from baseType; the game's classes before the stand-ins'.
+		internal static Type FindType(string name, Type baseType)
+		{
+			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+			if (assemblies.Length != s_AssemblyCount)
+			{
+				s_AssemblyCount = assemblies.Length;
+				s_Types.Clear();
+				foreach (Assembly a in assemblies)
+				{
+					if (a.IsDynamic || a == typeof(Object).Assembly || a.GetName().Name.StartsWith("System", StringComparison.Ordinal) || a.GetName().Name.StartsWith("Microsoft", StringComparison.Ordinal))
+						continue;
+					Type[] types;
+					try
+					{
+						types = a.GetTypes();
+					}
+					catch (ReflectionTypeLoadException e)
+					{
+						types = e.Types;
+					}
+					foreach (Type t in types)
+						if (t != null && typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !s_Types.ContainsKey(t.Name))
+							s_Types[t.Name] = t;
+				}
+				foreach (Type t in typeof(Object).Assembly.GetTypes())
+					if (t.IsPublic && typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !s_Types.ContainsKey(t.Name))
+						s_Types[t.Name] = t;
+			}
+			Type found;
+			return s_Types.TryGetValue(name, out found) && baseType.IsAssignableFrom(found) ? found : null;
+		}
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for Unity (UnityEngine): colliders, rigidbodies and the CharacterController as holders of their settings; no physics runs, so nothing collides and no ray hits.
+using System;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+	}
+
+	public class SphereCollider : Collider
+	{
+	}
+
+	// Move carries the object by the motion asked for; with no colliders around it never lands on anything.
+	public class CharacterController : Collider
+	{
+		public Vector3 center { get; set; }
+		public bool isGrounded { get; private set; }
+		public Vector3 velocity { get; private set; }
+
+		public void Move(Vector3 motion)
+		{
+			transform.position = transform.position + motion;
+			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
+		}
+	}
+
+	public class Collider2D : Behaviour
+	{
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+	}
+
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		FreezePositionX = 2, FreezeAll = 126
+	}
+
+	public enum ForceMode { Force = 0, Impulse = 1 }
+
+	public class Rigidbody : Component
+	{
+		public RigidbodyConstraints constraints { get; set; }
+		public bool useGravity { get; set; } = true;
+		public Vector3 velocity { get; set; }
+
+		// Forces would move the body in the physics step, which does not run here.
+		public void AddForce(Vector3 force, ForceMode mode) { }
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject { get; internal set; }
+	}
+
+	public struct RaycastHit2D
+	{
+		public Transform transform { get { return null; } }
+
+		public static implicit operator bool(RaycastHit2D hit) { return false; }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+	}
+
+	public static class Physics2D
+	{
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return new RaycastHit2D(); }
+	}
+}
