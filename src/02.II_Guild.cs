@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System;
 using TMPro;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 { 
@@ -199,7 +201,7 @@ public static partial class ServerFunction
                 {
                     // New slots are added only when the list is shorter than the reply. Slots
                     // beyond the reply's row count are left as they were.
-                    GameObject go = Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "SingupData"));
+                    GameObject go = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "SingupData"));
                     go.transform.SetParent(guildNews.ContentParents[1]);
                     Slot = go.GetComponent<SingupSlot>();
                     guildNews.m_singupSlots.Add(Slot);
@@ -280,7 +282,7 @@ public static partial class ServerFunction
                 else
                 {
                     //새로만들어서 리스트의 +1인덱스에 추가해주기
-                    go = Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "GuildRankingSlot"));
+                    go = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "GuildRankingSlot"));
                     Slot = go.GetComponent<GuildRankingSlot>();
 
                     m_GuildRankingSlots.Add(Slot);
@@ -503,7 +505,7 @@ public static partial class ServerFunction
                 else
                 {
                     //새로만들어서 리스트의 +1인덱스에 추가해주기
-                    go = Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "NewsData"));
+                    go = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "NewsData"));
                     Slot = go.GetComponent<NewsSlot>();
                     newsScreen.m_newsSlots.Add(Slot);
                 }

@@ -4,6 +4,8 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 
 public class AccessoryEvolution : AccessoryParent

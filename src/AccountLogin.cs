@@ -10,6 +10,8 @@ using GooglePlayGames.BasicApi;
 using Firebase.Messaging;
 using Firebase;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class AccountLogin : MonoBehaviour
 {

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Talks to the achievement and tutorial server endpoints and resends stage data after network

@@ -6,6 +6,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Spine.Unity;
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class AchievementsScreen : ActiveScreen {
 

@@ -5,6 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class ArenaGenerator : GeneratorParent {
     // -------------------------- Variable Management --------------------------

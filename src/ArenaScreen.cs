@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Arena hub screen: shows currencies, plays arena music, and routes each battle mode through a

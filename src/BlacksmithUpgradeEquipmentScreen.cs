@@ -9,6 +9,8 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandler
 {	

@@ -9,6 +9,8 @@ using System.Text.RegularExpressions;
 using Spine.Unity;
 using Photon;
 using Spine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class BossGenerator : GeneratorParent
 {

@@ -4,6 +4,8 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class ChaosGateClearScreen : ActiveScreen {
 	

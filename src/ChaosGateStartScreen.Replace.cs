@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -3,6 +3,8 @@ using System.Collections;
 using SocketIO;
 using System.Collections.Generic;
 using System.Linq;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class ChatUI : MonoBehaviour {
     public static string DropGSMessage = "0";

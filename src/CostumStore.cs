@@ -5,6 +5,8 @@ using Spine.Unity;
 using Spine;
 using UnityEngine;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 
 public class CostumStore : MonoBehaviour

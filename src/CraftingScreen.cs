@@ -6,6 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class CraftingScreen : ActiveScreen
 {

@@ -3,6 +3,8 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Collects the name, introduction, join policy and emblem for a new guild and sends them to the

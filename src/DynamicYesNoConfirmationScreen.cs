@@ -59,7 +59,10 @@ public class DynamicYesNoConfirmationScreen : ActiveScreen
 
 	public int ChannelNumber;
 
+	// The gem slots the question is about, set by the caller.
+	[NonSerialized]
 	public GemStoneSlot gemStoneSlot;
+	[NonSerialized]
 	public AddGemStoneSlot addGemStoneSlot;
 
 	/// <summary>
@@ -218,6 +221,16 @@ public class DynamicYesNoConfirmationScreen : ActiveScreen
 		if (IsTutorial)
 		{
 			ResumeTutorial();
+		}
+
+		// The gem questions hid the player model of the equipment screen.
+		if (IsUnlockGemstone || IsRemoveGemstone || (IsUpgradeGemstone && !IsFromAddSelect))
+		{
+			EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
+			if (equipmentScreen != null)
+			{
+				equipmentScreen.ShowPlayer();
+			}
 		}
 
 		Close();

@@ -188,6 +188,9 @@ public class ForestGenerator : GeneratorParent
 	/// </summary>
 	private IEnumerator LoadingScreen()
 	{
+		// Started from Awake; the other scene objects are awake by the next frame.
+		yield return null;
+
 		if (objLoadingScreen != null)
 		{
 			timerLoadingScreen loading = objLoadingScreen.GetComponent<timerLoadingScreen>();

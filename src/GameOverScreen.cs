@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Game-over screen offering a paid revive or a return to town.

@@ -6,6 +6,8 @@ using UnityEngine.UI;
 using System.Text.RegularExpressions;
 using Spine;
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Drives the guild boss scene: map loading, HP and MP regeneration, potion cooldowns and auto-use,

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Util;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class InitializeData
 {

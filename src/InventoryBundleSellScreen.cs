@@ -1,5 +1,227 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
+/// <summary>
+/// Bundle sell and dismantle view over the inventory (a child of the inventory and accessory
+/// fabrication screens, switched on with SetActive). Each time an item's Sell or Dismantle button
+/// opens it, that item is added to the selection; the inventory pages mark the selected items and
+/// the ones this mode cannot take.
+/// </summary>
 public class InventoryBundleSellScreen : ActiveScreen
 {
+	public InventorySystemScreen m_InventorySystemScreen;
+
+	/// <summary>
+	/// Shown by the inventory only while its weapon, armor and accessory tabs are in use.
+	/// </summary>
+	public Button Tab_dismantle_button;
+
+	[SerializeField]
+	private Button tabSellButton;
+
+	[SerializeField]
+	private Text selectedCountLabel;
+
+	[SerializeField]
+	private Text totalPriceLabel;
+
+	[SerializeField]
+	private GameObject resultObject;
+
+	private bool isSell = true;
+	private bool isOpen;
+
+	/// <summary>
+	/// Keys of the selected items ("W" weapon, "A" armor, "C" accessory plus the inventory id).
+	/// </summary>
+	private readonly List<string> selectedKeys = new List<string>();
+	private int totalPrice;
+
+	/// <summary>
+	/// Opens or continues the selection in sell (isSell) or dismantle mode. Changing the mode
+	/// starts a new selection.
+	/// </summary>
+	public void Init(bool isSell)
+	{
+		if (m_InventorySystemScreen == null)
+		{
+			m_InventorySystemScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+		}
+
+		if (!isOpen || this.isSell != isSell)
+		{
+			ClearSelection();
+		}
+		isOpen = true;
+		this.isSell = isSell;
+
+		Tab_dismantle_button.interactable = isSell;
+		tabSellButton.interactable = !isSell;
+		resultObject.SetActive(false);
+
+		if (m_InventorySystemScreen != null)
+		{
+			InventorySlot currentSlot = m_InventorySystemScreen.CurrentSlot;
+			string key = GetKey(currentSlot);
+			if (key != null && CanTake(currentSlot) && !selectedKeys.Contains(key))
+			{
+				selectedKeys.Add(key);
+				totalPrice += GetPrice(currentSlot);
+			}
+
+			ChangeSlotColorForInitTab(m_InventorySystemScreen.InventorySlotList);
+		}
+
+		ShowSelection();
+	}
+
+	public void OnSellTabClick()
+	{
+		SoundManager.Instance.PlaySFX("ButtonTap");
+		Init(true);
+	}
+
+	public void OnDismantleTabClick()
+	{
+		SoundManager.Instance.PlaySFX("ButtonTap");
+		Init(false);
+	}
+
+	/// <summary>
+	/// Marks the slots of the page just drawn: selected items, and items this mode cannot take
+	/// (equipped ones, and anything but weapons and armor when dismantling), are dimmed.
+	/// </summary>
+	public void ChangeSlotColorForInitTab(List<InventorySlot> inventorySlotList)
+	{
+		for (int i = 0; i < inventorySlotList.Count; i++)
+		{
+			InventorySlot slot = inventorySlotList[i];
+			string key = GetKey(slot);
+			if (key == null)
+			{
+				continue;
+			}
+
+			bool isSelected = selectedKeys.Contains(key);
+			slot.BlackOverlaySprite.gameObject.SetActive(isSelected || !CanTake(slot));
+			slot.CancelLabel.gameObject.SetActive(isSelected);
+			if (isSelected)
+			{
+				slot.CancelLabel.text = Localization.Localize("Selected");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Drops the selection and clears the marks it left on the current page.
+	/// </summary>
+	public void UnSelectSlots()
+	{
+		if (m_InventorySystemScreen != null)
+		{
+			List<InventorySlot> inventorySlotList = m_InventorySystemScreen.InventorySlotList;
+			for (int i = 0; i < inventorySlotList.Count; i++)
+			{
+				if (GetKey(inventorySlotList[i]) != null)
+				{
+					inventorySlotList[i].BlackOverlaySprite.gameObject.SetActive(false);
+					inventorySlotList[i].CancelLabel.gameObject.SetActive(false);
+				}
+			}
+		}
+
+		ClearSelection();
+		ShowSelection();
+	}
+
+	/// <summary>
+	/// Hides the result panel; the view is closed after this.
+	/// </summary>
+	public void CloseResult()
+	{
+		resultObject.SetActive(false);
+		isOpen = false;
+	}
+
+	/// <summary>
+	/// The close button hands back to whichever screen opened this view.
+	/// </summary>
+	public void OnCloseButtonClick()
+	{
+		SoundManager.Instance.PlaySFX("ButtonTap");
+
+		AccessoryFabrication accessoryFabrication = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryFabricationPanel") as AccessoryFabrication;
+		if (accessoryFabrication != null)
+		{
+			accessoryFabrication.CloseBundleSellScreen();
+		}
+		else if (m_InventorySystemScreen != null)
+		{
+			m_InventorySystemScreen.CloseBundleSellScreen();
+		}
+	}
+
+	private void ClearSelection()
+	{
+		selectedKeys.Clear();
+		totalPrice = 0;
+	}
+
+	private void ShowSelection()
+	{
+		selectedCountLabel.text = selectedKeys.Count.ToString();
+		totalPriceLabel.text = isSell ? totalPrice.ToString() : string.Empty;
+	}
+
+	private bool CanTake(InventorySlot slot)
+	{
+		if (slot.WeaponItemData != null)
+		{
+			return slot.WeaponItemData.itemStatus != WeaponItem.ItemStatus.EQUIPPED;
+		}
+		if (slot.ArmorItemData != null)
+		{
+			return slot.ArmorItemData.itemStatus != ArmorItem.ItemStatus.EQUIPPED;
+		}
+		if (slot.AccessoryItemData != null)
+		{
+			return isSell && slot.AccessoryItemData.Status != AccessoryItem.ItemStatus.EQUIPPED;
+		}
+		return false;
+	}
+
+	private static string GetKey(InventorySlot slot)
+	{
+		if (slot == null)
+		{
+			return null;
+		}
+		if (slot.WeaponItemData != null && !string.IsNullOrEmpty(slot.WeaponItemData.itemName))
+		{
+			return "W" + slot.WeaponItemData.itemID;
+		}
+		if (slot.ArmorItemData != null && !string.IsNullOrEmpty(slot.ArmorItemData.itemName))
+		{
+			return "A" + slot.ArmorItemData.itemID;
+		}
+		if (slot.AccessoryItemData != null && !string.IsNullOrEmpty(slot.AccessoryItemData.ItemName))
+		{
+			return "C" + slot.AccessoryItemData.InventoryID;
+		}
+		return null;
+	}
+
+	private static int GetPrice(InventorySlot slot)
+	{
+		if (slot.WeaponItemData != null)
+		{
+			return slot.WeaponItemData.itemPrice;
+		}
+		if (slot.ArmorItemData != null)
+		{
+			return slot.ArmorItemData.itemPrice;
+		}
+		return slot.AccessoryItemData.Sell_Price;
+	}
 }

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System;
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static class InventoryDataSave
 {

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.EventSystems;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     /// <summary>

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using SimpleJSON;
 using System;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public partial class ItemDetailWindowScreen : ActiveScreen
 {

@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using System.Linq;
 using System;
 using SocketIO;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class LeaderboardScreen : ActiveScreen
 {

@@ -19,7 +19,7 @@ public class LobbyHUDScreen_Base : MonoBehaviour
 	public bool toCollection;
 	public bool toLoadCompanion;
 
-	public LobbyHUDScreen m_pLobbyHUDScreen;
+	protected LobbyHUDScreen m_pLobbyHUDScreen;
 
 #region accessor
 	public GameObject hudContainer

@@ -9,6 +9,8 @@ using UnityEngine.EventSystems;
 using Photon;
 using System.IO;
 using System;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class LobbyHUDScreen_Normal : LobbyHUDScreen_Base
 {

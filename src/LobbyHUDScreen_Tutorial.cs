@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class LobbyHUDScreen_Tutorial : LobbyHUDScreen_Base {
 

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class MailAnnouncementScreen : ActiveScreen
 {

@@ -6,6 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine;
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class MailScreen : ActiveScreen
 {
@@ -244,7 +246,7 @@ public class MailScreen : ActiveScreen
 		UIScreenManager.Instance.Show("LoadingWindowPanel2", string.Empty, -1);
 
 		WWW Load_Mail_post = new WWW(Load_Mail_URL, Load_Mail_Form);
-		yield return Load_Mail_post.Get();
+		yield return Load_Mail_post.Get;
 
 		if (Load_Mail_post.error != null)
 		{

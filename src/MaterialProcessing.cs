@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using Spine.Unity;
 using Spine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 
 public class MaterialProcessing : ActiveScreen 

@@ -1,4 +1,6 @@
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class Notice_Yes : MonoBehaviour
 {

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction {
     public partial class OLDFriend : Friend_Instance {

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 {

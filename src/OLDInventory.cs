@@ -1,6 +1,8 @@
 ///OldInventory handler
 using UnityEngine;
 using System.Collections;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 {

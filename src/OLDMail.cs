@@ -2,6 +2,8 @@ using SimpleJSON;
 using System;
 using System.Collections;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 {

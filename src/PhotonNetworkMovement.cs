@@ -1,3 +1,166 @@
+using Spine.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Network part of a player character in the lobby: the owner sends its position, facing,
+/// animation and identity (name, ID, class, level); other clients move their copy there and read
+/// the identity when the player is tapped. Trade results from the partner arrive here as RPCs.
+/// </summary>
 public class PhotonNetworkMovement : Photon.MonoBehaviour
 {
+	private const float LERP_SPEED = 10f;
+
+	public string playerName = string.Empty;
+	public int playerID;
+	public int playerGender;
+	public int playerLevel;
+	public int viewID;
+
+	/// <summary>
+	/// Party members who accepted or refused to enter the stage together.
+	/// </summary>
+	public int nConfirmcount;
+	public int nNoCount;
+
+	private SkeletonAnimation character;
+	private Vector3 realPosition;
+	private bool realFlipX;
+	private string realAnimationName = string.Empty;
+
+	private void Awake()
+	{
+		character = transform.GetChild(0).GetComponent<SkeletonAnimation>();
+		realPosition = transform.localPosition;
+	}
+
+	private void Start()
+	{
+		viewID = photonView.viewID;
+		if (IsMine())
+		{
+			SetMyData();
+		}
+		else
+		{
+			// A copy of another player only follows the network.
+			PlayerControllerLobby playerControllerLobby = GetComponentInChildren<PlayerControllerLobby>();
+			if (playerControllerLobby != null)
+			{
+				playerControllerLobby.enabled = false;
+			}
+		}
+	}
+
+	private void Update()
+	{
+		if (IsMine())
+		{
+			SetMyData();
+			return;
+		}
+
+		transform.localPosition = Vector3.Lerp(transform.localPosition, realPosition, Time.deltaTime * LERP_SPEED);
+		character.skeleton.FlipX = realFlipX;
+		if (!string.IsNullOrEmpty(realAnimationName) && character.AnimationName != realAnimationName)
+		{
+			character.state.SetAnimation(0, realAnimationName, true);
+		}
+	}
+
+	private bool IsMine()
+	{
+		return !PhotonNetwork.connected || photonView.isMine;
+	}
+
+	private void SetMyData()
+	{
+		playerName = GameInformation.FinalUsername;
+		playerID = GameInformation.UserIDRandNumber;
+		playerGender = GameInformation.CharacterPlayer;
+		playerLevel = GameInformation.PlayerLevel;
+	}
+
+	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	{
+		if (stream.isWriting)
+		{
+			stream.SendNext(transform.localPosition);
+			stream.SendNext(character.skeleton.FlipX);
+			stream.SendNext(character.AnimationName ?? string.Empty);
+			stream.SendNext(playerName);
+			stream.SendNext(playerID);
+			stream.SendNext(playerGender);
+			stream.SendNext(playerLevel);
+		}
+		else
+		{
+			realPosition = (Vector3)stream.ReceiveNext();
+			realFlipX = (bool)stream.ReceiveNext();
+			realAnimationName = (string)stream.ReceiveNext();
+			playerName = (string)stream.ReceiveNext();
+			playerID = (int)stream.ReceiveNext();
+			playerGender = (int)stream.ReceiveNext();
+			playerLevel = (int)stream.ReceiveNext();
+		}
+	}
+
+	/// <summary>
+	/// Opens the boss raid for the party.
+	/// </summary>
+	public void PartyBossRaidRPC()
+	{
+		UIScreenManager.Instance.Show("BossRaidInfoPanel", "https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/bossraid", GameInformation.bossBundleVersion);
+	}
+
+	/// <summary>
+	/// The trade ended without exchange: the trade screens close and the reason (text or error
+	/// code) is shown.
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeFail(string _strMessage)
+	{
+		TradeListener.tradeState = TradeListener.TradeState.None;
+		ClearTrader();
+
+		UIScreenManager.Instance.AllBack();
+		UIScreenManager.Instance.Show("DynamicErrorPanel");
+		DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+		dynamicErrorScreen.InitializeMessage(_strMessage);
+	}
+
+	/// <summary>
+	/// The partner saved the trade: this player's gold becomes _nGold and the traded inventories
+	/// are loaded again.
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeSuccess(int _nGold)
+	{
+		TradeListener.tradeState = TradeListener.TradeState.None;
+		ClearTrader();
+
+		GameInformation.PlayerGold = _nGold;
+		InventoryDataHandler.Instance.FirstLoadArmor = false;
+		InventoryDataHandler.Instance.FirstLoadItem = false;
+		InventoryDataHandler.Instance.FirstLoadMaterial = false;
+		InventoryDataHandler.Instance.FirstLoadWeapon = false;
+
+		UIScreenManager.Instance.AllBack();
+		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		if (lobbyHUDScreen != null)
+		{
+			lobbyHUDScreen.InitializeHUDLabels();
+		}
+
+		UIScreenManager.Instance.Show("DynamicErrorPanel");
+		DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+		dynamicErrorScreen.InitializeMessage("Trade Successful.");
+	}
+
+	private void ClearTrader()
+	{
+		GameInformation.otherTraderName = string.Empty;
+		GameInformation.otherTraderID = -1;
+		GameInformation.otherTraderViewID = -1;
+		GameInformation.otherTraderGender = -1;
+	}
 }

@@ -103,7 +103,7 @@ public class PhotonNetworkMovement_ArenaLobby : Photon.MonoBehaviour
     [PunRPC]
     public void MatchingAI()
     {
-        ArenaHandler.isUser = true;
+        ArenaHandler.isUser = 1;
 
         ArenaStaticData.m_eTeam = eTeam.Blue;
 

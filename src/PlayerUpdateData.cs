@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using SimpleJSON;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class PlayerUpdateData : MonoBehaviour
 {

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class PlayerVersusPlayer : MonoBehaviour 
 {

@@ -5,6 +5,8 @@ using SimpleJSON;
 
 
 using PRODUCTION;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Sends the player into a gathering area only once the server has confirmed the level, blocks

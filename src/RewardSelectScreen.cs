@@ -1,5 +1,7 @@
 using System.Collections;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// Modal screen where the player picks one of six evolution stones, shown three per page over two

@@ -1,5 +1,7 @@
 using System.Collections;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class SavePlayerStat : MonoBehaviour
 {

@@ -5,6 +5,8 @@ using SimpleJSON;
 using UnityEngine.UI;
 using encode;
 using Firebase.Messaging;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 public static partial class ServerFunction {
 
     public partial class renewGuild : Guild_Instance {

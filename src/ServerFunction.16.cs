@@ -14,6 +14,8 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Firebase;
 using Firebase.Messaging;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 {		

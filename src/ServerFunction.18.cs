@@ -6,6 +6,8 @@ using System.Linq;
 using UnityEngine;
 using static SkillsItem;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 public static partial class ServerFunction
 {
 

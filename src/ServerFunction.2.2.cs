@@ -40,7 +40,7 @@ public static partial class ServerFunction
                     // the gold popup instead of an exception.
                     if (nRetCode < 1)
                     {
-                        if (Equals(nRetCode, (int)WWWUtility.ErrorCode.ExpendItemShortageError))
+                        if (Equals(nRetCode, (int)WWWUtility.eError.GoldLack))
                         {
                             Error.GoldErrorPopup();
                         }

@@ -8,6 +8,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Photon;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction{
     public class renewLogin : Login_Instance{

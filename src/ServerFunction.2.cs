@@ -11,7 +11,7 @@ public static partial class ServerFunction {
 	/// slots or the other-player slots, depending on isMyCharacter. If an action is passed, the raw
 	/// reply goes to it and no slot, atlas or stat is touched.
 	/// </summary>
-	private static IEnumerator renew_EquipmentItemRest(Action<string> action, int randID, int gender, bool isMyCharacter = true ) {
+	public static IEnumerator EquipmentItemRest(Action<string> action, int randID, int gender, bool isMyCharacter = true ) {
 		string passcode = timerLoadingScreen.key_val;
 		// The request code is an MD5 of three values joined in this exact order. Changing the
 		// order or any part changes the hash, so it must stay in step with what the server

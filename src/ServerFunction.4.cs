@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Photon;
 using UnityEngine;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public static partial class ServerFunction
 {

@@ -6,6 +6,8 @@ using UnityEngine.UI;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 public static partial class ServerFunction
 {
     public partial class renewBlackSmith : BlackSmith_Instance

@@ -3,6 +3,8 @@ using System;
 using System.Collections;
 using SimpleJSON;
 using encode;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 public static partial class ServerFunction
 {
     /// <summary>

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 #region  Server Functions 
 

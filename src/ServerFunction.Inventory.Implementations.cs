@@ -302,7 +302,7 @@ public static partial class ServerFunction
 				}
 
 				return null;
-			}, isLoading: false, isDirectData: true));
+			}, false, false));
 		}
 
 		public override IEnumerator LoadInventoryData(int inventoryType)

@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using encode;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 /// 서버 통신을 이용한 데이터 관리 / 또는 서버 에뮬레이터(편집상태) 사용, 유니티 인스펙터의 ReadOnlyValue에서 바꿀수 Local을 바괄수 있다.
@@ -493,7 +495,7 @@ public static partial class ServerFunction
     public static IEnumerator Cancel_Trade(int otherTraderID, int otherTraderGender)
     {
         if (ReadOnlyValue.LocalServer) yield return M.StartCoroutine(renew_Cancel_Trade(otherTraderID, otherTraderGender));
-        else yield return M.StartCoroutine(OLD_Cancel_Trade(otherTraderID, otherTraderGender));
+        else yield return M.StartCoroutine(CancelTradeItem(otherTraderID, otherTraderGender));
     }
 
     static IEnumerator renew_Cancel_Trade(int otherTraderID, int otherTraderGender)
@@ -537,7 +539,7 @@ public static partial class ServerFunction
                 var item_test_result = JSON.Parse(EchoData);
                 int retCode = (int)item_test_result["characterSaveStamina"]["retCode"];
 
-                if (retCode < (int)WWWUtility.NetError.Success)
+                if (retCode < (int)WWWUtility.eError.Success)
                 {
                     return new Exception(web.ErrorString(retCode));
                 }
@@ -613,7 +615,7 @@ public static partial class ServerFunction
             {
                 var item_test_result = JSON.Parse(EchoData);
 
-                if (item_test_result["tutorialEndReward"]["retCode"].AsInt < (int)WWWUtility.NetError.Success)
+                if (item_test_result["tutorialEndReward"]["retCode"].AsInt < (int)WWWUtility.eError.Success)
                 {
                     return new Exception(web.ErrorString(item_test_result["tutorialEndReward"]["retCode"].AsInt));
                 }
@@ -697,7 +699,7 @@ public static partial class ServerFunction
         {
             var item_test_result = JSON.Parse(EchoData);
 
-            if (item_test_result["clearAllTutorial"]["retCode"].AsInt < (int)WWWUtility.NetError.Success)
+            if (item_test_result["clearAllTutorial"]["retCode"].AsInt < (int)WWWUtility.eError.Success)
             {
                 return new Exception(web.ErrorString(item_test_result["clearAllTutorial"]["retCode"].AsInt));
             }
@@ -822,7 +824,7 @@ public static partial class ServerFunction
                 var result = JSON.Parse(EchoData);
                 echo = result;
 
-                if (result["Character_Basic_Info"]["retCode"].AsInt < (int)WWWUtility.NetError.Success)
+                if (result["Character_Basic_Info"]["retCode"].AsInt < (int)WWWUtility.eError.Success)
                 {
                     throw new Exception(web.ErrorString(result["Character_Basic_Info"]["retCode"].AsInt));
                 }
@@ -839,7 +841,7 @@ public static partial class ServerFunction
             }
         }, false, false));
 
-        if (echo == null || echo["Character_Basic_Info"]["retCode"].AsInt < (int)WWWUtility.NetError.Success)
+        if (echo == null || echo["Character_Basic_Info"]["retCode"].AsInt < (int)WWWUtility.eError.Success)
         {
             DebugLogHandler.Log($"캐릭터의 기본정보를 다시 불러옵니다... -{randID} -{gender}");
 
@@ -851,7 +853,7 @@ public static partial class ServerFunction
     /// <summary>
     /// 장비 현황창 for Client.
     /// </summary>
-    public static IEnumerator ServerLoadCompanionEquipmentData(Action<string> action, string otherPlayerPetName = " ", string otherPlayerPetGender = " ", bool otherPlayerPetClicked = true, bool otherPlayerInfoClicked = true)
+    public static IEnumerator ServerLoadCompanionEquipmentData(Action<string> action = null, string otherPlayerPetName = " ", string otherPlayerPetGender = " ", bool otherPlayerPetClicked = true, bool otherPlayerInfoClicked = true)
     {
         if (ReadOnlyValue.LocalServer) yield return M.StartCoroutine(LoadCompanionEquipmentData(action, otherPlayerPetName, otherPlayerPetGender, otherPlayerPetClicked, otherPlayerInfoClicked));
     }

@@ -30,7 +30,7 @@ public static partial class ServerFunction
             WWWForm form = new WWWForm();
             form.AddField("uuid", GameInformation.UserUniqueID);
 
-            yield return M.StartCoroutine(www.CreateWWW(url: url, WWWF: form, retValue: (EchoData) =>
+            yield return M.StartCoroutine(www.CreateWWW(url, form, (EchoData) =>
             {
                 try
                 {
@@ -109,7 +109,7 @@ public static partial class ServerFunction
 
             Debug.Log("Chechk Google");
 
-            yield return StartCoroutine(www.CreateWWW(url: url, WWWF: form, retValue: (EchoData) =>
+            yield return StartCoroutine(www.CreateWWW(url, form, (EchoData) =>
             {
                 try
                 {
@@ -179,7 +179,7 @@ public static partial class ServerFunction
             Debug.Log("데이터 세팅 완료");
             //서버 통신 후 결과값 확인
             WWWUtility www = new WWWUtility();
-            yield return StartCoroutine(www.CreateWWW(url: url, WWWF: form, retValue: (EchoData) =>
+            yield return StartCoroutine(www.CreateWWW(url, form, (EchoData) =>
             {
                 try
                 {
@@ -238,7 +238,7 @@ public static partial class ServerFunction
 
             //서버 통신 후 결과값 확인
             WWWUtility www = new WWWUtility();
-            yield return StartCoroutine(www.CreateWWW(url: url, WWWF: form, retValue: (EchoData) =>
+            yield return StartCoroutine(www.CreateWWW(url, form, (EchoData) =>
             {
                 try
                 {

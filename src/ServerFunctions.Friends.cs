@@ -8,6 +8,8 @@ using System.Collections.Generic;
 
 
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 
 

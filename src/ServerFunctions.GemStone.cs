@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using SimpleJSON;
 
 using encode;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 /// <summary>
 

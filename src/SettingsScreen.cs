@@ -6,6 +6,8 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Firebase.Messaging;
 using PRODUCTION;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class SettingsScreen : ActiveScreen {
     GameObject controller;

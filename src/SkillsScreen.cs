@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using static ServerFunction;
 using UnityEngine;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class SkillsScreen : ActiveScreen
 {

@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class StageClearScreen : ActiveScreen {
 

@@ -6,6 +6,8 @@ using SimpleJSON;
 using UnityEngine.UI;
 using System;
 using System.Linq;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class TeamBattleScreen : ActiveScreen {
 

@@ -5,6 +5,11 @@ public static class TestGeneratorParent
 {
 	public static GeneratorParent GetClass()
 	{
+		if (GameInformation.SceneName.Equals(ArenaStaticData.Arena_Field_Scense))
+		{
+			return ArenaGenerator.arenaGenerator;
+		}
+
 		GeneratorParent generator = GuildGenerator.guildGenerator;
 		if (generator == null)
 		{

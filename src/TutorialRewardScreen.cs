@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using Spine;
 using Spine.Unity;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 using Animation = UnityEngine.Animation;
 
 public class TutorialRewardScreen : ActiveScreen

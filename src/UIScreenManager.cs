@@ -25,6 +25,7 @@ public class UIScreenManager : MonoBehaviour
 	/// <summary>
 	/// Set by the feature loaders of UIScreenManager_Manager: the panel object they created.
 	/// </summary>
+	[NonSerialized]
 	public GameObject go;
 
 	public Dictionary<string, ActiveScreen> loadedScreens = new Dictionary<string, ActiveScreen>();
@@ -339,7 +340,6 @@ public class UIScreenManager : MonoBehaviour
 			DisableInteractable();
 		}
 
-		target.gameObject.SetActive(true);
 		activeScreens.Insert(0, target);
 		screenStacks.Insert(0, screenName);
 
@@ -371,10 +371,6 @@ public class UIScreenManager : MonoBehaviour
 		if (!target.IsRootScreen)
 		{
 			RemoveLoaded(screenName, target);
-		}
-		else if (target != null)
-		{
-			target.gameObject.SetActive(false);
 		}
 	}
 

@@ -8,9 +8,8 @@ public class UpdateDisplayBattleInfo : MonoBehaviour
 
 	void Start ()
     {
-        // Casts the tag string's hash code to StateName, so the enum values must equal those
-        // hashes. String.GetHashCode is not guaranteed to be the same across runtimes.
-        StateName.text = ((StateInfo.StateName)gameObject.tag.GetHashCode()).ToString();
+        // The object's tag names the stat it shows (a StateInfo.StateName).
+        StateName.text = ((StateInfo.StateName)System.Enum.Parse(typeof(StateInfo.StateName), gameObject.tag)).ToString();
 
         // Fills the stat table on first use, before any lookup.
         if (GameInformation.UserStateData.Count.Equals(0))
@@ -18,15 +17,15 @@ public class UpdateDisplayBattleInfo : MonoBehaviour
             GameInformation.SetUserStateValue();
         }
 
-        StatePoint.text = GameInformation.UserStateData[(StateInfo.StateName)gameObject.tag.GetHashCode()].ToString();
+        StatePoint.text = GameInformation.UserStateData[(StateInfo.StateName)System.Enum.Parse(typeof(StateInfo.StateName), gameObject.tag)].ToString();
     }
 	
 	void Update ()
     {
         // Writes the text only when the value changes, which avoids rebuilding the UI every frame.
-        if(StatePoint.text != GameInformation.UserStateData[(StateInfo.StateName)gameObject.tag.GetHashCode()].ToString())
+        if(StatePoint.text != GameInformation.UserStateData[(StateInfo.StateName)System.Enum.Parse(typeof(StateInfo.StateName), gameObject.tag)].ToString())
         {
-            StatePoint.text = GameInformation.UserStateData[(StateInfo.StateName)gameObject.tag.GetHashCode()].ToString();
+            StatePoint.text = GameInformation.UserStateData[(StateInfo.StateName)System.Enum.Parse(typeof(StateInfo.StateName), gameObject.tag)].ToString();
         }
     }
 }

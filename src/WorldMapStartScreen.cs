@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using SimpleJSON;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 /// <summary>
 /// Stage start screen shown from the world map. It fills the loot preview, cost labels, companion,
 /// potion and party slots when shown, and runs the start flow: stamina check on the server, then a

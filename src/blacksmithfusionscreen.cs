@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using System.Security.Cryptography;
 using Spine.Unity;
 using UnityEngine.EventSystems;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 public class BlacksmithFusionScreen : ActiveScreen, IPointerClickHandler {
 

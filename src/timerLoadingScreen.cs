@@ -57,6 +57,7 @@ public class timerLoadingScreen : MonoBehaviour
 	[HideInInspector]
 	public float loadingG;
 
+	[System.NonSerialized]
 	public timerLoadingScreen_Base m_pCore;
 
 	private void Start()

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 namespace AssemblyCSharp
 {

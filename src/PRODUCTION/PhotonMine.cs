@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using SimpleJSON;
 using System;
+using WWW = SendLog.WWW;
+using WWWForm = SendLog.WWWForm;
 
 namespace PRODUCTION
 {

@@ -301,6 +301,12 @@ namespace SendLog
         {
             m_WWWForm = new UnityEngine.WWWForm();
         }
+
+        // Callers hand the logged form on to WWWUtility.CreateWWW, which takes Unity's form.
+        public static implicit operator UnityEngine.WWWForm(WWWForm form)
+        {
+            return form.m_WWWForm;
+        }
         ~WWWForm()
         {
         }

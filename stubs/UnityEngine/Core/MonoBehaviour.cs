@@ -1,6 +1,5 @@
 // Stand-in for Unity (UnityEngine): MonoBehaviour, the base of the game's scripts: coroutines, Invoke and the lifecycle state.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for Unity (UnityEngine): what the deserializer of a scene or prefab would give a new component's serialized fields that nothing set.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;

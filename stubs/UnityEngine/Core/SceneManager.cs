@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine.SceneManagement): scenes built from what EngineHost.RegisterScene registered, loaded at the end of a frame.
+// Stand-in for Unity (UnityEngine): UnityEngine.SceneManagement, scenes built from what EngineHost.RegisterScene registered, loaded at the end of a frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;

@@ -44,8 +44,13 @@ namespace UnityEngine
 		public static Color operator *(Color a, float f) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
 		public static Color operator *(float f, Color a) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
 		public static Color operator /(Color a, float f) { return new Color(a.r / f, a.g / f, a.b / f, a.a / f); }
-		public static bool operator ==(Color a, Color b) { return a.Equals(b); }
-		public static bool operator !=(Color a, Color b) { return !a.Equals(b); }
+		// Nearly equal colors compare equal, as in Unity.
+		public static bool operator ==(Color a, Color b)
+		{
+			Color d = a - b;
+			return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.9999994E-11f;
+		}
+		public static bool operator !=(Color a, Color b) { return !(a == b); }
 
 		public bool Equals(Color other) { return r == other.r && g == other.g && b == other.b && a == other.a; }
 		public override bool Equals(object other) { return other is Color c && Equals(c); }

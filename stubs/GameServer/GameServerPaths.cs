@@ -1,0 +1,576 @@
+// Stand-in for the game's PHP back end: the path table (every path the client calls, its root key and the fields its handler reads) and the stand-in's data.
+namespace GameServerStandIn
+{
+	/// <summary>
+	/// The table PathTable loads. "data" holds what a new character starts with, the bundle versions and the
+	/// (empty) static game data; "fragments" holds answer parts several paths share; "paths" has one entry a
+	/// path after /DatabasePhp/ (see PathEntry for the keys and Request for the template language). The comment
+	/// before an entry names the client handler that reads the answer.
+	/// </summary>
+	static class GameServerPaths
+	{
+		public const string Json = """
+{
+  "data": {
+    // What the server gives a new account: the male (slot 0) and female (slot 1) characters, named after the login's user name.
+    "newCharacters": [
+      { "name": "$req.emailusername", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
+        "str": 0, "int": 0, "vit": 0, "dex": 0, "agi": 0, "critDmg": 0, "hair": 0, "face": 0,
+        "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
+        "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
+        "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
+        "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
+        "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
+        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 },
+      { "name": "={req.emailusername}2", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
+        "str": 0, "int": 0, "vit": 0, "dex": 0, "agi": 0, "critDmg": 0, "hair": 0, "face": 0,
+        "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
+        "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
+        "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
+        "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
+        "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
+        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 }
+    ],
+    // BundleVersions.php: one version a bundle the client names (AssetBundleLoader), all 1; the readers split the list and index none of it.
+    "bundleVersions": [ 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 ],
+    // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
+    "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
+      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
+    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
+    "merchantPotions": [],
+    "merchantTokens": []
+  },
+
+  "fragments": {
+    // renew_Inventory and the saves that hand the root to WeaponSetting/ArmorSetting/AccessorySetting/ItemSetting/MaterialSetting/CostumeSetting.
+    "inventory": {
+      "Inventory": { "retCode": 1 },
+      "Weapon_Inventory": { "retCode": 1, "WeaponInventoryData": { "$each": "$char.weapons" } },
+      "Armor_Inventory": { "retCode": 1, "ArmorInventoryData": { "$each": "$char.armors" } },
+      "Accessory_Inventory": { "retCode": 1, "AccessoryInventoryData": { "$each": "$char.accessories" } },
+      "Item_Inventory": { "retCode": 1, "ItemInventoryData": { "$each": "$char.items" } },
+      "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } },
+      "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
+    },
+    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, all empty.
+    "monsters": { "Monster_Name": [], "Monster_Level": [], "Monster_AttackMIN": [], "Monster_AttackMAX": [], "Monster_HP": [], "Monster_DEF": [],
+      "Monster_CritRate": [], "Monster_CritDamage": [], "Monster_MovementSpeed": [], "Delay1": [], "Delay2": [], "Wave_Info": [], "Etc": [],
+      "MS_TimeScale": [], "ASPD_TimeScale": [], "Postion": [], "Event_Points": [], "Bonus_Exp": [], "Gold": [], "Dia": [], "Last_Wave": [],
+      "Attack1": [], "Attack2": [], "Attack3": [], "Attack4": [], "Monster_Skill": [], "Attack_Frequency1": [], "Attack_Frequency2": [],
+      "Attack_Frequency3": [], "Attack_Frequency4": [], "Skill_Frequency": [], "ToTal_Monster": [] },
+    // The row the renew friend lists read (renewFriend.cs), for a stored character in $it.
+    "friendRow": { "Player_Name": "$it.name", "Player_Level": "$it.level", "Player_ID": "$it.id", "Player_Chargen": "$it.slot",
+      "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 },
+    // A guild member row (ServerFunction.Guild.cs GetGuildPlayerData), for the requesting character.
+    "member": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot", "Guild_PlayerCharacterName": "$char.name",
+      "Guild_Player_Position": 8, "Guild_Attendance_Check": 0, "PlayerStatus": "Online", "Guild_Player_Active_Date": "$now",
+      "Guild_Join_Check": 1, "Guild_Player_Level": "$char.level" }
+  },
+
+  "paths": [
+    // ---------------- login and account ----------------
+    // ServerFunction.2.3.cs renewLogin.IncreaseDualLoginCount
+    { "path": "Login/renew_IncreaseDualLoginCount.php", "open": true, "do": [ { "op": "loginCount" } ],
+      "json": { "IncreaseDualLoginCount": { "retCode": 1, "loginTemp": "$var.loginCount" } } },
+    // ServerFunction.2.3.cs renewLogin.CheckLogin: uuID, GrandSword_Account_ID and encryptionKey read with ToString()/AsInt.
+    { "path": "Login/renew_PlayerLogin.php", "open": true,
+      "do": [ { "op": "login" },
+              { "set": { "acc.emailusername": "$req.emailusername", "acc.acctype": "$req.acctype" } },
+              { "unless": "$has:acc.emailAddress", "set": { "acc.emailAddress": "$req.emailaddress" } } ],
+      "json": { "login": { "retCode": 1, "emailAddress": "$acc.emailAddress", "uuID": "$acc.uuid", "GrandSword_Account_ID": "$acc.id", "encryptionKey": "$acc.encryptionKey" } } },
+    // WWWUtility.UUIDChange, UUIDManager: a new uuid for the account.
+    { "path": "Login/ChangeUUID.php", "do": [ { "op": "newUuid" } ],
+      "json": { "changeUUID": { "retCode": 1, "uuid": "$acc.uuid" } } },
+    // AccountLogin.renew_LoadCharactersData: both characters for the character select.
+    { "path": "Login/Characters_InitData/renew_Equipment.php",
+      "json": { "Equipment": { "retCode": 1,
+        "Login_Character_Style": { "Hair_Style": [ "$acc.chars.0.hair", "$acc.chars.1.hair" ], "Face_Style": [ "$acc.chars.0.face", "$acc.chars.1.face" ] },
+        "Login_StatsAndInfo": { "$each": "$acc.chars", "item": { "Char_GENDER": "$it.slot", "Char_NAME": "$it.name", "Char_STR": "$it.str", "Char_INT": "$it.int",
+          "Char_VIT": "$it.vit", "Char_DEX": "$it.dex", "Char_AGI": "$it.agi", "Char_CRITDMG": "$it.critDmg", "Char_LEVEL": "$it.level" } },
+        "Login_EquippedItems": { "$each": "$acc.chars.*.weapons.*,acc.chars.*.armors.*", "where": { "Status": "EQUIPPED" },
+          "item": { "Character": "$it.Character", "EquipmentType": "$it.EquipmentType", "Equipment_Name": "$it.Equipment_Name",
+            "Attack_Min": "$it.Attack_Min|0", "Attack_Max": "$it.Attack_Max|0", "Defense": "$it.Defense|0" } },
+        "Login_EquippedGemstones": [],
+        "Login_EquippedCostume": [ "$acc.chars.0.costume.0", "$acc.chars.0.costume.1", "$acc.chars.0.costume.2", "$acc.chars.0.costume.3",
+          "$acc.chars.1.costume.0", "$acc.chars.1.costume.1", "$acc.chars.1.costume.2", "$acc.chars.1.costume.3" ] } } },
+    // Character_Button.IFunc_NewChangeCharacter: the chosen slot becomes the account's character.
+    { "path": "InsertNewData/renew_ChangeCharacter.php", "do": [ { "set": { "acc.slot": "$req.ch_no" } } ],
+      "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
+    // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 plays the intro once; guild fields only when in a guild.
+    { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php", "then": [ { "set": { "char.charstat": 0 } } ],
+      "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
+        "guildBuffID": "$char.guildBuff", "chNo": "$char.slot" } } },
+    // LobbyHUDScreen_Normal/_Tutorial.GuildCheck: "status,reward,inGuild,guildName,position".
+    { "path": "InsertNewData/LoadPlayerCharacterStatus.php", "text": "1,0,{has:char.guild},{char.guild},{char.guildPosition}" },
+    // Character_Delete.renew_Delete_Player_Character: the slot starts over as a new, unnamed character.
+    { "path": "DeleteCharacter/renew_DeleteChar.php", "slot": "chargen", "do": [ { "op": "resetCharacter" } ],
+      "json": { "deleteChar": { "retCode": 1, "STR": "$char.str", "INT": "$char.int", "VIT": "$char.vit", "DEX": "$char.dex", "AGI": "$char.agi",
+        "CRIT_DMG": "$char.critDmg", "PlayerLevel": "$char.level", "name": "$char.name" } } },
+    // EmailSender.ErrorSend: logged, the answer is not read.
+    { "path": "Error/GamePlayerErrorStatus.php", "open": true, "do": [ { "op": "log" } ], "text": "0" },
+    // Character_Button.renew_startAnim, ChannelParent.ServerChannelSave: the answer is not read.
+    { "path": "Channel/renew_Update_PlayerChannel.php", "open": true, "text": "0" },
+    // ChannelSelectScreen.ChannelLoad: "channel,players@..."
+    { "path": "Channel/PlayerChannel_Status.php", "text": "1,0" },
+    // Character_Generator.Update_Plyer_Playtime: the answer is not read.
+    { "path": "UpdatePlayerStatus/renew_UpdatePlayerTotalPlayTime.php", "do": [ { "add": { "char.playtime": "$req.addtime" } } ], "text": "yes" },
+    // SettingsScreen, SavePlayerStat, Notice_Yes, PartyListener: the answer is not read.
+    { "path": "UpdatePlayerStatus/renew_UpdatePlayerStatusOffline.php", "do": [ { "set": { "char.online": 0 } } ],
+      "json": { "UpdatePlayerStatusOffline": { "retCode": 1 } } },
+    // ChatUI.SetupConnection, BossRaidInfoScreen.CreateARoom (GET): the answer is not read.
+    { "path": "UpdatePlayerStatus/UpdatePlayerCheckStatusOnline.php", "open": true, "text": "0" },
+    // DailyRewardsScreen.renew_TotalAttendance (ReadOnlyValue.renew_GetTotalAttendanceURL).
+    { "path": "Login/renew_GetTotalAttendance.php", "json": { "GetTotalAttendance": { "retCode": 1, "TotalAttendance": "$char.attendance" } } },
+
+    // ---------------- character state ----------------
+    // PlayerUpdateData.UpdatePlayerInformation: the client sends only which value changed; its handler reads retCode 0 as done.
+    { "path": "UpdatePlayerData/renew_UpdatePlayerInformation.php", "json": { "updatePlayerInfo": { "retCode": 0 } } },
+    // ServerFunction.renew_Character_Basic_Info (no caller reads more than retCode).
+    { "path": "LoadPlayerData_SP/Player_Basic/renew_Character_Basic_Info.php", "other": [ "idnum", "chargen" ],
+      "json": { "Character_Basic_Info": { "retCode": 1, "name": "$subject.name", "level": "$subject.level" } } },
+    // AccountLogin/TutorialRewardScreen/LobbyPlayerScreen.Load_Info_and_Stats: 33 '+' fields.
+    { "path": "LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php",
+      "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+0++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
+    // ServerFunction.2.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
+    { "path": "LoadPlayerData_SP/Player_Equipment/renew_Equipped_Items.php", "other": [ "idnum", "chargen" ],
+      "json": { "Equipped_Items": { "retCode": 1,
+        "EquippedItems": { "$each": "$subject.weapons,subject.armors", "where": { "Status": "EQUIPPED" } },
+        "Character_Style": { "Hair_Style": "$subject.hair", "Face_Style": "$subject.face" },
+        "Equipped_Gemstones": [] } } },
+    // InventoryDataSave.InventorySave: "Item:id,id+ItemStatus:S,S+Type:T,T"; the root then goes to the inventory parsers.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Real_Status.php",
+      "do": [ { "op": "statusData", "ids": "Item", "states": "ItemStatus", "types": "Type", "idField": "InventoryID", "stateField": "Status",
+                "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" } } ],
+      "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
+    // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S".
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
+      "do": [ { "op": "statusData", "ids": "Armor", "states": "ArmorStatus", "list": "costumes", "idField": "ArmorID", "stateField": "Status" } ],
+      "json": { "SavePlayerCostumeItemEquipmentStatus": { "retCode": 1 } } },
+    // ServerFunction.Inventory.Implementations.cs LoadInventoryData (GameInformation.Host + ... + Inventory).
+    { "path": "LoadPlayerData_SP/Player_Inventory/renew_Inventory.php", "json": { "$include": "inventory" } },
+    // ServerFunction.Inventory.Implementations.cs LoadCompanionInventoryData.
+    { "path": "LoadPlayerData_SP/Player_Companion/renew_Companion_Inventory.php",
+      "json": { "Companion_Inventory": { "retCode": 1, "CompanionInventoryData": { "$each": "$char.companions" }, "CompanionAccessoryData": [] } } },
+    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina: the stand-in keeps no stamina rule.
+    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php", "json": { "CharacterUseStamina": { "retCode": 1 } } },
+    // ServerFunction.renew_StartSavePlayerStamina: the stamina the client has.
+    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Save_Character_Stamina.php", "do": [ { "set": { "char.stamina": "$req.amount" } } ],
+      "json": { "characterSaveStamina": { "retCode": 1 } } },
+    // PhotonMine.renew_Use_Player_Potions
+    { "path": "UpdatePlayerData_SP/Player_UsePotions/renew_Use_Potions.php", "json": { "UsePotion": { "retCode": 1 } } },
+    // WorldMapInventoryScreen.renew_UpdatePotionStatus: the two potions taken to the stage.
+    { "path": "WorldMap_/renew_Update_PotionStatus.php", "do": [ { "set": { "char.pot1": "$req.pot1id", "char.pot2": "$req.pot2id" } } ],
+      "json": { "BlessedPotionInfo": { "retCode": 1 } } },
+    // BlessedPotionManager.renew_InitData: no potion running (the V* keys absent read as -1).
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php", "json": { "BlessedPotionInfo": { "retCode": 1 } } },
+    // BlessedPotionManager.renew_StartUsePotion
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php", "json": { "UsePotion": { "retCode": 1 } } },
+    // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend.
+    { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php",
+      "json": { "touchCharacter": { "retCode": 1,
+        "isFriend": { "$each": "$char.friends", "where": { "Player_ID": "$req.other_idnum", "Player_Chargen": "$req.other_chnum" }, "count": true },
+        "AtParty": 0, "AtGuild": 0 } } },
+
+    // ---------------- stage, drops, monsters, level ----------------
+    // ServerFunction.9.cs DropPreview: no drop tables.
+    { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "json": { "dropPreview": { "retCode": 1, "previewData": [] } } },
+    // ServerFunction.9.cs DropZone: nothing dropped; the open slots are the unlocked ones.
+    { "path": "Generate_Items/DropSystem/renew_DropZone.php",
+      "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": 0, "StringClientDisplay": [],
+        "ArmorOpenSlot": "$char.unlock.armor", "WeaponOpenSlot": "$char.unlock.weapon", "CompanionOpenSlot": "$char.unlock.companion", "ItemOpenSlot": "$char.unlock.consumable" } } },
+    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens; no spawn tables.
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php",
+      "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php",
+      "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
+    // ServerFunction.9.cs StageClear: the exp and gold the client sends; no level-up rule (Player_Level stays, so no level-up is shown).
+    { "path": "Achievement/Part2/renew_StageClear_Achievements.php",
+      "do": [ { "set": { "char.exp": "$req.pxp", "char.gold": "$req.pgold", "char.stageAvail": "$req.stageAvail" } } ],
+      "json": { "StageClear": { "retCode": 1, "Player_Level": "$char.level", "Player_Exp": "$char.exp", "Result_Gold": "$char.gold",
+        "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex", "LevelUp_AGI": "$char.agi",
+        "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp", "Player_Skill_Point": "$char.sp" } } },
+    // ServerFunction.9.cs PlayerLevelUP: the level and skill points the client sends; the stats stay as stored.
+    { "path": "UpdatePlayerData_SP/Player_BasicInfo/renew_Player_Levelup.php",
+      "do": [ { "set": { "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
+      "json": { "Levelup_Stats": { "retCode": 1, "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex",
+        "LevelUp_AGI": "$char.agi", "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp" } } },
+    // ServerFunction.9.cs Revive: the gems the character has.
+    { "path": "Revive/renew_Revive.php", "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
+    // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
+    { "path": "Revive/Revive.php", "text": "{char.gem}" },
+    // ServerFunction.8.cs ChaosGateClear: the points the client reached.
+    { "path": "ChaosGate/renew_ChaosGateClear.php", "do": [ { "set": { "char.chaosPoint": "$req.point" } } ],
+      "json": { "chaos_clear": { "retCode": 1, "LuLu": "false", "reward_info": [] } } },
+    // ServerFunction.8.cs ChaosMyRanking / ChaosRanking
+    { "path": "ChaosGate/renew_ChaosGateMyRanking.php",
+      "json": { "chaos_my_ranking": { "retCode": 1, "myRank": { "Player_Name": "$char.name", "Rank": 0, "Point": "$char.chaosPoint|0", "Player_Level": "$char.level" } } } },
+    { "path": "ChaosGate/renew_ChaosGateRanking.php",
+      "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
+        "item": { "Player_Name": "$it.name", "Rank": 0, "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
+    // BossRaidInfoScreen.GetBossInfo ("0@boss+best+reward") and LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
+    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{char.bossBest|0}+{char.bossReward|0}",
+      "cases": [ { "when": "$has:req.bossValue", "text": "{char.bossTrials|0},{char.bossBest|0},{char.bossReward|0}" } ] },
+    // BossGenerator.BossRaidEndBattle: "result,gold".
+    { "path": "BossRaid/BossRaidEndBattle.php", "text": "{req.battleStatus},0" },
+    // BossBattleReadyScreen.QueueReady/QueueStart, GameOverScreen.QueueReady: "1@room" matched (the room named by the player's value).
+    { "path": "BossRaid/BossRaidReadyToMatch.php", "text": "1@{req.uniqueValue}" },
+    { "path": "BossRaid/BossRaidStartToMatch.php", "text": "1@{req.uniqueValue}" },
+
+    // ---------------- static data, story, tutorial, events ----------------
+    // MapGenerator/ArenaGenerator.LoadBundleVersion: a comma list.
+    { "path": "AssetBundles/NewVer3/BundleVersions.php", "open": true, "text": "{data.bundleVersions}" },
+    // GameDictionary.renew_LoadnewALLData
+    { "path": "LoadPlayerData_SP/Game_StaticData/renew_GetGameCompDictionary.php",
+      "json": { "getGameCompDictionary": { "retCode": 1, "gameData": "$data.gameData" } } },
+    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): no story lines.
+    { "path": "StoryBoard/Load_Astra_Story.php", "open": true, "json": { "items": [] } },
+    // StoryGenerator.StoryChechk
+    { "path": "StoryBoard/renew_Check_Story.php", "open": true, "json": { "Check_Story": { "retCode": 1, "Check_Story": [] } } },
+    // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends.
+    { "path": "Tutorial/renew_TutorialEnd_Reward_ver2.php",
+      "do": [ { "set": { "char.tutorial": "$req.tutorialdone", "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
+      "json": { "tutorialEndReward": { "retCode": 1 } } },
+    // ServerFunction.renew_ClearALLTutorial
+    { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorialCleared": 1 } } ],
+      "json": { "clearAllTutorial": { "retCode": 1 } } },
+    // AchievementNotification (GET): the answer is not read.
+    { "path": "Tutorial/Update_TutorialDone.php", "open": true, "text": "0" },
+    // EventServerFunction.Execute: no event rewards; the inventory as held.
+    { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
+
+    // ---------------- achievements ----------------
+    // AchievementsScreen / ServerFunction.3.cs: no achievement tables.
+    { "path": "Achievement/Version3/renew_Character_AchievementList.php",
+      "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": [] } } },
+    // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunctions2.cs (legacy): "0" is no achievements.
+    { "path": "Achievement/Version3/Character_AchievementList.php", "text": "0" },
+    { "path": "Achievement/Version3/renew_Character_ClaimAchievement.php",
+      "json": { "ClaimCharacterAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Exp": "$char.exp", "Sta": "$char.stamina" } } },
+    { "path": "Achievement/renew_Claim_Achievement.php", "json": { "ClaimAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
+    { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
+      "json": { "UpdateCharacterAchievement": { "retCode": 1, "PlayerGold": "$char.gold" } } },
+    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: no fragments given.
+    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php", "json": { "OpenRandomFragReward": { "retCode": 1 } } },
+    // RewardSelectScreen.renew_GetSelectedReward: the stone and count the client chose.
+    { "path": "Achievement/Version3/renew_Character_Claim_SelectFragReward.php",
+      "json": { "OpenSelectFragReward": { "retCode": 1, "Frag": "$req.selstoneid", "FragCount": "$req.selstoncount" } } },
+
+    // ---------------- arena and pvp ----------------
+    // ServerFunctions2.cs ArenaPlayerInfo / ArenaPlayerClear / ArenaRanking / ArenaMyRanking / ArenaRandomAI
+    { "path": "Arena/renew_ArenaPlayerInfo.php",
+      "json": { "arena_playerInfo": { "retCode": 1, "Glory": "$char.arena.glory|0",
+        "PersonBattle_Score": "$char.arena.score1|0", "PersonBattle_Victory": "$char.arena.win1|0", "PersonBattle_Defeat": "$char.arena.lose1|0",
+        "CompanionBattle_Score": "$char.arena.score2|0", "CompanionBattle_Victory": "$char.arena.win2|0", "CompanionBattle_Defeat": "$char.arena.lose2|0",
+        "OtherBattle_Score": "$char.arena.score3|0", "OtherBattle_Victory": "$char.arena.win3|0", "OtherBattle_Defeat": "$char.arena.lose3|0" } } },
+    { "path": "Arena/renew_ArenaPlayerClear.php", "json": { "arenaClear": { "retCode": 1 } } },
+    { "path": "Arena/renew_ArenaRanking.php",
+      "json": { "arena_ranking": { "retCode": 1, "rankingList": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
+        "item": { "Arena_Rank": 0, "Player_CharID": "$it.id", "Player_CharGen": "$it.slot", "Player_Name": "$it.name", "Score": "$it.arena.score1|0" } } } } },
+    { "path": "Arena/renew_ArenaMyRanking.php",
+      "json": { "myRank": { "retCode": 1, "MyRankingList": [ { "Arena_Rank": 0, "Player_CharID": "$char.id", "Player_CharGen": "$char.slot",
+        "Player_Name": "$char.name", "Score": "$char.arena.score1|0" } ] } } },
+    // Opponents are the other players of this run.
+    { "path": "Arena/renew_ArenaRandomAi.php",
+      "json": { "arena_random_ai": { "retCode": 1, "random_ai": { "$each": "$players", "limit": 4,
+        "item": { "Player_ID": "$it.id", "Player_Chargen": "$it.slot", "Player_Name": "$it.name", "PlayerLevel": "$it.level" } } } } },
+    // AiVsAiScreen/TeamBattleScreen/CompanionBrawlScreen: four opponents with their gear and companions, which the stand-in doesn't hold: "err".
+    { "path": "PVP_Opponent_Data/OneVsOne/FourOpponent_1v1.php", "text": "err" },
+    { "path": "PVP_Opponent_Data/TeamBattle/FourOpponent_TeamBattle.php", "text": "err" },
+    { "path": "PVP_Opponent_Data/CompanionVsCompanion/FourOpponent_CompanionVsCompanion.php", "text": "err" },
+    // PVP_Generator.UpdatePlayerReputationPoints: "reputation,class,pvpPoints" as the client sends them.
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
+      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } } ],
+      "text": "{char.reputation},{char.classRank},{char.pvpPoints}" },
+    // ArenaScreen.LoadRank_WithinClass: "no res" (no ranking kept).
+    { "path": "LeaderBoard/PlayerRank_ClassGroup.php", "text": "no res" },
+    // SettingsScreen.GetReward: "0" is no points.
+    { "path": "Leaderboard/Version2/Character_PointsAndReward.php", "text": "0" },
+
+    // ---------------- inventory, blacksmith, crafting ----------------
+    // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
+    { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
+    // ServerFunction.2.2.cs ProcessStrengthen
+    { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
+      "json": { "upgradEquipment": { "retCode": 1 } } },
+    // BlacksmithUpgradeConfirmScreen/BlacksmithUpgradeEquipmentScreen.Upgrade_Equipment_Level: the stats as sent (no upgrade formula).
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
+      "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
+      "cases": [ { "when": "$req.curatkmax", "text": "{req.itemlevel},{req.curatkmin},{req.curatkmax},{req.reqXP}" } ] },
+    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def".
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
+      "text": "{req.curdef}", "cases": [ { "when": "$req.curatkmax", "text": "{req.curatkmin},{req.curatkmax}" } ] },
+    // AccessoryUpgrade / AccessoryEvolution / AccessoryGivingOptions / AccessoryFabrication / MaterialProcessing: no upgrade or crafting rules; gold as held.
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php",
+      "json": { "AccessoryEventualityReinforce": { "retCode": 1, "UpgradeLevel": 0, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryReinforce.php",
+      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": 0, "Exp": 0, "Default_Amount": 0, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
+      "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "", "Accessory_Type": "$req.accessory_type", "ItemID": "$req.targetid",
+        "Rank": 0, "Option_Count": 0, "SubOption_Count": 0, "MainOption_Type": 0, "MainOption_Amount": 0 } } },
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetGivingOptionsAccessories.php",
+      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": 0, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingAccessories.php",
+      "json": { "MakingAccessory": { "retCode": 1, "ItemCount": 0, "ItemName": [], "ItemRank": [],
+        "Material1_Count": "$req.materialcount_1|0", "Material2_Count": "$req.materialcount_2|0", "Material3_Count": "$req.materialcount_3|0",
+        "Material4_Count": "$req.materialcount_4|0", "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php", "text": "0" },
+    // ServerFunction.5.cs GenerateEndProductV2: the item as sent.
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
+      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "", "ReqLevel": "$req.level", "Star": "$req.star", "Stat1": 0, "Stat2": 0 } } },
+    // renewGemston.cs Create_Gemstone
+    { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
+    // ItemDetailWindowScreen.2.cs OpenItemBox: nothing in the box; the materials as held.
+    { "path": "Generate_Items/ItemBox/OpenItemBox.php",
+      "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
+        "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
+    // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: no materials held, so no potion (-52).
+    { "path": "PotionManufacturing/renew_PotionManufacture_GetMatCount.php",
+      "json": { "PotionGetMatCount": { "retCode": 1, "Count_Mat1": 0, "Count_Mat2": 0, "Count_Item1": 0, "Count_Item2": 0 } } },
+    { "path": "PotionManufacturing/renew_PotionManufacture_Manufacturing.php", "json": { "MakePotion": { "retCode": -52 } } },
+    // CraftingScreen.Life_Data / Craft (legacy: "0xData" is no data).
+    { "path": "LoadPlayerData_SP/Life_Fragment/renew_Data2.php",
+      "json": { "data2": { "retCode": 1, "Stone_Purification_SkillLevel": 0, "Total_LifeFragment_Count": 0, "CurrentFrag": 0, "Fragment_Required": 0,
+        "FighterEvoStone_CraftMastery_Level": 0, "MageEvoStone_CraftMastery_Level": 0, "TankEvoStone_CraftMastery_Level": 0,
+        "SupportEvoStone_CraftMastery_Level": 0, "AssassinEvoStone_CraftMastery_Level": 0, "ArcherEvoStone_CraftMastery_Level": 0,
+        "FighterEvoStone_Count": 0, "MageEvoStone_Count": 0, "TankEvoStone_Count": 0, "SupportEvoStone_Count": 0, "AssassinEvoStone_Count": 0,
+        "ArcherEvoStone_Count": 0, "EvoStone_Data": [] } } },
+    { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php", "text": "0xData" },
+    // ProductionBase.renew_RandomMining: Data 0 is nothing found (no resource tables).
+    { "path": "ItemData/renew_GetMiningResourceData.php", "json": { "GetMiningResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
+    { "path": "ItemData/renew_GetGatheringResourceData.php", "json": { "GetGatheringResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
+    // ProductionStart.renew_Levelcheck
+    { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
+    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: no companion tables.
+    { "path": "Collectibles/renew_Companion.php",
+      "json": { "companion": { "retCode": 1, "Pet_Name": "", "Pet_Grade": "", "Value": "", "Navigation": "", "Main": "", "Required": "", "Gemstone": "",
+        "Required_EvoStone_Count": "", "Stage": "", "Pet_type": "" } } },
+    { "path": "Collectibles/CompanionPremium.php", "text": "err" },
+    // StageClearScreen/ChaosGateClearScreen companion exp and level-up (legacy): the stats as sent.
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Update_CompanionExp.php", "text": "0" },
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Calculate_Companion_Levelup.php",
+      "text": "0,{req.petminatk},{req.petmaxatk},{req.pethp},{req.petdef},{req.petcritrate}" },
+    { "path": "UpdatePlayerData_SP/Companion/Pet_Levelup.php", "text": "xps" },
+
+    // ---------------- skills ----------------
+    // renewSkill.cs Skill_Data / ProductionSkill / PassiveSkillLevelUp: no skill tables.
+    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Stats.php", "json": { "SkillsStats": { "retCode": 1, "skillStatus": [] } } },
+    { "path": "LoadPlayerData_SP/Player_Skills/renew_skills_MakeEquipped.php",
+      "json": { "skillMakeEquipped": { "retCode": 1,
+        "Portion_Rebate": { "Portion_Rebate_ID": 0, "Portion_Rebate": 0 }, "Potion_manufacturing": { "Potion_Manufacturing_ID": 0, "Potion_Manufacturing": 0 },
+        "Function_Potion": { "Function_Potion_ID": 0, "Function_Potion": 0 }, "Discount": { "Discount_ID": 0, "Discount": 0 },
+        "Enhancement_Mastery": { "Enhancement_Mastery_ID": 0, "Enhancement_Mastery": 0 }, "Fusion_Mastery": { "Fusion_Mastery_ID": 0, "Fusion_Mastery": 0 },
+        "Mine": { "Mine_ID": 0, "Mine": 0 }, "Get_Gold": { "Get_Gold_ID": 0, "Get_Gold": 0 } } } },
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/PassiveSkills/renew_PassiveStatInfo.php",
+      "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": 0 } } },
+    // ServerFunction.18.cs / SkillsDiscardScreen ProductionSkill (legacy): empty is no production skills.
+    { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
+    // SkillsSlot.Skill_Data (legacy): "0data" is no data.
+    { "path": "LoadPlayerData_SP/Player_Skills/Skills_Stats.php", "text": "0data" },
+    // SkillsScreen.Load_First_Skill_Display / SkillsSlot.Display_Additional_Skill_Info: no skill tables, zeros.
+    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Information_PerTouch.php", "text": "0,0,0,0,0,0,0,0,0,0" },
+    // SkillsScreen.UnEquip_Skill: the eight equipped slots as sent.
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/SavePlayer_Skills_UnEquip.php",
+      "do": [ { "set": { "char.skillSlots": [
+        { "name": "$req.skillnameEquippedslot1", "level": "$req.skillequippedlevelslot1", "slot": 0 },
+        { "name": "$req.skillnameEquippedslot2", "level": "$req.skillequippedlevelslot2", "slot": 1 },
+        { "name": "$req.skillnameEquippedslot3", "level": "$req.skillequippedlevelslot3", "slot": 2 },
+        { "name": "$req.skillnameEquippedslot4", "level": "$req.skillequippedlevelslot4", "slot": 3 },
+        { "name": "$req.skillnameEquippedslot5", "level": "$req.skillequippedlevelslot5", "slot": 4 },
+        { "name": "$req.skillnameEquippedslot6", "level": "$req.skillequippedlevelslot6", "slot": 5 },
+        { "name": "$req.skillnameEquippedslot7", "level": "$req.skillequippedlevelslot7", "slot": 6 },
+        { "name": "$req.skillnameEquippedslot8", "level": "$req.skillequippedlevelslot8", "slot": 7 } ] } } ],
+      "text": "0" },
+    // SkillsScreen.Load_Player_Skills_Equipped (GET): 8 fields a slot (name, level, multipliers, cooldown, mp, effect, slot); "1" is none.
+    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Equipped.php",
+      "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
+
+    // ---------------- mail ----------------
+    // MailScreen.renew_loadMail / ServerFunction.3.2.cs LoadMail
+    { "path": "Mail/renew_Mail_with_MartketItem.php", "json": { "withMarketItem": { "retCode": 1, "mailData": { "$each": "$char.mail" } } } },
+    // renewMail.cs OpenMail
+    { "path": "Mail/renew_Character_OpenMail.php",
+      "do": [ { "update": "char.mail", "match": { "mail_ID": "$req.mail_id" }, "with": { "mail_isRead": 1 } } ],
+      "json": { "openMail": { "retCode": 1 } } },
+    // ServerFunction.3.2.cs DeleteMail reads the root "" (JSON.Parse(text, string.Empty, ...)).
+    { "path": "Mail/renew_Character_RemoveMail.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
+      "json": { "": { "retCode": 1 } } },
+    // renewMail.cs MailReceive: the claimed mail goes; currencies as held.
+    { "path": "Mail/renew_Claim_Mail_Reward.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
+      "json": { "mailReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Sta": "$char.stamina" } } },
+    { "path": "Mail/renew_Claim_Get_AllReward.php", "do": [ { "set": { "char.mail": [] } } ],
+      "json": { "getAllReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
+    // CouponLobbyOptionScreen.CorLoadCoupon: the stand-in knows no coupon, -140 is "wrong coupon number".
+    { "path": "Mail/renew_Input_CouponNumber.php", "json": { "coupon": { "retCode": -140 } } },
+
+    // ---------------- shops ----------------
+    // ItemMallScreen / ServerFunction.15.cs / renew_shop.cs: no item mall catalogue; currencies as held.
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_DataList.php", "json": { "itemMallDateList": { "retCode": 1, "dataList": [] } } },
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
+      "json": { "buyItem": { "retCode": 1, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy_Companion.php",
+      "json": { "buyCompanion": { "retCode": 1, "dispName": "", "dispGrade": "", "Dia": "$char.gem", "name": "", "grade": 0 } } },
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_GetCostumeStats.php", "json": { "getCostumeStats": { "retCode": 1 } } },
+    // ServerFunctionDependence.cs (in-app purchases): no packs; the purchase check and the payment are refused (0).
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php", "json": { "ItemMall_IAP_Pack": { "retCode": 1, "IAP_PackList": {} } } },
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Buy_Check.php", "json": { "IAP_Pack_Check": { "retCode": 0 } } },
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Pay.php", "json": { "ItemMall_IAP_Pack_PossibleBuy": { "retCode": 0 } } },
+    // ServerFunction.15.cs InitializeMerchantData / token list / BuyMaterials / BuyPotions: the goods of data.merchant*; gold as held.
+    { "path": "Merchant/renew_Merchant_ItemList_Consumables.php", "json": { "potions": { "retCode": 1, "potions": "$data.merchantPotions" } } },
+    { "path": "Merchant/renew_Merchant_ItemList_Token.php", "json": { "token": { "retCode": 1, "itemList": "$data.merchantTokens" } } },
+    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Materials.php", "json": { "buyMaterials": { "retCode": 1, "Gold": "$char.gold" } } },
+    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Potions.php", "json": { "buyPotions": { "retCode": 1, "Gold": "$char.gold" } } },
+
+    // ---------------- trade ----------------
+    // LobbyPlayerScreen / TradeInviter / TradeListener: a trade id for the pair.
+    { "path": "Trade/renew_Accept_TradeItems.php", "json": { "acceptTradeItems": { "retCode": 1, "TradeID": "$serial" } } },
+    // ServerFunction.renew_Cancel_Trade: the answer is not read.
+    { "path": "Trade/renew_Cancel_TradeItem.php", "json": { "renew_Cancel_TradeItem": { "retCode": 1 } } },
+    // TradeListener.renew_ProcessTrade: the gold the client holds, less what it gives; the other side gets it.
+    { "path": "Trade/renew_Process_TradeItems.php", "other": [ "sub_idnum", "sub_chargen" ],
+      "do": [ { "set": { "char.gold": "$req.gold|0" } }, { "sub": { "char.gold": "$req.trade_gold|0" } }, { "add": { "other.gold": "$req.trade_gold|0" } } ],
+      "json": { "processTradeItems": { "retCode": 1, "Result": 1, "Main_Gold": "$char.gold", "Sub_Gold": "$other.gold|0" } } },
+
+    // ---------------- friends ----------------
+    // renewFriend.cs: recommended are the other players of this run; a friend request goes to the other player's request list.
+    { "path": "Friends/renew_RecommendedFriends.php",
+      "json": { "recommendedFriend": { "retCode": 1, "recommendedFriendList": { "$each": "$players", "item": { "$include": "friendRow" } } } } },
+    { "path": "Friends/renew_PlayerFriendsList.php", "json": { "friendList": { "retCode": 1, "friendList": { "$each": "$char.friends" } } } },
+    { "path": "Friends/renew_Players_FriendAddList.php", "json": { "addFriendList": { "retCode": 1, "friendList": { "$each": "$char.friendSent" } } } },
+    { "path": "Friends/renew_Players_Players_FriendRequest.php",
+      "json": { "friendRequest": { "retCode": 1, "requestFriendList": { "$each": "$char.friendRequests" } } } },
+    { "path": "Friends/renew_AddFriends.php", "other": [ "friend_idnum", "friend_chargen" ],
+      "do": [ { "push": "char.friendSent", "key": "Player_ID", "item": { "Player_Name": "$req.friendname", "Player_Level": "$other.level|1", "Player_ID": "$req.friend_idnum",
+                  "Player_Chargen": "$req.friend_chargen", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } },
+              { "push": "other.friendRequests", "key": "Player_ID", "item": { "Player_Name": "$char.name", "Player_Level": "$char.level", "Player_ID": "$char.id",
+                  "Player_Chargen": "$char.slot", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } } ],
+      "json": { "addFriend": { "retCode": 1 } } },
+    // ServerFunction.10.cs FriendBlockList
+    { "path": "LoadPlayerData_SP/Blocked_List/renew_BlockList_canUnblock.php",
+      "json": { "blockListCanUnblock": { "retCode": 1, "blockInfo": { "$each": "$char.blocked" } } } },
+    // InitializeData.InitializeFriendsData (legacy): "0" is none, else "count-names-levels-genders-days-hours-minutes" (time since last seen: 0).
+    { "path": "Friends/PlayerFriends.php", "text": "0",
+      "cases": [ { "when": "$has:char.friends", "text": [ "{count:char.friends}-{char.friends.*.Player_Name}-{char.friends.*.Player_Level}-{char.friends.*.Player_Chargen}-",
+        { "$each": "$char.friends", "item": "0", "sep": "," }, "-", { "$each": "$char.friends", "item": "0", "sep": "," }, "-", { "$each": "$char.friends", "item": "0", "sep": "," } ] } ] },
+    { "path": "Friends/Players_FriendRequest.php", "text": "0",
+      "cases": [ { "when": "$has:char.friendRequests", "text": [ "{count:char.friendRequests}-{char.friendRequests.*.Player_Name}-{char.friendRequests.*.Player_Level}-{char.friendRequests.*.Player_Chargen}-",
+        { "$each": "$char.friendRequests", "item": "0", "sep": "," }, "-", { "$each": "$char.friendRequests", "item": "0", "sep": "," }, "-", { "$each": "$char.friendRequests", "item": "0", "sep": "," } ] } ] },
+    { "path": "Friends/RecommendedFriends.php", "text": "0",
+      "cases": [ { "when": "$count:players", "text": [ "{count:players}-{players.name}-{players.level}-{players.slot}-",
+        { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," } ] } ] },
+
+    // ---------------- party ----------------
+    // PartyMemberScreen/PartyMemberDetailScreen.LeaveParty: "1" has left.
+    { "path": "Party/Leave_Party.php", "text": "1" },
+
+    // ---------------- guild ----------------
+    // ServerFunction.Guild.cs CreateGuildPHP: -94 the name is taken, -93 already in a guild; the maker is master (position 10).
+    { "path": "Guild/Management/renew_Make_New_Guild.php",
+      "cases": [ { "when": "$has:guild", "json": { "makeGuild": { "retCode": -94 } } },
+                 { "when": "$has:char.guild", "json": { "makeGuild": { "retCode": -93 } } } ],
+      "do": [ { "set": { "guild": { "Guild_Name": "$req.guild_Name", "Guild_Binary_Data": "$req.binaryData", "Guild_Image_Width": "$req.width",
+                  "Guild_Image_Height": "$req.height", "Guild_Image_Format": "$req.format", "Join_Way": "$req.join_way", "Guild_Introduce": "$req.guild_introduce",
+                  "Guild_Master_Name": "$char.name", "Guild_Gold": 0, "Guild_Score": 0, "Guild_Exp": 0, "Guild_Level": 1, "Guild_Buff_ID": 0,
+                  "Guild_Total_Win": 0, "Guild_Total_Lost": 0, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 0, "Today_Attendance_Player": 0,
+                  "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [] } } },
+              { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 10 } },
+              { "push": "guild.members", "item": { "$include": "member" } },
+              { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Player_Position": 10 } } ],
+      "json": { "makeGuild": { "retCode": 1 } } },
+    // GuildScreenParent/GuildNewsScreen/GuildContentsScreen (raw text parsed again): the guild record.
+    { "path": "Guild/Management/renew_Get_Guild_Information.php",
+      "cases": [ { "unless": "$has:guild", "json": { "getGuildInfo": { "retCode": -1 } } } ],
+      "json": { "getGuildInfo": { "retCode": 1, "guildInformation": { "Guild_Name": "$guild.Guild_Name", "Guild_Binary_Data": "$guild.Guild_Binary_Data",
+        "Guild_Image_Width": "$guild.Guild_Image_Width", "Guild_Image_Height": "$guild.Guild_Image_Height", "Guild_Image_Format": "$guild.Guild_Image_Format",
+        "Guild_Master_Name": "$guild.Guild_Master_Name", "Guild_Gold": "$guild.Guild_Gold", "Guild_Player": "$count:guild.members",
+        "Guild_Score": "$guild.Guild_Score", "Guild_Exp": "$guild.Guild_Exp", "Guild_Total_Win": "$guild.Guild_Total_Win", "Guild_Total_Lost": "$guild.Guild_Total_Lost",
+        "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$guild.Guild_Buff_ID", "Guild_Level": "$guild.Guild_Level",
+        "Join_Way": "$guild.Join_Way", "Yesterday_Attendance_Player": "$guild.Yesterday_Attendance_Player", "Today_Attendance_Player": "$guild.Today_Attendance_Player",
+        "Wars_Status": "$guild.Wars_Status" } } } },
+    { "path": "Guild/Management/renew_Get_Guild_PlayerList.php",
+      "json": { "guildPlayerList": { "retCode": 1, "PlayerList": { "$each": "$guild.members" } } } },
+    { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
+      "json": { "getGuildLimit": { "retCode": 1, "Limit_PlayerLists": { "$each": "$guild.applicants" } } } },
+    // ServerFunction.Guild.cs LoadRankingData / ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run.
+    { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
+      "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
+        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
+        "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
+    { "path": "Guild/Management/renew_Random_Guild_List.php",
+      "json": { "randomGuildList": { "retCode": 1, "randomGuildList": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
+        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way" } } } } },
+    // ServerFunction.Guild.cs JoinGuild: -77 already in a guild, 2 joined (Join_Way 1, free), 3 applied (Join_Way 0).
+    { "path": "Guild/Management/renew_Join_Guild_Player.php",
+      "cases": [ { "when": "$has:char.guild", "json": { "joinGuild": { "retCode": -77 } } },
+                 { "unless": "$has:guild", "json": { "joinGuild": { "retCode": -1 } } },
+                 { "when": "$guild.Join_Way",
+                   "do": [ { "push": "guild.members", "key": "Guild_Player_CharID", "item": { "$include": "member" } },
+                           { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 8 } } ],
+                   "json": { "joinGuild": { "retCode": 2 } } } ],
+      "do": [ { "push": "guild.applicants", "key": "Guild_Player_CharID", "item": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot",
+                "Guild_PlayerCharacterName": "$char.name", "Guild_PlayerLevel": "$char.level" } } ],
+      "json": { "joinGuild": { "retCode": 3 } } },
+    // ServerFunction.Guild.cs Accept_And_Refuse: guild_accept 1 takes the applicant in, else refuses.
+    { "path": "Guild/Management/renew_Join_Limit_Accept_Guild_Player.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
+      "cases": [ { "when": "$has:other.guild", "do": [ { "remove": "guild.applicants", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum" } } ],
+                   "json": { "joinLimitGuild": { "retCode": -77 } } } ],
+      "do": [ { "remove": "guild.applicants", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" } },
+              { "when": "$req.guild_accept", "push": "guild.members", "key": "Guild_Player_CharID", "item": { "Guild_Player_CharID": "$other.id",
+                  "Guild_Player_CharGen": "$other.slot", "Guild_PlayerCharacterName": "$other.name", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
+                  "PlayerStatus": "Online", "Guild_Player_Active_Date": "$now", "Guild_Join_Check": 1, "Guild_Player_Level": "$other.level" } },
+              { "when": "$req.guild_accept", "set": { "other.guild": "$char.guild", "other.guildPosition": 8 } } ],
+      "json": { "joinLimitGuild": { "retCode": 1 } } },
+    // ServerFunction.Guild.cs SetDelegationAndAppointment
+    { "path": "Guild/Management/renew_Change_Guild_Position.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
+      "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" },
+                "with": { "Guild_Player_Position": "$req.guild_Position" } },
+              { "set": { "other.guildPosition": "$req.guild_Position" } } ],
+      "json": { "changeGuildPosition": { "retCode": 1 } } },
+    // ServerFunction.Guild.cs ExitPlayer
+    { "path": "Guild/Management/renew_Forced_Withdrawal_Guild.php", "other": [ "guild_outPlayerIdnum", "guild_outPlayerChargen" ],
+      "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_outPlayerIdnum", "Guild_Player_CharGen": "$req.guild_outPlayerChargen" } },
+              { "set": { "other.guild": "", "other.guildPosition": 0 } } ],
+      "json": { "forcedWithdrawalGuild": { "retCode": 1 } } },
+    // ServerFunction.11.cs GuildLeave
+    { "path": "Guild/Management/renew_Out_Player_Guild.php",
+      "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" } },
+              { "set": { "char.guild": "", "char.guildPosition": 0 } } ],
+      "json": { "outPlayerGuild": { "retCode": 1 } } },
+    // ServerFunction.11.cs OnModifyData (success is 1 on the renew server).
+    { "path": "Guild/Management/Modify_Guild_Information.php",
+      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Binary_Data": "$req.binaryData", "guild.Guild_Image_Width": "$req.width", "guild.Guild_Image_Height": "$req.height",
+                "guild.Guild_Image_Format": "$req.format", "guild.Join_Way": "$req.join_way", "guild.Guild_Introduce": "$req.Guild_Introduce" } } ],
+      "json": { "modifyGuild": { "retCode": 1 } } },
+    // ServerFunction.Guild.cs NewsData
+    { "path": "Guild/Management/renew_Load_New_Guild_Notice.php",
+      "json": { "guildNotice": { "retCode": 1, "arrGuildNoticeLists": { "$each": "$guild.notices" } } } },
+    // ServerFunction.11.cs GuildCompensation
+    { "path": "Guild/Management/renew_Reward_Attendance_Guild.php", "json": { "reward_attendance_guild": { "retCode": 1 } } },
+    // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
+    { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
+      "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
+    // ServerFunction.11.cs LoadFundData / DonatePHP (guild_Gold is the guild's gold before, target_Gold the gift).
+    { "path": "Guild/PublicGold/renew_Get_Guild_Have_Gold.php",
+      "json": { "getGuildHaveGold": { "retCode": 1, "Donate_Gold": "$char.guildDonated|0", "Divide_Gold": "$guild.Divide_Gold|0" } } },
+    { "path": "Guild/PublicGold/renew_Donate_Guild_Gold.php",
+      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold" } },
+              { "when": "$has:guild", "add": { "guild.Guild_Gold": "$req.target_Gold", "char.guildDonated": "$req.target_Gold" } },
+              { "sub": { "char.gold": "$req.target_Gold" } } ],
+      "json": { "donateGuildGold": { "retCode": 1 } } },
+    // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done; guild_Gold is what the guild keeps.
+    { "path": "Guild/PublicGold/Divide_Guild_Gold.php",
+      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } } ], "text": "0" },
+    // renewGuild.cs / ServerFunction.Guild.cs alliances
+    { "path": "Guild/Alliance_Condition/renew_Request_Guild_Alliance.php",
+      "json": { "requestGuildAlliance": { "retCode": 1, "Alliance_info": { "$each": "$guild.alliances" } } } },
+    { "path": "Guild/Alliance_Condition/renew_Join_Guild_Alliance.php",
+      "do": [ { "when": "$has:guild", "push": "guild.alliances", "key": "Alliance_Name", "item": { "Alliance_Name": "$req.other_guild_Name", "Alliance_Rank": 0 } } ],
+      "json": { "joinGuildAlliance": { "retCode": 1 } } },
+    { "path": "Guild/Alliance_Condition/renew_Release_Guild_Alliance.php",
+      "do": [ { "remove": "guild.alliances", "match": { "Alliance_Name": "$req.other_guild_Name" } } ],
+      "json": { "releaseGuildAlliance": { "retCode": 1 } } },
+    { "path": "Guild/Alliance_Condition/renew_Accept_Guild_Alliance.php", "json": { "acceptGuildAlliance": { "retCode": 1 } } }
+  ]
+}
+""";
+	}
+}

@@ -1,0 +1,811 @@
+// Stand-in for the game's PHP back end: runs one table entry for one request (the general save, load and list handlers and the answer templates).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+
+namespace GameServerStandIn
+{
+	/// <summary>
+	/// One request: finds the account and character the fields name (uuid, or idnum + chargen), runs the entry's
+	/// operations (set, push, remove, update, delete and the few named ops) and renders its answer template.
+	///
+	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, guild, it, var, store,
+	/// data; "*" in a path walks every element of a list), "|x" gives a default, a trailing "?" drops the key
+	/// when the value is empty; "$count:..." and "$has:..." count or test a value; "$players", "$guilds", "$now"
+	/// and "$serial" are computed; "=text {expression}" is a text with values put in. An object {"$each": list, "where": {...}, "item": template} maps a list;
+	/// {"$include": name} merges a shared fragment of the table. Text answers put "{expression}" in the text.
+	/// </summary>
+	sealed class Request
+	{
+		static readonly Regex IntText = new Regex(@"^-?\d{1,9}$");
+		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
+		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
+
+		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+		readonly GameStore m_Store;
+		readonly PathTable m_Table;
+		readonly PathEntry m_Entry;
+		readonly Dictionary<string, string> m_Fields;
+		readonly JsonObject m_Vars = new JsonObject();
+		readonly Stack<JsonNode> m_It = new Stack<JsonNode>();
+		JsonObject m_Account;
+		int m_SlotOverride = -1;
+
+		public Request(GameStore store, PathTable table, PathEntry entry, Dictionary<string, string> fields)
+		{
+			m_Store = store;
+			m_Table = table;
+			m_Entry = entry;
+			m_Fields = fields;
+		}
+
+		public string Run()
+		{
+			string uuid;
+			string idnum;
+			if (m_Fields.TryGetValue("uuid", out uuid))
+			{
+				m_Account = m_Store.FindAccount("uuid", uuid);
+			}
+			else if (m_Fields.TryGetValue("idnum", out idnum))
+			{
+				m_Account = m_Store.FindAccount("id", idnum);
+				m_SlotOverride = (int)GameStore.Number(Req("chargen"));
+			}
+			if (m_Entry.Slot != null)
+			{
+				m_SlotOverride = (int)GameStore.Number(Req(m_Entry.Slot));
+			}
+			bool named = m_Fields.ContainsKey("uuid") || m_Fields.ContainsKey("idnum");
+			if (m_Account == null && named && !m_Entry.Open)
+			{
+				// The uuid or account id is unknown to this run: the client reads the code as a failure.
+				return m_Entry.Text != null ? "-1" : new JsonObject { [m_Entry.Root] = new JsonObject { ["retCode"] = -14 } }.ToJsonString();
+			}
+			PathCase chosen = null;
+			foreach (PathCase c in m_Entry.Cases)
+			{
+				if ((c.When == null || Truthy(c.When)) && (c.Unless == null || !Truthy(c.Unless)))
+				{
+					chosen = c;
+					break;
+				}
+			}
+			// A case replaces the entry's operations (none when it has none) and, where it has them, its answer.
+			JsonArray ops = chosen != null ? chosen.Do : m_Entry.Do;
+			JsonArray then = chosen != null ? chosen.Then : m_Entry.Then;
+			JsonNode json = chosen != null && chosen.Json != null ? chosen.Json : m_Entry.Json;
+			JsonNode text = chosen != null && chosen.Text != null ? chosen.Text : m_Entry.Text;
+			RunOps(ops);
+			string answer = text != null ? RenderText(text) : Evaluate(json).ToJsonString(Output);
+			RunOps(then);
+			return answer;
+		}
+
+		/// <summary>True when "$..." gives a value that is not empty, not 0 and not "false".</summary>
+		bool Truthy(string expr)
+		{
+			JsonNode v = Value(expr.Substring(1));
+			string t = Text(v);
+			return !IsEmpty(v) && t != "0" && t != "false";
+		}
+
+		JsonObject Character
+		{
+			get { return GameStore.Character(m_Account, m_SlotOverride >= 0 ? m_SlotOverride : GameStore.Slot(m_Account)); }
+		}
+
+		JsonObject Other
+		{
+			get
+			{
+				if (m_Entry.Other == null)
+				{
+					return null;
+				}
+				return GameStore.Character(m_Store.FindAccount("id", Text(Req(m_Entry.Other[0]))), (int)GameStore.Number(Req(m_Entry.Other[1])));
+			}
+		}
+
+		string GuildName
+		{
+			get
+			{
+				string name = Text(Req("guild_Name"));
+				return name.Length > 0 ? name : Text(Character?["guild"]);
+			}
+		}
+
+		JsonObject Guild
+		{
+			get
+			{
+				string name = GuildName;
+				return name.Length > 0 ? m_Store.Guilds[name] as JsonObject : null;
+			}
+		}
+
+		/// <summary>A request field as a JSON value: a number when it reads as one, else a string; null when absent.</summary>
+		JsonNode Req(string name)
+		{
+			string value;
+			if (!m_Fields.TryGetValue(name, out value))
+			{
+				return null;
+			}
+			if (IntText.IsMatch(value))
+			{
+				return JsonValue.Create(int.Parse(value, CultureInfo.InvariantCulture));
+			}
+			if (FloatText.IsMatch(value))
+			{
+				return JsonValue.Create(double.Parse(value, CultureInfo.InvariantCulture));
+			}
+			return JsonValue.Create(value);
+		}
+
+		static string Text(JsonNode node)
+		{
+			return GameStore.Text(node);
+		}
+
+		static bool IsEmpty(JsonNode node)
+		{
+			return node == null || (node is JsonArray a && a.Count == 0) || (node is JsonValue && Text(node).Length == 0);
+		}
+
+		// ---------------- expressions ----------------
+
+		/// <summary>The nodes an expression names (without "$", "|default" or "?").</summary>
+		List<JsonNode> Resolve(string expr)
+		{
+			List<JsonNode> result = new List<JsonNode>();
+			string[] parts = expr.Split('.');
+			if (parts[0] == "players" || parts[0] == "guilds")
+			{
+				// Lists of the whole run; the rest of the path applies to each element.
+				foreach (JsonNode element in RunList(parts[0]))
+				{
+					AddPath(result, element, parts, 1);
+				}
+				return result;
+			}
+			JsonNode root;
+			switch (parts[0])
+			{
+				case "req":
+					root = parts.Length > 1 ? Req(parts[1]) : null;
+					AddPath(result, root, parts, 2);
+					return result;
+				case "acc": root = m_Account; break;
+				case "char": root = Character; break;
+				case "other": root = Other; break;
+				case "subject": root = Other ?? Character; break;
+				case "guild": root = Guild; break;
+				case "it": root = m_It.Count > 0 ? m_It.Peek() : null; break;
+				case "var": root = m_Vars; break;
+				case "store": root = m_Store.Root; break;
+				case "data": root = m_Table.Data; break;
+				case "now": root = JsonValue.Create(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)); break;
+				case "serial": root = JsonValue.Create(m_Store.NextSerial()); break;
+				default: throw new FormatException("unknown scope in $" + expr);
+			}
+			AddPath(result, root, parts, 1);
+			return result;
+		}
+
+		/// <summary>The named characters of the other accounts, or the guilds.</summary>
+		List<JsonNode> RunList(string name)
+		{
+			List<JsonNode> list = new List<JsonNode>();
+			if (name == "guilds")
+			{
+				foreach (KeyValuePair<string, JsonNode> g in m_Store.Guilds)
+				{
+					list.Add(g.Value);
+				}
+				return list;
+			}
+			foreach (JsonNode account in m_Store.Accounts)
+			{
+				if (account == m_Account)
+				{
+					continue;
+				}
+				foreach (JsonNode c in (JsonArray)account["chars"])
+				{
+					if (Text(c["name"]).Length > 0)
+					{
+						list.Add(c);
+					}
+				}
+			}
+			return list;
+		}
+
+		static void AddPath(List<JsonNode> result, JsonNode node, string[] parts, int i)
+		{
+			if (node == null)
+			{
+				return;
+			}
+			if (i == parts.Length)
+			{
+				result.Add(node);
+				return;
+			}
+			string part = parts[i];
+			if (part == "*")
+			{
+				if (node is JsonArray array)
+				{
+					foreach (JsonNode child in array)
+					{
+						AddPath(result, child, parts, i + 1);
+					}
+				}
+				return;
+			}
+			int index;
+			if (node is JsonArray list && int.TryParse(part, out index))
+			{
+				AddPath(result, index >= 0 && index < list.Count ? list[index] : null, parts, i + 1);
+			}
+			else if (node is JsonObject obj)
+			{
+				AddPath(result, obj[part], parts, i + 1);
+			}
+		}
+
+		/// <summary>The value of "$..." text (the "$" already removed): a copy, safe to put in an answer.</summary>
+		JsonNode Value(string expr)
+		{
+			JsonNode fallback = null;
+			int bar = expr.IndexOf('|');
+			if (bar >= 0)
+			{
+				fallback = Literal(expr.Substring(bar + 1));
+				expr = expr.Substring(0, bar);
+			}
+			JsonNode value;
+			if (expr.StartsWith("count:", StringComparison.Ordinal))
+			{
+				value = Sequence(expr.Substring(6)).Count;
+			}
+			else if (expr.StartsWith("has:", StringComparison.Ordinal))
+			{
+				value = IsEmpty(Value(expr.Substring(4))) ? 0 : 1;
+			}
+			else
+			{
+				List<JsonNode> nodes = Resolve(expr);
+				if (expr.Contains("*") || expr.StartsWith("players", StringComparison.Ordinal) || expr.StartsWith("guilds", StringComparison.Ordinal))
+				{
+					JsonArray array = new JsonArray();
+					foreach (JsonNode n in nodes)
+					{
+						array.Add(n?.DeepClone());
+					}
+					value = array;
+				}
+				else
+				{
+					value = nodes.Count > 0 ? nodes[0]?.DeepClone() : null;
+				}
+			}
+			return value == null || (fallback != null && value is JsonValue && Text(value).Length == 0) ? fallback : value;
+		}
+
+		/// <summary>The elements of a list expression.</summary>
+		List<JsonNode> Sequence(string expr)
+		{
+			if (expr.Contains(","))
+			{
+				// "a,b": the elements of both lists.
+				List<JsonNode> all = new List<JsonNode>();
+				foreach (string part in expr.Split(','))
+				{
+					all.AddRange(Sequence(part));
+				}
+				return all;
+			}
+			List<JsonNode> nodes = Resolve(expr);
+			if (nodes.Count == 1 && nodes[0] is JsonArray array && !expr.Contains("*") && !expr.StartsWith("players", StringComparison.Ordinal))
+			{
+				return new List<JsonNode>(array);
+			}
+			return nodes;
+		}
+
+		static JsonNode Literal(string text)
+		{
+			if (IntText.IsMatch(text))
+			{
+				return JsonValue.Create(int.Parse(text, CultureInfo.InvariantCulture));
+			}
+			if (FloatText.IsMatch(text))
+			{
+				return JsonValue.Create(double.Parse(text, CultureInfo.InvariantCulture));
+			}
+			return JsonValue.Create(text);
+		}
+
+		// ---------------- templates ----------------
+
+		/// <summary>Evaluates a template: literals copied, "$..." strings read, $each and $include expanded.</summary>
+		JsonNode Evaluate(JsonNode template)
+		{
+			if (template == null)
+			{
+				return null;
+			}
+			if (template is JsonValue value)
+			{
+				string s;
+				if (value.TryGetValue(out s) && s.StartsWith("$", StringComparison.Ordinal))
+				{
+					return Value(s.Substring(1).TrimEnd('?'));
+				}
+				if (s != null && s.StartsWith("=", StringComparison.Ordinal))
+				{
+					return JsonValue.Create(Render(s.Substring(1)));
+				}
+				return template.DeepClone();
+			}
+			if (template is JsonArray array)
+			{
+				JsonArray result = new JsonArray();
+				foreach (JsonNode child in array)
+				{
+					result.Add(Evaluate(child));
+				}
+				return result;
+			}
+			JsonObject obj = (JsonObject)template;
+			if (obj["$each"] != null)
+			{
+				return Each(obj);
+			}
+			JsonObject output = new JsonObject();
+			foreach (KeyValuePair<string, JsonNode> pair in obj)
+			{
+				if (pair.Key == "$include")
+				{
+					JsonObject fragment = (JsonObject)Evaluate(m_Table.Fragment(Text(pair.Value)));
+					foreach (KeyValuePair<string, JsonNode> part in fragment)
+					{
+						output[part.Key] = part.Value?.DeepClone();
+					}
+					continue;
+				}
+				JsonNode v = Evaluate(pair.Value);
+				string raw;
+				if (pair.Value is JsonValue rawValue && rawValue.TryGetValue(out raw) && raw.StartsWith("$", StringComparison.Ordinal) && raw.EndsWith("?", StringComparison.Ordinal) && IsEmpty(v))
+				{
+					continue;
+				}
+				output[pair.Key] = v;
+			}
+			return output;
+		}
+
+		JsonNode Each(JsonObject spec)
+		{
+			JsonArray result = new JsonArray();
+			JsonObject where = spec["where"] as JsonObject;
+			JsonObject unless = spec["unless"] as JsonObject;
+			int limit = spec["limit"] != null ? (int)GameStore.Number(spec["limit"]) : int.MaxValue;
+			foreach (JsonNode element in Sequence(Text(spec["$each"]).Substring(1)))
+			{
+				if (result.Count >= limit)
+				{
+					break;
+				}
+				m_It.Push(element);
+				try
+				{
+					if ((where != null && !Matches(element, where)) || (unless != null && Matches(element, unless)))
+					{
+						continue;
+					}
+					result.Add(spec["item"] != null ? Evaluate(spec["item"]) : element?.DeepClone());
+				}
+				finally
+				{
+					m_It.Pop();
+				}
+			}
+			return spec["count"] != null ? JsonValue.Create(result.Count) : result;
+		}
+
+		bool Matches(JsonNode element, JsonObject match)
+		{
+			foreach (KeyValuePair<string, JsonNode> pair in match)
+			{
+				if (Text(element?[pair.Key]) != Text(Evaluate(pair.Value)))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// A text answer: a string, a list of parts joined, or {"$each": list, "item": text, "sep": "", "empty": text}
+		/// (the items joined, or "empty" when the list has none).
+		/// </summary>
+		string RenderText(JsonNode template)
+		{
+			if (template is JsonArray parts)
+			{
+				StringBuilder joined = new StringBuilder();
+				foreach (JsonNode part in parts)
+				{
+					joined.Append(RenderText(part));
+				}
+				return joined.ToString();
+			}
+			if (template is JsonObject spec)
+			{
+				List<string> items = new List<string>();
+				foreach (JsonNode element in Sequence(Text(spec["$each"]).Substring(1)))
+				{
+					m_It.Push(element);
+					try
+					{
+						if (spec["unless"] is JsonObject unless && Matches(element, unless))
+						{
+							continue;
+						}
+						items.Add(RenderText(spec["item"]));
+					}
+					finally
+					{
+						m_It.Pop();
+					}
+				}
+				return items.Count == 0 && spec["empty"] != null ? Text(spec["empty"]) : string.Join(Text(spec["sep"]), items);
+			}
+			return Render(Text(template));
+		}
+
+		/// <summary>A text with each {expression} replaced by its value (a list joined with commas).</summary>
+		string Render(string text)
+		{
+			return Placeholder.Replace(text, m =>
+			{
+				JsonNode v = Value(m.Groups[1].Value);
+				if (v is JsonArray array)
+				{
+					List<string> items = new List<string>();
+					foreach (JsonNode n in array)
+					{
+						items.Add(Text(n));
+					}
+					return string.Join(",", items);
+				}
+				return Text(v);
+			});
+		}
+
+		// ---------------- operations ----------------
+
+		void RunOps(JsonArray ops)
+		{
+			if (ops == null)
+			{
+				return;
+			}
+			foreach (JsonNode node in ops)
+			{
+				JsonObject op = (JsonObject)node;
+				if ((op["when"] != null && !Truthy(Text(op["when"]))) || (op["unless"] != null && Truthy(Text(op["unless"]))))
+				{
+					continue;
+				}
+				if (op["set"] is JsonObject sets)
+				{
+					foreach (KeyValuePair<string, JsonNode> pair in sets)
+					{
+						Assign(pair.Key, Evaluate(pair.Value));
+					}
+				}
+				foreach (string sign in new[] { "add", "sub" })
+				{
+					if (op[sign] is JsonObject sums)
+					{
+						foreach (KeyValuePair<string, JsonNode> pair in sums)
+						{
+							double amount = GameStore.Number(Evaluate(pair.Value)) * (sign == "sub" ? -1 : 1);
+							double total = GameStore.Number(Value(pair.Key)) + amount;
+							Assign(pair.Key, total == Math.Floor(total) && Math.Abs(total) < int.MaxValue ? JsonValue.Create((int)total) : JsonValue.Create(total));
+						}
+					}
+				}
+				if (op["push"] != null)
+				{
+					JsonArray list = List(Text(op["push"]), true);
+					if (list != null)
+					{
+						JsonNode item = Evaluate(op["item"]);
+						string key = Text(op["key"]);
+						if (key.Length > 0)
+						{
+							RemoveWhere(list, new JsonObject { [key] = item?[key]?.DeepClone() });
+						}
+						list.Add(item);
+					}
+				}
+				if (op["remove"] != null)
+				{
+					JsonArray list = List(Text(op["remove"]), false);
+					if (list != null)
+					{
+						RemoveWhere(list, (JsonObject)op["match"]);
+					}
+				}
+				if (op["update"] != null)
+				{
+					JsonArray list = List(Text(op["update"]), false);
+					if (list != null)
+					{
+						foreach (JsonNode element in list)
+						{
+							m_It.Push(element);
+							try
+							{
+								if (Matches(element, (JsonObject)op["match"]))
+								{
+									foreach (KeyValuePair<string, JsonNode> pair in (JsonObject)op["with"])
+									{
+										element[pair.Key] = Evaluate(pair.Value);
+									}
+								}
+							}
+							finally
+							{
+								m_It.Pop();
+							}
+						}
+					}
+				}
+				if (op["delete"] != null)
+				{
+					Delete(Text(op["delete"]));
+				}
+				if (op["op"] != null)
+				{
+					Named(Text(op["op"]), op);
+				}
+			}
+		}
+
+		void RemoveWhere(JsonArray list, JsonObject match)
+		{
+			for (int i = list.Count - 1; i >= 0; i--)
+			{
+				m_It.Push(list[i]);
+				bool hit;
+				try
+				{
+					hit = Matches(list[i], match);
+				}
+				finally
+				{
+					m_It.Pop();
+				}
+				if (hit)
+				{
+					list.RemoveAt(i);
+				}
+			}
+		}
+
+		/// <summary>The object a target path starts from: acc, char, other, var, or the guild the request names.</summary>
+		JsonObject TargetRoot(string scope)
+		{
+			switch (scope)
+			{
+				case "acc": return m_Account;
+				case "char": return Character;
+				case "other": return Other;
+				case "var": return m_Vars;
+				case "guild": return Guild;
+				default: throw new FormatException("unknown target scope " + scope);
+			}
+		}
+
+		void Assign(string target, JsonNode value)
+		{
+			if (target == "guild")
+			{
+				// The whole guild record, kept under the name the request gives.
+				if (GuildName.Length > 0)
+				{
+					m_Store.Guilds[GuildName] = value;
+				}
+				return;
+			}
+			string[] parts = target.Split('.');
+			JsonObject node = TargetRoot(parts[0]);
+			for (int i = 1; node != null && i < parts.Length - 1; i++)
+			{
+				if (!(node[parts[i]] is JsonObject child))
+				{
+					child = new JsonObject();
+					node[parts[i]] = child;
+				}
+				node = child;
+			}
+			if (node != null)
+			{
+				node[parts[parts.Length - 1]] = value;
+			}
+		}
+
+		JsonArray List(string target, bool create)
+		{
+			string[] parts = target.Split('.');
+			JsonObject node = TargetRoot(parts[0]);
+			for (int i = 1; node != null && i < parts.Length - 1; i++)
+			{
+				node = node[parts[i]] as JsonObject;
+			}
+			if (node == null)
+			{
+				return null;
+			}
+			string last = parts[parts.Length - 1];
+			if (!(node[last] is JsonArray list) && create)
+			{
+				list = new JsonArray();
+				node[last] = list;
+			}
+			return node[last] as JsonArray;
+		}
+
+		void Delete(string target)
+		{
+			if (target == "guild")
+			{
+				m_Store.Guilds.Remove(GuildName);
+				return;
+			}
+			string[] parts = target.Split('.');
+			JsonObject node = TargetRoot(parts[0]);
+			for (int i = 1; node != null && i < parts.Length - 1; i++)
+			{
+				node = node[parts[i]] as JsonObject;
+			}
+			node?.Remove(parts[parts.Length - 1]);
+		}
+
+		// ---------------- named operations ----------------
+
+		void Named(string name, JsonObject op)
+		{
+			switch (name)
+			{
+				case "loginCount":
+				{
+					// Counted by login id: this request comes before the account exists.
+					string id = Text(Req("emailid"));
+					int count = (int)GameStore.Number(m_Store.Logins[id]) + 1;
+					m_Store.Logins[id] = count;
+					m_Vars["loginCount"] = count;
+					break;
+				}
+				case "login":
+				{
+					string id = Text(Req("emailid"));
+					m_Account = m_Store.FindAccount("emailid", id);
+					if (m_Account == null)
+					{
+						m_Account = m_Store.NewAccount(id);
+						JsonArray chars = (JsonArray)m_Account["chars"];
+						JsonArray templates = (JsonArray)m_Table.Data["newCharacters"];
+						for (int slot = 0; slot < templates.Count; slot++)
+						{
+							JsonObject character = (JsonObject)Evaluate(templates[slot]);
+							character["id"] = m_Account["id"]?.DeepClone();
+							character["slot"] = slot;
+							chars.Add(character);
+						}
+					}
+					break;
+				}
+				case "log":
+				{
+					List<string> parts = new List<string>();
+					foreach (KeyValuePair<string, string> f in m_Fields)
+					{
+						parts.Add(f.Key + "=" + f.Value);
+					}
+					Console.WriteLine("[GameServer] " + m_Entry.Path + ": " + string.Join(" | ", parts));
+					break;
+				}
+				case "resetCharacter":
+				{
+					// The character in the slot becomes a new one without a name.
+					JsonObject character = Character;
+					if (character != null)
+					{
+						int slot = (int)GameStore.Number(character["slot"]);
+						JsonObject fresh = (JsonObject)Evaluate(((JsonArray)m_Table.Data["newCharacters"])[slot]);
+						fresh["name"] = string.Empty;
+						fresh["id"] = m_Account["id"]?.DeepClone();
+						fresh["slot"] = slot;
+						((JsonArray)m_Account["chars"])[slot] = fresh;
+					}
+					break;
+				}
+				case "newUuid":
+					if (m_Account != null)
+					{
+						m_Account["uuid"] = m_Store.NewUuid();
+					}
+					break;
+				case "statusData":
+					StatusData(op);
+					break;
+				default:
+					throw new FormatException("unknown op " + name);
+			}
+		}
+
+		/// <summary>
+		/// Applies an equip-state save: req.data holds "Key:v1,v2+Key2:w1,w2..." columns; for each row the item whose
+		/// id field equals the "ids" column, in the list the "type" column names (or the one list), takes the
+		/// "status" column as its state.
+		/// </summary>
+		void StatusData(JsonObject op)
+		{
+			Dictionary<string, string[]> columns = new Dictionary<string, string[]>();
+			foreach (string part in Text(Req("data")).Split('+'))
+			{
+				int colon = part.IndexOf(':');
+				if (colon > 0)
+				{
+					columns[part.Substring(0, colon)] = part.Substring(colon + 1).Split(',');
+				}
+			}
+			string[] ids;
+			string[] states;
+			string[] types;
+			if (!columns.TryGetValue(Text(op["ids"]), out ids) || !columns.TryGetValue(Text(op["states"]), out states))
+			{
+				return;
+			}
+			columns.TryGetValue(Text(op["types"]), out types);
+			JsonObject lists = op["lists"] as JsonObject;
+			string idField = Text(op["idField"]);
+			string stateField = Text(op["stateField"]);
+			for (int i = 0; i < ids.Length && i < states.Length; i++)
+			{
+				string listName = types != null && i < types.Length && lists != null ? Text(lists[types[i]]) : Text(op["list"]);
+				if (listName.Length == 0 || ids[i] == "0")
+				{
+					continue;
+				}
+				JsonArray list = List("char." + listName, false);
+				if (list == null)
+				{
+					continue;
+				}
+				foreach (JsonNode item in list)
+				{
+					if (Text(item?[idField]) == ids[i])
+					{
+						item[stateField] = states[i];
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,88 @@
+// Stand-in for the Google Play Games plugin: sign-in is never available here, so Authenticate answers false (not signed in).
+using System;
+
+namespace GooglePlayGames.BasicApi
+{
+	public class PlayGamesClientConfiguration
+	{
+		PlayGamesClientConfiguration()
+		{
+		}
+
+		public class Builder
+		{
+			public Builder RequestEmail()
+			{
+				return this;
+			}
+
+			public PlayGamesClientConfiguration Build()
+			{
+				return new PlayGamesClientConfiguration();
+			}
+		}
+	}
+}
+
+namespace GooglePlayGames
+{
+	using GooglePlayGames.BasicApi;
+
+	public class PlayGamesLocalUser
+	{
+		internal PlayGamesLocalUser()
+		{
+		}
+
+		public string userName { get { return ""; } }
+		public string id { get { return ""; } }
+		public string Email { get { return ""; } }
+		public bool authenticated { get { return false; } }
+
+		// There is no Google account to sign in with.
+		public void Authenticate(Action<bool> callback)
+		{
+			callback(false);
+		}
+	}
+
+	public class PlayGamesPlatform
+	{
+		static PlayGamesPlatform s_Instance;
+
+		readonly PlayGamesLocalUser m_LocalUser = new PlayGamesLocalUser();
+
+		PlayGamesPlatform()
+		{
+		}
+
+		public static bool DebugLogEnabled { get; set; }
+
+		public static PlayGamesPlatform Instance
+		{
+			get
+			{
+				if (s_Instance == null)
+					s_Instance = new PlayGamesPlatform();
+				return s_Instance;
+			}
+		}
+
+		public PlayGamesLocalUser localUser { get { return m_LocalUser; } }
+
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+		{
+			s_Instance = new PlayGamesPlatform();
+		}
+
+		// Makes this the platform behind UnityEngine.Social.
+		public static PlayGamesPlatform Activate()
+		{
+			return Instance;
+		}
+
+		public void SignOut()
+		{
+		}
+	}
+}
