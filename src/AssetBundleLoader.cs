@@ -96,6 +96,24 @@ public class AssetBundleLoader
 	public const string StageMapURL = "https://cdn.example/DatabasePhp/AssetBundles/NewVer3/stagemapbundle";
 	public const string StageMonsterURL = "https://cdn.example/DatabasePhp/AssetBundles/NewVer3/stagemonsterbundle";
 	public const string ComicURL = "https://cdn.example/DatabasePhp/AssetBundles/NewVer3/comicbundle";
+
+	// The same bundles under the names other callers use.
+	public const string maleArmorItemBundleURL = malearmoritemBundleURL;
+	public const string stageBossBundleLink = StageBossURL;
+	public const string introBundleLink = IntroSceneURL;
+	public const string audioSFXBundleLink = audioSFXBundleURL;
+	public const string textBundleLink = textBundleURL;
+	public const string uiPrefabBundleLink = uiPrefabBundleURL;
+	public const string animationPrefabBundleLink = animationPrefabBundleURL;
+	public const string MASTER_INNERBACKGROUND_URL = innerBackgroundBundleURL;
+	public const string MASTER_WEAPON_URL = weaponBundleURL;
+	public const string MASTER_ARMOR_ITEM_MALE_URL = malearmoritemBundleURL;
+	public const string MASTER_ARMOR_ITEM_FEMALE_URL = femaleArmorItemBundleURL;
+	public const string MASTER_MATERIAL_URL = materialBundleURL;
+	/// <summary>
+	/// The back end's page folder; page paths are appended to it.
+	/// </summary>
+	public const string MASTER_PHP = ServerURL.SERVER_URL;
 	
 	/// <summary>
 	/// For example, i = 2 gives SERVER_CDN + "NewVer3/story2bundle". The integer goes into the name

@@ -1,5 +1,118 @@
 using UnityEngine;
 
+/// <summary>
+/// Evolving a companion ("CompanionEvolvePanel"): the companion shown in the detail panel is the
+/// main material, one more companion fills the material slot, and a shield can be added as a
+/// requirement. The companion inventory marks both companions on its pages.
+/// </summary>
 public class CompanionEvolveScreen : ActiveScreen
 {
+	[SerializeField]
+	private PetInventorySlot petEvolveSlot;
+
+	[SerializeField]
+	private PetMaterialSlot petMatSlot;
+
+	[SerializeField]
+	private GameObject evolveButton;
+
+	/// <summary>
+	/// The models of the two companions, hidden while another panel covers this one.
+	/// </summary>
+	[SerializeField]
+	private GameObject companionAnimation;
+
+	public PetInventorySlot PetEvolveSlot { get { return petEvolveSlot; } }
+	public PetMaterialSlot PetMatSlot { get { return petMatSlot; } }
+	public GameObject EvolveButton { get { return evolveButton; } }
+
+	public override void Show()
+	{
+		base.Show();
+
+		petMatSlot.ResetSlot(true);
+
+		CompanionDetailScreen companionDetailScreen = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+		if (companionDetailScreen != null && companionDetailScreen.PetDetailSlot != null && companionDetailScreen.PetDetailSlot.PetItemData != null)
+		{
+			petEvolveSlot.SlotIndex = companionDetailScreen.PetDetailSlot.SlotIndex;
+			petEvolveSlot.PetItemData = companionDetailScreen.PetDetailSlot.PetItemData;
+			petEvolveSlot.PetSlotState = PetInventorySlot.SlotState.FULL;
+			petEvolveSlot.InitializeDefault();
+			petEvolveSlot.InitializePetIcon();
+			petEvolveSlot.InitializeGradeBackground();
+			petEvolveSlot.InitializePetGrade();
+			petEvolveSlot.InitializePetName();
+			petEvolveSlot.InitializePetLevelLabel();
+			petEvolveSlot.InitializeStrengthenLabel();
+		}
+
+		ResetMaterialStone();
+		OpenCompanionAnimation();
+		RefreshInventoryPage();
+	}
+
+	/// <summary>
+	/// Puts a companion into the material slot (or shows it there again).
+	/// </summary>
+	public void InitializePetMaterialSlotData(PetItem petItemData)
+	{
+		petMatSlot.PetItemData = petItemData;
+		RefreshInventoryPage();
+	}
+
+	/// <summary>
+	/// Puts the shield requirement back to its empty look, after a shield was taken off or new
+	/// stones were made.
+	/// </summary>
+	public void ResetMaterialStone()
+	{
+		foreach (RequirementItemLoader loader in GetComponentsInChildren<RequirementItemLoader>(true))
+		{
+			if (loader.gameObject.name.Contains("Shield"))
+			{
+				loader.isFull = false;
+				loader.ResetShieldLoader();
+			}
+		}
+	}
+
+	public void OpenCompanionAnimation()
+	{
+		companionAnimation.SetActive(true);
+	}
+
+	public void CloseCompanionAnimation()
+	{
+		companionAnimation.SetActive(false);
+	}
+
+	public void OnBackButtonClick()
+	{
+		SoundManager.Instance.PlaySFX("ButtonTap");
+
+		petMatSlot.ResetSlot(true);
+		petEvolveSlot.PetSlotState = PetInventorySlot.SlotState.EMPTY;
+		petEvolveSlot.PetItemData = null;
+		CloseCompanionAnimation();
+
+		OnBack();
+
+		CompanionDetailScreen companionDetailScreen = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+		if (companionDetailScreen != null)
+		{
+			companionDetailScreen.PetSpawner.SetActive(true);
+		}
+		RefreshInventoryPage();
+	}
+
+	private void RefreshInventoryPage()
+	{
+		CompanionInventoryScreen companionInventoryScreen = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
+		if (companionInventoryScreen != null)
+		{
+			companionInventoryScreen.InitializePetInventory(false, false);
+			companionInventoryScreen.PageChecker();
+		}
+	}
 }

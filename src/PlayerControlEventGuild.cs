@@ -109,7 +109,7 @@ public class PlayerControlEventGuild : MonoBehaviour {
 		{
 			temp = Instantiate
 			(
-				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetBundleName: "DamageText"),
+				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetName: "DamageText"),
 				transform.position,
 				Quaternion.identity
 			);
@@ -142,7 +142,7 @@ public class PlayerControlEventGuild : MonoBehaviour {
 		{
 			temp = Instantiate
 			(
-				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetBundleName: "DamageText"),
+				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetName: "DamageText"),
 				transform.position,
 
 				Quaternion.identity
@@ -169,7 +169,7 @@ public class PlayerControlEventGuild : MonoBehaviour {
 		{
 			temp = Instantiate
 			(
-				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetBundleName: "DamageText"),
+				AssetBundleLoader.Instance.GetAssetBundleUiPrefab(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", version: GameInformation.uiPrefabBundleVersion, assetName: "DamageText"),
 				transform.position,
 				Quaternion.identity
 			);
@@ -265,7 +265,7 @@ public class PlayerControlEventGuild : MonoBehaviour {
 
 						if (PlayerController.playerController.skelData.Find(x => x.name.Equals(PlayerController.playerController.CharacterType + "BattleHit")) == null)
 						{
-							PlayerController.playerController.tempSkelData = Instantiate(AssetBundleLoader.Instance.GetAssetBundleSkeletonDataAsset(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/forestskeletondataassetbundle", version: GameInformation.forestSkeletonDataAssetBundleVersion, assetBundleName: PlayerController.playerController.CharacterType + "BattleHit"));
+							PlayerController.playerController.tempSkelData = Instantiate(AssetBundleLoader.Instance.GetAssetBundleSkeletonDataAsset(url: "https://assets.example/DatabasePhp/AssetBundles/NewVer3/forestskeletondataassetbundle", version: GameInformation.forestSkeletonDataAssetBundleVersion, assetName: PlayerController.playerController.CharacterType + "BattleHit"));
 
 							PlayerController.playerController.tempSkelData.name = PlayerController.playerController.tempSkelData.name.Substring(0, PlayerController.playerController.tempSkelData.name.Length - 7);
 

@@ -87,4 +87,20 @@ public abstract class ReadOnlyValue
    };
    public static readonly bool LocalServer = true;
 
+   // Asset bundle addresses the equipment screen loads its icons from (the same bundles as AssetBundleLoader's).
+   public static readonly string InnerBackgroundBundleURLLink = AssetBundleLoader.innerBackgroundBundleURL;
+   public static readonly string MaleAtlasAssetBundleURLLink = AssetBundleLoader.maleAtlasAssetBundleURL;
+   public static readonly string FemaleAtlasAssetBundleURLLink = AssetBundleLoader.femaleAtlasAssetBundleURL;
+   public static readonly string MaleArmorItemBundleURLLink = AssetBundleLoader.malearmoritemBundleURL;
+   public static readonly string FemaleArmorItemBundleURLLink = AssetBundleLoader.femaleArmorItemBundleURL;
+   public static readonly string IconBundleURLLink = AssetBundleLoader.iconBundleURL;
+   public static readonly string SwordAtlasAssetBundleURLLink = AssetBundleLoader.swordAtlasAssetBundleURL;
+   public static readonly string WeaponBundleURLLink = AssetBundleLoader.weaponBundleURL;
+   public static readonly string ItemItemBundleURLLink = AssetBundleLoader.itemItemBundleURL;
+
+   // Back-end pages named by setting rather than inline (renew = JSON with uuid, the others the md5-signed form).
+   public static readonly string renew_GetTotalAttendanceURL = "https://www.game-assets.example/DatabasePhp/Login/renew_GetTotalAttendance.php";
+   public static readonly string LoadPlayerData_EquipSP_EquippedItemsURL = "https://www.game-backend.example/DatabasePhp/LoadPlayerData_SP/Player_Equipment/Equipped_Items.php";
+   public static readonly string LoadPlayerData_EquipSP_InfoAndStatsURL = "https://www.game-backend.example/DatabasePhp/LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php";
+
 }

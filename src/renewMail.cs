@@ -5,6 +5,25 @@ using UnityEngine;
 
 public static partial class ServerFunction
 {
+    /// <summary>
+    /// retCode values of the mail and market answers (the inventory-full codes are the ones
+    /// Error.InventoryFull(int) maps).
+    /// </summary>
+    public enum retValue
+    {
+        OK = 1,
+        NOT_ENOUGH_GOLD = -16,
+        INVENTORY_FULL_WEAPON = -38,
+        INVENTORY_FULL_ARMOR = -39,
+        INVENTORY_FULL_COMPANION = -40,
+        INVENTORY_FULL_MATERIAL = -42,
+        INVENTORY_FULL_ACCESSORY = -43,
+        INVENTORY_FULL_COSTUME = -44,
+        MAIL_OVERLAP = -63,
+        MARKET_ADD_ITEM_ALREADY = -64,
+        MARKET_FOUND_ITEM = -65,
+    }
+
     public partial class renewMail : Mail_Instance
     {
         /// <summary>

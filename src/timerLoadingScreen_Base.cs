@@ -23,12 +23,10 @@ public class timerLoadingScreen_Base : MonoBehaviour
 	protected bool isDestroyed;
 	protected bool m_bLoding = false;
 
-	[System.NonSerialized]
 	public LoadingFirst m_pLoadingFirst;
 
 	public bool m_bLoaindgBarComplete;
 
-	[System.NonSerialized]
 	public timerLoadingScreen m_pTimerLoadingScreen;
 
 	protected readonly float CHANGECHANNEL_CHECKTIME = 1f;

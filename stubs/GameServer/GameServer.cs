@@ -29,6 +29,7 @@ namespace GameServerStandIn
 		{
 			m_Listener = listener;
 			m_Table = PathTable.Load();
+			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
 			BaseUrl = "http://127.0.0.1:" + port;
 		}
 
@@ -50,6 +51,7 @@ namespace GameServerStandIn
 				int chosen = port == 0 ? FreePort() : port;
 				HttpListener listener = new HttpListener();
 				listener.Prefixes.Add("http://127.0.0.1:" + chosen + "/");
+				listener.Prefixes.Add("http://localhost:" + chosen + "/");
 				try
 				{
 					listener.Start();

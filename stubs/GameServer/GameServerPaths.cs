@@ -31,8 +31,24 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 }
     ],
-    // BundleVersions.php: one version a bundle the client names (AssetBundleLoader), all 1; the readers split the list and index none of it.
-    "bundleVersions": [ 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 ],
+    // The channels the client lists (ChannelSelectScreen asks for 1 to 50), with the player counts the client reports.
+    "channels": [ { "no": 1 }, { "no": 2 }, { "no": 3 }, { "no": 4 }, { "no": 5 }, { "no": 6 }, { "no": 7 }, { "no": 8 }, { "no": 9 }, { "no": 10 }, { "no": 11 }, { "no": 12 }, { "no": 13 }, { "no": 14 }, { "no": 15 }, { "no": 16 }, { "no": 17 }, { "no": 18 }, { "no": 19 }, { "no": 20 }, { "no": 21 }, { "no": 22 }, { "no": 23 }, { "no": 24 }, { "no": 25 }, { "no": 26 }, { "no": 27 }, { "no": 28 }, { "no": 29 }, { "no": 30 }, { "no": 31 }, { "no": 32 }, { "no": 33 }, { "no": 34 }, { "no": 35 }, { "no": 36 }, { "no": 37 }, { "no": 38 }, { "no": 39 }, { "no": 40 }, { "no": 41 }, { "no": 42 }, { "no": 43 }, { "no": 44 }, { "no": 45 }, { "no": 46 }, { "no": 47 }, { "no": 48 }, { "no": 49 }, { "no": 50 } ],
+    // BundleVersions.php: the version of each bundle the client names (.../AssetBundles/NewVer3/<name>); the readers split the list and index none of it.
+    "bundles": {
+      "MapResource": 1, "animationprefabbundle": 1, "arenabundle": 1, "audiobgmbundle": 1, "audiosfxbundle": 1, "backgroundbundle": 1, "barbundle": 1,
+      "blacksmithbundle": 1, "bossraid": 1, "bullet1skeletondataassetbundle": 1, "buttonbundle": 1, "chaosgatebundle": 1, "characterskeleton": 1,
+      "charselskeletondataassetbundle": 1, "collectionbundle": 1, "comicbundle": 1, "companion1skeletondataassetbundle": 1,
+      "companioncutscene1skeletondataassetbundle": 1, "companiondimbundle": 1, "companionhiteffect1skeletondataassetbundle": 1, "currencybundle": 1,
+      "event": 1, "extrasbundle": 1, "extrasskeletondataassetbundle": 1, "femalearmoritembundle": 1, "femaleatlasassetbundle": 1, "forestbundle": 1,
+      "forestskeletondataassetbundle": 1, "friendbundle": 1, "guildwarsbundle": 1, "headerbundle": 1, "iapassetbundle": 1, "iconbundle": 1,
+      "innerbackgroundbundle": 1, "introbundle": 1, "inventorybundle": 1, "itemitembundle": 1, "itemmallbundle": 1, "jsonbundle": 1, "loadingbundle": 1,
+      "lobbybundle": 1, "lobbyskeletondataassetbundle": 1, "malearmoritembundle": 1, "maleatlasassetbundle": 1, "map": 1,
+      "mapanimation1to8skeletondataassetbundle": 1, "mapbossbundle": 1, "materialbundle": 1, "mine": 1, "monster1skeletondataassetbundle": 1,
+      "monster2skeletondataassetbundle": 1, "monster3skeletondataassetbundle": 1, "monster4skeletondataassetbundle": 1, "monster5skeletondataassetbundle":
+      1, "monster6skeletondataassetbundle": 1, "monster7skeletondataassetbundle": 1, "monster8skeletondataassetbundle": 1,
+      "monster9skeletondataassetbundle": 1, "monsterbossskeletondataassetbundle": 1, "peticonbundle": 1, "petskill1bundle": 1, "pvpbundle": 1,
+      "skillsbundle": 1, "spritesheet": 1, "spritesheetprefab": 1, "stagebossbundle": 1, "stagemapbundle": 1, "stagemonsterbundle": 1, "storybundle": 1,
+      "swordatlasassetbundle": 1, "textbundle": 1, "tutorialbundle": 1, "uiprefabbundle": 1, "uiprefabbundle2": 1, "weaponbundle": 1, "worldmapbundle": 1 },
     // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
     "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
       "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
@@ -108,10 +124,11 @@ namespace GameServerStandIn
         "CRIT_DMG": "$char.critDmg", "PlayerLevel": "$char.level", "name": "$char.name" } } },
     // EmailSender.ErrorSend: logged, the answer is not read.
     { "path": "Error/GamePlayerErrorStatus.php", "open": true, "do": [ { "op": "log" } ], "text": "0" },
-    // Character_Button.renew_startAnim, ChannelParent.ServerChannelSave: the answer is not read.
-    { "path": "Channel/renew_Update_PlayerChannel.php", "open": true, "text": "0" },
-    // ChannelSelectScreen.ChannelLoad: "channel,players@..."
-    { "path": "Channel/PlayerChannel_Status.php", "text": "1,0" },
+    // Character_Button.renew_startAnim, ChannelParent.ServerChannelSave: the player count of a channel; the answer is not read.
+    { "path": "Channel/renew_Update_PlayerChannel.php", "open": true,
+      "do": [ { "update": "store.channels", "match": { "no": "$req.channel_No" }, "with": { "count": "$req.channel_playercount" } } ], "text": "0" },
+    // ChannelSelectScreen.ChannelLoad: "channel,players@..." for every channel.
+    { "path": "Channel/PlayerChannel_Status.php", "text": { "$each": "$store.channels", "item": "{it.no},{it.count|0}", "sep": "@" } },
     // Character_Generator.Update_Plyer_Playtime: the answer is not read.
     { "path": "UpdatePlayerStatus/renew_UpdatePlayerTotalPlayTime.php", "do": [ { "add": { "char.playtime": "$req.addtime" } } ], "text": "yes" },
     // SettingsScreen, SavePlayerStat, Notice_Yes, PartyListener: the answer is not read.
@@ -218,7 +235,7 @@ namespace GameServerStandIn
 
     // ---------------- static data, story, tutorial, events ----------------
     // MapGenerator/ArenaGenerator.LoadBundleVersion: a comma list.
-    { "path": "AssetBundles/NewVer3/BundleVersions.php", "open": true, "text": "{data.bundleVersions}" },
+    { "path": "AssetBundles/NewVer3/BundleVersions.php", "open": true, "text": "{data.bundles.*}" },
     // GameDictionary.renew_LoadnewALLData
     { "path": "LoadPlayerData_SP/Game_StaticData/renew_GetGameCompDictionary.php",
       "json": { "getGameCompDictionary": { "retCode": 1, "gameData": "$data.gameData" } } },
@@ -250,7 +267,7 @@ namespace GameServerStandIn
     { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
       "json": { "UpdateCharacterAchievement": { "retCode": 1, "PlayerGold": "$char.gold" } } },
     // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: no fragments given.
-    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php", "json": { "OpenRandomFragReward": { "retCode": 1 } } },
+    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php", "json": { "OpenRandomFragReward": { "retCode": 1, "Frag": "", "FragCount": 0 } } },
     // RewardSelectScreen.renew_GetSelectedReward: the stone and count the client chose.
     { "path": "Achievement/Version3/renew_Character_Claim_SelectFragReward.php",
       "json": { "OpenSelectFragReward": { "retCode": 1, "Frag": "$req.selstoneid", "FragCount": "$req.selstoncount" } } },

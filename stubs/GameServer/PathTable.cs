@@ -70,12 +70,23 @@ namespace GameServerStandIn
 				{
 					entry.Other = new[] { (string)other[0], (string)other[1] };
 				}
-				if (entry.Json is JsonObject json)
+				JsonObject json = entry.Json as JsonObject;
+				while (json != null && entry.Root == null)
 				{
 					foreach (KeyValuePair<string, JsonNode> first in json)
 					{
 						entry.Root = first.Key;
 						break;
+					}
+					if (entry.Root == null)
+					{
+						break;
+					}
+					if (entry.Root == "$include")
+					{
+						// The root key of an answer that starts with a fragment is the fragment's first key.
+						json = table.m_Fragments[(string)json["$include"]] as JsonObject;
+						entry.Root = null;
 					}
 				}
 				if (e["cases"] is JsonArray cases)

@@ -14,15 +14,17 @@ namespace GameServerStandIn
 	/// One request: finds the account and character the fields name (uuid, or idnum + chargen), runs the entry's
 	/// operations (set, push, remove, update, delete and the few named ops) and renders its answer template.
 	///
-	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, guild, it, var, store,
-	/// data; "*" in a path walks every element of a list), "|x" gives a default, a trailing "?" drops the key
-	/// when the value is empty; "$count:..." and "$has:..." count or test a value; "$players", "$guilds", "$now"
-	/// and "$serial" are computed; "=text {expression}" is a text with values put in. An object {"$each": list, "where": {...}, "item": template} maps a list;
-	/// {"$include": name} merges a shared fragment of the table. Text answers put "{expression}" in the text.
+	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, subject = other or
+	/// char, guild, it, var, store, data; "*" in a path walks every element of a list), "|x" gives a default, a
+	/// trailing "?" drops the key when the value is empty; "$count:..." and "$has:..." count or test a value;
+	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
+	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
+	/// "item": template, "limit": n, "count": true} maps or counts a list ("a,b" joins two lists); {"$include":
+	/// name} merges a fragment of the table. Text answers put "{expression}" in the text.
 	/// </summary>
 	sealed class Request
 	{
-		static readonly Regex IntText = new Regex(@"^-?\d{1,9}$");
+		static readonly Regex IntText = new Regex(@"^-?(0|[1-9]\d{0,8})$");
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
 
@@ -248,6 +250,13 @@ namespace GameServerStandIn
 					foreach (JsonNode child in array)
 					{
 						AddPath(result, child, parts, i + 1);
+					}
+				}
+				else if (node is JsonObject fields)
+				{
+					foreach (KeyValuePair<string, JsonNode> child in fields)
+					{
+						AddPath(result, child.Value, parts, i + 1);
 					}
 				}
 				return;
@@ -617,6 +626,7 @@ namespace GameServerStandIn
 				case "other": return Other;
 				case "var": return m_Vars;
 				case "guild": return Guild;
+				case "store": return m_Store.Root;
 				default: throw new FormatException("unknown target scope " + scope);
 			}
 		}

@@ -70,13 +70,13 @@ namespace UnityEngine
 	internal static class Assets
 	{
 		internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
-		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		static readonly Dictionary<string, List<Type>> s_GameTypes = new Dictionary<string, List<Type>>();
 		static int s_AssemblyCount;
 		static Dictionary<string, string> s_Files;
 
 		internal static void ClearCache() { s_Resources.Clear(); }
 
-		// The asset at a path: a prefab carrying the script that its last part names (X, or XScreen for XPanel),
+		// The asset at a path: a prefab carrying the scripts that its last part names (X, and XScreen for XPanel or XPanelN),
 		// a shipped text file for a TextAsset, else a blank placeholder of the asked type. Assets are made once a cache.
 		internal static Object Resolve(string path, Type type, Dictionary<string, Object> cache)
 		{
@@ -93,37 +93,52 @@ namespace UnityEngine
 
 			if (type == typeof(Object) || type == typeof(GameObject))
 			{
-				Type script = PrefabScript(last);
-				if (script == null && type == typeof(Object) && ShippedFile(path) != null)
+				List<Type> scripts = PrefabScripts(last);
+				if (scripts.Count == 0 && type == typeof(Object) && ShippedFile(path) != null)
 					asset = TextFile(path, last);
 				else
-					asset = Prefab(last, script);
+					asset = Prefab(last, scripts);
 			}
 			else if (type == typeof(TextAsset))
 				asset = TextFile(path, last);
 			else if (typeof(Component).IsAssignableFrom(type))
-				asset = Prefab(last, type).GetComponent(type);
+			{
+				List<Type> scripts = PrefabScripts(last);
+				if (!scripts.Exists(t => type.IsAssignableFrom(t)))
+					scripts.Add(type);
+				asset = Prefab(last, scripts).GetComponent(type);
+			}
 			else
 				asset = Placeholders.BlankAsset(type, last);
 			cache[key] = asset;
 			return asset;
 		}
 
-		static Type PrefabScript(string name)
+		// The game's scripts a prefab name gives: every class named X, then the class named X with a trailing "Panel" and
+		// optional digits replaced by "Screen" (LoadingWindowPanel2: LoadingWindowScreen).
+		static List<Type> PrefabScripts(string name)
 		{
-			Type t = FindType(name, typeof(MonoBehaviour));
-			if (t == null && name.EndsWith("Panel", StringComparison.Ordinal))
-				t = FindType(name.Substring(0, name.Length - 5) + "Screen", typeof(MonoBehaviour));
-			return t;
+			List<Type> scripts = GameTypes(name, typeof(MonoBehaviour));
+			string stem = name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9');
+			if (stem.EndsWith("Panel", StringComparison.Ordinal))
+				foreach (Type t in GameTypes(stem.Substring(0, stem.Length - 5) + "Screen", typeof(MonoBehaviour)))
+					if (!scripts.Contains(t))
+						scripts.Add(t);
+			return scripts;
 		}
 
-		// A prefab asset: a GameObject that is not in any scene (no Update) until it is instantiated.
-		static GameObject Prefab(string name, Type script)
+		// A prefab asset: a GameObject that is not in any scene (no Update) until it is instantiated; it stands for prefab
+		// data, so its scripts' serialized fields get placeholders and it gives children and stand-in components on demand.
+		static GameObject Prefab(string name, List<Type> scripts)
 		{
-			GameObject go = new GameObject(name, true);
-			go.AddComponent<RectTransform>();
-			if (script != null)
-				go.AddComponent(script);
+			GameObject go = null;
+			Placeholders.AsLoading(() =>
+			{
+				go = new GameObject(name, true);
+				go.AddComponent<RectTransform>();
+				foreach (Type script in scripts)
+					go.AddComponent(script);
+			});
 			return go;
 		}
 
@@ -195,14 +210,23 @@ namespace UnityEngine
 			return null;
 		}
 
-		// A class of the loaded assemblies by its name, derived from baseType; the game's classes before the stand-ins'.
-		internal static Type FindType(string name, Type baseType)
+		// Every class of the game (not of the stand-ins) by its name (any namespace), derived from baseType.
+		static List<Type> GameTypes(string name, Type baseType)
+		{
+			IndexTypes();
+			List<Type> found;
+			if (!s_GameTypes.TryGetValue(name, out found))
+				return new List<Type>();
+			return found.FindAll(t => baseType.IsAssignableFrom(t));
+		}
+
+		static void IndexTypes()
 		{
 			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			if (assemblies.Length != s_AssemblyCount)
 			{
 				s_AssemblyCount = assemblies.Length;
-				s_Types.Clear();
+				s_GameTypes.Clear();
 				foreach (Assembly a in assemblies)
 				{
 					if (a.IsDynamic || a == typeof(Object).Assembly || a.GetName().Name.StartsWith("System", StringComparison.Ordinal) || a.GetName().Name.StartsWith("Microsoft", StringComparison.Ordinal))
@@ -217,15 +241,16 @@ namespace UnityEngine
 						types = e.Types;
 					}
 					foreach (Type t in types)
-						if (t != null && typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !s_Types.ContainsKey(t.Name))
-							s_Types[t.Name] = t;
+					{
+						if (t == null || !typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsGenericTypeDefinition)
+							continue;
+						List<Type> named;
+						if (!s_GameTypes.TryGetValue(t.Name, out named))
+							s_GameTypes[t.Name] = named = new List<Type>();
+						named.Add(t);
+					}
 				}
-				foreach (Type t in typeof(Object).Assembly.GetTypes())
-					if (t.IsPublic && typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !s_Types.ContainsKey(t.Name))
-						s_Types[t.Name] = t;
 			}
-			Type found;
-			return s_Types.TryGetValue(name, out found) && baseType.IsAssignableFrom(found) ? found : null;
 		}
 	}
 }

@@ -83,6 +83,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name, false);
 			copy.tag = source.tag;
+			copy.m_Placeholder = source.m_Placeholder;
 			copy.m_ActiveSelf = source.m_ActiveSelf;
 			if (source.transform is RectTransform)
 			{

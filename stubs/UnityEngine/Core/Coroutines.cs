@@ -123,6 +123,7 @@ namespace UnityEngine
 			{
 				IEnumerator top = co.m_Stack.Peek();
 				bool more;
+				int loading = Placeholders.BeginGameCode();
 				try
 				{
 					more = top.MoveNext();
@@ -132,6 +133,10 @@ namespace UnityEngine
 					Debug.LogException(e);
 					Finish(co);
 					return;
+				}
+				finally
+				{
+					Placeholders.EndGameCode(loading);
 				}
 				if (co.m_Done)
 					return;

@@ -10,6 +10,8 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsAsset;
+		// Stands for deserialized content (scene or prefab data that isn't written): it gives children and stand-in components on demand.
+		internal bool m_Placeholder;
 		internal Scene m_Scene;
 		string m_Tag = "Untagged";
 
@@ -25,6 +27,7 @@ namespace UnityEngine
 		{
 			this.name = name;
 			m_IsAsset = asset;
+			m_Placeholder = Placeholders.Loading;
 			if (!asset)
 				Registry.Add(this);
 			m_Components.Add(new Transform { m_GameObject = this });
@@ -68,7 +71,9 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType) { return Lifecycle.AddComponent(this, componentType); }
 		public T AddComponent<T>() where T : Component { return (T)Lifecycle.AddComponent(this, typeof(T)); }
 
-		public Component GetComponent(Type type)
+		public Component GetComponent(Type type) { return Placeholders.OnDemand(this, type, OwnComponent(type)); }
+
+		internal Component OwnComponent(Type type)
 		{
 			foreach (Component c in m_Components)
 				if (type.IsInstanceOfType(c) && !c.m_Destroyed)
@@ -79,8 +84,8 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() { return Search.Cast<T>(Search.Components(this, typeof(T), false, false, true)); }
 
-		public T GetComponentInChildren<T>() { return (T)(object)Search.First(Search.Components(this, typeof(T), true, false, false)); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)Search.First(Search.Components(this, typeof(T), true, false, includeInactive)); }
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)Placeholders.OnDemand(this, typeof(T), Search.First(Search.Components(this, typeof(T), true, false, includeInactive))); }
 		public T[] GetComponentsInChildren<T>() { return Search.Cast<T>(Search.Components(this, typeof(T), true, false, false)); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Search.Cast<T>(Search.Components(this, typeof(T), true, false, includeInactive)); }
 

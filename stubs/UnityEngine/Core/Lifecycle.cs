@@ -60,7 +60,8 @@ namespace UnityEngine
 
 		static bool IsLive(GameObject go) { return go != null && !go.m_IsAsset; }
 
-		// AddComponent: creates the component, fills its unset serialized fields, and wakes it if its object is active.
+		// AddComponent: creates the component, fills its unset serialized fields when it stands for scene or prefab data
+		// (Placeholders.Loading; at run time only field initializers run), and wakes it if its object is active.
 		internal static Component AddComponent(GameObject go, Type type)
 		{
 			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
@@ -76,13 +77,14 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.GetComponent(t) == null)
+					if (t != null && go.OwnComponent(t) == null)
 						AddComponent(go, t);
 
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
-			Placeholders.Fill(c);
+			if (Placeholders.Loading)
+				Placeholders.Fill(c);
 			Attach(c);
 			return c;
 		}

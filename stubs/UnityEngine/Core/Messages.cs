@@ -29,6 +29,7 @@ namespace UnityEngine
 		// Calls a script's method as the engine does: an exception is logged, not thrown to the caller.
 		internal static object Call(Object target, MethodInfo m, object[] args)
 		{
+			int loading = Placeholders.BeginGameCode();
 			try
 			{
 				return m.Invoke(target, args);
@@ -40,6 +41,10 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				Debug.LogException(e);
+			}
+			finally
+			{
+				Placeholders.EndGameCode(loading);
 			}
 			return null;
 		}

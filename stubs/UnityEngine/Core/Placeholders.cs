@@ -1,4 +1,5 @@
-// Stand-in for Unity (UnityEngine): what the deserializer of a scene or prefab would give a new component's serialized fields that nothing set.
+// Stand-in for Unity (UnityEngine): what the deserializer of a scene or prefab would give a new component's serialized fields that nothing set,
+// and the children and stand-in components that objects standing for unwritten scene or prefab data give on demand.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,6 +16,72 @@ namespace UnityEngine
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		[ThreadStatic] static int s_Depth;
+		// Above zero while scene or prefab data is being "deserialized": the scene's build callback, a blank prefab being made.
+		// Game code the engine calls meanwhile (Awake, OnEnable...) runs outside it (see Messages.Call), as at run time.
+		[ThreadStatic] static int s_Loading;
+
+		internal static bool Loading { get { return s_Loading > 0; } }
+
+		// Runs an action as deserialization: new GameObjects are placeholders and new components get their serialized fields filled.
+		internal static void AsLoading(Action action)
+		{
+			s_Loading++;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				s_Loading--;
+			}
+		}
+
+		// Runs the game's code outside deserialization (returns the saved state for EndGameCode).
+		internal static int BeginGameCode()
+		{
+			int saved = s_Loading;
+			s_Loading = 0;
+			return saved;
+		}
+
+		internal static void EndGameCode(int saved) { s_Loading = saved; }
+
+		// A component type of the stand-ins that a placeholder object gives on demand (GetComponent) when it lacks one.
+		internal static bool IsOnDemand(Type type)
+		{
+			return type.Assembly == s_StandIns && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+				&& !type.IsGenericTypeDefinition && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
+		}
+
+		// A placeholder object's component of a type, added blank when it lacks one of a stand-in type.
+		internal static Component OnDemand(GameObject go, Type type, Component found)
+		{
+			if (found != null || !go.m_Placeholder || go.m_Destroyed || !IsOnDemand(type))
+				return found;
+			// An inactive object's own component, which a search over active objects skipped, is not added twice.
+			Component own = go.OwnComponent(type);
+			if (own != null)
+				return own;
+			Component added = null;
+			AsLoading(() => added = go.AddComponent(type));
+			return added;
+		}
+
+		// A placeholder object's child at an index past its children: blank placeholder children are added up to it.
+		internal static void AddChildrenUpTo(Transform parent, int index)
+		{
+			GameObject go = parent.gameObject;
+			if (go == null || !go.m_Placeholder || go.m_Destroyed)
+				return;
+			AsLoading(() =>
+			{
+				while (parent.m_Children.Count <= index)
+				{
+					int i = parent.m_Children.Count;
+					NewChild(i == 0 ? "GameObject" : "GameObject (" + i + ")", parent);
+				}
+			});
+		}
 
 		static readonly Assembly s_StandIns = typeof(Object).Assembly;
 
@@ -38,7 +105,7 @@ namespace UnityEngine
 			return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 		}
 
-		// Fills the unset serialized fields of a component of the game (stand-in components set up their own fields).
+		// Fills the unset serialized fields of a component of the game made while loading (stand-in components set up their own fields).
 		internal static void Fill(Component c)
 		{
 			if (c.GetType().Assembly == s_StandIns)
@@ -147,6 +214,7 @@ namespace UnityEngine
 		static GameObject NewChild(string name, Transform owner)
 		{
 			GameObject go = new GameObject(name, owner.gameObject.m_IsAsset);
+			go.m_Placeholder = true;
 			if (owner is RectTransform)
 				go.AddComponent<RectTransform>();
 			go.transform.SetParent(owner, false);

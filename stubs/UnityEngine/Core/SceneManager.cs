@@ -105,7 +105,7 @@ namespace UnityEngine.SceneManagement
 			{
 				try
 				{
-					build();
+					Placeholders.AsLoading(build);
 				}
 				catch (Exception e)
 				{

@@ -82,7 +82,12 @@ namespace UnityEngine
 			Lifecycle.ParentChanged(gameObject, wasActive);
 		}
 
-		public Transform GetChild(int index) { return m_Children[index]; }
+		public Transform GetChild(int index)
+		{
+			if (index >= m_Children.Count)
+				Placeholders.AddChildrenUpTo(this, index);
+			return m_Children[index];
+		}
 
 		public Transform Find(string n)
 		{
