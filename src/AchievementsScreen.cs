@@ -275,7 +275,7 @@ public class AchievementsScreen : ActiveScreen {
                 // callback.
                 return ex;
             }
-        }, autoSendStringRequest: false, saveGrayAreaWord: true)));
+        })));
     }
 
     public IEnumerator OLD_GetAchievementsV2(int category, bool isUnachievedTab = false)
@@ -1153,7 +1153,7 @@ public class AchievementsScreen : ActiveScreen {
         passcode = timerLoadingScreen.key_val;
         code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode);
 
-        StartCoroutine(ServerFunction.Achievement.GetAchievements(1));
+        StartCoroutine(ServerFunction.Achievement.GetAchievements(1, false));
     }
 
     public override void OnBack()
@@ -1327,7 +1327,7 @@ public class AchievementsScreen : ActiveScreen {
 
         resetAchievementNavigation();
         StartCoroutine(RefreshWindow());
-        StartCoroutine(ServerFunction.Achievement.GetAchievements(1));
+        StartCoroutine(ServerFunction.Achievement.GetAchievements(1, false));
         achievementTab.gameObject.SetActive(true);
 
         scrollViewPanel.content = achievementTab.GetComponent<RectTransform>();
@@ -1450,7 +1450,7 @@ public class AchievementsScreen : ActiveScreen {
             {
                 return ex;
             }
-        }, autoSendStringRequest: false, saveGrayAreaWord: true)));
+        })));
     }
 
     private IEnumerator OLD_ClaimAchievement(int achievementID, int totalProgress, AchievementReward reward)
@@ -1644,7 +1644,7 @@ public class AchievementsScreen : ActiveScreen {
             {
                 return ex;
             }
-        }, autoSendStringRequest: false, saveGrayAreaWord: true)));
+        })));
     }
 
     private IEnumerator OLD_ClaimAchievementV2(int achievementID, int totalProgress, AchievementReward reward)
@@ -1852,7 +1852,7 @@ public class AchievementsScreen : ActiveScreen {
             {
                 return ex;
             }
-        }, autoSendStringRequest: false, saveGrayAreaWord: true)));
+        })));
 
         WWW Update_Achievement_State_post = new WWW(Update_Achievement_State_URL, Update_Achievement_State_URL_Form);
 
@@ -2060,9 +2060,9 @@ public class AchievementsScreen : ActiveScreen {
         // The obtain screen is filled in three tiers by how many reward slots are set. All three
         // set fills three messages and icons, the first two set fills two, and anything else fills
         // only the first. A third reward with an empty second slot shows only the first reward.
-        if (reward.RewardTypeEnum != AchievementReward.RewardType.NONE
-            && reward.RewardTypeEnum2 != AchievementReward.RewardType2.NONE
-                && reward.RewardTypeEnum3 != AchievementReward.RewardType3.NONE)
+        if (reward.RewardTypeEnum != AchievementReward.RewardType.EMPTY
+            && reward.RewardTypeEnum2 != AchievementReward.RewardType2.EMPTY
+                && reward.RewardTypeEnum3 != AchievementReward.RewardType3.EMPTY)
         {
             obtainScreen.ResetMessages();
             obtainScreen.InitializeMessage(reward.Amount, reward.RewardName);
@@ -2074,8 +2074,8 @@ public class AchievementsScreen : ActiveScreen {
             obtainScreen.InitializeIcon2(reward.RewardCategory2, reward.RewardStar2, reward.RewardReqLevel2);
             obtainScreen.InitializeIcon3(reward.RewardCategory3, reward.RewardStar3, reward.RewardReqLevel3);
         }
-        else if (reward.RewardTypeEnum != AchievementReward.RewardType.NONE
-            && reward.RewardTypeEnum2 != AchievementReward.RewardType2.NONE)
+        else if (reward.RewardTypeEnum != AchievementReward.RewardType.EMPTY
+            && reward.RewardTypeEnum2 != AchievementReward.RewardType2.EMPTY)
         {
             obtainScreen.ResetMessages();
             obtainScreen.InitializeMessage(reward.Amount, reward.RewardName);
@@ -2122,7 +2122,7 @@ public class AchievementsScreen : ActiveScreen {
 
         resetAchievementNavigation();
         StartCoroutine(RefreshWindow());
-        StartCoroutine(ServerFunction.Achievement.GetAchievements(previousCategorySet));
+        StartCoroutine(ServerFunction.Achievement.GetAchievements(previousCategorySet, false));
     }
 
     /// <summary>

@@ -22,6 +22,10 @@ public class ArmorItem
 	public enum ItemGrade		{EMPTY=0, ONESTAR, TWOSTAR, THREESTAR, FOURSTAR, FIVESTAR, SIXSTAR, SIZE};
 	public enum ItemIdentification	{EMPTY=0, IDENTIFIED, UNIDENTIFIED, SIZE};
 	/// <summary>
+	/// Gem socket count; (int)ONESLOT is 1, so the numeric value equals maxGemstoneSlot.
+	/// </summary>
+	public enum ItemSlots {EMPTY=0, ONESLOT, TWOSLOT, THREESLOT, FOURSLOT, FIVESLOT, SIXSLOT};
+	/// <summary>
 	/// This has the same names and numbers as Item.ItemStatus, but it is a separate type, so
 	/// converting between them needs a cast.
 	/// </summary>

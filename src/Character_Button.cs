@@ -69,9 +69,8 @@ public class Character_Button : MonoBehaviour
         form.AddField("ch_no", GameInformation.CharacterPlayer);
 
         WWWUtility wwwUtility = new WWWUtility();
-        // No reconnect popup and automatic retry; the callback's returned exception reports a
-        // parse failure.
-        yield return StartCoroutine(wwwUtility.CreateWWW(url, form, IFunc_NewChangeCharacter, isShowReconnectPopup: false, isAutoRetry: true));
+        // The callback's returned exception reports a parse failure.
+        yield return StartCoroutine(wwwUtility.CreateWWW(url, form, IFunc_NewChangeCharacter));
     }
 
     // 캐릭터 생성하기.

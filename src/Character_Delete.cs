@@ -252,18 +252,18 @@ public class Character_Delete : MonoBehaviour
 
 					GameInformation.PlayerLevel = data["deleteChar"]["PlayerLevel"].AsInt;
 
-					int playerStrength = GameFormulas.Instance.PlayerStr(GameInformation.BaseStrength);
-					int playerIntelligence = GameFormulas.Instance.PlayerInt(GameInformation.BaseIntelligence);
-					int playerVitality = GameFormulas.Instance.PlayerVit(GameInformation.BaseVitality);
-					int playerDexterity = GameFormulas.Instance.PlayerDex(GameInformation.BaseDexterity);
+					int playerStrength = GameFormulas.Instance.PlayerStr(GameInformation.BaseStrength, 0);
+					int playerIntelligence = GameFormulas.Instance.PlayerInt(GameInformation.BaseIntelligence, 0);
+					int playerVitality = GameFormulas.Instance.PlayerVit(GameInformation.BaseVitality, 0);
+					int playerDexterity = GameFormulas.Instance.PlayerDex(GameInformation.BaseDexterity, 0);
 
-					int playerHp = GameFormulas.Instance.PlayerHP(GameInformation.PlayerLevel, playerVitality);
-					int playerMp = GameFormulas.Instance.PlayerMP(GameInformation.PlayerLevel, playerIntelligence);
+					int playerHp = GameFormulas.Instance.PlayerHP(GameInformation.PlayerLevel, playerVitality, 0f);
+					int playerMp = GameFormulas.Instance.PlayerMP(GameInformation.PlayerLevel, playerIntelligence, 0f);
 
-					int playerMinAtk = GameFormulas.Instance.PlayerMinATK(GameInformation.PlayerLevel, playerStrength);
-					int playerMaxAtk = GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, playerStrength);
-					int playerDefense = GameFormulas.Instance.PlayerBaseDefense(playerStrength);
-					int playerDef = GameFormulas.Instance.PlayerTotalDefense(Mathf.RoundToInt((float)playerDefense));
+					int playerMinAtk = GameFormulas.Instance.PlayerMinATK(GameInformation.PlayerLevel, playerStrength, 0);
+					int playerMaxAtk = GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, playerStrength, 0);
+					int playerDefense = GameFormulas.Instance.PlayerBaseDefense(playerStrength, 0f);
+					int playerDef = GameFormulas.Instance.PlayerTotalDefense(Mathf.RoundToInt((float)playerDefense), 0);
 
 					// Random.Range with int arguments excludes the maximum. For example, min 10
 					// and max 15 gives 10 to 14, and equal bounds give the minimum.
@@ -271,7 +271,7 @@ public class Character_Delete : MonoBehaviour
 					GameInformation.CharSelDef[CharacterType] = playerDef;
 					GameInformation.CharSelHp[CharacterType] = playerHp;
 					GameInformation.CharSelMp[CharacterType] = playerMp;
-					GameInformation.CharSelCrit[CharacterType] = GameFormulas.Instance.PlayerCritRate(playerDexterity);
+					GameInformation.CharSelCrit[CharacterType] = GameFormulas.Instance.PlayerCritRate(playerDexterity, 0f);
 
 					if (CharacterType == 0)
 					{
@@ -393,24 +393,24 @@ public class Character_Delete : MonoBehaviour
 					GameInformation.BaseCriticalDamage = float.Parse(status_info[5]);
 					GameInformation.PlayerLevel = int.Parse(status_info[6]);
 
-					int playerStrength = GameFormulas.Instance.PlayerStr(GameInformation.BaseStrength);
-					int playerInteligence = GameFormulas.Instance.PlayerInt(GameInformation.BaseIntelligence);
-					int playerVitality = GameFormulas.Instance.PlayerVit(GameInformation.BaseVitality);
-					int playerDexterity = GameFormulas.Instance.PlayerDex(GameInformation.BaseDexterity);
+					int playerStrength = GameFormulas.Instance.PlayerStr(GameInformation.BaseStrength, 0);
+					int playerInteligence = GameFormulas.Instance.PlayerInt(GameInformation.BaseIntelligence, 0);
+					int playerVitality = GameFormulas.Instance.PlayerVit(GameInformation.BaseVitality, 0);
+					int playerDexterity = GameFormulas.Instance.PlayerDex(GameInformation.BaseDexterity, 0);
 
-					int playerHp = GameFormulas.Instance.PlayerHP(GameInformation.PlayerLevel, playerVitality);
-					int playerMp = GameFormulas.Instance.PlayerMP(GameInformation.PlayerLevel, playerInteligence);
+					int playerHp = GameFormulas.Instance.PlayerHP(GameInformation.PlayerLevel, playerVitality, 0f);
+					int playerMp = GameFormulas.Instance.PlayerMP(GameInformation.PlayerLevel, playerInteligence, 0f);
 
-					int playerMinAtk = GameFormulas.Instance.PlayerMinATK(GameInformation.PlayerLevel, playerStrength);
-					int playerMaxAtk = GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, playerStrength);
-					int playerDefense = GameFormulas.Instance.PlayerBaseDefense(playerStrength);
-					int playerDef = GameFormulas.Instance.PlayerTotalDefense(Mathf.RoundToInt((float)playerDefense));
+					int playerMinAtk = GameFormulas.Instance.PlayerMinATK(GameInformation.PlayerLevel, playerStrength, 0);
+					int playerMaxAtk = GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, playerStrength, 0);
+					int playerDefense = GameFormulas.Instance.PlayerBaseDefense(playerStrength, 0f);
+					int playerDef = GameFormulas.Instance.PlayerTotalDefense(Mathf.RoundToInt((float)playerDefense), 0);
 
 					GameInformation.CharSelAtk[CharacterType] = UnityEngine.Random.Range(playerMinAtk, playerMaxAtk);
 					GameInformation.CharSelDef[CharacterType] = playerDef;
 					GameInformation.CharSelHp[CharacterType] = playerHp;
 					GameInformation.CharSelMp[CharacterType] = playerMp;
-					GameInformation.CharSelCrit[CharacterType] = GameFormulas.Instance.PlayerCritRate(playerDexterity);
+					GameInformation.CharSelCrit[CharacterType] = GameFormulas.Instance.PlayerCritRate(playerDexterity, 0f);
 
 					if (CharacterType == 0)
 					{

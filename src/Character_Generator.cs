@@ -285,7 +285,7 @@ public class Character_Generator : MonoBehaviour {
         // When no costume list has been loaded, both costume parts fall back to "Armor1".
         SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[0].Split(' ')[0] : "Armor1";
         SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[1].Split(' ')[0] : "Armor1";
-        SkinMerge.SetSkin(maleSwordsman.GetComponent<SkeletonAnimation>(), true);
+        SkinMerge.SetSkin(maleSwordsman.GetComponent<SkeletonAnimation>(), bData: true);
 
         maleSwordsman.transform.SetParent(Swordsman.transform, false);
     }
@@ -347,7 +347,7 @@ public class Character_Generator : MonoBehaviour {
 
         SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[4].Split(' ')[0] : "Armor1";
         SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[5].Split(' ')[0] : "Armor1";
-        SkinMerge.SetSkin(femaleSwordsman.GetComponent<SkeletonAnimation>(), true);
+        SkinMerge.SetSkin(femaleSwordsman.GetComponent<SkeletonAnimation>(), bData: true);
 
         // Only the female model gets this scale; the male keeps the prefab's own scale.
         femaleSwordsman.transform.localScale = new Vector3(80, 80, 1);
@@ -505,7 +505,7 @@ public class Character_Generator : MonoBehaviour {
             SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
         }
 
-        SkinMerge.SetSkin(Swordsman.transform.GetChild(GameInformation.SwordsmanCount).GetComponent<SkeletonAnimation>(), true);
+        SkinMerge.SetSkin(Swordsman.transform.GetChild(GameInformation.SwordsmanCount).GetComponent<SkeletonAnimation>(), bData: true);
     }
 
     //Update the player`s playtime

@@ -88,6 +88,8 @@ public class ChatUI : MonoBehaviour {
 
     public int tabChannel = 1;
 
+    public enum ChatChannel { All = 1, Party = 2, Whisper = 4 }
+
     private GUIStyle style;
 
     string[] SplitMsg;

@@ -49,7 +49,7 @@ public class CompanionPVEEquipScreen : ActiveScreen
 	{
 		List<PetEquipmentSlot> team = PetPVEEquipmentDataHandler.Instance.PetEquipSlotList;
 
-		for (int i = 0; i < petEquipmentSlots.Count && i < team.Count; i++)
+		for (int i = 0; i < petEquipmentSlots.Count && i < positionLabels.Count && i < team.Count; i++)
 		{
 			petEquipmentSlots[i].InitializeDefaultSlot();
 			positionLabels[i].text = string.Empty;

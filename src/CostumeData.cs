@@ -29,7 +29,7 @@ public class CostumeData
     /// </summary>
     public void Init()
     {
-        for (JsonHelper_Costume.ECostumeType etype = JsonHelper_Costume.ECostumeType.SHIRTS; etype < JsonHelper_Costume.ECostumeType.COSTUME_MAX; etype++)
+        for (JsonHelper_Costume.ECostumeType etype = JsonHelper_Costume.ECostumeType.SHIRTS; etype < JsonHelper_Costume.ECostumeType.END; etype++)
         {
             m_listlistData.Add(new List<tagCostumeData>());
         }

@@ -225,7 +225,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
 						// when the boss is below y = -1.9. A frozen or non-bouncing boss gets the
 						// stage-0 variant.
 						if(isCanBounce == true && isFreezeFragment == false){
-							if(PlayerController.playerController.playerAttackCombo == PhotonControl.PlayerAttackCombo.NormalAttack){
+							if(PlayerController.playerController.playerAttackCombo == PhotonControl.PlayerAttackCombo.FirstAttack){
 								if(this.transform.position.y < (-1.9f)){
 									SwordBounceAttack(1, true);
 									if(PhotonNetwork.connected == true)

@@ -61,7 +61,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
                     {
                         // While no free distance is found, the boss waits in Idle instead of
                         // walking.
-                        EnemyIdleAnim(false);
+                        EnemyIdleAnim(false, false);
                     }
                 }
                 else if (distanceToPlayer != 0)
@@ -255,7 +255,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
                     }
                     else if (enemy.AnimationName != "Idle")
                     {
-                        EnemyIdleAnim(false);
+                        EnemyIdleAnim(false, false);
                     }
                 }
                 else if (distanceToPlayer != 0)
@@ -678,7 +678,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
         int rand = 0;
         string animName = string.Empty;
         // The boss idles for 0.5 s before the skill, as a wind-up.
-        EnemyAnim(true, "Idle");
+        EnemyAnim(true, "Idle", 1f);
 
         // Which skill is tried depends on how many skills the boss has; Random.Range(0, n) gives 0
         // to n-1.
@@ -705,7 +705,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
             animName = "Skill1";
             m_pStageBossHandler.GetCore().SetSkill(animName,totalNumberSkill1,frameForSkill1);
 
-            EnemyAnim(false, animName);
+            EnemyAnim(false, animName, enemyAttackSpeedTimescale);
             if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
                 transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, false, animName, enemyAttackSpeedTimescale, transform.parent.GetComponent<PhotonView>().viewID);
 
@@ -716,7 +716,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
             animName = "Skill2";
             m_pStageBossHandler.GetCore().SetSkill(animName, totalNumberSkill2, frameForSkill2);
 
-            EnemyAnim(false, animName);
+            EnemyAnim(false, animName, enemyAttackSpeedTimescale);
             if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
                 transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, false, animName, enemyAttackSpeedTimescale, transform.parent.GetComponent<PhotonView>().viewID);
 
@@ -727,7 +727,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
             animName = "Skill3";
             m_pStageBossHandler.GetCore().SetSkill(animName, totalNumberSkill3, frameForSkill3);
 
-            EnemyAnim(false, animName);
+            EnemyAnim(false, animName, enemyAttackSpeedTimescale);
             if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
                 transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, false, animName, enemyAttackSpeedTimescale, transform.parent.GetComponent<PhotonView>().viewID);
 
@@ -756,7 +756,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
         int rand = 0;
 
         // Same 0.5 s idle wind-up as skills.
-        EnemyAnim(true, "Idle");
+        EnemyAnim(true, "Idle", 1f);
         if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
             transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, true, "Idle", 1f, transform.parent.GetComponent<PhotonView>().viewID);
 

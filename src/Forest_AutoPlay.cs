@@ -90,7 +90,7 @@ public class Forest_AutoPlay : MonoBehaviour
         GeneratorParent.forestGenerator.Controllerjoystick.SetActive(true);
 
         // 캐릭터 애니메이션 정상화.
-        if (PlayerControlEvent.playerBehaviourEvent == PlayerControlEvent.PlayerBehaviourEvent.Move)
+        if (PlayerControlEvent.playerBehaviourEvent == PlayerControlEvent.PlayerBehaviourEvent.Walk)
         {
             if (string.IsNullOrEmpty(PlayerController.playerController.player.AnimationName)
                 || !PlayerController.playerController.player.AnimationName.Substring(0, 8).Equals("[Attack]")

@@ -677,20 +677,20 @@ public class GuildControlScreen : MonoBehaviour
 	{
 		if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName == "Large HP Potion")
 		{
-			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 250f, reduce: true);
+			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 250f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName == "Medium HP Potion")
 		{
-			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 100f, reduce: true);
+			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 100f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName == "Small HP Potion")
 		{
-			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 50f, reduce: true);
+			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, 50f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName == "Artisans Potion(HP)")
 		{
 			// The Artisans potion heals 20 % of max HP, e.g. 500 max gives 100.
-			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, GameInformation.MaxHp * 0.2f, reduce: true);
+			GuildGenerator.guildGenerator.HpPotionChecker(1, EquipmentDataHandlerVer2.Instance.PotionSlotOne, GameInformation.MaxHp * 0.2f, isOnClick: true);
 		}
 		else if (string.IsNullOrEmpty(EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName))
 		{
@@ -702,20 +702,20 @@ public class GuildControlScreen : MonoBehaviour
 	{
 		if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.ItemData.itemName == "Large MP Potion")
 		{
-			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 120f, reduce: true);
+			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 120f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.ItemData.itemName == "Medium MP Potion")
 		{
-			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 55f, reduce: true);
+			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 55f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.ItemData.itemName == "Small MP Potion")
 		{
 			// Small and Medium MP potions both restore 55.
-			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 55f, reduce: true);
+			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, 55f, isOnClick: true);
 		}
 		else if (EquipmentDataHandlerVer2.Instance.PotionSlotTwo.ItemData.itemName == "Artisans Potion(MP)")
 		{
-			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, GameInformation.MaxMp * 0.2f, reduce: true);
+			GuildGenerator.guildGenerator.MpPotionChecker(2, EquipmentDataHandlerVer2.Instance.PotionSlotTwo, GameInformation.MaxMp * 0.2f, isOnClick: true);
 		}
 		else if (string.IsNullOrEmpty(EquipmentDataHandlerVer2.Instance.PotionSlotTwo.ItemData.itemName))
 		{

@@ -44,6 +44,11 @@ public class GuildScreenController : GuildScreenParent
     [HideInInspector]
     public int m_DelayType = 0;
 
+    public static class DelayTypes
+    {
+        public const int Waiting = 0, YES = 1, NO = 2;
+    }
+
     public override void Show()
     {
         CompanionInfo = false;

@@ -452,7 +452,7 @@ public abstract class GuildScreenParent : ActiveScreen
         ItemMallScreen itemMallScreen = UIScreenManager.Instance.GetActiveScreen("ItemMallPanel") as ItemMallScreen;
         itemMallScreen.resourcesTabContainer.SetActive(true);
         itemMallScreen.isResourcesClick = true;
-        itemMallScreen.resourcesOrderBy = ItemMallScreen.ResourcesPage.Gold;
+        itemMallScreen.resourcesOrderBy = 1;
 
         ChatUI.chatUi.hideChatUI = true;
     }
@@ -479,7 +479,7 @@ public abstract class GuildScreenParent : ActiveScreen
         ItemMallScreen itemMallScreen = UIScreenManager.Instance.GetActiveScreen("ItemMallPanel") as ItemMallScreen;
         itemMallScreen.resourcesTabContainer.SetActive(true);
         itemMallScreen.isResourcesClick = true;
-        itemMallScreen.resourcesOrderBy = ItemMallScreen.ResourcesPage.Gem;
+        itemMallScreen.resourcesOrderBy = 2;
 
         ChatUI.chatUi.hideChatUI = true;
     }

@@ -98,7 +98,7 @@ public class InventoryRequirement : MonoBehaviour
                             // An empty shield slot takes this item. The slot index, item id and
                             // equipment id are kept so the exact inventory entry can be identified
                             // later.
-                            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.NONE)
+                            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.EMPTY)
                             {
                                 shieldSlot.ShldStatus = ShieldSlot.ShieldStatus.FULL;
                                 blacksmithFusionScreen.ShieldRequirement.GetComponent<RequirementItemLoader>().InitializeRequirementValues(materialItem.materialName, "MAGICAL", 1);
@@ -146,7 +146,7 @@ public class InventoryRequirement : MonoBehaviour
                             // Level up and rank up tokens are exclusive. Placing a rank up token
                             // into an empty slot clears both slots first, which also drops any
                             // level up token already chosen.
-                            if (rankUpTokenSlot.RnkUPTokenType == RankUpTokenSlot.RankUPTokenType.NONE)
+                            if (rankUpTokenSlot.RnkUPTokenType == RankUpTokenSlot.RankUPTokenType.EMPTY)
                             {
                                 levelupTokenSlot.ResetLevelUpToken();
                                 rankUpTokenSlot.ResetRankUpToken();
@@ -203,7 +203,7 @@ public class InventoryRequirement : MonoBehaviour
                             // A different rank up token replaces the current one in place. The
                             // level up slot is not reset here because placing a rank up token
                             // earlier already cleared it.
-                            if (rankUpTokenSlot.RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.NONE) // for replacing
+                            if (rankUpTokenSlot.RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.EMPTY) // for replacing
                             {
                                 if (materialItem.materialName.Contains("Bronze"))
                                 {
@@ -247,7 +247,7 @@ public class InventoryRequirement : MonoBehaviour
 
                             // Clearing both slots keeps the level up and rank up tokens exclusive,
                             // as on the rank up side.
-                            if (levelupTokenSlot.LvlUPTokenType == LevelUpTokenSlot.LevelUPTokenType.NONE)
+                            if (levelupTokenSlot.LvlUPTokenType == LevelUpTokenSlot.LevelUPTokenType.EMPTY)
                             {
                                 levelupTokenSlot.ResetLevelUpToken();
                                 rankUpTokenSlot.ResetRankUpToken();
@@ -294,7 +294,7 @@ public class InventoryRequirement : MonoBehaviour
 
                             // In the replacing case for a level up token the navigation panel is
                             // closed by the check after this block rather than inside it.
-                            if (levelupTokenSlot.LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.NONE) // for replacing
+                            if (levelupTokenSlot.LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.EMPTY) // for replacing
                             {
                                 if (materialItem.materialName.Contains("Bronze"))
                                 {
@@ -349,7 +349,7 @@ public class InventoryRequirement : MonoBehaviour
 
                         if (materialItem.materialType_ID == 18)
                         {
-                            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.NONE)
+                            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.EMPTY)
                             {
                                 shieldSlot.ShldStatus = ShieldSlot.ShieldStatus.FULL;
                                 blacksmithFusionScreen.ShieldRequirement.GetComponent<RequirementItemLoader>().InitializeRequirementValues(materialItem.materialName, "MAGICAL", 1);
@@ -385,7 +385,7 @@ public class InventoryRequirement : MonoBehaviour
                                 yield break;
                             }
 
-                            if (rankUpTokenSlot.RnkUPTokenType == RankUpTokenSlot.RankUPTokenType.NONE)
+                            if (rankUpTokenSlot.RnkUPTokenType == RankUpTokenSlot.RankUPTokenType.EMPTY)
                             {
                                 levelupTokenSlot.ResetLevelUpToken();
                                 rankUpTokenSlot.ResetRankUpToken();
@@ -437,7 +437,7 @@ public class InventoryRequirement : MonoBehaviour
 
                             // A different rank up token swaps in place of the current one and
                             // keeps its tier, odds and inventory identifiers in step.
-                            if (rankUpTokenSlot.RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.NONE) // for replacing
+                            if (rankUpTokenSlot.RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.EMPTY) // for replacing
                             {
                                 if (materialItem.materialName.Contains("Bronze"))
                                 {
@@ -476,7 +476,7 @@ public class InventoryRequirement : MonoBehaviour
                                 yield break;
                             }
 
-                            if (levelupTokenSlot.LvlUPTokenType == LevelUpTokenSlot.LevelUPTokenType.NONE)
+                            if (levelupTokenSlot.LvlUPTokenType == LevelUpTokenSlot.LevelUPTokenType.EMPTY)
                             {
                                 levelupTokenSlot.ResetLevelUpToken();
                                 rankUpTokenSlot.ResetRankUpToken();
@@ -526,7 +526,7 @@ public class InventoryRequirement : MonoBehaviour
 
                             // A different level up token swaps in place; the panel is closed by
                             // the check that follows this block.
-                            if (levelupTokenSlot.LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.NONE) // for replacing
+                            if (levelupTokenSlot.LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.EMPTY) // for replacing
                             {
                                 if (materialItem.materialName.Contains("Bronze"))
                                 {
@@ -587,7 +587,7 @@ public class InventoryRequirement : MonoBehaviour
             // check. It is placed only when the slot is empty; otherwise the click does nothing.
             ShieldSlot shieldSlot = blacksmithAdvanceScreen.ShieldRequirement.GetComponent<ShieldSlot>();
 
-            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.NONE)
+            if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.EMPTY)
             {
                 shieldSlot.ShldStatus = ShieldSlot.ShieldStatus.FULL;
                 blacksmithAdvanceScreen.ShieldRequirement.GetComponent<RequirementItemLoader>().InitializeRequirementValues(materialItem.materialName, "MAGICAL", 1);

@@ -629,4 +629,27 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         // Started and not awaited, so this coroutine ends before the slot details finish loading.
         StartCoroutine(LoadData());
     }
+
+    /// <summary>
+    /// Makes this slot the inventory screen's current slot and opens its details: weapon and
+    /// armour stats, and an item's effect data, are fetched first by their Display coroutines,
+    /// which then pick the detail panel; other kinds open the item detail window at once.
+    /// </summary>
+    private IEnumerator LoadData()
+    {
+        InventorySystemScreen inventoryScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+        if (inventoryScreen == null || slotState == SlotState.EMPTY || slotState == SlotState.LOCKED)
+            yield break;
+
+        inventoryScreen.CurrentSlot = this;
+
+        if (weaponItemData != null)
+            yield return StartCoroutine(DisplayInventoryWeaponStats());
+        else if (armorItemData != null)
+            yield return StartCoroutine(DisplayInventoryArmorStats());
+        else if (itemData != null)
+            yield return StartCoroutine(DisplayItemItemStats(inventoryScreen, itemData.itemName));
+        else
+            inventoryScreen.ShowItemDetailWindow();
+    }
 }

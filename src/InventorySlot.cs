@@ -634,4 +634,50 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         ResetStatLabels();
     }
     #endregion
+
+    #region Companion Accessory
+    /// <summary>
+    /// Puts this slot's ring on the companion in CompanionDetailPanel: into the first ring place
+    /// when it is free or both are taken, else into the second. The place is marked changed for
+    /// ItemDetailWindowScreen.SaveCompanionAccessory.
+    /// </summary>
+    public void RingSet()
+    {
+        CompanionDetailScreen companion = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+        PetItem pet = companion.PetDetailSlot.PetItemData;
+        bool first = pet.Ring1Data == null || pet.Ring2Data != null;
+        AccessoryItem old = first ? pet.Ring1Data : pet.Ring2Data;
+        if (old != null)
+            old.Status = AccessoryItem.ItemStatus.UNEQUIPPED;
+        accessoryData.Status = AccessoryItem.ItemStatus.CEQUIPPED;
+        if (first)
+        {
+            pet.Ring1Data = accessoryData;
+            companion.SetupAccessory(AccessoryTypeKinds.Ring1);
+            companion.PetRing1MaterialSlots.ChangeRing1 = true;
+        }
+        else
+        {
+            pet.Ring2Data = accessoryData;
+            companion.SetupAccessory(AccessoryTypeKinds.Ring2);
+            companion.PetRing2MaterialSlots.ChangeRing2 = true;
+        }
+    }
+
+    /// <summary>
+    /// Puts this slot's necklace on the companion in CompanionDetailPanel as its amulet, replacing
+    /// any amulet it wore, and marks the place changed for SaveCompanionAccessory.
+    /// </summary>
+    public void AmuletSet()
+    {
+        CompanionDetailScreen companion = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+        PetItem pet = companion.PetDetailSlot.PetItemData;
+        if (pet.AmuletData != null)
+            pet.AmuletData.Status = AccessoryItem.ItemStatus.UNEQUIPPED;
+        accessoryData.Status = AccessoryItem.ItemStatus.CEQUIPPED;
+        pet.AmuletData = accessoryData;
+        companion.SetupAccessory(AccessoryTypeKinds.Amulet);
+        companion.PetAmuletMaterialSlots.ChangeAmulet = true;
+    }
+    #endregion
 }

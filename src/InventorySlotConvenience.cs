@@ -113,9 +113,9 @@ public class InventorySlotConvenience : ActiveScreen
 
             UpgradeLevelText(selectSlot.AccessoryItemData.ItemUpgradeLevel);
 
-            // This relies on the AccessoryType enum order: Earring and every type declared after
-            // it show child 5, and earlier types leave it as it is.
-            if (selectSlot.AccessoryItemData.AccessoryType >= AccessoryItem.AccessoryType.Earring)
+            // Companion accessory types (3 and up) show child 5, and the character's leave it as
+            // it is.
+            if (selectSlot.AccessoryItemData.AccessoryType >= AccessoryUIMaterialSlot.RING)
             {
                 SlotData.transform.GetChild(5).gameObject.SetActive(true);
             }

@@ -1778,7 +1778,7 @@ public class InventorySystemScreen : ActiveScreen
             {
                 if (blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.FULL)
                 {
-                    if (blacksmithFusionScreen.RankUpTokenRequirement.GetComponent<RankUpTokenSlot>().RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.NONE)
+                    if (blacksmithFusionScreen.RankUpTokenRequirement.GetComponent<RankUpTokenSlot>().RnkUPTokenType != RankUpTokenSlot.RankUPTokenType.EMPTY)
                     {
                         int index = blacksmithFusionScreen.RankUpTokenRequirement.GetComponent<RankUpTokenSlot>().SlotIndex - ((16 * (pageCounter - 1)));
 
@@ -1800,7 +1800,7 @@ public class InventorySystemScreen : ActiveScreen
             {
                 if (blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.FULL)
                 {
-                    if (blacksmithFusionScreen.LevelUpTokenRequirement.GetComponent<LevelUpTokenSlot>().LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.NONE)
+                    if (blacksmithFusionScreen.LevelUpTokenRequirement.GetComponent<LevelUpTokenSlot>().LvlUPTokenType != LevelUpTokenSlot.LevelUPTokenType.EMPTY)
                     {
                         int index = blacksmithFusionScreen.LevelUpTokenRequirement.GetComponent<LevelUpTokenSlot>().SlotIndex - ((16 * (pageCounter - 1)));
 
@@ -1822,7 +1822,7 @@ public class InventorySystemScreen : ActiveScreen
             {
                 if (blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.FULL)
                 {
-                    if (blacksmithFusionScreen.ShieldRequirement.GetComponent<ShieldSlot>().ShldStatus != ShieldSlot.ShieldStatus.NONE)
+                    if (blacksmithFusionScreen.ShieldRequirement.GetComponent<ShieldSlot>().ShldStatus != ShieldSlot.ShieldStatus.EMPTY)
                     {
                         int index = blacksmithFusionScreen.ShieldRequirement.GetComponent<ShieldSlot>().SlotIndex - ((16 * (pageCounter - 1)));
 
@@ -1846,7 +1846,7 @@ public class InventorySystemScreen : ActiveScreen
             {
                 if(blacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.FULL)
                 {
-                    if(blacksmithAdvanceScreen.ShieldRequirement.GetComponent<ShieldSlot>().ShldStatus != ShieldSlot.ShieldStatus.NONE)
+                    if(blacksmithAdvanceScreen.ShieldRequirement.GetComponent<ShieldSlot>().ShldStatus != ShieldSlot.ShieldStatus.EMPTY)
                     {
                         int index = blacksmithAdvanceScreen.ShieldRequirement.GetComponent<ShieldSlot>().SlotIndex - ((16 * (pageCounter - 1)));
 

@@ -447,9 +447,9 @@ public partial class ItemDetailWindowScreen : ActiveScreen
         // The row count is taken from which types are not NONE. Three rows need all three set, and
         // two rows need the first two set. Anything else shows one row, even if slot 1 is NONE
         // while slots 2 and 3 are set.
-        if (reward.RewardTypeEnum != AchievementReward.RewardType.NONE &&
-            reward.RewardTypeEnum2 != AchievementReward.RewardType2.NONE &&
-            reward.RewardTypeEnum3 != AchievementReward.RewardType3.NONE)
+        if (reward.RewardTypeEnum != AchievementReward.RewardType.EMPTY &&
+            reward.RewardTypeEnum2 != AchievementReward.RewardType2.EMPTY &&
+            reward.RewardTypeEnum3 != AchievementReward.RewardType3.EMPTY)
         {
             obtainScreen.ResetMessages();
             obtainScreen.InitializeMessage(reward.Amount, reward.RewardName);
@@ -461,8 +461,8 @@ public partial class ItemDetailWindowScreen : ActiveScreen
             obtainScreen.InitializeIcon2(reward.RewardCategory2, reward.RewardStar2, reward.RewardReqLevel2);
             obtainScreen.InitializeIcon3(reward.RewardCategory3, reward.RewardStar3, reward.RewardReqLevel3);
         }
-        else if (reward.RewardTypeEnum != AchievementReward.RewardType.NONE &&
-            reward.RewardTypeEnum2 != AchievementReward.RewardType2.NONE)
+        else if (reward.RewardTypeEnum != AchievementReward.RewardType.EMPTY &&
+            reward.RewardTypeEnum2 != AchievementReward.RewardType2.EMPTY)
         {
 
             obtainScreen.ResetMessages();

@@ -3497,7 +3497,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
             //IF ACCESSORY SLOT UNEQUIPPED
             else if (_Inventory.CurrentSlot.AccessoryItemData.Status == 
                 AccessoryItem.ItemStatus.UNEQUIPPED
-                || _Inventory.CurrentSlot.AccessoryItemData.Status == AccessoryItem.ItemStatus.NONE)
+                || _Inventory.CurrentSlot.AccessoryItemData.Status == AccessoryItem.ItemStatus.EMPTY)
             {
                 // Unequipped or NONE status offers equip.
                 equipButton.gameObject.SetActive(true);

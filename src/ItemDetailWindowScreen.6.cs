@@ -472,4 +472,160 @@ public partial class ItemDetailWindowScreen : ActiveScreen
         OnBack();
     }
 
+    /// <summary>
+    /// Takes off the item in the inventory screen's current slot, the reverse of SetUpEquipment.
+    /// A weapon or armour piece gives back its gem bonuses and a character accessory its option
+    /// bonuses; both are saved UNEQUIPPED first, and nothing changes when the save reports a full
+    /// inventory. A potion only leaves its potion slot, as equipping it saves nothing either. The
+    /// equipment data slot is emptied (its item data stays, as the costume code does), the
+    /// screens are refreshed and the window closes.
+    /// </summary>
+    private IEnumerator UnequipItem()
+    {
+        EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
+        InventorySystemScreen inventorySystemScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+        PlayerDetailsScreen playerDetailScreen = UIScreenManager.Instance.GetActiveScreen("PlayerDetailsPanel") as PlayerDetailsScreen;
+        InventorySlot slot = inventorySystemScreen.CurrentSlot;
+        GameStatsInfo gameStatsInfo = new GameStatsInfo();
+        EquipmentDataHandlerVer2 equipment = EquipmentDataHandlerVer2.Instance;
+
+        g_bInventoryFull = false;
+        if (slot.WeaponItemData != null && slot.WeaponItemData.itemStatus == WeaponItem.ItemStatus.EQUIPPED)
+        {
+            WeaponItem weapon = slot.WeaponItemData;
+            yield return StartCoroutine(InventoryDataSave.InventorySave(this, 1, weapon.itemID, InventoryDataSave.Status.UNEQUIPPED, InventoryDataSave.ItemType.Weapon));
+            if (!g_bInventoryFull)
+            {
+                SubtractGemstoneBonuses(gameStatsInfo,
+                    new int[] { weapon.gemstoneAttrbID_One, weapon.gemstoneAttrbID_Two, weapon.gemstoneAttrbID_Three, weapon.gemstoneAttrbID_Four, weapon.gemstoneAttrbID_Five, weapon.gemstoneAttrbID_Six },
+                    new float[] { weapon.gemstoneAttrbStat_One, weapon.gemstoneAttrbStat_Two, weapon.gemstoneAttrbStat_Three, weapon.gemstoneAttrbStat_Four, weapon.gemstoneAttrbStat_Five, weapon.gemstoneAttrbStat_Six });
+                weapon.itemStatus = WeaponItem.ItemStatus.UNEQUIPPED;
+                equipment.WeaponSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
+                equipment.WeaponSlot.SlotIndex = -1;
+                InventoryDataHandler.Instance.FirstLoadWeapon = false;
+                yield return StartCoroutine(inventorySystemScreen.InitializeWeaponTab(false, false));
+            }
+        }
+        else if (slot.ArmorItemData != null && slot.ArmorItemData.itemStatus == ArmorItem.ItemStatus.EQUIPPED)
+        {
+            ArmorItem armor = slot.ArmorItemData;
+            yield return StartCoroutine(InventoryDataSave.InventorySave(this, 2, armor.itemID, InventoryDataSave.Status.UNEQUIPPED, InventoryDataSave.ItemType.Armor));
+            if (!g_bInventoryFull)
+            {
+                SubtractGemstoneBonuses(gameStatsInfo,
+                    new int[] { armor.gemstoneAttrbID_One, armor.gemstoneAttrbID_Two, armor.gemstoneAttrbID_Three, armor.gemstoneAttrbID_Four, armor.gemstoneAttrbID_Five, armor.gemstoneAttrbID_Six },
+                    new float[] { armor.gemstoneAttrbStat_One, armor.gemstoneAttrbStat_Two, armor.gemstoneAttrbStat_Three, armor.gemstoneAttrbStat_Four, armor.gemstoneAttrbStat_Five, armor.gemstoneAttrbStat_Six });
+                armor.itemStatus = ArmorItem.ItemStatus.UNEQUIPPED;
+                EquipmentSlot armorSlot = (armor.itemType == ArmorItem.ItemType.SHIRT) ? equipment.ShirtSlot
+                    : (armor.itemType == ArmorItem.ItemType.PANTS) ? equipment.PantsSlot
+                    : (armor.itemType == ArmorItem.ItemType.GAUNTLET) ? equipment.GauntletSlot
+                    : (armor.itemType == ArmorItem.ItemType.SHOES) ? equipment.ShoesSlot : null;
+                if (armorSlot != null)
+                {
+                    armorSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
+                    armorSlot.SlotIndex = -1;
+                }
+                InventoryDataHandler.Instance.FirstLoadArmor = false;
+                yield return StartCoroutine(inventorySystemScreen.InitializeArmorTab(true, false));
+            }
+        }
+        else if (slot.ItemData != null && slot.ItemData.itemStatus == Item.ItemStatus.EQUIPPED)
+        {
+            // The potion leaves whichever potion slot holds it, as WorldMapInventorySlot does.
+            PotionSlot potionSlot = (equipment.PotionSlotOne.PotionSlotStatus == PotionSlot.SlotStatus.EQUIPPED && equipment.PotionSlotOne.ItemData.itemID == slot.ItemData.itemID) ? equipment.PotionSlotOne
+                : (equipment.PotionSlotTwo.PotionSlotStatus == PotionSlot.SlotStatus.EQUIPPED && equipment.PotionSlotTwo.ItemData.itemID == slot.ItemData.itemID) ? equipment.PotionSlotTwo : null;
+            slot.ItemData.itemStatus = Item.ItemStatus.UNEQUIPPED;
+            if (potionSlot != null)
+            {
+                potionSlot.PotionSlotStatus = PotionSlot.SlotStatus.EMPTY;
+                potionSlot.ItemData = new Item(Item.ItemStatus.EMPTY, Item.ItemType.EMPTY, Item.ItemGrade.EMPTY, string.Empty, string.Empty, 0, 9999, 0, Item.EffectType.EMPTY, 0f, 0, 0f, 0, 0);
+                potionSlot.SlotIndex = -1;
+            }
+            SoundManager.Instance.PlaySFX("EquipPotion", false, 0f, 1f, -1f);
+            StartCoroutine(inventorySystemScreen.InitializeItemTab());
+        }
+        else if (slot.AccessoryItemData != null && slot.AccessoryItemData.Status == AccessoryItem.ItemStatus.EQUIPPED)
+        {
+            AccessoryItem accessory = slot.AccessoryItemData;
+            // AccessoryType 2 is the necklace; a ring sits in whichever ring slot holds its
+            // inventory id.
+            EquipmentSlot accessorySlot;
+            InventoryDataSave.ItemType saveType;
+            if (accessory.AccessoryType == 2)
+            {
+                accessorySlot = equipment.NecklaceSlot;
+                saveType = InventoryDataSave.ItemType.Amulet;
+            }
+            else if (equipment.Ring2Slot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED && equipment.Ring2Slot.Ring2Data.InventoryID == accessory.InventoryID)
+            {
+                accessorySlot = equipment.Ring2Slot;
+                saveType = InventoryDataSave.ItemType.Ring2;
+            }
+            else
+            {
+                accessorySlot = equipment.Ring1Slot;
+                saveType = InventoryDataSave.ItemType.Ring1;
+            }
+            yield return StartCoroutine(InventoryDataSave.InventorySave(this, 5, accessory.InventoryID, InventoryDataSave.Status.UNEQUIPPED, saveType));
+            if (!g_bInventoryFull)
+            {
+                gameStatsInfo.AccessoryBonuses(accessory.MainOption.OptionKinds, accessory.MainOption.Value, false);
+                for (int i = 0; i < accessory.SubOptions.Length; i++)
+                {
+                    gameStatsInfo.AccessoryBonuses(accessory.SubOptions[i].OptionKinds, accessory.SubOptions[i].Value, false);
+                }
+                accessory.Status = AccessoryItem.ItemStatus.UNEQUIPPED;
+                accessorySlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
+                accessorySlot.SlotIndex = -1;
+                InventoryDataHandler.Instance.FirstLoadAccessory = false;
+                yield return StartCoroutine(inventorySystemScreen.InitializeAccessoryTab());
+            }
+        }
+
+        if (g_bInventoryFull)
+        {
+            UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
+            DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            dynamicErrorScreen.InitializeMessage("Inventory slots are full!");
+        }
+        else
+        {
+            gameStatsInfo.UpdateStatsInfo(false);
+        }
+
+        if (equipmentScreen != null)
+        {
+            equipmentScreen.SetEquipmentScreen(false);
+        }
+        if (playerDetailScreen != null)
+        {
+            playerDetailScreen.InitializeValues();
+        }
+        if (PhotonNetwork.connected)
+        {
+            PhotonNetwork.playerName = GameInformation.FinalUsername;
+            GameInfoProperties.SetProperties(null);
+        }
+        if (GameInformation.SceneName == "Mine")
+        {
+            ProductionManager.Get.PotionUpdate();
+        }
+
+        // Frees the double-tap guard that OnUnequipButtonClick set.
+        g_bButtonClick = false;
+        OnBack();
+    }
+
+    /// <summary>
+    /// Takes the six gem bonuses of an item off the stats, as SetUpEquipment does for the item it
+    /// replaces.
+    /// </summary>
+    private void SubtractGemstoneBonuses(GameStatsInfo gameStatsInfo, int[] attributeIDs, float[] attributeStats)
+    {
+        for (int i = 0; i < attributeIDs.Length; i++)
+        {
+            gameStatsInfo.SubtractGemstoneBonus(attributeIDs[i], attributeStats[i]);
+        }
+    }
+
 }

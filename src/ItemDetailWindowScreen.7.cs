@@ -281,6 +281,92 @@ public partial class ItemDetailWindowScreen : ActiveScreen
             OnBack();
         }
     }
+
+    /// <summary>
+    /// Takes off the selected costume armour piece, the reverse of SetUpEquipmentCostume: its
+    /// bonuses come off the stats (ATK for a shirt, plus HP and MP for a linked "Party" or
+    /// "Hanbok2" shirt; HP and MP for the other parts), it is saved UNEQUIPPED, its costume slot
+    /// is emptied, and the costume tab and screens are refreshed before the window closes.
+    /// </summary>
+    private IEnumerator UnequipItemCostume()
+    {
+        EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
+        InventorySystemScreen inventorySystemScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+        PlayerDetailsScreen playerDetailScreen = UIScreenManager.Instance.GetActiveScreen("PlayerDetailsPanel") as PlayerDetailsScreen;
+        ArmorItem armor = inventorySystemScreen.CurrentSlot.ArmorItemData;
+
+        if (armor != null && armor.itemStatus == ArmorItem.ItemStatus.EQUIPPED)
+        {
+            GameStatsInfo gameStatsInfo = new GameStatsInfo();
+            EquipmentSlot costumeSlot = null;
+            bool linkedOutfit = armor.itemName.Contains("Party") || armor.itemName.Contains("Hanbok2");
+
+            if (armor.itemType == ArmorItem.ItemType.SHIRT)
+            {
+                costumeSlot = EquipmentDataHandlerVer2.Instance.ShirtCostumeSlot;
+                gameStatsInfo.SubtractGemstoneBonus(1, armor.DamageBonus);
+            }
+            else if (armor.itemType == ArmorItem.ItemType.PANTS)
+            {
+                costumeSlot = EquipmentDataHandlerVer2.Instance.PantsCostumeSlot;
+            }
+            else if (armor.itemType == ArmorItem.ItemType.GAUNTLET)
+            {
+                costumeSlot = EquipmentDataHandlerVer2.Instance.GauntletCostumeSlot;
+            }
+            else if (armor.itemType == ArmorItem.ItemType.SHOES)
+            {
+                costumeSlot = EquipmentDataHandlerVer2.Instance.ShoesCostumeSlot;
+            }
+            if (armor.itemType != ArmorItem.ItemType.SHIRT || linkedOutfit)
+            {
+                gameStatsInfo.SubtractGemstoneBonus(15, armor.hPBonus);
+                gameStatsInfo.SubtractGemstoneBonus(11, armor.mPBonus);
+            }
+
+            InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
+            yield return StartCoroutine(InventoryDataSave.InventoryCostumSave(this, armor.itemID, InventoryDataSave.Status.UNEQUIPPED));
+
+            armor.itemStatus = ArmorItem.ItemStatus.UNEQUIPPED;
+            InventorySlot inventoryCopy = InventoryDataHandler.Instance.ArmorCostumeInventorySlot.Find(x => x.ArmorItemData != null && x.ArmorItemData.itemID == armor.itemID);
+            if (inventoryCopy != null)
+            {
+                inventoryCopy.ArmorItemData.itemStatus = ArmorItem.ItemStatus.UNEQUIPPED;
+            }
+            if (costumeSlot != null)
+            {
+                costumeSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
+                costumeSlot.SlotIndex = -1;
+            }
+
+            gameStatsInfo.UpdateStatsInfo(false);
+            LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+            if (lobbyHUDScreen != null)
+            {
+                lobbyHUDScreen.InitializePlayerInfoHUD();
+            }
+
+            yield return StartCoroutine(inventorySystemScreen.InitializeArmorCostume(true, false));
+        }
+
+        if (equipmentScreen != null)
+        {
+            equipmentScreen.SetEquipmentCostumeScreen();
+        }
+        if (playerDetailScreen != null)
+        {
+            playerDetailScreen.InitializeValues();
+        }
+        if (PhotonNetwork.connected)
+        {
+            PhotonNetwork.playerName = GameInformation.FinalUsername;
+            GameInfoProperties.SetProperties(null);
+        }
+
+        // Frees the double-tap guard that OnUnequipButtonClick set.
+        g_bButtonClick = false;
+        OnBack();
+    }
     
 
     /// <summary>

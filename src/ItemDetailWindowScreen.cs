@@ -568,6 +568,26 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		StartCoroutine(UseItem());
 	}
 
+	/// <summary>
+	/// Uses the selected blessed potion, the only item that shows the use button:
+	/// BlessedPotionManager sends the use and restarts its timers, the item tab reloads so the
+	/// count drops, and the window closes.
+	/// </summary>
+	private IEnumerator UseItem()
+	{
+		InventorySystemScreen inventorySystemScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+		Item item = inventorySystemScreen.CurrentSlot.ItemData;
+
+		yield return StartCoroutine(BlessedPotionManager.Instance.UsePotion(item.itemID, item.itemName));
+
+		if (!BlessedPotionManager.Instance.isError)
+		{
+			InventoryDataHandler.Instance.FirstLoadItem = false;
+			yield return StartCoroutine(inventorySystemScreen.InitializeItemTab());
+		}
+		OnBack();
+	}
+
 	public void OnEquipButtonClick()
 	{
 		// During the tutorial, equipping is allowed only when the hand tutorial permits it. If

@@ -359,6 +359,6 @@ public class MemberSlot : MonoBehaviour
 
 	private void SendChat(string name, string SendText, string target)
 	{
-		ChatUI.chatUi.C_GuildMessage(name, SendText);
+		ChatUI.chatUi.C_GuildMessage(name, SendText, target);
 	}
 }

@@ -48,7 +48,7 @@ public class MerchantItemSlot : MonoBehaviour
             }
         }
 
-        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumable)
+        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumables)
         {
             if (InventoryDataHandler.Instance.InventoryFullCheck(InventoryDataHandler.InventoryType.CONSUMABLE, 0))
             {

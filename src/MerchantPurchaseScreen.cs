@@ -159,7 +159,7 @@ public class MerchantPurchaseScreen : ActiveScreen
 
         // Only the Potions and Materials tabs send a purchase. Any other tab just closes the
         // panel.
-        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Potions)
+        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumables)
         {
             if (!InventoryDataHandler.Instance.FirstLoadItem)
             {

@@ -92,7 +92,7 @@ public class MerchantScreen : ActiveScreen
         CompanionBtnDim.transform.parent.GetComponent<Button>().enabled = true;
         MaterialBtnDim.transform.parent.GetComponent<Button>().enabled = true;
 
-        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Potions)
+        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumables)
         {
             for (int i = 0; i < ItemListWindow.transform.childCount; i++)
             {
@@ -113,7 +113,7 @@ public class MerchantScreen : ActiveScreen
         yield return new WaitForSeconds(0.00001f);
         ConsumablesScrollView.inertia = true;
 
-        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Potions)
+        if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumables)
         {
             ConsumablesBtnDim.transform.parent.GetComponent<Button>().enabled = false;
             ConsumablesBtnDim.SetActive(false);
@@ -265,7 +265,7 @@ public class MerchantScreen : ActiveScreen
             
 
 
-            if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Potions)
+            if (InitializeData.Instance.MerchantShopMainButtonState == InitializeData.NPCMerchantShopMainButtonState.Consumables)
             {
                 detailList.transform.GetChild(i).GetComponent<MerchantItemSlot>().itemName.text = Localization.Localize(InitializeData.Instance.merchantList[i].item.itemName);
                 detailList.transform.GetChild(i).GetComponent<MerchantItemSlot>().itemDesc.text = Localization.Localize(InitializeData.Instance.merchantList[i].item.ItemDescription);

@@ -38,7 +38,7 @@ public class MineHUDPanel : LobbyHUDScreen
 
         // Writes the translated channel name into the Text on the first child of
         // ChannelSelectionBG.
-        Transform trParent = Util.UtilEVTAFEN.FindGetChildObject(gameObject, "ChannelSelectionBG");
+        GameObject trParent = Util.UtilEVTAFEN.FindGetChildObject(gameObject, "ChannelSelectionBG");
         trParent.transform.GetChild(0).GetComponent<Text>().text = ChannelStaticFunction.TranslationChannelName(GameInformation.channelToConnect);
     }
 

@@ -663,7 +663,7 @@ public class ObtainScreen : ActiveScreen
         {
             // The reload uses the achievement screen's previously selected category, so the list
             // stays on the same tab.
-            StartCoroutine(Achievement.GetAchievements(tempAchievementScreen.previousCategorySet, false));
+            StartCoroutine(ServerFunction.Achievement.GetAchievements(tempAchievementScreen.previousCategorySet, false));
         }
 
         if (tempEquipmentScreen != null)

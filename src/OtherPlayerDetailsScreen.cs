@@ -100,7 +100,7 @@ public class OtherPlayerDetailsScreen : ActiveScreen
 		this.hpValue.text = string.Empty + OtherPlayerGameStatsInfo.otherPlayerMaxHp;
 		// The green bracketed value is the bonus part: skill HP plus HpBonus as a fraction of the
 		// formula HP. For example, skill 50, bonus 0.1 and base 1000 show "(150)".
-		this.hpAddedValue.text = "(" + (int)Mathf.Round(OtherPlayerGameStatsInfo.otherPlayerSkillAdditionalHP + OtherPlayerGameStatsInfo.otherPlayerHpBonus * GameFormulas.Instance.PlayerHP(OtherPlayerGameStatsInfo.otherPlayerLevel, (float)OtherPlayerGameStatsInfo.otherPlayerVitality, 0f)) + ")";
+		this.hpAddedValue.text = "(" + (int)Mathf.Round(OtherPlayerGameStatsInfo.otherPlayerSkillAdditionalHP + OtherPlayerGameStatsInfo.otherPlayerHpBonus * GameFormulas.Instance.PlayerHP(OtherPlayerGameStatsInfo.otherPlayerLevel, OtherPlayerGameStatsInfo.otherPlayerVitality, 0f)) + ")";
 		this.hpAddedValue.color = Color.green;
 		// Regen per localized "3s" tick: skill regen plus a fraction of max HP. For example, 10 +
 		// 0.02 × 2000 shows "50".
@@ -110,7 +110,7 @@ public class OtherPlayerDetailsScreen : ActiveScreen
 		this.bonusGoldDropValue.text = "+" + OtherPlayerGameStatsInfo.otherPlayerGoldDropBonus * 100f + "%";
 		this.mpValue.text = string.Empty + OtherPlayerGameStatsInfo.otherPlayerMaxMp;
 		// The MP bonus scales only the formula MP; there is no skill term here, unlike HP.
-		this.mpAddedValue.text = "(" + (int)Mathf.Round(GameFormulas.Instance.PlayerMP(OtherPlayerGameStatsInfo.otherPlayerLevel, (float)OtherPlayerGameStatsInfo.otherPlayerIntelligence, 0f) * OtherPlayerGameStatsInfo.otherPlayerMpBonus) + ")";
+		this.mpAddedValue.text = "(" + (int)Mathf.Round(GameFormulas.Instance.PlayerMP(OtherPlayerGameStatsInfo.otherPlayerLevel, OtherPlayerGameStatsInfo.otherPlayerIntelligence, 0f) * OtherPlayerGameStatsInfo.otherPlayerMpBonus) + ")";
 		this.mpAddedValue.color = Color.green;
 		this.mpRegenValue.text = string.Empty + (int)Mathf.Round(OtherPlayerGameStatsInfo.otherPlayerMpRegenBonus * (float)OtherPlayerGameStatsInfo.otherPlayerMaxMp) + "/" + Localization.Localize("3s");
 		this.bonusExpValue.text = "+" + string.Format("{0:0.##}", OtherPlayerGameStatsInfo.otherPlayerExpBonus * 100f) + '%';

@@ -74,11 +74,11 @@ public class PVP_Controller : MonoBehaviour
                 {
                     if (GetComponentInChildren<PVP_Info>().PlayerTempHp > playerEnemy.GetComponentInChildren<PVP_Info>().PlayerTempHp)
                     {
-                        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(player1win: true, screeName: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, currentRP: GameInformation.PlayerReputationPoints, currentRank: GameInformation.PlayerClassRank));
+                        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(isWin: true, battlemode: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, curRep: GameInformation.PlayerReputationPoints, curClass: GameInformation.PlayerClassRank));
                     }
                     else
                     {
-                        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(player1win: false, screeName: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, currentRP: GameInformation.PlayerReputationPoints, currentRank: GameInformation.PlayerClassRank));
+                        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(isWin: false, battlemode: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, curRep: GameInformation.PlayerReputationPoints, curClass: GameInformation.PlayerClassRank));
                     }
                 }
 
@@ -664,7 +664,7 @@ public class PVP_Controller : MonoBehaviour
         // The report fires 0.5 s before the dying animation ends. If the animation is shorter than
         // 0.5 s, the wait is non-positive and the report resumes on the next frame.
         yield return new WaitForSeconds(player.skeletonDataAsset.GetSkeletonData(true).FindAnimation(DoneAnim).duration - 0.5f);
-        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(player1win: player1win, screeName: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, currentRP: GameInformation.PlayerReputationPoints, currentRank: GameInformation.PlayerClassRank));
+        StartCoroutine(pvpGenerator.GetComponent<PVP_Generator>().UpdatePlayerReputationPoints(isWin: player1win, battlemode: ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING, curRep: GameInformation.PlayerReputationPoints, curClass: GameInformation.PlayerClassRank));
     }
 
     /// <summary>

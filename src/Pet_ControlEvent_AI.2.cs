@@ -750,7 +750,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
     }
 
 	//bool[], contrast isETDone[]
-    bool CheckBool(bool[] _bool)
+    bool CheckBool(params bool[] _bool)
     {
         foreach (var thisbool in _bool)
         {

@@ -67,13 +67,13 @@ public class PlayerControlEvent : MonoBehaviour {
 
 			damageReference = GameObject.FindWithTag("DamageReference");
 
-			MemoryPool <MemoryPool_DamageText , EnemyShowText> _DamageText = MemoryPool<MemoryPool_DamageText , EnemyShowText>.Instance;
+			MemoryPool_DamageText _DamageText = MemoryPool<MemoryPool_DamageText , EnemyShowText>.Instance;
 			// Ten pooled texts means at most ten damage numbers on screen at once; a slot search
 			// that finds no empty slot shows nothing.
 			_DamageText.Create ( 10, "MemoryPool_DamageText");
 
 
-			MemoryPool <MemoryPool_Sound , AudioSource> _Sound = MemoryPool<MemoryPool_Sound , AudioSource>.Instance;
+			MemoryPool_Sound _Sound = MemoryPool<MemoryPool_Sound , AudioSource>.Instance;
 			_Sound.Create ( 10, "MemoryPool_Sound" );
 		}
 	}

@@ -202,7 +202,7 @@ public class PlayerControllerLobby : MonoBehaviour {
         isPlayMineAnim = true;
 
         ProductionEffectAnimation.EffectKinds eEffect = Jungle ? ProductionEffectAnimation.EffectKinds.JUNGLE_CUT :
-            ProductionEffectAnimation.EffectKinds.MINE_PICK;
+            ProductionEffectAnimation.EffectKinds.MINE;
 
         string AnimationName = string.Format("{0}{1}", AnimationNames.PRODUCTION_TYPE, Jungle ? " farming" : " mining");
 

@@ -13,7 +13,7 @@ public static partial class ServerFunction
     public partial class OLDInventory : Inventory_Instance
     {
         // Coroutine for parsing and loading companion inventory data from server
-        public override IEnumerator LoadCompanionInventoryData(string idnum, int gender, bool isEquippedFromEvolving = false, string pCode = "")
+        public override IEnumerator LoadCompanionInventoryData(string idnum, string gender, bool isEquippedFromEvolving = false, string pCode = null)
         {
             // Requests the companion inventory for one character and rebuilds the pet inventory
             // slots from the reply. On a network error it retries itself until the shared

@@ -11,17 +11,17 @@ using System.Linq;
 public static partial class ServerFunction{
     public partial class OLDInventory : Inventory_Instance{
 
-		public override IEnumerator Client_Set_Inventory_Data_V2 (int item_ID)
+		public IEnumerator Client_Set_Inventory_Data_V2 (int item_ID)
 		{
 			yield return null;
 		}
 
-		public override IEnumerator Get_Inventory_Data_V2 ()
+		public IEnumerator Get_Inventory_Data_V2 ()
 		{
 			yield break;
 		}
 
-		public override IEnumerator Set_a_Item_inInventory_v2 (int characterID, List<int> itemID_List)
+		public IEnumerator Set_a_Item_inInventory_v2 (int characterID, List<int> itemID_List)
 		{
 			yield break;
 		}
@@ -30,7 +30,7 @@ public static partial class ServerFunction{
         /// Returns the coroutine handle so a caller can yield on it and wait until the fuse status
         /// request has finished.
         /// </summary>
-        public override Coroutine FuseStatus(string characterType, int weaponID, int inventoryType, System.Action action)
+        public Coroutine FuseStatus(string characterType, int weaponID, int inventoryType, System.Action action)
         {
             return StartCoroutine(SendStatus(characterType, weaponID, inventoryType, action));
         }
@@ -73,14 +73,14 @@ public static partial class ServerFunction{
             }, false, true);
         }
 
-        public override IEnumerator Client_Set_Inventory_Data (int item_ID)
+        public IEnumerator Client_Set_Inventory_Data (int item_ID)
 		{
 			yield return null;
 		}
 
-		public override IEnumerator Get_Inventory_Data ()
+		public IEnumerator Get_Inventory_Data ()
 		{
-			yield return StartCoroutine (Get_Player_Weapon_Inventory_Items ());
+			yield return StartCoroutine (LoadWeaponInventoryData ());
 			yield break;
 		}
 
@@ -88,7 +88,7 @@ public static partial class ServerFunction{
 		/// The list is read two at a time, and only the even positions 0, 2, 4 and so on are kept
 		/// as item IDs.
 		/// </summary>
-		public override IEnumerator Set_a_Item_inInventory (int character_ID, List<int> itemID_List)
+		public IEnumerator Set_a_Item_inInventory (int character_ID, List<int> itemID_List)
 		{
 			int value = 0;
 			if (itemID_List.Count % 2 != 0) {
@@ -148,7 +148,7 @@ public static partial class ServerFunction{
 		/// This follows the same pairing rules as Set_a_Item_inInventory, but checks the armor
 		/// inventory instead.
 		/// </summary>
-		public override IEnumerator Set_Armor_In_Inventory (int character_ID, List<int> itemID_List)
+		public IEnumerator Set_Armor_In_Inventory (int character_ID, List<int> itemID_List)
 		{
 			int value = 0;
 			if (itemID_List.Count % 2 != 0) {

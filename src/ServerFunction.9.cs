@@ -378,7 +378,7 @@ public static partial class ServerFunction
                 {
                     GameInformation.IsForestTutorialDones = true;
                    
-                    AchievementNotification.achievementNotification.StartDoneTutorial((int)AchievementNotification.TutorialPart.Forest,false);
+                    AchievementNotification.achievementNotification.StartDoneTutorial(2,false);
                 }
                 
               

@@ -318,6 +318,56 @@ public static partial class ServerFunction
         public abstract int ItemSetting(JSONNode data, bool checkRetCode = true);
         public abstract int MaterialSetting(JSONNode data, bool checkRetCode = true);
         public abstract int CostumeSetting(JSONNode data, bool checkRetCode = true);
+
+        /// <summary>
+        /// Stores the given weapon inventory ids for a character on the back end (the list
+        /// OLDInventory.Set_a_Item_inInventory builds) and marks the weapon tab for a reload. The
+        /// action runs once the back end answers "0".
+        /// </summary>
+        public Coroutine Set_Data(int character_ID, List<int> itemID_List, Action action)
+        {
+            return StartCoroutine(SetInventoryIDs("UpdatePlayerData_SP/Player_Weapon/Set_Weapon_Inventory.php", character_ID, itemID_List, delegate
+            {
+                InventoryDataHandler.Instance.FirstLoadWeapon = false;
+                if (action != null)
+                    action();
+            }));
+        }
+
+        /// <summary>
+        /// The armour counterpart of Set_Data.
+        /// </summary>
+        public Coroutine Set_Armor_InInventory(int character_ID, List<int> itemID_List)
+        {
+            return StartCoroutine(SetInventoryIDs("UpdatePlayerData_SP/Player_Armor/Set_Armor_Inventory.php", character_ID, itemID_List, delegate
+            {
+                InventoryDataHandler.Instance.FirstLoadArmor = false;
+            }));
+        }
+
+        private IEnumerator SetInventoryIDs(string page, int character_ID, List<int> itemID_List, Action action)
+        {
+            string code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + timerLoadingScreen.key_val);
+            WWWForm form = new WWWForm();
+            form.AddField("idnum", GameInformation.UserIDRandNumber);
+            form.AddField("chargen", GameInformation.CharacterPlayer);
+            form.AddField("codec", code);
+            form.AddField("character_id", character_ID);
+            form.AddField("item_ids", string.Join(",", itemID_List));
+            WWW post = new WWW(ServerURL.SERVER_URL + page, form);
+            yield return post.Get;
+
+            if (post.error != null)
+            {
+                yield return StartCoroutine(SetInventoryIDs(page, character_ID, itemID_List, action));
+                yield break;
+            }
+
+            if (post.text == "0")
+            {
+                action();
+            }
+        }
     }
 
     public abstract class Save_Instance

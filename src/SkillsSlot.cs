@@ -1105,7 +1105,7 @@ public class SkillsSlot : MonoBehaviour, IPointerClickHandler
         }
         // Locked skills skip loading, yet OnInfo still opens with whatever data the panel already
         // holds.
-        if (skillItemData.skillStatus != SkillsItem.SkillStatus.NOT_AVAILABLE)
+        if (skillItemData.skillStatus != SkillsItem.SkillStatus.LOCKED)
         {
             for (int i = 0; i < SkillsDataHandler.Instance.ProductionSkillsSlotList.Count; i++)
             {
@@ -1171,7 +1171,7 @@ public class SkillsSlot : MonoBehaviour, IPointerClickHandler
                 return;
             }
         }
-        if (skillItemData.skillStatus != SkillsItem.SkillStatus.NOT_AVAILABLE)
+        if (skillItemData.skillStatus != SkillsItem.SkillStatus.LOCKED)
         {
             for (int i = 0; i < SkillsDataHandler.Instance.AllSkillsSlotList.Count; i++)
             {

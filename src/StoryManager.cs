@@ -117,7 +117,7 @@ public class StoryManager : MonoBehaviour
         }
 
         // Saved before the frame initialises, so the story counts as seen even if Init then fails.
-        CustomUtility.CustomUtility.Save("PlayerSaveData", PlayerSaveData.playerSaveData);
+        CustomUtility.Save("PlayerSaveData", PlayerSaveData.playerSaveData);
 
 
         Exception ex = m_StoryFrame.Init(NameText, ContentsText);

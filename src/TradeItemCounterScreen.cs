@@ -105,9 +105,9 @@ public class TradeItemCounterScreen : ActiveScreen {
 
 			tradeToScreen.SetItemNameLabel (currentScreen.TranslateItemName (tradeToScreen.TradeSlot.ItemData.itemName));
 			tradeToScreen.SetItemStatsLabel (tradeToScreen.TradeSlot);
-			tradeToScreen.SetItemStats ();
+			tradeToScreen.SetItemStats (string.Empty);
 			tradeToScreen.SetSlotCountLabel (tradeToScreen.TradeSlot);
-			tradeToScreen.SetSlotCount ();
+			tradeToScreen.SetSlotCount (string.Empty);
 			tradeToScreen.TradeSlot.InitializeDefaultTradeSlot ();
 			tradeToScreen.TradeSlot.InitializeTradeSlot ();
 			tradeToScreen.SetItemTextTransform (tradeToScreen.TradeSlot);
@@ -127,9 +127,9 @@ public class TradeItemCounterScreen : ActiveScreen {
 
 			tradeToScreen.SetItemNameLabel (Localization.Localize(tradeToScreen.TradeSlot.MaterialItemData.materialName));
 			tradeToScreen.SetItemStatsLabel (tradeToScreen.TradeSlot);
-			tradeToScreen.SetItemStats ();
+			tradeToScreen.SetItemStats (string.Empty);
 			tradeToScreen.SetSlotCountLabel (tradeToScreen.TradeSlot);
-			tradeToScreen.SetSlotCount ();
+			tradeToScreen.SetSlotCount (string.Empty);
 			tradeToScreen.TradeSlot.InitializeDefaultTradeSlot ();
 			tradeToScreen.TradeSlot.InitializeTradeSlot ();
 			tradeToScreen.SetItemTextTransform (tradeToScreen.TradeSlot);

@@ -89,4 +89,103 @@ public partial class TradeItemInfoScreen : ActiveScreen
     {
         OnBack ();
     }
+
+    /// <summary>
+    /// Hides the six gem slots and all of their parts, as ItemDetailWindowScreen does, so the
+    /// refresh that follows turns on only what applies.
+    /// </summary>
+    public void ResetGemStoneSlots()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            GemStoneSlot slot = gemStoneSlots[i];
+            slot.gameObject.SetActive(false);
+            Component[] parts = { slot.addGemstoneButton, slot.gemStoneInfoButton, slot.removeButton, slot.unlockButton,
+                slot.moonSprite, slot.sunSprite, slot.goldSprite, slot.moonRequirementLabel, slot.sunRequirementLabel,
+                slot.goldRequirementLabel, slot.gemStoneSprite, slot.gemStoneStatLabel, slot.gemStoneFragmentSprite,
+                slot.gemStoneCurrentStatLabel, slot.gemStoneArrowSprite, slot.gemStoneStatBonusLabel,
+                slot.upgradeGemstoneButton, slot.upgradeGemstoneRequirementLabel, slot.blackOverlaySprite };
+            foreach (Component part in parts)
+            {
+                part.gameObject.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Unlock costs of a gem socket, looked up as ItemDetailWindowScreen does: the first row whose
+    /// grade (as text) and one-based socket match; no match gives 0.
+    /// </summary>
+    private int GetUnlockRequirement(string[] column, int equipmentGrade, int slot)
+    {
+        for (int i = 0; i < InventoryDataHandler.Instance.UnlockGemstoneStarGrade.Length; i++)
+        {
+            if (InventoryDataHandler.Instance.UnlockGemstoneStarGrade[i] == equipmentGrade.ToString()
+                && InventoryDataHandler.Instance.UnlockGemstoneEquipmentSlot[i] == slot)
+            {
+                return int.Parse(column[i]);
+            }
+        }
+        return 0;
+    }
+
+    public int GetMoonRequirement(int equipmentGrade, int slot)
+    {
+        return GetUnlockRequirement(InventoryDataHandler.Instance.UnlockGemstoneMoonstoneRequired, equipmentGrade, slot);
+    }
+
+    public int GetSunRequirement(int equipmentGrade, int slot)
+    {
+        return GetUnlockRequirement(InventoryDataHandler.Instance.UnlockGemstoneSunstoneRequired, equipmentGrade, slot);
+    }
+
+    public int GetGoldRequirement(int equipmentGrade, int slot)
+    {
+        return GetUnlockRequirement(InventoryDataHandler.Instance.UnlockGemstoneGoldRequired, equipmentGrade, slot);
+    }
+
+    /// <summary>
+    /// Upgrade increment of the gemstone with this exact name; 0f for an unknown name.
+    /// </summary>
+    public float GetMultiplier(string gemstone)
+    {
+        for (int i = 0; i < InventoryDataHandler.Instance.AvailableGemStones.Length; i++)
+        {
+            if (InventoryDataHandler.Instance.AvailableGemStones[i] == gemstone)
+            {
+                return float.Parse(InventoryDataHandler.Instance.AvailableGemStoneUpgradeIncrement[i]);
+            }
+        }
+        return 0f;
+    }
+
+    /// <summary>
+    /// Fragments needed for the next gem upgrade: the base value plus 3.9 per upgrade done,
+    /// rounded at each step, as ItemDetailWindowScreen counts it.
+    /// </summary>
+    public int GetFragmentValueV3(int upgradeCount)
+    {
+        float fragRequired = float.Parse(InventoryDataHandler.Instance.CreateAndInsertGemstoneFragRequired[0]);
+        for (int i = 0; i < upgradeCount; i++)
+        {
+            fragRequired = Mathf.RoundToInt(fragRequired) + 3.9f;
+        }
+        return Mathf.RoundToInt(fragRequired);
+    }
+
+    private static readonly string[] STAT_ATTRIBUTES = { "ATK", "HIT RATE", "CRIT RATE", "CRIT DMG", "SKILL BONUS DMG",
+        "STUN CHANCE", "FREEZE CHANCE", "POISON CHANCE", "ARMOR POINTS", "DODGE RATE", "MP", "MP REGEN",
+        "BONUS GOLD DROP", "BONUS EXP", "HP", "HP REGEN", "RETURN DMG" };
+
+    /// <summary>
+    /// Localized label of a gem stat index from 1 to 17; any other index gives an empty string.
+    /// </summary>
+    public string GetStatAttribute(int statNum)
+    {
+        if (statNum < 1 || statNum > STAT_ATTRIBUTES.Length)
+        {
+            return string.Empty;
+        }
+        return Localization.Localize(STAT_ATTRIBUTES[statNum - 1]);
+    }
 }

@@ -73,4 +73,52 @@ public class UnitController : MonoBehaviour
 
     }
 
+    public bool IsDead()
+    {
+        return isDead;
+    }
+
+    /// <summary>
+    /// True when the target is closer than attackDistance, where MoveForTarget stops.
+    /// </summary>
+    public bool IsTooCloseTarget()
+    {
+        return target != null && Vector3.Distance(transform.position, target.position) < attackDistance;
+    }
+
+    /// <summary>
+    /// Circles the target in the XY plane, at most unitMovementSpeed per call like MoveForTarget.
+    /// </summary>
+    public void RotAroundTarget()
+    {
+        Vector3 offset = transform.position - target.position;
+        float radius = new Vector2(offset.x, offset.y).magnitude;
+        if (radius <= 0f)
+            return;
+        float angle = unitMovementSpeed / radius;
+        float cos = (float)System.Math.Cos(angle), sin = (float)System.Math.Sin(angle);
+        transform.position = target.position + new Vector3(offset.x * cos - offset.y * sin, offset.x * sin + offset.y * cos, offset.z);
+    }
+
+    public void StartAttack()
+    {
+        isAttack = true;
+        isRun = false;
+        unitStates = UnitStates.ATTACK;
+    }
+
+    public void StopAttack()
+    {
+        isAttack = false;
+        unitStates = UnitStates.IDLE;
+    }
+
+    public void DeadPrcoess()
+    {
+        isDead = true;
+        isAttack = false;
+        isRun = false;
+        unitStates = UnitStates.DEAD;
+    }
+
 }

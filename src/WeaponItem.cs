@@ -34,6 +34,19 @@ public class WeaponItem
         SIZE
     }
     /// <summary>
+    /// Gem socket count; ONESLOT is 1, so the numeric value equals maxGemstoneSlot.
+    /// </summary>
+    public enum ItemSlots
+    {
+        EMPTY = 0,
+        ONESLOT,
+        TWOSLOT,
+        THREESLOT,
+        FOURSLOT,
+        FIVESLOT,
+        SIXSLOT
+    }
+    /// <summary>
     /// EMPTY is the default for a new record, so a freshly built item is neither identified nor
     /// unidentified.
     /// </summary>

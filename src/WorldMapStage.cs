@@ -273,7 +273,7 @@ public class WorldMapStage : MonoBehaviour
                     meshPartsChanger.ChangeEquipment(maleSwordsman, slotname.male_hair_slot, attachmentname.male_hair_attacgment, GameInformation.HairAtlas, regionname.male_hair_region, this);
                     meshPartsChanger.ChangeEquipment(maleSwordsman, slotname.male_Face_slot, attachmentname.male_Face_attachment, GameInformation.FaceAtlas, regionname.male_Face_region, this);
 
-                    SkinMerge.SetSkin(maleSwordsman, true);
+                    SkinMerge.SetSkin(maleSwordsman, bData: true);
                     UpdatePlayerPos();
                     
                     break;
@@ -290,7 +290,7 @@ public class WorldMapStage : MonoBehaviour
                     meshPartsChanger.ChangeEquipment(femaleSwordsman, slotname.female_hair_slot, attachmentname.female_hair_attacgment, GameInformation.HairAtlas, regionname.female_hair_region, this);
                     meshPartsChanger.ChangeEquipment(femaleSwordsman, slotname.female_Face_slot, attachmentname.female_Face_attachment, GameInformation.FaceAtlas, regionname.female_Face_region, this);
 
-                    SkinMerge.SetSkin(femaleSwordsman, true);
+                    SkinMerge.SetSkin(femaleSwordsman, bData: true);
                     UpdatePlayerPos();                    
                     break;
             }

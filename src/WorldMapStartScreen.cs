@@ -423,7 +423,7 @@ public class WorldMapStartScreen : ActiveScreen
 
         worldMapInventoryPanel.WindowType = "Add";
 
-        worldMapInventoryPanel.Position();
+        worldMapInventoryPanel.Position(false);
         // Ten companions are shown per page. For example, 20 companions give a maximum page count
         // of 2.
         worldMapInventoryPanel.maximumPageCount = worldMapInventoryPanel.companion_Id.Count / 10;
@@ -466,7 +466,7 @@ public class WorldMapStartScreen : ActiveScreen
 
         worldMapInventoryPanel.WindowType = "Equip";
 
-        worldMapInventoryPanel.Position();
+        worldMapInventoryPanel.Position(false);
         // Ten potions are shown per page. For example, 20 potions give (20 - 1) / 10 = 1.
         worldMapInventoryPanel.maximumPageCount = (worldMapInventoryPanel.potion_Id.Count - 1) / 10;
 

@@ -19,6 +19,23 @@ namespace SHOP
         public List<Item> ItemList;                     // 받은 아이템 리스트
         public string Explanation;                      // 상품 설명 텍스트
 
+        /// <summary>
+        /// One entry of a pack's "Items" list: its name, pack item type (e.g. costumeset) and count.
+        /// </summary>
+        public class Item
+        {
+            public string ItemName;
+            public string ItemType;
+            public int ItemCount;
+
+            public Item(string itemName, string itemType, int itemCount)
+            {
+                ItemName = itemName;
+                ItemType = itemType;
+                ItemCount = itemCount;
+            }
+        }
+
         public ShopItem(string id,
             int maxcount,
             int curCount,

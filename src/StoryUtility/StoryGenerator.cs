@@ -14,6 +14,15 @@ namespace StoryUtility
 
         public static List<StoryLine> storyLines = new List<StoryLine>();
 
+        /// <summary>
+        /// Timing values: the story before a stage starts; ForestGenerator_Base uses 1 for the one
+        /// after the stage is cleared.
+        /// </summary>
+        public enum E_TIMING
+        {
+            E_BEFORESTORY = 0,
+        }
+
         public static int Area = 0;
         public static int Number = 0;
         public static int Timing = 0;

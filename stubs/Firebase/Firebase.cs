@@ -51,13 +51,11 @@ namespace Firebase.Messaging
 
 	public static class FirebaseMessaging
 	{
+		// The topics this device is subscribed to.
 		static readonly HashSet<string> s_Topics = new HashSet<string>();
 
 		public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 		public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
-
-		// The topics this device is subscribed to.
-		public static IEnumerable<string> SubscribedTopics { get { return new List<string>(s_Topics); } }
 
 		public static Task Subscribe(string topic)
 		{

@@ -1,5 +1,7 @@
 // Stand-in for the Google Play Games plugin: sign-in is never available here, so Authenticate answers false (not signed in).
 using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
@@ -28,7 +30,7 @@ namespace GooglePlayGames
 {
 	using GooglePlayGames.BasicApi;
 
-	public class PlayGamesLocalUser
+	public class PlayGamesLocalUser : ILocalUser
 	{
 		internal PlayGamesLocalUser()
 		{
@@ -37,8 +39,6 @@ namespace GooglePlayGames
 		public string userName { get { return ""; } }
 		public string id { get { return ""; } }
 		public string Email { get { return ""; } }
-		public bool authenticated { get { return false; } }
-
 		// There is no Google account to sign in with.
 		public void Authenticate(Action<bool> callback)
 		{
@@ -46,7 +46,7 @@ namespace GooglePlayGames
 		}
 	}
 
-	public class PlayGamesPlatform
+	public class PlayGamesPlatform : ISocialPlatform
 	{
 		static PlayGamesPlatform s_Instance;
 
@@ -68,7 +68,7 @@ namespace GooglePlayGames
 			}
 		}
 
-		public PlayGamesLocalUser localUser { get { return m_LocalUser; } }
+		public ILocalUser localUser { get { return m_LocalUser; } }
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
 		{
@@ -78,6 +78,7 @@ namespace GooglePlayGames
 		// Makes this the platform behind UnityEngine.Social.
 		public static PlayGamesPlatform Activate()
 		{
+			Social.Active = Instance;
 			return Instance;
 		}
 

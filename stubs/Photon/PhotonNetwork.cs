@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 public static class PhotonNetwork
 {
-	public const int MAX_VIEW_IDS = 1000;
+	const int MAX_VIEW_IDS = 1000;
 
 	static readonly PhotonPlayer s_Player = new PhotonPlayer(-1);
 	static readonly NetworkingPeer s_Peer = new NetworkingPeer();

@@ -17,26 +17,18 @@ namespace SocketIO
 		public string name { get; set; }
 
 		public JSONObject data { get; set; }
-
-		public override string ToString()
-		{
-			return string.Format("[SocketIOEvent: name={0}, data={1}]", name, data);
-		}
 	}
 
 	public class SocketIOComponent : UnityEngine.MonoBehaviour
 	{
-		public bool autoConnect = true;
-
 		readonly Dictionary<string, List<Action<SocketIOEvent>>> m_Handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
 		readonly Queue<SocketIOEvent> m_Received = new Queue<SocketIOEvent>();
 
-		public bool IsConnected { get; private set; }
+		bool m_Connected;
 
 		void Start()
 		{
-			if (autoConnect)
-				Connect();
+			Connect();
 		}
 
 		void Update()
@@ -47,12 +39,12 @@ namespace SocketIO
 
 		void OnDestroy()
 		{
-			IsConnected = false;
+			m_Connected = false;
 		}
 
 		public void Connect()
 		{
-			IsConnected = true;
+			m_Connected = true;
 		}
 
 		public void On(string ev, Action<SocketIOEvent> callback)
@@ -75,7 +67,7 @@ namespace SocketIO
 
 		public void Emit(string ev, JSONObject data)
 		{
-			if (!IsConnected)
+			if (!m_Connected)
 			{
 				Debug.LogWarning("SocketIO: \"" + ev + "\" was not sent: not connected.");
 				return;

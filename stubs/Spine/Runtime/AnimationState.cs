@@ -40,6 +40,12 @@ namespace Spine
 			return SetAnimation(trackIndex, data.skeletonData.FindAnimation(animationName), loop);
 		}
 
+		/// <summary>As SetAnimation, crossfading from the track's animation over mixDuration seconds (the stand-in draws nothing, so the new one plays at once).</summary>
+		public TrackEntry SetAnimation(int trackIndex, string animationName, float mixDuration, bool loop)
+		{
+			return SetAnimation(trackIndex, animationName, loop);
+		}
+
 		public TrackEntry SetAnimation(int trackIndex, Animation animation, bool loop)
 		{
 			TrackEntry entry = new TrackEntry(animation, loop);

@@ -29,7 +29,7 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public Vector3 center { get; set; }
-		public bool isGrounded { get; private set; }
+		public bool isGrounded { get { return false; } }
 		public Vector3 velocity { get; private set; }
 
 		public void Move(Vector3 motion)
@@ -39,11 +39,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider2D : Behaviour
-	{
-	}
-
-	public class BoxCollider2D : Collider2D
+	public class BoxCollider2D : Behaviour
 	{
 	}
 

@@ -87,7 +87,6 @@ namespace UnityEngine
 		public Sprite() { }
 
 		public Rect rect { get; private set; }
-		public Texture2D texture { get; private set; }
 
 		internal static Sprite Blank(string name) { return new Sprite { name = name }; }
 
@@ -96,7 +95,7 @@ namespace UnityEngine
 			if (rect.x < 0f || rect.y < 0f || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
 				throw new System.ArgumentException(string.Format("Could not create sprite ({0}, {1}, {2}, {3}) from a {4}x{5} texture.",
 					rect.x, rect.y, rect.width, rect.height, texture.width, texture.height));
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { rect = rect };
 		}
 	}
 
@@ -129,7 +128,6 @@ namespace UnityEngine
 					m_Material = new Material { name = "Font Material" };
 				return m_Material;
 			}
-			set { m_Material = value; }
 		}
 
 		internal static Font Blank(string name) { return new Font { name = name }; }
