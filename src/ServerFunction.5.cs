@@ -299,8 +299,8 @@ public static partial class ServerFunction {
                         return new Exception(utility.ErrorString(intRetCode));
                     }
                     thisScreen.Equipment_ID = result["stat_preview"]["ID"].AsInt;
-                    // ToString on a SimpleJSON string node can keep the JSON quotes. The name is
-                    // used as the display name and as the sprite key, and ReqLevel goes through
+                    // ToString on a SimpleJSON string node gives its plain text. The name is used
+                    // as the display name and as the sprite key, and ReqLevel goes through
                     // int.Parse below.
                     string strEquipment = result["stat_preview"]["Equipment"].ToString();
                     string strReqLevel = result["stat_preview"]["ReqLevel"].ToString();
@@ -413,5 +413,64 @@ public static partial class ServerFunction {
                 }
             }));
         }
+    }
+    public partial class renewBlackSmith : BlackSmith_Instance {
+        /// <summary>
+        /// Fuses the item in the fusion screen's upgrade slot with the chosen rank-up and level-up
+        /// tokens (the request the stat preview describes). On success the answer's Gold is the
+        /// player's gold, the item and material tabs are marked for a reload and the screen
+        /// closes; otherwise the start button works again.
+        /// </summary>
+        public override IEnumerator StartFusionAction() {
+            BlacksmithFusionScreen thisScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
+
+            string url = "https://www.game-server.example/DatabasePhp/Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php";
+
+            WWWForm form = new WWWForm();
+            form.AddField("uuid", GameInformation.UserUniqueID);
+            form.AddField("invenID", thisScreen.Item_ID);
+            form.AddField("invenType", thisScreen.Inventory_Type);
+            form.AddField("star", thisScreen.hasRankUpToken ? 1 : 0);
+            form.AddField("level", thisScreen.hasLevelUpToken ? 1 : 0);
+            form.AddField("rankToken", thisScreen.RankUp_Token_ID);
+            form.AddField("levelToken", thisScreen.LevelUp_Token_ID);
+            form.AddField("shield", thisScreen.Shield_ID);
+
+            bool fused = false;
+            WWWUtility utility = new WWWUtility();
+            yield return StartCoroutine(utility.CreateWWW(url, form, EchoData => {
+                try {
+                    var result = JSON.Parse(EchoData);
+                    int intRetCode = result["fusionEquipment"]["retCode"].AsInt;
+                    if (intRetCode < 1) {
+                        return new Exception(utility.ErrorString(intRetCode));
+                    }
+                    GameInformation.PlayerGold = result["fusionEquipment"]["Gold"].AsInt;
+                    fused = true;
+                    return null;
+                } catch (Exception ex) {
+                    return ex;
+                }
+            }));
+
+            yield return StartCoroutine(FusionDone(thisScreen, fused));
+        }
+    }
+
+    /// <summary>
+    /// What both back ends do after a fusion answer.
+    /// </summary>
+    private static IEnumerator FusionDone(BlacksmithFusionScreen thisScreen, bool fused) {
+        if (!fused) {
+            thisScreen.startButton.GetComponent<Button>().interactable = true;
+            yield break;
+        }
+        if (thisScreen.Inventory_Type == 1) {
+            InventoryDataHandler.Instance.FirstLoadWeapon = false;
+        } else {
+            InventoryDataHandler.Instance.FirstLoadArmor = false;
+        }
+        InventoryDataHandler.Instance.FirstLoadMaterial = false;
+        yield return StartCoroutine(thisScreen.Back());
     }
 }

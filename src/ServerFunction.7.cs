@@ -508,4 +508,59 @@ public static partial class ServerFunction
             }
         }
     }
+	public partial class OLDBlackSmith : BlackSmith_Instance
+	{
+		/// <summary>
+		/// renewBlackSmith.StartFusionAction on the md5-signed page: the answer is the player's
+		/// gold on success, "2" a rejected code, "3" a database error, "4" not enough gold.
+		/// </summary>
+		public override IEnumerator StartFusionAction()
+		{
+			BlacksmithFusionScreen thisScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
+
+			string passcode = timerLoadingScreen.key_val;
+			string code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode);
+			string url = "https://www.game-server.example/DatabasePhp/Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/Fusion_Equipment.php";
+
+			WWWForm form = new WWWForm();
+			form.AddField("idnum", GameInformation.UserIDRandNumber);
+			form.AddField("chargen", GameInformation.CharacterPlayer);
+			form.AddField("codec", code);
+			form.AddField("invenID", thisScreen.Item_ID);
+			form.AddField("invenType", thisScreen.Inventory_Type);
+			form.AddField("star", thisScreen.hasRankUpToken ? 1 : 0);
+			form.AddField("level", thisScreen.hasLevelUpToken ? 1 : 0);
+			form.AddField("rankToken", thisScreen.RankUp_Token_ID);
+			form.AddField("levelToken", thisScreen.LevelUp_Token_ID);
+			form.AddField("shield", thisScreen.Shield_ID);
+			WWW post = new WWW(url, form);
+			yield return post;
+
+			if (post.error != null)
+			{
+				yield return StartCoroutine(StartFusionAction());
+				yield break;
+			}
+
+			bool fused = false;
+			switch (post.text)
+			{
+				case "2":
+				case "3":
+					UIScreenManager.Instance.Show("DynamicErrorPanel");
+					DynamicErrorScreen errorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					errorScreen.InitializeMessage(post.text == "2" ? "Invalid Code" : "Database Error");
+					break;
+				case "4":
+					Error.GoldErrorPopup();
+					break;
+				default:
+					GameInformation.PlayerGold = int.Parse(post.text);
+					fused = true;
+					break;
+			}
+
+			yield return StartCoroutine(FusionDone(thisScreen, fused));
+		}
+	}
 }

@@ -216,8 +216,7 @@ public static partial class ServerFunction
                     // yields.
                     GameInformation.PlayerRequiredStamina = JsonData["previewData"][0]["Required_Sta"].AsInt;
                    
-                    // ToString on a SimpleJSON string node keeps its quotes, so the stored
-                    // description and loot fields are quoted text.
+                    // ToString on a SimpleJSON string node gives its plain text, without quotes.
                     InitializeData.Instance.MapLootDescription = JsonData["previewData"][0]["MapDesc"].ToString();
                    
                     GameInformation.PlayerRequiredStardust = JsonData["previewData"][0]["Required_Stardust"].AsInt;

@@ -857,4 +857,82 @@ public static partial class ServerFunction
     {
         if (ReadOnlyValue.LocalServer) yield return M.StartCoroutine(LoadCompanionEquipmentData(action, otherPlayerPetName, otherPlayerPetGender, otherPlayerPetClicked, otherPlayerInfoClicked));
     }
+
+    /// <summary>
+    /// Loads the companion teams (PVE and PVP) of the player, or of the viewed player when
+    /// otherPlayerPetClicked and otherPlayerPetName names one (otherPlayerPetName and
+    /// otherPlayerPetGender then hold that player's id and gender; the blank defaults mean the
+    /// player's own), into PetPVEEquipmentDataHandler and PetPVPEquipmentDataHandler. Each team
+    /// answer lists the equipped companions in team order with the companion inventory's
+    /// fields. If an action is passed, the raw answer goes to it and no slot is touched.
+    /// </summary>
+    private static IEnumerator LoadCompanionEquipmentData(Action<string> action, string otherPlayerPetName, string otherPlayerPetGender, bool otherPlayerPetClicked, bool otherPlayerInfoClicked)
+    {
+        string url = GameInformation.Host + GameInformation.customer + GameInformation.Version + GameInformation.PlayerDataBase + GameInformation.Player_Companion + "renew_Companion_Equipment.php";
+        bool isOtherPlayer = otherPlayerPetClicked && !string.IsNullOrWhiteSpace(otherPlayerPetName);
+
+        WWWForm form = new WWWForm();
+        form.AddField("uuid", GameInformation.UserUniqueID);
+        form.AddField("idnum", isOtherPlayer ? otherPlayerPetName : GameInformation.UserIDRandNumber.ToString());
+        form.AddField("chargen", isOtherPlayer ? otherPlayerPetGender : GameInformation.CharacterPlayer.ToString());
+
+        WWWUtility web = new WWWUtility();
+        yield return M.StartCoroutine(web.CreateWWW(url, form, EchoData =>
+        {
+            try
+            {
+                JSONNode node = JSON.Parse(EchoData);
+                int retCode = node["Companion_Equipment"]["retCode"].AsInt;
+                if (retCode < (int)WWWUtility.eError.Success)
+                {
+                    return new Exception(web.ErrorString(retCode));
+                }
+
+                if (action != null)
+                {
+                    action(EchoData);
+                    return null;
+                }
+
+                FillCompanionTeam(PetPVEEquipmentDataHandler.Instance.PetEquipSlotList, node["Companion_Equipment"]["PVE"]);
+                FillCompanionTeam(PetPVPEquipmentDataHandler.Instance.PetEquipSlotList, node["Companion_Equipment"]["PVP"]);
+
+                // Only the player's own teams count as loaded; after viewing another player's the
+                // next screen that needs them loads them again.
+                PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = !isOtherPlayer;
+                return null;
+            }
+            catch (Exception e)
+            {
+                return e;
+            }
+        }, false, false));
+    }
+
+    /// <summary>
+    /// Team position i gets the i-th companion of the answer (EQUIPPED) or stays EMPTY. A companion
+    /// that is also in the loaded companion inventory shares that slot's data and index, as the
+    /// equip screens link them.
+    /// </summary>
+    private static void FillCompanionTeam(List<PetEquipmentSlot> team, JSONNode companions)
+    {
+        for (int i = 0; i < team.Count; i++)
+        {
+            if (i >= companions.Count)
+            {
+                team[i].PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
+                team[i].PetItemData = new PetItem();
+                team[i].SlotIndex = -1;
+                continue;
+            }
+
+            PetItem petItem = new PetItem();
+            renewInventory.ReadPetItem(companions[i], petItem);
+
+            PetInventorySlot inventorySlot = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(x => x.PetSlotState == PetInventorySlot.SlotState.FULL && x.PetItemData != null && x.PetItemData.itemID == petItem.itemID);
+            team[i].PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EQUIPPED;
+            team[i].PetItemData = inventorySlot != null ? inventorySlot.PetItemData : petItem;
+            team[i].SlotIndex = inventorySlot != null ? inventorySlot.SlotIndex : -1;
+        }
+    }
 }

@@ -144,8 +144,8 @@ public class WWWUtility
             }
             else
             {
-                // Stores JSONNode.ToString() of the uuid, which serializes the node instead of
-                // reading its string value, so the stored id can differ from the plain field text.
+                // Stores JSONNode.ToString() of the uuid, which for a string or number node is its
+                // plain text.
                 GameInformation.UserUniqueID = JsonData["changeUUID"]["uuid"].ToString();
 
                 ChangeUUIDLoading 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Collections.Generic;
 using SimpleJSON;
 
 public static partial class ServerFunction
@@ -331,7 +332,362 @@ public static partial class ServerFunction
                 Debug.LogError(error.Message);
             }
         }
+
+        /// <summary>
+        /// Levels up a production skill: the same request as OLDSkill with uuid, and the same
+        /// bookkeeping once the answer's retCode is 1.
+        /// </summary>
+        public override IEnumerator YesProductionLevelUpSkill(string skillName, int skillCurrentLevel, string skillStatus, int skillPoints)
+        {
+            yield return StartCoroutine(LevelUpSkill("renew_SavePlayer_MakeSkills_Level.php", "makeSkillLevelUp", skillName, skillCurrentLevel, skillStatus, skillPoints, true));
+        }
+
+        /// <summary>
+        /// Levels up a battle skill, as OLDSkill.YesLevelUpSkill does on the md5-signed page.
+        /// </summary>
+        public override IEnumerator YesLevelUpSkill(string skillName, int skillCurrentLevel, string skillStatus, int skillPoints)
+        {
+            yield return StartCoroutine(LevelUpSkill("renew_SavePlayer_Skills_Level.php", "skillLevelUp", skillName, skillCurrentLevel, skillStatus, skillPoints, false));
+        }
+
+        private IEnumerator LevelUpSkill(string page, string root, string skillName, int skillCurrentLevel, string skillStatus, int skillPoints, bool isProduction)
+        {
+            SkillsScreen skillsScreen = UIScreenManager.Instance.GetActiveScreen("SkillsPanel") as SkillsScreen;
+            UIScreenManager.Instance.Show("LoadingWindowPanel2", string.Empty, -1);
+
+            string url = "https://www.gameserver.example/DatabasePhp/SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/" + page;
+            WWWForm form = new WWWForm();
+            form.AddField("uuid", GameInformation.UserUniqueID);
+            form.AddField("skillname", skillName);
+            form.AddField("curskillLevel", skillCurrentLevel + 1);
+            form.AddField("skillstatus", skillStatus);
+            form.AddField("player_skill_ponts", skillPoints - skillsScreen.CurrentSlot.SkillItemData.skillRequiredSP);
+
+            bool leveled = false;
+            WWWUtility utility = new WWWUtility();
+            yield return StartCoroutine(utility.CreateWWW(url, form, (EchoData) =>
+            {
+                try
+                {
+                    JSONNode res = null;
+                    int retCode = JSON.Parse(EchoData, root, out res);
+                    if (retCode < 1)
+                    {
+                        LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+                        if (loadingWindowScreen != null)
+                        {
+                            loadingWindowScreen.OnBack();
+                        }
+                        SkillNoticeScreen skillNoticeScreen = UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel") as SkillNoticeScreen;
+                        if (skillNoticeScreen != null)
+                        {
+                            skillNoticeScreen.OnBack();
+                        }
+                        UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
+                        DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                        dynamicErrorScreen.InitializeMessage(SkillNames.GetCondition(skillsScreen.CurrentSlot.SkillItemData.skillID));
+                        return null;
+                    }
+                    leveled = true;
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+            }, false, true));
+
+            if (!leveled)
+            {
+                yield break;
+            }
+
+            skillsScreen.CurrentSlot.SkillItemData.skillLevel = skillsScreen.CurrentSlot.SkillItemData.skillLevel + 1;
+            SkillsDataHandler.Instance.PlayerAvailableSP -= skillsScreen.CurrentSlot.SkillItemData.skillRequiredSP;
+            skillCurrentLevel = skillsScreen.CurrentSlot.SkillItemData.skillLevel;
+
+            if (isProduction)
+            {
+                SkillsSlot productionSlot = SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(x => x.SkillItemData.skillName.Contains(skillName));
+                if (skillCurrentLevel == 1)
+                {
+                    productionSlot.SkillItemData.skillStatus = SkillsItem.SkillStatus.UNEQUIPPED;
+                }
+                productionSlot.SkillItemData.isTouched = false;
+                skillsScreen.SkillNewData(skillsScreen.CurrentSlot.SkillItemData.skillType, skillsScreen.CurrentSlot.SkillItemData.skillID, skillsScreen.CurrentSlot.SkillItemData.skillLevel);
+                skillsScreen.RefreshLeftWindow();
+                yield break;
+            }
+
+            SkillsSlot skillSlot = SkillsDataHandler.Instance.AllSkillsSlotList.Find(x => x.SkillItemData.skillName.Contains(skillName));
+            if (skillCurrentLevel == 1)
+            {
+                skillSlot.SkillItemData.skillStatus = SkillsItem.SkillStatus.UNEQUIPPED;
+            }
+            skillSlot.SkillItemData.isTouched = false;
+
+            // The passive skills' bonuses follow their new level.
+            switch (skillSlot.SkillItemData.skillID)
+            {
+                case 8:
+                case 11:
+                case 13:
+                case 17:
+                    yield return StartCoroutine(PassiveSkillLevelUp(skillSlot.SkillItemData.skillID, skillCurrentLevel));
+                    break;
+            }
+
+            yield return StartCoroutine(Skill_Data(skillsScreen.CurrentSlot.SkillItemData.skillType, skillsScreen.CurrentSlot.SkillItemData.skillID, skillsScreen.CurrentSlot.SkillItemData.skillLevel));
+            skillsScreen.RefreshLeftWindow();
+            if (!GameInformation.IsSkillTutorialDone)
+            {
+                HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+                handTutorialScreen.SkillTutorialFifthPosition();
+                UIScreenManager.Instance.GetActiveScreen<SkillNoticeScreen>().OnBack();
+            }
+        }
+
+        /// <summary>
+        /// Resets every skill for skillResetGem diamonds. The answer carries the player's Gem and
+        /// Player_Skill_Point after the reset; the skills are then loaded again.
+        /// </summary>
+        public override IEnumerator ResetSkills(params object[] obj)
+        {
+            UIScreenManager.Instance.Show("LoadingWindowPanel2");
+
+            string url = "https://www.gameserver.example/DatabasePhp/SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/renew_Reset_Skills.php";
+            WWWForm form = new WWWForm();
+            form.AddField("uuid", GameInformation.UserUniqueID);
+            form.AddField("gem", skillResetGem);
+
+            bool reset = false;
+            WWWUtility utility = new WWWUtility();
+            yield return StartCoroutine(utility.CreateWWW(url, form, (EchoData) =>
+            {
+                try
+                {
+                    JSONNode res = null;
+                    int retCode = JSON.Parse(EchoData, "resetSkills", out res);
+                    if (retCode < 1)
+                    {
+                        if (retCode == (int)WWWUtility.eError.GemLack)
+                        {
+                            ServerFunction.Error.DiamondErrorPopup();
+                        }
+                        else
+                        {
+                            ServerFunction.Error.SkillResetFail();
+                        }
+                        return null;
+                    }
+                    GameInformation.PlayerGem = res["Gem"].AsInt;
+                    SkillsDataHandler.Instance.PlayerAvailableSP = res["Player_Skill_Point"].AsInt;
+                    reset = true;
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+            }, false, false));
+
+            LoadingWindowScreen loading = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (loading != null)
+            {
+                loading.OnBack();
+            }
+
+            if (reset)
+            {
+                yield return StartCoroutine(SkillsWereReset(this));
+            }
+        }
+
+        /// <summary>
+        /// Saves which skills are equipped where (after the skill screen changed them) and closes
+        /// the loading window.
+        /// </summary>
+        public override IEnumerator UnEquip_Skill(params object[] obj)
+        {
+            string url = "https://www.gameserver.example/DatabasePhp/SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/renew_SavePlayer_Skills_UnEquip.php";
+            WWWForm form = new WWWForm();
+            form.AddField("uuid", GameInformation.UserUniqueID);
+            AddSkillEquipFields(form);
+
+            WWWUtility utility = new WWWUtility();
+            yield return StartCoroutine(utility.CreateWWW(url, form, (EchoData) =>
+            {
+                try
+                {
+                    JSONNode res = null;
+                    int retCode = JSON.Parse(EchoData, "skillUnEquip", out res);
+                    if (retCode < 1)
+                    {
+                        return new Exception(utility.ErrorString(retCode));
+                    }
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+            }, false, false));
+
+            LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (loadingWindowScreen != null)
+            {
+                loadingWindowScreen.OnBack();
+            }
+        }
+
+        /// <summary>
+        /// Loads the player's skills: skillList (Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level,
+        /// Skill_Required_Level, Skill_Desc, one row per skill slot), skillBaseData (status, level
+        /// and SP of each skill by name, read by SetSkill), skillEquipped (the names in the eight
+        /// equip slots, "" for none) and Player_Skill_Point; then the production skills. The action
+        /// gets the index of every skill slot that was filled.
+        /// </summary>
+        public override IEnumerator Load_Init_Player_Skills_Info(Action<int> action)
+        {
+            string url = "https://www.gameserver.example/DatabasePhp/LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php";
+            WWWForm form = new WWWForm();
+            form.AddField("uuid", GameInformation.UserUniqueID);
+
+            bool loaded = false;
+            WWWUtility utility = new WWWUtility();
+            yield return StartCoroutine(utility.CreateWWW(url, form, (EchoData) =>
+            {
+                try
+                {
+                    JSONNode info = null;
+                    int retCode = JSON.Parse(EchoData, "skillInfo", out info);
+                    if (retCode < 1)
+                    {
+                        return new Exception(utility.ErrorString(retCode));
+                    }
+                    ApplySkillInfo(info, action);
+                    loaded = true;
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+            }, false, false));
+
+            if (loaded)
+            {
+                yield return StartCoroutine(ProductionSkillData());
+            }
+        }
+
+        /// <summary>
+        /// Fills the skill slots from a skill answer (see Load_Init_Player_Skills_Info).
+        /// </summary>
+        internal static void ApplySkillInfo(JSONNode info, Action<int> action)
+        {
+            SkillsDataHandler.Instance.InitializeAllSkillsSlotList();
+            SkillsDataHandler.Instance.InitializeEquippedSkillsSlotList();
+
+            List<SkillsSlot> allSkills = SkillsDataHandler.Instance.AllSkillsSlotList;
+            for (int i = 0; i < info["skillList"].Count && i < allSkills.Count; i++)
+            {
+                JSONNode row = info["skillList"][i];
+                SkillsItem item = allSkills[i].SkillItemData;
+                item.skillID = row["Skill_ID"].AsInt;
+                item.skillName = row["Skill_Name"].ToString();
+                item.skillType = row["Skill_Type"].AsInt;
+                item.skillMaxLevel = row["Skill_Max_Level"].AsInt;
+                item.skillPlayerRequiredLevel = row["Skill_Required_Level"].AsInt;
+                item.skillDescription = row["Skill_Desc"].ToString();
+                SetSkill(info, allSkills[i], item.skillName);
+                if (action != null)
+                {
+                    action(i);
+                }
+            }
+
+            List<SkillsSlot> equippedSkills = SkillsDataHandler.Instance.EquippedSkillsSlotList;
+            for (int k = 0; k < equippedSkills.Count; k++)
+            {
+                string skillName = info["skillEquipped"][k].ToString();
+                SkillsSlot skillSlot = string.IsNullOrEmpty(skillName) ? null : allSkills.Find(x => x.SkillItemData.skillName == skillName);
+                if (skillSlot == null)
+                {
+                    continue;
+                }
+                equippedSkills[k].SkillSlotState = SkillsSlot.SlotState.FULL;
+                equippedSkills[k].SlotIndex = skillSlot.SlotIndex;
+                equippedSkills[k].InitializeSkillItemData(skillSlot.SkillItemData);
+                equippedSkills[k].SkillItemData.skillEquipSlotIndex = k;
+            }
+
+            SkillsDataHandler.Instance.PlayerAvailableSP = info["Player_Skill_Point"].AsInt;
+            SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = true;
+        }
     }
 
+    /// <summary>
+    /// The save fields of the skill arrangement, named as SkillsScreen.UnEquip_Skill names them:
+    /// "&lt;skill&gt;Status" for every skill ("sword_impact_Status" for Sword Impact) and
+    /// skillnameEquippedslotN / skillequippedlevelslotN for the eight equip slots.
+    /// </summary>
+    private static void AddSkillEquipFields(WWWForm form)
+    {
+        foreach (SkillsSlot slot in SkillsDataHandler.Instance.AllSkillsSlotList)
+        {
+            string name = slot.SkillItemData.skillName;
+            if (string.IsNullOrEmpty(name))
+            {
+                continue;
+            }
+            string field = name == "Sword Impact" ? "sword_impact_Status" : name.ToLower().Replace(' ', '_') + "Status";
+            form.AddField(field, slot.SkillItemData.skillStatus.ToString());
+        }
 
+        List<SkillsSlot> equippedSkills = SkillsDataHandler.Instance.EquippedSkillsSlotList;
+        for (int k = 0; k < equippedSkills.Count; k++)
+        {
+            bool equipped = equippedSkills[k].SkillSlotState != SkillsSlot.SlotState.EMPTY;
+            form.AddField("skillnameEquippedslot" + (k + 1), equipped ? equippedSkills[k].SkillItemData.skillName : string.Empty);
+            form.AddField("skillequippedlevelslot" + (k + 1), equipped ? equippedSkills[k].SkillItemData.skillLevel : 0);
+        }
+    }
+
+    /// <summary>
+    /// After a reset: the passive skills' bonuses come off the stats, and the skills (and the
+    /// skill screen, when open) are loaded again.
+    /// </summary>
+    private static IEnumerator SkillsWereReset(Skill_Instance skill)
+    {
+        GameInformation.AttackMax -= (int)GameInformation.SkillAdditionalAttack;
+        GameInformation.AttackMin -= (int)GameInformation.SkillAdditionalAttack;
+        GameInformation.SkillAdditionalAttack = 0f;
+        GameInformation.MaxHp -= GameInformation.SkillAdditionalHP;
+        GameInformation.SkillAdditionalHP = 0f;
+        GameInformation.Defense -= (int)GameInformation.SkillAdditionalDefense;
+        GameInformation.SkillAdditionalDefense = 0f;
+        GameInformation.SkillAdditionalHPRegen = 0f;
+        GameStatsInfo statsInfo = new GameStatsInfo();
+        statsInfo.UpdateStatsInfo(false);
+
+        LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+        if (lobbyHUDScreen != null)
+        {
+            lobbyHUDScreen.InitializeHUDLabels();
+        }
+
+        UIScreenManager.Instance.ForceHide("SkillsDiscardPanel");
+        SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
+        SkillsScreen skillsScreen = UIScreenManager.Instance.GetActiveScreen("SkillsPanel") as SkillsScreen;
+        if (skillsScreen != null)
+        {
+            yield return StartCoroutine(skillsScreen.Load_Init_Player_Skills_Info());
+            skillsScreen.RefreshLeftWindow();
+        }
+        else
+        {
+            yield return StartCoroutine(skill.Load_Init_Player_Skills_Info(delegate(int slot) { }));
+        }
+    }
 }
