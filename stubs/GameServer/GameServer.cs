@@ -66,7 +66,7 @@ namespace GameServerStandIn
 					continue;
 				}
 				GameServer server = new GameServer(listener, chosen);
-				server.Listen();
+				Task.Run(server.Listen);
 				return server;
 			}
 		}
@@ -92,7 +92,7 @@ namespace GameServerStandIn
 			return port;
 		}
 
-		async void Listen()
+		async Task Listen()
 		{
 			while (m_Listener.IsListening)
 			{

@@ -54,15 +54,36 @@ namespace GameServerStandIn
       "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
     // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
     "merchantPotions": [],
-    "merchantTokens": []
+    "merchantTokens": [],
+    // The skill table renew_Skills_Info lists (rows of Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level, Skill_Required_Level,
+    // Skill_Desc, and StatusField: the form field the skill screen sends its status in); none shipped.
+    "skills": [],
+    // Where an inventory kind (1 weapon, 2 armour, 3 companion, 4 item, 5 material, as the market and gem pages number them) is
+    // kept, its id field and the fields a market listing shows.
+    "marketKinds": {
+      "1": { "list": "weapons", "id": "InventoryID", "name": "Equipment_Name", "star": "Star_Grade", "upgrade": "Upgrade_Level", "gems": "weaponGems" },
+      "2": { "list": "armors", "id": "InventoryID", "name": "Equipment_Name", "star": "Star_Grade", "upgrade": "Upgrade_Level", "gems": "armorGems" },
+      "3": { "list": "companions", "id": "CompanionID", "name": "Companion", "star": "Grade", "upgrade": "StrengthenLevel" },
+      "4": { "list": "items", "id": "Item_ID", "name": "Item", "count": "Count" },
+      "5": { "list": "materials", "id": "Inventory_ID", "name": "Material", "count": "Count" } },
+    // The market tab (TradeScreen.LoadTradeType) of a listing: by kind, and for armour by its EquipmentType.
+    "marketCategories": { "1": 1, "1WEAPON": 1, "2SHIRT": 2, "2GAUNTLET": 3, "2PANTS": 4, "2SHOES": 5, "3": 6, "4": 7, "5": 7 },
+    // The star grade names as numbers (the market list's ITEM_STAR is read with int.Parse).
+    "starGrades": { "ONESTAR": 1, "TWOSTAR": 2, "THREESTAR": 3, "FOURSTAR": 4, "FIVESTAR": 5, "SIXSTAR": 6 },
+    // The listing durations in seconds, by the duration number TradeConfirmationScreen sends (30 mins, 1 hour, 1, 2, 3 days).
+    "marketDurations": [ 1800, 3600, 86400, 172800, 259200 ],
+    // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
+    "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
+    "currencyWallet": { "1": "gold", "2": "gem" },
+    "currencyLack": { "1": -16, "2": -17 }
   },
 
   "fragments": {
     // renew_Inventory and the saves that hand the root to WeaponSetting/ArmorSetting/AccessorySetting/ItemSetting/MaterialSetting/CostumeSetting.
     "inventory": {
       "Inventory": { "retCode": 1 },
-      "Weapon_Inventory": { "retCode": 1, "WeaponInventoryData": { "$each": "$char.weapons" } },
-      "Armor_Inventory": { "retCode": 1, "ArmorInventoryData": { "$each": "$char.armors" } },
+      "Weapon_Inventory": { "retCode": 1, "WeaponInventoryData": { "$each": "$char.weapons" }, "WeaponGemstoneData": { "$each": "$char.weaponGems" } },
+      "Armor_Inventory": { "retCode": 1, "ArmorInventoryData": { "$each": "$char.armors" }, "ArmorGemstoneData": { "$each": "$char.armorGems" } },
       "Accessory_Inventory": { "retCode": 1, "AccessoryInventoryData": { "$each": "$char.accessories" } },
       "Item_Inventory": { "retCode": 1, "ItemInventoryData": { "$each": "$char.items" } },
       "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } },
@@ -74,6 +95,10 @@ namespace GameServerStandIn
       "MS_TimeScale": [], "ASPD_TimeScale": [], "Postion": [], "Event_Points": [], "Bonus_Exp": [], "Gold": [], "Dia": [], "Last_Wave": [],
       "Attack1": [], "Attack2": [], "Attack3": [], "Attack4": [], "Monster_Skill": [], "Attack_Frequency1": [], "Attack_Frequency2": [],
       "Attack_Frequency3": [], "Attack_Frequency4": [], "Skill_Frequency": [], "ToTal_Monster": [] },
+    // A market listing as renewMarket.Item_List reads it, for a listing in $it (isOWNER 1 for the requester's own).
+    "marketRow": { "MARKET_ID": "$it.MARKET_ID", "ITEM_NAME": "$it.ITEM_NAME", "ITEM_STAR": "$it.ITEM_STAR", "GOLD_PRICE": "$it.GOLD_PRICE",
+      "DIA_PRICE": "$it.DIA_PRICE", "ITEM_EXPIRATION": "$it.ITEM_EXPIRATION", "UPGRADE_LEVEL": "$it.UPGRADE_LEVEL", "ITEM_COUNT": "$it.ITEM_COUNT",
+      "isOWNER": "$eq:it.owner,var.me", "INVENTORY_ID": "$it.INVENTORY_ID", "type": "$it.type" },
     // The row the renew friend lists read (renewFriend.cs), for a stored character in $it.
     "friendRow": { "Player_Name": "$it.name", "Player_Level": "$it.level", "Player_ID": "$it.id", "Player_Chargen": "$it.slot",
       "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 },
@@ -156,18 +181,51 @@ namespace GameServerStandIn
         "Equipped_Gemstones": [] } } },
     // InventoryDataSave.InventorySave: "Item:id,id+ItemStatus:S,S+Type:T,T"; the root then goes to the inventory parsers.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Real_Status.php",
-      "do": [ { "op": "statusData", "ids": "Item", "states": "ItemStatus", "types": "Type", "idField": "InventoryID", "stateField": "Status",
-                "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" } } ],
+      "do": [ { "op": "statusData", "ids": "Item", "types": "Type", "fields": { "Status": "ItemStatus" },
+                "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
+                "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
     // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S".
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
-      "do": [ { "op": "statusData", "ids": "Armor", "states": "ArmorStatus", "list": "costumes", "idField": "ArmorID", "stateField": "Status" } ],
+      "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } } ],
       "json": { "SavePlayerCostumeItemEquipmentStatus": { "retCode": 1 } } },
     // ServerFunction.Inventory.Implementations.cs LoadInventoryData (GameInformation.Host + ... + Inventory).
     { "path": "LoadPlayerData_SP/Player_Inventory/renew_Inventory.php", "json": { "$include": "inventory" } },
-    // ServerFunction.Inventory.Implementations.cs LoadCompanionInventoryData.
-    { "path": "LoadPlayerData_SP/Player_Companion/renew_Companion_Inventory.php",
-      "json": { "Companion_Inventory": { "retCode": 1, "CompanionInventoryData": { "$each": "$char.companions" }, "CompanionAccessoryData": [] } } },
+    // InventorySlot.DisplayInventoryArmorStats / DisplayInventoryWeaponStats (slot counts from 1 in the tab's order): the stored stats;
+    // empty fields leave the client's, and the bonus pair is empty (the stand-in keeps no bonus names).
+    { "path": "LoadPlayer_V2/PlayerArmor/LoadPlayer_Armor_Stats_PerTouch.php", "vars": { "armor": "$char.armors.{sum:req.slot,-1}" },
+      "text": "{var.armor.Defense},,,{var.armor.Current_Exp},{var.armor.Exp_Rate},{var.armor.Required_Exp},{var.armor.Max_Upgrade_Level},,0" },
+    { "path": "LoadPlayer_V2/PlayerWeapon/LoadPlayer_Weapon_Stats_PerTouch.php", "vars": { "weapon": "$char.weapons.{sum:req.slot,-1}" },
+      "text": "{var.weapon.Attack_Min},{var.weapon.Attack_Max},,,{var.weapon.Current_Exp},{var.weapon.Exp_Rate},{var.weapon.Required_Exp},{var.weapon.Max_Upgrade_Level},,0" },
+    // InventorySlot.DisplayItemItemStats: "effect rate,cooldown" of the named item, "0" (no data) when none is held.
+    { "path": "LoadPlayer_V2/PlayerItem/LoadPlayer_Item_AdditionalData_PerTouch.php", "vars": { "item": "$char.items[Item=req.item]" },
+      "text": "0", "cases": [ { "when": "$has:var.item", "text": "{var.item.Effect_Rate|0},{var.item.Max_Cooldown|0}" } ] },
+    // ServerFunction.Inventory.Implementations.cs LoadCompanionInventoryData (idnum/chnum name the player, another's too): the
+    // companions, and the accessories they wear (Status CEQUIPPED, with CompanionID and InventoryAccessoryNum) in one group.
+    { "path": "LoadPlayerData_SP/Player_Companion/renew_Companion_Inventory.php", "other": [ "idnum", "chnum" ],
+      "json": { "Companion_Inventory": { "retCode": 1, "CompanionInventoryData": { "$each": "$subject.companions" },
+        "CompanionAccessoryData": [ { "$each": "$subject.accessories", "where": { "Status": "CEQUIPPED" } } ] } } },
+    // ServerFunction.LoadCompanionEquipmentData (idnum/chargen name the player): the PVE team in the order saved, the PVP team.
+    { "path": "LoadPlayerData_SP/Player_Companion/renew_Companion_Equipment.php", "other": [ "idnum", "chargen" ],
+      "json": { "Companion_Equipment": { "retCode": 1,
+        "PVE": { "$each": "$subject.companions", "where": { "StatusPvM": "EQUIPPED" }, "sort": "teamIndex" },
+        "PVP": { "$each": "$subject.companions", "where": { "StatusPvP": "EQUIPPED" } } } } },
+    // renewSave.SavingCompanionStatus: the PVE team as "ids+team slots+positions"; the companions not named leave it.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_Inventory_Status.php",
+      "do": [ { "update": "char.companions", "match": { "StatusPvM": "EQUIPPED" }, "with": { "StatusPvM": "UNEQUIPPED" } },
+              { "op": "statusData", "ids": "0", "list": "companions", "idField": "CompanionID",
+                "fields": { "StatusPvM": "=EQUIPPED", "teamIndex": "1", "Starting_Point": "2" } } ],
+      "json": { "SavePlayerCompanionStatus": { "retCode": 1 } } },
+    // renewSave.SaveCompanionAccessory: "Companion:id+Amulet:id+AmuletStatus:S+Ring1:id+Ring1Status:S+Ring2:id+Ring2Status:S" (an
+    // empty id leaves that slot); CEQUIPPED puts the accessory on the companion, UNCEQUIPPED takes it off.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_Accessory_Status.php",
+      "do": [ { "op": "statusData", "ids": "Amulet", "list": "accessories", "idField": "InventoryAccessoryID",
+                "fields": { "Status": "AmuletStatus", "CompanionID": "Companion", "InventoryAccessoryNum": "=1" } },
+              { "op": "statusData", "ids": "Ring1", "list": "accessories", "idField": "InventoryAccessoryID",
+                "fields": { "Status": "Ring1Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=2" } },
+              { "op": "statusData", "ids": "Ring2", "list": "accessories", "idField": "InventoryAccessoryID",
+                "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" } } ],
+      "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
     // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina: the stand-in keeps no stamina rule.
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php", "json": { "CharacterUseStamina": { "retCode": 1 } } },
     // ServerFunction.renew_StartSavePlayerStamina: the stamina the client has.
@@ -176,8 +234,20 @@ namespace GameServerStandIn
     // PhotonMine.renew_Use_Player_Potions
     { "path": "UpdatePlayerData_SP/Player_UsePotions/renew_Use_Potions.php", "json": { "UsePotion": { "retCode": 1 } } },
     // WorldMapInventoryScreen.renew_UpdatePotionStatus: the two potions taken to the stage.
-    { "path": "WorldMap_/renew_Update_PotionStatus.php", "do": [ { "set": { "char.pot1": "$req.pot1id", "char.pot2": "$req.pot2id" } } ],
+    { "path": "WorldMap_/renew_Update_PotionStatus.php",
+      "do": [ { "set": { "char.pot1": "$req.pot1id", "char.pot2": "$req.pot2id" } },
+              { "update": "char.items", "match": { "Status": "EQUIPPED" }, "with": { "Status": "UNEQUIPPED" } },
+              { "update": "char.items", "match": { "Item_ID": "$req.pot1id" }, "with": { "Status": "EQUIPPED" } },
+              { "update": "char.items", "match": { "Item_ID": "$req.pot2id" }, "with": { "Status": "EQUIPPED" } } ],
       "json": { "BlessedPotionInfo": { "retCode": 1 } } },
+    // renewSave.SavePotion: the item id and count left in each potion slot; the item inventory shows them EQUIPPED, a used-up one goes.
+    { "path": "UpdatePlayerData_SP/Player_Items/renew_Save_Character_Potion.php",
+      "do": [ { "set": { "char.pot1": "$req.slot1", "char.pot2": "$req.slot2" } },
+              { "update": "char.items", "match": { "Status": "EQUIPPED" }, "with": { "Status": "UNEQUIPPED" } },
+              { "update": "char.items", "match": { "Item_ID": "$req.slot1" }, "with": { "Count": "$req.countslot1", "Status": "EQUIPPED" } },
+              { "update": "char.items", "match": { "Item_ID": "$req.slot2" }, "with": { "Count": "$req.countslot2", "Status": "EQUIPPED" } },
+              { "remove": "char.items", "match": { "Count": 0 } } ],
+      "json": { "characterSavePotion": { "retCode": 1 } } },
     // BlessedPotionManager.renew_InitData: no potion running (the V* keys absent read as -1).
     { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php", "json": { "BlessedPotionInfo": { "retCode": 1 } } },
     // BlessedPotionManager.renew_StartUsePotion
@@ -294,6 +364,8 @@ namespace GameServerStandIn
     { "path": "PVP_Opponent_Data/OneVsOne/FourOpponent_1v1.php", "text": "err" },
     { "path": "PVP_Opponent_Data/TeamBattle/FourOpponent_TeamBattle.php", "text": "err" },
     { "path": "PVP_Opponent_Data/CompanionVsCompanion/FourOpponent_CompanionVsCompanion.php", "text": "err" },
+    // AIPlayerData.LoadSkills (arena AI): "flags+equipment+skills"; the stand-in holds no skill stats, so the flags say none ("0,0").
+    { "path": "PVP_Opponent_Data/OneVsOne/Opponent_SkillsAndEquip.php", "text": "0,0" },
     // PVP_Generator.UpdatePlayerReputationPoints: "reputation,class,pvpPoints" as the client sends them.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
       "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } } ],
@@ -334,6 +406,38 @@ namespace GameServerStandIn
     // ServerFunction.5.cs GenerateEndProductV2: the item as sent.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
       "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "", "ReqLevel": "$req.level", "Star": "$req.star", "Stat1": 0, "Stat2": 0 } } },
+    // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint / StartFusionAction: the stand-in has no recipes or fusion tables;
+    // advancing is refused (-102, "insufficient requirements"), a limit break fails (-108, the item stays), a fusion leaves the items
+    // as held (the client loads them again) with the gold the character has.
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php", "json": { "advancingEquipment": { "retCode": -102 } } },
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php", "json": { "limitBreakingEquipment": { "retCode": -108 } } },
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php", "json": { "fusionEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
+    // renewGemston.cs (DynamicYesNoConfirmationScreen): a gem (material matid) goes into socket gemslot of the weapon (inventorytype 1) or
+    // armour (2) itemid, one taken off its stack; -49 when no such gem is held. The answer carries the inventory (GemStoneDataSetting).
+    { "path": "Material/renew_Insert_Gemstone.php",
+      "vars": { "gem": "$char.materials[Inventory_ID=req.matid]" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "InsertGemstone": { "retCode": -49 } } } ],
+      "do": [ { "when": "$lt:1,var.gem.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.matid" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.gem.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.matid" } },
+              { "set": { "var.gem.Count": 1 } },
+              { "push": "char.{data.marketKinds.{req.inventorytype}.gems}", "key": "InventoryID,OnEquipment_Slot", "item": { "InventoryID": "$req.itemid",
+                  "OnEquipment_Slot": "$req.gemslot", "Gemstone_InventoryID": "$req.matid", "Gemstone_Name": "$var.gem.Material", "Bonus_Name": "$var.gem.Bonus_ID",
+                  "Bonus_Stat_Value": "$var.gem.Bonus_Rate", "Upgrade_Value": 0, "material": "$var.gem" } } ],
+      "json": { "InsertGemstone": { "retCode": 1, "$include": "inventory" } } },
+    // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials.
+    { "path": "Material/renew_Remove_Gemstone.php",
+      "vars": { "gem": "$char.{data.marketKinds.{req.inventType}.gems}[Gemstone_InventoryID=req.gem_inventoryID]" },
+      "do": [ { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
+                "match": { "Inventory_ID": "$var.gem.material.Inventory_ID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$has:var.gem.material", "unless": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "push": "char.materials",
+                "item": "$var.gem.material" },
+              { "remove": "char.{data.marketKinds.{req.inventType}.gems}", "match": { "Gemstone_InventoryID": "$req.gem_inventoryID" } } ],
+      "json": { "RemoveGemstone": { "retCode": 1 } } },
+    // Socket "slot" of the item opens (its cost is the client's own reckoning); the gem upgrade has no tables: the gems stay as held.
+    { "path": "Material/renew_Unlock_Equipment_GemstoneSlot.php",
+      "do": [ { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
+      "json": { "UnlockGemstoneSlot": { "retCode": 1, "$include": "inventory" } } },
+    { "path": "Material/renew_Upgrade_Gemstone.php", "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
     // renewGemston.cs Create_Gemstone
     { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
     // ItemDetailWindowScreen.2.cs OpenItemBox: nothing in the box; the materials as held.
@@ -401,6 +505,48 @@ namespace GameServerStandIn
     { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Equipped.php",
       "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
 
+    // renewSkill.Load_Init_Player_Skills_Info: the skill table (data.skills), each skill's saved status, level and SP by name, the eight
+    // equipped names and the skill points.
+    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php",
+      "json": { "skillInfo": { "retCode": 1, "skillList": "$data.skills", "skillBaseData": "$char.skillBase?",
+        "skillEquipped": [ "$char.skillSlots.0.name|", "$char.skillSlots.1.name|", "$char.skillSlots.2.name|", "$char.skillSlots.3.name|",
+          "$char.skillSlots.4.name|", "$char.skillSlots.5.name|", "$char.skillSlots.6.name|", "$char.skillSlots.7.name|" ],
+        "Player_Skill_Point": "$char.sp" } } },
+    // renewSkill.YesLevelUpSkill / YesProductionLevelUpSkill: the skill's new level and status (a first level leaves it UNEQUIPPED, as
+    // the skill screen shows it) and the skill points left, as sent; the points spent are kept for a reset.
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_Skills_Level.php",
+      "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
+              { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
+                         "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
+              { "when": "$eq:req.curskillLevel,1", "set": { "char.skillBase.{req.skillname}.{req.skillname}_Status": "UNEQUIPPED" } } ],
+      "json": { "skillLevelUp": { "retCode": 1 } } },
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_MakeSkills_Level.php",
+      "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
+              { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
+                         "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
+              { "when": "$eq:req.curskillLevel,1", "set": { "char.skillBase.{req.skillname}.{req.skillname}_Status": "UNEQUIPPED" } } ],
+      "json": { "makeSkillLevelUp": { "retCode": 1 } } },
+    // renewSkill.ResetSkills: the diamonds sent are paid (-17 when short), the points spent come back, the skills start over.
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/renew_Reset_Skills.php",
+      "cases": [ { "when": "$lt:char.gem,req.gem", "json": { "resetSkills": { "retCode": -17 } } } ],
+      "do": [ { "sub": { "char.gem": "$req.gem" } }, { "add": { "char.sp": "$char.spSpent|0" } },
+              { "set": { "char.spSpent": 0, "char.skillBase": {}, "char.skillSlots": [] } } ],
+      "json": { "resetSkills": { "retCode": 1, "Gem": "$char.gem", "Player_Skill_Point": "$char.sp" } } },
+    // renewSkill.UnEquip_Skill: the eight equipped slots, and each skill's status from its field (StatusField of data.skills).
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/renew_SavePlayer_Skills_UnEquip.php",
+      "do": [ { "set": { "char.skillSlots": [
+        { "name": "$req.skillnameEquippedslot1", "level": "$req.skillequippedlevelslot1", "slot": 0 },
+        { "name": "$req.skillnameEquippedslot2", "level": "$req.skillequippedlevelslot2", "slot": 1 },
+        { "name": "$req.skillnameEquippedslot3", "level": "$req.skillequippedlevelslot3", "slot": 2 },
+        { "name": "$req.skillnameEquippedslot4", "level": "$req.skillequippedlevelslot4", "slot": 3 },
+        { "name": "$req.skillnameEquippedslot5", "level": "$req.skillequippedlevelslot5", "slot": 4 },
+        { "name": "$req.skillnameEquippedslot6", "level": "$req.skillequippedlevelslot6", "slot": 5 },
+        { "name": "$req.skillnameEquippedslot7", "level": "$req.skillequippedlevelslot7", "slot": 6 },
+        { "name": "$req.skillnameEquippedslot8", "level": "$req.skillequippedlevelslot8", "slot": 7 } ] } },
+              { "each": "$data.skills", "do": [ { "when": "$has:req.{it.StatusField}",
+                  "set": { "char.skillBase.{it.Skill_Name}.{it.Skill_Name}_Status": "$req.{it.StatusField}" } } ] } ],
+      "json": { "skillUnEquip": { "retCode": 1 } } },
+
     // ---------------- mail ----------------
     // MailScreen.renew_loadMail / ServerFunction.3.2.cs LoadMail
     { "path": "Mail/renew_Mail_with_MartketItem.php", "json": { "withMarketItem": { "retCode": 1, "mailData": { "$each": "$char.mail" } } } },
@@ -429,6 +575,10 @@ namespace GameServerStandIn
     { "path": "ItemMall_SP/Shop/renew_ItemMall_GetCostumeStats.php", "json": { "getCostumeStats": { "retCode": 1 } } },
     // ServerFunctionDependence.cs (in-app purchases): no packs; the purchase check and the payment are refused (0).
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php", "json": { "ItemMall_IAP_Pack": { "retCode": 1, "IAP_PackList": {} } } },
+    // renew_Shop.Expand (InventoryExpansionScreen): no expansion prices; the bag sizes and currencies as held.
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_ExpandInventory.php",
+      "json": { "expandInventory": { "retCode": 1, "Weapon": "$char.unlock.weapon", "Armor": "$char.unlock.armor", "Consumables": "$char.unlock.consumable",
+        "Material": "$char.unlock.material", "Accessory": "$char.unlock.accessory", "Ally": "$char.unlock.companion", "Gold": "$char.gold", "Dia": "$char.gem" } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Buy_Check.php", "json": { "IAP_Pack_Check": { "retCode": 0 } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Pay.php", "json": { "ItemMall_IAP_Pack_PossibleBuy": { "retCode": 0 } } },
     // ServerFunction.15.cs InitializeMerchantData / token list / BuyMaterials / BuyPotions: the goods of data.merchant*; gold as held.
@@ -446,6 +596,49 @@ namespace GameServerStandIn
     { "path": "Trade/renew_Process_TradeItems.php", "other": [ "sub_idnum", "sub_chargen" ],
       "do": [ { "set": { "char.gold": "$req.gold|0" } }, { "sub": { "char.gold": "$req.trade_gold|0" } }, { "add": { "other.gold": "$req.trade_gold|0" } } ],
       "json": { "processTradeItems": { "retCode": 1, "Result": 1, "Main_Gold": "$char.gold", "Sub_Gold": "$other.gold|0" } } },
+
+    // ---------------- market ----------------
+    // renewMarket.Add_Item (TradeConfirmationScreen): the item (kind inventoryType) leaves the inventory, with its gems, for a listing at
+    // the prices sent; -65 when the inventory holds no such item.
+    { "path": "Market/renew_Add_Item.php",
+      "vars": { "kind": "$data.marketKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]" },
+      "cases": [ { "unless": "$has:var.item", "json": { "addItem": { "retCode": -65 } } } ],
+      "do": [ { "push": "store.market", "item": { "MARKET_ID": "$serial", "market": "$req.market", "kind": "$req.inventoryType",
+                  "type": "$data.marketCategories.{req.inventoryType}{var.item.EquipmentType}|0",
+                  "seller": "$acc.id", "sellerSlot": "$char.slot", "owner": "={acc.id}-{char.slot}",
+                  "ITEM_NAME": "$var.item.{var.kind.name}", "ITEM_STAR": "$data.starGrades.{var.item.{var.kind.star}}|0",
+                  "GOLD_PRICE": "$req.priceG", "DIA_PRICE": "$req.priceD", "ITEM_EXPIRATION": "$data.marketDurations.{req.dur_type}|0",
+                  "UPGRADE_LEVEL": "$var.item.{var.kind.upgrade}|0", "ITEM_COUNT": "$var.item.{var.kind.count}|1", "INVENTORY_ID": "$req.inventoryID",
+                  "ItemData": "$var.item", "GemstoneData": { "$each": "$char.{var.kind.gems}[InventoryID=req.inventoryID]" } } },
+              { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
+              { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
+      "json": { "addItem": { "retCode": 1, "Gold": "$char.gold" } } },
+    // renewMarket.Item_List (TradeScreen.LoadTrade): the listings of a market, of one tab (inventoryType, 0 all).
+    { "path": "Market/renew_Item_List.php", "vars": { "me": "={acc.id}-{char.slot}" },
+      "cases": [ { "when": "$req.inventoryType", "json": { "itemList": { "retCode": 1,
+        "MarketList": { "$each": "$store.market", "where": { "market": "$req.market", "type": "$req.inventoryType" }, "item": { "$include": "marketRow" } } } } } ],
+      "json": { "itemList": { "retCode": 1, "MarketList": { "$each": "$store.market", "where": { "market": "$req.market" }, "item": { "$include": "marketRow" } } } } },
+    // renewMarket.Item_View: the listed item as its inventory answer sends it; -65 when the listing is gone.
+    { "path": "Market/renew_Item_View.php", "vars": { "listing": "$store.market[MARKET_ID=req.marketID]" },
+      "cases": [ { "unless": "$has:var.listing", "json": { "itemView": { "retCode": -65 } } } ],
+      "json": { "itemView": { "retCode": 1, "InventoryType": "$var.listing.kind", "ItemData": "$var.listing.ItemData", "GemstoneData": "$var.listing.GemstoneData" } } },
+    // renewMarket.Buy_Item: the price (currency 1 gold, 2 diamonds) goes from the buyer to the seller, the item and its gems to the buyer.
+    { "path": "Market/renew_Buy_Item.php", "other": [ "$var.listing.seller", "$var.listing.sellerSlot" ],
+      "vars": { "listing": "$store.market[MARKET_ID=req.marketID]", "kind": "$data.marketKinds.{var.listing.kind}",
+                "price": "$var.listing.{data.currencyPrice.{req.currency}}|0", "wallet": "$char.{data.currencyWallet.{req.currency}}|0" },
+      "cases": [ { "unless": "$has:var.listing", "json": { "buyItem": { "retCode": -65 } } },
+                 { "when": "$lt:var.wallet,var.price", "json": { "buyItem": { "retCode": "$data.currencyLack.{req.currency}|-16" } } } ],
+      "do": [ { "sub": { "char.{data.currencyWallet.{req.currency}}": "$var.price" } },
+              { "add": { "other.{data.currencyWallet.{req.currency}}": "$var.price" } },
+              { "push": "char.{var.kind.list}", "item": "$var.listing.ItemData" },
+              { "push": "char.{var.kind.gems}", "all": true, "item": "$var.listing.GemstoneData" },
+              { "remove": "store.market", "match": { "MARKET_ID": "$req.marketID" } } ],
+      "json": { "buyItem": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
+    // renewMarket.Edit_Price (TradePriceChangeScreen): the gold (currency 1) or diamond (2) price of a listing.
+    { "path": "Market/renew_Edit_Price.php", "vars": { "listing": "$store.market[MARKET_ID=req.marketID]" },
+      "cases": [ { "unless": "$has:var.listing", "json": { "editPrice": { "retCode": -65 } } } ],
+      "do": [ { "update": "store.market", "match": { "MARKET_ID": "$req.marketID" }, "with": { "{data.currencyPrice.{req.currency}}": "$req.price" } } ],
+      "json": { "editPrice": { "retCode": 1 } } },
 
     // ---------------- friends ----------------
     // renewFriend.cs: recommended are the other players of this run; a friend request goes to the other player's request list.
@@ -474,6 +667,42 @@ namespace GameServerStandIn
     { "path": "Friends/RecommendedFriends.php", "text": "0",
       "cases": [ { "when": "$count:players", "text": [ "{count:players}-{players.name}-{players.level}-{players.slot}-",
         { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," } ] } ] },
+
+    // renewFriend.AcceptFriends (FriendMethod_Accept): the requester and the player become friends; -84 when they are already.
+    { "path": "Friends/renew_AcceptFriends.php", "other": [ "friend_idnum", "friend_chargen" ],
+      "cases": [ { "when": "$has:char.friends[Player_ID=req.friend_idnum&Player_Chargen=req.friend_chargen]", "json": { "acceptFriend": { "retCode": -84 } } } ],
+      "do": [ { "remove": "char.friendRequests", "match": { "Player_ID": "$req.friend_idnum", "Player_Chargen": "$req.friend_chargen" } },
+              { "remove": "other.friendSent", "match": { "Player_ID": "$char.id", "Player_Chargen": "$char.slot" } },
+              { "push": "char.friends", "key": "Player_ID,Player_Chargen", "item": { "Player_Name": "$req.getfriend", "Player_Level": "$other.level|1",
+                  "Player_ID": "$req.friend_idnum", "Player_Chargen": "$req.friend_chargen", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } },
+              { "push": "other.friends", "key": "Player_ID,Player_Chargen", "item": { "Player_Name": "$char.name", "Player_Level": "$char.level",
+                  "Player_ID": "$char.id", "Player_Chargen": "$char.slot", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } } ],
+      "json": { "acceptFriend": { "retCode": 1 } } },
+    // renewFriend.RemoveFriend (delete, cancel, reject): the named player leaves every friend list of the player, and the player theirs.
+    { "path": "Friends/renew_DeclineFriend.php", "otherName": "getfriend",
+      "do": [ { "remove": "char.friends", "match": { "Player_Name": "$req.getfriend" } },
+              { "remove": "char.friendRequests", "match": { "Player_Name": "$req.getfriend" } },
+              { "remove": "char.friendSent", "match": { "Player_Name": "$req.getfriend" } },
+              { "remove": "other.friends", "match": { "Player_Name": "$char.name" } },
+              { "remove": "other.friendRequests", "match": { "Player_Name": "$char.name" } },
+              { "remove": "other.friendSent", "match": { "Player_Name": "$char.name" } } ],
+      "json": { "declineFriend": { "retCode": 1 } } },
+    // renewFriend.SearchPlayer (FriendMethod_Search): the player of that name, or none.
+    { "path": "Friends/renew_SearchPlayer.php", "otherName": "friendname",
+      "cases": [ { "unless": "$has:other", "json": { "searchFriend": { "retCode": 1, "friendList": [] } } } ],
+      "json": { "searchFriend": { "retCode": 1, "friendList": { "Player_Name": "$other.name", "Player_Level": "$other.level", "Player_ID": "$other.id",
+        "Player_Chargen": "$other.slot", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } } } },
+    // renewFriend.FriendBlockPlayer (DynamicYesNoConfirmationScreen): the touched player goes to the block list and out of the friends.
+    { "path": "LoadPlayerData_SP/Blocked_List/renew_Block_Character.php", "other": [ "iblockid", "iblockgen" ],
+      "do": [ { "push": "char.blocked", "key": "Blocked_ID,Blocked_CharGen", "item": { "Player_Name": "$other.name", "Player_Level": "$other.level",
+                  "Blocked_ID": "$req.iblockid", "Blocked_CharGen": "$req.iblockgen" } },
+              { "remove": "char.friends", "match": { "Player_ID": "$req.iblockid", "Player_Chargen": "$req.iblockgen" } },
+              { "remove": "other.friends", "match": { "Player_ID": "$char.id", "Player_Chargen": "$char.slot" } } ],
+      "json": { "blockCharacter": { "retCode": 1 } } },
+    // renewFriend.UnBlock (FriendMethod_UnBan): the named player leaves the block list.
+    { "path": "LoadPlayerData_SP/Blocked_List/renew_Unblock_Character.php",
+      "do": [ { "remove": "char.blocked", "match": { "Player_Name": "$req.getfriend" } } ],
+      "json": { "unblockCharacter": { "retCode": 1 } } },
 
     // ---------------- party ----------------
     // PartyMemberScreen/PartyMemberDetailScreen.LeaveParty: "1" has left.

@@ -19,9 +19,10 @@ namespace GameServerStandIn
 
 	/// <summary>
 	/// A path after /DatabasePhp/: "json" (the answer template, whose first key is the root key) or "text" (a
-	/// legacy plain-text answer), "do" / "then" (operations before and after the answer), "cases", "slot" (the
-	/// request field naming the character slot), "other" (the fields naming another character: account id,
-	/// slot) and "open" (answered without a known account).
+	/// legacy plain-text answer), "do" / "then" (operations before and after the answer), "cases", "vars" (named
+	/// values worked out first, in order, as $var.name), "slot" (the request field naming the character slot),
+	/// "other" (what names another character: account id, slot) or "otherName" (its name), each a request field or
+	/// a "$" expression, and "open" (answered without a known account).
 	/// </summary>
 	sealed class PathEntry
 	{
@@ -33,6 +34,8 @@ namespace GameServerStandIn
 		public JsonArray Then;
 		public string Slot;
 		public string[] Other;
+		public string OtherName;
+		public JsonObject Vars;
 		public bool Open;
 		public readonly List<PathCase> Cases = new List<PathCase>();
 	}
@@ -64,6 +67,8 @@ namespace GameServerStandIn
 					Do = e["do"] as JsonArray,
 					Then = e["then"] as JsonArray,
 					Slot = (string)e["slot"],
+					OtherName = (string)e["otherName"],
+					Vars = e["vars"] as JsonObject,
 					Open = e["open"] != null && (bool)e["open"],
 				};
 				if (e["other"] is JsonArray other)

@@ -12,21 +12,26 @@ namespace GameServerStandIn
 {
 	/// <summary>
 	/// One request: finds the account and character the fields name (uuid, or idnum + chargen), runs the entry's
-	/// operations (set, push, remove, update, delete and the few named ops) and renders its answer template.
+	/// operations (set, add, sub, push, remove, update, delete, each and the few named ops) and renders its answer
+	/// template.
 	///
 	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, subject = other or
-	/// char, guild, it, var, store, data; "*" in a path walks every element of a list), "|x" gives a default, a
-	/// trailing "?" drops the key when the value is empty; "$count:..." and "$has:..." count or test a value;
+	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2=v2]" the
+	/// elements whose fields match, "{expression}" in a path is put in first), "|x" gives a default, a trailing
+	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b" and
+	/// "$sum:a,b,..." count, test, compare or add values (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
-	/// "item": template, "limit": n, "count": true} maps or counts a list ("a,b" joins two lists); {"$include":
-	/// name} merges a fragment of the table. Text answers put "{expression}" in the text.
+	/// "item": template, "limit": n, "sort": field, "count": true} maps or counts a list ("a,b" joins two lists);
+	/// {"$include": name} merges a fragment of the table. Text answers put "{expression}" in the text.
 	/// </summary>
 	sealed class Request
 	{
 		static readonly Regex IntText = new Regex(@"^-?(0|[1-9]\d{0,8})$");
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
+		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "serial" };
+		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -70,6 +75,13 @@ namespace GameServerStandIn
 				// The uuid or account id is unknown to this run: the client reads the code as a failure.
 				return m_Entry.Text != null ? "-1" : new JsonObject { [m_Entry.Root] = new JsonObject { ["retCode"] = -14 } }.ToJsonString();
 			}
+			if (m_Entry.Vars != null)
+			{
+				foreach (KeyValuePair<string, JsonNode> pair in m_Entry.Vars)
+				{
+					m_Vars[pair.Key] = Evaluate(pair.Value);
+				}
+			}
 			PathCase chosen = null;
 			foreach (PathCase c in m_Entry.Cases)
 			{
@@ -107,12 +119,33 @@ namespace GameServerStandIn
 		{
 			get
 			{
+				if (m_Entry.OtherName != null)
+				{
+					string name = Text(Source(m_Entry.OtherName));
+					foreach (JsonNode account in m_Store.Accounts)
+					{
+						foreach (JsonNode c in (JsonArray)account["chars"])
+						{
+							if (name.Length > 0 && Text(c["name"]) == name)
+							{
+								return (JsonObject)c;
+							}
+						}
+					}
+					return null;
+				}
 				if (m_Entry.Other == null)
 				{
 					return null;
 				}
-				return GameStore.Character(m_Store.FindAccount("id", Text(Req(m_Entry.Other[0]))), (int)GameStore.Number(Req(m_Entry.Other[1])));
+				return GameStore.Character(m_Store.FindAccount("id", Text(Source(m_Entry.Other[0]))), (int)GameStore.Number(Source(m_Entry.Other[1])));
 			}
+		}
+
+		/// <summary>What names a value in "other" / "otherName": a "$" expression or a request field.</summary>
+		JsonNode Source(string name)
+		{
+			return name.StartsWith("$", StringComparison.Ordinal) ? Value(name.Substring(1)) : Req(name);
 		}
 
 		string GuildName
@@ -168,7 +201,7 @@ namespace GameServerStandIn
 		List<JsonNode> Resolve(string expr)
 		{
 			List<JsonNode> result = new List<JsonNode>();
-			string[] parts = expr.Split('.');
+			string[] parts = SplitPath(expr);
 			if (parts[0] == "players" || parts[0] == "guilds")
 			{
 				// Lists of the whole run; the rest of the path applies to each element.
@@ -231,7 +264,33 @@ namespace GameServerStandIn
 			return list;
 		}
 
-		static void AddPath(List<JsonNode> result, JsonNode node, string[] parts, int i)
+		/// <summary>A path's parts: split at the dots outside "[...]".</summary>
+		static string[] SplitPath(string expr)
+		{
+			List<string> parts = new List<string>();
+			int depth = 0;
+			int start = 0;
+			for (int i = 0; i < expr.Length; i++)
+			{
+				if (expr[i] == '[')
+				{
+					depth++;
+				}
+				else if (expr[i] == ']')
+				{
+					depth--;
+				}
+				else if (expr[i] == '.' && depth == 0)
+				{
+					parts.Add(expr.Substring(start, i - start));
+					start = i + 1;
+				}
+			}
+			parts.Add(expr.Substring(start));
+			return parts.ToArray();
+		}
+
+		void AddPath(List<JsonNode> result, JsonNode node, string[] parts, int i)
 		{
 			if (node == null)
 			{
@@ -243,6 +302,35 @@ namespace GameServerStandIn
 				return;
 			}
 			string part = parts[i];
+			int bracket = part.IndexOf('[');
+			if (bracket >= 0 && part.EndsWith("]", StringComparison.Ordinal))
+			{
+				// "list[k=v&k2=v2]": the elements of the list whose fields equal the values.
+				string name = part.Substring(0, bracket);
+				JsonNode listNode = name.Length == 0 ? node : node is JsonObject named ? named[name] : null;
+				if (listNode is JsonArray elements)
+				{
+					string[] conditions = part.Substring(bracket + 1, part.Length - bracket - 2).Split('&');
+					foreach (JsonNode element in elements)
+					{
+						bool hit = true;
+						foreach (string condition in conditions)
+						{
+							int eq = condition.IndexOf('=');
+							if (eq < 0 || Text(element?[condition.Substring(0, eq)]) != Text(Operand(condition.Substring(eq + 1))))
+							{
+								hit = false;
+								break;
+							}
+						}
+						if (hit)
+						{
+							AddPath(result, element, parts, i + 1);
+						}
+					}
+				}
+				return;
+			}
 			if (part == "*")
 			{
 				if (node is JsonArray array)
@@ -275,6 +363,10 @@ namespace GameServerStandIn
 		/// <summary>The value of "$..." text (the "$" already removed): a copy, safe to put in an answer.</summary>
 		JsonNode Value(string expr)
 		{
+			if (expr.IndexOf('{') >= 0)
+			{
+				expr = RenderPath(expr);
+			}
 			JsonNode fallback = null;
 			int bar = expr.IndexOf('|');
 			if (bar >= 0)
@@ -290,6 +382,23 @@ namespace GameServerStandIn
 			else if (expr.StartsWith("has:", StringComparison.Ordinal))
 			{
 				value = IsEmpty(Value(expr.Substring(4))) ? 0 : 1;
+			}
+			else if (expr.StartsWith("eq:", StringComparison.Ordinal) || expr.StartsWith("lt:", StringComparison.Ordinal))
+			{
+				string[] sides = expr.Substring(3).Split(',');
+				JsonNode a = Operand(sides[0]);
+				JsonNode b = Operand(sides.Length > 1 ? sides[1] : string.Empty);
+				bool yes = expr[0] == 'e' ? Text(a) == Text(b) : GameStore.Number(a) < GameStore.Number(b);
+				value = yes ? 1 : 0;
+			}
+			else if (expr.StartsWith("sum:", StringComparison.Ordinal))
+			{
+				double total = 0;
+				foreach (string term in expr.Substring(4).Split(','))
+				{
+					total += GameStore.Number(Operand(term));
+				}
+				value = total == Math.Floor(total) && Math.Abs(total) < int.MaxValue ? JsonValue.Create((int)total) : JsonValue.Create(total);
 			}
 			else
 			{
@@ -314,6 +423,10 @@ namespace GameServerStandIn
 		/// <summary>The elements of a list expression.</summary>
 		List<JsonNode> Sequence(string expr)
 		{
+			if (expr.IndexOf('{') >= 0)
+			{
+				expr = RenderPath(expr);
+			}
 			if (expr.Contains(","))
 			{
 				// "a,b": the elements of both lists.
@@ -330,6 +443,31 @@ namespace GameServerStandIn
 				return new List<JsonNode>(array);
 			}
 			return nodes;
+		}
+
+		/// <summary>An operand of $eq, $lt, $sum or a path filter: an expression when it starts with a scope or a function, else a literal.</summary>
+		JsonNode Operand(string text)
+		{
+			int end = text.IndexOfAny(new[] { '.', '[', '|' });
+			string first = end < 0 ? text : text.Substring(0, end);
+			foreach (string function in Functions)
+			{
+				if (text.StartsWith(function, StringComparison.Ordinal))
+				{
+					return Value(text);
+				}
+			}
+			return Scopes.Contains(first) ? Value(text) : Literal(text);
+		}
+
+		/// <summary>A path with each "{expression}" put in, the innermost first.</summary>
+		string RenderPath(string path)
+		{
+			for (int round = 0; round < 8 && path.IndexOf('{') >= 0; round++)
+			{
+				path = Render(path);
+			}
+			return path;
 		}
 
 		static JsonNode Literal(string text)
@@ -410,7 +548,13 @@ namespace GameServerStandIn
 			JsonObject where = spec["where"] as JsonObject;
 			JsonObject unless = spec["unless"] as JsonObject;
 			int limit = spec["limit"] != null ? (int)GameStore.Number(spec["limit"]) : int.MaxValue;
-			foreach (JsonNode element in Sequence(Text(spec["$each"]).Substring(1)))
+			List<JsonNode> elements = Sequence(Text(spec["$each"]).Substring(1));
+			if (spec["sort"] != null)
+			{
+				string field = Text(spec["sort"]);
+				elements = new List<JsonNode>(System.Linq.Enumerable.OrderBy(elements, e => GameStore.Number(e?[field])));
+			}
+			foreach (JsonNode element in elements)
 			{
 				if (result.Count >= limit)
 				{
@@ -437,7 +581,7 @@ namespace GameServerStandIn
 		{
 			foreach (KeyValuePair<string, JsonNode> pair in match)
 			{
-				if (Text(element?[pair.Key]) != Text(Evaluate(pair.Value)))
+				if (Text(element?[Path(pair.Key)]) != Text(Evaluate(pair.Value)))
 				{
 					return false;
 				}
@@ -522,7 +666,7 @@ namespace GameServerStandIn
 				{
 					foreach (KeyValuePair<string, JsonNode> pair in sets)
 					{
-						Assign(pair.Key, Evaluate(pair.Value));
+						Assign(Path(pair.Key), Evaluate(pair.Value));
 					}
 				}
 				foreach (string sign in new[] { "add", "sub" })
@@ -531,29 +675,52 @@ namespace GameServerStandIn
 					{
 						foreach (KeyValuePair<string, JsonNode> pair in sums)
 						{
+							string target = Path(pair.Key);
 							double amount = GameStore.Number(Evaluate(pair.Value)) * (sign == "sub" ? -1 : 1);
-							double total = GameStore.Number(Value(pair.Key)) + amount;
-							Assign(pair.Key, total == Math.Floor(total) && Math.Abs(total) < int.MaxValue ? JsonValue.Create((int)total) : JsonValue.Create(total));
+							double total = GameStore.Number(Value(target)) + amount;
+							Assign(target, total == Math.Floor(total) && Math.Abs(total) < int.MaxValue ? JsonValue.Create((int)total) : JsonValue.Create(total));
 						}
 					}
 				}
 				if (op["push"] != null)
 				{
-					JsonArray list = List(Text(op["push"]), true);
+					JsonArray list = List(Path(Text(op["push"])), true);
 					if (list != null)
 					{
 						JsonNode item = Evaluate(op["item"]);
-						string key = Text(op["key"]);
-						if (key.Length > 0)
+						List<JsonNode> items = new List<JsonNode>();
+						if (op["all"] != null && item is JsonArray many)
 						{
-							RemoveWhere(list, new JsonObject { [key] = item?[key]?.DeepClone() });
+							// "all": the elements of the list the item gives, each pushed.
+							foreach (JsonNode element in many)
+							{
+								items.Add(element?.DeepClone());
+							}
 						}
-						list.Add(item);
+						else if (item != null)
+						{
+							items.Add(item);
+						}
+						foreach (JsonNode one in items)
+						{
+							string key = Text(op["key"]);
+							if (key.Length > 0)
+							{
+								// "key": "a,b" replaces the element whose fields a and b are the pushed item's.
+								JsonObject match = new JsonObject();
+								foreach (string field in key.Split(','))
+								{
+									match[field] = one[field]?.DeepClone();
+								}
+								RemoveWhere(list, match);
+							}
+							list.Add(one);
+						}
 					}
 				}
 				if (op["remove"] != null)
 				{
-					JsonArray list = List(Text(op["remove"]), false);
+					JsonArray list = List(Path(Text(op["remove"])), false);
 					if (list != null)
 					{
 						RemoveWhere(list, (JsonObject)op["match"]);
@@ -561,7 +728,7 @@ namespace GameServerStandIn
 				}
 				if (op["update"] != null)
 				{
-					JsonArray list = List(Text(op["update"]), false);
+					JsonArray list = List(Path(Text(op["update"])), false);
 					if (list != null)
 					{
 						foreach (JsonNode element in list)
@@ -573,7 +740,7 @@ namespace GameServerStandIn
 								{
 									foreach (KeyValuePair<string, JsonNode> pair in (JsonObject)op["with"])
 									{
-										element[pair.Key] = Evaluate(pair.Value);
+										element[Path(pair.Key)] = Evaluate(pair.Value);
 									}
 								}
 							}
@@ -586,13 +753,35 @@ namespace GameServerStandIn
 				}
 				if (op["delete"] != null)
 				{
-					Delete(Text(op["delete"]));
+					Delete(Path(Text(op["delete"])));
 				}
 				if (op["op"] != null)
 				{
 					Named(Text(op["op"]), op);
 				}
+				if (op["each"] != null)
+				{
+					// {"each": list, "do": [ops]}: the operations once for every element, as $it.
+					foreach (JsonNode element in Sequence(Text(op["each"]).Substring(1)))
+					{
+						m_It.Push(element);
+						try
+						{
+							RunOps(op["do"] as JsonArray);
+						}
+						finally
+						{
+							m_It.Pop();
+						}
+					}
+				}
 			}
+		}
+
+		/// <summary>A target or field name with its "{expression}" parts put in.</summary>
+		string Path(string target)
+		{
+			return target.IndexOf('{') >= 0 ? RenderPath(target) : target;
 		}
 
 		void RemoveWhere(JsonArray list, JsonObject match)
@@ -770,36 +959,40 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Applies an equip-state save: req.data holds "Key:v1,v2+Key2:w1,w2..." columns; for each row the item whose
-		/// id field equals the "ids" column, in the list the "type" column names (or the one list), takes the
-		/// "status" column as its state.
+		/// Applies an equip-state save: req.data holds "Key:v1,v2+Key2:w1,w2..." columns (every part is also the
+		/// column named by its position, "0", "1"...). For each row, the item whose id field equals the
+		/// "ids" column, in the list the "types" column names through "lists" (or the one "list"), takes the
+		/// "fields": each a column's value in that row, or "=text" for a fixed value. The id field is "idField", or
+		/// the list's in "idFields".
 		/// </summary>
 		void StatusData(JsonObject op)
 		{
 			Dictionary<string, string[]> columns = new Dictionary<string, string[]>();
-			foreach (string part in Text(Req("data")).Split('+'))
+			string[] parts = Text(Req("data")).Split('+');
+			for (int p = 0; p < parts.Length; p++)
 			{
-				int colon = part.IndexOf(':');
+				int colon = parts[p].IndexOf(':');
+				string[] values = parts[p].Substring(colon + 1).Split(',');
+				columns[p.ToString(CultureInfo.InvariantCulture)] = values;
 				if (colon > 0)
 				{
-					columns[part.Substring(0, colon)] = part.Substring(colon + 1).Split(',');
+					columns[parts[p].Substring(0, colon)] = values;
 				}
 			}
 			string[] ids;
-			string[] states;
 			string[] types;
-			if (!columns.TryGetValue(Text(op["ids"]), out ids) || !columns.TryGetValue(Text(op["states"]), out states))
+			if (!columns.TryGetValue(Text(op["ids"]), out ids))
 			{
 				return;
 			}
 			columns.TryGetValue(Text(op["types"]), out types);
 			JsonObject lists = op["lists"] as JsonObject;
-			string idField = Text(op["idField"]);
-			string stateField = Text(op["stateField"]);
-			for (int i = 0; i < ids.Length && i < states.Length; i++)
+			JsonObject idFields = op["idFields"] as JsonObject;
+			JsonObject sets = (JsonObject)op["fields"];
+			for (int i = 0; i < ids.Length; i++)
 			{
 				string listName = types != null && i < types.Length && lists != null ? Text(lists[types[i]]) : Text(op["list"]);
-				if (listName.Length == 0 || ids[i] == "0")
+				if (listName.Length == 0 || ids[i].Length == 0 || ids[i] == "0")
 				{
 					continue;
 				}
@@ -808,11 +1001,25 @@ namespace GameServerStandIn
 				{
 					continue;
 				}
+				string idField = idFields != null && idFields[listName] != null ? Text(idFields[listName]) : Text(op["idField"]);
 				foreach (JsonNode item in list)
 				{
-					if (Text(item?[idField]) == ids[i])
+					if (Text(item?[idField]) != ids[i])
 					{
-						item[stateField] = states[i];
+						continue;
+					}
+					foreach (KeyValuePair<string, JsonNode> set in sets)
+					{
+						string source = Text(set.Value);
+						string[] column;
+						if (source.StartsWith("=", StringComparison.Ordinal))
+						{
+							item[set.Key] = Literal(source.Substring(1));
+						}
+						else if (columns.TryGetValue(source, out column) && i < column.Length)
+						{
+							item[set.Key] = Literal(column[i]);
+						}
 					}
 				}
 			}

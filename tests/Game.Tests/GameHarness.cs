@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.IO;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	// Runs the game's code as the engine would: one game-server stand-in for the test run, a fresh
+	// object world per test, and coroutines driven by the stand-in's frame loop.
+	public static class GameHarness
+	{
+		static GameServer s_Server;
+		static int s_Accounts;
+
+		public static void Begin()
+		{
+			if (s_Server == null)
+			{
+				string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+				Directory.CreateDirectory(dir);
+				Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_FILE", Path.Combine(dir, "prefs.json"));
+				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+				s_Server = GameServer.Start(0);
+			}
+			EngineHost.Reset();
+			EngineHost.ServerBaseUrl = s_Server.BaseUrl;
+		}
+
+		// Runs a coroutine on the game's own coroutine host until it ends.
+		public static void Run(IEnumerator routine, int maxFrames = 3000)
+		{
+			bool done = false;
+			CoroutineHandler.Instance.StartCoroutine(Wrap(routine, () => done = true));
+			Assert.True(EngineHost.RunUntil(() => done, maxFrames), "the coroutine did not end");
+		}
+
+		static IEnumerator Wrap(IEnumerator routine, Action end)
+		{
+			yield return CoroutineHandler.Instance.StartCoroutine(routine);
+			end();
+		}
+
+		// A new guest account, logged in through the game's own login code.
+		public static string Login()
+		{
+			string id = "test-device-" + (++s_Accounts) + "-" + Environment.ProcessId;
+			Run(ServerFunction.Login.CheckLogin(id, "Guest", "Tester" + s_Accounts, "Guest_Email"));
+			return id;
+		}
+	}
+}
