@@ -466,7 +466,7 @@ public static class GameInformation
 	public static int MaxStaminaTimer;
 	public static string PlayerRank;
 	public static string PlayerClassRank;
-	public static string PlayerReputationPoints;
+	public static string PlayerReputationPoints = "0";
 	public static string CurrentReputationPoints;
 	public static string CurrentReputationPointsCurrency;
 	public static string PvpPoints;
@@ -646,7 +646,7 @@ public static class GameInformation
 	public static bool IsEventImageShow;
 	public static int DoIntro;
 	public static bool isDoneIntro;
-	public static bool isFromTitleScreen;
+	public static bool isFromTitleScreen = true;
 	public static bool isFromGameSettings;
 	public static bool fromCollection;
 	public static bool OnReplayButtonClick;

@@ -25,6 +25,15 @@ namespace GameServerStandIn
 
 		public string BaseUrl { get; }
 
+		/// <summary>
+		/// The store as JSON (accounts, their characters, guilds), for a test to put in what another player or the
+		/// game's own tables would have put there, between steps while no request is in flight.
+		/// </summary>
+		public System.Text.Json.Nodes.JsonObject Store
+		{
+			get { return m_Store.Root; }
+		}
+
 		GameServer(HttpListener listener, int port)
 		{
 			m_Listener = listener;

@@ -16,6 +16,12 @@ namespace Game.Tests
 		static GameServer s_Server;
 		static int s_Accounts;
 
+		// The game-server stand-in of this run (its Store holds what the client saved).
+		public static GameServer Server
+		{
+			get { return s_Server; }
+		}
+
 		public static void Begin()
 		{
 			if (s_Server == null)
