@@ -11,7 +11,8 @@ public abstract class ActiveScreen : MonoBehaviour {
     bool isExiting;
     protected BackScreen backScreen;
 
-    public bool isModal;
+    // A panel's prefab sets these three; without prefab data a panel opens over the others.
+    public bool isModal = true;
     public bool isRootScreen;
     public bool isSiblingsInteractable;
 
