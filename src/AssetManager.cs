@@ -192,6 +192,7 @@ public class AssetManager : MonoBehaviour
 			Bundle(AssetBundleLoader.eventImageBundleURL, GameInformation.eventImageBundleVersion),
 			Bundle(AssetBundleLoader.mineBundleURL, GameInformation.mineBundleVersion),
 			Bundle(AssetBundleLoader.GuildWarsBundleURL, GameInformation.GuildWarBundleVersion),
+			Bundle(GameInformation.MapImageURL + "boss" + GameInformation.MapImageBundle, GameInformation.mapBossImageBundleVersion),
 			Bundle(AssetBundleLoader.JsonBundleURL, GameInformation.jsonBundleVersion),
 			Bundle(AssetBundleLoader.textBundleURL, GameInformation.textBundleVersion),
 			Bundle(AssetBundleLoader.characterAssetBundleURL, GameInformation.characterBundleVersion),

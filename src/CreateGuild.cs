@@ -90,6 +90,12 @@ public class CreateGuild : MonoBehaviour {
 						format));
 	}
 	
+	// The create button: sends the new guild to the server.
+	public void OnCreateButtonClick()
+	{
+		StartCoroutine(CreateGuildPHP());
+	}
+
 	// OnChangeFreeJoinStatus
 	public void OnJoinStatus(bool free)
 	{

@@ -180,6 +180,25 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		CompanionTextLabel.text = string.Empty;
 	}
 
+	/// <summary>
+	/// Opens on the inventory's current slot: the costume view while the equipment screen shows
+	/// costumes, else the item view.
+	/// </summary>
+	public override void Show()
+	{
+		base.Show();
+		ResetButton();
+		EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
+		if (equipmentScreen != null && equipmentScreen.isCostume)
+		{
+			SetUpWindowCostume();
+		}
+		else
+		{
+			SetUpWindow();
+		}
+	}
+
 	public void OnEnhancementButtonClick()
 	{
 		// During the inventory tutorial every enhancement entry point does nothing.

@@ -82,7 +82,8 @@ public class MaterialSlot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the slot's look. With needClearData the item data and index go as well.
+	/// Clears the slot's look. The item data and index stay (the upgrade screen reads them after
+	/// clearing the look with needClearData); ResetData empties the slot.
 	/// </summary>
 	public void InitializeDefaultSlot(bool needClearData = false)
 	{
@@ -98,12 +99,6 @@ public class MaterialSlot : MonoBehaviour
 		}
 
 		upgradeLevelLabel.text = string.Empty;
-
-		if (needClearData)
-		{
-			ResetData();
-			slotIndex = -1;
-		}
 	}
 
 	/// <summary>

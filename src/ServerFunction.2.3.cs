@@ -98,6 +98,7 @@ public static partial class ServerFunction{
                     if (accountType.Equals("Unity") || accountType.Equals("Guest") && Reset != false)
                         PlayerPrefs.SetString("emil_address", N["login"]["emailAddress"].ToString());
                     GameInformation.UserUniqueID = N["login"]["uuID"].ToString();
+                    UUIDManager.isUUID = true;
 					GameInformation.UserIDRandNumber = N ["login"] ["GrandSword_Account_ID"].AsInt;
 
             // The encryption key and uuid come from the login response, and later requests depend

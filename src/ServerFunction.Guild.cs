@@ -765,9 +765,8 @@ public static partial class ServerFunction
                 {
                     JSONNode jsonDatas = JSON.Parse(EchoData);
                     int retCode = jsonDatas["makeGuild"]["retCode"].AsInt;
-                    // A retCode below 1 returns an exception here, before the switch, so only
-                    // positive codes reach it.
-                    if (retCode < 1)
+                    // A failure the switch below has no message for returns an exception here.
+                    if (retCode < 1 && retCode != -93 && retCode != -94 && retCode != -95)
                     {
                         return new Exception(www.ErrorString(retCode));
                     }

@@ -238,6 +238,7 @@ public static partial class ServerFunction
 
             //서버 통신 후 결과값 확인
             WWWUtility www = new WWWUtility();
+            bool paid = false;
             yield return StartCoroutine(www.CreateWWW(url, form, (EchoData) =>
             {
                 try
@@ -252,6 +253,7 @@ public static partial class ServerFunction
                         return ServerFunction.Error.IAPError(retCode);
                     }
                     IAPInformation.IDToFind(id).CurCount = data["purchaseCount"].AsInt;
+                    paid = true;
                 }
                 catch (Exception e)
                 {
@@ -278,6 +280,11 @@ public static partial class ServerFunction
                 itemMallScreen.OnBack();
             }
 
+            // Only a payment the server accepted is reported as bought.
+            if (!paid)
+            {
+                yield break;
+            }
             DynamicErrorScreen dynamicError = UIScreenManager.Instance.Show("DynamicErrorPanel") as DynamicErrorScreen;
             dynamicError.InitializeMessage("구매에 성공했습니다!\n우편을 확인해주세요.");
         }

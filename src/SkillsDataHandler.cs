@@ -54,6 +54,8 @@ public class SkillsDataHandler : ScriptableObject {
 
     public List<SkillsSlot> EquippedSkillsSlotList {
         get {
+            // The eight slots start empty until the player's skills are loaded.
+            if (this.equippedSkillsSlotArray == null) InitializeEquippedSkillsSlotList();
             return this.equippedSkillsSlotArray.ToList();
         }
     }

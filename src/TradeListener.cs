@@ -341,7 +341,7 @@ public class TradeListener : MonoBehaviour
 
             if (!string.IsNullOrEmpty(ErrorString))
             {
-                StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderGender, GameInformation.otherTraderGender));
+                StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderID, GameInformation.otherTraderGender));
 
                 PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
                 if (player != null)
@@ -386,7 +386,7 @@ public class TradeListener : MonoBehaviour
             {
                 if (string.IsNullOrEmpty(TradePost.text) || TradePost.text.Equals("-1"))
                 {
-                    StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderGender, GameInformation.otherTraderGender));
+                    StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderID, GameInformation.otherTraderGender));
 
                     PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
                     if (player != null)

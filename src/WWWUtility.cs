@@ -147,6 +147,7 @@ public class WWWUtility
                 // Stores JSONNode.ToString() of the uuid, which for a string or number node is its
                 // plain text.
                 GameInformation.UserUniqueID = JsonData["changeUUID"]["uuid"].ToString();
+                m_bUUIDChange = false;
 
                 ChangeUUIDLoading 
                     = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel") as LoadingWindowScreen;

@@ -1179,8 +1179,8 @@ public class WorldMapStartScreen : ActiveScreen
                 GameInformation.PlayerStamina -= GameInformation.PlayerRequiredStamina;
             else
             {
-                GameInformation.PlayerStamina = 0;
                 GameInformation.PlayerStardust -= GameInformation.PlayerRequiredStamina - GameInformation.PlayerStamina;
+                GameInformation.PlayerStamina = 0;
                 InventoryDataHandler.Instance.FirstLoadMaterial = false;
             }
         }
@@ -1236,8 +1236,8 @@ public class WorldMapStartScreen : ActiveScreen
             if (stamina == 0) GameInformation.PlayerStamina -= GameInformation.PlayerRequiredStamina;
             else
             {
-                GameInformation.PlayerStamina = 0;
                 GameInformation.PlayerStardust -= GameInformation.PlayerRequiredStamina - GameInformation.PlayerStamina;
+                GameInformation.PlayerStamina = 0;
                 InventoryDataHandler.Instance.FirstLoadMaterial = false;
             }
         }

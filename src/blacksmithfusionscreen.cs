@@ -698,6 +698,10 @@ public class BlacksmithFusionScreen : ActiveScreen, IPointerClickHandler {
 
     private IEnumerator StartFusionAction ()
     {
+		// The request names the tokens and shield the requirement slots hold.
+		RankUp_Token_ID = RankUpTokenRequirement.GetComponent<RankUpTokenSlot>().ItemID;
+		LevelUp_Token_ID = LevelUpTokenRequirement.GetComponent<LevelUpTokenSlot>().ItemID;
+		Shield_ID = shieldRequirement.GetComponent<ShieldSlot>().ItemID;
 		yield return StartCoroutine(ServerFunction.BlackSmith.StartFusionAction());
     }
 

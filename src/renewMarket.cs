@@ -362,6 +362,11 @@ public static partial class ServerFunction
         if (isBuyView)
         {
             UIScreenManager.Instance.Show("TradeConfirmPurchasePanel");
+            TradeConfirmPurchaseScreen purchaseScreen = UIScreenManager.Instance.GetActiveScreen("TradeConfirmPurchasePanel") as TradeConfirmPurchaseScreen;
+            if (purchaseScreen != null)
+            {
+                purchaseScreen.InitializeValues(tradeSlot);
+            }
         }
     }
 

@@ -156,10 +156,13 @@ namespace StoryUtility
         public static IEnumerator StoryChechk()
         {
 
-            // The saved record is only cleared, never set to null here, so the reply handler below
-            // normally takes the branch that checks for duplicates.
+            // The saved record is cleared, or made when there is none yet (a new device): the stage
+            // start's check of stories already told reads it, and a missing list would make that check
+            // read the list of stories to tell instead.
             if(PlayerSaveData.playerSaveData.isStoryPlaying != null)
                 PlayerSaveData.playerSaveData.isStoryPlaying.Clear();
+            else
+                PlayerSaveData.playerSaveData.isStoryPlaying = new List<StoryPlaying>();
 
 
             if (StoryData.StoryPlayings != null)

@@ -54,10 +54,13 @@ namespace GameServerStandIn
       "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
     // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
     "merchantPotions": [],
+    // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID, Title, Client_Icon, Currency_ID, Amount,
+    // isBestValue, Description, Icon_BG); none shipped.
+    "itemMall": [],
+    // The in-app packs by product id ({ ID, PossBuyCount, CharacterBuyCount, Price, SpriteName, Items: [ { ItemName, ItemType, ItemCount } ] });
+    // none shipped.
+    "iapPacks": {},
     "merchantTokens": [],
-    // The skill table renew_Skills_Info lists (rows of Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level, Skill_Required_Level,
-    // Skill_Desc, and StatusField: the form field the skill screen sends its status in); none shipped.
-    "skills": [],
     // Where an inventory kind (1 weapon, 2 armour, 3 companion, 4 item, 5 material, as the market and gem pages number them) is
     // kept, its id field and the fields a market listing shows.
     "marketKinds": {
@@ -72,6 +75,8 @@ namespace GameServerStandIn
     "starGrades": { "ONESTAR": 1, "TWOSTAR": 2, "THREESTAR": 3, "FOURSTAR": 4, "FIVESTAR": 5, "SIXSTAR": 6 },
     // The listing durations in seconds, by the duration number TradeConfirmationScreen sends (30 mins, 1 hour, 1, 2, 3 days).
     "marketDurations": [ 1800, 3600, 86400, 172800, 259200 ],
+    // The gold fee of a listing by its duration number (TradeToScreen.OnDurationValueChange).
+    "marketFees": [ 5000, 10000, 15000, 20000, 25000 ],
     // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
     "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
     "currencyWallet": { "1": "gold", "2": "gem" },
@@ -85,16 +90,22 @@ namespace GameServerStandIn
       "Weapon_Inventory": { "retCode": 1, "WeaponInventoryData": { "$each": "$char.weapons" }, "WeaponGemstoneData": { "$each": "$char.weaponGems" } },
       "Armor_Inventory": { "retCode": 1, "ArmorInventoryData": { "$each": "$char.armors" }, "ArmorGemstoneData": { "$each": "$char.armorGems" } },
       "Accessory_Inventory": { "retCode": 1, "AccessoryInventoryData": { "$each": "$char.accessories" } },
-      "Item_Inventory": { "retCode": 1, "ItemInventoryData": { "$each": "$char.items" } },
+      "Item_Inventory": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Stamina": "$char.stamina", "ItemInventoryData": { "$each": "$char.items" } },
       "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } },
       "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
     },
-    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, all empty.
-    "monsters": { "Monster_Name": [], "Monster_Level": [], "Monster_AttackMIN": [], "Monster_AttackMAX": [], "Monster_HP": [], "Monster_DEF": [],
-      "Monster_CritRate": [], "Monster_CritDamage": [], "Monster_MovementSpeed": [], "Delay1": [], "Delay2": [], "Wave_Info": [], "Etc": [],
-      "MS_TimeScale": [], "ASPD_TimeScale": [], "Postion": [], "Event_Points": [], "Bonus_Exp": [], "Gold": [], "Dia": [], "Last_Wave": [],
-      "Attack1": [], "Attack2": [], "Attack3": [], "Attack4": [], "Monster_Skill": [], "Attack_Frequency1": [], "Attack_Frequency2": [],
-      "Attack_Frequency3": [], "Attack_Frequency4": [], "Skill_Frequency": [], "ToTal_Monster": [] },
+    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
+    // game's spawn table in $var.spawn (empty when it has none); Gold and Dia are the character's (InitializeData.InitMonsterInfo).
+    "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]", "Monster_Level": "$var.spawn.Monster_Level|[]", "Monster_AttackMIN": "$var.spawn.Monster_AttackMIN|[]",
+      "Monster_AttackMAX": "$var.spawn.Monster_AttackMAX|[]", "Monster_HP": "$var.spawn.Monster_HP|[]", "Monster_DEF": "$var.spawn.Monster_DEF|[]",
+      "Monster_CritRate": "$var.spawn.Monster_CritRate|[]", "Monster_CritDamage": "$var.spawn.Monster_CritDamage|[]", "Monster_MovementSpeed": "$var.spawn.Monster_MovementSpeed|[]",
+      "Delay1": "$var.spawn.Delay1|[]", "Delay2": "$var.spawn.Delay2|[]", "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]",
+      "MS_TimeScale": "$var.spawn.MS_TimeScale|[]", "ASPD_TimeScale": "$var.spawn.ASPD_TimeScale|[]", "Postion": "$var.spawn.Postion|[]",
+      "Event_Points": "$var.spawn.Event_Points|[]", "Bonus_Exp": "$var.spawn.Bonus_Exp|[]", "Gold": "$char.gold", "Dia": "$char.gem",
+      "Last_Wave": "$var.spawn.Last_Wave|[]", "Attack1": "$var.spawn.Attack1|[]", "Attack2": "$var.spawn.Attack2|[]", "Attack3": "$var.spawn.Attack3|[]",
+      "Attack4": "$var.spawn.Attack4|[]", "Monster_Skill": "$var.spawn.Monster_Skill|[]", "Attack_Frequency1": "$var.spawn.Attack_Frequency1|[]",
+      "Attack_Frequency2": "$var.spawn.Attack_Frequency2|[]", "Attack_Frequency3": "$var.spawn.Attack_Frequency3|[]",
+      "Attack_Frequency4": "$var.spawn.Attack_Frequency4|[]", "Skill_Frequency": "$var.spawn.Skill_Frequency|[]", "ToTal_Monster": "$var.spawn.ToTal_Monster|[]" },
     // A market listing as renewMarket.Item_List reads it, for a listing in $it (isOWNER 1 for the requester's own).
     "marketRow": { "MARKET_ID": "$it.MARKET_ID", "ITEM_NAME": "$it.ITEM_NAME", "ITEM_STAR": "$it.ITEM_STAR", "GOLD_PRICE": "$it.GOLD_PRICE",
       "DIA_PRICE": "$it.DIA_PRICE", "ITEM_EXPIRATION": "$it.ITEM_EXPIRATION", "UPGRADE_LEVEL": "$it.UPGRADE_LEVEL", "ITEM_COUNT": "$it.ITEM_COUNT",
@@ -250,8 +261,12 @@ namespace GameServerStandIn
       "json": { "characterSavePotion": { "retCode": 1 } } },
     // BlessedPotionManager.renew_InitData: no potion running (the V* keys absent read as -1).
     { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php", "json": { "BlessedPotionInfo": { "retCode": 1 } } },
-    // BlessedPotionManager.renew_StartUsePotion
-    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php", "json": { "UsePotion": { "retCode": 1 } } },
+    // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack; the stand-in has no buff tables,
+    // so no buff runs.
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php", "vars": { "potion": "$char.items[Item_ID=req.Item_ID]" },
+      "do": [ { "when": "$lt:1,var.potion.Count", "update": "char.items", "match": { "Item_ID": "$req.Item_ID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.potion.Count", "remove": "char.items", "match": { "Item_ID": "$req.Item_ID" } } ],
+      "json": { "UsePotion": { "retCode": 1 } } },
     // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend.
     { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php",
       "json": { "touchCharacter": { "retCode": 1,
@@ -259,16 +274,19 @@ namespace GameServerStandIn
         "AtParty": 0, "AtGuild": 0 } } },
 
     // ---------------- stage, drops, monsters, level ----------------
-    // ServerFunction.9.cs DropPreview: no drop tables.
-    { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "json": { "dropPreview": { "retCode": 1, "previewData": [] } } },
+    // ServerFunction.9.cs DropPreview: the rows of the stage's loot table (store.stageLoot: Stage, Required_Sta, Required_Stardust, MapDesc,
+    // Equipment_Name, StarGrade_ID, Inventory_Type_ID, Required_Level); none shipped.
+    { "path": "Generate_Items/DropSystem/renew_DropPreview.php",
+      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$store.stageLoot", "where": { "Stage": "$req.stage" } } } } },
     // ServerFunction.9.cs DropZone: nothing dropped; the open slots are the unlocked ones.
     { "path": "Generate_Items/DropSystem/renew_DropZone.php",
       "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": 0, "StringClientDisplay": [],
         "ArmorOpenSlot": "$char.unlock.armor", "WeaponOpenSlot": "$char.unlock.weapon", "CompanionOpenSlot": "$char.unlock.companion", "ItemOpenSlot": "$char.unlock.consumable" } } },
-    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens; no spawn tables.
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php",
+    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens, from the stage's row (Stage, the
+    // stage counted from 1, as asked) of the game's spawn table (store.monsterSpawn, rows of those keys; none shipped).
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
       "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php",
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
     // ServerFunction.9.cs StageClear: the exp and gold the client sends; no level-up rule (Player_Level stays, so no level-up is shown).
     { "path": "Achievement/Part2/renew_StageClear_Achievements.php",
@@ -309,10 +327,14 @@ namespace GameServerStandIn
     // GameDictionary.renew_LoadnewALLData
     { "path": "LoadPlayerData_SP/Game_StaticData/renew_GetGameCompDictionary.php",
       "json": { "getGameCompDictionary": { "retCode": 1, "gameData": "$data.gameData" } } },
-    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): no story lines.
-    { "path": "StoryBoard/Load_Astra_Story.php", "open": true, "json": { "items": [] } },
-    // StoryGenerator.StoryChechk
-    { "path": "StoryBoard/renew_Check_Story.php", "open": true, "json": { "Check_Story": { "retCode": 1, "Check_Story": [] } } },
+    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): the lines of the game's story table (store.storyLines, rows of StoryLine's
+    // fields; none shipped) for the stage area, number, timing and class asked.
+    { "path": "StoryBoard/Load_Astra_Story.php", "open": true,
+      "json": { "items": { "$each": "$store.storyLines", "where": { "m_StageArea": "$req.Area", "m_StageNumber": "$req.Number", "m_Timing": "$req.timing", "Class": "$req.class" } } } },
+    // StoryGenerator.StoryChechk: the stories the table holds for the class (a row a line).
+    { "path": "StoryBoard/renew_Check_Story.php", "open": true,
+      "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$store.storyLines", "where": { "Class": "$req.class" },
+        "item": { "m_StageArea": "$it.m_StageArea", "m_StageNumber": "$it.m_StageNumber", "m_StageTiming": "$it.m_Timing" } } } } },
     // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends.
     { "path": "Tutorial/renew_TutorialEnd_Reward_ver2.php",
       "do": [ { "set": { "char.tutorial": "$req.tutorialdone", "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
@@ -326,12 +348,23 @@ namespace GameServerStandIn
     { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
 
     // ---------------- achievements ----------------
-    // AchievementsScreen / ServerFunction.3.cs: no achievement tables.
+    // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as
+    // the list reader reads them plus "cat"; the stand-in ships no achievement table, so a new character has none).
     { "path": "Achievement/Version3/renew_Character_AchievementList.php",
-      "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": [] } } },
+      "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": { "$each": "$char.achievements", "where": { "cat": "$req.cat" } } } } },
     // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunctions2.cs (legacy): "0" is no achievements.
     { "path": "Achievement/Version3/Character_AchievementList.php", "text": "0" },
-    { "path": "Achievement/Version3/renew_Character_ClaimAchievement.php",
+    // A reached, unclaimed achievement pays its first reward when it is a currency (1 gold, 2 gems, 7 exp, 10 stamina) and is
+    // cleared (state 2); -144 (not achieved) otherwise.
+    { "path": "Achievement/Version3/renew_Character_ClaimAchievement.php", "vars": { "ach": "$char.achievements[AchievementID=req.achievementid]" },
+      "cases": [ { "unless": "$has:var.ach", "json": { "ClaimCharacterAchievement": { "retCode": -144 } } },
+                 { "when": "$lt:var.ach.Achievement_COUNTING_CURRENT,var.ach.AchievementRequiredCount", "json": { "ClaimCharacterAchievement": { "retCode": -144 } } },
+                 { "when": "$eq:var.ach.AchievementState,2", "json": { "ClaimCharacterAchievement": { "retCode": -144 } } } ],
+      "do": [ { "when": "$eq:var.ach.AchievementRewardType,1", "add": { "char.gold": "$var.ach.AchievementRewardValue" } },
+              { "when": "$eq:var.ach.AchievementRewardType,2", "add": { "char.gem": "$var.ach.AchievementRewardValue" } },
+              { "when": "$eq:var.ach.AchievementRewardType,7", "add": { "char.exp": "$var.ach.AchievementRewardValue" } },
+              { "when": "$eq:var.ach.AchievementRewardType,10", "add": { "char.stamina": "$var.ach.AchievementRewardValue" } },
+              { "update": "char.achievements", "match": { "AchievementID": "$req.achievementid" }, "with": { "AchievementState": 2 } } ],
       "json": { "ClaimCharacterAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Exp": "$char.exp", "Sta": "$char.stamina" } } },
     { "path": "Achievement/renew_Claim_Achievement.php", "json": { "ClaimAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
     { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
@@ -378,9 +411,24 @@ namespace GameServerStandIn
     // ---------------- inventory, blacksmith, crafting ----------------
     // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
-    // ServerFunction.2.2.cs ProcessStrengthen
+    // ServerFunction.2.2.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
+    // (1 weapon, 2 armour) and up to five materials (0 none). The stand-in has no upgrade table: each material is one try that
+    // fails at 0% for no gold (the item keeps its stats), and the materials are used up. disp_curGold and disp_price lead with
+    // the value before the first try.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
-      "json": { "upgradEquipment": { "retCode": 1 } } },
+      "vars": { "main": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.main]",
+                "mats": { "$each": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat1],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat2],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat3],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat4],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat5]" } },
+      "do": [ { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat1" } },
+              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat2" } },
+              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat3" } },
+              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat4" } },
+              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat5" } } ],
+      "json": { "upgradEquipment": { "retCode": 1,
+        "disp_chance": { "$each": "$var.mats", "item": 0 }, "disp_isOk": { "$each": "$var.mats", "item": 1 }, "SuccOrFail": { "$each": "$var.mats", "item": 1 },
+        "disp_curGold": { "$each": "$var.main,var.mats", "item": "$char.gold" }, "disp_price": { "$each": "$var.main,var.mats", "item": 0 },
+        "disp_base_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" }, "disp_up_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" },
+        "disp_base_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" }, "disp_up_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" },
+        "disp_base_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" }, "disp_up_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" } } } },
     // BlacksmithUpgradeConfirmScreen/BlacksmithUpgradeEquipmentScreen.Upgrade_Equipment_Level: the stats as sent (no upgrade formula).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
       "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
@@ -391,8 +439,14 @@ namespace GameServerStandIn
     // AccessoryUpgrade / AccessoryEvolution / AccessoryGivingOptions / AccessoryFabrication / MaterialProcessing: no upgrade or crafting rules; gold as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php",
       "json": { "AccessoryEventualityReinforce": { "retCode": 1, "UpgradeLevel": 0, "Gold": "$char.gold" } } },
+    // AccessoryUpgrade.UpgradeAccessory: accessory targetid reinforced with the accessories tid1..tid10 (empty none): the materials
+    // are used up and, with no reinforce table, give no experience; the answer is the target as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryReinforce.php",
-      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": 0, "Exp": 0, "Default_Amount": 0, "Gold": "$char.gold" } } },
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]" },
+      "do": [ { "each": "$char.accessories[InventoryAccessoryID=req.tid1],char.accessories[InventoryAccessoryID=req.tid2],char.accessories[InventoryAccessoryID=req.tid3],char.accessories[InventoryAccessoryID=req.tid4],char.accessories[InventoryAccessoryID=req.tid5],char.accessories[InventoryAccessoryID=req.tid6],char.accessories[InventoryAccessoryID=req.tid7],char.accessories[InventoryAccessoryID=req.tid8],char.accessories[InventoryAccessoryID=req.tid9],char.accessories[InventoryAccessoryID=req.tid10]",
+                "do": [ { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$it.InventoryAccessoryID" } } ] } ],
+      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.target.UpgradeLevel|0", "Exp": "$var.target.Current_EXP|0",
+        "Default_Amount": "$var.target.Default_Amount|0", "Gold": "$char.gold" } } },
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
       "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "", "Accessory_Type": "$req.accessory_type", "ItemID": "$req.targetid",
         "Rank": 0, "Option_Count": 0, "SubOption_Count": 0, "MainOption_Type": 0, "MainOption_Amount": 0 } } },
@@ -403,15 +457,30 @@ namespace GameServerStandIn
         "Material1_Count": "$req.materialcount_1|0", "Material2_Count": "$req.materialcount_2|0", "Material3_Count": "$req.materialcount_3|0",
         "Material4_Count": "$req.materialcount_4|0", "Gold": "$char.gold" } } },
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php", "text": "0" },
-    // ServerFunction.5.cs GenerateEndProductV2: the item as sent.
+    // ServerFunction.5.cs GenerateEndProductV2: item invenID of invenType (1 weapon, 2 armour) as held (no fusion table): its name,
+    // required level, star count and stats (attack min and max, or defence).
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
-      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "", "ReqLevel": "$req.level", "Star": "$req.star", "Stat1": 0, "Stat2": 0 } } },
+      "vars": { "item": "$char.{data.marketKinds.{req.invenType}.list}[InventoryID=req.invenID]" },
+      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.item.Required_Level|0",
+        "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Attack_Min|0", "Stat2": "$var.item.Attack_Max|0" } },
+      "cases": [ { "when": "$eq:req.invenType,2", "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name",
+        "ReqLevel": "$var.item.Required_Level|0", "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Defense|0", "Stat2": 0 } } } ] },
     // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint / StartFusionAction: the stand-in has no recipes or fusion tables;
-    // advancing is refused (-102, "insufficient requirements"), a limit break fails (-108, the item stays), a fusion leaves the items
-    // as held (the client loads them again) with the gold the character has.
+    // advancing is refused (-102, "insufficient requirements"), a limit break fails (-108, the item stays), a fusion leaves the item
+    // as held (the client loads it again) and uses up one of each token and shield named (materials rankToken, levelToken, shield),
+    // with the gold the character has.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php", "json": { "advancingEquipment": { "retCode": -102 } } },
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php", "json": { "limitBreakingEquipment": { "retCode": -108 } } },
-    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php", "json": { "fusionEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php",
+      "vars": { "rank": "$char.materials[Inventory_ID=req.rankToken]", "level": "$char.materials[Inventory_ID=req.levelToken]",
+                "shield": "$char.materials[Inventory_ID=req.shield]" },
+      "do": [ { "when": "$lt:1,var.rank.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.rankToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.rank.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.rankToken" } },
+              { "when": "$lt:1,var.level.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.levelToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.level.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.levelToken" } },
+              { "when": "$lt:1,var.shield.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.shield" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.shield.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.shield" } } ],
+      "json": { "fusionEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
     // renewGemston.cs (DynamicYesNoConfirmationScreen): a gem (material matid) goes into socket gemslot of the weapon (inventorytype 1) or
     // armour (2) itemid, one taken off its stack; -49 when no such gem is held. The answer carries the inventory (GemStoneDataSetting).
     { "path": "Material/renew_Insert_Gemstone.php",
@@ -440,8 +509,11 @@ namespace GameServerStandIn
     { "path": "Material/renew_Upgrade_Gemstone.php", "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
     // renewGemston.cs Create_Gemstone
     { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
-    // ItemDetailWindowScreen.2.cs OpenItemBox: nothing in the box; the materials as held.
-    { "path": "Generate_Items/ItemBox/OpenItemBox.php",
+    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack; nothing in it (the
+    // stand-in has no box tables); the materials as left.
+    { "path": "Generate_Items/ItemBox/OpenItemBox.php", "vars": { "box": "$char.materials[Inventory_ID=req.materialId]" },
+      "do": [ { "when": "$lt:1,var.box.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.materialId" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } } ],
       "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: no materials held, so no potion (-52).
@@ -505,10 +577,11 @@ namespace GameServerStandIn
     { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Equipped.php",
       "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
 
-    // renewSkill.Load_Init_Player_Skills_Info: the skill table (data.skills), each skill's saved status, level and SP by name, the eight
-    // equipped names and the skill points.
+    // renewSkill.Load_Init_Player_Skills_Info: the skill table (store.skills: rows of Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level,
+    // Skill_Required_Level, Skill_Desc, and StatusField, the form field the skill screen sends its status in; the game's table is not
+    // shipped, a test puts one in), each skill's saved status, level and SP by name, the eight equipped names and the skill points.
     { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php",
-      "json": { "skillInfo": { "retCode": 1, "skillList": "$data.skills", "skillBaseData": "$char.skillBase?",
+      "json": { "skillInfo": { "retCode": 1, "skillList": "$store.skills", "skillBaseData": "$char.skillBase?",
         "skillEquipped": [ "$char.skillSlots.0.name|", "$char.skillSlots.1.name|", "$char.skillSlots.2.name|", "$char.skillSlots.3.name|",
           "$char.skillSlots.4.name|", "$char.skillSlots.5.name|", "$char.skillSlots.6.name|", "$char.skillSlots.7.name|" ],
         "Player_Skill_Point": "$char.sp" } } },
@@ -532,7 +605,7 @@ namespace GameServerStandIn
       "do": [ { "sub": { "char.gem": "$req.gem" } }, { "add": { "char.sp": "$char.spSpent|0" } },
               { "set": { "char.spSpent": 0, "char.skillBase": {}, "char.skillSlots": [] } } ],
       "json": { "resetSkills": { "retCode": 1, "Gem": "$char.gem", "Player_Skill_Point": "$char.sp" } } },
-    // renewSkill.UnEquip_Skill: the eight equipped slots, and each skill's status from its field (StatusField of data.skills).
+    // renewSkill.UnEquip_Skill: the eight equipped slots, and each skill's status from its field (StatusField of store.skills).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/renew_SavePlayer_Skills_UnEquip.php",
       "do": [ { "set": { "char.skillSlots": [
         { "name": "$req.skillnameEquippedslot1", "level": "$req.skillequippedlevelslot1", "slot": 0 },
@@ -543,7 +616,7 @@ namespace GameServerStandIn
         { "name": "$req.skillnameEquippedslot6", "level": "$req.skillequippedlevelslot6", "slot": 5 },
         { "name": "$req.skillnameEquippedslot7", "level": "$req.skillequippedlevelslot7", "slot": 6 },
         { "name": "$req.skillnameEquippedslot8", "level": "$req.skillequippedlevelslot8", "slot": 7 } ] } },
-              { "each": "$data.skills", "do": [ { "when": "$has:req.{it.StatusField}",
+              { "each": "$store.skills", "do": [ { "when": "$has:req.{it.StatusField}",
                   "set": { "char.skillBase.{it.Skill_Name}.{it.Skill_Name}_Status": "$req.{it.StatusField}" } } ] } ],
       "json": { "skillUnEquip": { "retCode": 1 } } },
 
@@ -557,35 +630,106 @@ namespace GameServerStandIn
     // ServerFunction.3.2.cs DeleteMail reads the root "" (JSON.Parse(text, string.Empty, ...)).
     { "path": "Mail/renew_Character_RemoveMail.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
       "json": { "": { "retCode": 1 } } },
-    // renewMail.cs MailReceive: the claimed mail goes; currencies as held.
-    { "path": "Mail/renew_Claim_Mail_Reward.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
+    // renewMail.cs MailReceive: the claimed mail goes, its gold (reward type 1), diamonds (2) and stamina (10) to the character; -63 when
+    // the mail is gone (already claimed). The client reads the currencies from every answer.
+    { "path": "Mail/renew_Claim_Mail_Reward.php", "vars": { "mail": "$char.mail[mail_ID=req.mail_id]" },
+      "cases": [ { "unless": "$has:var.mail", "json": { "mailReward": { "retCode": -63, "Gold": "$char.gold", "Gem": "$char.gem", "Sta": "$char.stamina" } } } ],
+      "do": [ { "each": "$char.mail[mail_ID=req.mail_id]", "do": [
+                { "when": "$eq:it.mail_reward1_Type,1", "add": { "char.gold": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,2", "add": { "char.gem": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,10", "add": { "char.stamina": "$it.mail_reward1_Count" } },
+                { "when": "$eq:it.mail_reward2_Type,1", "add": { "char.gold": "$it.mail_reward2_Count" } }, { "when": "$eq:it.mail_reward2_Type,2", "add": { "char.gem": "$it.mail_reward2_Count" } }, { "when": "$eq:it.mail_reward2_Type,10", "add": { "char.stamina": "$it.mail_reward2_Count" } },
+                { "when": "$eq:it.mail_reward3_Type,1", "add": { "char.gold": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,2", "add": { "char.gem": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,10", "add": { "char.stamina": "$it.mail_reward3_Count" } } ] },
+              { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
       "json": { "mailReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Sta": "$char.stamina" } } },
-    { "path": "Mail/renew_Claim_Get_AllReward.php", "do": [ { "set": { "char.mail": [] } } ],
+    // ServerFunction.3.2.cs AllMailReceive: the rewards of every mail at once; the mails with rewards go (the notices, mail_type 1, stay).
+    { "path": "Mail/renew_Claim_Get_AllReward.php",
+      "do": [ { "each": "$char.mail", "do": [
+                { "when": "$eq:it.mail_reward1_Type,1", "add": { "char.gold": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,2", "add": { "char.gem": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,10", "add": { "char.stamina": "$it.mail_reward1_Count" } },
+                { "when": "$eq:it.mail_reward2_Type,1", "add": { "char.gold": "$it.mail_reward2_Count" } }, { "when": "$eq:it.mail_reward2_Type,2", "add": { "char.gem": "$it.mail_reward2_Count" } }, { "when": "$eq:it.mail_reward2_Type,10", "add": { "char.stamina": "$it.mail_reward2_Count" } },
+                { "when": "$eq:it.mail_reward3_Type,1", "add": { "char.gold": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,2", "add": { "char.gem": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,10", "add": { "char.stamina": "$it.mail_reward3_Count" } } ] },
+              { "remove": "char.mail", "match": { "mail_type": 0 } } ],
       "json": { "getAllReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
-    // CouponLobbyOptionScreen.CorLoadCoupon: the stand-in knows no coupon, -140 is "wrong coupon number".
-    { "path": "Mail/renew_Input_CouponNumber.php", "json": { "coupon": { "retCode": -140 } } },
+    // CouponLobbyOptionScreen.CorLoadCoupon: a coupon of store.coupons ({ "number", "mail": the reward mail }, none shipped) is
+    // used once an account and mails its reward; -139 used already, -140 no such coupon.
+    { "path": "Mail/renew_Input_CouponNumber.php", "vars": { "coupon": "$store.coupons[number=req.couponNO]" },
+      "cases": [ { "unless": "$has:var.coupon", "json": { "coupon": { "retCode": -140 } } },
+                 { "when": "$has:acc.coupons[number=req.couponNO]", "json": { "coupon": { "retCode": -139 } } } ],
+      "do": [ { "push": "acc.coupons", "item": { "number": "$req.couponNO" } }, { "push": "char.mail", "item": "$var.coupon.mail" } ],
+      "json": { "coupon": { "retCode": 1 } } },
 
     // ---------------- shops ----------------
-    // ItemMallScreen / ServerFunction.15.cs / renew_shop.cs: no item mall catalogue; currencies as held.
-    { "path": "ItemMall_SP/Shop/renew_ItemMall_DataList.php", "json": { "itemMallDateList": { "retCode": 1, "dataList": [] } } },
+    // ItemMallScreen.InitializeItemMallData: the catalogue (data.itemMall, kept in the store from the first list on).
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_DataList.php",
+      "do": [ { "unless": "$has:store.itemMall", "set": { "store.itemMall": "$data.itemMall" } } ],
+      "json": { "itemMallDateList": { "retCode": 1, "dataList": { "$each": "$store.itemMall" } } } },
+    // renew_shop.cs Buy: the catalogue row prodid, count times, for its Amount in its currency (Currency_ID 1 gold, 2 diamonds); -16 / -17
+    // when short, -24 for another currency. The client reads the currencies from every answer.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
+      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count" },
+      "cases": [ { "unless": "$has:var.row", "json": { "buyItem": { "retCode": -10, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
+                 { "unless": "$has:var.wallet", "json": { "buyItem": { "retCode": -24, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
+                 { "when": "$lt:char.{var.wallet},var.price",
+                   "json": { "buyItem": { "retCode": "$data.currencyLack.{var.row.Currency_ID}", "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } } ],
+      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } } ],
       "json": { "buyItem": { "retCode": 1, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy_Companion.php",
       "json": { "buyCompanion": { "retCode": 1, "dispName": "", "dispGrade": "", "Dia": "$char.gem", "name": "", "grade": 0 } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_GetCostumeStats.php", "json": { "getCostumeStats": { "retCode": 1 } } },
-    // ServerFunctionDependence.cs (in-app purchases): no packs; the purchase check and the payment are refused (0).
-    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php", "json": { "ItemMall_IAP_Pack": { "retCode": 1, "IAP_PackList": {} } } },
-    // renew_Shop.Expand (InventoryExpansionScreen): no expansion prices; the bag sizes and currencies as held.
+    // ServerFunctionDependence.cs renewIAP.LoadPackage: the in-app packs by product id (data.iapPacks, kept in the store from the first list on).
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php",
+      "do": [ { "unless": "$has:store.iapPacks", "set": { "store.iapPacks": "$data.iapPacks" } } ],
+      "json": { "ItemMall_IAP_Pack": { "retCode": 1, "IAP_PackList": "$store.iapPacks" } } },
+    // renew_Shop.Expand (InventoryExpansionScreen, opened by the catalogue's "Inventory Expansion" row): one more tab (a page of 16 slots,
+    // 9 for companions) of the bag inventory (1 weapon, 2 armour, 3 accessory, 4 items and materials, 5 companion) for that row's price;
+    // -10 when the catalogue has no such row, -17 (-16) short of diamonds (gold). The bag sizes and currencies as held.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_ExpandInventory.php",
+      "vars": { "row": "$store.itemMall[Title=#Inventory Expansion]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}|gem", "price": "$var.row.Amount|0" },
+      "cases": [ { "unless": "$has:var.row", "json": { "expandInventory": { "retCode": -10 } } },
+                 { "when": "$lt:char.{var.wallet},var.price", "json": { "expandInventory": { "retCode": "$data.currencyLack.{var.row.Currency_ID}|-17" } } } ],
+      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } },
+              { "when": "$eq:req.inventory,1", "add": { "char.unlock.weapon": 16 } },
+              { "when": "$eq:req.inventory,2", "add": { "char.unlock.armor": 16 } },
+              { "when": "$eq:req.inventory,3", "add": { "char.unlock.accessory": 16 } },
+              { "when": "$eq:req.inventory,4", "add": { "char.unlock.consumable": 16, "char.unlock.material": 16 } },
+              { "when": "$eq:req.inventory,5", "add": { "char.unlock.companion": 9 } } ],
       "json": { "expandInventory": { "retCode": 1, "Weapon": "$char.unlock.weapon", "Armor": "$char.unlock.armor", "Consumables": "$char.unlock.consumable",
         "Material": "$char.unlock.material", "Accessory": "$char.unlock.accessory", "Ally": "$char.unlock.companion", "Gold": "$char.gold", "Dia": "$char.gem" } } },
-    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Buy_Check.php", "json": { "IAP_Pack_Check": { "retCode": 0 } } },
-    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Pay.php", "json": { "ItemMall_IAP_Pack_PossibleBuy": { "retCode": 0 } } },
-    // ServerFunction.15.cs InitializeMerchantData / token list / BuyMaterials / BuyPotions: the goods of data.merchant*; gold as held.
-    { "path": "Merchant/renew_Merchant_ItemList_Consumables.php", "json": { "potions": { "retCode": 1, "potions": "$data.merchantPotions" } } },
-    { "path": "Merchant/renew_Merchant_ItemList_Token.php", "json": { "token": { "retCode": 1, "itemList": "$data.merchantTokens" } } },
-    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Materials.php", "json": { "buyMaterials": { "retCode": 1, "Gold": "$char.gold" } } },
-    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Potions.php", "json": { "buyPotions": { "retCode": 1, "Gold": "$char.gold" } } },
+    // renewIAP.GoogleChechk: only an account that logged in with Google (acctype Gmail) may buy; -120 is "not a Google linked account".
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Buy_Check.php", "json": { "IAP_Pack_Check": { "retCode": -120 } },
+      "cases": [ { "when": "$eq:acc.acctype,Gmail", "json": { "IAP_Pack_Check": { "retCode": 1 } } } ] },
+    // renewIAP.ServerPurchasePHP(2): the request is kept with the store's receipt; the stand-in verifies no receipt, so it pays nothing
+    // out and refuses (0).
+    { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Pay.php",
+      "do": [ { "push": "acc.iapPayRequests", "item": { "itemID": "$req.itemID", "productID": "$req.productID", "transactionID": "$req.transactionID" } } ],
+      "json": { "ItemMall_IAP_Pack_PossibleBuy": { "retCode": 0 } } },
+    // ServerFunction.15.cs InitializeMerchantData / token list: the merchant's goods (data.merchant*, kept in the store from the first list on).
+    { "path": "Merchant/renew_Merchant_ItemList_Consumables.php",
+      "do": [ { "unless": "$has:store.merchantPotions", "set": { "store.merchantPotions": "$data.merchantPotions" } } ],
+      "json": { "potions": { "retCode": 1, "potions": { "$each": "$store.merchantPotions" } } } },
+    { "path": "Merchant/renew_Merchant_ItemList_Token.php",
+      "do": [ { "unless": "$has:store.merchantTokens", "set": { "store.merchantTokens": "$data.merchantTokens" } } ],
+      "json": { "token": { "retCode": 1, "itemList": { "$each": "$store.merchantTokens" } } } },
+    // BuyMaterials / BuyPotions: count of the good (by Equipment_ID / Primary_key) for its price times the count; -16 short of gold.
+    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Materials.php",
+      "vars": { "good": "$store.merchantTokens[Equipment_ID=req.id]", "price": "$mul:var.good.Price,req.count" },
+      "cases": [ { "unless": "$has:var.good", "json": { "buyMaterials": { "retCode": -10 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "buyMaterials": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "when": "$has:char.materials[Material_EquipmentID=req.id]", "update": "char.materials", "match": { "Material_EquipmentID": "$req.id" },
+                "with": { "Count": "$sum:it.Count,req.count" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=req.id]", "push": "char.materials", "item": { "Material": "$var.good.Equipment_Name",
+                  "Desc": "$var.good.Description", "Count": "$req.count", "Inventory_ID": "$serial", "Material_EquipmentID": "$req.id",
+                  "Material_TypeID": "$var.good.Material_TypeID|0", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 0 } } ],
+      "json": { "buyMaterials": { "retCode": 1, "Gold": "$char.gold" } } },
+    { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Potions.php",
+      "vars": { "good": "$store.merchantPotions[Primary_key=req.id]", "price": "$mul:var.good.Price,req.count" },
+      "cases": [ { "unless": "$has:var.good", "json": { "buyPotions": { "retCode": -10 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "buyPotions": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "when": "$has:char.items[Item_ID=req.id]", "update": "char.items", "match": { "Item_ID": "$req.id" }, "with": { "Count": "$sum:it.Count,req.count" } },
+              { "unless": "$has:char.items[Item_ID=req.id]", "push": "char.items", "item": { "Item": "$var.good.Equipment_Name", "Desc": "$var.good.Description",
+                  "Price": "$var.good.Price", "Count": "$req.count", "Effect_Rate": "$var.good.Effect_Rate", "Max_Cooldown": "$var.good.Cooldown",
+                  "Item_ID": "$req.id", "Item_Type": "$var.good.Item_Type", "Effect_Type": "$var.good.Effect_Type", "Status": "UNEQUIPPED" } } ],
+      "json": { "buyPotions": { "retCode": 1, "Gold": "$char.gold" } } },
 
     // ---------------- trade ----------------
     // LobbyPlayerScreen / TradeInviter / TradeListener: a trade id for the pair.
@@ -599,11 +743,14 @@ namespace GameServerStandIn
 
     // ---------------- market ----------------
     // renewMarket.Add_Item (TradeConfirmationScreen): the item (kind inventoryType) leaves the inventory, with its gems, for a listing at
-    // the prices sent; -65 when the inventory holds no such item.
+    // the prices sent, for the gold fee of its duration; -65 when the inventory holds no such item, -16 short of the fee.
     { "path": "Market/renew_Add_Item.php",
-      "vars": { "kind": "$data.marketKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]" },
-      "cases": [ { "unless": "$has:var.item", "json": { "addItem": { "retCode": -65 } } } ],
-      "do": [ { "push": "store.market", "item": { "MARKET_ID": "$serial", "market": "$req.market", "kind": "$req.inventoryType",
+      "vars": { "kind": "$data.marketKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]",
+                "fee": "$data.marketFees.{req.dur_type}|0" },
+      "cases": [ { "unless": "$has:var.item", "json": { "addItem": { "retCode": -65 } } },
+                 { "when": "$lt:char.gold,var.fee", "json": { "addItem": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.fee" } },
+              { "push": "store.market", "item": { "MARKET_ID": "$serial", "market": "$req.market", "kind": "$req.inventoryType",
                   "type": "$data.marketCategories.{req.inventoryType}{var.item.EquipmentType}|0",
                   "seller": "$acc.id", "sellerSlot": "$char.slot", "owner": "={acc.id}-{char.slot}",
                   "ITEM_NAME": "$var.item.{var.kind.name}", "ITEM_STAR": "$data.starGrades.{var.item.{var.kind.star}}|0",
@@ -622,12 +769,14 @@ namespace GameServerStandIn
     { "path": "Market/renew_Item_View.php", "vars": { "listing": "$store.market[MARKET_ID=req.marketID]" },
       "cases": [ { "unless": "$has:var.listing", "json": { "itemView": { "retCode": -65 } } } ],
       "json": { "itemView": { "retCode": 1, "InventoryType": "$var.listing.kind", "ItemData": "$var.listing.ItemData", "GemstoneData": "$var.listing.GemstoneData" } } },
-    // renewMarket.Buy_Item: the price (currency 1 gold, 2 diamonds) goes from the buyer to the seller, the item and its gems to the buyer.
+    // renewMarket.Buy_Item: the price (currency 1 gold, 2 diamonds) goes from the buyer to the seller, the item and its gems to the buyer;
+    // -10 in a currency the listing has no price in.
     { "path": "Market/renew_Buy_Item.php", "other": [ "$var.listing.seller", "$var.listing.sellerSlot" ],
       "vars": { "listing": "$store.market[MARKET_ID=req.marketID]", "kind": "$data.marketKinds.{var.listing.kind}",
                 "price": "$var.listing.{data.currencyPrice.{req.currency}}|0", "wallet": "$char.{data.currencyWallet.{req.currency}}|0" },
       "cases": [ { "unless": "$has:var.listing", "json": { "buyItem": { "retCode": -65 } } },
-                 { "when": "$lt:var.wallet,var.price", "json": { "buyItem": { "retCode": "$data.currencyLack.{req.currency}|-16" } } } ],
+                 { "when": "$lt:var.wallet,var.price", "json": { "buyItem": { "retCode": "$data.currencyLack.{req.currency}|-16" } } },
+                 { "unless": "$var.price", "json": { "buyItem": { "retCode": -10 } } } ],
       "do": [ { "sub": { "char.{data.currencyWallet.{req.currency}}": "$var.price" } },
               { "add": { "other.{data.currencyWallet.{req.currency}}": "$var.price" } },
               { "push": "char.{var.kind.list}", "item": "$var.listing.ItemData" },
@@ -731,14 +880,15 @@ namespace GameServerStandIn
         "Guild_Score": "$guild.Guild_Score", "Guild_Exp": "$guild.Guild_Exp", "Guild_Total_Win": "$guild.Guild_Total_Win", "Guild_Total_Lost": "$guild.Guild_Total_Lost",
         "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$guild.Guild_Buff_ID", "Guild_Level": "$guild.Guild_Level",
         "Join_Way": "$guild.Join_Way", "Yesterday_Attendance_Player": "$guild.Yesterday_Attendance_Player", "Today_Attendance_Player": "$guild.Today_Attendance_Player",
-        "Wars_Status": "$guild.Wars_Status" } } } },
+        "Wars_Status": "$guild.Wars_Status" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
     { "path": "Guild/Management/renew_Get_Guild_PlayerList.php",
       "json": { "guildPlayerList": { "retCode": 1, "PlayerList": { "$each": "$guild.members" } } } },
     { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
       "json": { "getGuildLimit": { "retCode": 1, "Limit_PlayerLists": { "$each": "$guild.applicants" } } } },
-    // ServerFunction.Guild.cs LoadRankingData / ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run.
+    // ServerFunction.Guild.cs LoadRankingData: the guilds by score, highest first (the client asks for places 1 to 10).
+    // ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run.
     { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
-      "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
+      "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "sort": "-Guild_Score", "limit": 10, "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$var.index",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
         "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
     { "path": "Guild/Management/renew_Random_Guild_List.php",
@@ -749,21 +899,23 @@ namespace GameServerStandIn
       "cases": [ { "when": "$has:char.guild", "json": { "joinGuild": { "retCode": -77 } } },
                  { "unless": "$has:guild", "json": { "joinGuild": { "retCode": -1 } } },
                  { "when": "$guild.Join_Way",
-                   "do": [ { "push": "guild.members", "key": "Guild_Player_CharID", "item": { "$include": "member" } },
-                           { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 8 } } ],
+                   "do": [ { "push": "guild.members", "key": "Guild_Player_CharID,Guild_Player_CharGen", "item": { "$include": "member" } },
+                           { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 8 } },
+                           { "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 2, "Notice_Value1": "$char.name", "Notice_Value2": "" } } ],
                    "json": { "joinGuild": { "retCode": 2 } } } ],
-      "do": [ { "push": "guild.applicants", "key": "Guild_Player_CharID", "item": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot",
+      "do": [ { "push": "guild.applicants", "key": "Guild_Player_CharID,Guild_Player_CharGen", "item": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot",
                 "Guild_PlayerCharacterName": "$char.name", "Guild_PlayerLevel": "$char.level" } } ],
       "json": { "joinGuild": { "retCode": 3 } } },
-    // ServerFunction.Guild.cs Accept_And_Refuse: guild_accept 1 takes the applicant in, else refuses.
+    // ServerFunction.Guild.cs Accept_And_Refuse: guild_accept 1 takes the applicant in, 2 refuses.
     { "path": "Guild/Management/renew_Join_Limit_Accept_Guild_Player.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
       "cases": [ { "when": "$has:other.guild", "do": [ { "remove": "guild.applicants", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum" } } ],
                    "json": { "joinLimitGuild": { "retCode": -77 } } } ],
       "do": [ { "remove": "guild.applicants", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" } },
-              { "when": "$req.guild_accept", "push": "guild.members", "key": "Guild_Player_CharID", "item": { "Guild_Player_CharID": "$other.id",
+              { "when": "$eq:req.guild_accept,1", "push": "guild.members", "key": "Guild_Player_CharID,Guild_Player_CharGen", "item": { "Guild_Player_CharID": "$other.id",
                   "Guild_Player_CharGen": "$other.slot", "Guild_PlayerCharacterName": "$other.name", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
                   "PlayerStatus": "Online", "Guild_Player_Active_Date": "$now", "Guild_Join_Check": 1, "Guild_Player_Level": "$other.level" } },
-              { "when": "$req.guild_accept", "set": { "other.guild": "$char.guild", "other.guildPosition": 8 } } ],
+              { "when": "$eq:req.guild_accept,1", "set": { "other.guild": "$char.guild", "other.guildPosition": 8 } },
+              { "when": "$eq:req.guild_accept,1", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 3, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "joinLimitGuild": { "retCode": 1 } } },
     // ServerFunction.Guild.cs SetDelegationAndAppointment
     { "path": "Guild/Management/renew_Change_Guild_Position.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
@@ -774,12 +926,14 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs ExitPlayer
     { "path": "Guild/Management/renew_Forced_Withdrawal_Guild.php", "other": [ "guild_outPlayerIdnum", "guild_outPlayerChargen" ],
       "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_outPlayerIdnum", "Guild_Player_CharGen": "$req.guild_outPlayerChargen" } },
-              { "set": { "other.guild": "", "other.guildPosition": 0 } } ],
+              { "set": { "other.guild": "", "other.guildPosition": 0 } },
+              { "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 5, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "forcedWithdrawalGuild": { "retCode": 1 } } },
     // ServerFunction.11.cs GuildLeave
     { "path": "Guild/Management/renew_Out_Player_Guild.php",
       "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" } },
-              { "set": { "char.guild": "", "char.guildPosition": 0 } } ],
+              { "set": { "char.guild": "", "char.guildPosition": 0 } },
+              { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 1, "Notice_Value1": "$char.name", "Notice_Value2": "" } } ],
       "json": { "outPlayerGuild": { "retCode": 1 } } },
     // ServerFunction.11.cs OnModifyData (success is 1 on the renew server).
     { "path": "Guild/Management/Modify_Guild_Information.php",
@@ -789,8 +943,14 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs NewsData
     { "path": "Guild/Management/renew_Load_New_Guild_Notice.php",
       "json": { "guildNotice": { "retCode": 1, "arrGuildNoticeLists": { "$each": "$guild.notices" } } } },
-    // ServerFunction.11.cs GuildCompensation
-    { "path": "Guild/Management/renew_Reward_Attendance_Guild.php", "json": { "reward_attendance_guild": { "retCode": 1 } } },
+    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the stand-in
+    // knows no reward amounts, so none are given.
+    { "path": "Guild/Management/renew_Reward_Attendance_Guild.php",
+      "cases": [ { "when": "$has:guild.members[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot&Guild_Attendance_Check=1]",
+                   "json": { "reward_attendance_guild": { "retCode": -99 } } } ],
+      "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Attendance_Check": 1 } },
+              { "when": "$has:guild", "add": { "guild.Today_Attendance_Player": 1 } } ],
+      "json": { "reward_attendance_guild": { "retCode": 1 } } },
     // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
     { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
       "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
@@ -804,17 +964,33 @@ namespace GameServerStandIn
       "json": { "donateGuildGold": { "retCode": 1 } } },
     // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done; guild_Gold is what the guild keeps.
     { "path": "Guild/PublicGold/Divide_Guild_Gold.php",
-      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } } ], "text": "0" },
+      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
+              { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 4, "Notice_Value1": "$req.target_Gold",
+                "Notice_Value2": "$req.target_PlayerCount" } } ], "text": "0" },
     // renewGuild.cs / ServerFunction.Guild.cs alliances
+    // GuildNewsScreen.AllianceData: the alliance requests other guilds sent to this one.
     { "path": "Guild/Alliance_Condition/renew_Request_Guild_Alliance.php",
-      "json": { "requestGuildAlliance": { "retCode": 1, "Alliance_info": { "$each": "$guild.alliances" } } } },
+      "json": { "requestGuildAlliance": { "retCode": 1, "Alliance_info": { "$each": "$guild.allianceRequests" } } } },
+    // GuildDetailContent.OtherGuildAlliance: a request to the other guild; -91 already allied, -90 already requested, -92 four alliances.
     { "path": "Guild/Alliance_Condition/renew_Join_Guild_Alliance.php",
-      "do": [ { "when": "$has:guild", "push": "guild.alliances", "key": "Alliance_Name", "item": { "Alliance_Name": "$req.other_guild_Name", "Alliance_Rank": 0 } } ],
+      "cases": [ { "when": "$has:guild.alliances[Alliance_Name=req.other_guild_Name]", "json": { "joinGuildAlliance": { "retCode": -91 } } },
+                 { "when": "$has:store.guilds.{req.other_guild_Name}.allianceRequests[Alliance_Name=req.guild_Name]", "json": { "joinGuildAlliance": { "retCode": -90 } } },
+                 { "when": "$lt:3,count:guild.alliances", "json": { "joinGuildAlliance": { "retCode": -92 } } } ],
+      "do": [ { "when": "$has:store.guilds.{req.other_guild_Name}", "push": "store.guilds.{req.other_guild_Name}.allianceRequests",
+                "item": { "Alliance_Name": "$req.guild_Name", "Alliance_Rank": "$guild.Guild_Rank|0" } } ],
       "json": { "joinGuildAlliance": { "retCode": 1 } } },
+    // GuildAllianceSlot.ReleaseAlliance: both guilds drop the alliance.
     { "path": "Guild/Alliance_Condition/renew_Release_Guild_Alliance.php",
-      "do": [ { "remove": "guild.alliances", "match": { "Alliance_Name": "$req.other_guild_Name" } } ],
+      "do": [ { "remove": "guild.alliances", "match": { "Alliance_Name": "$req.other_guild_Name" } },
+              { "when": "$has:store.guilds.{req.other_guild_Name}", "remove": "store.guilds.{req.other_guild_Name}.alliances", "match": { "Alliance_Name": "$req.guild_Name" } } ],
       "json": { "releaseGuildAlliance": { "retCode": 1 } } },
-    { "path": "Guild/Alliance_Condition/renew_Accept_Guild_Alliance.php", "json": { "acceptGuildAlliance": { "retCode": 1 } } }
+    // renewGuild.Guild_Alliance: the request is answered; status 1 allies both guilds.
+    { "path": "Guild/Alliance_Condition/renew_Accept_Guild_Alliance.php",
+      "do": [ { "remove": "guild.allianceRequests", "match": { "Alliance_Name": "$req.other_guild_Name" } },
+              { "when": "$eq:req.guild_Alliance_Status,1", "push": "guild.alliances", "key": "Alliance_Name", "item": { "Alliance_Name": "$req.other_guild_Name", "Alliance_Rank": 0 } },
+              { "when": "$eq:req.guild_Alliance_Status,1", "push": "store.guilds.{req.other_guild_Name}.alliances", "key": "Alliance_Name",
+                "item": { "Alliance_Name": "$req.guild_Name", "Alliance_Rank": 0 } } ],
+      "json": { "acceptGuildAlliance": { "retCode": 1 } } }
   ]
 }
 """;

@@ -18,11 +18,12 @@ namespace GameServerStandIn
 	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, subject = other or
 	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2=v2]" the
 	/// elements whose fields match, "{expression}" in a path is put in first), "|x" gives a default, a trailing
-	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b" and
-	/// "$sum:a,b,..." count, test, compare or add values (an operand not starting with a scope is a literal);
+	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
+	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
-	/// "item": template, "limit": n, "sort": field, "count": true} maps or counts a list ("a,b" joins two lists);
+	/// "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
+	/// $var.index is the item's place, from 1);
 	/// {"$include": name} merges a fragment of the table. Text answers put "{expression}" in the text.
 	/// </summary>
 	sealed class Request
@@ -31,7 +32,7 @@ namespace GameServerStandIn
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
 		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "serial" };
-		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:" };
+		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -391,12 +392,13 @@ namespace GameServerStandIn
 				bool yes = expr[0] == 'e' ? Text(a) == Text(b) : GameStore.Number(a) < GameStore.Number(b);
 				value = yes ? 1 : 0;
 			}
-			else if (expr.StartsWith("sum:", StringComparison.Ordinal))
+			else if (expr.StartsWith("sum:", StringComparison.Ordinal) || expr.StartsWith("mul:", StringComparison.Ordinal))
 			{
-				double total = 0;
+				bool product = expr[0] == 'm';
+				double total = product ? 1 : 0;
 				foreach (string term in expr.Substring(4).Split(','))
 				{
-					total += GameStore.Number(Operand(term));
+					total = product ? total * GameStore.Number(Operand(term)) : total + GameStore.Number(Operand(term));
 				}
 				value = total == Math.Floor(total) && Math.Abs(total) < int.MaxValue ? JsonValue.Create((int)total) : JsonValue.Create(total);
 			}
@@ -551,8 +553,12 @@ namespace GameServerStandIn
 			List<JsonNode> elements = Sequence(Text(spec["$each"]).Substring(1));
 			if (spec["sort"] != null)
 			{
+				// "-field" sorts the largest first.
 				string field = Text(spec["sort"]);
-				elements = new List<JsonNode>(System.Linq.Enumerable.OrderBy(elements, e => GameStore.Number(e?[field])));
+				bool largestFirst = field.StartsWith("-", StringComparison.Ordinal);
+				field = field.TrimStart('-');
+				elements = new List<JsonNode>(largestFirst ? System.Linq.Enumerable.OrderByDescending(elements, e => GameStore.Number(e?[field]))
+					: System.Linq.Enumerable.OrderBy(elements, e => GameStore.Number(e?[field])));
 			}
 			foreach (JsonNode element in elements)
 			{
@@ -567,6 +573,8 @@ namespace GameServerStandIn
 					{
 						continue;
 					}
+					// The item's place in the answer, from 1.
+					m_Vars["index"] = result.Count + 1;
 					result.Add(spec["item"] != null ? Evaluate(spec["item"]) : element?.DeepClone());
 				}
 				finally

@@ -32,6 +32,9 @@ namespace Game.Tests
 				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 				s_Server = GameServer.Start(0);
 			}
+			// What an earlier test cut off (requests in flight, a Photon room) doesn't carry over.
+			CustomUtility.g_setURL.Clear();
+			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;
 		}

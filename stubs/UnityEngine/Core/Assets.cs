@@ -76,8 +76,9 @@ namespace UnityEngine
 
 		internal static void ClearCache() { s_Resources.Clear(); }
 
-		// The asset at a path: a prefab carrying the scripts that its last part names (X, and XScreen for XPanel or XPanelN),
-		// a shipped text file for a TextAsset, else a blank placeholder of the asked type. Assets are made once a cache.
+		// The asset at a path: a prefab carrying the scripts that its last part names (X, and XScreen for XPanel or XPanelN) and what
+		// EngineHost.RegisterPrefab adds for that name, a shipped text file for a TextAsset, else a blank placeholder of the asked
+		// type. Assets are made once a cache.
 		internal static Object Resolve(string path, Type type, Dictionary<string, Object> cache)
 		{
 			if (path == null)
@@ -138,6 +139,9 @@ namespace UnityEngine
 				go.AddComponent<RectTransform>();
 				foreach (Type script in scripts)
 					go.AddComponent(script);
+				Action<GameObject> build = EngineHost.PrefabBuilder(name);
+				if (build != null)
+					build(go);
 			});
 			return go;
 		}

@@ -96,7 +96,7 @@ namespace UnityEngine
 			for (int i = 1; i < source.m_Components.Count; i++)
 			{
 				Component c = source.m_Components[i];
-				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component n = Lifecycle.NewComponent(c.GetType());
 				n.m_GameObject = copy;
 				copy.m_Components.Add(n);
 				map[c] = n;

@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
 		internal static readonly List<string> SceneNames = new List<string>();
 		static string s_ServerBaseUrl;
 
@@ -35,6 +36,18 @@ namespace UnityEngine
 			if (!s_Builders.ContainsKey(name))
 				SceneNames.Add(name);
 			s_Builders[name] = build;
+		}
+
+		// What a blank prefab of that name holds besides the classes its name names (the classes and tag the code shows it has).
+		public static void RegisterPrefab(string name, Action<GameObject> build)
+		{
+			s_Prefabs[name] = build;
+		}
+
+		internal static Action<GameObject> PrefabBuilder(string name)
+		{
+			Action<GameObject> build;
+			return s_Prefabs.TryGetValue(name, out build) ? build : null;
 		}
 
 		internal static Action SceneBuilder(string name)
@@ -65,6 +78,8 @@ namespace UnityEngine
 			Coroutines.Pass(Coroutines.Phase.EndOfFrame);
 			Lifecycle.DestroyPass();
 			SceneManager.Pass();
+			// What a loaded scene's Awake destroyed is gone before its Start.
+			Lifecycle.DestroyPass();
 			PlayerPrefs.Flush();
 		}
 

@@ -80,12 +80,23 @@ namespace UnityEngine
 					if (t != null && go.OwnComponent(t) == null)
 						AddComponent(go, t);
 
-			Component c = (Component)Activator.CreateInstance(type, true);
+			Component c = NewComponent(type);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
 			if (Placeholders.Loading)
 				Placeholders.Fill(c);
 			Attach(c);
+			return c;
+		}
+
+		// A new component object; a script with only constructors that take arguments is made without running one, as the engine makes it.
+		internal static Component NewComponent(Type type)
+		{
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return (Component)Activator.CreateInstance(type, true);
+			Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			if (c is Behaviour)
+				((Behaviour)c).m_Enabled = true;
 			return c;
 		}
 
@@ -118,9 +129,35 @@ namespace UnityEngine
 			go.m_Components[0] = rt;
 		}
 
+		// While a scene is built, its scripts wake (Awake, OnEnable) once all its objects and their references are there.
+		static List<MonoBehaviour> s_Waiting;
+
+		internal static void BuildScene(Action build)
+		{
+			List<MonoBehaviour> outer = s_Waiting;
+			List<MonoBehaviour> waiting = s_Waiting = new List<MonoBehaviour>();
+			try
+			{
+				build();
+			}
+			finally
+			{
+				s_Waiting = outer;
+				foreach (MonoBehaviour mb in waiting)
+					if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy)
+						Wake(mb);
+			}
+		}
+
 		// Awake (once), then OnEnable when the script is enabled.
 		static void Wake(MonoBehaviour mb)
 		{
+			if (s_Waiting != null)
+			{
+				if (!s_Waiting.Contains(mb))
+					s_Waiting.Add(mb);
+				return;
+			}
 			Methods m = MethodsOf(mb.GetType());
 			if (!mb.m_Awoken)
 			{

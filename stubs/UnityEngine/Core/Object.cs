@@ -79,6 +79,13 @@ namespace UnityEngine
 				list.Add((T)o);
 			return list.ToArray();
 		}
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Registry.Find(type)).ToArray(); }
+		// The array is of the asked type, so the callers' "as T[]" gives it.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>(Registry.Find(type));
+			Object[] array = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Count);
+			found.CopyTo(array);
+			return array;
+		}
 	}
 }

@@ -83,6 +83,17 @@ namespace UnityEngine
 			});
 		}
 
+		// A placeholder object's child of a name it lacks (Transform.Find): a blank placeholder child of that name, or null.
+		internal static Transform AddNamedChild(Transform parent, string name)
+		{
+			GameObject go = parent.gameObject;
+			if (go == null || !go.m_Placeholder || go.m_Destroyed)
+				return null;
+			Transform child = null;
+			AsLoading(() => child = NewChild(name, parent).transform);
+			return child;
+		}
+
 		static readonly Assembly s_StandIns = typeof(Object).Assembly;
 
 		// Is a field one Unity serializes: public or [SerializeField], not static, readonly or [NonSerialized].
@@ -181,7 +192,8 @@ namespace UnityEngine
 					GameObject child = NewChild(fieldName, owner);
 					if (type == typeof(GameObject))
 						return child;
-					if (type == typeof(RectTransform))
+					// A UI component's object has a RectTransform.
+					if (type == typeof(RectTransform) || typeof(EventSystems.UIBehaviour).IsAssignableFrom(type))
 						child.AddComponent<RectTransform>();
 					if (typeof(Transform).IsAssignableFrom(type))
 						return child.transform;

@@ -105,7 +105,7 @@ namespace UnityEngine.SceneManagement
 			{
 				try
 				{
-					Placeholders.AsLoading(build);
+					Lifecycle.BuildScene(() => Placeholders.AsLoading(build));
 				}
 				catch (Exception e)
 				{

@@ -61,7 +61,8 @@ namespace UnityEngine
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == m_Parent || p == this)
+			// Unity refuses a parent inside the transform's own tree.
+			if (p == m_Parent || p == this || (p != null && p.IsChildOf(this)))
 				return;
 			Vector3 worldPos = position;
 			Quaternion worldRot = rotation;
@@ -105,6 +106,8 @@ namespace UnityEngine
 						break;
 					}
 				}
+				if (next == null)
+					next = Placeholders.AddNamedChild(t, part);
 				if (next == null)
 					return null;
 				t = next;
