@@ -227,7 +227,7 @@ public class BossRaidInfoScreen : ActiveScreen
 
     private void BossBannerAndInfoSet()
     {
-        this.BossInfoText.text = string.Format("{0}\n{1}", string.Format(Localization.Localize("Recommended attack: {0}"), this.BossRaidData[BossType.Argus].RecommendedArmor), string.Format(Localization.Localize("Recommended armor: {0}"), this.BossRaidData[BossType.Argus].RecommendedAttack));
+        this.BossInfoText.text = string.Format("{0}\n{1}", string.Format(Localization.Localize("Recommended attack: {0}"), this.BossRaidData[BossType.Argus].RecommendedAttack), string.Format(Localization.Localize("Recommended armor: {0}"), this.BossRaidData[BossType.Argus].RecommendedArmor));
     }
 
     public void OnLeftButtonClick()

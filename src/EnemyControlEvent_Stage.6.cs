@@ -482,8 +482,10 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
     public bool RunOnTriggerEnterSword_IsDodgeDamage()
     {
         // The dodge roll below runs only when this roll is above the crit rate, so a roll inside
-        // the crit rate always lands.
+        // the crit rate always lands. The monster's events keep the roll for the hit's damage
+        // (EnemyInfo.DelayNormalAttack reads it there).
         randomCrit = Random.Range(0f, 1f);
+        m_pEnemyControlEvent.randomCrit = randomCrit;
 
         // Dodge Damage !!, Sometimes need
         if (randomCrit > (GameFormulas.Instance.PlayerCritRate(GameInformation.Dexterity, EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.critRate)

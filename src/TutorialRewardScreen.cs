@@ -181,80 +181,7 @@ public class TutorialRewardScreen : ActiveScreen
 		else
 		{
 			string[] dividestats = load_infostats_post.text.Split('+');
-			
-			GameInformation.BaseStrength = int.Parse(dividestats[0]);
-			GameInformation.BaseIntelligence = int.Parse(dividestats[1]);
-			GameInformation.BaseVitality = int.Parse(dividestats[2]);
-			GameInformation.BaseDexterity = int.Parse(dividestats[3]);
-			GameInformation.BaseAgility = float.Parse(dividestats[4]);
-
-			GameInformation.BaseCriticalDamage = float.Parse(dividestats[5]);
-
-			GameInformation.PlayerLevel = int.Parse(dividestats[6]);
-
-			GameInformation.PlayerClassRank = dividestats[7];
-
-			if(! string.IsNullOrEmpty(dividestats[8]))
-				GameInformation.PlayerGold =  int.Parse(dividestats[8]);
-			
-			GameInformation.PlayerGem = int.Parse(dividestats[9]);
-
-			SkillsDataHandler.Instance.PlayerAvailableSP = int.Parse(dividestats[10]);
-			
-			GameInformation.PlayerReputationPoints = dividestats[11];
-			
-			GameInformation.Expirience =  int.Parse(dividestats[14]);
-			
-			GameInformation.PlayerStamina = int.Parse(dividestats[15]);
-			GameInformation.PlayerMaxStamina = int.Parse(dividestats[16]);
-			
-			GameInformation.CurrentStaminaTimer = int.Parse(dividestats[17]);
-			
-			GameInformation.MaxStaminaTimer = int.Parse(dividestats[18]);
-			
-			GameInformation.Weapon_UnlockInventory_Count =  int.Parse(dividestats[19]);
-			
-			GameInformation.Armor_UnlockInventory_Count = int.Parse(dividestats[20]);
-			
-			GameInformation.Consumables_UnlockInventory_Count = int.Parse(dividestats[21]);
-			
-			GameInformation.Material_UnlockInventory_Count = int.Parse(dividestats[22]);
-			
-			GameInformation.Companion_UnlockInventory_Count = int.Parse(dividestats[23]);
-			
-			if(int.Parse(dividestats[24]) == 1)
-			{
-				GameInformation.IsEventImageShow = true;
-			}
-			if(! string.IsNullOrEmpty(dividestats[25]))
-			{
-				GameInformation.PartyID = dividestats[25];
-			}
-
-			GameInformation.PlayerMovementSpeed = float.Parse(dividestats[26]);
-			GameInformation.PlayerMovementSpeedTimescale = float.Parse(dividestats[27]);
-			GameInformation.PlayerAttackSpeed = float.Parse(dividestats[28]);
-			GameInformation.Chat_RepPoints_CurrentCooldown = float.Parse(dividestats[29]);
-			GameInformation.Chat_RepPoints_ConstCooldown = float.Parse(dividestats[30]);
-			if(string.IsNullOrEmpty(dividestats[31])){
-				GameInformation.CurrentReputationPoints = "0";
-				GameInformation.CurrentReputationPointsCurrency = "0";
-			}else{
-				GameInformation.CurrentReputationPoints = dividestats[31];
-				GameInformation.CurrentReputationPointsCurrency = dividestats[32];
-			}
-			
-			if(GameInformation.Chat_RepPoints_CurrentCooldown <= 0 ||
-			   GameInformation.Chat_RepPoints_CurrentCooldown == GameInformation.Chat_RepPoints_ConstCooldown)
-			{
-				GameInformation.Chat_RepPoints_CurrentCooldown = GameInformation.Chat_RepPoints_ConstCooldown;
-				GameInformation.isChat_RepPoints_Ready = true;
-			}else{
-				GameInformation.isChat_RepPoints_Ready = false;
-			}
-			
-			GameStatsInfo pGameStatsInfo = new GameStatsInfo();
-			pGameStatsInfo.UpdateStatsInfo(false);
+			ReadInfoAndStats(dividestats);
 			
 			
 			LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
@@ -295,5 +222,86 @@ public class TutorialRewardScreen : ActiveScreen
 
             lobbyHUDScreen.ChannelText.transform.parent.gameObject.SetActive(true);
         }
+	}
+
+	/// <summary>
+	/// Reads the '+' fields of Character_InfoAndStats.php (stats, level, currencies, stamina, bag sizes...) into
+	/// GameInformation and works out the stats from them; the loading screen reads them so on entering the game too.
+	/// </summary>
+	public static void ReadInfoAndStats(string[] dividestats)
+	{
+		GameInformation.BaseStrength = int.Parse(dividestats[0]);
+		GameInformation.BaseIntelligence = int.Parse(dividestats[1]);
+		GameInformation.BaseVitality = int.Parse(dividestats[2]);
+		GameInformation.BaseDexterity = int.Parse(dividestats[3]);
+		GameInformation.BaseAgility = float.Parse(dividestats[4]);
+
+		GameInformation.BaseCriticalDamage = float.Parse(dividestats[5]);
+
+		GameInformation.PlayerLevel = int.Parse(dividestats[6]);
+
+		GameInformation.PlayerClassRank = dividestats[7];
+
+		if(! string.IsNullOrEmpty(dividestats[8]))
+			GameInformation.PlayerGold =  int.Parse(dividestats[8]);
+		
+		GameInformation.PlayerGem = int.Parse(dividestats[9]);
+
+		SkillsDataHandler.Instance.PlayerAvailableSP = int.Parse(dividestats[10]);
+		
+		GameInformation.PlayerReputationPoints = dividestats[11];
+		
+		GameInformation.Expirience =  int.Parse(dividestats[14]);
+		
+		GameInformation.PlayerStamina = int.Parse(dividestats[15]);
+		GameInformation.PlayerMaxStamina = int.Parse(dividestats[16]);
+		
+		GameInformation.CurrentStaminaTimer = int.Parse(dividestats[17]);
+		
+		GameInformation.MaxStaminaTimer = int.Parse(dividestats[18]);
+		
+		GameInformation.Weapon_UnlockInventory_Count =  int.Parse(dividestats[19]);
+		
+		GameInformation.Armor_UnlockInventory_Count = int.Parse(dividestats[20]);
+		
+		GameInformation.Consumables_UnlockInventory_Count = int.Parse(dividestats[21]);
+		
+		GameInformation.Material_UnlockInventory_Count = int.Parse(dividestats[22]);
+		
+		GameInformation.Companion_UnlockInventory_Count = int.Parse(dividestats[23]);
+		
+		if(int.Parse(dividestats[24]) == 1)
+		{
+			GameInformation.IsEventImageShow = true;
+		}
+		if(! string.IsNullOrEmpty(dividestats[25]))
+		{
+			GameInformation.PartyID = dividestats[25];
+		}
+
+		GameInformation.PlayerMovementSpeed = float.Parse(dividestats[26]);
+		GameInformation.PlayerMovementSpeedTimescale = float.Parse(dividestats[27]);
+		GameInformation.PlayerAttackSpeed = float.Parse(dividestats[28]);
+		GameInformation.Chat_RepPoints_CurrentCooldown = float.Parse(dividestats[29]);
+		GameInformation.Chat_RepPoints_ConstCooldown = float.Parse(dividestats[30]);
+		if(string.IsNullOrEmpty(dividestats[31])){
+			GameInformation.CurrentReputationPoints = "0";
+			GameInformation.CurrentReputationPointsCurrency = "0";
+		}else{
+			GameInformation.CurrentReputationPoints = dividestats[31];
+			GameInformation.CurrentReputationPointsCurrency = dividestats[32];
+		}
+		
+		if(GameInformation.Chat_RepPoints_CurrentCooldown <= 0 ||
+		   GameInformation.Chat_RepPoints_CurrentCooldown == GameInformation.Chat_RepPoints_ConstCooldown)
+		{
+			GameInformation.Chat_RepPoints_CurrentCooldown = GameInformation.Chat_RepPoints_ConstCooldown;
+			GameInformation.isChat_RepPoints_Ready = true;
+		}else{
+			GameInformation.isChat_RepPoints_Ready = false;
+		}
+		
+		GameStatsInfo pGameStatsInfo = new GameStatsInfo();
+		pGameStatsInfo.UpdateStatsInfo(false);
 	}
 }

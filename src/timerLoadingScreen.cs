@@ -82,11 +82,33 @@ public class timerLoadingScreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the account's character status (guild, guild position and buff, character) once
-	/// after the character select.
+	/// Loads the chosen character's status once on entering the game (after the character select
+	/// or the intro): its info and stats (level, stats, currencies, stamina, bag sizes...) read as
+	/// TutorialRewardScreen reads them, then its guild, guild position and buff, the accessory and
+	/// costume bag sizes and the tutorial step it has reached.
 	/// </summary>
 	public IEnumerator AccountCharacterStatus()
 	{
+		WWWForm infoForm = new WWWForm();
+		infoForm.AddField("idnum", GameInformation.UserIDRandNumber);
+		infoForm.AddField("chargen", GameInformation.CharacterPlayer);
+		infoForm.AddField("codec", GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode));
+		WWW infoPost = new WWW(ReadOnlyValue.LoadPlayerData_EquipSP_InfoAndStatsURL, infoForm);
+		yield return infoPost;
+		if (infoPost.error != null)
+		{
+			yield return StartCoroutine(AccountCharacterStatus());
+			yield break;
+		}
+		if (infoPost.text == "2" || infoPost.text == "0xData")
+		{
+			NetworkChecker.Instance.ErrorOnServer();
+		}
+		else
+		{
+			TutorialRewardScreen.ReadInfoAndStats(infoPost.text.Split('+'));
+		}
+
 		if (!ReadOnlyValue.LocalServer)
 		{
 			yield break;
@@ -113,6 +135,14 @@ public class timerLoadingScreen : MonoBehaviour
 					GameInformation.GuildPoition = N["loadCharacter"]["playerPosition"].AsInt;
 					GameInformation.GuildBuff = N["loadCharacter"]["guildBuffID"].AsInt;
 				}
+				GameInformation.Accessory_UnlockInventory_Count = N["loadCharacter"]["Accessory"].AsInt;
+				GameInformation.Costum_UnlockInventory_Count = N["loadCharacter"]["Costume"].AsInt;
+				// The tutorial step the server keeps (ClaimTutorialReward, DoneTutorial): the steps
+				// before it are done; past the skill step the account tutorial is done too, as
+				// TutorialRewardScreen has it.
+				TestForTutorial.TutorialState = (eTutorialState)N["loadCharacter"]["tutorial"].AsInt;
+				TestForTutorial.Instance.SetTutorialState();
+				GameInformation.IsAccountTutorialDone = GameInformation.IsSkillTutorialDone;
 				return null;
 			}
 			catch (System.Exception e)

@@ -148,10 +148,12 @@ namespace GameServerStandIn
     // Character_Button.IFunc_NewChangeCharacter: the chosen slot becomes the account's character.
     { "path": "InsertNewData/renew_ChangeCharacter.php", "do": [ { "set": { "acc.slot": "$req.ch_no" } } ],
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
-    // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 plays the intro once; guild fields only when in a guild.
+    // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 plays the intro once; guild fields only when in a guild;
+    // the accessory and costume bag sizes and the tutorial step saved last.
     { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php", "then": [ { "set": { "char.charstat": 0 } } ],
       "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
-        "guildBuffID": "$char.guildBuff", "chNo": "$char.slot" } } },
+        "guildBuffID": "$char.guildBuff", "chNo": "$char.slot", "Accessory": "$char.unlock.accessory", "Costume": "$char.unlock.costume",
+        "tutorial": "$char.tutorial" } } },
     // LobbyHUDScreen_Normal/_Tutorial.GuildCheck: "status,reward,inGuild,guildName,position".
     { "path": "InsertNewData/LoadPlayerCharacterStatus.php", "text": "1,0,{has:char.guild},{char.guild},{char.guildPosition}" },
     // Character_Delete.renew_Delete_Player_Character: the slot starts over as a new, unnamed character.
@@ -299,12 +301,13 @@ namespace GameServerStandIn
       "do": [ { "set": { "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
       "json": { "Levelup_Stats": { "retCode": 1, "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex",
         "LevelUp_AGI": "$char.agi", "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp" } } },
-    // ServerFunction.9.cs Revive: the gems the character has.
-    { "path": "Revive/renew_Revive.php", "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
+    // ServerFunction.9.cs Revive: the revive's price (the game's revive table, store.revivePrice; none shipped) taken, the gems left.
+    { "path": "Revive/renew_Revive.php", "do": [ { "sub": { "char.gem": "$store.revivePrice|0" } } ],
+      "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
     // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
     { "path": "Revive/Revive.php", "text": "{char.gem}" },
-    // ServerFunction.8.cs ChaosGateClear: the points the client reached.
-    { "path": "ChaosGate/renew_ChaosGateClear.php", "do": [ { "set": { "char.chaosPoint": "$req.point" } } ],
+    // ServerFunction.8.cs ChaosGateClear (also sent with 0 points on each lobby visit, LobbyHUDScreen_Normal): the character's best points.
+    { "path": "ChaosGate/renew_ChaosGateClear.php", "do": [ { "when": "$lt:char.chaosPoint,req.point", "set": { "char.chaosPoint": "$req.point" } } ],
       "json": { "chaos_clear": { "retCode": 1, "LuLu": "false", "reward_info": [] } } },
     // ServerFunction.8.cs ChaosMyRanking / ChaosRanking
     { "path": "ChaosGate/renew_ChaosGateMyRanking.php",
@@ -312,8 +315,9 @@ namespace GameServerStandIn
     { "path": "ChaosGate/renew_ChaosGateRanking.php",
       "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
         "item": { "Player_Name": "$it.name", "Rank": 0, "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
-    // BossRaidInfoScreen.GetBossInfo ("0@boss+best+reward") and LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
-    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{char.bossBest|0}+{char.bossReward|0}",
+    // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table store.raidBoss; none
+    // shipped) and LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
+    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{store.raidBoss.Recommended_Attack|0}+{store.raidBoss.Recommended_Armor|0}",
       "cases": [ { "when": "$has:req.bossValue", "text": "{char.bossTrials|0},{char.bossBest|0},{char.bossReward|0}" } ] },
     // BossGenerator.BossRaidEndBattle: "result,gold".
     { "path": "BossRaid/BossRaidEndBattle.php", "text": "{req.battleStatus},0" },
@@ -342,8 +346,8 @@ namespace GameServerStandIn
     // ServerFunction.renew_ClearALLTutorial
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorialCleared": 1 } } ],
       "json": { "clearAllTutorial": { "retCode": 1 } } },
-    // AchievementNotification (GET): the answer is not read.
-    { "path": "Tutorial/Update_TutorialDone.php", "open": true, "text": "0" },
+    // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
+    { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
     // EventServerFunction.Execute: no event rewards; the inventory as held.
     { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
 
@@ -393,8 +397,28 @@ namespace GameServerStandIn
     { "path": "Arena/renew_ArenaRandomAi.php",
       "json": { "arena_random_ai": { "retCode": 1, "random_ai": { "$each": "$players", "limit": 4,
         "item": { "Player_ID": "$it.id", "Player_Chargen": "$it.slot", "Player_Name": "$it.name", "PlayerLevel": "$it.level" } } } } },
-    // AiVsAiScreen/TeamBattleScreen/CompanionBrawlScreen: four opponents with their gear and companions, which the stand-in doesn't hold: "err".
-    { "path": "PVP_Opponent_Data/OneVsOne/FourOpponent_1v1.php", "text": "err" },
+    // AiVsAiScreen.FindOpponents: four opponents (the first four other players), "names+ids+genders+levels+reputations+STR+VIT+INT+DEX+AGI+
+    // CRITDMG*bonus HP+MP+damage+..+..+crit damage+..+..+weapon attack min+max+armour defence" (lists of four); no bonuses kept.
+    { "path": "PVP_Opponent_Data/OneVsOne/FourOpponent_1v1.php",
+      "text": [ { "$each": "$players", "limit": 4, "item": "{it.name}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.id}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.slot}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.level}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.reputation|0}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.str}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.vit}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.int}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.dex}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.agi}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.critDmg}", "sep": "," }, "*", { "$each": "$players", "limit": 4, "item": "0", "sep": "," },
+        "+", { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+", { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+", { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+", { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "0", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.weapons[Status=EQUIPPED].Attack_Min|0}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{it.weapons[Status=EQUIPPED].Attack_Max|0}", "sep": "," }, "+",
+        { "$each": "$players", "limit": 4, "item": "{sum:it.armors[Status=EQUIPPED&EquipmentType=SHIRT].Defense|0,it.armors[Status=EQUIPPED&EquipmentType=GAUNTLET].Defense|0,it.armors[Status=EQUIPPED&EquipmentType=PANTS].Defense|0,it.armors[Status=EQUIPPED&EquipmentType=SHOES].Defense|0}", "sep": "," } ] },
+    // TeamBattleScreen/CompanionBrawlScreen: four opponents with their companions, which the stand-in doesn't hold: "err".
     { "path": "PVP_Opponent_Data/TeamBattle/FourOpponent_TeamBattle.php", "text": "err" },
     { "path": "PVP_Opponent_Data/CompanionVsCompanion/FourOpponent_CompanionVsCompanion.php", "text": "err" },
     // AIPlayerData.LoadSkills (arena AI): "flags+equipment+skills"; the stand-in holds no skill stats, so the flags say none ("0,0").
@@ -403,8 +427,9 @@ namespace GameServerStandIn
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
       "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } } ],
       "text": "{char.reputation},{char.classRank},{char.pvpPoints}" },
-    // ArenaScreen.LoadRank_WithinClass: "no res" (no ranking kept).
-    { "path": "LeaderBoard/PlayerRank_ClassGroup.php", "text": "no res" },
+    // ArenaScreen.LoadRank_WithinClass: the character's place among the characters of its class (req.class), by reputation.
+    { "path": "LeaderBoard/PlayerRank_ClassGroup.php",
+      "text": "{sum:count:store.accounts.*.chars[classRank=req.class&reputation>char.reputation],1}" },
     // SettingsScreen.GetReward: "0" is no points.
     { "path": "Leaderboard/Version2/Character_PointsAndReward.php", "text": "0" },
 
@@ -443,15 +468,35 @@ namespace GameServerStandIn
     // are used up and, with no reinforce table, give no experience; the answer is the target as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryReinforce.php",
       "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]" },
-      "do": [ { "each": "$char.accessories[InventoryAccessoryID=req.tid1],char.accessories[InventoryAccessoryID=req.tid2],char.accessories[InventoryAccessoryID=req.tid3],char.accessories[InventoryAccessoryID=req.tid4],char.accessories[InventoryAccessoryID=req.tid5],char.accessories[InventoryAccessoryID=req.tid6],char.accessories[InventoryAccessoryID=req.tid7],char.accessories[InventoryAccessoryID=req.tid8],char.accessories[InventoryAccessoryID=req.tid9],char.accessories[InventoryAccessoryID=req.tid10]",
-                "do": [ { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$it.InventoryAccessoryID" } } ] } ],
+      "do": [ { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid1" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid2" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid3" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid4" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid5" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid6" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid7" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid8" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid9" } },
+              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid10" } } ],
       "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.target.UpgradeLevel|0", "Exp": "$var.target.Current_EXP|0",
         "Default_Amount": "$var.target.Default_Amount|0", "Gold": "$char.gold" } } },
+    // AccessoryEvolution.renew_Evolution: accessory targetid goes up one grade (Rank, as the client shows it) at upgrade level 0; with
+    // no evolution table its name and options stay as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
-      "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "", "Accessory_Type": "$req.accessory_type", "ItemID": "$req.targetid",
-        "Rank": 0, "Option_Count": 0, "SubOption_Count": 0, "MainOption_Type": 0, "MainOption_Amount": 0 } } },
+      "do": [ { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
+      "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "$char.accessories[InventoryAccessoryID=req.targetid].AccessoryName",
+        "Accessory_Type": "$req.accessory_type", "ItemID": "$char.accessories[InventoryAccessoryID=req.targetid].Equipment_ID|0",
+        "Rank": "$char.accessories[InventoryAccessoryID=req.targetid].Rank|0", "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0",
+        "SubOption_Count": 0, "MainOption_Type": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Type|0",
+        "MainOption_Amount": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Amount|0" } } },
+    // AccessoryGivingOptions.renew_Option: one option scroll (the material whose Material_EquipmentID is optionscroll) is used and the
+    // try count of accessory targetid goes up; with no option table its options stay as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetGivingOptionsAccessories.php",
-      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": 0, "Gold": "$char.gold" } } },
+      "vars": { "scroll": "$char.materials[Material_EquipmentID=req.optionscroll]" },
+      "do": [ { "when": "$lt:1,var.scroll.Count", "update": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.scroll.Count", "remove": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" } },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Option_Count": "$sum:it.Option_Count,1" } } ],
+      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0", "Gold": "$char.gold" } } },
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingAccessories.php",
       "json": { "MakingAccessory": { "retCode": 1, "ItemCount": 0, "ItemName": [], "ItemRank": [],
         "Material1_Count": "$req.materialcount_1|0", "Material2_Count": "$req.materialcount_2|0", "Material3_Count": "$req.materialcount_3|0",
@@ -516,27 +561,40 @@ namespace GameServerStandIn
               { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } } ],
       "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
-    // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: no materials held, so no potion (-52).
+    // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
+    // Thyme, the large HP and MP potions). Brewing without the counts it shows (20, 5, 1, 1) is refused (-52); the stand-in has no
+    // potion table, so a brew with them fails (-53) and uses nothing.
     { "path": "PotionManufacturing/renew_PotionManufacture_GetMatCount.php",
-      "json": { "PotionGetMatCount": { "retCode": 1, "Count_Mat1": 0, "Count_Mat2": 0, "Count_Item1": 0, "Count_Item2": 0 } } },
-    { "path": "PotionManufacturing/renew_PotionManufacture_Manufacturing.php", "json": { "MakePotion": { "retCode": -52 } } },
-    // CraftingScreen.Life_Data / Craft (legacy: "0xData" is no data).
+      "json": { "PotionGetMatCount": { "retCode": 1, "Count_Mat1": "$char.materials[Material=Borage].Count|0", "Count_Mat2": "$char.materials[Material=Thyme].Count|0",
+        "Count_Item1": "$char.items[Item=Large HP Potion].Count|0", "Count_Item2": "$char.items[Item=Large MP Potion].Count|0" } } },
+    { "path": "PotionManufacturing/renew_PotionManufacture_Manufacturing.php",
+      "vars": { "mat1": "$char.materials[Material=Borage].Count|0", "mat2": "$char.materials[Material=Thyme].Count|0",
+                "item1": "$char.items[Item=Large HP Potion].Count|0", "item2": "$char.items[Item=Large MP Potion].Count|0" },
+      "cases": [ { "when": "$lt:var.mat1,20", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.mat2,5", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:var.item1,1", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.item2,1", "json": { "MakePotion": { "retCode": -52 } } } ],
+      "json": { "MakePotion": { "retCode": -53 } } },
+    // CraftingScreen.Life_Data / Craft (legacy: "0xData" is no data): the life fragments the character holds (lifeFragment) and its
+    // evolution stones (the materials of the names the client shows); no mastery or recipe tables.
     { "path": "LoadPlayerData_SP/Life_Fragment/renew_Data2.php",
-      "json": { "data2": { "retCode": 1, "Stone_Purification_SkillLevel": 0, "Total_LifeFragment_Count": 0, "CurrentFrag": 0, "Fragment_Required": 0,
-        "FighterEvoStone_CraftMastery_Level": 0, "MageEvoStone_CraftMastery_Level": 0, "TankEvoStone_CraftMastery_Level": 0,
+      "json": { "data2": { "retCode": 1, "Stone_Purification_SkillLevel": 0, "Total_LifeFragment_Count": "$char.lifeFragment|0", "CurrentFrag": "$char.lifeFragment|0",
+        "Fragment_Required": 0, "FighterEvoStone_CraftMastery_Level": 0, "MageEvoStone_CraftMastery_Level": 0, "TankEvoStone_CraftMastery_Level": 0,
         "SupportEvoStone_CraftMastery_Level": 0, "AssassinEvoStone_CraftMastery_Level": 0, "ArcherEvoStone_CraftMastery_Level": 0,
-        "FighterEvoStone_Count": 0, "MageEvoStone_Count": 0, "TankEvoStone_Count": 0, "SupportEvoStone_Count": 0, "AssassinEvoStone_Count": 0,
-        "ArcherEvoStone_Count": 0, "EvoStone_Data": [] } } },
+        "FighterEvoStone_Count": "$char.materials[Material=Fighter Evolution Stone].Count|0", "MageEvoStone_Count": "$char.materials[Material=Mage Evolution Stone].Count|0",
+        "TankEvoStone_Count": "$char.materials[Material=Tank Evolution Stone].Count|0", "SupportEvoStone_Count": "$char.materials[Material=Support Evolution Stone].Count|0",
+        "AssassinEvoStone_Count": "$char.materials[Material=Assassin Evolution Stone].Count|0", "ArcherEvoStone_Count": "$char.materials[Material=Archer Evolution Stone].Count|0",
+        "EvoStone_Data": [] } } },
     { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php", "text": "0xData" },
     // ProductionBase.renew_RandomMining: Data 0 is nothing found (no resource tables).
     { "path": "ItemData/renew_GetMiningResourceData.php", "json": { "GetMiningResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
     { "path": "ItemData/renew_GetGatheringResourceData.php", "json": { "GetGatheringResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
     // ProductionStart.renew_Levelcheck
     { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
-    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: no companion tables.
+    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue the game's tables hold, as comma
+    // lists (store.companionCatalog: Pet_Name, Pet_Grade, Value, Navigation, Pet_type; none shipped); no evolution requirements.
     { "path": "Collectibles/renew_Companion.php",
-      "json": { "companion": { "retCode": 1, "Pet_Name": "", "Pet_Grade": "", "Value": "", "Navigation": "", "Main": "", "Required": "", "Gemstone": "",
-        "Required_EvoStone_Count": "", "Stage": "", "Pet_type": "" } } },
+      "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
+        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "", "Required": "", "Gemstone": "",
+        "Required_EvoStone_Count": "0", "Stage": "", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
     { "path": "Collectibles/CompanionPremium.php", "text": "err" },
     // StageClearScreen/ChaosGateClearScreen companion exp and level-up (legacy): the stats as sent.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Update_CompanionExp.php", "text": "0" },

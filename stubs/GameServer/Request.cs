@@ -16,8 +16,8 @@ namespace GameServerStandIn
 	/// template.
 	///
 	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, subject = other or
-	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2=v2]" the
-	/// elements whose fields match, "{expression}" in a path is put in first), "|x" gives a default, a trailing
+	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2&gt;v2]" the
+	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
 	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
@@ -306,7 +306,7 @@ namespace GameServerStandIn
 			int bracket = part.IndexOf('[');
 			if (bracket >= 0 && part.EndsWith("]", StringComparison.Ordinal))
 			{
-				// "list[k=v&k2=v2]": the elements of the list whose fields equal the values.
+				// "list[k=v&k2>v2]": the elements of the list whose fields equal the values (or, with ">", are greater numbers).
 				string name = part.Substring(0, bracket);
 				JsonNode listNode = name.Length == 0 ? node : node is JsonObject named ? named[name] : null;
 				if (listNode is JsonArray elements)
@@ -317,8 +317,10 @@ namespace GameServerStandIn
 						bool hit = true;
 						foreach (string condition in conditions)
 						{
-							int eq = condition.IndexOf('=');
-							if (eq < 0 || Text(element?[condition.Substring(0, eq)]) != Text(Operand(condition.Substring(eq + 1))))
+							int eq = condition.IndexOfAny(new[] { '=', '>' });
+							JsonNode field = eq < 0 ? null : element?[condition.Substring(0, eq)];
+							if (eq < 0 || (condition[eq] == '=' ? Text(field) != Text(Operand(condition.Substring(eq + 1)))
+								: GameStore.Number(field) <= GameStore.Number(Operand(condition.Substring(eq + 1)))))
 							{
 								hit = false;
 								break;

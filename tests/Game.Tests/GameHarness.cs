@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,9 @@ namespace Game.Tests
 			}
 			// What an earlier test cut off (requests in flight, a Photon room) doesn't carry over.
 			CustomUtility.g_setURL.Clear();
+			WWWUtility.m_bUUIDChange = false;
+			typeof(WWWUtility).GetField("CoroutineCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+			GameInformation.channelToConnect = "Channel1";
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;
@@ -57,7 +61,7 @@ namespace Game.Tests
 		public static string Login()
 		{
 			string id = "test-device-" + (++s_Accounts) + "-" + Environment.ProcessId;
-			Run(ServerFunction.Login.CheckLogin(id, "Guest", "Tester" + s_Accounts, "Guest_Email"));
+			Run(ServerFunction.Login.CheckLogin(id, "Guest", "Tester" + s_Accounts + "_", "Guest_Email"));
 			return id;
 		}
 	}

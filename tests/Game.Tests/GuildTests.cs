@@ -168,6 +168,8 @@ namespace Game.Tests
 			// joined stays joined; a new run of the game has neither.
 			CustomUtility.g_setURL.Clear();
 			PhotonNetwork.Disconnect();
+			// A new player: the tutorial not done (an earlier test may have left it done).
+			AccountFlow.TutorialDone(false);
 			RegisterPrefabs();
 			EngineHost.RegisterScene("TitleScreenVersion2", () =>
 			{

@@ -45,6 +45,8 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
 
+		public AssetBundle() { Assets.s_BundleCaches.Add(m_Loaded); }
+
 		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { name = "memory" }; }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
 
@@ -74,7 +76,15 @@ namespace UnityEngine
 		static int s_AssemblyCount;
 		static Dictionary<string, string> s_Files;
 
-		internal static void ClearCache() { s_Resources.Clear(); }
+		// The assets each bundle made; EngineHost.Reset drops them with the rest.
+		internal static readonly List<Dictionary<string, Object>> s_BundleCaches = new List<Dictionary<string, Object>>();
+
+		internal static void ClearCache()
+		{
+			s_Resources.Clear();
+			foreach (Dictionary<string, Object> cache in s_BundleCaches)
+				cache.Clear();
+		}
 
 		// The asset at a path: a prefab carrying the scripts that its last part names (X, and XScreen for XPanel or XPanelN) and what
 		// EngineHost.RegisterPrefab adds for that name, a shipped text file for a TextAsset, else a blank placeholder of the asked

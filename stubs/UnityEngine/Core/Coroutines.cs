@@ -116,6 +116,14 @@ namespace UnityEngine
 			return Time.frameCount > co.m_WaitFrame;
 		}
 
+		// As in Unity, a coroutine that waits for another one goes on in the frame that one ends.
+		static void WakeWaiters(Coroutine done)
+		{
+			foreach (Coroutine co in s_Running.ToArray())
+				if (!co.m_Done && ReferenceEquals(co.m_Wait, done) && !co.m_Owner.m_Destroyed && co.m_Owner.m_GameObject.activeInHierarchy)
+					Step(co);
+		}
+
 		// Runs the coroutine until it yields something to wait for, or ends; nested IEnumerators run on top of it.
 		static void Step(Coroutine co)
 		{
@@ -146,6 +154,7 @@ namespace UnityEngine
 					if (co.m_Stack.Count == 0)
 					{
 						Finish(co);
+						WakeWaiters(co);
 						return;
 					}
 					continue;
@@ -157,6 +166,9 @@ namespace UnityEngine
 					co.m_Stack.Push(nested);
 					continue;
 				}
+				Coroutine started = y as Coroutine;
+				if (started != null && started.m_Done)
+					continue;
 				co.m_Wait = y;
 				co.m_WaitFrame = Time.frameCount;
 				WaitForSeconds ws = y as WaitForSeconds;

@@ -1,0 +1,529 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The scenes the account and reward jobs pass through, built as start/Program.cs builds them, and the steps
+	// from the title to the lobby that the game itself takes.
+	internal static class AccountFlow
+	{
+		public static T Root<T>(string name = null) where T : Component
+		{
+			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+		}
+
+		static void Camera(string parent)
+		{
+			GameObject camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			if (parent != null)
+				camera.transform.SetParent(new GameObject(parent).transform, false);
+		}
+
+		static Transform Screens(string first)
+		{
+			UIScreenManager screens = Root<UIScreenManager>("Canvas");
+			if (first != null)
+				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, first);
+			return screens.transform;
+		}
+
+		// The character select's objects: the start's, and the buttons the jobs tap (arrows, delete).
+		static void CharacterSelect(Transform canvas)
+		{
+			Root<Character_FadeOut>();
+			Root<Character_Generator>();
+			Root<Character_Button>();
+			Root<Character_Arrow>();
+			Root<Character_Delete>();
+			Root<CustomizingScreen>().transform.SetParent(canvas, false);
+		}
+
+		// Registered again for each test (other areas register these scenes with their own objects).
+		public static void Register()
+		{
+			EngineHost.RegisterScene("TitleScreenVersion2", () =>
+			{
+				Camera(null);
+				Transform canvas = Screens(null);
+				Root<AssetManager>();
+				Root<NetworkChecker>();
+				Root<UUIDManager>();
+				Root<TitleScreen_DontDestroy>();
+				Root<TitleScreenLoader>();
+				TitleScreen_RenriRo title = Root<TitleScreen_RenriRo>("TitleScreenGenerator");
+				// The terms panel the title shows (inactive until ChecNewLogIn).
+				Agreement agreement = Root<Agreement>();
+				agreement.gameObject.SetActive(false);
+				title.agreement = agreement.gameObject;
+				Root<AccountLogin>();
+				Root<RandIdGenStat>();
+				Root<TapToFadeIn>();
+				CharacterSelect(canvas);
+			});
+			EngineHost.RegisterScene("CharacterSelect", () =>
+			{
+				Camera(null);
+				CharacterSelect(Screens(null));
+			});
+			EngineHost.RegisterScene("LoadingScreen", () =>
+			{
+				Camera(null);
+				Screens(null);
+				Root<timerLoadingScreen>("Timer");
+			});
+			EngineHost.RegisterScene("Intro", () =>
+			{
+				Camera(null);
+				Screens(null);
+				Root<IntroCharacter>();
+				Root<IntroGuardianAnimation>();
+				Root<IntroSub>();
+				Root<introSoundScript>();
+				Root<Intro_Skip>();
+			});
+			EngineHost.RegisterScene("Lobby", () =>
+			{
+				Camera("CameraParent");
+				Screens("LobbyHUDPanel");
+				Root<LobbyGenerator>();
+				Root<LobbyManager>();
+				Root<PhotonNetworkingManager>();
+				Root<PlayerSpawner_Photon>();
+				Root<PartyListener>("PartyInviteNotification");
+				Root<TopNotificationManager>();
+				Root<ChatUI>();
+				Root<UGUIjoystick>();
+				Root<PortalHandler>("Portal");
+				// The portal's skeleton (LobbyHUDScreen_Tutorial.Tutorial_IF sets its sorting order).
+				Root<MeshRenderer>("Portal SkeletonData");
+			});
+			EngineHost.RegisterPrefab("ChattingCanvas", p => { p.tag = "Chatting"; p.AddComponent<ChattingManager>(); });
+			// ChannelParent.Init reads the channel slot prefab's CharSelChannelSlot.
+			EngineHost.RegisterPrefab("ChannelSlot", p => p.AddComponent<CharSelChannelSlot>());
+		}
+
+		// A fresh world showing the title, the bundles downloaded (once a run: they stay in AssetBundleLoader).
+		public static void Title()
+		{
+			GameHarness.Begin();
+			// Requests that the reset cut off in the last test stay registered as in flight; a new run of the game has none.
+			CustomUtility.g_setURL.Clear();
+			typeof(WWWUtility).GetField("CoroutineCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+			WWWUtility.m_bUUIDChange = false;
+			GameInformation.isFromTitleScreen = true;
+			GameInformation.channelToConnect = "Channel1";
+			// Nor is it connected to a Photon room.
+			PhotonNetwork.Disconnect();
+			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
+			{
+				Root<AssetManager>();
+				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
+			}
+			Register();
+			SceneManager.LoadScene("TitleScreenVersion2");
+			EngineHost.Frame();
+		}
+
+		public static string Scene
+		{
+			get { return SceneManager.GetActiveScene().name; }
+		}
+
+		public static bool RunUntilScene(string name, int maxFrames = 3000)
+		{
+			return EngineHost.RunUntil(() => Scene == name, maxFrames);
+		}
+
+		// The logged-in account's record on the game server.
+		public static JsonObject Account
+		{
+			get
+			{
+				foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+					if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+						return (JsonObject)a;
+				return null;
+			}
+		}
+
+		public static JsonObject Character(int slot)
+		{
+			return (JsonObject)Account["chars"][slot];
+		}
+
+		// Title, a new guest account, and its characters loaded into the character select (as AccountLogin.CheckLogin
+		// goes on after the server's login); edit changes the account's stored characters first.
+		public static void CharacterSelect(Action edit = null)
+		{
+			// A new install: no character played last (Skip.SaveLastCharGen), so the male shows first.
+			File.Delete(Path.Combine(Application.persistentDataPath, "GameAgre.skip"));
+			GameInformation.CharacterPlayer = 0;
+			GameInformation.SwordsmanCount = 0;
+			Title();
+			GameHarness.Login();
+			if (edit != null)
+				edit();
+			GameHarness.Run(AccountLogin.Instance.CharacterData());
+			EngineHost.RunFrames(5);
+		}
+
+		// The tutorial as done (the game keeps it in GameInformation once the tutorial steps end).
+		public static void TutorialDone(bool done)
+		{
+			GameInformation.IsLobbyFirstTutorialDone = done;
+			GameInformation.IsForestTutorialDones = done;
+			GameInformation.IsForestTutorialRewardsDone = done;
+			GameInformation.IsLobbySecondTutorialDone = done;
+			GameInformation.IsUpgradeEquipmentTutorialDone = done;
+			GameInformation.IsInventoryTutorialDone = done;
+			GameInformation.IsCompanionEquipTutorialDone = done;
+			GameInformation.IsCompanionStrengthenTutorialDone = done;
+			GameInformation.isCompanionEvolveTutorialDone = done;
+			GameInformation.IsSkillTutorialDone = done;
+			GameInformation.IsAccountTutorialDone = done;
+			GameInformation.IsTutorialDisconnect = false;
+		}
+
+		// From the character select into the lobby with the male character, who has played before (level 2).
+		public static void Lobby(Action edit = null, Action atCharacterSelect = null)
+		{
+			CharacterSelect(() =>
+			{
+				Character(0)["level"] = 2;
+				// The tutorial step the server keeps (Update_TutorialDone), read back on entering.
+				Character(0)["tutorial"] = GameInformation.IsAccountTutorialDone ? 10 : GameInformation.IsForestTutorialDones ? 2 : 0;
+				if (edit != null)
+					edit();
+			});
+			if (atCharacterSelect != null)
+				atCharacterSelect();
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
+		}
+	}
+
+	public class AccountTests
+	{
+		static string SavedTerms
+		{
+			get { return Path.Combine(Application.persistentDataPath, "GameAgre.skip"); }
+		}
+
+		// Job 1: the terms show on the first start; accepting them is saved, so the next start doesn't ask.
+		[Fact]
+		public void AcceptedTermsAreNotAskedAgain()
+		{
+			File.Delete(SavedTerms);
+			GameInformation.IsAgreementDone = false;
+			AccountFlow.Title();
+			TitleScreen_RenriRo title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
+			title.ChecNewLogIn();
+			EngineHost.RunFrames(2);
+			Agreement agreement = title.agreement.GetComponent<Agreement>();
+			Assert.True(agreement.gameObject.activeSelf);
+
+			agreement.m_Login_Toggle.isOn = true;
+			agreement.OnAcceptButtonClick();
+
+			Assert.True(GameInformation.IsAgreementDone);
+			Assert.False(agreement.gameObject.activeSelf);
+
+			// The next start of the game.
+			GameInformation.IsAgreementDone = false;
+			AccountFlow.Title();
+			title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
+			EngineHost.RunFrames(2);
+			title.ChecNewLogIn();
+			Assert.True(GameInformation.IsAgreementDone);
+			Assert.False(title.agreement.activeSelf);
+		}
+
+		[Fact]
+		public void TermsAreNotAcceptedWithoutTheToggle()
+		{
+			File.Delete(SavedTerms);
+			GameInformation.IsAgreementDone = false;
+			AccountFlow.Title();
+			TitleScreen_RenriRo title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
+			title.ChecNewLogIn();
+			EngineHost.RunFrames(2);
+			Agreement agreement = title.agreement.GetComponent<Agreement>();
+
+			agreement.m_Login_Toggle.isOn = false;
+			agreement.OnAcceptButtonClick();
+
+			Assert.False(GameInformation.IsAgreementDone);
+			Assert.True(agreement.gameObject.activeSelf);
+			Assert.True(agreement.Warning.activeSelf);
+			Assert.False(File.Exists(SavedTerms));
+		}
+
+		// Job 3: the session id rotates every 100 s, and the requests after it go out with the new one.
+		[Fact]
+		public void SessionIdRotatesAndLaterRequestsUseTheNewOne()
+		{
+			AccountFlow.Title();
+			GameHarness.Login();
+			string first = GameInformation.UserUniqueID;
+
+			Assert.True(EngineHost.RunUntil(() => GameInformation.UserUniqueID != first, 3300), "the uuid did not change");
+			Assert.Equal(AccountFlow.Account["uuid"].ToString(), GameInformation.UserUniqueID);
+
+			GameInformation.MaleName = string.Empty;
+			GameHarness.Run(AccountLogin.Instance.LoadCharactersData(), 300);
+			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
+		}
+
+		// Job 4: the character select shows both characters as the server keeps them, with the equipped weapon.
+		[Fact]
+		public void CharacterSelectShowsTheStoredCharacters()
+		{
+			AccountFlow.CharacterSelect(() =>
+			{
+				AccountFlow.Character(1)["level"] = 7;
+				AccountFlow.Character(0)["weapons"] = new JsonArray(new JsonObject
+				{
+					["InventoryID"] = 1, ["Character"] = 0, ["EquipmentType"] = "WEAPON", ["Equipment_Name"] = "Iron Sword",
+					["Attack_Min"] = 10, ["Attack_Max"] = 20, ["Status"] = "EQUIPPED",
+				});
+			});
+
+			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
+			Assert.Equal(AccountFlow.Character(1)["name"].ToString(), GameInformation.FemaleName);
+			Assert.Equal(7, GameInformation.FemalePlayerLevel);
+			Assert.Equal("Iron Sword", AccountLogin.Instance.swordsmanMaleSword);
+			Assert.Equal("Training Sword", AccountLogin.Instance.swordsmanFemaleSword);
+			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
+		}
+
+		// Job 5: choosing the female character and starting: the server plays her, and her first game starts with the intro.
+		[Fact]
+		public void StartPlayEntersTheGameWithTheChosenCharacter()
+		{
+			AccountFlow.CharacterSelect();
+			UnityEngine.Object.FindObjectOfType<Character_Arrow>().RightArrow();
+			Assert.Equal(1, GameInformation.CharacterPlayer);
+			Assert.Equal(GameInformation.FemaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
+
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
+			Assert.Equal(1, (int)AccountFlow.Account["slot"]);
+			Assert.Equal(GameInformation.FemaleName, GameInformation.FinalUsername);
+		}
+
+		// Job 5, the other way: a character who has played before goes straight to the lobby.
+		[Fact]
+		public void ACharacterAboveLevelOneSkipsTheIntro()
+		{
+			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["level"] = 3);
+
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+
+			bool intro = false;
+			Assert.True(EngineHost.RunUntil(() => { intro |= AccountFlow.Scene == "Intro"; return AccountFlow.Scene == "Lobby"; }, 3000), "the lobby did not load");
+			Assert.False(intro);
+			Assert.Equal(0, (int)AccountFlow.Account["slot"]);
+		}
+
+		// Job 7: a character not yet made shows the customizing screen; its arrows pick the hair and face (0 to 2, wrapping).
+		[Fact]
+		public void CustomizingPicksHairAndFace()
+		{
+			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["name"] = string.Empty);
+			CustomizingScreen screen = CustomizingScreen.Get;
+			Assert.True(screen.gameObject.activeSelf);
+
+			screen.m_HairRightButton.onClick.Invoke();
+			screen.m_FaceLaftButton.onClick.Invoke();
+
+			Assert.Equal(1, GameInformation.MaleHair);
+			Assert.Equal(2, GameInformation.MaleFace);
+		}
+
+		static Character_Delete DeleteButton(string typedName)
+		{
+			Character_Delete delete = UnityEngine.Object.FindObjectOfType<Character_Delete>();
+			// The panels are hidden until the button opens them.
+			Panel(delete, "confirmationPanel").SetActive(false);
+			Panel(delete, "DeleteConfirmationAgainPanel").SetActive(false);
+			Panel(delete, "IDWrongPanel").SetActive(false);
+			EngineHost.RunFrames(1);
+			delete.OnAnimationClick();
+			Text typed = (Text)typeof(Character_Delete).GetField("InputFieldName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(delete);
+			typed.text = typedName;
+			delete.onOkClick();
+			return delete;
+		}
+
+		static GameObject Panel(Character_Delete delete, string field)
+		{
+			return (GameObject)typeof(Character_Delete).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(delete);
+		}
+
+		// Job 8: deleting the shown character (its name typed, then confirmed again) empties its slot on the server.
+		[Fact]
+		public void DeletingACharacterEmptiesItsSlot()
+		{
+			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["level"] = 4);
+			Character_Delete delete = DeleteButton(GameInformation.MaleName);
+			Assert.True(Panel(delete, "DeleteConfirmationAgainPanel").activeSelf);
+
+			delete.onAgainOkClick();
+			EngineHost.RunUntil(() => GameInformation.MaleName == string.Empty, 300);
+
+			Assert.Equal(string.Empty, GameInformation.MaleName);
+			Assert.Equal(string.Empty, AccountFlow.Character(0)["name"].ToString());
+			Assert.Equal(1, (int)AccountFlow.Character(0)["level"]);
+			Assert.Equal(1, GameInformation.MalePlayerLevel);
+			Assert.False(string.IsNullOrEmpty(AccountFlow.Character(1)["name"].ToString()));
+		}
+
+		// Job 8: a name that isn't the shown character's goes to the "wrong name" panel, not to the second confirmation.
+		[Fact]
+		public void AWrongNameDeletesNothing()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.CharacterSelect();
+			string name = GameInformation.MaleName;
+			Character_Delete delete = DeleteButton(name + "x");
+
+			Assert.True(Panel(delete, "IDWrongPanel").activeSelf);
+			Assert.False(Panel(delete, "DeleteConfirmationAgainPanel").activeSelf);
+			Assert.True(GameInformation.IsLobbyFirstTutorialDone);
+			EngineHost.RunFrames(30);
+			Assert.Equal(name, GameInformation.MaleName);
+			Assert.Equal(name, AccountFlow.Character(0)["name"].ToString());
+		}
+
+		static T Screen<T>(string name) where T : ActiveScreen
+		{
+			return UIScreenManager.Instance.GetActiveScreen(name) as T;
+		}
+
+		static LobbyHUDScreen_Normal Hud
+		{
+			get { return UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>(); }
+		}
+
+		// Job 9: picking another channel in the lobby and confirming moves the player into that channel's room.
+		[Fact]
+		public void ChangingTheChannelMovesThePlayerThere()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Assert.Equal("Channel1", PhotonNetwork.room.Name);
+			Hud.OnChannelSelectClick();
+			EngineHost.RunFrames(30);
+			CharSelChannelSlot three = Array.Find(UnityEngine.Object.FindObjectsOfType<CharSelChannelSlot>(), x => x.ChannelNumber == 3);
+			// The tap's touch-down outside the chat box (ChatUI.Update) lets the lobby take it.
+			ChatUI.chatUi.isAbleToTouchObject = true;
+			three.SetCurrentChannel();
+			Screen<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("LoadingScreen", 10));
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load again");
+			EngineHost.RunUntil(() => PhotonNetwork.inRoom, 300);
+			Assert.Equal("Channel3", GameInformation.channelToConnect);
+			Assert.Equal("Channel3", PhotonNetwork.room.Name);
+		}
+
+		// Job 10: going back to the character select from the settings marks the player offline and shows the characters again.
+		[Fact]
+		public void ReturningToTheCharacterSelectSignsTheCharacterOut()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["online"] = 1);
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			Assert.Equal(0, (int)AccountFlow.Character(0)["online"]);
+			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
+		}
+
+		// Job 10, logging out: the title comes back and asks for a login again.
+		[Fact]
+		public void LoggingOutGoesBackToTheTitle()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["online"] = 1);
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+
+			Screen<SettingsScreen>("SettingsPanel").OnLogOutButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("TitleScreenVersion2", 600), "the title did not load");
+			Assert.Equal(0, (int)AccountFlow.Character(0)["online"]);
+			Assert.False(GameInformation.alreadyLogin);
+		}
+
+		static string Coupon(string typed)
+		{
+			CouponLobbyOptionScreen coupon = Screen<SettingsScreen>("SettingsPanel").m_pCouponLobbyOptionScreen;
+			coupon.m_pInputField.text = typed;
+			coupon.OnClick();
+			EngineHost.RunUntil(() => Screen<DynamicErrorScreen>("DynamicErrorPanel") != null, 300);
+			DynamicErrorScreen message = Screen<DynamicErrorScreen>("DynamicErrorPanel");
+			string text = message.MessageLabel.text;
+			UIScreenManager.Instance.ForceHide("DynamicErrorPanel");
+			return text;
+		}
+
+		// Job 11: a coupon typed in the settings is taken once; its reward goes to the mailbox.
+		[Fact]
+		public void ACouponIsRedeemedOnce()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			// A coupon the operator issued.
+			GameHarness.Server.Store["coupons"] = new JsonArray(new JsonObject
+			{
+				["number"] = "WELCOME7",
+				["mail"] = new JsonObject { ["mail_ID"] = 900, ["mail_type"] = 2, ["mail_subjectTitle"] = "Coupon", ["mail_reward1_Type"] = 1,
+					["mail_reward1_Item"] = "Gold", ["mail_reward1_Count"] = 500, ["mail_isRead"] = 0, ["mail_expiration"] = "2099-01-01 00:00:00" },
+			});
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+
+			Assert.Equal("메일함을 확인해주세요", Coupon("welcome7"));
+			Assert.Equal(900, (int)AccountFlow.Character(0)["mail"][0]["mail_ID"]);
+
+			Assert.Equal("이미 사용한 쿠폰입니다.\n 쿠폰번호를 확인해주세요", Coupon("welcome7"));
+			Assert.Equal("잘못된 쿠폰 번호입니다.\n쿠폰 번호를 확인해주세요", Coupon("nosuch1"));
+			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
+		}
+
+		// Job 12: the equipment panel's details show the character's stats as the server keeps them. Nothing in the game loads
+		// the character's own stats on entering (reported), so the character select's own loader reads them first.
+		[Fact]
+		public void DetailsShowTheCharacterStats()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["str"] = 12,
+				() => GameHarness.Run(AccountLogin.Instance.Load_Info_and_Stats(0)));
+			Hud.OnInventoryClick();
+			EngineHost.RunUntil(() => Screen<EquipmentScreen>("EquipmentPanel") != null, 300);
+
+			Screen<EquipmentScreen>("EquipmentPanel").OnDetailsButtonClick();
+
+			PlayerDetailsScreen details = Screen<PlayerDetailsScreen>("PlayerDetailsPanel");
+			Text str = (Text)typeof(PlayerDetailsScreen).GetField("strValue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(details);
+			Assert.Equal(12, GameInformation.BaseStrength);
+			Assert.Equal(GameInformation.Strength.ToString(), str.text);
+			Assert.Equal(2, GameInformation.PlayerLevel);
+		}
+	}
+}

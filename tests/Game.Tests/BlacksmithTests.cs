@@ -1,0 +1,671 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// C. Blacksmith and crafting (jobs 25-35), from the blacksmith NPC in the lobby against the game-server stand-in.
+	public class BlacksmithTests
+	{
+		// The logged-in character in the server's store (slot 0, the male swordsman).
+		internal static JsonObject Me()
+		{
+			foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+				if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+					return (JsonObject)a["chars"][0];
+			return null;
+		}
+
+		// A new account's male character past the tutorial, in the lobby built as the start builds it, with the
+		// asset bundles the title scene downloads.
+		internal static void EnterLobby()
+		{
+			GameHarness.Begin();
+			GameHarness.Login();
+			GameInformation.CharacterPlayer = 0;
+			GameInformation.Gender = 0;
+			GameInformation.IsLobbyFirstTutorialDone = GameInformation.IsForestTutorialDones = GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = GameInformation.IsInventoryTutorialDone = GameInformation.IsCompanionEquipTutorialDone = true;
+			GameInformation.IsCompanionStrengthenTutorialDone = GameInformation.isCompanionEvolveTutorialDone = true;
+			GameInformation.IsSkillTutorialDone = GameInformation.IsAccountTutorialDone = true;
+			// The last test's character left as the settings screen's logout leaves it: each inventory loads again.
+			InventoryDataHandler.Instance.FirstLoadArmor = InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
+			InventoryDataHandler.Instance.FirstLoadWeapon = InventoryDataHandler.Instance.FirstLoadItem = false;
+			InventoryDataHandler.Instance.FirstLoadMaterial = InventoryDataHandler.Instance.FirstLoadAccessory = false;
+			SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
+			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+			JsonObject unlock = (JsonObject)Me()["unlock"];
+			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
+			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
+			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
+			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
+			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
+			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
+			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
+
+			new GameObject("AssetManager").AddComponent<AssetManager>();
+			EngineHost.Frame();
+			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
+
+			EngineHost.RegisterScene("Lobby", () =>
+			{
+				MainCamera();
+				UIScreenManager screens = Root<UIScreenManager>("Canvas");
+				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
+				Root<LobbyGenerator>();
+				Root<LobbyManager>();
+				Root<PhotonNetworkingManager>();
+				Root<PlayerSpawner_Photon>();
+				Root<PartyListener>("PartyInviteNotification");
+				Root<TopNotificationManager>();
+				Root<ChatUI>();
+				Root<AchievementNotification>();
+			});
+			RegisterPrefabs();
+			// The production skills (the ProductionSkillData table they come from is not in the source): the blacksmith's
+			// discount skill, 104, and the potion skills, 102 and 103, at level 0.
+			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
+			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
+			SkillsDataHandler.Instance.ProductionSkillsSlotList[1].SkillItemData.skillID = 102;
+			SkillsDataHandler.Instance.ProductionSkillsSlotList[2].SkillItemData.skillID = 103;
+			SceneManager.LoadScene("Lobby");
+			EngineHost.RunFrames(10);
+		}
+
+		// What the blacksmith prefabs hold that their scripts' fields don't say: the star rows of the slots, the
+		// upgrade panel's five material slots and its overlay, hidden until an upgrade runs.
+		static void RegisterPrefabs()
+		{
+			EngineHost.RegisterPrefab("BlacksmithUpgradeEquipmentPanel", p =>
+			{
+				BlacksmithUpgradeEquipmentScreen screen = p.GetComponent<BlacksmithUpgradeEquipmentScreen>();
+				Get<Image>(screen, "overlay2").gameObject.SetActive(false);
+				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
+				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
+				List<MaterialSlot> materials = new List<MaterialSlot>();
+				for (int i = 0; i < 5; i++)
+				{
+					MaterialSlot slot = Child<MaterialSlot>(p, "MaterialSlot" + i);
+					Stars(slot, "itemGradeSpriteList");
+					materials.Add(slot);
+				}
+				Set(screen, "materialSlotList", materials);
+			});
+			// The inventory's page of sixteen slots.
+			EngineHost.RegisterPrefab("InventorySystemPanel", p =>
+			{
+				List<InventorySlot> slots = new List<InventorySlot>();
+				for (int i = 0; i < 16; i++)
+				{
+					InventorySlot slot = Child<InventorySlot>(p, "Slot" + (i + 1));
+					Stars(slot, "itemGradeSpriteList");
+					Stars(slot, "itemJewelSpriteList");
+					slots.Add(slot);
+				}
+				p.GetComponent<InventorySystemScreen>().InventorySlotList = slots;
+			});
+			// The item detail window's six gem sockets, its stars and arrows.
+			EngineHost.RegisterPrefab("ItemDetailWindowPanel", p =>
+			{
+				GemStoneSlot[] sockets = new GemStoneSlot[6];
+				for (int i = 0; i < 6; i++)
+					sockets[i] = Child<GemStoneSlot>(p, "GemStoneSlot" + i);
+				ItemDetailWindowScreen screen = p.GetComponent<ItemDetailWindowScreen>();
+				Set(screen, "gemStoneSlots", sockets);
+				Stars(screen, "gradeList");
+				Stars(screen, "armorArrowList");
+				Stars(screen, "weaponArrowList");
+			});
+			// The accessory upgrade panel holds AccessoryUpgrade and its slot view, with ten material slots.
+			EngineHost.RegisterPrefab("BlacksmithAccessoryUpgrade", p =>
+			{
+				AccessoryUpgrade upgrade = p.AddComponent<AccessoryUpgrade>();
+				Fill(upgrade, "DifficultyButtons", 2);
+				Fill(upgrade, "m_MaterialItemImage", 10);
+				Fill(upgrade, "m_MaterialbackgroundImage", 10);
+				Fill(p.AddComponent<AccessorySlotView>(), "ItemSlots", 10);
+			});
+			EngineHost.RegisterPrefab("BlacksmithAccessoryEvolution", p => p.AddComponent<AccessoryEvolution>());
+			// The option panel holds AccessoryGivingOptions, with its three option lines.
+			EngineHost.RegisterPrefab("BlacksmithAccessoryGivingOptions", p => Fill(p.AddComponent<AccessoryGivingOptions>(), "OptionContents", 3));
+			// The material processing panel holds MaterialProcessing, with its three ore buttons.
+			EngineHost.RegisterPrefab("BlacksmithMateriaProcessing", p => Fill(p.AddComponent<MaterialProcessing>(), "ButtonImage", 3));
+			// The potion panel's four material counts, and its result windows, hidden until a brew ends.
+			EngineHost.RegisterPrefab("PotionManufacturePanel", p =>
+			{
+				PotionManufactureScreen screen = p.GetComponent<PotionManufactureScreen>();
+				Fill(screen, "manufacturing_mat_images", 4);
+				Fill(screen, "manufacturing_matNum_texts", 4);
+				screen.Result_success.SetActive(false);
+				screen.Result_fail.SetActive(false);
+			});
+			// The crafting panel's fighter stone slot, its seven counts (fragments, then the six stones) and its effect, under a
+			// container that starts with the glow.
+			EngineHost.RegisterPrefab("CraftingPanel", p =>
+			{
+				CraftingScreen screen = p.GetComponent<CraftingScreen>();
+				GameObject effect = new GameObject("Effect");
+				effect.transform.SetParent(p.transform, false);
+				Child<Spine.Unity.SkeletonAnimation>(effect, "Glow");
+				Get<Spine.Unity.SkeletonAnimation>(screen, "successFailed").transform.SetParent(effect.transform, false);
+				CraftingSlot fighter = Child<CraftingSlot>(p, "FighterSlot");
+				fighter.stoneName = "Fighter Evolution Stone";
+				Set(screen, "craftingSlots", new[] { fighter });
+				Fill(screen, "craftingSlotStoneNums", 7);
+			});
+			// The gemstone list holds AddGemstoneSelectScreen.
+			EngineHost.RegisterPrefab("AddGemStonePanel", p => p.AddComponent<AddGemstoneSelectScreen>());
+			// The advance panel's shield requirement carries the shield slot and its loader.
+			EngineHost.RegisterPrefab("BlacksmithAdvancePanel", p =>
+			{
+				BlacksmithAdvanceScreen screen = p.GetComponent<BlacksmithAdvanceScreen>();
+				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
+				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
+				Stars(screen.MaterialSlotItem, "itemGradeSpriteList");
+				Stars(screen.slotAnimation, "itemGradeSpriteList");
+				Stars(screen.slotAnimation, "itemJewelSpriteList");
+				Stars(screen.InventorySlotItem, "itemGradeSpriteList");
+				Stars(screen.InventorySlotItem, "itemJewelSpriteList");
+				screen.ShieldRequirement.AddComponent<ShieldSlot>();
+				screen.ShieldRequirement.AddComponent<RequirementItemLoader>();
+			});
+			// The fusion panel holds BlacksmithFusionScreen; its requirements carry their token and shield slots and loaders.
+			EngineHost.RegisterPrefab("BlacksmithFusionSystemPanel", p =>
+			{
+				BlacksmithFusionScreen screen = p.AddComponent<BlacksmithFusionScreen>();
+				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
+				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
+				Stars(screen.MaterialSlotItem, "itemGradeSpriteList");
+				Stars(screen.InventorySlotItem, "itemGradeSpriteList");
+				Stars(screen.InventorySlotItem, "itemJewelSpriteList");
+				screen.LevelUpTokenRequirement.AddComponent<LevelUpTokenSlot>();
+				screen.LevelUpTokenRequirement.AddComponent<RequirementItemLoader>();
+				screen.RankUpTokenRequirement.AddComponent<RankUpTokenSlot>();
+				screen.RankUpTokenRequirement.AddComponent<RequirementItemLoader>();
+				screen.ShieldRequirement.AddComponent<ShieldSlot>();
+				screen.ShieldRequirement.AddComponent<RequirementItemLoader>();
+			});
+			EngineHost.RegisterPrefab("UpgradeSucessPanel", p =>
+			{
+				UpgradeSucessScreen screen = p.GetComponent<UpgradeSucessScreen>();
+				Stars(screen.upgradeSlot, "itemGradeSpriteList");
+				Stars(screen.endProductSlot, "itemGradeSpriteList");
+			});
+		}
+
+		// Six star images under a slot, in its list field of that name.
+		static void Stars(Component slot, string field)
+		{
+			List<Image> stars = new List<Image>();
+			for (int i = 0; i < 6; i++)
+				stars.Add(Child<Image>(slot.gameObject, field + i));
+			Set(slot, field, stars);
+		}
+
+		// A prefab's array of n objects under a script: blank children where the array is empty or holds none.
+		internal static void Fill(Component owner, string field, int n)
+		{
+			System.Array array = Get<System.Array>(owner, field);
+			System.Type type = array.GetType().GetElementType();
+			if (array.Length < n)
+				array = System.Array.CreateInstance(type, n);
+			for (int i = 0; i < n; i++)
+			{
+				if (array.GetValue(i) as Object != null)
+					continue;
+				GameObject child = new GameObject(field + i);
+				child.transform.SetParent(owner.transform, false);
+				array.SetValue(type == typeof(GameObject) ? (object)child : child.AddComponent(type), i);
+			}
+			Set(owner, field, array);
+		}
+
+		internal static T Child<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent.transform, false);
+			return child.AddComponent<T>();
+		}
+
+		internal static T Get<T>(object target, string field)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+					return (T)f.GetValue(target);
+			}
+			throw new System.MissingFieldException(target.GetType().Name, field);
+		}
+
+		internal static void Set(object target, string field, object value)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+				{
+					f.SetValue(target, value);
+					return;
+				}
+			}
+			throw new System.MissingFieldException(target.GetType().Name, field);
+		}
+
+		static T Root<T>(string name = null) where T : Component
+		{
+			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+		}
+
+		static void MainCamera()
+		{
+			GameObject camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.transform.SetParent(new GameObject("CameraParent").transform, false);
+		}
+
+		// The blacksmith NPC tapped: the blacksmith, inventory and back panels.
+		internal static BlacksmithScreen OpenBlacksmith()
+		{
+			new BlacksmithClickNPC_Normal().OnPointerClick();
+			EngineHost.RunFrames(10);
+			BlacksmithScreen blacksmith = UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel") as BlacksmithScreen;
+			Assert.NotNull(blacksmith);
+			return blacksmith;
+		}
+
+		static JsonObject Weapon(int id, string grade, int level)
+		{
+			return new JsonObject { ["InventoryID"] = id, ["Equipment_Name"] = "Broadsword", ["Status"] = "UNEQUIPPED", ["Star_Grade"] = grade,
+				["Required_Level"] = 1, ["Upgrade_Level"] = level, ["Max_Upgrade_Level"] = 10, ["Attack_Min"] = 10, ["Attack_Max"] = 20,
+				["Sell_Price"] = 100, ["EquipmentType"] = "WEAPON", ["Character"] = 0 };
+		}
+
+		static InventorySlot WeaponSlot(int id)
+		{
+			return InventoryDataHandler.Instance.WeaponInventorySlot.Find(s => s.WeaponItemData != null && s.WeaponItemData.itemID == id);
+		}
+
+		[Fact]
+		public void UpgradeSpendsTheMaterialsOnTheMainWeapon()
+		{
+			EnterLobby();
+			Me()["gold"] = 5000;
+			Me()["weapons"] = new JsonArray { Weapon(11, "TWOSTAR", 0), Weapon(12, "ONESTAR", 0), Weapon(13, "ONESTAR", 0) };
+			GameInformation.PlayerGold = 5000;
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnUpgradeEquipmentButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
+			Assert.NotNull(upgrade);
+			Assert.NotNull(WeaponSlot(13));
+
+			// What the upgrade panel's item picker (not in the source) does: the main weapon and two materials in the slots.
+			upgrade.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(11).WeaponItemData);
+			upgrade.UpgradeSlotItem.SlotIndex = WeaponSlot(11).SlotIndex;
+			upgrade.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			upgrade.GoldValue.text = "1000";
+			for (int i = 0; i < 2; i++)
+			{
+				upgrade.MaterialSlotList[i].WeaponItemData = ObjectCloner.Clone(WeaponSlot(12 + i).WeaponItemData);
+				upgrade.MaterialSlotList[i].SlotIndex = WeaponSlot(12 + i).SlotIndex;
+				upgrade.MaterialSlotList[i].InitializeMaterialSlotSprite();
+			}
+
+			upgrade.OnStartButtonClick();
+
+			// The weapon tab comes back from the server without the two materials.
+			Assert.True(EngineHost.RunUntil(() => WeaponSlot(12) == null, 600));
+			Assert.Null(WeaponSlot(13));
+			Assert.NotNull(WeaponSlot(11));
+			Assert.Single((JsonArray)Me()["weapons"]);
+		}
+	
+		static string ErrorMessage()
+		{
+			ActiveScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			return error == null ? null : Get<Text>(error, "messageLabel").text;
+		}
+
+		[Fact]
+		public void AdvanceWithoutARecipeIsRefusedAndTheWeaponStays()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(21, "TWOSTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnAdvanceButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			Assert.NotNull(advance);
+
+			// What the advance panel's item picker (not in the source) does: the weapon in the slot, its next grade previewed.
+			advance.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(21).WeaponItemData);
+			advance.UpgradeSlotItem.SlotIndex = WeaponSlot(21).SlotIndex;
+			advance.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			advance.InitializeBlacksmithProcess();
+			Assert.Equal(WeaponItem.ItemGrade.THREESTAR, advance.Weapon.itemGrade);
+
+			advance.OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null, 600));
+			EngineHost.RunFrames(30);
+
+			Assert.Equal("insufficient requirements", ErrorMessage());
+			Assert.Equal("TWOSTAR", (string)Me()["weapons"][0]["Star_Grade"]);
+			Assert.Equal(WeaponItem.ItemGrade.TWOSTAR, WeaponSlot(21).WeaponItemData.itemGrade);
+		}
+	
+		[Fact]
+		public void FusionSpendsTheRankUpTokenThePreviewWasMadeWith()
+		{
+			EnterLobby();
+			GameInformation.PlayerGold = 0;
+			Me()["gold"] = 700;
+			Me()["weapons"] = new JsonArray { Weapon(31, "TWOSTAR", 0) };
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 41, ["Material"] = "Bronze Rank Up Token", ["Count"] = 2,
+				["Material_TypeID"] = 25, ["Material_EquipmentID"] = 0, ["Sell_Price"] = 10 } };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnBlacksmithFusionClick();
+			EngineHost.RunFrames(30);
+			BlacksmithFusionScreen fusion = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
+			Assert.NotNull(fusion);
+
+			// What the fusion panel's item picker (not in the source) does: the weapon in the slot.
+			fusion.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(31).WeaponItemData);
+			fusion.UpgradeSlotItem.SlotIndex = WeaponSlot(31).SlotIndex;
+			fusion.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			// The token's row in the requirement list, tapped.
+			InventorySlot token = InventoryDataHandler.Instance.MaterialInventorySlot.Find(s => s.MaterialItemData != null && s.MaterialItemData.itemID == 41);
+			InventoryRequirement row = new GameObject("Row").AddComponent<InventoryRequirement>();
+			row.materialItem = token.MaterialItemData;
+			row.slotindex = token.SlotIndex;
+			row.MaterialName = token.MaterialItemData.materialName;
+			row.OnSelectButtonClick();
+			Assert.True(EngineHost.RunUntil(() => fusion.InventorySlotItem.WeaponItemData != null && fusion.InventorySlotItem.WeaponItemData.itemName == "Broadsword", 300));
+			Assert.Equal(WeaponItem.ItemGrade.TWOSTAR, fusion.InventorySlotItem.WeaponItemData.itemGrade);
+
+			fusion.OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") == null, 600));
+
+			Assert.Equal(700, GameInformation.PlayerGold);
+			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
+		}
+	
+		// The inventory opened from the lobby HUD and a slot of its weapon tab tapped: the item detail window.
+		static ItemDetailWindowScreen TapWeapon(int id)
+		{
+			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+			hud.OnInventoryClick();
+			EngineHost.RunFrames(30);
+			InventorySystemScreen inventory = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			inventory.OnWeaponTabButtonClick();
+			EngineHost.RunFrames(30);
+			InventorySlot slot = inventory.InventorySlotList.Find(s => s.WeaponItemData != null && s.WeaponItemData.itemID == id);
+			GameManager.g_fClickCoolTime = 0;
+			slot.OnPointerUp(null);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") != null, 300));
+			EngineHost.RunFrames(10);
+			return UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen;
+		}
+
+		[Fact]
+		public void GemGoesIntoTheWeaponsOpenSocket()
+		{
+			EnterLobby();
+			JsonObject sword = Weapon(51, "THREESTAR", 0);
+			sword["Max_Gemstone_Slot"] = 2;
+			sword["Current_Gemstone_Slot"] = 1;
+			Me()["weapons"] = new JsonArray { sword };
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 61, ["Material"] = "Ruby", ["Count"] = 2, ["Bonus_ID"] = 1,
+				["Bonus_Rate"] = 5, ["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 } };
+			// The gem tables the game held (nothing in the source loads them): the fragments a first gem takes.
+			InventoryDataHandler.Instance.CreateAndInsertGemstoneFragRequired = new[] { "1" };
+			ItemDetailWindowScreen detail = TapWeapon(51);
+
+			// The open socket tapped, then the ruby's row of the gemstone list (the gem tables are not in the source).
+			detail.OnAddGemstoneButtonClick(Get<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			AddGemstoneSelectScreen add = UIScreenManager.Instance.GetActiveScreen("AddGemStonePanel") as AddGemstoneSelectScreen;
+			AddGemStoneSlot ruby = new GameObject("Ruby").AddComponent<AddGemStoneSlot>();
+			ruby.GemStoneIndex = 0;
+			ruby.ItemID = 61;
+			ruby.GemstoneFragmentID = 7;
+			add.OnSelectGemstoneButtonClick(ruby);
+			DynamicYesNoConfirmationScreen yes = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
+			yes.OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("AddGemStonePanel") == null, 600));
+
+			Assert.Equal("Ruby", WeaponSlot(51).WeaponItemData.gemstoneName_One);
+			Assert.Single((JsonArray)Me()["weaponGems"]);
+			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
+		}
+	
+		static JsonObject Accessory(int id, int rank)
+		{
+			return new JsonObject { ["InventoryAccessoryID"] = id, ["Equipment_ID"] = 1, ["AccessoryName"] = "Copper Ring", ["Status"] = "UNEQUIPPED",
+				["Accessory_Type"] = 1, ["Rank"] = rank, ["UpgradeLevel"] = 0, ["Current_EXP"] = 0, ["Default_Type"] = 1, ["Default_Amount"] = 5,
+				["Required_Accessory_Level"] = 1, ["Accessory_SellPrice"] = 10 };
+		}
+
+		static AccessoryItem AccessorySlot(int id)
+		{
+			return InventoryDataHandler.Instance.AccessoryItemsSlot.Find(a => a != null && a.InventoryID == id);
+		}
+
+		[Fact]
+		public void AccessoryUpgradeUsesUpTheMaterialAccessory()
+		{
+			EnterLobby();
+			Me()["accessories"] = new JsonArray { Accessory(71, 0), Accessory(72, 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().OnAccesoryUpgared();
+			EngineHost.RunFrames(30);
+			AccessoryUpgrade upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryUpgrade") as AccessoryUpgrade;
+			Assert.NotNull(upgrade);
+			Assert.NotNull(AccessorySlot(72));
+
+			// The first accessory handed to the panel from the inventory, the other one put in by auto-registration.
+			upgrade.StartCoroutine(upgrade.DeleySetting(AccessorySlot(71), AccessorySlot(71).SlotIndex));
+			EngineHost.RunFrames(5);
+			upgrade.OnEnrollmentButtonClick();
+			EngineHost.RunFrames(5);
+			upgrade.OnUpgradeButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => AccessorySlot(72) == null, 600));
+			Assert.NotNull(AccessorySlot(71));
+			Assert.Single((JsonArray)Me()["accessories"]);
+		}
+	
+		[Fact]
+		public void EvolutionRaisesTheAccessoryOneGrade()
+		{
+			EnterLobby();
+			JsonObject ring = Accessory(81, 0);
+			ring["UpgradeLevel"] = 5;
+			Me()["accessories"] = new JsonArray { ring };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.OnEvolutionButtonClick();
+			(UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen).OnAccessoryTabButtonClick();
+			EngineHost.RunFrames(30);
+			AccessoryEvolution evolution = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryEvolution") as AccessoryEvolution;
+			Assert.NotNull(evolution);
+			Assert.NotNull(AccessorySlot(81));
+
+			// The ring handed to the panel from the inventory, evolved and confirmed.
+			evolution.StartCoroutine(evolution.DeleySetting(AccessorySlot(81)));
+			EngineHost.RunFrames(5);
+			evolution.OnEvolutionButtonClick();
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => AccessorySlot(81) != null && AccessorySlot(81).Grade == AccessoryItem.AccessoryGrade.Rare, 600));
+			Assert.Equal(1, (int)Me()["accessories"][0]["Rank"]);
+			Assert.Equal(0, AccessorySlot(81).ItemUpgradeLevel);
+		}
+	
+		[Fact]
+		public void GivingOptionsUsesAScrollAndCountsTheTry()
+		{
+			EnterLobby();
+			Me()["accessories"] = new JsonArray { Accessory(91, 2) };
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 92, ["Material"] = "Option Scroll", ["Count"] = 3,
+				["Material_TypeID"] = 30, ["Material_EquipmentID"] = 564, ["Sell_Price"] = 10 } };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().OnGivingOptions();
+			EngineHost.RunFrames(30);
+			AccessoryGivingOptions options = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryGivingOptions") as AccessoryGivingOptions;
+			Assert.NotNull(options);
+			Assert.NotNull(AccessorySlot(91));
+
+			// The unique ring handed to the panel from the inventory, then the reroll button.
+			options.StartCoroutine(options.DeleySetting(AccessorySlot(91)));
+			EngineHost.RunFrames(5);
+			options.OnReclamation();
+
+			Assert.True(EngineHost.RunUntil(() => (int?)Me()["materials"][0]["Count"] == 2 && !Get<bool>(options, "Optioning"), 600));
+			Assert.Equal(1, (int)Me()["accessories"][0]["Option_Count"]);
+			Assert.Equal(1, AccessorySlot(91).UpgradeTryCount);
+		}
+	
+		[Fact]
+		public void MaterialProcessingOfEnoughOreEndsInTheSuccessNotice()
+		{
+			EnterLobby();
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 95, ["Material"] = "Iron Ore", ["Count"] = 150,
+				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 357, ["Sell_Price"] = 1 } };
+			ProductionCountPopup.iCount = 1;
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().OnMaterialProduction();
+			EngineHost.RunFrames(30);
+			MaterialProcessing processing = UIScreenManager.Instance.GetActiveScreen("BlacksmithMateriaProcessing") as MaterialProcessing;
+			Assert.NotNull(processing);
+
+			// Iron ore (the first button), made once and confirmed.
+			processing.OnProductiondifficulty(1);
+			Assert.Equal("150 / 100", processing.ItemCountText.text);
+			processing.OnMakingButtonClick();
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => processing.NoticeScreen.activeSelf, 600));
+			Assert.Equal("Material processing succeeded.", processing.NoticeText.text);
+		}
+	
+		[Fact]
+		public void PotionBrewWithTheListedMaterialsReachesTheResult()
+		{
+			EnterLobby();
+			Me()["gold"] = 30000;
+			GameInformation.PlayerGold = 30000;
+			Me()["materials"] = new JsonArray {
+				new JsonObject { ["Inventory_ID"] = 101, ["Material"] = "Borage", ["Count"] = 20, ["Material_TypeID"] = 2, ["Material_EquipmentID"] = 401 },
+				new JsonObject { ["Inventory_ID"] = 102, ["Material"] = "Thyme", ["Count"] = 7, ["Material_TypeID"] = 2, ["Material_EquipmentID"] = 402 } };
+			Me()["items"] = new JsonArray {
+				new JsonObject { ["Item_ID"] = 103, ["Item"] = "Large HP Potion", ["Count"] = 1, ["Status"] = "UNEQUIPPED" },
+				new JsonObject { ["Item_ID"] = 104, ["Item"] = "Large MP Potion", ["Count"] = 2, ["Status"] = "UNEQUIPPED" } };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnPotionManufactureButtonClick();
+			PotionManufactureScreen potion = UIScreenManager.Instance.GetActiveScreen("PotionManufacturePanel") as PotionManufactureScreen;
+			Assert.NotNull(potion);
+			Assert.True(EngineHost.RunUntil(() => potion.Manufacturing_matNum_texts[1].text == "7/5", 300));
+			Assert.Equal("1/1", potion.Manufacturing_matNum_texts[2].text);
+
+			potion.OnClickManufacture();
+
+			// The stand-in has no potion table: the brew fails, and nothing is spent.
+			Assert.True(EngineHost.RunUntil(() => potion.Result_fail.activeSelf, 600));
+			Assert.False(potion.isManufacturing);
+			Assert.Equal(30000, GameInformation.PlayerGold);
+		}
+	
+		[Fact]
+		public void CraftingShowsTheHeldFragmentsAndRefusesAStoneBelowItsCost()
+		{
+			EnterLobby();
+			Me()["lifeFragment"] = 150;
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 111, ["Material"] = "Fighter Evolution Stone", ["Count"] = 2,
+				["Material_TypeID"] = 20, ["Material_EquipmentID"] = 500 } };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnCraftEvolutionStoneButtonClick();
+			CraftingScreen crafting = UIScreenManager.Instance.GetActiveScreen("CraftingPanel") as CraftingScreen;
+			Assert.NotNull(crafting);
+			Text[] counts = Get<Text[]>(crafting, "craftingSlotStoneNums");
+			Assert.True(EngineHost.RunUntil(() => counts[0].text == "150", 300));
+			Assert.Equal("2", counts[1].text);
+			CraftingSlot fighter = Get<CraftingSlot[]>(crafting, "craftingSlots")[0];
+			Assert.Equal("150 / 200", fighter.lifeFragment.text);
+
+			fighter.OnCraftButtonClick("a");
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			EngineHost.RunFrames(10);
+
+			Assert.Equal("You don't have enough the life fragments", ErrorMessage());
+		}
+	
+		[Fact]
+		public void RemovedGemGoesBackToTheMaterials()
+		{
+			EnterLobby();
+			JsonObject sword = Weapon(52, "THREESTAR", 0);
+			sword["Max_Gemstone_Slot"] = 2;
+			sword["Current_Gemstone_Slot"] = 1;
+			Me()["weapons"] = new JsonArray { sword };
+			JsonObject ruby = new JsonObject { ["Inventory_ID"] = 62, ["Material"] = "Ruby", ["Count"] = 1, ["Bonus_ID"] = 1, ["Bonus_Rate"] = 5,
+				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 };
+			Me()["materials"] = new JsonArray();
+			Me()["weaponGems"] = new JsonArray { new JsonObject { ["InventoryID"] = 52, ["OnEquipment_Slot"] = 1, ["Gemstone_InventoryID"] = 62,
+				["Gemstone_Name"] = "Ruby", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
+			InventoryDataHandler.Instance.CreateAndInsertGemstoneFragRequired = new[] { "1" };
+			ItemDetailWindowScreen detail = TapWeapon(52);
+			Assert.Equal("Ruby", WeaponSlot(52).WeaponItemData.gemstoneName_One);
+
+			// The ruby's socket: Remove, and Yes.
+			detail.OnRemoveGemstoneButtonClick(Get<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => ErrorMessage() == "Gemstone removed successfully", 600));
+			EngineHost.RunFrames(30);
+
+			Assert.Empty((JsonArray)Me()["weaponGems"]);
+			Assert.Equal("Ruby", (string)Me()["materials"][0]["Material"]);
+			Assert.NotNull(InventoryDataHandler.Instance.MaterialInventorySlot.Find(m => m.MaterialItemData != null && m.MaterialItemData.itemID == 62));
+			Assert.NotEqual("Ruby", WeaponSlot(52).WeaponItemData.gemstoneName_One);
+		}
+
+		[Fact]
+		public void UpgradeWithoutTheGoldAsksToBuyAndSendsNothing()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(14, "TWOSTAR", 2), Weapon(15, "ONESTAR", 0) };
+			GameInformation.PlayerGold = 2999;
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnUpgradeEquipmentButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
+			upgrade.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(14).WeaponItemData);
+			upgrade.UpgradeSlotItem.SlotIndex = WeaponSlot(14).SlotIndex;
+			upgrade.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			// The cost of +3: 3000 gold.
+			upgrade.GoldValue.text = "3000";
+			upgrade.MaterialSlotList[0].WeaponItemData = ObjectCloner.Clone(WeaponSlot(15).WeaponItemData);
+			upgrade.MaterialSlotList[0].SlotIndex = WeaponSlot(15).SlotIndex;
+			upgrade.MaterialSlotList[0].InitializeMaterialSlotSprite();
+
+			upgrade.OnStartButtonClick();
+			EngineHost.RunFrames(60);
+
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel"));
+			Assert.Equal(2, ((JsonArray)Me()["weapons"]).Count);
+			Assert.NotNull(WeaponSlot(15));
+			Assert.Equal(2999, GameInformation.PlayerGold);
+		}
+	}
+}

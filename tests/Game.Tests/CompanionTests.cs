@@ -1,0 +1,151 @@
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// D. Companions (jobs 36-39), in the lobby built as the blacksmith tests build it, against the game-server stand-in.
+	public class CompanionTests
+	{
+		static JsonObject Companion(int id, string name)
+		{
+			return new JsonObject { ["CompanionID"] = id, ["Companion"] = name, ["Grade"] = "ONESTAR", ["StatusPvM"] = "UNEQUIPPED",
+				["StatusPvP"] = "UNEQUIPPED", ["CompanionType"] = "Fighter", ["Level"] = 1, ["AttackMin"] = 5, ["AttackMax"] = 9, ["HP"] = 100,
+				["Defense"] = 3, ["CritRate"] = 1 };
+		}
+
+		// What the lobby's loading step (LoadingFirst_Lobby) loads: the companion inventory and the equipped teams.
+		static void LoadCompanions()
+		{
+			GameHarness.Run(ServerFunction.Inventory.LoadCompanionInventoryData(GameInformation.UserIDRandNumber.ToString(), GameInformation.Gender.ToString(), false, null));
+			GameHarness.Run(ServerFunction.ServerLoadCompanionEquipmentData(null, string.Empty, string.Empty, false, false));
+		}
+
+		static PetEquipmentSlot TeamSlotOf(int id)
+		{
+			return PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Find(s => s.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED
+				&& s.PetItemData != null && s.PetItemData.itemID == id);
+		}
+
+		[Fact]
+		public void SummonedCompanionJoinsTheSavedStageTeam()
+		{
+			BlacksmithTests.EnterLobby();
+			RegisterPrefabs();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
+			LoadCompanions();
+			Assert.Null(TeamSlotOf(201));
+
+			// The stage start window's companion button, then the wolf's summon button, then back.
+			WorldMapStartScreen start = UIScreenManager.Instance.Show("WorldMapStartPanel") as WorldMapStartScreen;
+			Assert.NotNull(start);
+			start.OnSlotButtonClick("Add");
+			EngineHost.RunFrames(10);
+			WorldMapInventoryScreen companions = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
+			Assert.Equal("201", companions.companion_Id[0]);
+			WorldMapInventorySlot wolf = BlacksmithTests.Get<GameObject>(companions, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			wolf.OnButtonClick();
+			Assert.True(companions.companion_isSummon[0]);
+			companions.OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") == null, 300));
+
+			Assert.Equal("EQUIPPED", (string)BlacksmithTests.Me()["companions"][0]["StatusPvM"]);
+			// The team comes back from the server with the wolf in it.
+			LoadCompanions();
+			Assert.NotNull(TeamSlotOf(201));
+		}
+
+		// The world map inventory window pages ten rows of WorldMapInventorySlot; the companion inventory shows a page of
+		// PetInventorySlot; the companion accessory detail panel has three option rows.
+		static void RegisterPrefabs()
+		{
+			// The collection's carousel of three containers (each a CompanionInfo holding its companion's place) and their labels.
+			EngineHost.RegisterPrefab("CollectionPanel", p =>
+			{
+				CollectionScreen screen = p.GetComponent<CollectionScreen>();
+				GameObject content = BlacksmithTests.Get<GameObject>(screen, "scrollContent");
+				GameObject[] places = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+					places[i] = BlacksmithTests.Child<RectTransform>(BlacksmithTests.Child<CompanionInfo>(content, "Container" + i).gameObject, "Companion").gameObject;
+				BlacksmithTests.Set(screen, "companionParent", places);
+				foreach (string field in new[] { "companionAmountLabel", "companionName", "companionTypes", "companionGrade", "companionRequirement",
+					"companionTypeRequirement", "companionStarRequirement", "companionBGRequirement", "companionAmtRequirement", "companionSelectAnim", "premiumSkillPreviewButton" })
+					BlacksmithTests.Fill(screen, field, 3);
+			});
+			EngineHost.RegisterPrefab("CompanionAccessoryItemDetailPanel", p =>
+			{
+				CompanionAccessoryItemDetailScreen screen = p.GetComponent<CompanionAccessoryItemDetailScreen>();
+				BlacksmithTests.Fill(screen, "ItemOptions", 3);
+				BlacksmithTests.Fill(screen, "ItemOptionsText", 3);
+			});
+			EngineHost.RegisterPrefab("CompanionInventoryPanel", p =>
+			{
+				System.Collections.Generic.List<PetInventorySlot> slots = new System.Collections.Generic.List<PetInventorySlot>();
+				for (int i = 0; i < 9; i++)
+					slots.Add(BlacksmithTests.Child<PetInventorySlot>(p, "PetSlot" + i));
+				p.GetComponent<CompanionInventoryScreen>().PetInventorySlotList = slots;
+			});
+			EngineHost.RegisterPrefab("WorldMapInventoryPanel", p =>
+			{
+				GameObject content = BlacksmithTests.Get<GameObject>(p.GetComponent<WorldMapInventoryScreen>(), "content");
+				for (int i = 0; i < 10; i++)
+					BlacksmithTests.Child<WorldMapInventorySlot>(content, "Slot" + i);
+			});
+		}
+	
+		[Fact]
+		public void RingTakenOffTheCompanionGoesBackToTheInventory()
+		{
+			BlacksmithTests.EnterLobby();
+			RegisterPrefabs();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
+			JsonObject ring = new JsonObject { ["InventoryAccessoryID"] = 55, ["Equipment_ID"] = 3, ["AccessoryName"] = "Silver Ring", ["Status"] = "CEQUIPPED",
+				["CompanionID"] = 201, ["InventoryAccessoryNum"] = 2, ["Accessory_Type"] = 3, ["Rank"] = 0, ["Default_Type"] = 1, ["Default_Amount"] = 5 };
+			BlacksmithTests.Me()["accessories"] = new JsonArray { ring };
+			LoadCompanions();
+
+			// The lobby's companion button, the wolf tapped, its accessories organized.
+			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+			hud.OnCompanionButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
+			PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).OnPointerUp(null);
+			CompanionDetailScreen detail = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			Assert.Equal(55, detail.PetRing1MaterialSlots.Ring1Data.InventoryID);
+			detail.OnEquipOrganizeButtonClick();
+			EngineHost.RunFrames(30);
+
+			// The ring's slot tapped (its opener is not in the source): the ring's detail, then Unequip.
+			CompanionAccessoryItemDetailScreen ringDetail = UIScreenManager.Instance.Show("CompanionAccessoryItemDetailPanel") as CompanionAccessoryItemDetailScreen;
+			ringDetail.SetData(detail.PetRing1MaterialSlots.Ring1Data, AccessoryTypeKinds.Ring1);
+			ringDetail.OnUnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionAccessoryItemDetailPanel") == null, 600));
+
+			Assert.Equal("UNCEQUIPPED", (string)BlacksmithTests.Me()["accessories"][0]["Status"]);
+			Assert.NotNull(InventoryDataHandler.Instance.AccessoryItemsSlot.Find(a => a != null && a.InventoryID == 55));
+		}
+	
+		[Fact]
+		public void CollectionMarksTheCatalogueCompanionsHeld()
+		{
+			BlacksmithTests.EnterLobby();
+			RegisterPrefabs();
+			GameHarness.Server.Store["companionCatalog"] = new JsonArray {
+				new JsonObject { ["Pet_Name"] = "Wolf", ["Pet_Grade"] = 1, ["Value"] = "1", ["Navigation"] = "1", ["Pet_type"] = "3" },
+				new JsonObject { ["Pet_Name"] = "Bear", ["Pet_Grade"] = 2, ["Value"] = "2", ["Navigation"] = "1", ["Pet_type"] = "2" } };
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
+			LoadCompanions();
+
+			// What the HUD's collection button shows once the companions are loaded.
+			CollectionScreen collection = UIScreenManager.Instance.Show("CollectionPanel") as CollectionScreen;
+			Assert.NotNull(collection);
+			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 2, 300));
+			EngineHost.RunFrames(10);
+
+			Assert.Equal("Obtained : 1", BlacksmithTests.Get<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
+			// The carousel opens on the held wolf's grade, the wolf first.
+			Assert.Equal("Wolf", BlacksmithTests.Get<Text[]>(collection, "companionName")[0].text);
+			Assert.Equal("X 1", BlacksmithTests.Get<Text[]>(collection, "companionAmountLabel")[0].text);
+		}
+	}
+}

@@ -1,0 +1,462 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// B. Inventory and progression (jobs 13-24 of the survey).
+	public class InventoryTests
+	{
+		static JsonObject Me()
+		{
+			foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+				if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+					return (JsonObject)a["chars"][GameInformation.CharacterPlayer];
+			return null;
+		}
+
+		// A new player past the tutorial, in the lobby with its HUD.
+		static void EnterLobby()
+		{
+			GameHarness.Begin();
+			// The panels an earlier test made from the downloaded bundles are not kept (a new run makes them again).
+			foreach (AssetBundle bundle in AssetBundleLoader.Instance.dictAssetBundleRef.Values)
+				bundle.Unload(false);
+			GameHarness.Login();
+			GameInformation.CharacterPlayer = 0;
+			// What the game reads from the character's stats before the lobby (its bag sizes).
+			JsonObject unlock = (JsonObject)Me()["unlock"];
+			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
+			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
+			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
+			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
+			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
+			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
+			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
+			GameInformation.PlayerLevel = (int)Me()["level"];
+			// A player past the whole tutorial.
+			GameInformation.IsLobbyFirstTutorialDone = GameInformation.IsForestTutorialDones = GameInformation.IsForestTutorialRewardsDone = true;
+			GameInformation.IsLobbySecondTutorialDone = GameInformation.IsUpgradeEquipmentTutorialDone = GameInformation.IsInventoryTutorialDone = true;
+			GameInformation.IsCompanionEquipTutorialDone = GameInformation.IsCompanionStrengthenTutorialDone = GameInformation.isCompanionEvolveTutorialDone = true;
+			GameInformation.IsSkillTutorialDone = GameInformation.IsAccountTutorialDone = true;
+			// A new character loads its inventory again (as SettingsScreen does on a character change).
+			InventoryDataHandler.Instance.FirstLoadWeapon = false;
+			InventoryDataHandler.Instance.FirstLoadArmor = false;
+			InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
+			InventoryDataHandler.Instance.FirstLoadItem = false;
+			InventoryDataHandler.Instance.FirstLoadMaterial = false;
+			InventoryDataHandler.Instance.FirstLoadAccessory = false;
+			SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
+			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+
+			// The bundles are downloaded in the title scene, before the lobby.
+			EngineHost.RegisterScene("TitleScreenVersion2", () =>
+			{
+				new GameObject("Canvas").AddComponent<UIScreenManager>();
+				new GameObject("AssetManager").AddComponent<AssetManager>();
+				new GameObject("AccountLogin").AddComponent<AccountLogin>();
+			});
+			SceneManager.LoadScene("TitleScreenVersion2");
+			EngineHost.Frame();
+			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
+			// The login loads what the character wears.
+			AccountLogin login = UnityEngine.Object.FindObjectOfType<AccountLogin>();
+			GameHarness.Run(login.Char_Equipment(0));
+
+			EngineHost.RegisterScene("Lobby", () =>
+			{
+				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
+				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
+				new GameObject("LobbyGenerator").AddComponent<LobbyGenerator>();
+				new GameObject("ChatUI").AddComponent<ChatUI>();
+				new GameObject("AchievementNotification").AddComponent<AchievementNotification>();
+				// The HUD's blessed-potion buff icons: gold, then experience.
+				BlessedPotionManager buffs = new GameObject("BlessedPotionManager").AddComponent<BlessedPotionManager>();
+				buffs.potionImageList = new Image[] { Child<Image>(buffs.gameObject, "GoldIcon"), Child<Image>(buffs.gameObject, "ExpIcon") };
+				buffs.potionTimerList = new Text[] { Child<Text>(buffs.gameObject, "GoldTime"), Child<Text>(buffs.gameObject, "ExpTime") };
+			});
+			RegisterPrefabParts();
+			// As the lobby's loading step names it.
+			GameInformation.SceneName = "Lobby";
+			SceneManager.LoadScene("Lobby");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance != null && Hud() != null, 100));
+		}
+
+		// The lists of parts the panels' prefabs hold (the stand-in's blank prefabs have them empty).
+		static void RegisterPrefabParts()
+		{
+			// The bag's page of 16 slots, each with six grade stars and four gem sockets.
+			EngineHost.RegisterPrefab("InventorySystemPanel", go =>
+			{
+				InventorySystemScreen screen = go.GetComponent<InventorySystemScreen>();
+				for (int i = 0; i < 16; i++)
+				{
+					InventorySlot slot = Child<InventorySlot>(go, "Slot" + (i + 1));
+					Parts(slot.gameObject, slot.itemGradeSpriteList, "Star", 6);
+					Parts(slot.gameObject, Field<List<Image>>(slot, "itemJewelSpriteList"), "Jewel", 4);
+					screen.InventorySlotList.Add(slot);
+				}
+			});
+			// The world map bag's scrolled list of ten rows.
+			EngineHost.RegisterPrefab("WorldMapInventoryPanel", go =>
+			{
+				WorldMapInventoryScreen bag = go.GetComponent<WorldMapInventoryScreen>();
+				ScrollRect scroll = Child<ScrollRect>(go, "Scroll View");
+				GameObject content = Child<RectTransform>(Child<RectTransform>(scroll.gameObject, "Viewport").gameObject, "Content").gameObject;
+				SetField(bag, "content", content);
+				for (int i = 0; i < 10; i++)
+					Child<WorldMapInventorySlot>(content, "Slot" + (i + 1));
+			});
+			// The detail window's grade stars, comparison arrows and six gem sockets.
+			EngineHost.RegisterPrefab("ItemDetailWindowPanel", go =>
+			{
+				ItemDetailWindowScreen detail = go.GetComponent<ItemDetailWindowScreen>();
+				Parts(go, Field<List<Image>>(detail, "gradeList"), "Grade", 6);
+				Parts(go, Field<List<Image>>(detail, "weaponArrowList"), "WeaponArrow", 6);
+				Parts(go, Field<List<Image>>(detail, "armorArrowList"), "ArmorArrow", 6);
+				GemStoneSlot[] gems = new GemStoneSlot[6];
+				for (int i = 0; i < gems.Length; i++)
+					gems[i] = Child<GemStoneSlot>(go, "GemStoneSlot" + (i + 1));
+				SetField(detail, "gemStoneSlots", gems);
+			});
+		}
+
+		static T Child<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.AddComponent<RectTransform>();
+			child.transform.SetParent(parent.transform, false);
+			return child.AddComponent<T>();
+		}
+
+		static void Parts<T>(GameObject parent, List<T> list, string name, int count) where T : Component
+		{
+			for (int i = 0; i < count; i++)
+				list.Add(Child<T>(parent, name + (i + 1)));
+		}
+
+		static void SetField(object target, string name, object value)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+				{
+					f.SetValue(target, value);
+					return;
+				}
+			}
+			throw new ArgumentException(name);
+		}
+
+		static LobbyHUDScreen Hud()
+		{
+			return UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		}
+
+		// The HUD's bag button.
+		static InventorySystemScreen OpenInventory()
+		{
+			Hud().OnInventoryClick();
+			EngineHost.Frame();
+			InventorySystemScreen screen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			Assert.NotNull(screen);
+			// Opening loads the weapons, then the armour.
+			Assert.True(EngineHost.RunUntil(() => InventoryDataHandler.Instance.FirstLoadArmor && screen.InventorySlotList[0].WeaponItemData != null, 300));
+			EngineHost.RunFrames(10);
+			return screen;
+		}
+
+		// Taps a slot of the bag and waits for its detail window.
+		static ItemDetailWindowScreen TapSlot(InventorySlot slot)
+		{
+			slot.OnPointerUp(null);
+			ItemDetailWindowScreen detail = null;
+			Assert.True(EngineHost.RunUntil(() => (detail = UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen) != null, 300));
+			EngineHost.RunFrames(5);
+			return detail;
+		}
+
+		static JsonObject Stored(string list, string idField, int id)
+		{
+			foreach (JsonNode n in (JsonArray)Me()[list])
+				if ((int)n[idField] == id)
+					return (JsonObject)n;
+			return null;
+		}
+
+		static T Field<T>(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+					return (T)f.GetValue(target);
+			}
+			throw new ArgumentException(name);
+		}
+
+		static JsonObject Weapon(int id, string name, string status)
+		{
+			return new JsonObject { ["InventoryID"] = id, ["Equipment_Name"] = name, ["Status"] = status, ["Star_Grade"] = "TWOSTAR",
+				["Required_Level"] = 1, ["Upgrade_Level"] = 3, ["Attack_Min"] = 10, ["Attack_Max"] = 20, ["Sell_Price"] = 100, ["EquipmentType"] = "WEAPON", ["Character"] = 0 };
+		}
+
+		static JsonObject Armor(int id, string name, string type, string status)
+		{
+			return new JsonObject { ["InventoryID"] = id, ["Equipment_Name"] = name, ["Status"] = status, ["Star_Grade"] = "ONESTAR",
+				["Required_Level"] = 1, ["Upgrade_Level"] = 0, ["Defense"] = 7, ["Sell_Price"] = 50, ["EquipmentType"] = type, ["Character_ID"] = 1 };
+		}
+
+		// Job 13: the bag shows the weapons and, on its armour tab, the armour the server holds.
+		[Fact]
+		public void BrowseShowsTheWeaponsAndArmourTheServerHolds()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(501, "Broadsword", "UNEQUIPPED") };
+			Me()["armors"] = new JsonArray { Armor(601, "Leather Shirt", "SHIRT", "UNEQUIPPED") };
+
+			InventorySystemScreen screen = OpenInventory();
+			Assert.Equal(InventorySlot.SlotState.FULL, screen.InventorySlotList[0].InventorySlotState);
+			Assert.Equal("Broadsword", screen.InventorySlotList[0].WeaponItemData.itemName);
+			Assert.NotEqual(InventorySlot.SlotState.FULL, screen.InventorySlotList[1].InventorySlotState);
+
+			screen.OnArmorTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ArmorItemData != null, 300));
+			Assert.Equal("Leather Shirt", screen.InventorySlotList[0].ArmorItemData.itemName);
+			Assert.Equal(ArmorItem.ItemType.SHIRT, screen.InventorySlotList[0].ArmorItemData.itemType);
+		}
+
+		// Job 14: a weapon from the bag is worn (and saved so), then taken off again.
+		[Fact]
+		public void EquipAndUnequipAWeaponSavesItsStatus()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(501, "Broadsword", "UNEQUIPPED") };
+			InventorySystemScreen screen = OpenInventory();
+
+			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
+			detail.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
+			Assert.Equal("EQUIPPED", (string)Stored("weapons", "InventoryID", 501)["Status"]);
+			Assert.Equal(EquipmentSlot.SlotStatus.EQUIPPED, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
+			Assert.Equal(501, EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemID);
+
+			detail = TapSlot(screen.InventorySlotList[0]);
+			detail.OnUnequipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
+			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 501)["Status"]);
+			Assert.Equal(EquipmentSlot.SlotStatus.EMPTY, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
+		}
+
+		// Job 14, a weapon above the player's level: the equip is refused and nothing is saved.
+		[Fact]
+		public void AWeaponAboveThePlayersLevelIsNotEquipped()
+		{
+			EnterLobby();
+			JsonObject weapon = Weapon(502, "Great Sword", "UNEQUIPPED");
+			weapon["Required_Level"] = 10;
+			Me()["weapons"] = new JsonArray { weapon };
+			InventorySystemScreen screen = OpenInventory();
+
+			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
+			detail.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300));
+			EngineHost.RunFrames(30);
+			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 502)["Status"]);
+			Assert.NotEqual(EquipmentSlot.SlotStatus.EQUIPPED, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
+		}
+
+		// Job 15: touching a weapon fetches its current stats (here upgraded since the bag was loaded) for its detail window.
+		[Fact]
+		public void TouchingAWeaponShowsTheStatsTheServerHoldsNow()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(501, "Broadsword", "UNEQUIPPED") };
+			InventorySystemScreen screen = OpenInventory();
+			JsonObject stored = Stored("weapons", "InventoryID", 501);
+			stored["Attack_Min"] = 15;
+			stored["Attack_Max"] = 25;
+			stored["Current_Exp"] = 40;
+			stored["Required_Exp"] = 100;
+
+			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
+			WeaponItem weapon = screen.CurrentSlot.WeaponItemData;
+			Assert.Equal(40, weapon.currentExp);
+			Assert.Equal(100, weapon.requiredExp);
+			Assert.Equal("15~25", Field<Text>(detail, "weaponBaseDmgValueLabel").text);
+		}
+
+		// Job 17: a box from the bag's materials is opened; one box of the stack is used up.
+		[Fact]
+		public void OpeningAnItemBoxUsesOneBoxUp()
+		{
+			EnterLobby();
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 900, ["Material"] = "Treasure Box", ["Desc"] = "", ["Count"] = 2,
+				["Sell_Price"] = 0, ["Material_TypeID"] = 30, ["Material_EquipmentID"] = 400 } };
+			InventorySystemScreen screen = OpenInventory();
+			screen.OnMaterialTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].MaterialItemData != null && screen.InventorySlotList[0].InventorySlotState == InventorySlot.SlotState.FULL, 300));
+
+			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
+			detail.OnClaimButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300));
+			Assert.Equal(1, (int)Stored("materials", "Inventory_ID", 900)["Count"]);
+			Assert.Equal(1, InventoryDataHandler.Instance.MaterialInventorySlot[0].MaterialItemData.materialCount);
+		}
+
+		static JsonObject Potion(int id, string name, int count)
+		{
+			return new JsonObject { ["Item_ID"] = id, ["Item"] = name, ["Desc"] = "", ["Count"] = count, ["Price"] = 10, ["Item_Type"] = "CONSUMABLES",
+				["Effect_Type"] = "HPREGEN", ["Effect_Rate"] = 0.3, ["Max_Cooldown"] = 5, ["Status"] = "UNEQUIPPED" };
+		}
+
+		// Job 18: on the world map the player takes a potion to the stage; the potion slot is saved.
+		[Fact]
+		public void APotionTakenToTheStageIsSaved()
+		{
+			EnterLobby();
+			Me()["items"] = new JsonArray { Potion(301, "Small HP Potion", 5) };
+			// The world map's loading step loads the items.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
+			GameInformation.SceneName = "WorldMap";
+			EngineHost.RegisterScene("WorldMap", () => new GameObject("Canvas").AddComponent<UIScreenManager>());
+			SceneManager.LoadScene("WorldMap");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance != null && UIScreenManager.Instance.name == "Canvas" && SceneManager.GetActiveScene().name == "WorldMap", 100));
+			WorldMapStartScreen start = UIScreenManager.Instance.Show("WorldMapStartPanel") as WorldMapStartScreen;
+			EngineHost.RunFrames(5);
+
+			start.OnSlotButtonClick("Equip");
+			EngineHost.RunFrames(10);
+			WorldMapInventoryScreen bag = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
+			WorldMapInventorySlot row = Field<GameObject>(bag, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			Assert.Equal("301", row.Id);
+			row.OnButtonClick();
+			bag.OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") == null, 300));
+
+			Assert.Equal(301, (int)Me()["pot1"]);
+			Assert.Equal("EQUIPPED", (string)Stored("items", "Item_ID", 301)["Status"]);
+		}
+
+		// Job 19: a blessed potion is used from the bag; one of the stack is gone.
+		[Fact]
+		public void UsingABlessedPotionUsesOneUp()
+		{
+			EnterLobby();
+			JsonObject blessed = Potion(401, "Blessed Potion(Gold)", 2);
+			blessed["Item_Type"] = "CONSUMEABLE";
+			blessed["Effect_Type"] = "SPECIAL";
+			Me()["items"] = new JsonArray { blessed };
+			InventorySystemScreen screen = OpenInventory();
+			screen.OnItemTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ItemData != null && screen.InventorySlotList[0].InventorySlotState == InventorySlot.SlotState.FULL, 300));
+
+			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
+			Assert.True(Field<Button>(detail, "useButton").gameObject.activeSelf);
+			detail.OnUseButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
+			Assert.Equal(1, (int)Stored("items", "Item_ID", 401)["Count"]);
+			Assert.Equal(1, InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemCount);
+		}
+
+		// The game's skill table, as the server would hold it.
+		static void PutSkillTable()
+		{
+			GameHarness.Server.Store["skills"] = new JsonArray
+			{
+				new JsonObject { ["Skill_ID"] = 1, ["Skill_Name"] = "Sword Impact", ["Skill_Type"] = 1, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "sword_impact_Status" },
+				new JsonObject { ["Skill_ID"] = 8, ["Skill_Name"] = "Physical Training", ["Skill_Type"] = 2, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "physical_trainingStatus" },
+			};
+		}
+
+		// A player with 4 skill points spent on Sword Impact (level 2) and some diamonds, its skills loaded as the skill button loads them.
+		static void LoadSpentSkills(int gems)
+		{
+			PutSkillTable();
+			Me()["gem"] = gems;
+			GameInformation.PlayerGem = gems;
+			Me()["sp"] = 0;
+			Me()["spSpent"] = 4;
+			Me()["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "UNEQUIPPED", ["Sword Impact_Level"] = 2, ["Sword Impact_SP"] = 2 } };
+			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(slot => { }));
+			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+		}
+
+		// Job 21: the skills are reset for diamonds; the points spent come back and the skills start over.
+		[Fact]
+		public void ResettingSkillsGivesThePointsBackForDiamonds()
+		{
+			EnterLobby();
+			LoadSpentSkills(80);
+			SkillsDiscardScreen discard = UIScreenManager.Instance.Show("SkillsDiscardPanel") as SkillsDiscardScreen;
+			discard.OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("SkillsDiscardPanel") == null, 300));
+			EngineHost.RunFrames(30);
+
+			Assert.Equal(30, (int)Me()["gem"]);
+			Assert.Equal(4, (int)Me()["sp"]);
+			Assert.Equal(30, GameInformation.PlayerGem);
+			Assert.Equal(4, SkillsDataHandler.Instance.PlayerAvailableSP);
+			Assert.Equal(0, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+		}
+
+		// Job 21, too few diamonds: the reset is refused and nothing changes.
+		[Fact]
+		public void ResettingSkillsWithTooFewDiamondsChangesNothing()
+		{
+			EnterLobby();
+			LoadSpentSkills(20);
+			SkillsDiscardScreen discard = UIScreenManager.Instance.Show("SkillsDiscardPanel") as SkillsDiscardScreen;
+			discard.OnYesButtonClick();
+			EngineHost.RunFrames(60);
+
+			Assert.Equal(20, (int)Me()["gem"]);
+			Assert.Equal(0, (int)Me()["sp"]);
+			Assert.Equal(20, GameInformation.PlayerGem);
+			Assert.Equal(0, SkillsDataHandler.Instance.PlayerAvailableSP);
+			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+		}
+
+		// The stamina timer the loading scene leaves running, with the stamina the character has.
+		static void StartStaminaTimer(int stamina, float elapsed)
+		{
+			Me()["stamina"] = stamina;
+			GameInformation.PlayerStamina = stamina;
+			GameInformation.PlayerMaxStamina = (int)Me()["maxStamina"];
+			GameInformation.MaxStaminaTimer = (int)Me()["maxStaminaTimer"];
+			GameInformation.CurrentStaminaTimer = elapsed;
+			new GameObject("StaminaTimer").AddComponent<StaminaTimer>();
+		}
+
+		// Job 24: stamina comes back while away (a point per 300 s) and while playing, and each gain is saved.
+		[Fact]
+		public void StaminaRegeneratesAndIsSaved()
+		{
+			EnterLobby();
+			// 899.9 s away: two points, and 299.9 s towards the next.
+			StartStaminaTimer(5, 899.9f);
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["stamina"] == 7, 100));
+			Assert.Equal(7, GameInformation.PlayerStamina);
+
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["stamina"] == 8, 100));
+			Assert.Equal(8, GameInformation.PlayerStamina);
+		}
+
+		// Job 24: what comes back while away stops at the maximum.
+		[Fact]
+		public void StaminaGainedWhileAwayStopsAtTheMaximum()
+		{
+			EnterLobby();
+			StartStaminaTimer(19, 3000f);
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["stamina"] != 19, 100));
+			Assert.Equal(20, (int)Me()["stamina"]);
+			Assert.Equal(20, GameInformation.PlayerStamina);
+		}
+	}
+}

@@ -1,0 +1,132 @@
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LoadingTests
+	{
+		static T Root<T>(string name = null) where T : Component
+		{
+			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+		}
+
+		static void MainCamera(string parent)
+		{
+			GameObject camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			if (parent != null)
+				camera.transform.SetParent(new GameObject(parent).transform, false);
+		}
+
+		static Transform Screens(string firstScreen)
+		{
+			UIScreenManager screens = Root<UIScreenManager>("Canvas");
+			if (firstScreen != null)
+				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, firstScreen);
+			return screens.transform;
+		}
+
+		// The title (with the character select on first entry), the loading screen and the lobby, as start/Program.cs builds them.
+		static void RegisterScenes()
+		{
+			EngineHost.RegisterScene("TitleScreenVersion2", () =>
+			{
+				MainCamera(null);
+				Transform canvas = Screens(null);
+				Root<AssetManager>();
+				Root<NetworkChecker>();
+				Root<AccountLogin>();
+				Root<TapToFadeIn>();
+				Root<Character_FadeOut>();
+				Root<Character_Generator>();
+				Root<Character_Button>();
+				Root<CustomizingScreen>().transform.SetParent(canvas, false);
+			});
+			EngineHost.RegisterScene("LoadingScreen", () =>
+			{
+				MainCamera(null);
+				Screens(null);
+				Root<timerLoadingScreen>("Timer");
+			});
+			EngineHost.RegisterScene("Lobby", () =>
+			{
+				MainCamera("CameraParent");
+				Screens("LobbyHUDPanel");
+				Root<LobbyGenerator>();
+				Root<LobbyManager>();
+				Root<PhotonNetworkingManager>();
+				Root<PlayerSpawner_Photon>();
+				Root<PartyListener>("PartyInviteNotification");
+				Root<TopNotificationManager>();
+				Root<ChatUI>();
+				Root<UGUIjoystick>();
+				Root<PortalHandler>("Portal");
+				Root<Spine.Unity.SkeletonAnimation>("Portal SkeletonData");
+			});
+			EngineHost.RegisterPrefab("ChattingCanvas", p => { p.tag = "Chatting"; p.AddComponent<ChattingManager>(); });
+		}
+
+		static JsonObject Character(int slot)
+		{
+			foreach (JsonNode account in (JsonArray)GameHarness.Server.Store["accounts"])
+				if (account["uuid"].ToString() == GameInformation.UserUniqueID)
+					return (JsonObject)account["chars"][slot];
+			return null;
+		}
+
+		// The loading screen's account load: a character who has played before (level 7, saved gold, gems, bag sizes, past the
+		// tutorial) is chosen at the character select and enters the lobby holding what the server keeps for it.
+		[Fact]
+		public void AReturningCharacterEntersTheLobbyWithItsSavedState()
+		{
+			GameHarness.Begin();
+			// A new install: no character played last, so the male shows first.
+			File.Delete(Path.Combine(Application.persistentDataPath, "GameAgre.skip"));
+			GameInformation.CharacterPlayer = 0;
+			// The title's bundles, downloaded once a run (they stay in AssetBundleLoader).
+			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
+			{
+				Root<AssetManager>();
+				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
+			}
+			RegisterScenes();
+			SceneManager.LoadScene("TitleScreenVersion2");
+			EngineHost.Frame();
+			GameHarness.Login();
+			JsonObject male = Character(0);
+			male["level"] = 7;
+			male["gold"] = 12345;
+			male["gem"] = 67;
+			male["exp"] = 890;
+			male["str"] = 21;
+			male["unlock"]["weapon"] = 36;
+			male["unlock"]["accessory"] = 28;
+			male["unlock"]["costume"] = 44;
+			// The tutorial's last reward claimed (TutorialScreen: ClaimTutorialReward(10)).
+			male["tutorial"] = 10;
+			GameHarness.Run(AccountLogin.Instance.CharacterData());
+			EngineHost.RunFrames(5);
+
+			Object.FindObjectOfType<Character_Button>().StartPlay();
+
+			Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby", 3000), "the lobby did not load: " + SceneManager.GetActiveScene().name);
+			Assert.Equal(7, GameInformation.PlayerLevel);
+			Assert.Equal(21, GameInformation.BaseStrength);
+			Assert.Equal(12345, GameInformation.PlayerGold);
+			Assert.Equal(67, GameInformation.PlayerGem);
+			Assert.Equal(890, GameInformation.Expirience);
+			Assert.Equal(36, GameInformation.Weapon_UnlockInventory_Count);
+			Assert.Equal(28, GameInformation.Accessory_UnlockInventory_Count);
+			Assert.Equal(44, GameInformation.Costum_UnlockInventory_Count);
+			Assert.True(GameInformation.IsInventoryTutorialDone);
+			Assert.True(GameInformation.IsAccountTutorialDone);
+			EngineHost.RunFrames(10);
+			Assert.NotNull(Object.FindObjectOfType<LobbyHUDScreen_Normal>());
+		}
+	}
+}

@@ -1,0 +1,511 @@
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ShopTests
+	{
+		[Fact]
+		public void MerchantSellsPotionsForGold()
+		{
+			JsonObject me = ShopWorld.EnterLobby(1000);
+			GameHarness.Server.Store["merchantPotions"] = new JsonArray(ShopWorld.Potion(7, "Small HP Potion", 100));
+			// The bag as the world map's loading left it.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
+
+			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
+			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
+			Assert.Equal(1, InitializeData.Instance.MerchantItemCount);
+
+			MerchantItemSlot slot = ShopWorld.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
+			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
+			slot.OnPriceButtonClick();
+			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
+			purchase.onAddClick();
+			purchase.onOkayClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MerchantPurchasePanel") == null, 600));
+
+			Assert.Equal(800, GameInformation.PlayerGold);
+			Assert.Equal(800, (int)me["gold"]);
+			JsonNode bought = ((JsonArray)me["items"])[0];
+			Assert.Equal(7, (int)bought["Item_ID"]);
+			Assert.Equal(2, (int)bought["Count"]);
+		}
+
+		[Fact]
+		public void MerchantQuantityStopsAtWhatTheGoldPays()
+		{
+			JsonObject me = ShopWorld.EnterLobby(150);
+			GameHarness.Server.Store["merchantPotions"] = new JsonArray(ShopWorld.Potion(7, "Small HP Potion", 100));
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
+			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
+			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
+			MerchantItemSlot slot = ShopWorld.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
+			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
+			slot.OnPriceButtonClick();
+			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
+
+			// A second potion would cost 200: the quantity stays at one.
+			purchase.onAddClick();
+			purchase.onOkayClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MerchantPurchasePanel") == null, 600));
+
+			Assert.Equal(50, GameInformation.PlayerGold);
+			Assert.Equal(1, (int)((JsonArray)me["items"])[0]["Count"]);
+		}
+
+		[Fact]
+		public void ItemMallSellsForDiamonds()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ShopWorld.SetGems(me, 300);
+			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
+			{
+				["ItemMall_ID"] = 21, ["ItemMall_TypeID"] = 7, ["Title"] = "10#Stamina Potion", ["Client_Icon"] = "StaminaPotion", ["Currency_ID"] = 2,
+				["Amount"] = 50, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
+			});
+
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnConsumablesButtonClick();
+			ItemMallSlot slot = ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
+			Assert.Equal(21, slot.SlotID);
+			slot.OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
+
+			Assert.Equal(250, (int)me["gem"]);
+			Assert.Equal(250, GameInformation.PlayerGem);
+		}
+
+		[Fact]
+		public void ItemMallShortOfDiamondsSellsNothing()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ShopWorld.SetGems(me, 30);
+			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
+			{
+				["ItemMall_ID"] = 21, ["ItemMall_TypeID"] = 7, ["Title"] = "10#Stamina Potion", ["Client_Icon"] = "StaminaPotion", ["Currency_ID"] = 2,
+				["Amount"] = 50, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
+			});
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnConsumablesButtonClick();
+			ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
+
+			// The diamonds stay, and the player is asked to buy more.
+			Assert.Equal(30, GameInformation.PlayerGem);
+			Assert.Equal(30, (int)me["gem"]);
+			DynamicYesNoConfirmationScreen prompt = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
+			Assert.True(prompt.IsOpenDiamond);
+		}
+
+		[Fact]
+		public void InventoryExpansionBuysATabOfItemsAndMaterials()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ShopWorld.SetGems(me, 300);
+			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
+			{
+				["ItemMall_ID"] = 30, ["ItemMall_TypeID"] = 7, ["Title"] = "#Inventory Expansion", ["Client_Icon"] = "Bag", ["Currency_ID"] = 2,
+				["Amount"] = 100, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
+			});
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnConsumablesButtonClick();
+			ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+
+			ShopWorld.WaitFor<InventoryExpansionScreen>("InventoryExpansionPanel").OnExpandButtonClick(4);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("InventoryExpansionPanel") == null, 600));
+
+			Assert.Equal(36, GameInformation.Consumables_UnlockInventory_Count);
+			Assert.Equal(36, GameInformation.Material_UnlockInventory_Count);
+			Assert.Equal(20, GameInformation.Weapon_UnlockInventory_Count);
+			Assert.Equal(36, InventoryDataHandler.Instance.ItemInventorySlot.Count);
+			Assert.Equal(200, GameInformation.PlayerGem);
+			Assert.Equal(200, (int)me["gem"]);
+		}
+
+		[Fact]
+		public void MarketListingIsBoughtByAnotherPlayer()
+		{
+			// The seller lists three Moon Stones for 500 gold, for three days (a 25000 gold fee).
+			JsonObject seller = ShopWorld.EnterLobby(30000);
+			ShopWorld.ListMoonStones(seller, 500);
+			Assert.Equal(5000, GameInformation.PlayerGold);
+			Assert.Empty((JsonArray)seller["materials"]);
+
+			// Another player finds it under Fragments and buys it for gold.
+			JsonObject buyer = ShopWorld.EnterLobby(1000);
+			TradeScreen market = ShopWorld.OpenMarket();
+			market.OnFragmentsButtonClick();
+			TradeSlot listing = market.tradeSlots[0];
+			Assert.Equal(500, listing.ItemPriceGold);
+			market.OnBuyButtonClick(listing);
+			ShopWorld.WaitFor<TradeConfirmPurchaseScreen>("TradeConfirmPurchasePanel").OnGoldButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeConfirmPurchasePanel") == null, 600));
+
+			Assert.Equal(500, GameInformation.PlayerGold);
+			Assert.Equal(500, (int)buyer["gold"]);
+			Assert.Equal(5500, (int)seller["gold"]);
+			Assert.Equal("Moon Stone", (string)buyer["materials"][0]["Material"]);
+			Assert.Empty((JsonArray)GameHarness.Server.Store["market"]);
+		}
+
+		[Fact]
+		public void OwnListingIsRepricedAndCannotBeBought()
+		{
+			JsonObject seller = ShopWorld.EnterLobby(30000);
+			ShopWorld.ListMoonStones(seller, 500);
+
+			ShopWorld.EnterLobby(-1, loginId: ShopWorld.LoginId);
+			TradeScreen market = ShopWorld.OpenMarket();
+			market.OnFragmentsButtonClick();
+			TradeSlot listing = market.tradeSlots[0];
+			Assert.Equal(1, listing.TradeType);
+			Assert.False(listing.BuyButton.gameObject.activeSelf);
+
+			market.OnUpdateGoldPriceClick(listing);
+			TradePriceChangeScreen reprice = ShopWorld.WaitFor<TradePriceChangeScreen>("TradePriceChangePanel");
+			ShopWorld.Field<InputField>(reprice, "newPriceInputField").text = "450";
+			reprice.OnConfirmButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradePriceChangePanel") == null, 600));
+
+			Assert.Equal(450, listing.ItemPriceGold);
+			Assert.Equal(450, (int)GameHarness.Server.Store["market"][0]["GOLD_PRICE"]);
+		}
+
+		[Fact]
+		public void InAppPackPurchaseEndsUnpaid()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0, true);
+			ShopWorld.SetGems(me, 10);
+			GameHarness.Server.Store["iapPacks"] = new JsonObject
+			{
+				["legendsofastra.pack.03"] = new JsonObject
+				{
+					["ID"] = "legendsofastra.pack.03", ["PossBuyCount"] = 1, ["CharacterBuyCount"] = 0, ["Price"] = 11000, ["SpriteName"] = "Pack03",
+					["Items"] = new JsonArray(new JsonObject { ["ItemName"] = "Diamond", ["ItemType"] = "gem", ["ItemCount"] = 500 }),
+				},
+			};
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnPackageButtonClick();
+			ItemMallSlot slot = ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
+			Assert.True(EngineHost.RunUntil(() => slot.IAP_ID == "legendsofastra.pack.03", 300));
+			slot.OnSlotButtonClick();
+			ShopNoticeScreen notice = ShopWorld.WaitFor<ShopNoticeScreen>("ShopNoticePanel");
+
+			// The store declines: nothing reaches the game's pay request.
+			notice.OnPurchaseButtonClick();
+			EngineHost.RunFrames(60);
+			JsonObject account = ShopWorld.Account();
+			Assert.Null(account["iapPayRequests"]);
+
+			// Paid by the test hook for this one tap: the receipt reaches the pay request, which the server refuses.
+			UnityEngine.Purchasing.UnityPurchasing.TestHookPayPurchases = true;
+			try
+			{
+				notice.OnPurchaseButtonClick();
+				EngineHost.RunFrames(60);
+			}
+			finally
+			{
+				UnityEngine.Purchasing.UnityPurchasing.TestHookPayPurchases = false;
+			}
+			JsonNode request = ((JsonArray)account["iapPayRequests"])[0];
+			Assert.Equal("legendsofastra.pack.03", (string)request["productID"]);
+			Assert.Contains("TestHook", (string)request["transactionID"]);
+			Assert.Equal(10, GameInformation.PlayerGem);
+			// The refusal is shown as the failure it is, not as a purchase.
+			Assert.Equal("Failure", ShopWorld.Field<UnityEngine.UI.Text>(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel"), "messageLabel").text);
+		}
+	}
+
+	static class ShopWorld
+	{
+		// The login of the account EnterLobby entered with (for entering again).
+		public static string LoginId;
+
+		// A new account (or the one of loginId again) in a lobby (its screen manager, HUD and chat), past the tutorial, with this much
+		// gold (-1: as it has).
+		public static JsonObject EnterLobby(int gold, bool google = false, string loginId = null)
+		{
+			GameHarness.Begin();
+			// Nor does a uuid change or request count that the last test's reset cut off.
+			typeof(WWWUtility).GetField("CoroutineCount", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
+			WWWUtility.m_bUUIDChange = false;
+			if (google)
+				GameHarness.Run(ServerFunction.Login.CheckLogin("google-" + System.Guid.NewGuid().ToString("N"), "Gmail", "Buyer", "buyer@example.com"));
+			else if (loginId != null)
+				GameHarness.Run(ServerFunction.Login.CheckLogin(loginId, "Guest", "Again", "Guest_Email"));
+			else
+				loginId = GameHarness.Login();
+			LoginId = loginId;
+			// A new session: the in-app packs are not loaded yet.
+			ServerFunction.IAP_Instance.g_firstLoad = false;
+			EngineHost.RegisterScene("ShopLobby", () =>
+			{
+				GameObject camera = new GameObject("Main Camera");
+				camera.tag = "MainCamera";
+				camera.AddComponent<Camera>();
+				camera.transform.SetParent(new GameObject("CameraParent").transform, false);
+				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
+				typeof(UIScreenManager).GetField("firstScreenName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
+				new GameObject("LobbyGenerator").AddComponent<LobbyGenerator>();
+				new GameObject("LobbyManager").AddComponent<LobbyManager>();
+				new GameObject("PhotonNetworkingManager").AddComponent<PhotonNetworkingManager>();
+				new GameObject("PlayerSpawner_Photon").AddComponent<PlayerSpawner_Photon>();
+				new GameObject("PartyInviteNotification").AddComponent<PartyListener>();
+				new GameObject("TopNotificationManager").AddComponent<TopNotificationManager>();
+				new GameObject("ChatUI").AddComponent<ChatUI>();
+			});
+			// The chat canvas: its manager and the chat window.
+			EngineHost.RegisterPrefab("ChattingCanvas", go =>
+			{
+				go.tag = "Chatting";
+				go.AddComponent<ChattingManager>();
+				go.transform.Find("Content").gameObject.AddComponent<ChatContent>();
+			});
+			// The friend list: its manager, and a window a list (FriendListScreen_Manager.EFriendListKinds) whose row template, four
+			// levels down, carries the list's row script with the manager it refreshes.
+			EngineHost.RegisterPrefab("FriendListPanel", go =>
+			{
+				FriendListScreen screen = go.GetComponent<FriendListScreen>();
+				Link(screen, "m_pFriendListScreenManager", go.transform.Find("Manager").gameObject.AddComponent<FriendListScreen_Manager>());
+				Link(screen.m_pFriendListScreenManager, "m_pFriendListScreen", screen);
+				System.Type[] rows = { typeof(FriendObject_Friend), typeof(FriendObject_Recommend), typeof(FriendObject_Request), typeof(FriendObject_Send),
+					typeof(FriendObject_Block), typeof(FriendObject_Search) };
+				screen.m_arrMainWindow = new GameObject[rows.Length];
+				for (int i = 0; i < rows.Length; i++)
+				{
+					screen.m_arrMainWindow[i] = go.transform.Find("Window" + i).gameObject;
+					GameObject row = screen.m_arrMainWindow[i].transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject;
+					Link(row.AddComponent(rows[i]), "m_pFriendListScreenManager", screen.m_pFriendListScreenManager);
+				}
+			});
+			// The mail window's ten rows, and the claim notice's three reward slots.
+			EngineHost.RegisterPrefab("MailPanel", go =>
+			{
+				MailScreen mail = go.GetComponent<MailScreen>();
+				mail.mailRewards = new MailReward[10];
+				for (int i = 0; i < 10; i++)
+					mail.mailRewards[i] = mail.mailTab.transform.GetChild(i).gameObject.AddComponent<MailReward>();
+			});
+			EngineHost.RegisterPrefab("MailClaimPanel", go =>
+			{
+				MailClaimSlot[] slots = new MailClaimSlot[3];
+				for (int i = 0; i < 3; i++)
+					slots[i] = go.transform.Find("RewardSlot" + i).gameObject.AddComponent<MailClaimSlot>();
+				typeof(MailClaimScreen).GetField("mailClaimSlots", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(go.GetComponent<MailClaimScreen>(), slots);
+			});
+			// The claim-all notice is the claim notice with a list of reward slots.
+			EngineHost.RegisterPrefab("MailClaimScrollPanel", go =>
+				Link(go.AddComponent<MailClaimScreen>(), "RewardsScrollContainer", go.transform.Find("RewardSlot").gameObject.AddComponent<MailClaimSlot>()));
+			// The merchant panel's two item lists hold rows of MerchantItemSlot.
+			EngineHost.RegisterPrefab("MerchantPanel", go =>
+			{
+				MerchantScreen merchant = go.GetComponent<MerchantScreen>();
+				// Each tab's dim sits on its tab button.
+				foreach (string dim in new[] { "ConsumablesBtnDim", "CompanionBtnDim", "MaterialBtnDim" })
+					Field<GameObject>(merchant, dim).transform.SetParent(go.transform.Find(dim.Replace("BtnDim", "Button")), false);
+				foreach (string list in new[] { "itemList", "ItemListWindow" })
+					for (int i = 0; i < 6; i++)
+						Field<GameObject>(merchant, list).transform.GetChild(i).gameObject.AddComponent<MerchantItemSlot>();
+			});
+			// The item mall's list holds rows of ItemMallSlot.
+			EngineHost.RegisterPrefab("ItemMallPanel", go =>
+			{
+				ItemMallSlot slot = Field<GameObject>(go.GetComponent<ItemMallScreen>(), "ScrollPanel").transform.GetChild(0).gameObject.AddComponent<ItemMallSlot>();
+				// The two price rows and the description row are groups of their own in the slot.
+				foreach (Component part in new Component[] { slot.slotPriceText1, slot.slotPriceText2, slot.slotDescriptionText })
+					Group(part);
+			});
+			// A market listing row is a TradeSlot with a star icon a grade; the listing's details have six gem sockets; price labels and
+			// the currency bar sit in groups of their own, and the duration list starts at three days.
+			EngineHost.RegisterPrefab("TradeContainer", go =>
+			{
+				TradeSlot slot = go.AddComponent<TradeSlot>();
+				slot.rankIcons = new GameObject[6];
+				for (int i = 0; i < 6; i++)
+					slot.rankIcons[i] = go.transform.Find("Star" + i).gameObject;
+			});
+			EngineHost.RegisterPrefab("TradeItemInfoPanel", go =>
+			{
+				GemStoneSlot[] sockets = new GemStoneSlot[6];
+				for (int i = 0; i < 6; i++)
+					sockets[i] = go.transform.Find("GemStoneSlot" + i).gameObject.AddComponent<GemStoneSlot>();
+				typeof(TradeItemInfoScreen).GetField("gemStoneSlots", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(go.GetComponent<TradeItemInfoScreen>(), sockets);
+			});
+			EngineHost.RegisterPrefab("TradeToPanel", go =>
+			{
+				Group(Field<Text>(go.GetComponent<TradeToScreen>(), "goldValueLabel"));
+				Field<Text>(go.GetComponent<TradeToScreen>(), "itemDuration").text = "3 days";
+			});
+			EngineHost.RegisterPrefab("TradeConfirmPurchasePanel", go =>
+			{
+				Group(Field<Text>(go.GetComponent<TradeConfirmPurchaseScreen>(), "priceGoldLabel"));
+				Group(Field<Text>(go.GetComponent<TradeConfirmPurchaseScreen>(), "priceDiamondLabel"));
+			});
+			if (!AssetsLoaded())
+			{
+				new GameObject("AssetManager").AddComponent<AssetManager>();
+				Assert.True(EngineHost.RunUntil(AssetsLoaded, 3000));
+			}
+			// The lobby's loading drops the prefabs taken from the bundles (LoadingFirst_Lobby); the bundles (kept for the run) drop the
+			// ones other tests made from their own prefab registrations.
+			ImageBundleManager.Instance.Reset();
+			foreach (AssetBundle bundle in AssetBundleLoader.Instance.dictAssetBundleRef.Values)
+				bundle.Unload(false);
+			JsonObject character = Character();
+			if (gold >= 0)
+				character["gold"] = gold;
+			GameInformation.CharacterPlayer = 0;
+			GameInformation.PlayerGold = (int)character["gold"];
+			GameInformation.FinalUsername = (string)character["name"];
+			GameInformation.PlayerLevel = (int)character["level"];
+			// The bag sizes of a new character (its stats' unlock counts).
+			GameInformation.Consumables_UnlockInventory_Count = 20;
+			GameInformation.Material_UnlockInventory_Count = 20;
+			GameInformation.SceneName = "Lobby";
+			GameInformation.isConnectedToSocket = false;
+			// The male swordsman's looks, as the character select's Character_Generator.SetAtlas leaves them.
+			GameInformation.SwordsmanCount = 0;
+			GameInformation.ShirtAtlas = Atlas("maleatlasassetbundle", "maleBasicShirt");
+			GameInformation.ShortAtlas = Atlas("maleatlasassetbundle", "maleBasicShort");
+			GameInformation.GlovestAtlas = Atlas("maleatlasassetbundle", "maleBasicGloves");
+			GameInformation.BootsAtlas = Atlas("maleatlasassetbundle", "maleBasicBoots");
+			GameInformation.SwordAtlas = Atlas("swordatlasassetbundle", "maleBasicSword");
+			GameInformation.HairAtlas = Atlas("maleatlasassetbundle", "MaleNormalHair " + GameInformation.MaleHair);
+			GameInformation.FaceAtlas = Atlas("maleatlasassetbundle", "MaleNormalFace " + GameInformation.MaleFace);
+			// Past every tutorial, as the tutorial screens leave it.
+			GameInformation.IsLobbyFirstTutorialDone = GameInformation.IsForestTutorialDones = GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = GameInformation.IsInventoryTutorialDone = GameInformation.IsCompanionEquipTutorialDone = true;
+			GameInformation.IsCompanionStrengthenTutorialDone = GameInformation.isCompanionEvolveTutorialDone = GameInformation.IsSkillTutorialDone = true;
+			GameInformation.IsAccountTutorialDone = GameInformation.IsForestTutorialRewardsDone = true;
+			SceneManager.LoadScene("ShopLobby");
+			EngineHost.RunFrames(30);
+			return character;
+		}
+
+		// Points a prefab's reference at one of its own parts, dropping the blank placeholder the reference had.
+		static void Link(Component owner, string field, Component part)
+		{
+			for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f == null)
+					continue;
+				Component old = f.GetValue(owner) as Component;
+				if (old != null && old != part && old.transform.IsChildOf(owner.transform.root))
+					old.transform.SetParent(null, false);
+				f.SetValue(owner, part);
+				return;
+			}
+			throw new System.MissingFieldException(owner.GetType().Name, field);
+		}
+
+		// Puts a prefab part in a group of its own under its parent (Transform.Find gives a prefab its missing children).
+		static void Group(Component part)
+		{
+			part.transform.SetParent(part.transform.parent.Find(part.name + "Group"), false);
+		}
+
+		public static void SetGems(JsonObject character, int gems)
+		{
+			character["gem"] = gems;
+			GameInformation.PlayerGem = gems;
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.FieldInfo f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null)
+					return (T)f.GetValue(target);
+			}
+			throw new System.MissingFieldException(target.GetType().Name, name);
+		}
+
+		static Spine.Unity.AtlasAsset Atlas(string bundle, string name)
+		{
+			int version = bundle.StartsWith("sword") ? GameInformation.swordAtlasAssetBundleVersion : GameInformation.maleAtlasAssetBundleVersion;
+			return AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://www.gameassets.example/DatabasePhp/AssetBundles/NewVer3/" + bundle, version, name);
+		}
+
+		static bool AssetsLoaded()
+		{
+			return AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading;
+		}
+
+		public static T WaitFor<T>(string panel) where T : ActiveScreen
+		{
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen(panel) != null, 600), panel + " did not open");
+			return (T)UIScreenManager.Instance.GetActiveScreen(panel);
+		}
+
+		// A good the merchant's table lists (as renew_Merchant_ItemList_Consumables sends it).
+		public static JsonObject Potion(int id, string name, int price)
+		{
+			return new JsonObject
+			{
+				["Item_User"] = "Player", ["Equipment_Name"] = name, ["Description"] = name, ["Effect_Rate"] = 30, ["Cooldown"] = 5,
+				["Price"] = price, ["Primary_key"] = id, ["Item_Type"] = "CONSUMEABLE", ["Effect_Type"] = "HPREGEN",
+			};
+		}
+
+		// The item mall, opened from the lobby HUD's shop button and the welcome screen's miscellaneous tab.
+		public static ItemMallScreen OpenItemMall()
+		{
+			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnItemMallButtonClick();
+			ShopWelcomeScreen welcome = WaitFor<ShopWelcomeScreen>("ShopWelcomePanel");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel3") == null, 600));
+			welcome.OnMiscellaneousButtonClick();
+			ItemMallScreen mall = WaitFor<ItemMallScreen>("ItemMallPanel");
+			EngineHost.RunFrames(30);
+			return mall;
+		}
+
+		// Lists three Moon Stones of the bag for a gold price, for the default three days.
+		public static void ListMoonStones(JsonObject seller, int price)
+		{
+			seller["materials"] = new JsonArray(new JsonObject
+			{
+				["Material"] = "Moon Stone", ["Desc"] = "Moon Stone", ["Count"] = 3, ["Inventory_ID"] = 55, ["Material_EquipmentID"] = 501,
+				["Material_TypeID"] = 1, ["EquipmentSlot"] = 0, ["Bonus_ID"] = 0, ["Bonus_Rate"] = 0, ["Sell_Price"] = 10,
+			});
+			GameHarness.Run(InventoryDataHandler.Instance.LoadMaterialInventoryData());
+			OpenMarket().OnRegisterButtonClick();
+			TradeToScreen tradeTo = WaitFor<TradeToScreen>("TradeToPanel");
+			// The material picked in the bag (the code that picks it is not in the source).
+			tradeTo.TradeSlot.TradeSlotState = TradeSlot.SlotState.FULL;
+			tradeTo.TradeSlot.MaterialItemData = InventoryDataHandler.Instance.MaterialInventorySlot[0].MaterialItemData;
+			tradeTo.ItemPriceGold.text = price.ToString();
+			tradeTo.OnStartTradeButtonClick();
+			WaitFor<TradeConfirmationScreen>("TradeConfirmationPanel").OnYesButtonClick();
+			WaitFor<TradeRegisterSuccessScreen>("TradeRegisterSuccessPanel");
+		}
+
+		// The market, opened by tapping the guide.
+		public static TradeScreen OpenMarket()
+		{
+			new GameObject("Guide").AddComponent<GuideClickNPC>().OnPointerClick(null);
+			return WaitFor<TradeScreen>("TradePanel");
+		}
+
+		public static JsonObject Account()
+		{
+			foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+				if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+					return (JsonObject)a;
+			return null;
+		}
+
+		public static JsonObject Character()
+		{
+			return (JsonObject)Account()["chars"][GameInformation.CharacterPlayer];
+		}
+	}
+}

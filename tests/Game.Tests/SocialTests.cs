@@ -1,0 +1,162 @@
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SocialTests
+	{
+		[Fact]
+		public void ChannelChatReachesTheChannel()
+		{
+			ShopWorld.EnterLobby(0);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat did not connect");
+
+			ChatContent chat = ChatContent.Get;
+			chat.inputField.text = "who sells moon stones?";
+			SelectChatFunc.selectedItemIndex = 0;
+			chat.OnChatClick();
+			EngineHost.RunFrames(5);
+
+			ChatMessage said = ChatUI.chatUi.Msgs.Find(m => m.Message == "who sells moon stones?");
+			Assert.NotNull(said);
+			Assert.Equal(GameInformation.FinalUsername, said.Sender);
+		}
+
+		[Fact]
+		public void FriendRequestIsAcceptedByTheOtherPlayer()
+		{
+			GameHarness.Begin();
+			string otherLogin = GameHarness.Login();
+			JsonObject other = ShopWorld.Character();
+
+			// The player finds the other among the recommended players and asks.
+			JsonObject me = ShopWorld.EnterLobby(0);
+			FriendListScreen_Manager friends = SocialWorld.OpenFriends();
+			GameObject row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friendSent"] != null, 300), "the request was not sent");
+
+			// The other player accepts it.
+			ShopWorld.EnterLobby(-1, loginId: otherLogin);
+			friends = SocialWorld.OpenFriends();
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.REQUEST, me);
+			row.GetComponent<FriendObject_Request>().OnClick(1);
+			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friends"] != null, 300), "the request was not accepted");
+
+			Assert.NotNull(SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.FRIEND, me));
+			Assert.Equal((string)other["name"], (string)me["friends"][0]["Player_Name"]);
+			Assert.Empty((JsonArray)other["friendRequests"]);
+		}
+
+		[Fact]
+		public void MailedGoldIsClaimedOnce()
+		{
+			JsonObject me = ShopWorld.EnterLobby(100);
+			me["mail"] = new JsonArray(SocialWorld.Mail(501, 0, "1", "Gold", "300"));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnMailButtonClick();
+			MailScreen mail = ShopWorld.WaitFor<MailScreen>("MailPanel");
+			EngineHost.RunFrames(10);
+			mail.OnGoldButtonClick();
+			MailReward row = mail.mailRewards[0];
+			Assert.Equal(501, row.MailID);
+			mail.OnOpenButtonClick(row);
+			ShopWorld.WaitFor<MailClaimScreen>("MailClaimPanel");
+
+			Assert.Equal(400, GameInformation.PlayerGold);
+			Assert.Equal(400, (int)me["gold"]);
+			Assert.Empty((JsonArray)me["mail"]);
+
+			// A second tap on the same row finds the mail claimed.
+			UIScreenManager.Instance.ForceHide("MailClaimPanel");
+			mail.OnOpenButtonClick(row);
+			EngineHost.RunFrames(30);
+			Assert.Equal(400, GameInformation.PlayerGold);
+			Assert.Equal(400, (int)me["gold"]);
+		}
+
+		[Fact]
+		public void ClaimAllTakesEveryRewardAndKeepsNotices()
+		{
+			JsonObject me = ShopWorld.EnterLobby(100);
+			ShopWorld.SetGems(me, 5);
+			me["mail"] = new JsonArray(
+				SocialWorld.Mail(601, 0, "1", "Gold", "300"),
+				SocialWorld.Mail(602, 0, "2", "Diamond", "20"),
+				SocialWorld.Mail(603, 1, "0", "", "0"));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnMailButtonClick();
+			MailScreen mail = ShopWorld.WaitFor<MailScreen>("MailPanel");
+			EngineHost.RunFrames(10);
+			mail.OnClaimAllButton();
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold != 100, 300), "nothing was claimed");
+			EngineHost.RunFrames(5);
+
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("MailClaimScrollPanel"));
+			Assert.Equal(400, GameInformation.PlayerGold);
+			Assert.Equal(25, GameInformation.PlayerGem);
+			Assert.Equal(603, (int)((JsonArray)me["mail"])[0]["mail_ID"]);
+			Assert.Single((JsonArray)me["mail"]);
+		}
+
+		[Fact]
+		public void LevelRankingListsThePlayer()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat server did not connect");
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnRankingButtonClick();
+			LeaderboardScreen board = ShopWorld.WaitFor<LeaderboardScreen>("LeaderboardPanel");
+			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count > 0, 300), "no ranking came");
+
+			LeaderboardScreen.RankingInfo first = board.RankingList[0];
+			Assert.Equal((string)me["name"], first.rankName);
+			Assert.Equal("1", first.rankPlace);
+			Assert.Equal(me["level"].ToString(), first.rankPoints);
+			Assert.Equal("Online", first.rankRewards);
+		}
+
+	}
+
+	static class SocialWorld
+	{
+		// A friend list row showing that character (names may repeat: a female character is named after the login plus "2").
+		static bool Is(GameObject row, JsonObject character)
+		{
+			return row.transform.Find("Name").GetComponent<Text>().text == (string)character["name"] && row.transform.Find("ID").GetComponent<Text>().text == character["id"].ToString();
+		}
+
+		// A mail as the mail list sends it: type 0 with one reward (1 gold, 2 diamonds...), type 1 a notice.
+		public static JsonObject Mail(int id, int type, string rewardType, string item, string count)
+		{
+			return new JsonObject
+			{
+				["mail_ID"] = id, ["mail_subjectTitle"] = "Event Reward", ["mail_messageDescription"] = "A gift from the team.", ["mail_type"] = type,
+				["mail_isRead"] = 0, ["mail_expiration"] = "2099-12-31 00:00:00", ["mail_reward1_Type"] = rewardType, ["mail_reward1_Item"] = item,
+				["mail_reward1_Count"] = count, ["mail_reward1_ItemGrade"] = "0", ["mail_reward1_ReqLevel"] = "0",
+			};
+		}
+
+		// The friend list, opened from the lobby HUD.
+		public static FriendListScreen_Manager OpenFriends()
+		{
+			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnFriendButtonClick();
+			FriendListScreen screen = ShopWorld.WaitFor<FriendListScreen>("FriendListPanel");
+			EngineHost.RunFrames(5);
+			return screen.m_pFriendListScreenManager;
+		}
+
+		// Taps a list's tab and gives the row of that stored character once the list is shown (null when it is not in it).
+		public static GameObject ShowList(FriendListScreen_Manager friends, FriendListScreen_Manager.EFriendListKinds list, JsonObject character)
+		{
+			friends.OnClick((int)list);
+			FriendListScreen_Node node = friends.GetFriendListScreenNode(list);
+			EngineHost.RunUntil(() => node.m_listItem.Exists(r => Is(r, character)), 300);
+			EngineHost.RunFrames(2);
+			return node.m_listItem.Find(r => Is(r, character));
+		}
+	}
+}
