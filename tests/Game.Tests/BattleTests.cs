@@ -1,0 +1,592 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The way into the PvE and PvP jobs: a logged-in character entering the lobby, and the scenes built as
+	// start/Program.cs builds them.
+	internal static class BattleWorld
+	{
+		// A new account logged in on a fresh device, with none of the game's tables a test of this area put in the store.
+		public static void Login(int rivals = 0)
+		{
+			GameHarness.Begin();
+			FreshStart();
+			Rivals.Clear();
+			foreach (string table in new[] { "stageLoot", "storyLines", "monsterSpawn", "raidBoss", "revivePrice" })
+				GameHarness.Server.Store.Remove(table);
+			// Other players' accounts (two characters each), made by the game's login before the player's own.
+			for (int i = 0; i < rivals; i++)
+			{
+				GameHarness.Login();
+				Rivals.Add((JsonObject)Account["chars"][0]);
+				Rivals.Add((JsonObject)Account["chars"][1]);
+			}
+			GameHarness.Login();
+			GameInformation.CharacterPlayer = 0;
+			LoadAssets();
+			RegisterScenes();
+		}
+
+		// The game's static state as this area's first test found it (data handlers made anew), so that what an earlier test
+		// loaded or set is not taken for this account's; the downloaded bundles stay.
+		static Dictionary<FieldInfo, object> s_Statics;
+
+		// After a test of this area: the game's static state back as this area found it, for the other areas' tests.
+		public static void Leave()
+		{
+			if (s_Statics != null)
+				FreshStart();
+		}
+
+		static void FreshStart()
+		{
+			bool first = s_Statics == null;
+			if (first)
+				s_Statics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(GameInformation).Assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters || type == typeof(AssetBundleLoader) || type == typeof(AssetManager))
+					continue;
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral || f.IsInitOnly)
+						continue;
+					// A data handler's own instance (a plain singleton) is made anew.
+					if (f.FieldType == type && !typeof(Component).IsAssignableFrom(type))
+						f.SetValue(null, null);
+					else if (first)
+						s_Statics[f] = Copy(f.GetValue(null));
+					else if (s_Statics.ContainsKey(f))
+						f.SetValue(null, Copy(s_Statics[f]));
+				}
+			}
+		}
+
+		static object Copy(object value)
+		{
+			if (value is Array)
+				return ((Array)value).Clone();
+			// A list, set or dictionary is copied through its constructor that takes another.
+			if (value != null && value.GetType().IsGenericType && value.GetType().Namespace == "System.Collections.Generic")
+				return Activator.CreateInstance(value.GetType(), value);
+			return value;
+		}
+
+		// The logged-in account's male character chosen to play (Character_Button.StartPlay: the stories told, the static data),
+		// through the loading screen into the lobby, a player past the tutorials.
+		public static void EnterLobby()
+		{
+			GameInformation.MaleName = GameInformation.FinalUsername = (string)Character["name"];
+			GameHarness.Run(StoryUtility.StoryGenerator.StoryChechk());
+			GameHarness.Run(GameDictionary.Instance.LoadAllData());
+			// The chosen character's level, stats and equipment (with its look), read by the character select's own loaders: nothing in
+			// the game reads them on entering (the account tests report it).
+			AccountLogin characters = new GameObject("AccountLogin").AddComponent<AccountLogin>();
+			GameHarness.Run(characters.Load_Info_and_Stats(0));
+			GameHarness.Run(characters.Char_Equipment(0));
+			GameInformation.ToLobby = true;
+			SceneManager.LoadScene("LoadingScreen");
+			EngineHost.Frame();
+			// The lobby tutorial's skip, and its reward claimed (TutorialRewardScreen).
+			GameHarness.Run(ServerFunction.ClearAllTutorial(r => { }));
+			GameInformation.IsAccountTutorialDone = true;
+			Assert.True(EngineHost.RunUntil(() => Scene == "Lobby", 1500), "the lobby did not load");
+			EngineHost.RunFrames(10);
+		}
+
+		// The row of the game's spawn table for a stage (counted from 1): one kind of monster, the given number of it in one wave
+		// (at 5 units from the player), with the given hit points, no defence, level 1, worth the given exp and gold.
+		public static void Spawn(int stage, string monster, int count, int hp)
+		{
+			JsonArray spawn = GameHarness.Server.Store["monsterSpawn"] as JsonArray;
+			if (spawn == null)
+				GameHarness.Server.Store["monsterSpawn"] = spawn = new JsonArray();
+			string positions = string.Join(",", System.Linq.Enumerable.Repeat("5", Math.Max(count, 1)));
+			spawn.Add(JsonNode.Parse("{\"Stage\":" + stage + ",\"Monster_Name\":[\"" + monster + "\"],\"Monster_Level\":[1],\"Monster_AttackMIN\":[1],"
+				+ "\"Monster_AttackMAX\":[2],\"Monster_HP\":[" + hp + "],\"Monster_DEF\":[0],\"Monster_CritRate\":[0],\"Monster_CritDamage\":[0],"
+				+ "\"Monster_MovementSpeed\":[1],\"Delay1\":[1],\"Delay2\":[1],\"Wave_Info\":[\"" + count + "\"],\"Etc\":[1],\"MS_TimeScale\":[1],"
+				+ "\"ASPD_TimeScale\":[1],\"Postion\":[\"" + positions + "\"],\"Event_Points\":[1],\"Bonus_Exp\":[10],\"Last_Wave\":[1],\"Attack1\":[1],"
+				+ "\"Attack2\":[1],\"Attack3\":[1],\"Attack4\":[1],\"Monster_Skill\":[1],\"Attack_Frequency1\":[1],\"Attack_Frequency2\":[0],"
+				+ "\"Attack_Frequency3\":[0],\"Attack_Frequency4\":[0],\"Skill_Frequency\":[0],\"ToTal_Monster\":" + count + "}"));
+		}
+
+		// The player's sword hits a monster: the trigger the engine calls with the sword's collider, then its exit.
+		public static void Strike(EnemyControlEvent monster)
+		{
+			Collider sword = PlayerController.playerController.NormalAttackObj.GetComponent<Collider>();
+			typeof(EnemyControlEvent).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(monster, new object[] { sword });
+			EngineHost.RunFrames(5);
+			typeof(EnemyControlEvent).GetMethod("OnTriggerExit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(monster, new object[] { sword });
+			EngineHost.RunFrames(5);
+		}
+
+		// A line of the game's story table, told by the male character's stories (area, stage number counted from 1, timing 0 before
+		// the stage).
+		public static void StoryLine(int area, int number, int timing, string text)
+		{
+			JsonArray lines = GameHarness.Server.Store["storyLines"] as JsonArray;
+			if (lines == null)
+				GameHarness.Server.Store["storyLines"] = lines = new JsonArray();
+			lines.Add(new JsonObject { ["m_StageArea"] = area, ["m_StageNumber"] = number, ["m_Timing"] = timing, ["Class"] = 0,
+				["StoryIndex"] = lines.Count, ["L_SpriteName"] = "No Image", ["R_SpriteName"] = "No Image", ["m_FoucsName"] = "Guide",
+				["m_Focus"] = 0, ["m_StoryString"] = text, ["m_BGMSound"] = "", ["m_SFXSound"] = "" });
+		}
+
+		// From the lobby through the portal to the world map (Portal_Normal.PartyCheckAndGoToWorld, a player with no party).
+		public static void ToWorldMap()
+		{
+			UnityEngine.Object.FindObjectOfType<Portal_Normal>().PartyCheckAndGoToWorld();
+			Assert.True(EngineHost.RunUntil(() => Scene == "WorldMap", 1500), "the world map did not load");
+			EngineHost.RunFrames(30);
+		}
+
+		// A row of the game's loot table for a stage (counted from 1, as DropPreview asks): one weapon, and the stamina it costs.
+		public static void StageLoot(int stage, int stamina)
+		{
+			JsonArray loot = GameHarness.Server.Store["stageLoot"] as JsonArray;
+			if (loot == null)
+				GameHarness.Server.Store["stageLoot"] = loot = new JsonArray();
+			loot.Add(new JsonObject { ["Stage"] = stage, ["Required_Sta"] = stamina, ["Required_Stardust"] = 0, ["MapDesc"] = "Forest",
+				["Equipment_Name"] = "Wooden Sword", ["StarGrade_ID"] = "1", ["Inventory_Type_ID"] = "1", ["Required_Level"] = "1" });
+		}
+
+		// Taps a stage of the world map's first area (WorldMapStage.OnStageClick) and gives the start screen that opens once its loot
+		// preview is in.
+		public static WorldMapStartScreen OpenStage(int stage)
+		{
+			WorldMapStage.Instance.OnStageClick(WorldMapStage.Instance.stagePanel.transform.GetChild(stage).gameObject);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel") != null, 300), "the stage did not open");
+			return (WorldMapStartScreen)UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel");
+		}
+
+		static void Slots<T>(List<T> list, Component owner, string name, int n) where T : UnityEngine.Object
+		{
+			for (int i = list.Count; i < n; i++)
+			{
+				GameObject slot = new GameObject(name + i);
+				slot.transform.SetParent(new GameObject(name + "Slot" + i).transform, false);
+				slot.transform.parent.SetParent(owner.transform, false);
+				// A star slot holds the six stars of the highest grade.
+				for (int j = 0; j < 6; j++)
+					new GameObject("Star" + j).transform.SetParent(slot.transform, false);
+				list.Add(typeof(T) == typeof(GameObject) ? (T)(object)slot : (T)(object)slot.AddComponent(typeof(T)));
+			}
+		}
+
+		// The characters of the other players this test's login made.
+		public static readonly List<JsonObject> Rivals = new List<JsonObject>();
+
+		// The named characters of the other accounts, in the server's order (the opponents it offers first).
+		public static List<JsonObject> OtherPlayers()
+		{
+			List<JsonObject> players = new List<JsonObject>();
+			foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+				if (a != Account)
+					foreach (JsonNode c in (JsonArray)a["chars"])
+						if (!string.IsNullOrEmpty((string)c["name"]))
+							players.Add((JsonObject)c);
+			return players;
+		}
+
+		public static JsonObject Account
+		{
+			get
+			{
+				foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+					if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+						return (JsonObject)a;
+				return null;
+			}
+		}
+
+		public static JsonObject Character
+		{
+			get { return (JsonObject)Account["chars"][GameInformation.CharacterPlayer]; }
+		}
+
+		public static string Scene
+		{
+			get { return SceneManager.GetActiveScene().name; }
+		}
+
+		// The title's asset download (AssetManager), once a run: the bundles stay in AssetBundleLoader.
+		public static void LoadAssets()
+		{
+			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0)
+				return;
+			new GameObject("AssetManager").AddComponent<AssetManager>();
+			EngineHost.Frame();
+			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 1000), "the bundles did not load");
+		}
+
+		public static void RegisterScenes()
+		{
+			Program.RegisterScenes();
+			// A stage also holds the achievement notifier its clear counts on (StageClearScreen.MissionBackground) and the camera shake.
+			foreach (string stage in new[] { "Forest", "ChaosGate" })
+				EngineHost.RegisterScene(stage, () =>
+				{
+					Program.Stage();
+					Program.Root<AchievementNotification>();
+					// The camera's shake on a blow (PlayerControlEvent.PlayerTakeDamage).
+					Program.Root<CameraShake>();
+				});
+			// The stage's player: PhotonNetworkMovement_Forest on it, and the body (its first child, with the skeleton) tagged "Player"
+			// with the controller and its events, and the normal attack's object under it (PlayerSpawner_Photon.TruePlayerSpawner,
+			// PlayerController.Awake).
+			foreach (string forest in new string[] { "PlayerMaleForest", "PlayerFemaleForest" })
+				EngineHost.RegisterPrefab(forest, p =>
+				{
+					p.AddComponent<PhotonNetworkMovement_Forest>();
+					GameObject body = Program.Body(p);
+					// The sword: the normal attack's collider, tagged "sword" (EnemyControlEvent_Stage.RunOnTriggerEnter).
+					GameObject sword = new GameObject("NormalAttack");
+					sword.tag = "sword";
+					sword.AddComponent<CapsuleCollider>().isTrigger = true;
+					sword.AddComponent<MultiPlayerInfo>().player = body;
+					sword.transform.SetParent(body.transform, false);
+					body.AddComponent<PlayerController>();
+					body.AddComponent<PlayerControlEvent>();
+				});
+			// A stage monster of the tests' spawn tables: under its follow layer object, the monster itself (skeleton, body collider,
+			// its events and stats; EnemySpawn_Forest.InstantiateMonster, EnemyInfo.Awake).
+			EngineHost.RegisterPrefab("Slime", p =>
+			{
+				GameObject monster = p.transform.GetChild(0).gameObject;
+				monster.name = "Slime";
+				monster.AddComponent<Spine.Unity.SkeletonAnimation>();
+				monster.AddComponent<CapsuleCollider>();
+				EnemyControlEvent events = monster.AddComponent<EnemyControlEvent>();
+				// No companion's skill is holding the monster yet (the prefab leaves it empty); its stats are its own.
+				events.petUseSkillIgnoreBounce = null;
+				UnityEngine.Object.DestroyImmediate(events.m_pEnemyInfo.gameObject);
+				events.m_pEnemyInfo = monster.AddComponent<EnemyInfo>();
+				// Where its hit numbers show.
+				events.spawnPointMonsterText = new GameObject("MonsterTextPoint");
+				events.spawnPointMonsterText.transform.SetParent(monster.transform, false);
+			});
+			// A hit's number over a monster (MemoryPool_DamageText.Create).
+			EngineHost.RegisterPrefab("DamageText", p => p.AddComponent<EnemyShowText>());
+			// A monster's mark on the minimap (EnemySpawn_Base.AddMinimapEnemy).
+			EngineHost.RegisterPrefab("EnemyMiniMapImage", p => p.AddComponent<Forest_MiniMap>());
+			Program.RegisterPrefabs();
+			// The stage start screen's four loot slots (its icon, grade frame, level and six stars).
+			EngineHost.RegisterPrefab("WorldMapStartPanel", p =>
+			{
+				WorldMapStartScreen start = p.GetComponent<WorldMapStartScreen>();
+				Slots(start.lootContainer, start, "Loot", 4);
+				Slots(start.lootContainerType, start, "LootType", 4);
+				Slots(start.reqLevelContainer, start, "ReqLevel", 4);
+				Slots(start.starContainer, start, "Stars", 4);
+			});
+			// The 1 vs 1 screens' two class pictures, and the board's four opponent pictures.
+			EngineHost.RegisterPrefab("AiVsAiPanel", p =>
+			{
+				SetField(p.GetComponent<AiVsAiScreen>(), "pvpLogo", new[] { new Sprite { name = "Jin" }, new Sprite { name = "Sheenbit" } });
+				Image[] avatars = new Image[4];
+				for (int i = 0; i < avatars.Length; i++)
+				{
+					avatars[i] = new GameObject("EnemyAvatar" + i).AddComponent<Image>();
+					avatars[i].transform.SetParent(p.transform, false);
+				}
+				SetField(p.GetComponent<AiVsAiScreen>(), "enemyAvatarContainer", avatars);
+			});
+			// The game over screen's revive price (the game's revive table, store.revivePrice).
+			EngineHost.RegisterPrefab("GameOverPanel", p =>
+				p.GetComponent<GameOverScreen>().ReviveAmount.text = ((int?)GameHarness.Server.Store["revivePrice"] ?? 0).ToString());
+			// The production portal's window (its class is named ...Window).
+			EngineHost.RegisterPrefab("PortalPanel", p => p.AddComponent<PortalWindow>());
+			// The mine's HUD (MinePanel carries MineHUDPanel).
+			EngineHost.RegisterPrefab("MinePanel", p => p.AddComponent<MineHUDPanel>());
+			// The boss raid's team screens (their classes are named ...View and ...List).
+			EngineHost.RegisterPrefab("BossRaidCreateTeam", p => p.AddComponent<BossRaidCreateTeamView>());
+			EngineHost.RegisterPrefab("BossRaidTeamView", p => p.AddComponent<BossTeamList>());
+			// The raid matching screen's five player slots.
+			EngineHost.RegisterPrefab("BossRaidMatchingPanel", p =>
+				p.GetComponent<BossRaidMatchingScreen>().BossRaidInfoPlayer = new List<BossRaidPlayerSlot>(Children<BossRaidPlayerSlot>(p, "Slot", 5)));
+			// The boss raid screen's two buttons (find, create), its three monster pictures and five player slots.
+			EngineHost.RegisterPrefab("BossRaidInfoPanel", p =>
+			{
+				BossRaidInfoScreen info = p.GetComponent<BossRaidInfoScreen>();
+				info.Buttons = Children<Button>(p, "Button", 2);
+				SetField(info, "BossRaidMonsterInfos", Array.ConvertAll(Children<Image>(p, "Monster", 3), i => i.gameObject));
+				SetField(info, "InfoPlayers", Children<BossRaidInfoPlayer>(p, "Player", 5));
+			});
+			EngineHost.RegisterPrefab("AiVsAiConfirmPanel", p =>
+				SetField(p.GetComponent<AiVsAiConfirmScreen>(), "pvpLogo", new[] { new Sprite { name = "Jin" }, new Sprite { name = "Sheenbit" } }));
+		}
+
+		// n children of a prefab, carrying T.
+		static T[] Children<T>(GameObject parent, string name, int n) where T : Component
+		{
+			T[] children = new T[n];
+			for (int i = 0; i < n; i++)
+			{
+				children[i] = new GameObject(name + i).AddComponent<T>();
+				children[i].transform.SetParent(parent.transform, false);
+			}
+			return children;
+		}
+
+		static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+		}
+	}
+
+	public class BattleTests : IDisposable
+	{
+		public void Dispose()
+		{
+			BattleWorld.Leave();
+		}
+
+		// Job 62: the world map's stage, its loot preview (with the stage's stamina cost), start, the stamina spent and the
+		// stage loaded through the loading screen.
+		[Fact]
+		public void StartingAStageSpendsItsStaminaAndLoadsTheForest()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			Assert.Equal(20, GameInformation.PlayerStamina);
+			BattleWorld.StageLoot(1, 5);
+
+			WorldMapStartScreen start = BattleWorld.OpenStage(0);
+			Assert.Equal(0, GameInformation.StageAvailable);
+			Assert.Equal(5, GameInformation.PlayerRequiredStamina);
+			start.OnStartButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
+			Assert.Equal(15, GameInformation.PlayerStamina);
+		}
+
+		// Job 62: short of stamina, stardust pays the rest: the stamina left and only the shortfall in stardust are spent.
+		[Fact]
+		public void StardustPaysOnlyTheStaminaShortfall()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["stamina"] = 3;
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			// The Stardust the material inventory holds.
+			GameInformation.PlayerStardust = 10;
+			BattleWorld.StageLoot(1, 5);
+
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			DynamicYesNoConfirmationScreen confirm = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
+			Assert.True(confirm.IsUseStardustWorldMapStart);
+			confirm.OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
+			Assert.Equal(0, GameInformation.PlayerStamina);
+			Assert.Equal(8, GameInformation.PlayerStardust);
+		}
+
+		// Job 66: a stage with a story before it: the story scene tells its lines (the player taps through them), the stage loads
+		// after it, and a story once told is not told again.
+		[Fact]
+		public void AStoryIsToldBeforeItsStageOnce()
+		{
+			BattleWorld.Login();
+			BattleWorld.StoryLine(1, 1, 0, "Stay close, [플레이어 이름].");
+			BattleWorld.StoryLine(1, 1, 0, "The forest is awake.");
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Story", 300), "the story did not start");
+			Assert.Equal(2, StoryUtility.StoryGenerator.storyLines.Count);
+			Assert.Equal("Stay close, " + GameInformation.FinalUsername + ".", StoryUtility.StoryGenerator.storyLines[0].m_StoryString);
+			ButtonManager buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				buttons.OnTouchButtonClick();
+				return BattleWorld.Scene == "Forest";
+			}, 1500), "the stage did not load after the story");
+
+			// Back on the world map (the stage's return button), the same stage starts without its story.
+			GeneratorParent.forestGenerator.OnClickReturnWorldMapAction();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
+			EngineHost.RunFrames(30);
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "WorldMap", 300), "the stage did not start");
+			Assert.Equal("LoadingScreen", BattleWorld.Scene);
+		}
+
+		// Job 65: a cleared stage reports its clear (the stage reached is saved), shows its drops, and goes on to the next stage's
+		// start on the world map.
+		[Fact]
+		public void AClearedStageIsSavedAndLeadsToTheNextStage()
+		{
+			BattleWorld.Login();
+			// A stage whose spawn table has no monster to beat, and a character with a weapon (the way on needs one).
+			BattleWorld.Spawn(1, "Slime", 0, 10);
+			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
+				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
+
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
+			Assert.Equal(1, GameInformation.ChangeStageAvail);
+
+			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel") != null, 300), "the next stage did not open");
+			Assert.Equal(1, GameInformation.StageAvailable);
+		}
+
+		// Job 68: the lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
+		// and a created team waits for others on the matching screen.
+		[Fact]
+		public void TheBossRaidShowsItsBossAndMatchesACreatedTeam()
+		{
+			BattleWorld.Login();
+			GameHarness.Server.Store["raidBoss"] = new JsonObject { ["Recommended_Attack"] = 320, ["Recommended_Armor"] = 150 };
+			BattleWorld.EnterLobby();
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			BossRaidInfoScreen info = (BossRaidInfoScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel");
+			Text text = (Text)typeof(BossRaidInfoScreen).GetField("BossInfoText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+			Assert.Equal("Recommended attack: 320\nRecommended armor: 150", text.text);
+
+			info.CreateARoom();
+			BossRaidCreateTeamView create = (BossRaidCreateTeamView)UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam");
+			create.OnCreateTeamButtonClick();
+
+			BossRaidMatchingScreen matching = (BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel");
+			Assert.Equal(GameInformation.TeamState.TeamMaster, GameInformation.BossteamState);
+			Assert.Equal(GameInformation.FinalUsername, matching.BossRaidInfoPlayer[0].NameText.text);
+			Assert.Equal("LV 1", matching.BossRaidInfoPlayer[0].LevelText.text);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam"));
+		}
+
+		// Job 63: a stage's monster comes out of its spawn table, falls to the player's sword (the trigger the engine would call
+		// with the sword's collider) and the stage is cleared. A player with no critical rate lands no critical hit: the monster's
+		// roll for the hit is kept where its damage is worked out.
+		[Fact]
+		public void TheStageMonsterFallsToTheSwordAndTheStageIsCleared()
+		{
+			BattleWorld.Login();
+			BattleWorld.Spawn(1, "Slime", 1, 3);
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
+			Assert.True(EngineHost.RunUntil(() => GeneratorParent.forestGenerator.entranceComplete
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Count == 1, 600), "the monster did not come out");
+			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool[0].transform.GetChild(0).GetComponent<EnemyInfo>();
+			Assert.Equal(3f, slime.tempEnemyHp);
+
+			BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
+			Assert.True(slime.tempEnemyHp < 3f, "the sword did no damage");
+			Assert.Equal(0, GeneratorParent.forestGenerator.CritX5Count);
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
+				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
+			}, 60), "the stage was not cleared");
+			Assert.Equal(0, GameInformation.MonsterNeedToKill);
+		}
+
+		// Job 64: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health.
+		[Fact]
+		public void ABeatenPlayerRevivesForGems()
+		{
+			BattleWorld.Login();
+			BattleWorld.Spawn(1, "Slime", 1, 100);
+			GameHarness.Server.Store["revivePrice"] = 10;
+			BattleWorld.Character["gem"] = 25;
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the stage did not start");
+			Assert.Equal(25, GameInformation.PlayerGem);
+
+			// A monster's blow (EnemyDamage hands the player its damage).
+			PlayerController.playerController.GetComponent<PlayerControlEvent>().PlayerTakeDamage(10000, true);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("GameOverPanel") != null, 300), "the game over screen did not show");
+			GameOverScreen over = (GameOverScreen)UIScreenManager.Instance.GetActiveScreen("GameOverPanel");
+			over.OnReviveClick();
+
+			EngineHost.RunFrames(30);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("GameOverPanel"));
+			Assert.Equal(GameInformation.MaxHp, GameInformation.CurHp);
+			Assert.Equal(15, GameInformation.PlayerGem);
+			Assert.Equal(15, (int)BattleWorld.Character["gem"]);
+		}
+
+		// Job 67: the chaos gate starts from the lobby, its monsters give points, the run ends when the player is beaten, the
+		// points are reported and kept as the character's best, and the ranking lists them.
+		[Fact]
+		public void TheChaosGateKeepsTheBestPointsOfARun()
+		{
+			BattleWorld.Login();
+			BattleWorld.Spawn(3001, "Slime", 5, 1);
+			BattleWorld.Character["chaosPoint"] = 0;
+			BattleWorld.EnterLobby();
+			// The stamina the item inventory brings, and no stage's cost previewed yet in this session.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
+			GameInformation.PlayerRequiredStamina = 0;
+
+			ChaosGateStartScreen gate = (ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel");
+			gate.OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Count > 0, 1500), "the chaos gate did not start");
+			Assert.Equal("ChaosGate", ForestGenerator.GetForestType(GameInformation.StageAvailable));
+			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool[0].transform.GetChild(0).GetComponent<EnemyInfo>();
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
+				return Singleton<ChaosGateData>.Instance.m_nCurChaosKill > 0;
+			}, 60), "the monster did not fall");
+			int points = Singleton<ChaosGateData>.Instance.m_nChaosGatePoint;
+			Assert.True(points > 0);
+
+			PlayerController.playerController.GetComponent<PlayerControlEvent>().PlayerTakeDamage(10000, true);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the run did not end");
+			EngineHost.RunFrames(10);
+			Assert.Equal(points, (int)BattleWorld.Character["chaosPoint"]);
+
+			// Back in the lobby (which reports the gate again with no points), the best stays and the ranking shows it.
+			GameInformation.ToLobby = true;
+			SceneManager.LoadScene("LoadingScreen");
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load");
+			EngineHost.RunFrames(10);
+			Assert.Equal(points, (int)BattleWorld.Character["chaosPoint"]);
+			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
+			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
+				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
+		}
+
+		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
+		// loading screen into the mine, whose HUD shows the mine's channel.
+		[Fact]
+		public void TheProductionPortalTakesTheCharacterIntoTheMine()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["level"] = 10;
+			BattleWorld.EnterLobby();
+
+			OpenPortalWindow.OpenProductionPortal(GameObject.FindWithTag("Player"));
+			((PortalWindow)UIScreenManager.Instance.GetActiveScreen("PortalPanel")).OnMiningButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Mine", 1500), "the mine did not load");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MinePanel") != null, 300), "the mine's HUD did not show");
+			Assert.Contains("MineChannel", GameInformation.channelToConnect);
+			Assert.False(ProductionManager.Jungle);
+		}
+	}
+}
