@@ -528,6 +528,12 @@ namespace Game.Tests
 			Assert.Equal(15, (int)BattleWorld.Character["gem"]);
 		}
 
+		// A slime of the wave out on the field (the gate sometimes sends a Lulu, and a fallen monster waits in the pool).
+		static bool IsSlimeOut(GameObject monster)
+		{
+			return monster.name.Contains("Slime") && monster.transform.GetChild(0).gameObject.activeInHierarchy;
+		}
+
 		// Job 67: the chaos gate starts from the lobby, its monsters give points, the run ends when the player is beaten, the
 		// points are reported and kept as the character's best, and the ranking lists them.
 		[Fact]
@@ -544,12 +550,13 @@ namespace Game.Tests
 			ChaosGateStartScreen gate = (ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel");
 			gate.OnStart();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
-				&& GeneratorParent.forestGenerator.AllEnemyPool.Count > 0, 1500), "the chaos gate did not start");
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the chaos gate did not start");
 			Assert.Equal("ChaosGate", ForestGenerator.GetForestType(GameInformation.StageAvailable));
-			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool[0].transform.GetChild(0).GetComponent<EnemyInfo>();
 			Assert.True(EngineHost.RunUntil(() =>
 			{
-				BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
+				GameObject slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
+				if (slime != null)
+					BattleWorld.Strike(slime.transform.GetChild(0).GetComponent<EnemyControlEvent>());
 				return Singleton<ChaosGateData>.Instance.m_nCurChaosKill > 0;
 			}, 60), "the monster did not fall");
 			int points = Singleton<ChaosGateData>.Instance.m_nChaosGatePoint;

@@ -1,2 +1,0 @@
-// Stand-in placeholder: the stubs project is filled library by library (see README).
-namespace Stubs { internal static class Placeholder { } }
