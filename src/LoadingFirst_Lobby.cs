@@ -17,6 +17,7 @@ public class LoadingFirst_Lobby : LoadingFirst
         GameInformation.Entry = false; // Clear Entry.
         GameInformation.EntryImpossible = false; // Clear EntryImpossible.
         GameInformation.WaitEntry = false; // Clear WaitEntry.
+        GameInformation.ToLobby = false; // Clear ToLobby, as each handler clears its own flag.
         GameInformation.CurMap = timerLoadingScreen.Stage[(int)timerLoadingScreen.EAccountStatusStage.LOBBY];
         // Set GameSceneName.
         GameInformation.SceneName = GameSceneName = "Lobby";

@@ -359,5 +359,12 @@ public class LobbyHUDScreen : ActiveScreen
 	public IEnumerator LoadCompanionEquipmentData()
 	{
 		yield return StartCoroutine(ServerFunction.ServerLoadCompanionEquipmentData(null, otherPlayerPetName, otherPlayerPetGender, otherPlayerPetClicked, otherPlayerInfoClicked));
+		// The viewed player's equipment and companion team open over the HUD (CloseRun of the mine's HUD closes these three).
+		if (otherPlayerInfoClicked)
+		{
+			UIScreenManager.Instance.Show("EquipmentPanel");
+			UIScreenManager.Instance.Show("CompanionPVEEquipPanel");
+			UIScreenManager.Instance.Show("BackPanel");
+		}
 	}
 }

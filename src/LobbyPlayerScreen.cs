@@ -565,11 +565,11 @@ public class LobbyPlayerScreen : ActiveScreen {
 		string pid = p.CustomProperties ["PartyID"].ToString ();
 
 		if (string.IsNullOrEmpty (pid)) {
-			partyTextLabel.text = Localization.Localize("in a party");
+			partyTextLabel.text = Localization.Localize("Invite to Party");
 			partyButton.interactable = true;
 
 		} else {
-			partyTextLabel.text = Localization.Localize("Invite to Party");
+			partyTextLabel.text = Localization.Localize("in a party");
 			partyButton.interactable = false;
 		}
 

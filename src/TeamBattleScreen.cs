@@ -192,7 +192,7 @@ public class TeamBattleScreen : ActiveScreen {
 			int count = 1;
 			for (int j = 0; j < enemyPetRow[index].enemyPetGradeContainerList.Count; j++)  {
 				for (int i = 0; i < enemyPetRow[index].enemyPetGradeContainerList [j].transform.childCount; i++) {
-					if (enemyPetRow [index].enemyPetGradeContainerList [j].transform.GetChild (i).gameObject.activeSelf) {
+					if (enemyPetRow [index].enemyPetGradeContainerList [j].transform.GetChild (5 - i).gameObject.activeSelf) {
 						count = i + 1;
 					} else {
 						break;

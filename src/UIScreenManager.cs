@@ -301,7 +301,7 @@ public class UIScreenManager : MonoBehaviour
 		}
 		else
 		{
-			targetScreen.transform.SetSiblingIndex(1);
+			targetScreen.transform.SetSiblingIndex(GetActiveScreen(LOADING_WINDOW_SCREEN).transform.GetSiblingIndex());
 		}
 	}
 

@@ -22,7 +22,7 @@ namespace GameServerStandIn
 	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
-	/// "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
+	/// "when": "$test" of the item, "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
 	/// $var.index is the item's place, from 1);
 	/// {"$include": name} merges a fragment of the table. Text answers put "{expression}" in the text.
 	/// </summary>
@@ -571,7 +571,7 @@ namespace GameServerStandIn
 				m_It.Push(element);
 				try
 				{
-					if ((where != null && !Matches(element, where)) || (unless != null && Matches(element, unless)))
+					if ((where != null && !Matches(element, where)) || (unless != null && Matches(element, unless)) || (spec["when"] != null && !Truthy(Text(spec["when"]))))
 					{
 						continue;
 					}

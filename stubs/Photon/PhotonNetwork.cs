@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN classic: PhotonNetwork, a client alone on its server (as PUN's offline mode plays): it connects at once, rooms hold only this player, networked objects are made locally.
+// Stand-in for Photon PUN classic: PhotonNetwork, a client alone on its server (as PUN's offline mode plays): it connects at once, rooms hold this player (and the others a test plays), networked objects are made locally.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -19,6 +19,8 @@ public static class PhotonNetwork
 	// Answers to operations of an earlier connection are dropped.
 	static int s_Session;
 	static Room s_Room;
+	static readonly List<PhotonPlayer> s_Others = new List<PhotonPlayer>();
+	static int s_LastActorId = 1;
 	static bool s_OfflineMode;
 	static bool s_QueueRunning = true;
 	static int s_LastViewId;
@@ -92,10 +94,49 @@ public static class PhotonNetwork
 
 	public static PhotonPlayer[] playerList
 	{
-		get { return s_Room != null ? new PhotonPlayer[] { s_Player } : new PhotonPlayer[0]; }
+		get
+		{
+			if (s_Room == null)
+				return new PhotonPlayer[0];
+			List<PhotonPlayer> all = new List<PhotonPlayer> { s_Player };
+			all.AddRange(s_Others);
+			return all.ToArray();
+		}
 	}
 
-	public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
+	public static PhotonPlayer[] otherPlayers { get { return s_Room != null ? s_Others.ToArray() : new PhotonPlayer[0]; } }
+
+	// No other client runs here: a test plays one in this client's room. It joins with its nickname and the properties its
+	// client set, instantiates its networked objects, and is handed the RPCs this client sends it (TestHookOtherClient).
+	public static Action<PhotonPlayer, string, object[]> TestHookOtherClient;
+
+	public static PhotonPlayer TestHookOtherPlayerJoins(string nickName, Hashtable properties)
+	{
+		if (s_Room == null)
+		{
+			Debug.LogError("No other player can join: this client is in no room.");
+			return null;
+		}
+		PhotonPlayer other = new PhotonPlayer(++s_LastActorId);
+		other.NickName = nickName;
+		other.SetCustomProperties(properties);
+		s_Others.Add(other);
+		s_Room.PlayerCount++;
+		SendMonoMessage("OnPhotonPlayerConnected", other);
+		return other;
+	}
+
+	public static GameObject TestHookOtherInstantiate(PhotonPlayer owner, string prefabName, Vector3 position)
+	{
+		return Spawn(prefabName, position, Quaternion.identity, owner.ID);
+	}
+
+	// An RPC this client sends to another client of its room.
+	internal static void SendToOther(PhotonPlayer target, string methodName, object[] parameters)
+	{
+		if (s_Others.Contains(target) && TestHookOtherClient != null)
+			TestHookOtherClient(target, methodName, parameters);
+	}
 
 	// The visible rooms on the server: only the one this client is in, if any.
 	public static RoomInfo[] GetRoomList()
@@ -236,6 +277,7 @@ public static class PhotonNetwork
 		if (s_Room == null)
 			return;
 		s_Room = null;
+		s_Others.Clear();
 		s_Player.ID = -1;
 		foreach (GameObject go in s_Instantiated)
 			if (go != null)
@@ -245,7 +287,7 @@ public static class PhotonNetwork
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
 	{
-		return Spawn(prefabName, position, rotation, false);
+		return Spawn(prefabName, position, rotation, s_Player.ID);
 	}
 
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
@@ -255,12 +297,12 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room.");
 			return null;
 		}
-		return Spawn(prefabName, position, rotation, true);
+		return Spawn(prefabName, position, rotation, 0);
 	}
 
-	// Makes the prefab from Resources locally and gives its PhotonViews new view ids of this player (or of
-	// the scene). A prefab without a PhotonView (a blank placeholder) gets one, as every networked prefab has one.
-	static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, bool sceneObject)
+	// Makes the prefab from Resources locally and gives its PhotonViews new view ids of its owner (0: the scene).
+	// A prefab without a PhotonView (a blank placeholder) gets one, as every networked prefab has one.
+	static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, int owner)
 	{
 		if (s_Room == null)
 		{
@@ -273,7 +315,6 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)");
 			return null;
 		}
-		int owner = sceneObject ? 0 : s_Player.ID;
 		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
 		foreach (PhotonView v in prefabViews)
 		{

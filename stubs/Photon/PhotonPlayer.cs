@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN classic: PhotonPlayer, a player in a room; this client's own player is the only one there is.
+// Stand-in for Photon PUN classic: PhotonPlayer, a player in a room (this client's own, or another a test plays).
 using ExitGames.Client.Photon;
 
 public class PhotonPlayer
@@ -11,7 +11,7 @@ public class PhotonPlayer
 		NickName = "";
 	}
 
-	// The actor number in the room: 1 for this client inside a room, -1 outside one.
+	// The actor number in the room: 1 for this client inside a room, -1 outside one; 2 on for other players.
 	public int ID { get; internal set; }
 
 	public string NickName { get; set; }
@@ -27,7 +27,6 @@ public class PhotonPlayer
 	// The player with this actor number in the current room, or null.
 	public static PhotonPlayer Find(int ID)
 	{
-		PhotonPlayer me = PhotonNetwork.player;
-		return PhotonNetwork.room != null && me.ID == ID ? me : null;
+		return System.Array.Find(PhotonNetwork.playerList, p => p.ID == ID);
 	}
 }

@@ -63,6 +63,8 @@ public class PhotonView : Photon.MonoBehaviour
 			return;
 		if (target == PhotonTargets.All || target == PhotonTargets.AllBuffered)
 			Execute(methodName, parameters);
+		foreach (PhotonPlayer other in PhotonNetwork.otherPlayers)
+			PhotonNetwork.SendToOther(other, methodName, parameters);
 	}
 
 	public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
@@ -76,6 +78,8 @@ public class PhotonView : Photon.MonoBehaviour
 		}
 		if (targetPlayer == PhotonNetwork.player)
 			Execute(methodName, parameters);
+		else
+			PhotonNetwork.SendToOther(targetPlayer, methodName, parameters);
 	}
 
 	static bool CanSend(string methodName)

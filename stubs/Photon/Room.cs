@@ -36,7 +36,7 @@ public class RoomInfo
 	public byte MaxPlayers { get { return maxPlayersField; } }
 }
 
-// The room this client is in. It is the only player, so the room holds just PhotonNetwork.player.
+// The room this client is in: PhotonNetwork.player, and the other players a test plays.
 public class Room : RoomInfo
 {
 	internal Room(string roomName, RoomOptions options) : base(roomName)

@@ -13,103 +13,6 @@ namespace Game.Tests
 	// from the title to the lobby that the game itself takes.
 	internal static class AccountFlow
 	{
-		public static T Root<T>(string name = null) where T : Component
-		{
-			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
-		}
-
-		static void Camera(string parent)
-		{
-			GameObject camera = new GameObject("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			if (parent != null)
-				camera.transform.SetParent(new GameObject(parent).transform, false);
-		}
-
-		static Transform Screens(string first)
-		{
-			UIScreenManager screens = Root<UIScreenManager>("Canvas");
-			if (first != null)
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, first);
-			return screens.transform;
-		}
-
-		// The character select's objects: the start's, and the buttons the jobs tap (arrows, delete).
-		static void CharacterSelect(Transform canvas)
-		{
-			Root<Character_FadeOut>();
-			Root<Character_Generator>();
-			Root<Character_Button>();
-			Root<Character_Arrow>();
-			Root<Character_Delete>();
-			Root<CustomizingScreen>().transform.SetParent(canvas, false);
-		}
-
-		// Registered again for each test (other areas register these scenes with their own objects).
-		public static void Register()
-		{
-			EngineHost.RegisterScene("TitleScreenVersion2", () =>
-			{
-				Camera(null);
-				Transform canvas = Screens(null);
-				Root<AssetManager>();
-				Root<NetworkChecker>();
-				Root<UUIDManager>();
-				Root<TitleScreen_DontDestroy>();
-				Root<TitleScreenLoader>();
-				TitleScreen_RenriRo title = Root<TitleScreen_RenriRo>("TitleScreenGenerator");
-				// The terms panel the title shows (inactive until ChecNewLogIn).
-				Agreement agreement = Root<Agreement>();
-				agreement.gameObject.SetActive(false);
-				title.agreement = agreement.gameObject;
-				Root<AccountLogin>();
-				Root<RandIdGenStat>();
-				Root<TapToFadeIn>();
-				CharacterSelect(canvas);
-			});
-			EngineHost.RegisterScene("CharacterSelect", () =>
-			{
-				Camera(null);
-				CharacterSelect(Screens(null));
-			});
-			EngineHost.RegisterScene("LoadingScreen", () =>
-			{
-				Camera(null);
-				Screens(null);
-				Root<timerLoadingScreen>("Timer");
-			});
-			EngineHost.RegisterScene("Intro", () =>
-			{
-				Camera(null);
-				Screens(null);
-				Root<IntroCharacter>();
-				Root<IntroGuardianAnimation>();
-				Root<IntroSub>();
-				Root<introSoundScript>();
-				Root<Intro_Skip>();
-			});
-			EngineHost.RegisterScene("Lobby", () =>
-			{
-				Camera("CameraParent");
-				Screens("LobbyHUDPanel");
-				Root<LobbyGenerator>();
-				Root<LobbyManager>();
-				Root<PhotonNetworkingManager>();
-				Root<PlayerSpawner_Photon>();
-				Root<PartyListener>("PartyInviteNotification");
-				Root<TopNotificationManager>();
-				Root<ChatUI>();
-				Root<UGUIjoystick>();
-				Root<PortalHandler>("Portal");
-				// The portal's skeleton (LobbyHUDScreen_Tutorial.Tutorial_IF sets its sorting order).
-				Root<MeshRenderer>("Portal SkeletonData");
-			});
-			EngineHost.RegisterPrefab("ChattingCanvas", p => { p.tag = "Chatting"; p.AddComponent<ChattingManager>(); });
-			// ChannelParent.Init reads the channel slot prefab's CharSelChannelSlot.
-			EngineHost.RegisterPrefab("ChannelSlot", p => p.AddComponent<CharSelChannelSlot>());
-		}
-
 		// A fresh world showing the title, the bundles downloaded (once a run: they stay in AssetBundleLoader).
 		public static void Title()
 		{
@@ -124,10 +27,12 @@ namespace Game.Tests
 			PhotonNetwork.Disconnect();
 			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
 			{
-				Root<AssetManager>();
+				Program.Root<AssetManager>();
 				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
 			}
-			Register();
+			// Registered again for each test (other areas' tests may override a registration for their own).
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 		}

@@ -51,21 +51,9 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
 
-			EngineHost.RegisterScene("Lobby", () =>
-			{
-				MainCamera();
-				UIScreenManager screens = Root<UIScreenManager>("Canvas");
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
-				Root<LobbyGenerator>();
-				Root<LobbyManager>();
-				Root<PhotonNetworkingManager>();
-				Root<PlayerSpawner_Photon>();
-				Root<PartyListener>("PartyInviteNotification");
-				Root<TopNotificationManager>();
-				Root<ChatUI>();
-				Root<AchievementNotification>();
-			});
-			RegisterPrefabs();
+			// The lobby and the blacksmith's screens as the start builds them.
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			// The production skills (the ProductionSkillData table they come from is not in the source): the blacksmith's
 			// discount skill, 104, and the potion skills, 102 and 103, at level 0.
 			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
@@ -74,161 +62,6 @@ namespace Game.Tests
 			SkillsDataHandler.Instance.ProductionSkillsSlotList[2].SkillItemData.skillID = 103;
 			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(10);
-		}
-
-		// What the blacksmith prefabs hold that their scripts' fields don't say: the star rows of the slots, the
-		// upgrade panel's five material slots and its overlay, hidden until an upgrade runs.
-		static void RegisterPrefabs()
-		{
-			EngineHost.RegisterPrefab("BlacksmithUpgradeEquipmentPanel", p =>
-			{
-				BlacksmithUpgradeEquipmentScreen screen = p.GetComponent<BlacksmithUpgradeEquipmentScreen>();
-				Get<Image>(screen, "overlay2").gameObject.SetActive(false);
-				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
-				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
-				List<MaterialSlot> materials = new List<MaterialSlot>();
-				for (int i = 0; i < 5; i++)
-				{
-					MaterialSlot slot = Child<MaterialSlot>(p, "MaterialSlot" + i);
-					Stars(slot, "itemGradeSpriteList");
-					materials.Add(slot);
-				}
-				Set(screen, "materialSlotList", materials);
-			});
-			// The inventory's page of sixteen slots.
-			EngineHost.RegisterPrefab("InventorySystemPanel", p =>
-			{
-				List<InventorySlot> slots = new List<InventorySlot>();
-				for (int i = 0; i < 16; i++)
-				{
-					InventorySlot slot = Child<InventorySlot>(p, "Slot" + (i + 1));
-					Stars(slot, "itemGradeSpriteList");
-					Stars(slot, "itemJewelSpriteList");
-					slots.Add(slot);
-				}
-				p.GetComponent<InventorySystemScreen>().InventorySlotList = slots;
-			});
-			// The item detail window's six gem sockets, its stars and arrows.
-			EngineHost.RegisterPrefab("ItemDetailWindowPanel", p =>
-			{
-				GemStoneSlot[] sockets = new GemStoneSlot[6];
-				for (int i = 0; i < 6; i++)
-					sockets[i] = Child<GemStoneSlot>(p, "GemStoneSlot" + i);
-				ItemDetailWindowScreen screen = p.GetComponent<ItemDetailWindowScreen>();
-				Set(screen, "gemStoneSlots", sockets);
-				Stars(screen, "gradeList");
-				Stars(screen, "armorArrowList");
-				Stars(screen, "weaponArrowList");
-			});
-			// The accessory upgrade panel holds AccessoryUpgrade and its slot view, with ten material slots.
-			EngineHost.RegisterPrefab("BlacksmithAccessoryUpgrade", p =>
-			{
-				AccessoryUpgrade upgrade = p.AddComponent<AccessoryUpgrade>();
-				Fill(upgrade, "DifficultyButtons", 2);
-				Fill(upgrade, "m_MaterialItemImage", 10);
-				Fill(upgrade, "m_MaterialbackgroundImage", 10);
-				Fill(p.AddComponent<AccessorySlotView>(), "ItemSlots", 10);
-			});
-			EngineHost.RegisterPrefab("BlacksmithAccessoryEvolution", p => p.AddComponent<AccessoryEvolution>());
-			// The option panel holds AccessoryGivingOptions, with its three option lines.
-			EngineHost.RegisterPrefab("BlacksmithAccessoryGivingOptions", p => Fill(p.AddComponent<AccessoryGivingOptions>(), "OptionContents", 3));
-			// The material processing panel holds MaterialProcessing, with its three ore buttons.
-			EngineHost.RegisterPrefab("BlacksmithMateriaProcessing", p => Fill(p.AddComponent<MaterialProcessing>(), "ButtonImage", 3));
-			// The potion panel's four material counts, and its result windows, hidden until a brew ends.
-			EngineHost.RegisterPrefab("PotionManufacturePanel", p =>
-			{
-				PotionManufactureScreen screen = p.GetComponent<PotionManufactureScreen>();
-				Fill(screen, "manufacturing_mat_images", 4);
-				Fill(screen, "manufacturing_matNum_texts", 4);
-				screen.Result_success.SetActive(false);
-				screen.Result_fail.SetActive(false);
-			});
-			// The crafting panel's fighter stone slot, its seven counts (fragments, then the six stones) and its effect, under a
-			// container that starts with the glow.
-			EngineHost.RegisterPrefab("CraftingPanel", p =>
-			{
-				CraftingScreen screen = p.GetComponent<CraftingScreen>();
-				GameObject effect = new GameObject("Effect");
-				effect.transform.SetParent(p.transform, false);
-				Child<Spine.Unity.SkeletonAnimation>(effect, "Glow");
-				Get<Spine.Unity.SkeletonAnimation>(screen, "successFailed").transform.SetParent(effect.transform, false);
-				CraftingSlot fighter = Child<CraftingSlot>(p, "FighterSlot");
-				fighter.stoneName = "Fighter Evolution Stone";
-				Set(screen, "craftingSlots", new[] { fighter });
-				Fill(screen, "craftingSlotStoneNums", 7);
-			});
-			// The gemstone list holds AddGemstoneSelectScreen.
-			EngineHost.RegisterPrefab("AddGemStonePanel", p => p.AddComponent<AddGemstoneSelectScreen>());
-			// The advance panel's shield requirement carries the shield slot and its loader.
-			EngineHost.RegisterPrefab("BlacksmithAdvancePanel", p =>
-			{
-				BlacksmithAdvanceScreen screen = p.GetComponent<BlacksmithAdvanceScreen>();
-				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
-				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
-				Stars(screen.MaterialSlotItem, "itemGradeSpriteList");
-				Stars(screen.slotAnimation, "itemGradeSpriteList");
-				Stars(screen.slotAnimation, "itemJewelSpriteList");
-				Stars(screen.InventorySlotItem, "itemGradeSpriteList");
-				Stars(screen.InventorySlotItem, "itemJewelSpriteList");
-				screen.ShieldRequirement.AddComponent<ShieldSlot>();
-				screen.ShieldRequirement.AddComponent<RequirementItemLoader>();
-			});
-			// The fusion panel holds BlacksmithFusionScreen; its requirements carry their token and shield slots and loaders.
-			EngineHost.RegisterPrefab("BlacksmithFusionSystemPanel", p =>
-			{
-				BlacksmithFusionScreen screen = p.AddComponent<BlacksmithFusionScreen>();
-				Stars(screen.UpgradeSlotItem, "itemGradeSpriteList");
-				Stars(screen.UpgradeSlotItem, "itemJewelSpriteList");
-				Stars(screen.MaterialSlotItem, "itemGradeSpriteList");
-				Stars(screen.InventorySlotItem, "itemGradeSpriteList");
-				Stars(screen.InventorySlotItem, "itemJewelSpriteList");
-				screen.LevelUpTokenRequirement.AddComponent<LevelUpTokenSlot>();
-				screen.LevelUpTokenRequirement.AddComponent<RequirementItemLoader>();
-				screen.RankUpTokenRequirement.AddComponent<RankUpTokenSlot>();
-				screen.RankUpTokenRequirement.AddComponent<RequirementItemLoader>();
-				screen.ShieldRequirement.AddComponent<ShieldSlot>();
-				screen.ShieldRequirement.AddComponent<RequirementItemLoader>();
-			});
-			EngineHost.RegisterPrefab("UpgradeSucessPanel", p =>
-			{
-				UpgradeSucessScreen screen = p.GetComponent<UpgradeSucessScreen>();
-				Stars(screen.upgradeSlot, "itemGradeSpriteList");
-				Stars(screen.endProductSlot, "itemGradeSpriteList");
-			});
-		}
-
-		// Six star images under a slot, in its list field of that name.
-		static void Stars(Component slot, string field)
-		{
-			List<Image> stars = new List<Image>();
-			for (int i = 0; i < 6; i++)
-				stars.Add(Child<Image>(slot.gameObject, field + i));
-			Set(slot, field, stars);
-		}
-
-		// A prefab's array of n objects under a script: blank children where the array is empty or holds none.
-		internal static void Fill(Component owner, string field, int n)
-		{
-			System.Array array = Get<System.Array>(owner, field);
-			System.Type type = array.GetType().GetElementType();
-			if (array.Length < n)
-				array = System.Array.CreateInstance(type, n);
-			for (int i = 0; i < n; i++)
-			{
-				if (array.GetValue(i) as Object != null)
-					continue;
-				GameObject child = new GameObject(field + i);
-				child.transform.SetParent(owner.transform, false);
-				array.SetValue(type == typeof(GameObject) ? (object)child : child.AddComponent(type), i);
-			}
-			Set(owner, field, array);
-		}
-
-		internal static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform, false);
-			return child.AddComponent<T>();
 		}
 
 		internal static T Get<T>(object target, string field)
@@ -240,33 +73,6 @@ namespace Game.Tests
 					return (T)f.GetValue(target);
 			}
 			throw new System.MissingFieldException(target.GetType().Name, field);
-		}
-
-		internal static void Set(object target, string field, object value)
-		{
-			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return;
-				}
-			}
-			throw new System.MissingFieldException(target.GetType().Name, field);
-		}
-
-		static T Root<T>(string name = null) where T : Component
-		{
-			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
-		}
-
-		static void MainCamera()
-		{
-			GameObject camera = new GameObject("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			camera.transform.SetParent(new GameObject("CameraParent").transform, false);
 		}
 
 		// The blacksmith NPC tapped: the blacksmith, inventory and back panels.

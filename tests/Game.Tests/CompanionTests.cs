@@ -32,7 +32,6 @@ namespace Game.Tests
 		public void SummonedCompanionJoinsTheSavedStageTeam()
 		{
 			BlacksmithTests.EnterLobby();
-			RegisterPrefabs();
 			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
 			LoadCompanions();
 			Assert.Null(TeamSlotOf(201));
@@ -56,49 +55,10 @@ namespace Game.Tests
 			Assert.NotNull(TeamSlotOf(201));
 		}
 
-		// The world map inventory window pages ten rows of WorldMapInventorySlot; the companion inventory shows a page of
-		// PetInventorySlot; the companion accessory detail panel has three option rows.
-		static void RegisterPrefabs()
-		{
-			// The collection's carousel of three containers (each a CompanionInfo holding its companion's place) and their labels.
-			EngineHost.RegisterPrefab("CollectionPanel", p =>
-			{
-				CollectionScreen screen = p.GetComponent<CollectionScreen>();
-				GameObject content = BlacksmithTests.Get<GameObject>(screen, "scrollContent");
-				GameObject[] places = new GameObject[3];
-				for (int i = 0; i < 3; i++)
-					places[i] = BlacksmithTests.Child<RectTransform>(BlacksmithTests.Child<CompanionInfo>(content, "Container" + i).gameObject, "Companion").gameObject;
-				BlacksmithTests.Set(screen, "companionParent", places);
-				foreach (string field in new[] { "companionAmountLabel", "companionName", "companionTypes", "companionGrade", "companionRequirement",
-					"companionTypeRequirement", "companionStarRequirement", "companionBGRequirement", "companionAmtRequirement", "companionSelectAnim", "premiumSkillPreviewButton" })
-					BlacksmithTests.Fill(screen, field, 3);
-			});
-			EngineHost.RegisterPrefab("CompanionAccessoryItemDetailPanel", p =>
-			{
-				CompanionAccessoryItemDetailScreen screen = p.GetComponent<CompanionAccessoryItemDetailScreen>();
-				BlacksmithTests.Fill(screen, "ItemOptions", 3);
-				BlacksmithTests.Fill(screen, "ItemOptionsText", 3);
-			});
-			EngineHost.RegisterPrefab("CompanionInventoryPanel", p =>
-			{
-				System.Collections.Generic.List<PetInventorySlot> slots = new System.Collections.Generic.List<PetInventorySlot>();
-				for (int i = 0; i < 9; i++)
-					slots.Add(BlacksmithTests.Child<PetInventorySlot>(p, "PetSlot" + i));
-				p.GetComponent<CompanionInventoryScreen>().PetInventorySlotList = slots;
-			});
-			EngineHost.RegisterPrefab("WorldMapInventoryPanel", p =>
-			{
-				GameObject content = BlacksmithTests.Get<GameObject>(p.GetComponent<WorldMapInventoryScreen>(), "content");
-				for (int i = 0; i < 10; i++)
-					BlacksmithTests.Child<WorldMapInventorySlot>(content, "Slot" + i);
-			});
-		}
-	
 		[Fact]
 		public void RingTakenOffTheCompanionGoesBackToTheInventory()
 		{
 			BlacksmithTests.EnterLobby();
-			RegisterPrefabs();
 			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
 			JsonObject ring = new JsonObject { ["InventoryAccessoryID"] = 55, ["Equipment_ID"] = 3, ["AccessoryName"] = "Silver Ring", ["Status"] = "CEQUIPPED",
 				["CompanionID"] = 201, ["InventoryAccessoryNum"] = 2, ["Accessory_Type"] = 3, ["Rank"] = 0, ["Default_Type"] = 1, ["Default_Amount"] = 5 };
@@ -129,7 +89,6 @@ namespace Game.Tests
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
 			BlacksmithTests.EnterLobby();
-			RegisterPrefabs();
 			GameHarness.Server.Store["companionCatalog"] = new JsonArray {
 				new JsonObject { ["Pet_Name"] = "Wolf", ["Pet_Grade"] = 1, ["Value"] = "1", ["Navigation"] = "1", ["Pet_type"] = "3" },
 				new JsonObject { ["Pet_Name"] = "Bear", ["Pet_Grade"] = 2, ["Value"] = "2", ["Navigation"] = "1", ["Pet_type"] = "2" } };

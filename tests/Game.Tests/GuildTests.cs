@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -49,66 +46,11 @@ namespace Game.Tests
 			return name;
 		}
 
-		// What the guild prefabs hold besides the class their name names.
-		static void RegisterPrefabs()
-		{
-			EngineHost.RegisterPrefab("NoGuildPanel", p =>
-			{
-				CreateGuild create = p.GetComponent<NoGuildScreen>().CreateGuildGroup.AddComponent<CreateGuild>();
-				create.GuildAccept = Images(p, 2);
-				create.EmblemWhiteGrounds = Images(p, 5);
-			});
-			EngineHost.RegisterPrefab("GuildPanel", p =>
-			{
-				GuildScreenController panel = p.AddComponent<GuildScreenController>();
-				panel.m_ButtonImage = new List<Image>(Images(p, 4));
-				// The detail content sits under the data screen, with its two event tabs.
-				UnityEngine.Object.DestroyImmediate(panel.m_DataScreen.detailContent.gameObject);
-				GuildDetailContent detail = Child<GuildDetailContent>(panel.m_DataScreen, "detailContent");
-				detail.m_ButtonImage = new List<Image>(Images(detail.gameObject, 2));
-				detail.g_GuildEventObejct = new List<GameObject> { Child<RectTransform>(detail, "Event0").gameObject, Child<RectTransform>(detail, "Event1").gameObject };
-				panel.m_DataScreen.detailContent = detail;
-				panel.m_NewsScreen.ButtonImage = new List<Image>(Images(panel.m_NewsScreen.gameObject, 3));
-				panel.m_NewsScreen.ContentParents = new Transform[] { Child<RectTransform>(panel.m_NewsScreen, "News"), Child<RectTransform>(panel.m_NewsScreen, "SignUps"), Child<RectTransform>(panel.m_NewsScreen, "Alliances") };
-				// Four alliance places.
-				panel.m_GuildContentsScreen.m_AllianceSlotList = new List<GuildAllianceSlot>();
-				for (int i = 0; i < 4; i++)
-					panel.m_GuildContentsScreen.m_AllianceSlotList.Add(Child<GuildAllianceSlot>(panel.m_GuildContentsScreen, "Alliance" + i));
-			});
-			EngineHost.RegisterPrefab("GuildDataSlot", p => p.AddComponent<GuildRankingSlot>());
-			EngineHost.RegisterPrefab("GuildMemberColumn", p => p.AddComponent<MemberSlot>());
-			EngineHost.RegisterPrefab("SingupData", p => p.AddComponent<SingupSlot>());
-			EngineHost.RegisterPrefab("NewsData", p => p.AddComponent<NewsSlot>());
-			EngineHost.RegisterPrefab("AllianceGuildData", p => p.AddComponent<AllianceGuildSlot>());
-			EngineHost.RegisterPrefab("RewardPanel", p => p.AddComponent<GuildRewardScreen>());
-			EngineHost.RegisterPrefab("GuildFundDonate", p => Child<DonateScreen>(p.AddComponent<GuildFundScreen>(), "Donate"));
-			EngineHost.RegisterPrefab("GuildFundDistribution", p => Child<DistributionScreen>(p.AddComponent<GuildFundScreen>(), "Distribution"));
-		}
-
 		// Runs frames until no request of the game's is in flight for a few frames (a reply often starts the next one).
 		static void Settle()
 		{
 			int quiet = 0;
 			Assert.True(EngineHost.RunUntil(() => (quiet = CustomUtility.g_setURL.Count == 0 ? quiet + 1 : 0) >= 5, 1500), "requests still in flight");
-		}
-
-		static T Child<T>(Component parent, string name) where T : Component
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			return go.GetComponent<T>() ?? go.AddComponent<T>();
-		}
-
-		static Image[] Images(GameObject parent, int count)
-		{
-			Image[] images = new Image[count];
-			for (int i = 0; i < count; i++)
-			{
-				GameObject go = new GameObject("Image" + i);
-				go.transform.SetParent(parent.transform, false);
-				images[i] = go.AddComponent<Image>();
-			}
-			return images;
 		}
 
 		// Another player's account (logged in through the game's code before this player's own login).
@@ -170,18 +112,9 @@ namespace Game.Tests
 			PhotonNetwork.Disconnect();
 			// A new player: the tutorial not done (an earlier test may have left it done).
 			AccountFlow.TutorialDone(false);
-			RegisterPrefabs();
-			EngineHost.RegisterScene("TitleScreenVersion2", () =>
-			{
-				new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-				// The character select's customizing panel sits on the title's canvas.
-				Child<CustomizingScreen>(new GameObject("Canvas").AddComponent<UIScreenManager>(), "CustomizingScreen");
-				new GameObject("AssetManager").AddComponent<AssetManager>();
-				// The login sits on the title object kept across scenes (the character select and the guild war use it later).
-				GameObject kept = new GameObject("TitleScreen_DontDestroy");
-				kept.AddComponent<TitleScreen_DontDestroy>();
-				kept.AddComponent<AccountLogin>();
-			});
+			// The title, the lobby and the guild screens as the start builds them.
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.RunFrames(2);
 			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
@@ -194,24 +127,6 @@ namespace Game.Tests
 			GameInformation.GuildPoition = 0;
 			// The character select's music still plays when the lobby opens.
 			SoundManager.Instance.PlayBGM("BGMStartCharacterScreen", true);
-			// The lobby's root objects, as the start makes them.
-			EngineHost.RegisterScene("Lobby", () =>
-			{
-				GameObject camera = new GameObject("Main Camera");
-				camera.tag = "MainCamera";
-				camera.AddComponent<Camera>();
-				camera.transform.SetParent(new GameObject("CameraParent").transform, false);
-				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
-				new GameObject("LobbyGenerator").AddComponent<LobbyGenerator>();
-				new GameObject("LobbyManager").AddComponent<LobbyManager>();
-				new GameObject("PhotonNetworkingManager").AddComponent<PhotonNetworkingManager>();
-				new GameObject("PlayerSpawner_Photon").AddComponent<PlayerSpawner_Photon>();
-				new GameObject("PartyInviteNotification").AddComponent<PartyListener>();
-				new GameObject("TopNotificationManager").AddComponent<TopNotificationManager>();
-				new GameObject("ChatUI").AddComponent<ChatUI>();
-				new GameObject("UGUIjoystick").AddComponent<UGUIjoystick>();
-			});
 			SceneManager.LoadScene("Lobby");
 			EngineHost.Frame();
 			Settle();
@@ -585,24 +500,6 @@ namespace Game.Tests
 			EnterLobby();
 			// The character's equipped items, which dress the fighter the war spawns.
 			GameHarness.Run(AccountLogin.Instance.Char_Equipment(GameInformation.CharacterPlayer));
-			EngineHost.RegisterPrefab("PlayerMaleGuild", p => p.AddComponent<PhotonNetworkMovement_Guild>());
-			EngineHost.RegisterScene("LoadingScreen", () =>
-			{
-				new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-				new GameObject("Canvas").AddComponent<UIScreenManager>();
-				new GameObject("Timer").AddComponent<timerLoadingScreen>();
-			});
-			// The guild war's root objects, as the start makes them (the controls sit on the canvas).
-			EngineHost.RegisterScene("Guild Wars2", () =>
-			{
-				new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "GuildHUDPanel");
-				new GameObject("GuildGenerator").AddComponent<GuildGenerator>();
-				Child<ControllerScreen>(screens, "ControllerPanel");
-				new GameObject("PhotonNetworkingManager").AddComponent<PhotonNetworkingManager>();
-				new GameObject("PlayerSpawner_Photon").AddComponent<PlayerSpawner_Photon>();
-			});
 			// A player past the lobby's first tutorial (the game keeps its steps in GameInformation).
 			GameInformation.IsLobbyFirstTutorialDone = true;
 			GuildWarfare warfare = new GameObject("GuildWarfare").AddComponent<GuildWarfare>();

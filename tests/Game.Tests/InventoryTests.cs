@@ -54,13 +54,9 @@ namespace Game.Tests
 			SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
 			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
 
-			// The bundles are downloaded in the title scene, before the lobby.
-			EngineHost.RegisterScene("TitleScreenVersion2", () =>
-			{
-				new GameObject("Canvas").AddComponent<UIScreenManager>();
-				new GameObject("AssetManager").AddComponent<AssetManager>();
-				new GameObject("AccountLogin").AddComponent<AccountLogin>();
-			});
+			// The bundles are downloaded in the title scene, before the lobby; the scenes and the panels are the start's.
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
@@ -68,90 +64,10 @@ namespace Game.Tests
 			AccountLogin login = UnityEngine.Object.FindObjectOfType<AccountLogin>();
 			GameHarness.Run(login.Char_Equipment(0));
 
-			EngineHost.RegisterScene("Lobby", () =>
-			{
-				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
-				new GameObject("LobbyGenerator").AddComponent<LobbyGenerator>();
-				new GameObject("ChatUI").AddComponent<ChatUI>();
-				new GameObject("AchievementNotification").AddComponent<AchievementNotification>();
-				// The HUD's blessed-potion buff icons: gold, then experience.
-				BlessedPotionManager buffs = new GameObject("BlessedPotionManager").AddComponent<BlessedPotionManager>();
-				buffs.potionImageList = new Image[] { Child<Image>(buffs.gameObject, "GoldIcon"), Child<Image>(buffs.gameObject, "ExpIcon") };
-				buffs.potionTimerList = new Text[] { Child<Text>(buffs.gameObject, "GoldTime"), Child<Text>(buffs.gameObject, "ExpTime") };
-			});
-			RegisterPrefabParts();
 			// As the lobby's loading step names it.
 			GameInformation.SceneName = "Lobby";
 			SceneManager.LoadScene("Lobby");
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance != null && Hud() != null, 100));
-		}
-
-		// The lists of parts the panels' prefabs hold (the stand-in's blank prefabs have them empty).
-		static void RegisterPrefabParts()
-		{
-			// The bag's page of 16 slots, each with six grade stars and four gem sockets.
-			EngineHost.RegisterPrefab("InventorySystemPanel", go =>
-			{
-				InventorySystemScreen screen = go.GetComponent<InventorySystemScreen>();
-				for (int i = 0; i < 16; i++)
-				{
-					InventorySlot slot = Child<InventorySlot>(go, "Slot" + (i + 1));
-					Parts(slot.gameObject, slot.itemGradeSpriteList, "Star", 6);
-					Parts(slot.gameObject, Field<List<Image>>(slot, "itemJewelSpriteList"), "Jewel", 4);
-					screen.InventorySlotList.Add(slot);
-				}
-			});
-			// The world map bag's scrolled list of ten rows.
-			EngineHost.RegisterPrefab("WorldMapInventoryPanel", go =>
-			{
-				WorldMapInventoryScreen bag = go.GetComponent<WorldMapInventoryScreen>();
-				ScrollRect scroll = Child<ScrollRect>(go, "Scroll View");
-				GameObject content = Child<RectTransform>(Child<RectTransform>(scroll.gameObject, "Viewport").gameObject, "Content").gameObject;
-				SetField(bag, "content", content);
-				for (int i = 0; i < 10; i++)
-					Child<WorldMapInventorySlot>(content, "Slot" + (i + 1));
-			});
-			// The detail window's grade stars, comparison arrows and six gem sockets.
-			EngineHost.RegisterPrefab("ItemDetailWindowPanel", go =>
-			{
-				ItemDetailWindowScreen detail = go.GetComponent<ItemDetailWindowScreen>();
-				Parts(go, Field<List<Image>>(detail, "gradeList"), "Grade", 6);
-				Parts(go, Field<List<Image>>(detail, "weaponArrowList"), "WeaponArrow", 6);
-				Parts(go, Field<List<Image>>(detail, "armorArrowList"), "ArmorArrow", 6);
-				GemStoneSlot[] gems = new GemStoneSlot[6];
-				for (int i = 0; i < gems.Length; i++)
-					gems[i] = Child<GemStoneSlot>(go, "GemStoneSlot" + (i + 1));
-				SetField(detail, "gemStoneSlots", gems);
-			});
-		}
-
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.AddComponent<RectTransform>();
-			child.transform.SetParent(parent.transform, false);
-			return child.AddComponent<T>();
-		}
-
-		static void Parts<T>(GameObject parent, List<T> list, string name, int count) where T : Component
-		{
-			for (int i = 0; i < count; i++)
-				list.Add(Child<T>(parent, name + (i + 1)));
-		}
-
-		static void SetField(object target, string name, object value)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return;
-				}
-			}
-			throw new ArgumentException(name);
 		}
 
 		static LobbyHUDScreen Hud()
@@ -325,7 +241,6 @@ namespace Game.Tests
 			// The world map's loading step loads the items.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			GameInformation.SceneName = "WorldMap";
-			EngineHost.RegisterScene("WorldMap", () => new GameObject("Canvas").AddComponent<UIScreenManager>());
 			SceneManager.LoadScene("WorldMap");
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance != null && UIScreenManager.Instance.name == "Canvas" && SceneManager.GetActiveScene().name == "WorldMap", 100));
 			WorldMapStartScreen start = UIScreenManager.Instance.Show("WorldMapStartPanel") as WorldMapStartScreen;
@@ -431,7 +346,9 @@ namespace Game.Tests
 			GameInformation.PlayerMaxStamina = (int)Me()["maxStamina"];
 			GameInformation.MaxStaminaTimer = (int)Me()["maxStaminaTimer"];
 			GameInformation.CurrentStaminaTimer = elapsed;
-			new GameObject("StaminaTimer").AddComponent<StaminaTimer>();
+			// The game started anew after that time away: the title's timer (kept across scenes) starts again.
+			UnityEngine.Object.DestroyImmediate(GameObject.FindWithTag("StaminaTimer"));
+			new GameObject("StaminaTimer").AddComponent<StaminaTimer>().tag = "StaminaTimer";
 		}
 
 		// Job 24: stamina comes back while away (a point per 300 s) and while playing, and each gain is saved.

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,68 +8,6 @@ namespace Game.Tests
 {
 	public class LoadingTests
 	{
-		static T Root<T>(string name = null) where T : Component
-		{
-			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
-		}
-
-		static void MainCamera(string parent)
-		{
-			GameObject camera = new GameObject("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			if (parent != null)
-				camera.transform.SetParent(new GameObject(parent).transform, false);
-		}
-
-		static Transform Screens(string firstScreen)
-		{
-			UIScreenManager screens = Root<UIScreenManager>("Canvas");
-			if (firstScreen != null)
-				typeof(UIScreenManager).GetField("firstScreenName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screens, firstScreen);
-			return screens.transform;
-		}
-
-		// The title (with the character select on first entry), the loading screen and the lobby, as start/Program.cs builds them.
-		static void RegisterScenes()
-		{
-			EngineHost.RegisterScene("TitleScreenVersion2", () =>
-			{
-				MainCamera(null);
-				Transform canvas = Screens(null);
-				Root<AssetManager>();
-				Root<NetworkChecker>();
-				Root<AccountLogin>();
-				Root<TapToFadeIn>();
-				Root<Character_FadeOut>();
-				Root<Character_Generator>();
-				Root<Character_Button>();
-				Root<CustomizingScreen>().transform.SetParent(canvas, false);
-			});
-			EngineHost.RegisterScene("LoadingScreen", () =>
-			{
-				MainCamera(null);
-				Screens(null);
-				Root<timerLoadingScreen>("Timer");
-			});
-			EngineHost.RegisterScene("Lobby", () =>
-			{
-				MainCamera("CameraParent");
-				Screens("LobbyHUDPanel");
-				Root<LobbyGenerator>();
-				Root<LobbyManager>();
-				Root<PhotonNetworkingManager>();
-				Root<PlayerSpawner_Photon>();
-				Root<PartyListener>("PartyInviteNotification");
-				Root<TopNotificationManager>();
-				Root<ChatUI>();
-				Root<UGUIjoystick>();
-				Root<PortalHandler>("Portal");
-				Root<Spine.Unity.SkeletonAnimation>("Portal SkeletonData");
-			});
-			EngineHost.RegisterPrefab("ChattingCanvas", p => { p.tag = "Chatting"; p.AddComponent<ChattingManager>(); });
-		}
-
 		static JsonObject Character(int slot)
 		{
 			foreach (JsonNode account in (JsonArray)GameHarness.Server.Store["accounts"])
@@ -91,10 +28,12 @@ namespace Game.Tests
 			// The title's bundles, downloaded once a run (they stay in AssetBundleLoader).
 			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
 			{
-				Root<AssetManager>();
+				Program.Root<AssetManager>();
 				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
 			}
-			RegisterScenes();
+			// The title (with the character select on first entry), the loading screen and the lobby, as the start builds them.
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 			GameHarness.Login();

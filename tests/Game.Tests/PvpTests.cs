@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -22,6 +25,143 @@ namespace Game.Tests
 		static T Field<T>(object target, string name)
 		{
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		// Four companions in a character's PvP team (ids from the given one), as the companion inventory keeps them.
+		static void PvpTeam(JsonObject character, int firstId, string grade = "ONESTAR")
+		{
+			JsonArray team = new JsonArray();
+			for (int i = 0; i < 4; i++)
+				team.Add(new JsonObject { ["CompanionID"] = firstId + i, ["Companion"] = "Wolf" + i, ["Grade"] = i == 0 ? grade : "ONESTAR",
+					["StatusPvM"] = "UNEQUIPPED", ["StatusPvP"] = "EQUIPPED", ["CompanionType"] = "Fighter", ["Level"] = 3 + i, ["AttackMin"] = 10 + i,
+					["AttackMax"] = 20 + i, ["HP"] = 100 + i, ["Defense"] = 5, ["CritRate"] = 1, ["CompanionSkillCooldown"] = 8,
+					["Companion_Skill_DamageMultiplier"] = 2 });
+			character["companions"] = team;
+		}
+
+		// The other players with a PvP team, in the server's order (the opponents the team boards offer first).
+		static List<JsonObject> Teams()
+		{
+			return BattleWorld.OtherPlayers().FindAll(c => c["companions"] is JsonArray pets
+				&& ((IEnumerable<JsonNode>)pets).Count(p => (string)p["StatusPvP"] == "EQUIPPED") >= 4);
+		}
+
+		// The team boards' rows as their prefabs hold them (TeamBattleScreen.enemyPetRow: four rows of labels, a logo, four companion icons and
+		// four grade containers of six stars; CompanionBrawl*Screen's grade lists of six stars, off until lit). Start needs these.
+		static void RegisterBoards()
+		{
+			EngineHost.RegisterPrefab("TeamBattlePanel", p =>
+			{
+				TeamBattleScreen board = p.GetComponent<TeamBattleScreen>();
+				FieldInfo rows = typeof(TeamBattleScreen).GetField("enemyPetRow", BindingFlags.Instance | BindingFlags.NonPublic);
+				IList list = (IList)rows.GetValue(board);
+				Type rowType = rows.FieldType.GetGenericArguments()[0];
+				for (int r = 0; r < 4; r++)
+				{
+					object row = Activator.CreateInstance(rowType);
+					foreach (string label in new[] { "enemyNameLabel", "enemyLevelLabel", "enemyRankLabel", "enemyAttackLabel", "enemyDefenseLabel" })
+						rowType.GetField(label).SetValue(row, Program.Children<Text>(p, label + r, 1)[0]);
+					rowType.GetField("enemyLogo").SetValue(row, Program.Children<Image>(p, "Logo" + r, 1)[0]);
+					rowType.GetField("enemyGenderValue").SetValue(row, new List<int>());
+					rowType.GetField("enemyPetIconSpriteList").SetValue(row, new List<Image>(Program.Children<Image>(p, "Icon" + r + "_", 4)));
+					rowType.GetField("enemyPetGradeContainerList").SetValue(row, new List<Image>(Stars(p, "Grade" + r + "_", 4)));
+					list.Add(row);
+				}
+			});
+			EngineHost.RegisterPrefab("TeamBattleConfirmPanel", p =>
+			{
+				TeamBattleConfirmScreen confirm = p.GetComponent<TeamBattleConfirmScreen>();
+				foreach (string side in new[] { "player1PetRow", "enemyPetRow" })
+				{
+					FieldInfo rowField = typeof(TeamBattleConfirmScreen).GetField(side, BindingFlags.Instance | BindingFlags.NonPublic);
+					object row = Activator.CreateInstance(rowField.FieldType);
+					foreach (FieldInfo f in rowField.FieldType.GetFields())
+						f.SetValue(row, new List<Image>(f.Name.Contains("Grade") ? Stars(p, f.Name, 4) : Program.Children<Image>(p, f.Name, 4)));
+					rowField.SetValue(confirm, row);
+				}
+			});
+			foreach (string brawl in new[] { "CompanionBrawlPanel", "CompanionBrawlConfirmPanel" })
+				EngineHost.RegisterPrefab(brawl, p =>
+				{
+					foreach (Component screen in p.GetComponents<ActiveScreen>())
+						foreach (FieldInfo f in screen.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+							if (f.FieldType == typeof(List<Image>) && f.Name.EndsWith("GradeList", StringComparison.Ordinal))
+							{
+								Image[] stars = Program.Children<Image>(p, f.Name, 6);
+								foreach (Image star in stars)
+									star.gameObject.SetActive(false);
+								f.SetValue(screen, new List<Image>(stars));
+							}
+				});
+		}
+
+		// n grade containers, each holding six stars, off until lit.
+		static Image[] Stars(GameObject owner, string name, int n)
+		{
+			Image[] containers = Program.Children<Image>(owner, name, n);
+			foreach (Image container in containers)
+				foreach (Image star in Program.Children<Image>(container, "Star", 6))
+					star.gameObject.SetActive(false);
+			return containers;
+		}
+
+		// The arena scenes' objects the start lacks (start needs): the arena lobby's UI manager (ArenaUIManager.Start shows the arena select
+		// screen; ArenaLobbyScreen and ArenaSelectScreen call Single<ArenaUIManager>.Get), the arena lobby panel's ranking slots (five a page,
+		// the friends' list under its scroll view: ArenaLobbyScreen.OnClickRankingTab), the matching screen and its networked object
+		// (ArenaMatchingScreen.SetPhotonView instantiates "ForMatching", whose view takes the matching RPCs of PhotonNetworkMovement_ArenaLobby).
+		static void RegisterArena()
+		{
+			EngineHost.RegisterScene("ArenaLobby", () =>
+			{
+				Program.MainCamera(null);
+				Program.Screens(null);
+				Program.Root<PhotonNetworkingManager>();
+				Program.Root<ArenaUIManager>();
+			});
+			EngineHost.RegisterPrefab("ArenaLobbyPanel", p =>
+			{
+				ArenaLobbyScreen lobby = p.GetComponent<ArenaLobbyScreen>();
+				lobby.rankingSlot = Slots(Program.Children<Transform>(p, "MyRanking", 1)[0], 5);
+				lobby.topRankingSlot = Slots(lobby.rankingScroll, 55);
+				Transform friends = Program.Children<Transform>(Program.Children<Transform>(Program.Children<Transform>(p, "FriendScroll", 1)[0], "Viewport", 1)[0], "Content", 1)[0];
+				lobby.friendRankingSlot = Slots(friends, 35);
+				// The reward view's last child holds a page a reward tab (ArenaLobbyScreen.OnClickTabOnRewardView).
+				Program.Children<Transform>(lobby.rewardView, "RewardPages", 1);
+			});
+			// The matching screen (its class is named Arena...Screen).
+			EngineHost.RegisterPrefab("MatchingPanel", p => p.AddComponent<ArenaMatchingScreen>());
+			EngineHost.RegisterPrefab("ForMatching", p => p.AddComponent<PhotonNetworkMovement_ArenaLobby>());
+		}
+
+		static GameObject[] Slots(UnityEngine.Object owner, int n)
+		{
+			return Array.ConvertAll(Program.Children<Image>(owner, "Slot", n), i => i.gameObject);
+		}
+
+		// With a weapon equipped, from the lobby's arena button into the arena lobby scene, and the 1 vs 1 arena chosen.
+		static ArenaLobbyScreen OneOnOneArena()
+		{
+			RegisterArena();
+			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
+				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
+			BattleWorld.EnterLobby();
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnArenaButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<ArenaSelectScreen>("ArenaSelectPanel") != null, 300), "the arena did not open");
+			Assert.Equal("ArenaLobby", BattleWorld.Scene);
+			EngineHost.RunFrames(5);
+			Screen<ArenaSelectScreen>("ArenaSelectPanel").OnClick1VS1();
+			return Screen<ArenaLobbyScreen>("ArenaLobbyPanel");
+		}
+
+		// Into the lobby with a PvP team of the player's own and the others' (the lobby's loading loads the player's teams), and the arena menu open.
+		static ArenaScreen ArenaMenu()
+		{
+			RegisterBoards();
+			foreach (JsonObject rival in BattleWorld.Rivals)
+				PvpTeam(rival, 100 * (BattleWorld.Rivals.IndexOf(rival) + 1), "THREESTAR");
+			PvpTeam(BattleWorld.Character, 900);
+			BattleWorld.EnterLobby();
+			return UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen;
 		}
 
 		// Job 74: the arena menu's 1 vs 1 asks for the character's place in its class (by reputation) and opens the 1 vs 1 board.
@@ -73,6 +213,138 @@ namespace Game.Tests
 			Assert.Equal(7, PVPDataHandler.Instance.OpponentPlayerLevel);
 			Assert.Equal(GameFormulas.Instance.PlayerMinATK(7, GameFormulas.Instance.PlayerStr((int)rival["str"], 0), 30), PVPDataHandler.Instance.OpponentPlayerAttackMin);
 			Assert.Equal(board.EnemyName, (string)rival["name"]);
+		}
+
+		// Job 72: the arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four
+		// companions in the team) shows both teams, takes the opponent and its companions, and starting goes into the battle's scene (not
+		// back to the lobby the loading screen was last sent to).
+		[Fact]
+		public void TheTeamBattleChallengesAnotherPlayersTeam()
+		{
+			BattleWorld.Login(2);
+			ArenaScreen arena = ArenaMenu();
+			arena.OnPVPButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => Screen<TeamBattleScreen>("TeamBattlePanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the team battle board did not open");
+			TeamBattleScreen board = Screen<TeamBattleScreen>("TeamBattlePanel");
+			JsonObject rival = Teams()[0];
+			IList rows = Field<IList>(board, "enemyPetRow");
+			Assert.Equal((string)rival["name"], Field<Text>(rows[0], "enemyNameLabel").text);
+			Assert.Equal((string)Teams()[3]["name"], Field<Text>(rows[3], "enemyNameLabel").text);
+
+			board.OnChallengeButtonClick(0);
+			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
+			Assert.Equal((string)rival["name"], PVPDataHandler.Instance.OpponentPlayerName);
+			Assert.Equal(new List<string> { "Wolf0", "Wolf1", "Wolf2", "Wolf3" }, PVPPetDataHandler.Instance.PetName);
+			Assert.Equal((int)rival["companions"][2]["HP"], PVPPetDataHandler.Instance.PetHp[2]);
+			// The confirmation shows the enemy companions' grades: the stars the board lit (from the last one down) counted from the last one.
+			Assert.Equal(new List<int> { 3, 1, 1, 1 }, board.EnemyPetGradeCountList);
+
+			Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "ForestBoss", 1500), "the battle did not load " + BattleWorld.Scene);
+			Assert.Equal("PVPGroupHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
+		}
+
+		// Job 73: the arena menu's companion brawl lists four other players' PvP companions; challenging the first takes its four companions
+		// and starting goes into the battle's scene.
+		[Fact]
+		public void TheCompanionBrawlChallengesAnotherPlayersCompanions()
+		{
+			BattleWorld.Login(2);
+			ArenaScreen arena = ArenaMenu();
+			arena.OnCompanionBrawlButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => Screen<CompanionBrawlScreen>("CompanionBrawlPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the companion brawl board did not open");
+			CompanionBrawlScreen board = Screen<CompanionBrawlScreen>("CompanionBrawlPanel");
+			JsonObject rival = Teams()[0];
+			Assert.Equal((string)rival["name"], Field<Text>(board, "enemyOneNameLabel").text);
+			Assert.Equal("Lvl. 4", Field<Text>(board, "enemyTwoPetTwoLevel").text);
+
+			board.OnChallengeOneButtonClick();
+			Assert.NotNull(Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel"));
+			Assert.Equal((string)rival["name"], board.EnemyName);
+			Assert.Equal(new List<int> { 3, 1, 1, 1 }, PVPPetDataHandler.Instance.PetGrade);
+			Assert.Equal((int)rival["companions"][3]["AttackMax"], PVPPetDataHandler.Instance.PetAtkMax[3]);
+
+			Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "ForestBoss", 1500), "the battle did not load " + BattleWorld.Scene);
+			Assert.Equal("PVPPetHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
+		}
+
+		// Job 70: the lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
+		// server keeps and starting the matching opens a room for two and waits there. The match needs a second real-time player (the
+		// code's fill-in with an AI opponent never comes: its wait is compared with float.MaxValue), so the job runs this far.
+		[Fact]
+		public void TheArenaRanksThePlayersAndMatchingWaitsInARoomForTwo()
+		{
+			BattleWorld.Login(1);
+			ArenaLobbyScreen lobby = OneOnOneArena();
+			string first = (string)BattleWorld.OtherPlayers()[0]["name"];
+			Assert.True(EngineHost.RunUntil(() => lobby.topRankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text == first, 300),
+				"the ranking did not show");
+			Assert.Equal("1", lobby.topRankingSlot[0].transform.GetChild(0).GetComponentInChildren<Text>().text);
+			Assert.Equal(ArenaStaticData.Arena_Match_Name_1Vs, lobby.headerTxt.text);
+
+			lobby.OnClickMatchingStart();
+			ArenaMatchingScreen matching = Screen<ArenaMatchingScreen>("MatchingPanel");
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom && GameInformation.MyPhotonView != null, 300), "no room was made");
+			EngineHost.RunFrames(60);
+			Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+			Assert.Equal(1, PhotonNetwork.room.PlayerCount);
+			Assert.Equal(ArenaStaticData.Arena_Room_Name_1Vs, (string)PhotonNetwork.room.CustomProperties["ArenaType"]);
+			Assert.Equal(GameInformation.FinalUsername, matching.myName.text);
+			Assert.False(matching.isMatchingDone);
+			Assert.Equal("ArenaLobby", BattleWorld.Scene);
+		}
+
+		// A player whose PvP team is short of four companions can't challenge: the brawl says so and opens no confirmation.
+		[Fact]
+		public void AChallengeNeedsFourCompanionsInThePvpTeam()
+		{
+			BattleWorld.Login(2);
+			ArenaScreen arena = ArenaMenu();
+			// The player's fourth companion left the PvP team (the team loaded on entering the lobby).
+			PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[3].PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
+			arena.OnCompanionBrawlButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<CompanionBrawlScreen>("CompanionBrawlPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the companion brawl board did not open");
+
+			Screen<CompanionBrawlScreen>("CompanionBrawlPanel").OnChallengeOneButtonClick();
+
+			Assert.Null(Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel"));
+			Assert.Equal("Player must equip 4 Companions.", Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
+		}
+
+		// The arena is refused to a player with no weapon equipped: an error, and the player stays in the lobby.
+		[Fact]
+		public void TheArenaNeedsAnEquippedWeapon()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnArenaButtonClick();
+			EngineHost.RunFrames(30);
+
+			Assert.Equal("Lobby", BattleWorld.Scene);
+			Assert.Equal("You can't go to the arena with no weapon equipped!", Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
+		}
+
+		// Leaving the matching before it is done leaves the room and goes back to the arena lobby screen.
+		[Fact]
+		public void LeavingTheMatchingLeavesTheRoom()
+		{
+			BattleWorld.Login();
+			OneOnOneArena().OnClickMatchingStart();
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom, 300), "no room was made");
+
+			Screen<ArenaMatchingScreen>("MatchingPanel").OnClickBackButton();
+			EngineHost.RunFrames(30);
+
+			Assert.False(PhotonNetwork.inRoom);
+			Assert.Null(Screen<ArenaMatchingScreen>("MatchingPanel"));
+			Assert.NotNull(Screen<ArenaLobbyScreen>("ArenaLobbyPanel"));
 		}
 	}
 }

@@ -19,23 +19,10 @@ namespace Game.Tests
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 
-		// n children of a panel's object, each carrying T (rows the prefab holds, which a blank prefab lacks).
-		static T[] Rows<T>(GameObject parent, int n) where T : Component
-		{
-			T[] rows = new T[n];
-			for (int i = 0; i < n; i++)
-			{
-				rows[i] = new GameObject(typeof(T).Name + " (" + i + ")").AddComponent<T>();
-				rows[i].transform.SetParent(parent.transform, false);
-			}
-			return rows;
-		}
-
 		// Job 75: a reached achievement is listed, and claiming it pays its reward and clears it.
 		[Fact]
 		public void ClaimingAnAchievementPaysItsReward()
 		{
-			EngineHost.RegisterPrefab("AchievementsPanel", p => Rows<AchievementReward>((GameObject)Field(p.GetComponent<AchievementsScreen>(), "achievementTab"), 10));
 			AccountFlow.TutorialDone(true);
 			AccountFlow.Lobby(() =>
 			{
@@ -74,11 +61,6 @@ namespace Game.Tests
 		[Fact]
 		public void DailyRewardsCheckTheAttendedDays()
 		{
-			EngineHost.RegisterPrefab("DailyRewardsPanel", p =>
-			{
-				DailyRewardsScreen daily = p.GetComponent<DailyRewardsScreen>();
-				daily.GetType().GetField("dailyRewardsSlot", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(daily, Rows<DailyRewardsSlot>(daily.gameObject, 7));
-			});
 			AccountFlow.TutorialDone(true);
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
 			// A new session has not read the attendance yet.
@@ -97,17 +79,6 @@ namespace Game.Tests
 		[Fact]
 		public void TheForestTutorialRewardIsClaimed()
 		{
-			// The reward panel's two cards: each image sits in its own card object (the panel hides and shows the cards).
-			EngineHost.RegisterPrefab("TutorialRewardPanel", p =>
-			{
-				TutorialRewardScreen reward = p.GetComponent<TutorialRewardScreen>();
-				foreach (string image in new[] { "slot1Image", "slot2Image" })
-				{
-					Transform card = new GameObject(image + " card").transform;
-					card.SetParent(p.transform, false);
-					((Component)Field(reward, image)).transform.SetParent(card, false);
-				}
-			});
 			AccountFlow.TutorialDone(false);
 			GameInformation.IsLobbyFirstTutorialDone = true;
 			GameInformation.IsForestTutorialDones = true;

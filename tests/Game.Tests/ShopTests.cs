@@ -245,116 +245,16 @@ namespace Game.Tests
 			LoginId = loginId;
 			// A new session: the in-app packs are not loaded yet.
 			ServerFunction.IAP_Instance.g_firstLoad = false;
-			EngineHost.RegisterScene("ShopLobby", () =>
-			{
-				GameObject camera = new GameObject("Main Camera");
-				camera.tag = "MainCamera";
-				camera.AddComponent<Camera>();
-				camera.transform.SetParent(new GameObject("CameraParent").transform, false);
-				UIScreenManager screens = new GameObject("Canvas").AddComponent<UIScreenManager>();
-				typeof(UIScreenManager).GetField("firstScreenName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screens, "LobbyHUDPanel");
-				new GameObject("LobbyGenerator").AddComponent<LobbyGenerator>();
-				new GameObject("LobbyManager").AddComponent<LobbyManager>();
-				new GameObject("PhotonNetworkingManager").AddComponent<PhotonNetworkingManager>();
-				new GameObject("PlayerSpawner_Photon").AddComponent<PlayerSpawner_Photon>();
-				new GameObject("PartyInviteNotification").AddComponent<PartyListener>();
-				new GameObject("TopNotificationManager").AddComponent<TopNotificationManager>();
-				new GameObject("ChatUI").AddComponent<ChatUI>();
-			});
-			// The chat canvas: its manager and the chat window.
-			EngineHost.RegisterPrefab("ChattingCanvas", go =>
-			{
-				go.tag = "Chatting";
-				go.AddComponent<ChattingManager>();
-				go.transform.Find("Content").gameObject.AddComponent<ChatContent>();
-			});
-			// The friend list: its manager, and a window a list (FriendListScreen_Manager.EFriendListKinds) whose row template, four
-			// levels down, carries the list's row script with the manager it refreshes.
-			EngineHost.RegisterPrefab("FriendListPanel", go =>
-			{
-				FriendListScreen screen = go.GetComponent<FriendListScreen>();
-				Link(screen, "m_pFriendListScreenManager", go.transform.Find("Manager").gameObject.AddComponent<FriendListScreen_Manager>());
-				Link(screen.m_pFriendListScreenManager, "m_pFriendListScreen", screen);
-				System.Type[] rows = { typeof(FriendObject_Friend), typeof(FriendObject_Recommend), typeof(FriendObject_Request), typeof(FriendObject_Send),
-					typeof(FriendObject_Block), typeof(FriendObject_Search) };
-				screen.m_arrMainWindow = new GameObject[rows.Length];
-				for (int i = 0; i < rows.Length; i++)
-				{
-					screen.m_arrMainWindow[i] = go.transform.Find("Window" + i).gameObject;
-					GameObject row = screen.m_arrMainWindow[i].transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject;
-					Link(row.AddComponent(rows[i]), "m_pFriendListScreenManager", screen.m_pFriendListScreenManager);
-				}
-			});
-			// The mail window's ten rows, and the claim notice's three reward slots.
-			EngineHost.RegisterPrefab("MailPanel", go =>
-			{
-				MailScreen mail = go.GetComponent<MailScreen>();
-				mail.mailRewards = new MailReward[10];
-				for (int i = 0; i < 10; i++)
-					mail.mailRewards[i] = mail.mailTab.transform.GetChild(i).gameObject.AddComponent<MailReward>();
-			});
-			EngineHost.RegisterPrefab("MailClaimPanel", go =>
-			{
-				MailClaimSlot[] slots = new MailClaimSlot[3];
-				for (int i = 0; i < 3; i++)
-					slots[i] = go.transform.Find("RewardSlot" + i).gameObject.AddComponent<MailClaimSlot>();
-				typeof(MailClaimScreen).GetField("mailClaimSlots", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(go.GetComponent<MailClaimScreen>(), slots);
-			});
-			// The claim-all notice is the claim notice with a list of reward slots.
-			EngineHost.RegisterPrefab("MailClaimScrollPanel", go =>
-				Link(go.AddComponent<MailClaimScreen>(), "RewardsScrollContainer", go.transform.Find("RewardSlot").gameObject.AddComponent<MailClaimSlot>()));
-			// The merchant panel's two item lists hold rows of MerchantItemSlot.
-			EngineHost.RegisterPrefab("MerchantPanel", go =>
-			{
-				MerchantScreen merchant = go.GetComponent<MerchantScreen>();
-				// Each tab's dim sits on its tab button.
-				foreach (string dim in new[] { "ConsumablesBtnDim", "CompanionBtnDim", "MaterialBtnDim" })
-					Field<GameObject>(merchant, dim).transform.SetParent(go.transform.Find(dim.Replace("BtnDim", "Button")), false);
-				foreach (string list in new[] { "itemList", "ItemListWindow" })
-					for (int i = 0; i < 6; i++)
-						Field<GameObject>(merchant, list).transform.GetChild(i).gameObject.AddComponent<MerchantItemSlot>();
-			});
-			// The item mall's list holds rows of ItemMallSlot.
-			EngineHost.RegisterPrefab("ItemMallPanel", go =>
-			{
-				ItemMallSlot slot = Field<GameObject>(go.GetComponent<ItemMallScreen>(), "ScrollPanel").transform.GetChild(0).gameObject.AddComponent<ItemMallSlot>();
-				// The two price rows and the description row are groups of their own in the slot.
-				foreach (Component part in new Component[] { slot.slotPriceText1, slot.slotPriceText2, slot.slotDescriptionText })
-					Group(part);
-			});
-			// A market listing row is a TradeSlot with a star icon a grade; the listing's details have six gem sockets; price labels and
-			// the currency bar sit in groups of their own, and the duration list starts at three days.
-			EngineHost.RegisterPrefab("TradeContainer", go =>
-			{
-				TradeSlot slot = go.AddComponent<TradeSlot>();
-				slot.rankIcons = new GameObject[6];
-				for (int i = 0; i < 6; i++)
-					slot.rankIcons[i] = go.transform.Find("Star" + i).gameObject;
-			});
-			EngineHost.RegisterPrefab("TradeItemInfoPanel", go =>
-			{
-				GemStoneSlot[] sockets = new GemStoneSlot[6];
-				for (int i = 0; i < 6; i++)
-					sockets[i] = go.transform.Find("GemStoneSlot" + i).gameObject.AddComponent<GemStoneSlot>();
-				typeof(TradeItemInfoScreen).GetField("gemStoneSlots", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(go.GetComponent<TradeItemInfoScreen>(), sockets);
-			});
-			EngineHost.RegisterPrefab("TradeToPanel", go =>
-			{
-				Group(Field<Text>(go.GetComponent<TradeToScreen>(), "goldValueLabel"));
-				Field<Text>(go.GetComponent<TradeToScreen>(), "itemDuration").text = "3 days";
-			});
-			EngineHost.RegisterPrefab("TradeConfirmPurchasePanel", go =>
-			{
-				Group(Field<Text>(go.GetComponent<TradeConfirmPurchaseScreen>(), "priceGoldLabel"));
-				Group(Field<Text>(go.GetComponent<TradeConfirmPurchaseScreen>(), "priceDiamondLabel"));
-			});
+			// The lobby (its screen manager, HUD and chat) and the panels as the start builds them.
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
 			if (!AssetsLoaded())
 			{
 				new GameObject("AssetManager").AddComponent<AssetManager>();
 				Assert.True(EngineHost.RunUntil(AssetsLoaded, 3000));
 			}
 			// The lobby's loading drops the prefabs taken from the bundles (LoadingFirst_Lobby); the bundles (kept for the run) drop the
-			// ones other tests made from their own prefab registrations.
+			// ones made from other tests' own prefab registrations.
 			ImageBundleManager.Instance.Reset();
 			foreach (AssetBundle bundle in AssetBundleLoader.Instance.dictAssetBundleRef.Values)
 				bundle.Unload(false);
@@ -384,32 +284,9 @@ namespace Game.Tests
 			GameInformation.IsUpgradeEquipmentTutorialDone = GameInformation.IsInventoryTutorialDone = GameInformation.IsCompanionEquipTutorialDone = true;
 			GameInformation.IsCompanionStrengthenTutorialDone = GameInformation.isCompanionEvolveTutorialDone = GameInformation.IsSkillTutorialDone = true;
 			GameInformation.IsAccountTutorialDone = GameInformation.IsForestTutorialRewardsDone = true;
-			SceneManager.LoadScene("ShopLobby");
+			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(30);
 			return character;
-		}
-
-		// Points a prefab's reference at one of its own parts, dropping the blank placeholder the reference had.
-		static void Link(Component owner, string field, Component part)
-		{
-			for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
-			{
-				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-				if (f == null)
-					continue;
-				Component old = f.GetValue(owner) as Component;
-				if (old != null && old != part && old.transform.IsChildOf(owner.transform.root))
-					old.transform.SetParent(null, false);
-				f.SetValue(owner, part);
-				return;
-			}
-			throw new System.MissingFieldException(owner.GetType().Name, field);
-		}
-
-		// Puts a prefab part in a group of its own under its parent (Transform.Find gives a prefab its missing children).
-		static void Group(Component part)
-		{
-			part.transform.SetParent(part.transform.parent.Find(part.name + "Group"), false);
 		}
 
 		public static void SetGems(JsonObject character, int gems)

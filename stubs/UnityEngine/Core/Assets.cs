@@ -65,7 +65,15 @@ namespace UnityEngine
 		public Object LoadAsset(string name, Type type) { return Assets.Resolve(name, type, m_Loaded); }
 		public T LoadAsset<T>(string name) where T : Object { return (T)Assets.Resolve(name, typeof(T), m_Loaded); }
 		public Object[] LoadAllAssets() { return new Object[0]; }
-		public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { return new T[] { LoadAsset<T>(name) }; }
+		// A sheet's slices: its art is not shipped, so a blank sheet of SheetSlices placeholders, more than the callers index.
+		public T[] LoadAssetWithSubAssets<T>(string name) where T : Object
+		{
+			T[] sheet = new T[SheetSlices];
+			for (int i = 0; i < sheet.Length; i++)
+				sheet[i] = LoadAsset<T>(i == 0 ? name : name + "_" + i);
+			return sheet;
+		}
+		const int SheetSlices = 16;
 		public void Unload(bool unloadAllLoadedObjects) { m_Loaded.Clear(); }
 	}
 

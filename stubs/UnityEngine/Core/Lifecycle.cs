@@ -75,9 +75,10 @@ namespace UnityEngine
 					ReplaceTransform(go);
 				return go.transform;
 			}
+			// A placeholder keeps its transform when a UI part comes on demand (the game holds references to it).
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.OwnComponent(t) == null)
+					if (t != null && go.OwnComponent(t) == null && !(t == typeof(RectTransform) && go.m_Placeholder))
 						AddComponent(go, t);
 
 			Component c = NewComponent(type);

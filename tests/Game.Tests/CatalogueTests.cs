@@ -1,0 +1,353 @@
+using System.Reflection;
+using System.Text.Json.Nodes;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// C. 29 Craft accessories: from the blacksmith NPC in the lobby the start builds, against the game-server stand-in.
+	public class AccessoryCraftTests : System.IDisposable
+	{
+		public void Dispose()
+		{
+			BattleWorld.Leave();
+		}
+
+		// The lobby of a new account's male character, with ore in the bag and the blacksmith's crafting panel open (normal rank).
+		static AccessoryFabrication OpenCrafting(int gold, int ironOre)
+		{
+			BattleWorld.Login();
+			JsonObject me = BattleWorld.Character;
+			me["gold"] = gold;
+			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
+			Catalogue.BagSizes();
+			BattleWorld.EnterLobby();
+			Catalogue.RegisterPrefabs();
+			// The production skills (their table, ProductionSkillData, is not in the source): the blacksmith's discount skill 104 at level 0.
+			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
+			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
+			new BlacksmithClickNPC_Normal().OnPointerClick();
+			EngineHost.RunFrames(10);
+			BlacksmithScreen blacksmith = (BlacksmithScreen)UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel");
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().AccessoryAction();
+			AccessoryFabrication crafting = Catalogue.WaitFor<AccessoryFabrication>("BlacksmithAccessoryFabricationPanel");
+			// The rank's four material rows filled (AccessoryFabrication.OnMaterialCountSetting).
+			Text[] counts = Catalogue.Get<Text[]>(crafting, "MaterialCount");
+			Assert.True(EngineHost.RunUntil(() => counts[3].text != "", 600), "the material rows were not filled");
+			return crafting;
+		}
+
+		static JsonObject Ore(int id, string name, int equipmentId, int count)
+		{
+			return new JsonObject { ["Inventory_ID"] = id, ["Material"] = name, ["Count"] = count, ["Material_TypeID"] = 1,
+				["Material_EquipmentID"] = equipmentId, ["Sell_Price"] = 1 };
+		}
+
+		// The normal rank's row of the game's crafting table (server side): 100 gold and one of each ore a craft, a copper ring made.
+		static void Recipe()
+		{
+			GameHarness.Server.Store["accessoryCrafts"] = new JsonArray { new JsonObject { ["rank"] = 0, ["gold"] = 100, ["need"] = new JsonArray(1, 1, 1, 0),
+				["made"] = new JsonArray { new JsonObject { ["InventoryAccessoryID"] = 70, ["Equipment_ID"] = 1, ["AccessoryName"] = "Copper Ring",
+					["Status"] = "UNEQUIPPED", ["Accessory_Type"] = 1, ["Rank"] = 0, ["UpgradeLevel"] = 0, ["Current_EXP"] = 0, ["Default_Type"] = 1,
+					["Default_Amount"] = 5, ["Required_Accessory_Level"] = 1, ["Accessory_SellPrice"] = 10 } } } };
+		}
+
+		static void Confirm(AccessoryFabrication crafting)
+		{
+			crafting.SoloMakingButtonClick();
+			Catalogue.WaitFor<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
+		}
+
+		[Fact]
+		public void CraftingSpendsTheRanksOreAndGoldForTheRing()
+		{
+			AccessoryFabrication crafting = OpenCrafting(1000, 5);
+			Recipe();
+			Text[] counts = Catalogue.Get<Text[]>(crafting, "MaterialCount");
+			Assert.Equal("5/1", counts[0].text);
+
+			Confirm(crafting);
+
+			Assert.True(EngineHost.RunUntil(() => crafting.CreateSuccessPopUp.activeSelf, 600), "the success cards did not open");
+			Assert.Equal(1, AccessorySuccess.ItemCount);
+			Assert.Equal("Copper Ring", AccessorySuccess.accessoryDatas[0].name);
+			Assert.Equal(900, GameInformation.PlayerGold);
+			JsonObject me = BattleWorld.Character;
+			Assert.Equal(4, (int)me["materials"][0]["Count"]);
+			Assert.Equal(5, (int)me["materials"][3]["Count"]);
+			Assert.Equal("Copper Ring", (string)me["accessories"][0]["AccessoryName"]);
+			Assert.True(EngineHost.RunUntil(() => counts[0].text == "4/1", 300));
+		}
+
+		static string Message()
+		{
+			ActiveScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			return error == null ? null : Catalogue.Get<Text>(error, "messageLabel").text;
+		}
+
+		[Fact]
+		public void CraftingShortOfGoldIsRefusedAndSpendsNothing()
+		{
+			AccessoryFabrication crafting = OpenCrafting(50, 5);
+			Recipe();
+
+			Confirm(crafting);
+
+			Assert.True(EngineHost.RunUntil(() => Message() == "Insufficient gold.", 600));
+			Assert.False(crafting.CreateSuccessPopUp.activeSelf);
+			Assert.Equal(50, GameInformation.PlayerGold);
+			Assert.Equal(5, (int)BattleWorld.Character["materials"][0]["Count"]);
+			Assert.Null(BattleWorld.Character["accessories"]);
+		}
+
+		[Fact]
+		public void RareRankWithAnOreMissingFromTheBagAsksNothingOfTheServer()
+		{
+			AccessoryFabrication crafting = OpenCrafting(1000, 5);
+			// The iron ore gone from the bag; the rare rank's row of the table is the normal one's.
+			BattleWorld.Character["materials"].AsArray().RemoveAt(0);
+			Recipe();
+			GameHarness.Server.Store["accessoryCrafts"][0]["rank"] = 1;
+			GameHarness.Run(InventoryDataHandler.Instance.LoadMaterialInventoryData());
+			crafting.OnProductiondifficulty(1);
+			EngineHost.RunFrames(10);
+
+			Confirm(crafting);
+
+			Assert.True(EngineHost.RunUntil(() => Message() == "Insufficient material.", 600));
+			EngineHost.RunFrames(30);
+			Assert.Equal(1000, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(5, (int)BattleWorld.Character["materials"][0]["Count"]);
+			Assert.Null(BattleWorld.Character["accessories"]);
+		}
+	}
+
+	// E. 42 Costume shop: the item mall's costume tab in the lobby the start builds; a costume is an in-app purchase.
+	public class CostumeShopTests : System.IDisposable
+	{
+		public void Dispose()
+		{
+			BattleWorld.Leave();
+		}
+
+		// An in-app product of the costume list (renew_ItemMall_IAP_Pack's rows).
+		static JsonObject Costume(string id)
+		{
+			return new JsonObject { ["ID"] = id, ["PossBuyCount"] = 1, ["CharacterBuyCount"] = 0, ["Price"] = 22000, ["SpriteName"] = id,
+				["Items"] = new JsonArray(new JsonObject { ["ItemName"] = id, ["ItemType"] = "costumeset", ["ItemCount"] = 1 }) };
+		}
+
+		// The item mall's costume tab, opened from the lobby HUD, for an account that signed in with Google or as a guest, with these
+		// parts of the male campus costume on sale (the other costumes are not in the list).
+		static CostumStore OpenCostumes(bool google, params string[] parts)
+		{
+			BattleWorld.Login();
+			// In-app purchases are for an account that signed in with Google (renewIAP.GoogleChechk).
+			if (google)
+				GameHarness.Run(ServerFunction.Login.CheckLogin("google-" + System.Guid.NewGuid().ToString("N"), "Gmail", "Buyer", "buyer@example.com"));
+			Catalogue.BagSizes();
+			BattleWorld.EnterLobby();
+			Catalogue.RegisterPrefabs();
+			// The store's set-up reads the third pack's type (IAPManager.OnInitialized), so the list holds it too.
+			JsonObject packs = new JsonObject { ["legendsofastra.pack.03"] = Costume("legendsofastra.pack.03") };
+			packs["legendsofastra.pack.03"]["Items"][0]["ItemType"] = "gem";
+			foreach (string part in parts)
+				packs["legendsofastra.campus.male_" + part] = Costume("legendsofastra.campus.male_" + part);
+			GameHarness.Server.Store["iapPacks"] = packs;
+			ServerFunction.IAP_Instance.g_firstLoad = false;
+			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnItemMallButtonClick();
+			ShopWelcomeScreen welcome = Catalogue.WaitFor<ShopWelcomeScreen>("ShopWelcomePanel");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel3") == null, 600));
+			welcome.OnMiscellaneousButtonClick();
+			ItemMallScreen mall = Catalogue.WaitFor<ItemMallScreen>("ItemMallPanel");
+			EngineHost.RunFrames(30);
+			// The HUD is the canvas's third child, where the lobby scene holds it (ItemMallScreen.OnCostumesButtonClick).
+			Transform hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel").transform;
+			while (hud.parent.childCount < 3)
+				new GameObject("CanvasPart").transform.SetParent(hud.parent, false);
+			hud.SetSiblingIndex(2);
+			mall.OnCostumesButtonClick();
+			CostumStore store = mall.GetComponentInChildren<CostumStore>();
+			Assert.NotNull(store);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 600));
+			EngineHost.RunFrames(10);
+			return store;
+		}
+
+		static string Label(CostumStore store, int costume)
+		{
+			return store.Button[costume].GetComponentInChildren<Text>().text;
+		}
+
+		// The costume's button tapped, paid by the test hook for this one tap.
+		static void PaidTap(CostumStore store, int costume)
+		{
+			UnityEngine.Purchasing.UnityPurchasing.TestHookPayPurchases = true;
+			try
+			{
+				store.Button[costume].onClick.Invoke();
+				EngineHost.RunFrames(60);
+			}
+			finally
+			{
+				UnityEngine.Purchasing.UnityPurchasing.TestHookPayPurchases = false;
+			}
+		}
+
+		[Fact]
+		public void CostumeSetOnSaleGoesToTheStoreUnderItsProductId()
+		{
+			CostumStore store = OpenCostumes(true, "set", "shirt", "pants");
+			Assert.Equal("22,000 ￦", Label(store, 0));
+			Assert.Equal("착용하기", Label(store, 1));
+
+			PaidTap(store, 0);
+
+			// The receipt of that product reaches the pay request; the server verifies none and gives nothing.
+			JsonArray requests = (JsonArray)BattleWorld.Account["iapPayRequests"];
+			Assert.NotNull(requests);
+			Assert.Equal("legendsofastra.campus.male_set", (string)requests[0]["productID"]);
+			Assert.Null(BattleWorld.Character["costumes"]);
+		}
+
+		[Fact]
+		public void SetWhosePantsAreNoLongerOnSaleCannotBeBought()
+		{
+			CostumStore store = OpenCostumes(true, "set", "shirt");
+			Assert.Equal("구매불가", Label(store, 0));
+
+			PaidTap(store, 0);
+
+			Assert.Null(BattleWorld.Account["iapPayRequests"]);
+		}
+
+		[Fact]
+		public void GuestAccountsTapReachesNoStore()
+		{
+			CostumStore store = OpenCostumes(false, "set", "shirt", "pants");
+			Assert.Equal("22,000 ￦", Label(store, 0));
+
+			PaidTap(store, 0);
+
+			Assert.Null(BattleWorld.Account["iapPayRequests"]);
+		}
+	}
+
+	// The parts of the catalogue's screens that their prefabs hold and their scripts' names don't say.
+	static class Catalogue
+	{
+		public static void RegisterPrefabs()
+		{
+			// The blacksmith's accessory crafting panel holds AccessoryFabrication (BlacksmithScreen_Accesory.AccessoryAction), with its four
+			// material rows and three rank tabs.
+			EngineHost.RegisterPrefab("BlacksmithAccessoryFabricationPanel", p =>
+			{
+				AccessoryFabrication crafting = p.AddComponent<AccessoryFabrication>();
+				Fill(crafting, "MaterialImage", 4);
+				Fill(crafting, "MaterialCount", 4);
+				Fill(crafting, "viewGrop", 3);
+			});
+			// The item mall's costume panel (ItemMallScreen.OnCostumesButtonClick) holds CostumStore (ServerFunction.renewIAP.LoadPackage):
+			// the character previews (the large one, then one a costume), four costume buttons with their labels, tabs, slots, names and
+			// info buttons, and the four costume previews.
+			EngineHost.RegisterPrefab("CostumPanel", p =>
+			{
+				CostumStore store = p.AddComponent<CostumStore>();
+				store.Male = Parts<SkeletonAnimation>(p, "Male", 5, true);
+				store.FeMale = Parts<SkeletonAnimation>(p, "FeMale", 5, true);
+				store.Button = new Button[4];
+				store.Infos = new Button[4];
+				store.costumPreviews = new CostumPreview[4];
+				for (int i = 0; i < 4; i++)
+				{
+					store.Button[i] = Child<Button>(p, "Button" + i);
+					store.Button[i].gameObject.AddComponent<Image>();
+					Child<Text>(store.Button[i].gameObject, "Label");
+					store.Infos[i] = Child<Button>(p, "Info" + i);
+					Child<Text>(store.Infos[i].gameObject, "InfoText");
+					store.costumPreviews[i] = Child<CostumPreview>(p, "Preview" + i);
+					store.costumPreviews[i].preview = Child<SkeletonAnimation>(store.costumPreviews[i].gameObject, "Skeleton");
+				}
+				store.Menu = Parts<Image>(p, "Menu", 4);
+				store.Slot = Parts<Image>(p, "Slot", 4);
+				store.CostumeName = Parts<Text>(p, "Name", 4);
+			});
+		}
+
+		// The bag sizes of the character (its stats' unlock counts), which nothing in the game reads on entering.
+		public static void BagSizes()
+		{
+			JsonObject unlock = (JsonObject)BattleWorld.Character["unlock"];
+			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
+			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
+			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
+			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
+			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
+			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
+			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
+		}
+
+		static T Child<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent.transform, false);
+			return child.AddComponent<T>();
+		}
+
+		// n parts of a prefab carrying T (game objects where T is a skeleton: with its mesh renderer).
+		static T[] Parts<T>(GameObject parent, string name, int n) where T : Component
+		{
+			T[] parts = new T[n];
+			for (int i = 0; i < n; i++)
+				parts[i] = Child<T>(parent, name + i);
+			return parts;
+		}
+
+		static GameObject[] Parts<T>(GameObject parent, string name, int n, bool objects) where T : Component
+		{
+			GameObject[] parts = new GameObject[n];
+			for (int i = 0; i < n; i++)
+			{
+				parts[i] = Child<T>(parent, name + i).gameObject;
+				if (parts[i].GetComponent<MeshRenderer>() == null)
+					parts[i].AddComponent<MeshRenderer>();
+			}
+			return parts;
+		}
+
+		// A prefab's array of n parts under a script: blank children where it holds none.
+		static void Fill(Component owner, string field, int n)
+		{
+			System.Array array = Get<System.Array>(owner, field);
+			System.Type type = array.GetType().GetElementType();
+			for (int i = 0; i < n; i++)
+			{
+				if (array.GetValue(i) as Object != null)
+					continue;
+				GameObject child = new GameObject(field + i);
+				child.transform.SetParent(owner.transform, false);
+				array.SetValue(child.AddComponent(type), i);
+			}
+		}
+
+		public static T Get<T>(object target, string field)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+					return (T)f.GetValue(target);
+			}
+			throw new System.MissingFieldException(target.GetType().Name, field);
+		}
+
+		public static T WaitFor<T>(string panel) where T : ActiveScreen
+		{
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen(panel) != null, 600), panel + " did not open");
+			return (T)UIScreenManager.Instance.GetActiveScreen(panel);
+		}
+	}
+}

@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Between the player and another player in the lobby. The other player is another account made by the game's login; its client
+	// is played through the Photon stand-in's hooks (it joins the channel room, its avatar comes, its stream and the RPCs sent to it).
+	internal static class PlayersWorld
+	{
+		// The RPCs this client sent to the other players (name, then arguments).
+		public static readonly List<object[]> Sent = new List<object[]>();
+
+		// The player (with that many other accounts made first) in the lobby's channel room, its own avatar there.
+		public static void EnterLobby(int others = 1, Action<JsonObject> before = null)
+		{
+			BattleWorld.Login(others);
+			if (before != null)
+				before(BattleWorld.Character);
+			// The town's avatar can be tapped: LobbyPlayerClick sits under its PhotonView and PhotonNetworkMovement (its summary).
+			foreach (string town in new string[] { "PlayerMaleLobby", "PlayerFemaleLobby" })
+				EngineHost.RegisterPrefab(town, p =>
+				{
+					p.AddComponent<PhotonView>();
+					p.AddComponent<PhotonNetworkMovement>();
+					GameObject body = Program.Body(p);
+					body.AddComponent<PlayerControllerLobby>();
+					body.AddComponent<LobbyPlayerClick>();
+					// What walks into the town's portal (Portal_Normal.OnTriggerEnter).
+					body.AddComponent<CapsuleCollider>();
+				});
+			// The chat canvas also holds the chat's HUD, whose state a tap on a player reads (LobbyPlayerClick.OnPointerDown,
+			// ChatHUDPanel.Get).
+			EngineHost.RegisterPrefab("ChattingCanvas", p =>
+			{
+				p.tag = "Chatting";
+				p.AddComponent<ChattingManager>();
+				new GameObject("ChatHUDPanel").AddComponent<ChatHUDPanel>().transform.SetParent(p.transform, false);
+			});
+			// The party's management screen (PartyMemberDetailScreen; PartyMemberScreen.OnPartyClick shows it by this name): the local
+			// player's slot and four members' (PartyInfo), its title, and the list's background.
+			EngineHost.RegisterPrefab("Partymanagement", p =>
+			{
+				PartyMemberDetailScreen detail = p.AddComponent<PartyMemberDetailScreen>();
+				GameObject title = new GameObject("Title");
+				title.transform.SetParent(new GameObject("Header").transform, false);
+				title.transform.parent.SetParent(new GameObject("Window").transform, false);
+				title.transform.parent.parent.SetParent(p.transform, false);
+				title.AddComponent<Text>();
+				detail.partyInfos = new PartyInfo[5];
+				for (int i = 0; i < 5; i++)
+				{
+					detail.partyInfos[i] = new GameObject("PartyInfo" + i).AddComponent<PartyInfo>();
+					detail.partyInfos[i].transform.SetParent(p.transform, false);
+				}
+			});
+			Sent.Clear();
+			PhotonNetwork.TestHookOtherClient = (to, name, args) =>
+			{
+				List<object> rpc = new List<object> { to.NickName, name };
+				rpc.AddRange(args);
+				Sent.Add(rpc.ToArray());
+			};
+			BattleWorld.EnterLobby();
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom && GameInformation.MyPhotonView != null, 300), "the player did not enter the channel");
+		}
+
+		// The other player's client in the room: it joins with the properties its GameInfoProperties publishes (its party, its
+		// settings), instantiates its town avatar, and its PhotonNetworkMovement's stream tells who it is.
+		public static PhotonNetworkMovement OtherJoins(JsonObject other, string partyId = "")
+		{
+			Hashtable properties = new Hashtable { { "PartyID", partyId }, { "Status", JsonUtility.ToJson(new PlayerSaveData()) } };
+			PhotonPlayer player = PhotonNetwork.TestHookOtherPlayerJoins((string)other["name"], properties);
+			GameObject avatar = PhotonNetwork.TestHookOtherInstantiate(player, (int)other["gender"] == 0 ? "PlayerMaleLobby" : "PlayerFemaleLobby", Vector3.zero);
+			EngineHost.Frame();
+			PhotonNetworkMovement movement = avatar.GetComponent<PhotonNetworkMovement>();
+			movement.OnPhotonSerializeView(new PhotonStream(false, new object[] { Vector3.zero, false, "", (string)other["name"], (int)other["id"],
+				(int)other["gender"], (int)other["level"] }), default(PhotonMessageInfo));
+			EngineHost.Frame();
+			return movement;
+		}
+
+		// Taps the other player's avatar (the touch outside the chat box lets the tap through, ChatUI.Update) and gives the panel
+		// that opens.
+		public static LobbyPlayerScreen Tap(PhotonNetworkMovement avatar)
+		{
+			ChatUI.chatUi.isAbleToTouchObject = true;
+			avatar.GetComponentInChildren<LobbyPlayerClick>().OnPointerDown(new PointerEventData(EventSystem.current));
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel") != null, 300), "the player panel did not open");
+			EngineHost.RunFrames(2);
+			return (LobbyPlayerScreen)UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel");
+		}
+
+		// The party invite's popup (PartyListener.partyPopUp): the invite's text, its two buttons, faded out as it waits.
+		public static PartyInviter InvitePopup()
+		{
+			GameObject popup = Field<GameObject>(PartyListener.Get, "partyPopUp");
+			if (popup.GetComponent<PartyInviter>() != null)
+				return popup.GetComponent<PartyInviter>();
+			new GameObject("Text").AddComponent<Text>().transform.SetParent(popup.transform, false);
+			popup.AddComponent<Image>();
+			popup.AddComponent<CanvasGroup>();
+			PartyInviter inviter = popup.AddComponent<PartyInviter>();
+			inviter.yesButton = new GameObject("Yes").AddComponent<Button>();
+			inviter.noButton = new GameObject("No").AddComponent<Button>();
+			inviter.yesButton.transform.SetParent(popup.transform, false);
+			inviter.noButton.transform.SetParent(popup.transform, false);
+			return inviter;
+		}
+
+		// The chat server's INVITE of the other player (ChatUI.PartyInvite is its handler): who invites, at what level, the party,
+		// the inviter's view as "id,master's view".
+		public static void Invited(JsonObject other, int viewId, int partyId)
+		{
+			JSONObject data = new JSONObject();
+			data.AddField("name", (string)other["name"]);
+			data.AddField("level", other["level"].ToString());
+			data.AddField("partyID", partyId.ToString());
+			data.AddField("idnum", viewId + "," + viewId);
+			data.AddField("chargen", other["gender"].ToString());
+			typeof(ChatUI).GetMethod("PartyInvite", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ChatUI.chatUi, new object[] { new SocketIO.SocketIOEvent("INVITE", data) });
+			EngineHost.RunFrames(2);
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+		}
+	}
+
+	public class PlayersTests : IDisposable
+	{
+		public void Dispose()
+		{
+			PhotonNetwork.TestHookOtherClient = null;
+			// The start's own prefabs again, for the other areas' tests.
+			Program.RegisterPrefabs();
+			BattleWorld.Leave();
+		}
+
+		// Job 49: tapping another player in the lobby asks the server about them and opens their panel (a friend already, so no
+		// friend request; not in a party, so an invite); viewing their information opens their equipment as the server has it and,
+		// from it, their details.
+		[Fact]
+		public void TappingAnotherPlayerShowsTheirPanelAndEquipment()
+		{
+			PlayersWorld.EnterLobby(1, me =>
+			{
+				JsonObject friend = BattleWorld.Rivals[0];
+				me["friends"] = new JsonArray(new JsonObject { ["Player_Name"] = (string)friend["name"], ["Player_Level"] = 1,
+					["Player_ID"] = (int)friend["id"], ["Player_Chargen"] = 0, ["PlayerStatus"] = "Online", ["Channel"] = 1 });
+				friend["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Rival Sword\",\"EquipmentType\":\"WEAPON\","
+					+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":7,\"Attack_Max\":9}]");
+			});
+
+			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(BattleWorld.Rivals[0]));
+			Assert.Equal((string)BattleWorld.Rivals[0]["name"], panel.PlayerName);
+			Assert.False(PlayersWorld.Field<Button>(panel, "friendButton").interactable);
+			Assert.Equal("Already a Friend", PlayersWorld.Field<Text>(panel, "friendTextLabel").text);
+			Assert.True(PlayersWorld.Field<Button>(panel, "partyButton").interactable);
+			Assert.Equal("Invite to Party", PlayersWorld.Field<Text>(panel, "partyTextLabel").text);
+
+			panel.OnViewInfoButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") != null, 300), "the equipment did not open");
+			EngineHost.RunFrames(30);
+			Assert.Equal("Rival Sword", EquipmentDataHandlerVer2.Instance.OtherWeaponSlot.WeaponItemData.itemName);
+			((EquipmentScreen)UIScreenManager.Instance.GetActiveScreen("EquipmentPanel")).OnDetailsButtonClick();
+			EngineHost.RunFrames(5);
+			OtherPlayerDetailsScreen details = (OtherPlayerDetailsScreen)UIScreenManager.Instance.GetActiveScreen("OtherPlayerDetailsPanel");
+			Assert.Equal("(7 - 9)", PlayersWorld.Field<Text>(details, "atkAddedValue").text);
+		}
+
+		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request (its receiver,
+		// which would show them the trade popup, is not in the game's code).
+		[Fact]
+		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(other));
+
+			panel.OnViewItemsForTradeButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Count > 0, 300), "the request was not sent");
+			Assert.Equal(new object[] { (string)other["name"], "InitiateTradeWithPlayer", 0, GameInformation.UserIDRandNumber, GameInformation.playerViewID,
+				GameInformation.FinalUsername }, PlayersWorld.Sent[0]);
+			Assert.Equal(TradeListener.TradeState.TradeMain, TradeListener.tradeState);
+			EngineHost.RunFrames(2);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
+		}
+
+		// Job 50: another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
+		// new member; leaving the party (its management screen, confirmed) ends it and tells the inviter.
+		[Fact]
+		public void AnAcceptedPartyInviteJoinsTheInviterUntilThePlayerLeaves()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			PartyInviter popup = PlayersWorld.InvitePopup();
+
+			PlayersWorld.Invited(other, avatar.viewID, 7);
+			Assert.Equal((string)other["name"], popup.inviterName);
+			popup.OnAcceptPartyInviteClick();
+
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NORMAL, GameInformation.ePartyMaster);
+			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
+			Assert.Equal(new List<string> { (string)other["name"] }, GameInformation.partyMembersName);
+			Assert.Equal(GameInformation.PartyID, PhotonNetwork.player.CustomProperties["PartyID"]);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "PartyPushMember" && (string)rpc[2] == GameInformation.FinalUsername);
+
+			UIScreenManager.Instance.Show("Partymanagement");
+			((PartyMemberDetailScreen)UIScreenManager.Instance.GetActiveScreen("Partymanagement")).OnLeavePartyClick();
+			((DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel")).OnYesButtonClick();
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NONE, GameInformation.ePartyMaster);
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Equal("", PhotonNetwork.player.CustomProperties["PartyID"]);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
+		}
+
+		// Job 50: a player in no party invites another (the invite goes to them); once a member of someone else's party, only
+		// its master may invite, and nothing is sent.
+		[Fact]
+		public void OnlyThePartyMasterInvites()
+		{
+			PlayersWorld.EnterLobby(2);
+			JsonObject master = BattleWorld.Rivals[0];
+			JsonObject other = BattleWorld.Rivals[2];
+			PhotonNetworkMovement masterAvatar = PlayersWorld.OtherJoins(master);
+			PhotonNetworkMovement otherAvatar = PlayersWorld.OtherJoins(other);
+
+			PlayersWorld.Tap(otherAvatar).OnInviteToPartyClick();
+			Assert.Equal(new object[] { (string)other["name"], "PartyInvite", GameInformation.FinalUsername, GameInformation.playerViewID,
+				GameInformation.CharacterPlayer, GameInformation.PlayerLevel }, Assert.Single(PlayersWorld.Sent));
+
+			PartyInviter popup = PlayersWorld.InvitePopup();
+			PlayersWorld.Invited(master, masterAvatar.viewID, 7);
+			popup.OnAcceptPartyInviteClick();
+			PlayersWorld.Sent.Clear();
+			PlayersWorld.Tap(otherAvatar).OnInviteToPartyClick();
+
+			Assert.Equal("You have not power", ((DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel")).MessageLabel.text);
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PartyInvite");
+		}
+
+		// Job 49: another player who is in a party (the party id their client publishes) can't be invited to the player's.
+		[Fact]
+		public void APlayerInAPartyCannotBeInvited()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+
+			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(other, "Someone_Party"));
+
+			Assert.False(PlayersWorld.Field<Button>(panel, "partyButton").interactable);
+			Assert.Equal("in a party", PlayersWorld.Field<Text>(panel, "partyTextLabel").text);
+		}
+
+		// Job 50: a party member (not its master) walking into the town's portal while the master is not in the channel can't take
+		// the party to the world map: only the master may leave a member behind; the player stays in the lobby.
+		[Fact]
+		public void AMemberCannotGoToTheWorldMapWithoutTheMaster()
+		{
+			PlayersWorld.EnterLobby(1, me => me["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\","
+				+ "\"EquipmentType\":\"WEAPON\",\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]"));
+			JsonObject other = BattleWorld.Rivals[0];
+			PartyInviter popup = PlayersWorld.InvitePopup();
+			PlayersWorld.Invited(other, 2001, 7);
+			popup.OnAcceptPartyInviteClick();
+
+			UnityEngine.Object.FindObjectOfType<Portal_Normal>().OnTriggerEnter(GameInformation.MyPhotonView.transform.GetChild(0).GetComponent<Collider>());
+			EngineHost.RunFrames(30);
+
+			DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			Assert.Equal("A user without an answer exists and cannot proceed. You do not have permission to proceed.", error.MessageLabel.text);
+			Assert.Equal("Lobby", BattleWorld.Scene);
+			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
+		}
+	}
+}

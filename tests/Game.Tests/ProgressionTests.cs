@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+	// B/D. Progression (jobs 16, 20 and 22 of the survey): skills and production skills from the lobby's skill button, the bag's
+	// sell and dismantle, in the lobby built with the start's own registrations. Jobs 23 (player level-up) and 37 (companion exp
+	// after battle) have no test: the level and the exp are the back end's, and the client code that would ask for them is
+	// never started.
+	public class ProgressionTests : IDisposable
+	{
+		public void Dispose()
+		{
+			BattleWorld.Leave();
+		}
+
+		// The skill screen's prefab holds the sixteen battle skill slots, the eight production skill slots and the eight
+		// equipped slots (each with its selection mark as its second child), as SkillsScreen.RefreshLeftWindow and
+		// ResetEquippedSlotText index them.
+		static void RegisterSkillsPanel()
+		{
+			EngineHost.RegisterPrefab("SkillsPanel", p =>
+			{
+				SkillsScreen screen = p.GetComponent<SkillsScreen>();
+				Slots(screen.AllSkillsSlotList, p, "Skill", 16);
+				Slots(screen.ProductionSkillsSlotList, p, "ProductionSkill", 8);
+				Slots(screen.EquippedSkillsSlot, p, "EquippedSkill", 8);
+			});
+			// The back bar leaves the screen under it usable (SkillsSlot.OnPointerClick needs the skill screen interactable
+			// with the bar shown over it, LobbyHUDScreen_Base.ShowSkills).
+			EngineHost.RegisterPrefab("BackPanel", p => p.GetComponent<BackScreen>().isSiblingsInteractable = true);
+		}
+
+		static void Slots(List<SkillsSlot> list, GameObject parent, string name, int n)
+		{
+			for (int i = 0; i < n; i++)
+			{
+				GameObject slot = new GameObject(name + i);
+				slot.AddComponent<RectTransform>();
+				slot.transform.SetParent(parent.transform, false);
+				new GameObject("Icon").transform.SetParent(slot.transform, false);
+				new GameObject("Selected").transform.SetParent(slot.transform, false);
+				list.Add(slot.AddComponent<SkillsSlot>());
+			}
+		}
+
+		// The game's skill table as the server holds it (Sword Impact, an active skill, learned for the given skill points),
+		// and a level 2 player with three skill points who may learn it.
+		static void LearnableSwordImpact(int cost)
+		{
+			GameHarness.Server.Store["skillStats"] = new JsonArray
+			{
+				new JsonObject { ["Skill_ID"] = 1, ["Skill_Level"] = 0, ["Skill_SP_Cost"] = cost, ["Skill_Damage_Multiplier"] = 1.5, ["Skill_Cooldown"] = 8 },
+			};
+			GameHarness.Server.Store["skills"] = new JsonArray
+			{
+				new JsonObject { ["Skill_ID"] = 1, ["Skill_Name"] = "Sword Impact", ["Skill_Type"] = 1, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1,
+					["Skill_Desc"] = "", ["StatusField"] = "sword_impact_Status" },
+			};
+			BattleWorld.Character["level"] = 2;
+			BattleWorld.Character["sp"] = 3;
+			BattleWorld.Character["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "AVAILABLE",
+				["Sword Impact_Level"] = 0, ["Sword Impact_SP"] = 1 } };
+		}
+
+		// The lobby HUD's skill button: the skills are loaded and the skill screen opens.
+		static SkillsScreen OpenSkills()
+		{
+			RegisterSkillsPanel();
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnSkillsButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("SkillsPanel") != null
+				&& UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the skill screen did not open");
+			EngineHost.RunFrames(10);
+			return (SkillsScreen)UIScreenManager.Instance.GetActiveScreen("SkillsPanel");
+		}
+
+		// Taps a skill slot of the screen and waits for its details.
+		static void Tap(SkillsScreen screen, SkillsSlot slot)
+		{
+			((IPointerClickHandler)slot).OnPointerClick(null);
+			Assert.Equal(slot.SkillItemData, screen.CurrentSlot.SkillItemData);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			EngineHost.RunFrames(5);
+		}
+
+		static JsonNode SavedSkill(string name, string field)
+		{
+			return BattleWorld.Character["skillBase"]?[name]?[name + "_" + field];
+		}
+
+		// Job 20: a skill is learned from the skill screen (the level and the points left are saved), equipped, and the
+		// arrangement is saved when the screen is left.
+		[Fact]
+		public void ASkillIsLearnedEquippedAndSaved()
+		{
+			BattleWorld.Login();
+			LearnableSwordImpact(2);
+			BattleWorld.EnterLobby();
+			SkillsScreen screen = OpenSkills();
+			Assert.Equal("Sword Impact", screen.AllSkillsSlotList[0].SkillItemData.skillName);
+			Assert.Equal(3, SkillsDataHandler.Instance.PlayerAvailableSP);
+
+			Tap(screen, screen.AllSkillsSlotList[0]);
+			screen.OnConfirmButtonClick();
+			SkillNoticeScreen notice = (SkillNoticeScreen)UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel");
+			notice.OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int?)SavedSkill("Sword Impact", "Level") == 1, 300), "the skill's level was not saved");
+			EngineHost.RunFrames(10);
+			Assert.Equal("UNEQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
+			Assert.Equal(1, (int)BattleWorld.Character["sp"]);
+			Assert.Equal(1, SkillsDataHandler.Instance.PlayerAvailableSP);
+			Assert.Equal(1, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+
+			screen.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			Assert.Equal(SkillsSlot.SlotState.FULL, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
+			screen.OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the equipped skills were not saved");
+			Assert.Equal("Sword Impact", (string)BattleWorld.Character["skillSlots"][0]["name"]);
+			Assert.Equal("EQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
+		}
+
+		// Job 22: a production skill (the first of the game's production skill table) is learned from the skill screen's
+		// production tab; its level and the points left are saved.
+		[Fact]
+		public void AProductionSkillIsLearnedAndSaved()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["level"] = 2;
+			BattleWorld.Character["sp"] = 3;
+			BattleWorld.EnterLobby();
+			SkillsScreen screen = OpenSkills();
+			screen.OnSkillChange(false);
+			Assert.Equal(101, screen.ProductionSkillsSlotList[0].SkillItemData.skillID);
+
+			Tap(screen, screen.ProductionSkillsSlotList[0]);
+			screen.OnConfirmButtonClick();
+			((SkillNoticeScreen)UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel")).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int?)SavedSkill("Production Skill 101", "Level") == 1, 300), "the production skill's level was not saved");
+			EngineHost.RunFrames(10);
+			Assert.Equal(1, SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(s => s.SkillItemData.skillID == 101).SkillItemData.skillLevel);
+			Assert.Equal(3, (int)BattleWorld.Character["sp"]);
+		}
+
+		// The bag's page of 16 slots (each with six grade stars and four gem sockets) and the detail window's grade stars,
+		// comparison arrows and six gem sockets, as the inventory tests give them.
+		static void RegisterBagPanels()
+		{
+			EngineHost.RegisterPrefab("InventorySystemPanel", go =>
+			{
+				InventorySystemScreen screen = go.GetComponent<InventorySystemScreen>();
+				for (int i = 0; i < 16; i++)
+				{
+					InventorySlot slot = Child<InventorySlot>(go, "Slot" + (i + 1));
+					Parts(slot.gameObject, slot.itemGradeSpriteList, "Star", 6);
+					Parts(slot.gameObject, Field<List<UnityEngine.UI.Image>>(slot, "itemJewelSpriteList"), "Jewel", 4);
+					screen.InventorySlotList.Add(slot);
+				}
+				// Its bundle sell view (a child of the bag) points back at the bag, as AccessoryFabrication.AccessorySellScreen
+				// points it at the open bag.
+				screen.InventoryBundleSellScreen.m_InventorySystemScreen = screen;
+			});
+			EngineHost.RegisterPrefab("ItemDetailWindowPanel", go =>
+			{
+				ItemDetailWindowScreen detail = go.GetComponent<ItemDetailWindowScreen>();
+				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "gradeList"), "Grade", 6);
+				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "weaponArrowList"), "WeaponArrow", 6);
+				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "armorArrowList"), "ArmorArrow", 6);
+				GemStoneSlot[] gems = new GemStoneSlot[6];
+				for (int i = 0; i < gems.Length; i++)
+					gems[i] = Child<GemStoneSlot>(go, "GemStoneSlot" + (i + 1));
+				typeof(ItemDetailWindowScreen).GetField("gemStoneSlots", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(detail, gems);
+			});
+		}
+
+		static T Child<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.AddComponent<RectTransform>();
+			child.transform.SetParent(parent.transform, false);
+			return child.AddComponent<T>();
+		}
+
+		static void Parts<T>(GameObject parent, List<T> list, string name, int count) where T : Component
+		{
+			for (int i = 0; i < count; i++)
+				list.Add(Child<T>(parent, name + (i + 1)));
+		}
+
+		static T Field<T>(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+					return (T)f.GetValue(target);
+			}
+			throw new ArgumentException(name);
+		}
+
+		// The HUD's bag button: the bag opens on its weapons.
+		static InventorySystemScreen OpenBag()
+		{
+			RegisterBagPanels();
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen>().OnInventoryClick();
+			InventorySystemScreen bag = null;
+			Assert.True(EngineHost.RunUntil(() => (bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen) != null
+				&& bag.InventorySlotList[0].WeaponItemData != null && !string.IsNullOrEmpty(bag.InventorySlotList[0].WeaponItemData.itemName), 300), "the bag did not open");
+			EngineHost.RunFrames(10);
+			return bag;
+		}
+
+		// A tap on the bag's first slot: its detail window.
+		static ItemDetailWindowScreen TapFirst(InventorySystemScreen bag)
+		{
+			bag.InventorySlotList[0].OnPointerUp(null);
+			ItemDetailWindowScreen detail = null;
+			Assert.True(EngineHost.RunUntil(() => (detail = UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen) != null, 300));
+			EngineHost.RunFrames(5);
+			return detail;
+		}
+
+		// Job 16: the detail window's Sell puts the weapon, with its price, in the bag's bundle sell view and closes; its
+		// Dismantle starts a new selection in dismantle mode. (The sale and the dismantle themselves are not in the first
+		// commit: no request sells or dismantles an item.)
+		[Fact]
+		public void SellAndDismantleSelectTheItemInTheBundleView()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":501,\"Equipment_Name\":\"Broadsword\",\"Status\":\"UNEQUIPPED\","
+				+ "\"Star_Grade\":\"TWOSTAR\",\"Required_Level\":1,\"Upgrade_Level\":0,\"Attack_Min\":10,\"Attack_Max\":20,\"Sell_Price\":100,"
+				+ "\"EquipmentType\":\"WEAPON\",\"Character\":0}]");
+			BattleWorld.EnterLobby();
+			// The weapon bag's size from the character's stats (nothing on the way in reads it, as the inventory tests note).
+			GameInformation.Weapon_UnlockInventory_Count = (int)BattleWorld.Character["unlock"]["weapon"];
+			GameInformation.IsInventoryTutorialDone = true;
+			InventorySystemScreen bag = OpenBag();
+			ItemDetailWindowScreen detail = TapFirst(bag);
+
+			detail.OnSellButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel"));
+			InventoryBundleSellScreen bundle = bag.InventoryBundleSellScreen;
+			Assert.True(bundle.gameObject.activeSelf);
+			Assert.Equal("1", Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			Assert.Equal("100", Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
+			Assert.True(bag.InventorySlotList[0].CancelLabel.gameObject.activeSelf);
+
+			TapFirst(bag).OnDismantleButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Equal("1", Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			Assert.Equal(string.Empty, Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
+			Assert.False(bundle.Tab_dismantle_button.interactable);
+		}
+
+		// Job 20's rules: a skill costing more points than the player has, or at its highest level, is not levelled up;
+		// the skill screen says why and nothing is saved.
+		[Fact]
+		public void ASkillIsNotLevelledUpWithoutThePointsOrPastItsMaximum()
+		{
+			BattleWorld.Login();
+			LearnableSwordImpact(5);
+			// And Bash, learned to its highest level.
+			((JsonArray)GameHarness.Server.Store["skills"]).Add(new JsonObject { ["Skill_ID"] = 2, ["Skill_Name"] = "Bash", ["Skill_Type"] = 1,
+				["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "bashStatus" });
+			BattleWorld.Character["skillBase"]["Bash"] = new JsonObject { ["Bash_Status"] = "UNEQUIPPED", ["Bash_Level"] = 5, ["Bash_SP"] = 0 };
+			BattleWorld.EnterLobby();
+			SkillsScreen screen = OpenSkills();
+
+			Tap(screen, screen.AllSkillsSlotList[0]);
+			Assert.Equal(5, screen.CurrentSlot.SkillItemData.skillRequiredSP);
+			screen.OnConfirmButtonClick();
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
+			DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			Assert.Equal("Not enough SP.", Field<UnityEngine.UI.Text>(error, "messageLabel").text);
+			error.OnBack();
+
+			Tap(screen, screen.AllSkillsSlotList[1]);
+			screen.OnConfirmButtonClick();
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
+			error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			Assert.Equal("You have already reached the highest level.", Field<UnityEngine.UI.Text>(error, "messageLabel").text);
+			EngineHost.RunFrames(30);
+			Assert.Equal(0, (int)SavedSkill("Sword Impact", "Level"));
+			Assert.Equal(5, (int)SavedSkill("Bash", "Level"));
+			Assert.Equal(3, (int)BattleWorld.Character["sp"]);
+		}
+
+		// Job 20: a skill tapped in its equipped slot comes off, and the arrangement saved on leaving has it off.
+		[Fact]
+		public void AnEquippedSkillTappedInItsSlotIsUnequippedAndSaved()
+		{
+			BattleWorld.Login();
+			LearnableSwordImpact(2);
+			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Status"] = "EQUIPPED";
+			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Level"] = 1;
+			BattleWorld.Character["skillSlots"] = new JsonArray { new JsonObject { ["name"] = "Sword Impact", ["level"] = 1, ["slot"] = 0 } };
+			BattleWorld.EnterLobby();
+			SkillsScreen screen = OpenSkills();
+			Assert.Equal("Sword Impact", screen.EquippedSkillsSlot[0].SkillItemData.skillName);
+
+			((IPointerClickHandler)screen.EquippedSkillsSlot[0]).OnPointerClick(null);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			Assert.Equal(SkillsSlot.SlotState.EMPTY, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
+			screen.OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			EngineHost.RunFrames(5);
+			Assert.Equal(string.Empty, (string)BattleWorld.Character["skillSlots"][0]["name"]);
+			Assert.Equal("UNEQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
+		}
+
+		// Job 16's rule: a weapon the player wears is offered neither for sale nor for dismantling.
+		[Fact]
+		public void AWornWeaponCannotBeSoldOrDismantled()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":501,\"Equipment_Name\":\"Broadsword\",\"Status\":\"EQUIPPED\","
+				+ "\"Star_Grade\":\"TWOSTAR\",\"Required_Level\":1,\"Upgrade_Level\":0,\"Attack_Min\":10,\"Attack_Max\":20,\"Sell_Price\":100,"
+				+ "\"EquipmentType\":\"WEAPON\",\"Character\":0}]");
+			BattleWorld.EnterLobby();
+			GameInformation.Weapon_UnlockInventory_Count = (int)BattleWorld.Character["unlock"]["weapon"];
+			GameInformation.IsInventoryTutorialDone = true;
+			InventorySystemScreen bag = OpenBag();
+			ItemDetailWindowScreen detail = TapFirst(bag);
+
+			Assert.Equal(WeaponItem.ItemStatus.EQUIPPED, bag.CurrentSlot.WeaponItemData.itemStatus);
+			Assert.False(detail.SellandDismantleButton.gameObject.activeSelf);
+			Assert.True(Field<UnityEngine.UI.Button>(detail, "unequipButton").gameObject.activeSelf);
+		}
+	}
+}
