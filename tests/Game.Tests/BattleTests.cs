@@ -167,20 +167,6 @@ namespace Game.Tests
 			return (WorldMapStartScreen)UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel");
 		}
 
-		static void Slots<T>(List<T> list, Component owner, string name, int n) where T : UnityEngine.Object
-		{
-			for (int i = list.Count; i < n; i++)
-			{
-				GameObject slot = new GameObject(name + i);
-				slot.transform.SetParent(new GameObject(name + "Slot" + i).transform, false);
-				slot.transform.parent.SetParent(owner.transform, false);
-				// A star slot holds the six stars of the highest grade.
-				for (int j = 0; j < 6; j++)
-					new GameObject("Star" + j).transform.SetParent(slot.transform, false);
-				list.Add(typeof(T) == typeof(GameObject) ? (T)(object)slot : (T)(object)slot.AddComponent(typeof(T)));
-			}
-		}
-
 		// The characters of the other players this test's login made.
 		public static readonly List<JsonObject> Rivals = new List<JsonObject>();
 
@@ -230,33 +216,8 @@ namespace Game.Tests
 		public static void RegisterScenes()
 		{
 			Program.RegisterScenes();
-			// A stage also holds the achievement notifier its clear counts on (StageClearScreen.MissionBackground) and the camera shake.
-			foreach (string stage in new[] { "Forest", "ChaosGate" })
-				EngineHost.RegisterScene(stage, () =>
-				{
-					Program.Stage();
-					Program.Root<AchievementNotification>();
-					// The camera's shake on a blow (PlayerControlEvent.PlayerTakeDamage).
-					Program.Root<CameraShake>();
-				});
-			// The stage's player: PhotonNetworkMovement_Forest on it, and the body (its first child, with the skeleton) tagged "Player"
-			// with the controller and its events, and the normal attack's object under it (PlayerSpawner_Photon.TruePlayerSpawner,
-			// PlayerController.Awake).
-			foreach (string forest in new string[] { "PlayerMaleForest", "PlayerFemaleForest" })
-				EngineHost.RegisterPrefab(forest, p =>
-				{
-					p.AddComponent<PhotonNetworkMovement_Forest>();
-					GameObject body = Program.Body(p);
-					// The sword: the normal attack's collider, tagged "sword" (EnemyControlEvent_Stage.RunOnTriggerEnter).
-					GameObject sword = new GameObject("NormalAttack");
-					sword.tag = "sword";
-					sword.AddComponent<CapsuleCollider>().isTrigger = true;
-					sword.AddComponent<MultiPlayerInfo>().player = body;
-					sword.transform.SetParent(body.transform, false);
-					body.AddComponent<PlayerController>();
-					body.AddComponent<PlayerControlEvent>();
-				});
-			// A stage monster of the tests' spawn tables: under its follow layer object, the monster itself (skeleton, body collider,
+			Program.RegisterPrefabs();
+			// A stage monster of the tests' spawn tables (its name is the tests' own; the game's spawn table, none shipped, names it): under its follow layer object, the monster itself (skeleton, body collider,
 			// its events and stats; EnemySpawn_Forest.InstantiateMonster, EnemyInfo.Awake).
 			EngineHost.RegisterPrefab("Slime", p =>
 			{
@@ -273,72 +234,10 @@ namespace Game.Tests
 				events.spawnPointMonsterText = new GameObject("MonsterTextPoint");
 				events.spawnPointMonsterText.transform.SetParent(monster.transform, false);
 			});
-			// A hit's number over a monster (MemoryPool_DamageText.Create).
-			EngineHost.RegisterPrefab("DamageText", p => p.AddComponent<EnemyShowText>());
-			// A monster's mark on the minimap (EnemySpawn_Base.AddMinimapEnemy).
-			EngineHost.RegisterPrefab("EnemyMiniMapImage", p => p.AddComponent<Forest_MiniMap>());
-			Program.RegisterPrefabs();
-			// The stage start screen's four loot slots (its icon, grade frame, level and six stars).
-			EngineHost.RegisterPrefab("WorldMapStartPanel", p =>
-			{
-				WorldMapStartScreen start = p.GetComponent<WorldMapStartScreen>();
-				Slots(start.lootContainer, start, "Loot", 4);
-				Slots(start.lootContainerType, start, "LootType", 4);
-				Slots(start.reqLevelContainer, start, "ReqLevel", 4);
-				Slots(start.starContainer, start, "Stars", 4);
-			});
-			// The 1 vs 1 screens' two class pictures, and the board's four opponent pictures.
-			EngineHost.RegisterPrefab("AiVsAiPanel", p =>
-			{
-				SetField(p.GetComponent<AiVsAiScreen>(), "pvpLogo", new[] { new Sprite { name = "Jin" }, new Sprite { name = "Sheenbit" } });
-				Image[] avatars = new Image[4];
-				for (int i = 0; i < avatars.Length; i++)
-				{
-					avatars[i] = new GameObject("EnemyAvatar" + i).AddComponent<Image>();
-					avatars[i].transform.SetParent(p.transform, false);
-				}
-				SetField(p.GetComponent<AiVsAiScreen>(), "enemyAvatarContainer", avatars);
-			});
-			// The game over screen's revive price (the game's revive table, store.revivePrice).
+			// The game over screen's revive price, which its prefab's label holds (GameOverScreen.OnReviveClick reads its text): the test's
+			// revive table's (store.revivePrice; none shipped).
 			EngineHost.RegisterPrefab("GameOverPanel", p =>
 				p.GetComponent<GameOverScreen>().ReviveAmount.text = ((int?)GameHarness.Server.Store["revivePrice"] ?? 0).ToString());
-			// The production portal's window (its class is named ...Window).
-			EngineHost.RegisterPrefab("PortalPanel", p => p.AddComponent<PortalWindow>());
-			// The mine's HUD (MinePanel carries MineHUDPanel).
-			EngineHost.RegisterPrefab("MinePanel", p => p.AddComponent<MineHUDPanel>());
-			// The boss raid's team screens (their classes are named ...View and ...List).
-			EngineHost.RegisterPrefab("BossRaidCreateTeam", p => p.AddComponent<BossRaidCreateTeamView>());
-			EngineHost.RegisterPrefab("BossRaidTeamView", p => p.AddComponent<BossTeamList>());
-			// The raid matching screen's five player slots.
-			EngineHost.RegisterPrefab("BossRaidMatchingPanel", p =>
-				p.GetComponent<BossRaidMatchingScreen>().BossRaidInfoPlayer = new List<BossRaidPlayerSlot>(Children<BossRaidPlayerSlot>(p, "Slot", 5)));
-			// The boss raid screen's two buttons (find, create), its three monster pictures and five player slots.
-			EngineHost.RegisterPrefab("BossRaidInfoPanel", p =>
-			{
-				BossRaidInfoScreen info = p.GetComponent<BossRaidInfoScreen>();
-				info.Buttons = Children<Button>(p, "Button", 2);
-				SetField(info, "BossRaidMonsterInfos", Array.ConvertAll(Children<Image>(p, "Monster", 3), i => i.gameObject));
-				SetField(info, "InfoPlayers", Children<BossRaidInfoPlayer>(p, "Player", 5));
-			});
-			EngineHost.RegisterPrefab("AiVsAiConfirmPanel", p =>
-				SetField(p.GetComponent<AiVsAiConfirmScreen>(), "pvpLogo", new[] { new Sprite { name = "Jin" }, new Sprite { name = "Sheenbit" } }));
-		}
-
-		// n children of a prefab, carrying T.
-		static T[] Children<T>(GameObject parent, string name, int n) where T : Component
-		{
-			T[] children = new T[n];
-			for (int i = 0; i < n; i++)
-			{
-				children[i] = new GameObject(name + i).AddComponent<T>();
-				children[i].transform.SetParent(parent.transform, false);
-			}
-			return children;
-		}
-
-		static void SetField(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}
 	}
 

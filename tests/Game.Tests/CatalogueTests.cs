@@ -24,7 +24,6 @@ namespace Game.Tests
 			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
 			Catalogue.BagSizes();
 			BattleWorld.EnterLobby();
-			Catalogue.RegisterPrefabs();
 			// The production skills (their table, ProductionSkillData, is not in the source): the blacksmith's discount skill 104 at level 0.
 			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
 			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
@@ -150,7 +149,6 @@ namespace Game.Tests
 				GameHarness.Run(ServerFunction.Login.CheckLogin("google-" + System.Guid.NewGuid().ToString("N"), "Gmail", "Buyer", "buyer@example.com"));
 			Catalogue.BagSizes();
 			BattleWorld.EnterLobby();
-			Catalogue.RegisterPrefabs();
 			// The store's set-up reads the third pack's type (IAPManager.OnInitialized), so the list holds it too.
 			JsonObject packs = new JsonObject { ["legendsofastra.pack.03"] = Costume("legendsofastra.pack.03") };
 			packs["legendsofastra.pack.03"]["Items"][0]["ItemType"] = "gem";
@@ -164,11 +162,6 @@ namespace Game.Tests
 			welcome.OnMiscellaneousButtonClick();
 			ItemMallScreen mall = Catalogue.WaitFor<ItemMallScreen>("ItemMallPanel");
 			EngineHost.RunFrames(30);
-			// The HUD is the canvas's third child, where the lobby scene holds it (ItemMallScreen.OnCostumesButtonClick).
-			Transform hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel").transform;
-			while (hud.parent.childCount < 3)
-				new GameObject("CanvasPart").transform.SetParent(hud.parent, false);
-			hud.SetSiblingIndex(2);
 			mall.OnCostumesButtonClick();
 			CostumStore store = mall.GetComponentInChildren<CostumStore>();
 			Assert.NotNull(store);
@@ -236,47 +229,9 @@ namespace Game.Tests
 		}
 	}
 
-	// The parts of the catalogue's screens that their prefabs hold and their scripts' names don't say.
+	// The catalogue's helpers.
 	static class Catalogue
 	{
-		public static void RegisterPrefabs()
-		{
-			// The blacksmith's accessory crafting panel holds AccessoryFabrication (BlacksmithScreen_Accesory.AccessoryAction), with its four
-			// material rows and three rank tabs.
-			EngineHost.RegisterPrefab("BlacksmithAccessoryFabricationPanel", p =>
-			{
-				AccessoryFabrication crafting = p.AddComponent<AccessoryFabrication>();
-				Fill(crafting, "MaterialImage", 4);
-				Fill(crafting, "MaterialCount", 4);
-				Fill(crafting, "viewGrop", 3);
-			});
-			// The item mall's costume panel (ItemMallScreen.OnCostumesButtonClick) holds CostumStore (ServerFunction.renewIAP.LoadPackage):
-			// the character previews (the large one, then one a costume), four costume buttons with their labels, tabs, slots, names and
-			// info buttons, and the four costume previews.
-			EngineHost.RegisterPrefab("CostumPanel", p =>
-			{
-				CostumStore store = p.AddComponent<CostumStore>();
-				store.Male = Parts<SkeletonAnimation>(p, "Male", 5, true);
-				store.FeMale = Parts<SkeletonAnimation>(p, "FeMale", 5, true);
-				store.Button = new Button[4];
-				store.Infos = new Button[4];
-				store.costumPreviews = new CostumPreview[4];
-				for (int i = 0; i < 4; i++)
-				{
-					store.Button[i] = Child<Button>(p, "Button" + i);
-					store.Button[i].gameObject.AddComponent<Image>();
-					Child<Text>(store.Button[i].gameObject, "Label");
-					store.Infos[i] = Child<Button>(p, "Info" + i);
-					Child<Text>(store.Infos[i].gameObject, "InfoText");
-					store.costumPreviews[i] = Child<CostumPreview>(p, "Preview" + i);
-					store.costumPreviews[i].preview = Child<SkeletonAnimation>(store.costumPreviews[i].gameObject, "Skeleton");
-				}
-				store.Menu = Parts<Image>(p, "Menu", 4);
-				store.Slot = Parts<Image>(p, "Slot", 4);
-				store.CostumeName = Parts<Text>(p, "Name", 4);
-			});
-		}
-
 		// The bag sizes of the character (its stats' unlock counts), which nothing in the game reads on entering.
 		public static void BagSizes()
 		{
@@ -288,49 +243,6 @@ namespace Game.Tests
 			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
 			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
 			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
-		}
-
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform, false);
-			return child.AddComponent<T>();
-		}
-
-		// n parts of a prefab carrying T (game objects where T is a skeleton: with its mesh renderer).
-		static T[] Parts<T>(GameObject parent, string name, int n) where T : Component
-		{
-			T[] parts = new T[n];
-			for (int i = 0; i < n; i++)
-				parts[i] = Child<T>(parent, name + i);
-			return parts;
-		}
-
-		static GameObject[] Parts<T>(GameObject parent, string name, int n, bool objects) where T : Component
-		{
-			GameObject[] parts = new GameObject[n];
-			for (int i = 0; i < n; i++)
-			{
-				parts[i] = Child<T>(parent, name + i).gameObject;
-				if (parts[i].GetComponent<MeshRenderer>() == null)
-					parts[i].AddComponent<MeshRenderer>();
-			}
-			return parts;
-		}
-
-		// A prefab's array of n parts under a script: blank children where it holds none.
-		static void Fill(Component owner, string field, int n)
-		{
-			System.Array array = Get<System.Array>(owner, field);
-			System.Type type = array.GetType().GetElementType();
-			for (int i = 0; i < n; i++)
-			{
-				if (array.GetValue(i) as Object != null)
-					continue;
-				GameObject child = new GameObject(field + i);
-				child.transform.SetParent(owner.transform, false);
-				array.SetValue(child.AddComponent(type), i);
-			}
 		}
 
 		public static T Get<T>(object target, string field)

@@ -23,43 +23,6 @@ namespace Game.Tests
 			BattleWorld.Login(others);
 			if (before != null)
 				before(BattleWorld.Character);
-			// The town's avatar can be tapped: LobbyPlayerClick sits under its PhotonView and PhotonNetworkMovement (its summary).
-			foreach (string town in new string[] { "PlayerMaleLobby", "PlayerFemaleLobby" })
-				EngineHost.RegisterPrefab(town, p =>
-				{
-					p.AddComponent<PhotonView>();
-					p.AddComponent<PhotonNetworkMovement>();
-					GameObject body = Program.Body(p);
-					body.AddComponent<PlayerControllerLobby>();
-					body.AddComponent<LobbyPlayerClick>();
-					// What walks into the town's portal (Portal_Normal.OnTriggerEnter).
-					body.AddComponent<CapsuleCollider>();
-				});
-			// The chat canvas also holds the chat's HUD, whose state a tap on a player reads (LobbyPlayerClick.OnPointerDown,
-			// ChatHUDPanel.Get).
-			EngineHost.RegisterPrefab("ChattingCanvas", p =>
-			{
-				p.tag = "Chatting";
-				p.AddComponent<ChattingManager>();
-				new GameObject("ChatHUDPanel").AddComponent<ChatHUDPanel>().transform.SetParent(p.transform, false);
-			});
-			// The party's management screen (PartyMemberDetailScreen; PartyMemberScreen.OnPartyClick shows it by this name): the local
-			// player's slot and four members' (PartyInfo), its title, and the list's background.
-			EngineHost.RegisterPrefab("Partymanagement", p =>
-			{
-				PartyMemberDetailScreen detail = p.AddComponent<PartyMemberDetailScreen>();
-				GameObject title = new GameObject("Title");
-				title.transform.SetParent(new GameObject("Header").transform, false);
-				title.transform.parent.SetParent(new GameObject("Window").transform, false);
-				title.transform.parent.parent.SetParent(p.transform, false);
-				title.AddComponent<Text>();
-				detail.partyInfos = new PartyInfo[5];
-				for (int i = 0; i < 5; i++)
-				{
-					detail.partyInfos[i] = new GameObject("PartyInfo" + i).AddComponent<PartyInfo>();
-					detail.partyInfos[i].transform.SetParent(p.transform, false);
-				}
-			});
 			Sent.Clear();
 			PhotonNetwork.TestHookOtherClient = (to, name, args) =>
 			{
@@ -97,21 +60,10 @@ namespace Game.Tests
 			return (LobbyPlayerScreen)UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel");
 		}
 
-		// The party invite's popup (PartyListener.partyPopUp): the invite's text, its two buttons, faded out as it waits.
+		// The party invite's popup (PartyListener.partyPopUp, as the start builds it).
 		public static PartyInviter InvitePopup()
 		{
-			GameObject popup = Field<GameObject>(PartyListener.Get, "partyPopUp");
-			if (popup.GetComponent<PartyInviter>() != null)
-				return popup.GetComponent<PartyInviter>();
-			new GameObject("Text").AddComponent<Text>().transform.SetParent(popup.transform, false);
-			popup.AddComponent<Image>();
-			popup.AddComponent<CanvasGroup>();
-			PartyInviter inviter = popup.AddComponent<PartyInviter>();
-			inviter.yesButton = new GameObject("Yes").AddComponent<Button>();
-			inviter.noButton = new GameObject("No").AddComponent<Button>();
-			inviter.yesButton.transform.SetParent(popup.transform, false);
-			inviter.noButton.transform.SetParent(popup.transform, false);
-			return inviter;
+			return Field<GameObject>(PartyListener.Get, "partyPopUp").GetComponent<PartyInviter>();
 		}
 
 		// The chat server's INVITE of the other player (ChatUI.PartyInvite is its handler): who invites, at what level, the party,
@@ -139,8 +91,6 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			PhotonNetwork.TestHookOtherClient = null;
-			// The start's own prefabs again, for the other areas' tests.
-			Program.RegisterPrefabs();
 			BattleWorld.Leave();
 		}
 

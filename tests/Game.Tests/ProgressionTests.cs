@@ -19,36 +19,6 @@ namespace Game.Tests
 			BattleWorld.Leave();
 		}
 
-		// The skill screen's prefab holds the sixteen battle skill slots, the eight production skill slots and the eight
-		// equipped slots (each with its selection mark as its second child), as SkillsScreen.RefreshLeftWindow and
-		// ResetEquippedSlotText index them.
-		static void RegisterSkillsPanel()
-		{
-			EngineHost.RegisterPrefab("SkillsPanel", p =>
-			{
-				SkillsScreen screen = p.GetComponent<SkillsScreen>();
-				Slots(screen.AllSkillsSlotList, p, "Skill", 16);
-				Slots(screen.ProductionSkillsSlotList, p, "ProductionSkill", 8);
-				Slots(screen.EquippedSkillsSlot, p, "EquippedSkill", 8);
-			});
-			// The back bar leaves the screen under it usable (SkillsSlot.OnPointerClick needs the skill screen interactable
-			// with the bar shown over it, LobbyHUDScreen_Base.ShowSkills).
-			EngineHost.RegisterPrefab("BackPanel", p => p.GetComponent<BackScreen>().isSiblingsInteractable = true);
-		}
-
-		static void Slots(List<SkillsSlot> list, GameObject parent, string name, int n)
-		{
-			for (int i = 0; i < n; i++)
-			{
-				GameObject slot = new GameObject(name + i);
-				slot.AddComponent<RectTransform>();
-				slot.transform.SetParent(parent.transform, false);
-				new GameObject("Icon").transform.SetParent(slot.transform, false);
-				new GameObject("Selected").transform.SetParent(slot.transform, false);
-				list.Add(slot.AddComponent<SkillsSlot>());
-			}
-		}
-
 		// The game's skill table as the server holds it (Sword Impact, an active skill, learned for the given skill points),
 		// and a level 2 player with three skill points who may learn it.
 		static void LearnableSwordImpact(int cost)
@@ -71,7 +41,6 @@ namespace Game.Tests
 		// The lobby HUD's skill button: the skills are loaded and the skill screen opens.
 		static SkillsScreen OpenSkills()
 		{
-			RegisterSkillsPanel();
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnSkillsButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("SkillsPanel") != null
 				&& UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the skill screen did not open");
@@ -147,66 +116,9 @@ namespace Game.Tests
 			Assert.Equal(3, (int)BattleWorld.Character["sp"]);
 		}
 
-		// The bag's page of 16 slots (each with six grade stars and four gem sockets) and the detail window's grade stars,
-		// comparison arrows and six gem sockets, as the inventory tests give them.
-		static void RegisterBagPanels()
-		{
-			EngineHost.RegisterPrefab("InventorySystemPanel", go =>
-			{
-				InventorySystemScreen screen = go.GetComponent<InventorySystemScreen>();
-				for (int i = 0; i < 16; i++)
-				{
-					InventorySlot slot = Child<InventorySlot>(go, "Slot" + (i + 1));
-					Parts(slot.gameObject, slot.itemGradeSpriteList, "Star", 6);
-					Parts(slot.gameObject, Field<List<UnityEngine.UI.Image>>(slot, "itemJewelSpriteList"), "Jewel", 4);
-					screen.InventorySlotList.Add(slot);
-				}
-				// Its bundle sell view (a child of the bag) points back at the bag, as AccessoryFabrication.AccessorySellScreen
-				// points it at the open bag.
-				screen.InventoryBundleSellScreen.m_InventorySystemScreen = screen;
-			});
-			EngineHost.RegisterPrefab("ItemDetailWindowPanel", go =>
-			{
-				ItemDetailWindowScreen detail = go.GetComponent<ItemDetailWindowScreen>();
-				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "gradeList"), "Grade", 6);
-				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "weaponArrowList"), "WeaponArrow", 6);
-				Parts(go, Field<List<UnityEngine.UI.Image>>(detail, "armorArrowList"), "ArmorArrow", 6);
-				GemStoneSlot[] gems = new GemStoneSlot[6];
-				for (int i = 0; i < gems.Length; i++)
-					gems[i] = Child<GemStoneSlot>(go, "GemStoneSlot" + (i + 1));
-				typeof(ItemDetailWindowScreen).GetField("gemStoneSlots", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(detail, gems);
-			});
-		}
-
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.AddComponent<RectTransform>();
-			child.transform.SetParent(parent.transform, false);
-			return child.AddComponent<T>();
-		}
-
-		static void Parts<T>(GameObject parent, List<T> list, string name, int count) where T : Component
-		{
-			for (int i = 0; i < count; i++)
-				list.Add(Child<T>(parent, name + (i + 1)));
-		}
-
-		static T Field<T>(object target, string name)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(target);
-			}
-			throw new ArgumentException(name);
-		}
-
 		// The HUD's bag button: the bag opens on its weapons.
 		static InventorySystemScreen OpenBag()
 		{
-			RegisterBagPanels();
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen>().OnInventoryClick();
 			InventorySystemScreen bag = null;
 			Assert.True(EngineHost.RunUntil(() => (bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen) != null
@@ -247,14 +159,14 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel"));
 			InventoryBundleSellScreen bundle = bag.InventoryBundleSellScreen;
 			Assert.True(bundle.gameObject.activeSelf);
-			Assert.Equal("1", Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
-			Assert.Equal("100", Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
+			Assert.Equal("1", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			Assert.Equal("100", Program.Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
 			Assert.True(bag.InventorySlotList[0].CancelLabel.gameObject.activeSelf);
 
 			TapFirst(bag).OnDismantleButtonClick();
 			EngineHost.RunFrames(10);
-			Assert.Equal("1", Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
-			Assert.Equal(string.Empty, Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
+			Assert.Equal("1", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			Assert.Equal(string.Empty, Program.Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
 			Assert.False(bundle.Tab_dismantle_button.interactable);
 		}
 
@@ -277,14 +189,14 @@ namespace Game.Tests
 			screen.OnConfirmButtonClick();
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
 			DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
-			Assert.Equal("Not enough SP.", Field<UnityEngine.UI.Text>(error, "messageLabel").text);
+			Assert.Equal("Not enough SP.", Program.Field<UnityEngine.UI.Text>(error, "messageLabel").text);
 			error.OnBack();
 
 			Tap(screen, screen.AllSkillsSlotList[1]);
 			screen.OnConfirmButtonClick();
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
 			error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
-			Assert.Equal("You have already reached the highest level.", Field<UnityEngine.UI.Text>(error, "messageLabel").text);
+			Assert.Equal("You have already reached the highest level.", Program.Field<UnityEngine.UI.Text>(error, "messageLabel").text);
 			EngineHost.RunFrames(30);
 			Assert.Equal(0, (int)SavedSkill("Sword Impact", "Level"));
 			Assert.Equal(5, (int)SavedSkill("Bash", "Level"));
@@ -330,7 +242,7 @@ namespace Game.Tests
 
 			Assert.Equal(WeaponItem.ItemStatus.EQUIPPED, bag.CurrentSlot.WeaponItemData.itemStatus);
 			Assert.False(detail.SellandDismantleButton.gameObject.activeSelf);
-			Assert.True(Field<UnityEngine.UI.Button>(detail, "unequipButton").gameObject.activeSelf);
+			Assert.True(Program.Field<UnityEngine.UI.Button>(detail, "unequipButton").gameObject.activeSelf);
 		}
 	}
 }

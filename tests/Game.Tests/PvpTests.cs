@@ -46,102 +46,9 @@ namespace Game.Tests
 				&& ((IEnumerable<JsonNode>)pets).Count(p => (string)p["StatusPvP"] == "EQUIPPED") >= 4);
 		}
 
-		// The team boards' rows as their prefabs hold them (TeamBattleScreen.enemyPetRow: four rows of labels, a logo, four companion icons and
-		// four grade containers of six stars; CompanionBrawl*Screen's grade lists of six stars, off until lit). Start needs these.
-		static void RegisterBoards()
-		{
-			EngineHost.RegisterPrefab("TeamBattlePanel", p =>
-			{
-				TeamBattleScreen board = p.GetComponent<TeamBattleScreen>();
-				FieldInfo rows = typeof(TeamBattleScreen).GetField("enemyPetRow", BindingFlags.Instance | BindingFlags.NonPublic);
-				IList list = (IList)rows.GetValue(board);
-				Type rowType = rows.FieldType.GetGenericArguments()[0];
-				for (int r = 0; r < 4; r++)
-				{
-					object row = Activator.CreateInstance(rowType);
-					foreach (string label in new[] { "enemyNameLabel", "enemyLevelLabel", "enemyRankLabel", "enemyAttackLabel", "enemyDefenseLabel" })
-						rowType.GetField(label).SetValue(row, Program.Children<Text>(p, label + r, 1)[0]);
-					rowType.GetField("enemyLogo").SetValue(row, Program.Children<Image>(p, "Logo" + r, 1)[0]);
-					rowType.GetField("enemyGenderValue").SetValue(row, new List<int>());
-					rowType.GetField("enemyPetIconSpriteList").SetValue(row, new List<Image>(Program.Children<Image>(p, "Icon" + r + "_", 4)));
-					rowType.GetField("enemyPetGradeContainerList").SetValue(row, new List<Image>(Stars(p, "Grade" + r + "_", 4)));
-					list.Add(row);
-				}
-			});
-			EngineHost.RegisterPrefab("TeamBattleConfirmPanel", p =>
-			{
-				TeamBattleConfirmScreen confirm = p.GetComponent<TeamBattleConfirmScreen>();
-				foreach (string side in new[] { "player1PetRow", "enemyPetRow" })
-				{
-					FieldInfo rowField = typeof(TeamBattleConfirmScreen).GetField(side, BindingFlags.Instance | BindingFlags.NonPublic);
-					object row = Activator.CreateInstance(rowField.FieldType);
-					foreach (FieldInfo f in rowField.FieldType.GetFields())
-						f.SetValue(row, new List<Image>(f.Name.Contains("Grade") ? Stars(p, f.Name, 4) : Program.Children<Image>(p, f.Name, 4)));
-					rowField.SetValue(confirm, row);
-				}
-			});
-			foreach (string brawl in new[] { "CompanionBrawlPanel", "CompanionBrawlConfirmPanel" })
-				EngineHost.RegisterPrefab(brawl, p =>
-				{
-					foreach (Component screen in p.GetComponents<ActiveScreen>())
-						foreach (FieldInfo f in screen.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-							if (f.FieldType == typeof(List<Image>) && f.Name.EndsWith("GradeList", StringComparison.Ordinal))
-							{
-								Image[] stars = Program.Children<Image>(p, f.Name, 6);
-								foreach (Image star in stars)
-									star.gameObject.SetActive(false);
-								f.SetValue(screen, new List<Image>(stars));
-							}
-				});
-		}
-
-		// n grade containers, each holding six stars, off until lit.
-		static Image[] Stars(GameObject owner, string name, int n)
-		{
-			Image[] containers = Program.Children<Image>(owner, name, n);
-			foreach (Image container in containers)
-				foreach (Image star in Program.Children<Image>(container, "Star", 6))
-					star.gameObject.SetActive(false);
-			return containers;
-		}
-
-		// The arena scenes' objects the start lacks (start needs): the arena lobby's UI manager (ArenaUIManager.Start shows the arena select
-		// screen; ArenaLobbyScreen and ArenaSelectScreen call Single<ArenaUIManager>.Get), the arena lobby panel's ranking slots (five a page,
-		// the friends' list under its scroll view: ArenaLobbyScreen.OnClickRankingTab), the matching screen and its networked object
-		// (ArenaMatchingScreen.SetPhotonView instantiates "ForMatching", whose view takes the matching RPCs of PhotonNetworkMovement_ArenaLobby).
-		static void RegisterArena()
-		{
-			EngineHost.RegisterScene("ArenaLobby", () =>
-			{
-				Program.MainCamera(null);
-				Program.Screens(null);
-				Program.Root<PhotonNetworkingManager>();
-				Program.Root<ArenaUIManager>();
-			});
-			EngineHost.RegisterPrefab("ArenaLobbyPanel", p =>
-			{
-				ArenaLobbyScreen lobby = p.GetComponent<ArenaLobbyScreen>();
-				lobby.rankingSlot = Slots(Program.Children<Transform>(p, "MyRanking", 1)[0], 5);
-				lobby.topRankingSlot = Slots(lobby.rankingScroll, 55);
-				Transform friends = Program.Children<Transform>(Program.Children<Transform>(Program.Children<Transform>(p, "FriendScroll", 1)[0], "Viewport", 1)[0], "Content", 1)[0];
-				lobby.friendRankingSlot = Slots(friends, 35);
-				// The reward view's last child holds a page a reward tab (ArenaLobbyScreen.OnClickTabOnRewardView).
-				Program.Children<Transform>(lobby.rewardView, "RewardPages", 1);
-			});
-			// The matching screen (its class is named Arena...Screen).
-			EngineHost.RegisterPrefab("MatchingPanel", p => p.AddComponent<ArenaMatchingScreen>());
-			EngineHost.RegisterPrefab("ForMatching", p => p.AddComponent<PhotonNetworkMovement_ArenaLobby>());
-		}
-
-		static GameObject[] Slots(UnityEngine.Object owner, int n)
-		{
-			return Array.ConvertAll(Program.Children<Image>(owner, "Slot", n), i => i.gameObject);
-		}
-
 		// With a weapon equipped, from the lobby's arena button into the arena lobby scene, and the 1 vs 1 arena chosen.
 		static ArenaLobbyScreen OneOnOneArena()
 		{
-			RegisterArena();
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
 				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
 			BattleWorld.EnterLobby();
@@ -156,7 +63,6 @@ namespace Game.Tests
 		// Into the lobby with a PvP team of the player's own and the others' (the lobby's loading loads the player's teams), and the arena menu open.
 		static ArenaScreen ArenaMenu()
 		{
-			RegisterBoards();
 			foreach (JsonObject rival in BattleWorld.Rivals)
 				PvpTeam(rival, 100 * (BattleWorld.Rivals.IndexOf(rival) + 1), "THREESTAR");
 			PvpTeam(BattleWorld.Character, 900);
