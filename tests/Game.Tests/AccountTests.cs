@@ -226,6 +226,22 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.FemaleName, GameInformation.FinalUsername);
 		}
 
+		// The intro's skip button takes a new character into the lobby, with its stats and bag sizes loaded on the way.
+		[Fact]
+		public void SkippingTheIntroEntersTheLobbyWithTheCharacterLoaded()
+		{
+			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["unlock"]["consumable"] = 24);
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
+
+			// The button's tap (OnClick is private, as the engine calls it).
+			typeof(Intro_Skip).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UnityEngine.Object.FindObjectOfType<Intro_Skip>(), null);
+
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
+			Assert.Equal(24, GameInformation.Consumables_UnlockInventory_Count);
+		}
+
 		// Job 5, the other way: a character who has played before goes straight to the lobby.
 		[Fact]
 		public void ACharacterAboveLevelOneSkipsTheIntro()
