@@ -87,8 +87,8 @@ namespace Game.Tests
 			GameInformation.MaleName = GameInformation.FinalUsername = (string)Character["name"];
 			GameHarness.Run(StoryUtility.StoryGenerator.StoryChechk());
 			GameHarness.Run(GameDictionary.Instance.LoadAllData());
-			// The chosen character's level, stats and equipment (with its look), read by the character select's own loaders: nothing in
-			// the game reads them on entering (the account tests report it).
+			// The chosen character's level, stats and equipment (with its look), read by the character select's own loaders (these
+			// tests skip the character select, after which the loading screen reads the stats).
 			AccountLogin characters = new GameObject("AccountLogin").AddComponent<AccountLogin>();
 			GameHarness.Run(characters.Load_Info_and_Stats(0));
 			GameHarness.Run(characters.Char_Equipment(0));

@@ -54,7 +54,7 @@ namespace Game.Tests
 			// The lobby and the blacksmith's screens as the start builds them.
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
-			// The production skills (the ProductionSkillData table they come from is not in the source): the blacksmith's
+			// The production skills, as their table's load gives them: the blacksmith's
 			// discount skill, 104, and the potion skills, 102 and 103, at level 0.
 			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
 			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;

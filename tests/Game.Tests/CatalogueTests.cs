@@ -24,7 +24,7 @@ namespace Game.Tests
 			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
 			Catalogue.BagSizes();
 			BattleWorld.EnterLobby();
-			// The production skills (their table, ProductionSkillData, is not in the source): the blacksmith's discount skill 104 at level 0.
+			// The production skills, as their table's load gives them: the blacksmith's discount skill 104 at level 0.
 			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
 			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
 			new BlacksmithClickNPC_Normal().OnPointerClick();
@@ -232,7 +232,7 @@ namespace Game.Tests
 	// The catalogue's helpers.
 	static class Catalogue
 	{
-		// The bag sizes of the character (its stats' unlock counts), which nothing in the game reads on entering.
+		// The bag sizes of the character (its stats' unlock counts), which the loading screen reads on entering the game (skipped here).
 		public static void BagSizes()
 		{
 			JsonObject unlock = (JsonObject)BattleWorld.Character["unlock"];
