@@ -156,6 +156,8 @@ namespace Game.Tests
 				packs["legendsofastra.campus.male_" + part] = Costume("legendsofastra.campus.male_" + part);
 			GameHarness.Server.Store["iapPacks"] = packs;
 			ServerFunction.IAP_Instance.g_firstLoad = false;
+			// The store not yet set up in this run (an earlier test's set-up knew that test's packs only).
+			typeof(IAPManager).GetField("storeController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnItemMallButtonClick();
 			ShopWelcomeScreen welcome = Catalogue.WaitFor<ShopWelcomeScreen>("ShopWelcomePanel");
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel3") == null, 600));

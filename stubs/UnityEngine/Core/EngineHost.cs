@@ -101,7 +101,7 @@ namespace UnityEngine
 			return done();
 		}
 
-		// Destroys every object and clears the loaded scenes, coroutines and timers; registrations stay; time goes back to 0.
+		// Destroys every object and clears the loaded scenes, coroutines and timers; registrations stay; time goes back to 0 and Random to the start of its sequence.
 		public static void Reset()
 		{
 			Coroutines.StopEverything();
@@ -110,6 +110,7 @@ namespace UnityEngine
 			SceneManager.ResetAll();
 			Assets.ClearCache();
 			Time.ResetClock();
+			Random.ResetSequence();
 		}
 
 		// The URL with its scheme, host and port replaced by ServerBaseUrl.

@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random s_Random = new System.Random();
+		static System.Random s_Random = new System.Random();
+
+		// A reset engine draws the same numbers again (EngineHost.Reset), as its frame clock starts again at 0.
+		internal static void ResetSequence()
+		{
+			s_Random = new System.Random(0);
+		}
 
 		public static int Range(int min, int max)
 		{
