@@ -38,14 +38,7 @@ namespace Game.Tests
 			InventoryDataHandler.Instance.FirstLoadMaterial = InventoryDataHandler.Instance.FirstLoadAccessory = false;
 			SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
 			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
-			JsonObject unlock = (JsonObject)Me()["unlock"];
-			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
-			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
-			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
-			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
-			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
-			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
-			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
+			GameHarness.BagSizes(Me());
 
 			new GameObject("AssetManager").AddComponent<AssetManager>();
 			EngineHost.Frame();
@@ -62,17 +55,6 @@ namespace Game.Tests
 			SkillsDataHandler.Instance.ProductionSkillsSlotList[2].SkillItemData.skillID = 103;
 			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(10);
-		}
-
-		internal static T Get<T>(object target, string field)
-		{
-			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(target);
-			}
-			throw new System.MissingFieldException(target.GetType().Name, field);
 		}
 
 		// The blacksmith NPC tapped: the blacksmith, inventory and back panels.
@@ -136,7 +118,7 @@ namespace Game.Tests
 		static string ErrorMessage()
 		{
 			ActiveScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
-			return error == null ? null : Get<Text>(error, "messageLabel").text;
+			return error == null ? null : Program.Field<Text>(error, "messageLabel").text;
 		}
 
 		[Fact]
@@ -236,7 +218,7 @@ namespace Game.Tests
 			ItemDetailWindowScreen detail = TapWeapon(51);
 
 			// The open socket tapped, then the ruby's row of the gemstone list (the gem tables are not in the source).
-			detail.OnAddGemstoneButtonClick(Get<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			detail.OnAddGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
 			AddGemstoneSelectScreen add = UIScreenManager.Instance.GetActiveScreen("AddGemStonePanel") as AddGemstoneSelectScreen;
 			AddGemStoneSlot ruby = new GameObject("Ruby").AddComponent<AddGemStoneSlot>();
 			ruby.GemStoneIndex = 0;
@@ -336,7 +318,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(5);
 			options.OnReclamation();
 
-			Assert.True(EngineHost.RunUntil(() => (int?)Me()["materials"][0]["Count"] == 2 && !Get<bool>(options, "Optioning"), 600));
+			Assert.True(EngineHost.RunUntil(() => (int?)Me()["materials"][0]["Count"] == 2 && !Program.Field<bool>(options, "Optioning"), 600));
 			Assert.Equal(1, (int)Me()["accessories"][0]["Option_Count"]);
 			Assert.Equal(1, AccessorySlot(91).UpgradeTryCount);
 		}
@@ -403,10 +385,10 @@ namespace Game.Tests
 			blacksmith.OnCraftEvolutionStoneButtonClick();
 			CraftingScreen crafting = UIScreenManager.Instance.GetActiveScreen("CraftingPanel") as CraftingScreen;
 			Assert.NotNull(crafting);
-			Text[] counts = Get<Text[]>(crafting, "craftingSlotStoneNums");
+			Text[] counts = Program.Field<Text[]>(crafting, "craftingSlotStoneNums");
 			Assert.True(EngineHost.RunUntil(() => counts[0].text == "150", 300));
 			Assert.Equal("2", counts[1].text);
-			CraftingSlot fighter = Get<CraftingSlot[]>(crafting, "craftingSlots")[0];
+			CraftingSlot fighter = Program.Field<CraftingSlot[]>(crafting, "craftingSlots")[0];
 			Assert.Equal("150 / 200", fighter.lifeFragment.text);
 
 			fighter.OnCraftButtonClick("a");
@@ -434,7 +416,7 @@ namespace Game.Tests
 			Assert.Equal("Ruby", WeaponSlot(52).WeaponItemData.gemstoneName_One);
 
 			// The ruby's socket: Remove, and Yes.
-			detail.OnRemoveGemstoneButtonClick(Get<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			detail.OnRemoveGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
 			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => ErrorMessage() == "Gemstone removed successfully", 600));
 			EngineHost.RunFrames(30);

@@ -22,7 +22,7 @@ namespace Game.Tests
 			JsonObject me = BattleWorld.Character;
 			me["gold"] = gold;
 			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
-			Catalogue.BagSizes();
+			GameHarness.BagSizes(BattleWorld.Character);
 			BattleWorld.EnterLobby();
 			// The production skills, as their table's load gives them: the blacksmith's discount skill 104 at level 0.
 			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
@@ -34,7 +34,7 @@ namespace Game.Tests
 			blacksmith.GetComponent<BlacksmithScreen_Accesory>().AccessoryAction();
 			AccessoryFabrication crafting = Catalogue.WaitFor<AccessoryFabrication>("BlacksmithAccessoryFabricationPanel");
 			// The rank's four material rows filled (AccessoryFabrication.OnMaterialCountSetting).
-			Text[] counts = Catalogue.Get<Text[]>(crafting, "MaterialCount");
+			Text[] counts = Program.Field<Text[]>(crafting, "MaterialCount");
 			Assert.True(EngineHost.RunUntil(() => counts[3].text != "", 600), "the material rows were not filled");
 			return crafting;
 		}
@@ -65,7 +65,7 @@ namespace Game.Tests
 		{
 			AccessoryFabrication crafting = OpenCrafting(1000, 5);
 			Recipe();
-			Text[] counts = Catalogue.Get<Text[]>(crafting, "MaterialCount");
+			Text[] counts = Program.Field<Text[]>(crafting, "MaterialCount");
 			Assert.Equal("5/1", counts[0].text);
 
 			Confirm(crafting);
@@ -84,7 +84,7 @@ namespace Game.Tests
 		static string Message()
 		{
 			ActiveScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
-			return error == null ? null : Catalogue.Get<Text>(error, "messageLabel").text;
+			return error == null ? null : Program.Field<Text>(error, "messageLabel").text;
 		}
 
 		[Fact]
@@ -147,7 +147,7 @@ namespace Game.Tests
 			// In-app purchases are for an account that signed in with Google (renewIAP.GoogleChechk).
 			if (google)
 				GameHarness.Run(ServerFunction.Login.CheckLogin("google-" + System.Guid.NewGuid().ToString("N"), "Gmail", "Buyer", "buyer@example.com"));
-			Catalogue.BagSizes();
+			GameHarness.BagSizes(BattleWorld.Character);
 			BattleWorld.EnterLobby();
 			// The store's set-up reads the third pack's type (IAPManager.OnInitialized), so the list holds it too.
 			JsonObject packs = new JsonObject { ["legendsofastra.pack.03"] = Costume("legendsofastra.pack.03") };
@@ -234,30 +234,6 @@ namespace Game.Tests
 	// The catalogue's helpers.
 	static class Catalogue
 	{
-		// The bag sizes of the character (its stats' unlock counts), which the loading screen reads on entering the game (skipped here).
-		public static void BagSizes()
-		{
-			JsonObject unlock = (JsonObject)BattleWorld.Character["unlock"];
-			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
-			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
-			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
-			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
-			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
-			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
-			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
-		}
-
-		public static T Get<T>(object target, string field)
-		{
-			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(target);
-			}
-			throw new System.MissingFieldException(target.GetType().Name, field);
-		}
-
 		public static T WaitFor<T>(string panel) where T : ActiveScreen
 		{
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen(panel) != null, 600), panel + " did not open");

@@ -43,7 +43,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 			WorldMapInventoryScreen companions = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
 			Assert.Equal("201", companions.companion_Id[0]);
-			WorldMapInventorySlot wolf = BlacksmithTests.Get<GameObject>(companions, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			WorldMapInventorySlot wolf = Program.Field<GameObject>(companions, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
 			wolf.OnButtonClick();
 			Assert.True(companions.companion_isSummon[0]);
 			companions.OnBackButtonClick();
@@ -101,10 +101,10 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 2, 300));
 			EngineHost.RunFrames(10);
 
-			Assert.Equal("Obtained : 1", BlacksmithTests.Get<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
+			Assert.Equal("Obtained : 1", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
 			// The carousel opens on the held wolf's grade, the wolf first.
-			Assert.Equal("Wolf", BlacksmithTests.Get<Text[]>(collection, "companionName")[0].text);
-			Assert.Equal("X 1", BlacksmithTests.Get<Text[]>(collection, "companionAmountLabel")[0].text);
+			Assert.Equal("Wolf", Program.Field<Text[]>(collection, "companionName")[0].text);
+			Assert.Equal("X 1", Program.Field<Text[]>(collection, "companionAmountLabel")[0].text);
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,20 @@ namespace Game.Tests
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;
+		}
+
+		// The character's bag sizes (its stored unlock counts), which the loading screen reads on entering the game; for tests
+		// that skip it.
+		public static void BagSizes(JsonNode character)
+		{
+			JsonNode unlock = character["unlock"];
+			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
+			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
+			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
+			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
+			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
+			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
+			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
 		}
 
 		// Runs a coroutine on the game's own coroutine host until it ends.

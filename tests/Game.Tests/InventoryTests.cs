@@ -30,14 +30,7 @@ namespace Game.Tests
 			GameHarness.Login();
 			GameInformation.CharacterPlayer = 0;
 			// What the game reads from the character's stats before the lobby (its bag sizes).
-			JsonObject unlock = (JsonObject)Me()["unlock"];
-			GameInformation.Weapon_UnlockInventory_Count = (int)unlock["weapon"];
-			GameInformation.Armor_UnlockInventory_Count = (int)unlock["armor"];
-			GameInformation.Accessory_UnlockInventory_Count = (int)unlock["accessory"];
-			GameInformation.Consumables_UnlockInventory_Count = (int)unlock["consumable"];
-			GameInformation.Material_UnlockInventory_Count = (int)unlock["material"];
-			GameInformation.Costum_UnlockInventory_Count = (int)unlock["costume"];
-			GameInformation.Companion_UnlockInventory_Count = (int)unlock["companion"];
+			GameHarness.BagSizes(Me());
 			GameInformation.PlayerLevel = (int)Me()["level"];
 			// A player past the whole tutorial.
 			GameInformation.IsLobbyFirstTutorialDone = GameInformation.IsForestTutorialDones = GameInformation.IsForestTutorialRewardsDone = true;
@@ -104,17 +97,6 @@ namespace Game.Tests
 				if ((int)n[idField] == id)
 					return (JsonObject)n;
 			return null;
-		}
-
-		static T Field<T>(object target, string name)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(target);
-			}
-			throw new ArgumentException(name);
 		}
 
 		static JsonObject Weapon(int id, string name, string status)
@@ -205,7 +187,7 @@ namespace Game.Tests
 			WeaponItem weapon = screen.CurrentSlot.WeaponItemData;
 			Assert.Equal(40, weapon.currentExp);
 			Assert.Equal(100, weapon.requiredExp);
-			Assert.Equal("15~25", Field<Text>(detail, "weaponBaseDmgValueLabel").text);
+			Assert.Equal("15~25", Program.Field<Text>(detail, "weaponBaseDmgValueLabel").text);
 		}
 
 		// Job 17: a box from the bag's materials is opened; one box of the stack is used up.
@@ -249,7 +231,7 @@ namespace Game.Tests
 			start.OnSlotButtonClick("Equip");
 			EngineHost.RunFrames(10);
 			WorldMapInventoryScreen bag = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
-			WorldMapInventorySlot row = Field<GameObject>(bag, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			WorldMapInventorySlot row = Program.Field<GameObject>(bag, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
 			Assert.Equal("301", row.Id);
 			row.OnButtonClick();
 			bag.OnBackButtonClick();
@@ -273,7 +255,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ItemData != null && screen.InventorySlotList[0].InventorySlotState == InventorySlot.SlotState.FULL, 300));
 
 			ItemDetailWindowScreen detail = TapSlot(screen.InventorySlotList[0]);
-			Assert.True(Field<Button>(detail, "useButton").gameObject.activeSelf);
+			Assert.True(Program.Field<Button>(detail, "useButton").gameObject.activeSelf);
 			detail.OnUseButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
 			Assert.Equal(1, (int)Stored("items", "Item_ID", 401)["Count"]);

@@ -63,7 +63,7 @@ namespace Game.Tests
 		// The party invite's popup (PartyListener.partyPopUp, as the start builds it).
 		public static PartyInviter InvitePopup()
 		{
-			return Field<GameObject>(PartyListener.Get, "partyPopUp").GetComponent<PartyInviter>();
+			return Program.Field<GameObject>(PartyListener.Get, "partyPopUp").GetComponent<PartyInviter>();
 		}
 
 		// The chat server's INVITE of the other player (ChatUI.PartyInvite is its handler): who invites, at what level, the party,
@@ -78,11 +78,6 @@ namespace Game.Tests
 			data.AddField("chargen", other["gender"].ToString());
 			typeof(ChatUI).GetMethod("PartyInvite", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ChatUI.chatUi, new object[] { new SocketIO.SocketIOEvent("INVITE", data) });
 			EngineHost.RunFrames(2);
-		}
-
-		public static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 	}
 
@@ -111,10 +106,10 @@ namespace Game.Tests
 
 			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(BattleWorld.Rivals[0]));
 			Assert.Equal((string)BattleWorld.Rivals[0]["name"], panel.PlayerName);
-			Assert.False(PlayersWorld.Field<Button>(panel, "friendButton").interactable);
-			Assert.Equal("Already a Friend", PlayersWorld.Field<Text>(panel, "friendTextLabel").text);
-			Assert.True(PlayersWorld.Field<Button>(panel, "partyButton").interactable);
-			Assert.Equal("Invite to Party", PlayersWorld.Field<Text>(panel, "partyTextLabel").text);
+			Assert.False(Program.Field<Button>(panel, "friendButton").interactable);
+			Assert.Equal("Already a Friend", Program.Field<Text>(panel, "friendTextLabel").text);
+			Assert.True(Program.Field<Button>(panel, "partyButton").interactable);
+			Assert.Equal("Invite to Party", Program.Field<Text>(panel, "partyTextLabel").text);
 
 			panel.OnViewInfoButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") != null, 300), "the equipment did not open");
@@ -123,7 +118,7 @@ namespace Game.Tests
 			((EquipmentScreen)UIScreenManager.Instance.GetActiveScreen("EquipmentPanel")).OnDetailsButtonClick();
 			EngineHost.RunFrames(5);
 			OtherPlayerDetailsScreen details = (OtherPlayerDetailsScreen)UIScreenManager.Instance.GetActiveScreen("OtherPlayerDetailsPanel");
-			Assert.Equal("(7 - 9)", PlayersWorld.Field<Text>(details, "atkAddedValue").text);
+			Assert.Equal("(7 - 9)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
 		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request (its receiver,
@@ -210,8 +205,8 @@ namespace Game.Tests
 
 			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(other, "Someone_Party"));
 
-			Assert.False(PlayersWorld.Field<Button>(panel, "partyButton").interactable);
-			Assert.Equal("in a party", PlayersWorld.Field<Text>(panel, "partyTextLabel").text);
+			Assert.False(Program.Field<Button>(panel, "partyButton").interactable);
+			Assert.Equal("in a party", Program.Field<Text>(panel, "partyTextLabel").text);
 		}
 
 		// Job 50: a party member (not its master) walking into the town's portal while the master is not in the channel can't take

@@ -22,11 +22,6 @@ namespace Game.Tests
 			return UIScreenManager.Instance.GetActiveScreen(name) as T;
 		}
 
-		static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-		}
-
 		// Four companions in a character's PvP team (ids from the given one), as the companion inventory keeps them.
 		static void PvpTeam(JsonObject character, int firstId, string grade = "ONESTAR")
 		{
@@ -108,7 +103,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null
 				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the opponents did not load");
 			AiVsAiScreen board = Screen<AiVsAiScreen>("AiVsAiPanel");
-			Text[] names = { Field<Text>(board, "enemyOneName"), Field<Text>(board, "enemyTwoName"), Field<Text>(board, "enemyThreeName"), Field<Text>(board, "enemyFourName") };
+			Text[] names = { Program.Field<Text>(board, "enemyOneName"), Program.Field<Text>(board, "enemyTwoName"), Program.Field<Text>(board, "enemyThreeName"), Program.Field<Text>(board, "enemyFourName") };
 			Assert.Equal((string)rival["name"], names[0].text);
 			Assert.Equal((string)BattleWorld.OtherPlayers()[3]["name"], names[3].text);
 
@@ -135,9 +130,9 @@ namespace Game.Tests
 				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the team battle board did not open");
 			TeamBattleScreen board = Screen<TeamBattleScreen>("TeamBattlePanel");
 			JsonObject rival = Teams()[0];
-			IList rows = Field<IList>(board, "enemyPetRow");
-			Assert.Equal((string)rival["name"], Field<Text>(rows[0], "enemyNameLabel").text);
-			Assert.Equal((string)Teams()[3]["name"], Field<Text>(rows[3], "enemyNameLabel").text);
+			IList rows = Program.Field<IList>(board, "enemyPetRow");
+			Assert.Equal((string)rival["name"], Program.Field<Text>(rows[0], "enemyNameLabel").text);
+			Assert.Equal((string)Teams()[3]["name"], Program.Field<Text>(rows[3], "enemyNameLabel").text);
 
 			board.OnChallengeButtonClick(0);
 			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
@@ -165,8 +160,8 @@ namespace Game.Tests
 				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the companion brawl board did not open");
 			CompanionBrawlScreen board = Screen<CompanionBrawlScreen>("CompanionBrawlPanel");
 			JsonObject rival = Teams()[0];
-			Assert.Equal((string)rival["name"], Field<Text>(board, "enemyOneNameLabel").text);
-			Assert.Equal("Lvl. 4", Field<Text>(board, "enemyTwoPetTwoLevel").text);
+			Assert.Equal((string)rival["name"], Program.Field<Text>(board, "enemyOneNameLabel").text);
+			Assert.Equal("Lvl. 4", Program.Field<Text>(board, "enemyTwoPetTwoLevel").text);
 
 			board.OnChallengeOneButtonClick();
 			Assert.NotNull(Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel"));
@@ -220,7 +215,7 @@ namespace Game.Tests
 			Screen<CompanionBrawlScreen>("CompanionBrawlPanel").OnChallengeOneButtonClick();
 
 			Assert.Null(Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel"));
-			Assert.Equal("Player must equip 4 Companions.", Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
+			Assert.Equal("Player must equip 4 Companions.", Program.Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
 		}
 
 		// The arena is refused to a player with no weapon equipped: an error, and the player stays in the lobby.
@@ -234,7 +229,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(30);
 
 			Assert.Equal("Lobby", BattleWorld.Scene);
-			Assert.Equal("You can't go to the arena with no weapon equipped!", Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
+			Assert.Equal("You can't go to the arena with no weapon equipped!", Program.Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
 		}
 
 		// Leaving the matching before it is done leaves the room and goes back to the arena lobby screen.

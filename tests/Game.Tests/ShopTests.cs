@@ -20,7 +20,7 @@ namespace Game.Tests
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
 			Assert.Equal(1, InitializeData.Instance.MerchantItemCount);
 
-			MerchantItemSlot slot = ShopWorld.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
+			MerchantItemSlot slot = Program.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
 			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
 			slot.OnPriceButtonClick();
 			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
@@ -43,7 +43,7 @@ namespace Game.Tests
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
-			MerchantItemSlot slot = ShopWorld.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
+			MerchantItemSlot slot = Program.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
 			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
 			slot.OnPriceButtonClick();
 			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
@@ -70,7 +70,7 @@ namespace Game.Tests
 
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
-			ItemMallSlot slot = ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
+			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
 			Assert.Equal(21, slot.SlotID);
 			slot.OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
@@ -92,7 +92,7 @@ namespace Game.Tests
 			});
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
-			ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+			Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
 
@@ -115,7 +115,7 @@ namespace Game.Tests
 			});
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
-			ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+			Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
 
 			ShopWorld.WaitFor<InventoryExpansionScreen>("InventoryExpansionPanel").OnExpandButtonClick(4);
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("InventoryExpansionPanel") == null, 600));
@@ -169,7 +169,7 @@ namespace Game.Tests
 
 			market.OnUpdateGoldPriceClick(listing);
 			TradePriceChangeScreen reprice = ShopWorld.WaitFor<TradePriceChangeScreen>("TradePriceChangePanel");
-			ShopWorld.Field<InputField>(reprice, "newPriceInputField").text = "450";
+			Program.Field<InputField>(reprice, "newPriceInputField").text = "450";
 			reprice.OnConfirmButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradePriceChangePanel") == null, 600));
 
@@ -192,7 +192,7 @@ namespace Game.Tests
 			};
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnPackageButtonClick();
-			ItemMallSlot slot = ShopWorld.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
+			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
 			Assert.True(EngineHost.RunUntil(() => slot.IAP_ID == "legendsofastra.pack.03", 300));
 			slot.OnSlotButtonClick();
 			ShopNoticeScreen notice = ShopWorld.WaitFor<ShopNoticeScreen>("ShopNoticePanel");
@@ -219,7 +219,7 @@ namespace Game.Tests
 			Assert.Contains("TestHook", (string)request["transactionID"]);
 			Assert.Equal(10, GameInformation.PlayerGem);
 			// The refusal is shown as the failure it is, not as a purchase.
-			Assert.Equal("Failure", ShopWorld.Field<UnityEngine.UI.Text>(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel"), "messageLabel").text);
+			Assert.Equal("Failure", Program.Field<UnityEngine.UI.Text>(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel"), "messageLabel").text);
 		}
 	}
 
@@ -293,17 +293,6 @@ namespace Game.Tests
 		{
 			character["gem"] = gems;
 			GameInformation.PlayerGem = gems;
-		}
-
-		public static T Field<T>(object target, string name)
-		{
-			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				System.Reflection.FieldInfo f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(target);
-			}
-			throw new System.MissingFieldException(target.GetType().Name, name);
 		}
 
 		static Spine.Unity.AtlasAsset Atlas(string bundle, string name)
