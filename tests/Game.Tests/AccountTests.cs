@@ -123,17 +123,24 @@ namespace Game.Tests
 			get { return Path.Combine(Application.persistentDataPath, "GameAgre.skip"); }
 		}
 
-		// Job 1: the terms show on the first start; accepting them is saved, so the next start doesn't ask.
-		[Fact]
-		public void AcceptedTermsAreNotAskedAgain()
+		// A first start of the game (no saved terms): the title asks for the terms.
+		static Agreement TermsOnFirstStart(out TitleScreen_RenriRo title)
 		{
 			File.Delete(SavedTerms);
 			GameInformation.IsAgreementDone = false;
 			AccountFlow.Title();
-			TitleScreen_RenriRo title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
+			title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
 			title.ChecNewLogIn();
 			EngineHost.RunFrames(2);
-			Agreement agreement = title.agreement.GetComponent<Agreement>();
+			return title.agreement.GetComponent<Agreement>();
+		}
+
+		// Job 1: the terms show on the first start; accepting them is saved, so the next start doesn't ask.
+		[Fact]
+		public void AcceptedTermsAreNotAskedAgain()
+		{
+			TitleScreen_RenriRo title;
+			Agreement agreement = TermsOnFirstStart(out title);
 			Assert.True(agreement.gameObject.activeSelf);
 
 			agreement.m_Login_Toggle.isOn = true;
@@ -155,13 +162,7 @@ namespace Game.Tests
 		[Fact]
 		public void TermsAreNotAcceptedWithoutTheToggle()
 		{
-			File.Delete(SavedTerms);
-			GameInformation.IsAgreementDone = false;
-			AccountFlow.Title();
-			TitleScreen_RenriRo title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
-			title.ChecNewLogIn();
-			EngineHost.RunFrames(2);
-			Agreement agreement = title.agreement.GetComponent<Agreement>();
+			Agreement agreement = TermsOnFirstStart(out _);
 
 			agreement.m_Login_Toggle.isOn = false;
 			agreement.OnAcceptButtonClick();

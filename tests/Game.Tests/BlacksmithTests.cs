@@ -95,9 +95,7 @@ namespace Game.Tests
 			Assert.NotNull(WeaponSlot(13));
 
 			// What the upgrade panel's item picker (not in the source) does: the main weapon and two materials in the slots.
-			upgrade.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(11).WeaponItemData);
-			upgrade.UpgradeSlotItem.SlotIndex = WeaponSlot(11).SlotIndex;
-			upgrade.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			PickWeapon(upgrade.UpgradeSlotItem, 11);
 			upgrade.GoldValue.text = "1000";
 			for (int i = 0; i < 2; i++)
 			{
@@ -134,9 +132,7 @@ namespace Game.Tests
 			Assert.NotNull(advance);
 
 			// What the advance panel's item picker (not in the source) does: the weapon in the slot, its next grade previewed.
-			advance.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(21).WeaponItemData);
-			advance.UpgradeSlotItem.SlotIndex = WeaponSlot(21).SlotIndex;
-			advance.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			PickWeapon(advance.UpgradeSlotItem, 21);
 			advance.InitializeBlacksmithProcess();
 			Assert.Equal(WeaponItem.ItemGrade.THREESTAR, advance.Weapon.itemGrade);
 
@@ -166,9 +162,7 @@ namespace Game.Tests
 			Assert.NotNull(fusion);
 
 			// What the fusion panel's item picker (not in the source) does: the weapon in the slot.
-			fusion.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(31).WeaponItemData);
-			fusion.UpgradeSlotItem.SlotIndex = WeaponSlot(31).SlotIndex;
-			fusion.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			PickWeapon(fusion.UpgradeSlotItem, 31);
 			// The token's row in the requirement list, tapped.
 			InventorySlot token = InventoryDataHandler.Instance.MaterialInventorySlot.Find(s => s.MaterialItemData != null && s.MaterialItemData.itemID == 41);
 			InventoryRequirement row = new GameObject("Row").AddComponent<InventoryRequirement>();
@@ -186,6 +180,14 @@ namespace Game.Tests
 			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
 		}
 	
+		// What a blacksmith panel's item picker (not in the source) does with a weapon of the bag: a copy of it in the panel's slot.
+		static void PickWeapon(UpgradeSlot slot, int id)
+		{
+			slot.WeaponItemData = ObjectCloner.Clone(WeaponSlot(id).WeaponItemData);
+			slot.SlotIndex = WeaponSlot(id).SlotIndex;
+			slot.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+		}
+
 		// The inventory opened from the lobby HUD and a slot of its weapon tab tapped: the item detail window.
 		static ItemDetailWindowScreen TapWeapon(int id)
 		{
@@ -438,9 +440,7 @@ namespace Game.Tests
 			blacksmith.OnUpgradeEquipmentButtonClick();
 			EngineHost.RunFrames(30);
 			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
-			upgrade.UpgradeSlotItem.WeaponItemData = ObjectCloner.Clone(WeaponSlot(14).WeaponItemData);
-			upgrade.UpgradeSlotItem.SlotIndex = WeaponSlot(14).SlotIndex;
-			upgrade.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+			PickWeapon(upgrade.UpgradeSlotItem, 14);
 			// The cost of +3: 3000 gold.
 			upgrade.GoldValue.text = "3000";
 			upgrade.MaterialSlotList[0].WeaponItemData = ObjectCloner.Clone(WeaponSlot(15).WeaponItemData);

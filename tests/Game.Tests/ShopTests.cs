@@ -57,19 +57,25 @@ namespace Game.Tests
 			Assert.Equal(1, (int)((JsonArray)me["items"])[0]["Count"]);
 		}
 
-		[Fact]
-		public void ItemMallSellsForDiamonds()
+		// The item mall's consumables tab, offering ten stamina potions for 50 diamonds, to a player holding the given diamonds.
+		static ItemMallScreen MallSellingStaminaPotions(JsonObject me, int gems)
 		{
-			JsonObject me = ShopWorld.EnterLobby(0);
-			ShopWorld.SetGems(me, 300);
+			ShopWorld.SetGems(me, gems);
 			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
 			{
 				["ItemMall_ID"] = 21, ["ItemMall_TypeID"] = 7, ["Title"] = "10#Stamina Potion", ["Client_Icon"] = "StaminaPotion", ["Currency_ID"] = 2,
 				["Amount"] = 50, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
 			});
-
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
+			return mall;
+		}
+
+		[Fact]
+		public void ItemMallSellsForDiamonds()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ItemMallScreen mall = MallSellingStaminaPotions(me, 300);
 			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
 			Assert.Equal(21, slot.SlotID);
 			slot.OnSlotButtonClick();
@@ -84,14 +90,7 @@ namespace Game.Tests
 		public void ItemMallShortOfDiamondsSellsNothing()
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
-			ShopWorld.SetGems(me, 30);
-			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
-			{
-				["ItemMall_ID"] = 21, ["ItemMall_TypeID"] = 7, ["Title"] = "10#Stamina Potion", ["Client_Icon"] = "StaminaPotion", ["Currency_ID"] = 2,
-				["Amount"] = 50, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
-			});
-			ItemMallScreen mall = ShopWorld.OpenItemMall();
-			mall.OnConsumablesButtonClick();
+			ItemMallScreen mall = MallSellingStaminaPotions(me, 30);
 			Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
