@@ -12,10 +12,11 @@ namespace GameServerStandIn
 		public const string Json = """
 {
   "data": {
-    // What the server gives a new account: the male (slot 0) and female (slot 1) characters, named after the login's user name.
+    // What the server gives a new account: the male (slot 0) and female (slot 1) characters, named after the login's user name, with
+    // a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them).
     "newCharacters": [
       { "name": "$req.emailusername", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
-        "str": 0, "int": 0, "vit": 0, "dex": 0, "agi": 0, "critDmg": 0, "hair": 0, "face": 0,
+        "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
         "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
         "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
@@ -23,7 +24,7 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 },
       { "name": "={req.emailusername}2", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
-        "str": 0, "int": 0, "vit": 0, "dex": 0, "agi": 0, "critDmg": 0, "hair": 0, "face": 0,
+        "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
         "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
         "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
@@ -148,9 +149,10 @@ namespace GameServerStandIn
     // Character_Button.IFunc_NewChangeCharacter: the chosen slot becomes the account's character.
     { "path": "InsertNewData/renew_ChangeCharacter.php", "do": [ { "set": { "acc.slot": "$req.ch_no" } } ],
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
-    // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 plays the intro once; guild fields only when in a guild;
+    // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 is a character that loads (the loading screen
+    // goes on to the intro, which a level-1 character plays on each start); guild fields only when in a guild;
     // the accessory and costume bag sizes and the tutorial step saved last.
-    { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php", "then": [ { "set": { "char.charstat": 0 } } ],
+    { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php",
       "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
         "guildBuffID": "$char.guildBuff", "chNo": "$char.slot", "Accessory": "$char.unlock.accessory", "Costume": "$char.unlock.costume",
         "tutorial": "$char.tutorial" } } },
@@ -339,12 +341,22 @@ namespace GameServerStandIn
     { "path": "StoryBoard/renew_Check_Story.php", "open": true,
       "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$store.storyLines", "where": { "Class": "$req.class" },
         "item": { "m_StageArea": "$it.m_StageArea", "m_StageNumber": "$it.m_StageNumber", "m_StageTiming": "$it.m_Timing" } } } } },
-    // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends.
+    // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends, and the reward that
+    // TutorialRewardScreen.Show shows for the step: after the forest (3) 50000 gold and 25 Large HP Potions, at the end (10) a
+    // Broadsword of Lv.10 and 500 EXP.
     { "path": "Tutorial/renew_TutorialEnd_Reward_ver2.php",
-      "do": [ { "set": { "char.tutorial": "$req.tutorialdone", "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
+      "do": [ { "set": { "char.tutorial": "$req.tutorialdone", "char.level": "$req.curlevel", "char.sp": "$req.cursp" } },
+              { "when": "$eq:req.tutorialdone,3", "add": { "char.gold": 50000 } },
+              { "when": "$eq:req.tutorialdone,3", "unless": "$has:char.items[Item=Large HP Potion]", "push": "char.items", "item": { "Item": "Large HP Potion",
+                  "Desc": "", "Price": 0, "Count": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": "$serial", "Item_Type": "CONSUMEABLE",
+                  "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } },
+              { "when": "$eq:req.tutorialdone,3", "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,25" } },
+              { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
+              { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
+                  "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0 } } ],
       "json": { "tutorialEndReward": { "retCode": 1 } } },
-    // ServerFunction.renew_ClearALLTutorial
-    { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorialCleared": 1 } } ],
+    // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
+    { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],
       "json": { "clearAllTutorial": { "retCode": 1 } } },
     // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
     { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -89,21 +90,55 @@ namespace Game.Tests
 			Assert.NotNull(Screen<TutorialRewardScreen>("TutorialRewardPanel"));
 		}
 
-		// Job 78: quitting the tutorial from the lobby's settings button clears every tutorial on the server.
+		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
+		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
+		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
 		[Fact]
-		public void QuittingTheTutorialClearsItAll()
+		public void QuittingTheTutorialEndsItWithItsReward()
 		{
 			AccountFlow.TutorialDone(false);
-			AccountFlow.Lobby();
+			AccountFlow.CharacterSelect();
+			ThroughTheIntro();
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
 
 			Screen<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
 
 			Assert.True(AccountFlow.RunUntilScene("LoadingScreen", 10));
 			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load again");
-			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone, 600), "the tutorial was not cleared");
-			Assert.Equal(1, (int?)AccountFlow.Character(0)["tutorialCleared"]);
-			Assert.True(GameInformation.IsInventoryTutorialDone);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone && Screen<TutorialScreen>("TutorialPanel") != null, 600), "the tutorial was not cleared");
+			Assert.Equal(10, (int?)AccountFlow.Character(0)["tutorial"]);
+			Assert.Null(Screen<LoadingWindowScreen>("LoadingWindowPanel2"));
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<TutorialRewardScreen>("TutorialRewardPanel") != null;
+			}, 300), "the reward did not show");
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["exp"] == 500, 300), "the reward was not paid");
+			Assert.Equal(10, (int)AccountFlow.Character(0)["weapons"].AsArray().Single(w => (string)w["Equipment_Name"] == "Broadsword")["Required_Level"]);
+
+			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsAccountTutorialDone, 300), "the tutorial did not end");
+			Assert.Equal(500, GameInformation.Expirience);
+			Assert.True(Screen<LobbyHUDScreen>("LobbyHUDPanel").HudContainer.activeSelf);
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			Assert.False(PhotonNetwork.inRoom);
+
+			ThroughTheIntro();
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>());
+		}
+
+		// Start play with the shown level-1 character, the intro, its skip button (OnClick is private: the engine calls it) and the lobby.
+		static void ThroughTheIntro()
+		{
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
+			typeof(Intro_Skip).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UnityEngine.Object.FindObjectOfType<Intro_Skip>(), null);
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
 		}
 	}
 }
