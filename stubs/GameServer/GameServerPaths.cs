@@ -12,10 +12,10 @@ namespace GameServerStandIn
 		public const string Json = """
 {
   "data": {
-    // What the server gives a new account: the male (slot 0) and female (slot 1) characters, named after the login's user name, with
-    // a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them).
+    // What the server gives a new account: the male (slot 0) and female (slot 1) characters, not yet named (the character select's
+    // name panel names them), with a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them).
     "newCharacters": [
-      { "name": "$req.emailusername", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
+      { "name": "", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
         "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
@@ -23,7 +23,7 @@ namespace GameServerStandIn
         "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 },
-      { "name": "={req.emailusername}2", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
+      { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
         "classRank": "", "reputation": 0, "pvpPoints": 0, "charstat": 1, "intro": 0, "tutorial": 0,
@@ -158,6 +158,12 @@ namespace GameServerStandIn
         "tutorial": "$char.tutorial" } } },
     // LobbyHUDScreen_Normal/_Tutorial.GuildCheck: "status,reward,inGuild,guildName,position".
     { "path": "InsertNewData/LoadPlayerCharacterStatus.php", "text": "1,0,{has:char.guild},{char.guild},{char.guildPosition}" },
+    // UserNamePanel.CreateCharacter: the slot's character takes the typed name and the hair and face chosen; a name that a character
+    // holds already is refused (NicknameOverlap).
+    { "path": "InsertNewData/renew_CreateCharacter.php", "slot": "chargen",
+      "cases": [ { "when": "$has:store.accounts.*.chars[name=req.name]", "json": { "createCharacter": { "retCode": -19 } } } ],
+      "do": [ { "set": { "char.name": "$req.name", "char.hair": "$req.hair", "char.face": "$req.face" } } ],
+      "json": { "createCharacter": { "retCode": 1 } } },
     // Character_Delete.renew_Delete_Player_Character: the slot starts over as a new, unnamed character.
     { "path": "DeleteCharacter/renew_DeleteChar.php", "slot": "chargen", "do": [ { "op": "resetCharacter" } ],
       "json": { "deleteChar": { "retCode": 1, "STR": "$char.str", "INT": "$char.int", "VIT": "$char.vit", "DEX": "$char.dex", "AGI": "$char.agi",

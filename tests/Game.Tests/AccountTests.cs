@@ -257,19 +257,34 @@ namespace Game.Tests
 			Assert.Equal(0, (int)AccountFlow.Account["slot"]);
 		}
 
-		// Job 7: a character not yet made shows the customizing screen; its arrows pick the hair and face (0 to 2, wrapping).
+		// Jobs 6 and 7: start play with a character not yet made opens the name panel over the customizing screen, whose arrows pick the
+		// hair and face (0 to 2, wrapping); a name another character holds is refused, a new one is saved with the look and play starts.
 		[Fact]
-		public void CustomizingPicksHairAndFace()
+		public void NamingANewCharacterSavesItsNameAndLook()
 		{
 			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["name"] = string.Empty);
 			CustomizingScreen screen = CustomizingScreen.Get;
 			Assert.True(screen.gameObject.activeSelf);
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			UserNamePanel panel = UnityEngine.Object.FindObjectOfType<UserNamePanel>();
+			Assert.NotNull(panel);
 
 			screen.m_HairRightButton.onClick.Invoke();
 			screen.m_FaceLaftButton.onClick.Invoke();
+			panel.nameInputField.text = AccountFlow.Character(1)["name"].ToString();
+			panel.OnOkButtonClick();
 
-			Assert.Equal(1, GameInformation.MaleHair);
-			Assert.Equal(2, GameInformation.MaleFace);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300), "the taken name was not refused");
+			Assert.Equal(string.Empty, AccountFlow.Character(0)["name"].ToString());
+			string name = "Newcomer" + Environment.ProcessId;
+			panel.nameInputField.text = name;
+			panel.OnOkButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("LoadingScreen"), "play did not start");
+			Assert.Equal(name, AccountFlow.Character(0)["name"].ToString());
+			Assert.Equal(name, GameInformation.FinalUsername);
+			Assert.Equal(1, (int)AccountFlow.Character(0)["hair"]);
+			Assert.Equal(2, (int)AccountFlow.Character(0)["face"]);
 		}
 
 		static Character_Delete DeleteButton(string typedName)

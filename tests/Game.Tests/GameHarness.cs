@@ -77,6 +77,11 @@ namespace Game.Tests
 		{
 			string id = "test-device-" + (++s_Accounts) + "-" + Environment.ProcessId;
 			Run(ServerFunction.Login.CheckLogin(id, "Guest", "Tester" + s_Accounts + "_", "Guest_Email"));
+			// Its two characters as the character select's name panel names them.
+			foreach (JsonNode account in (JsonArray)s_Server.Store["accounts"])
+				if ((string)account["emailid"] == id)
+					foreach (JsonNode character in (JsonArray)account["chars"])
+						character["name"] = "Tester" + s_Accounts + "_" + ((int)character["slot"] == 0 ? "" : "2");
 			return id;
 		}
 	}

@@ -76,7 +76,7 @@ namespace Game.Tests
 			Assert.False(slots[5].CheckObject.activeSelf);
 		}
 
-		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed on the server.
+		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
 		[Fact]
 		public void TheForestTutorialRewardIsClaimed()
 		{
@@ -88,6 +88,9 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 3, 300), "the reward was not claimed");
 			Assert.NotNull(Screen<TutorialRewardScreen>("TutorialRewardPanel"));
+			// What the panel shows is paid: 50000 gold and 25 Large HP Potions.
+			Assert.Equal(50000, (int)AccountFlow.Character(0)["gold"]);
+			Assert.Equal(25, (int)AccountFlow.Character(0)["items"].AsArray().Single(i => (string)i["Item"] == "Large HP Potion")["Count"]);
 		}
 
 		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
