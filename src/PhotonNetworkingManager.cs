@@ -339,9 +339,9 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 	public void OnDisconnectedFromPhoton(){
 		if (GameInformation.SceneName == "WorldMap")
 		{
-			// A disconnect caused by leaving for the lobby or forest is expected, so no reconnect
-			// is started.
-			if (GameInformation.ToLobby || GameInformation.ToForest) {
+			// A disconnect caused by leaving for the lobby or forest, or by the settings' return to
+			// the character select or logout (as in the lobby), is expected, so no reconnect is started.
+			if (GameInformation.ToLobby || GameInformation.ToForest || GameInformation.isCharSelect || GameInformation.isLogout) {
 				return;
 			}
 			UIScreenManager.Instance.Show ("LoadingWindowPanel3");

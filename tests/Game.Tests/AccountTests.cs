@@ -391,6 +391,25 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
 		}
 
+		// Job 10 from the world map: the settings' disconnect is not a lost connection, so the world map joins no room again and the
+		// character select is reached out of every room.
+		[Fact]
+		public void ReturningToTheCharacterSelectFromTheWorldMapLeavesTheRoom()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			UnityEngine.Object.FindObjectOfType<Portal_Normal>().PartyCheckAndGoToWorld();
+			Assert.True(AccountFlow.RunUntilScene("WorldMap"), "the world map did not load");
+			EngineHost.RunFrames(30);
+			UnityEngine.Object.FindObjectOfType<WorldMapHUDScreen>().OnSettingsButtonClick();
+
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			Assert.False(PhotonNetwork.inRoom);
+		}
+
 		// Job 10, logging out: the title comes back and asks for a login again.
 		[Fact]
 		public void LoggingOutGoesBackToTheTitle()
