@@ -391,6 +391,26 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
 		}
 
+		// Job 9 from the character select (its own scene, after the settings' return): the channel tapped is where the lobby is entered.
+		[Fact]
+		public void AChannelChosenAtTheCharacterSelectIsTheLobbysRoom()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Hud.OnSettingsButtonClick();
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			UnityEngine.Object.FindObjectOfType<ChannelContainer>().OpenChannel();
+
+			Array.Find(UnityEngine.Object.FindObjectsOfType<CharSelChannelSlot>(), x => x.ChannelNumber == 3).SetCurrentChannel();
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom, 300), "no channel was joined");
+			Assert.Equal("Channel3", PhotonNetwork.room.Name);
+		}
+
 		// Job 10 from the world map: the settings' disconnect is not a lost connection, so the world map joins no room again and the
 		// character select is reached out of every room.
 		[Fact]
