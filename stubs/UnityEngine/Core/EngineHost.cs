@@ -81,6 +81,13 @@ namespace UnityEngine
 			// What a loaded scene's Awake destroyed is gone before its Start.
 			Lifecycle.DestroyPass();
 			PlayerPrefs.Flush();
+			Input.s_Touch = null;
+		}
+
+		// A finger touching the screen at a point during the next frame (Input.touchCount, GetTouch, the mouse's left button).
+		public static void Touch(Vector2 position)
+		{
+			Input.s_Touch = position;
 		}
 
 		public static void RunFrames(int n)
