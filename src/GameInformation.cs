@@ -540,6 +540,8 @@ public static class GameInformation
 	public static int GuildPoition;
 	public static bool GuildMemeberApply;
 	public static bool GuildLoading;
+	/// <summary>The members a guild holds (GuildRankingSlot shows the same 50).</summary>
+	public static int g_GuildMemberMaxCount = 50;
 
 	public static bool Tradeinvite;
 	public static bool isTradingActive;

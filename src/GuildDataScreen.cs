@@ -115,7 +115,7 @@ public class GuildDataScreen : MonoBehaviour
             m_GuildGoldLabel.text = string.Format(BasicFormat, m_Gold.ToString("###,###"), Localization.Localize("Gold"));
         }
 
-        m_PeopleCountLabel.text = string.Format("{0}/{1} {2}", m_PeopleCount, GuildScreenController.g_GuildMemberMaxCount, Localization.Localize("people"));
+        m_PeopleCountLabel.text = string.Format("{0}/{1} {2}", m_PeopleCount, GameInformation.g_GuildMemberMaxCount, Localization.Localize("people"));
         m_PeopleCountLabel_2.text = m_PeopleCountLabel.text;
         m_GuildPointLabel.text = string.Format(BasicFormat, m_GuildPoint, Localization.Localize("point"));
         m_GuildEntirelyLabel.text = string.Format("{0} {1} {2} {3} {4} {5}", new object[] { m_Wins,

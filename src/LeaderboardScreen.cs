@@ -699,7 +699,7 @@ public class LeaderboardScreen : ActiveScreen
 		// isTopPressed lets the bottom-tab handler reload even though its tab is already selected.
 		isTopPressed = true;
 		if (currentBottomButton.Equals("Event")){
-			OnEventButtonClick();
+			// OnEventButtonClick started this call and has set the tab up: calling it back never ends.
 		}else if (currentBottomButton.Equals("Level")){
 			OnLevelButtonClick();
 		}

@@ -635,6 +635,7 @@ public class LobbyHUDScreen_Tutorial : LobbyHUDScreen_Base {
 					form.AddField ("codec", code);
 					WWW www = new WWW(url, form);
 					yield return www.Get;
+					GameInformation.CharLoading = false;
 					// A transport error starts the whole check again rather than reporting it.
 					if (www.error != null) {
 						StartCoroutine(GuildCheck());

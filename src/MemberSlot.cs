@@ -174,7 +174,7 @@ public class MemberSlot : MonoBehaviour
 				DynamicErrorScreen obj2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
 				obj2.InitializeMessage("The position of the sub-guild master is full.");
 			}
-			else if (guildScreen.m_DataScreen.m_PeopleCount == GuildScreenController.g_GuildMemberMaxCount && list.Count >= 4)
+			else if (guildScreen.m_DataScreen.m_PeopleCount == GameInformation.g_GuildMemberMaxCount && list.Count >= 4)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
 				DynamicErrorScreen obj3 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;

@@ -16,6 +16,10 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	public int playerLevel;
 	public int viewID;
 
+	// The speech bubble over the player and its text (prefab data).
+	public GameObject chatBubble;
+	public UnityEngine.UI.Text chatBubbleText;
+
 	/// <summary>
 	/// Party members who accepted or refused to enter the stage together.
 	/// </summary>
@@ -110,6 +114,24 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	public void PartyBossRaidRPC()
 	{
 		UIScreenManager.Instance.Show("BossRaidInfoPanel", "https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/bossraid", GameInformation.bossBundleVersion);
+	}
+
+	/// <summary>
+	/// A chat line this player sent to the room (ChatUI, ChatContent, ChatHUDPanel): shown in the
+	/// bubble over the player for a few seconds.
+	/// </summary>
+	[PunRPC]
+	public void SendChatBubbleMessage(string message)
+	{
+		chatBubbleText.text = message;
+		chatBubble.SetActive(true);
+		CancelInvoke("HideChatBubble");
+		Invoke("HideChatBubble", 3f);
+	}
+
+	private void HideChatBubble()
+	{
+		chatBubble.SetActive(false);
 	}
 
 	/// <summary>

@@ -502,14 +502,14 @@ public static partial class ServerFunction
                         guildRankingSlot.m_Height = 0;
                         guildRankingSlot.m_Format = 0;
                         bool Completed = false;
-                        // If Guild_Introduce is exactly one of "0" to "5", it is stored as binary
+                        // If Guild_Binary_Data is exactly one of "0" to "5", it is stored as binary
                         // data with width, height and format left at zero. Any other text also
                         // reads the image size and format from the reply.
                         for (int k = 0; k < 6; k++)
                         {
-                            if (val["Guild_Introduce"].ToString() == k.ToString())
+                            if (val["Guild_Binary_Data"].ToString() == k.ToString())
                             {
-                                guildRankingSlot.m_binaryData = val["Guild_Introduce"].ToString();
+                                guildRankingSlot.m_binaryData = val["Guild_Binary_Data"].ToString();
                                Completed = true;
                             }
                         }
@@ -518,7 +518,7 @@ public static partial class ServerFunction
                             guildRankingSlot.m_Width = val["Guild_Image_Width"].AsInt;
                             guildRankingSlot.m_Height = val["Guild_Image_Height"].AsInt;
                             guildRankingSlot.m_Format = val["Guild_Image_Format"].AsInt;
-                            guildRankingSlot.m_binaryData = val["Guild_Introduce"].ToString();
+                            guildRankingSlot.m_binaryData = val["Guild_Binary_Data"].ToString();
                         }
                         guildRankingSlot.OnInitializedText();
                         guildRankingSlot.transform.SetParent(ParentTransform);        

@@ -39,6 +39,12 @@ namespace GameServerStandIn
 			m_Listener = listener;
 			m_Table = PathTable.Load();
 			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
+			// The guilds other players founded, and their members' accounts.
+			m_Store.Root["guilds"] = m_Table.Data["guildSeed"]["guilds"].DeepClone();
+			foreach (System.Text.Json.Nodes.JsonNode account in (System.Text.Json.Nodes.JsonArray)m_Table.Data["guildSeed"]["accounts"])
+			{
+				m_Store.Accounts.Add(account.DeepClone());
+			}
 			BaseUrl = "http://127.0.0.1:" + port;
 		}
 

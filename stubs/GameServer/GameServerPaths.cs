@@ -80,7 +80,46 @@ namespace GameServerStandIn
     // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
     "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
     "currencyWallet": { "1": "gold", "2": "gem" },
-    "currencyLack": { "1": -16, "2": -17 }
+    "currencyLack": { "1": -16, "2": -17 },
+    // What a guild member's attendance gives for each member who checked in the day before (renew_Reward_Attendance_Guild).
+    "guildAttendanceReward": { "Guild_Score": 10, "Player_Stamina": 2, "Player_Gold": 500 },
+    // The guilds other players founded when a run starts, and their members' accounts (GameServer puts them in the store).
+    "guildSeed": {
+      "accounts": [
+        { "uuid": 600000001, "id": 900001, "emailid": "seed-aldren", "slot": 0, "chars": [
+          { "id": 900001, "slot": 0, "name": "Aldren", "gender": 0, "level": 24, "exp": 0, "gold": 52000, "gem": 40, "str": 30, "int": 12, "vit": 26, "dex": 18, "agi": 15,
+            "critDmg": 0, "hair": 1, "face": 2, "reputation": 340, "pvpPoints": 120, "guild": "Silver Lions", "guildPosition": 10, "weapons": [], "armors": [] },
+          { "id": 900001, "slot": 1, "name": "Brisa", "gender": 1, "level": 17, "exp": 0, "gold": 18000, "gem": 10, "str": 14, "int": 22, "vit": 16, "dex": 20, "agi": 19,
+            "critDmg": 0, "hair": 3, "face": 1, "reputation": 150, "pvpPoints": 60, "guild": "Silver Lions", "guildPosition": 8, "weapons": [], "armors": [] } ] },
+        { "uuid": 600000002, "id": 900002, "emailid": "seed-corvin", "slot": 0, "chars": [
+          { "id": 900002, "slot": 0, "name": "Corvin", "gender": 0, "level": 31, "exp": 0, "gold": 91000, "gem": 75, "str": 41, "int": 15, "vit": 33, "dex": 24, "agi": 20,
+            "critDmg": 0, "hair": 2, "face": 0, "reputation": 520, "pvpPoints": 210, "guild": "Night Owls", "guildPosition": 10, "weapons": [], "armors": [] },
+          { "id": 900002, "slot": 1, "name": "Delia", "gender": 1, "level": 12, "exp": 0, "gold": 7000, "gem": 5, "str": 10, "int": 16, "vit": 12, "dex": 14, "agi": 13,
+            "critDmg": 0, "hair": 0, "face": 3, "reputation": 80, "pvpPoints": 20, "guild": "Dawn Riders", "guildPosition": 10, "weapons": [], "armors": [] } ] }
+      ],
+      "guilds": {
+        "Silver Lions": { "Guild_Name": "Silver Lions", "Guild_Binary_Data": "1", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 1, "Guild_Introduce": "Everyone is welcome.", "Guild_Master_Name": "Aldren", "Guild_Gold": 120000, "Guild_Score": 1200, "Guild_Exp": 0,
+          "Guild_Level": 3, "Guild_Buff_ID": 0, "Guild_Total_Win": 6, "Guild_Total_Lost": 2, "Guild_Total_Tie": 1, "Yesterday_Attendance_Player": 2,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Aldren", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 24 },
+            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Brisa", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 17 } ] },
+        "Night Owls": { "Guild_Name": "Night Owls", "Guild_Binary_Data": "3", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 0, "Guild_Introduce": "Level 20 and up, please apply.", "Guild_Master_Name": "Corvin", "Guild_Gold": 80000, "Guild_Score": 800, "Guild_Exp": 0,
+          "Guild_Level": 2, "Guild_Buff_ID": 0, "Guild_Total_Win": 3, "Guild_Total_Lost": 3, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Corvin", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 31 } ] },
+        "Dawn Riders": { "Guild_Name": "Dawn Riders", "Guild_Binary_Data": "5", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 1, "Guild_Introduce": "A small guild for new players.", "Guild_Master_Name": "Delia", "Guild_Gold": 5000, "Guild_Score": 300, "Guild_Exp": 0,
+          "Guild_Level": 1, "Guild_Buff_ID": 0, "Guild_Total_Win": 0, "Guild_Total_Lost": 1, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Delia", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 12 } ] }
+      }
+    }
   },
 
   "fragments": {
@@ -992,29 +1031,32 @@ namespace GameServerStandIn
     { "path": "Party/Leave_Party.php", "text": "1" },
 
     // ---------------- guild ----------------
-    // ServerFunction.Guild.cs CreateGuildPHP: -94 the name is taken, -93 already in a guild; the maker is master (position 10).
+    // ServerFunction.Guild.cs CreateGuildPHP: -10 no name, -94 the name is taken, -93 already in a guild; the maker is master (position 10).
     { "path": "Guild/Management/renew_Make_New_Guild.php",
-      "cases": [ { "when": "$has:guild", "json": { "makeGuild": { "retCode": -94 } } },
+      "cases": [ { "unless": "$has:req.guild_Name", "json": { "makeGuild": { "retCode": -10 } } },
+                 { "when": "$has:guild", "json": { "makeGuild": { "retCode": -94 } } },
                  { "when": "$has:char.guild", "json": { "makeGuild": { "retCode": -93 } } } ],
       "do": [ { "set": { "guild": { "Guild_Name": "$req.guild_Name", "Guild_Binary_Data": "$req.binaryData", "Guild_Image_Width": "$req.width",
                   "Guild_Image_Height": "$req.height", "Guild_Image_Format": "$req.format", "Join_Way": "$req.join_way", "Guild_Introduce": "$req.guild_introduce",
                   "Guild_Master_Name": "$char.name", "Guild_Gold": 0, "Guild_Score": 0, "Guild_Exp": 0, "Guild_Level": 1, "Guild_Buff_ID": 0,
                   "Guild_Total_Win": 0, "Guild_Total_Lost": 0, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 0, "Today_Attendance_Player": 0,
-                  "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [] } } },
+                  "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [], "allianceRequests": [] } } },
               { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 10 } },
               { "push": "guild.members", "item": { "$include": "member" } },
               { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Player_Position": 10 } } ],
       "json": { "makeGuild": { "retCode": 1 } } },
     // GuildScreenParent/GuildNewsScreen/GuildContentsScreen (raw text parsed again): the guild record.
+    // Guild_Rank: its place among the guilds by score.
     { "path": "Guild/Management/renew_Get_Guild_Information.php",
       "cases": [ { "unless": "$has:guild", "json": { "getGuildInfo": { "retCode": -1 } } } ],
+      "vars": { "above": { "$each": "$guilds", "when": "$lt:guild.Guild_Score,it.Guild_Score", "count": true } },
       "json": { "getGuildInfo": { "retCode": 1, "guildInformation": { "Guild_Name": "$guild.Guild_Name", "Guild_Binary_Data": "$guild.Guild_Binary_Data",
         "Guild_Image_Width": "$guild.Guild_Image_Width", "Guild_Image_Height": "$guild.Guild_Image_Height", "Guild_Image_Format": "$guild.Guild_Image_Format",
         "Guild_Master_Name": "$guild.Guild_Master_Name", "Guild_Gold": "$guild.Guild_Gold", "Guild_Player": "$count:guild.members",
         "Guild_Score": "$guild.Guild_Score", "Guild_Exp": "$guild.Guild_Exp", "Guild_Total_Win": "$guild.Guild_Total_Win", "Guild_Total_Lost": "$guild.Guild_Total_Lost",
         "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$guild.Guild_Buff_ID", "Guild_Level": "$guild.Guild_Level",
         "Join_Way": "$guild.Join_Way", "Yesterday_Attendance_Player": "$guild.Yesterday_Attendance_Player", "Today_Attendance_Player": "$guild.Today_Attendance_Player",
-        "Wars_Status": "$guild.Wars_Status" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
+        "Wars_Status": "$guild.Wars_Status", "Guild_Rank": "$sum:1,var.above" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
     { "path": "Guild/Management/renew_Get_Guild_PlayerList.php",
       "json": { "guildPlayerList": { "retCode": 1, "PlayerList": { "$each": "$guild.members" } } } },
     { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
@@ -1024,14 +1066,17 @@ namespace GameServerStandIn
     { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
       "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "sort": "-Guild_Score", "limit": 10, "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$var.index",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
-        "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
+        "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
     { "path": "Guild/Management/renew_Random_Guild_List.php",
       "json": { "randomGuildList": { "retCode": 1, "randomGuildList": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
-        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way" } } } } },
-    // ServerFunction.Guild.cs JoinGuild: -77 already in a guild, 2 joined (Join_Way 1, free), 3 applied (Join_Way 0).
+        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way",
+        "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height",
+        "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
+    // ServerFunction.Guild.cs JoinGuild: -77 already in a guild, -78 already applied, 2 joined (Join_Way 1, free), 3 applied (Join_Way 0).
     { "path": "Guild/Management/renew_Join_Guild_Player.php",
       "cases": [ { "when": "$has:char.guild", "json": { "joinGuild": { "retCode": -77 } } },
                  { "unless": "$has:guild", "json": { "joinGuild": { "retCode": -1 } } },
+                 { "when": "$has:guild.applicants[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot]", "json": { "joinGuild": { "retCode": -78 } } },
                  { "when": "$guild.Join_Way",
                    "do": [ { "push": "guild.members", "key": "Guild_Player_CharID,Guild_Player_CharGen", "item": { "$include": "member" } },
                            { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 8 } },
@@ -1051,9 +1096,11 @@ namespace GameServerStandIn
               { "when": "$eq:req.guild_accept,1", "set": { "other.guild": "$char.guild", "other.guildPosition": 8 } },
               { "when": "$eq:req.guild_accept,1", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 3, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "joinLimitGuild": { "retCode": 1 } } },
-    // ServerFunction.Guild.cs SetDelegationAndAppointment
+    // ServerFunction.Guild.cs SetDelegationAndAppointment: handing over the master (10) makes the old master a member (8).
     { "path": "Guild/Management/renew_Change_Guild_Position.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
-      "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" },
+      "do": [ { "when": "$eq:req.guild_Position,10", "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" },
+                "with": { "Guild_Player_Position": 8 } },
+              { "when": "$eq:req.guild_Position,10", "set": { "char.guildPosition": 8, "guild.Guild_Master_Name": "$other.name" } }, { "update": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" },
                 "with": { "Guild_Player_Position": "$req.guild_Position" } },
               { "set": { "other.guildPosition": "$req.guild_Position" } } ],
       "json": { "changeGuildPosition": { "retCode": 1 } } },
@@ -1077,14 +1124,17 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs NewsData
     { "path": "Guild/Management/renew_Load_New_Guild_Notice.php",
       "json": { "guildNotice": { "retCode": 1, "arrGuildNoticeLists": { "$each": "$guild.notices" } } } },
-    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the stand-in
-    // knows no reward amounts, so none are given.
+    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the reward
+    // (data guildAttendanceReward, for each member who checked in yesterday) raises the guild's score and the member's stamina and gold.
     { "path": "Guild/Management/renew_Reward_Attendance_Guild.php",
-      "cases": [ { "when": "$has:guild.members[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot&Guild_Attendance_Check=1]",
+      "vars": { "score": "$mul:data.guildAttendanceReward.Guild_Score,guild.Yesterday_Attendance_Player",
+        "stamina": "$mul:data.guildAttendanceReward.Player_Stamina,guild.Yesterday_Attendance_Player",
+        "gold": "$mul:data.guildAttendanceReward.Player_Gold,guild.Yesterday_Attendance_Player" },
+      "cases": [ { "unless": "$has:guild", "json": { "reward_attendance_guild": { "retCode": -1 } } }, { "when": "$has:guild.members[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot&Guild_Attendance_Check=1]",
                    "json": { "reward_attendance_guild": { "retCode": -99 } } } ],
       "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Attendance_Check": 1 } },
-              { "when": "$has:guild", "add": { "guild.Today_Attendance_Player": 1 } } ],
-      "json": { "reward_attendance_guild": { "retCode": 1 } } },
+              { "add": { "guild.Today_Attendance_Player": 1, "guild.Guild_Score": "$var.score", "char.stamina": "$var.stamina", "char.gold": "$var.gold" } } ],
+      "json": { "reward_attendance_guild": { "retCode": 1, "Guild_Score": "$var.score", "Player_Stamina": "$var.stamina", "Player_Gold": "$var.gold" } } },
     // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
     { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
       "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
@@ -1092,13 +1142,17 @@ namespace GameServerStandIn
     { "path": "Guild/PublicGold/renew_Get_Guild_Have_Gold.php",
       "json": { "getGuildHaveGold": { "retCode": 1, "Donate_Gold": "$char.guildDonated|0", "Divide_Gold": "$guild.Divide_Gold|0" } } },
     { "path": "Guild/PublicGold/renew_Donate_Guild_Gold.php",
+      "cases": [ { "when": "$lt:char.gold,req.target_Gold", "json": { "donateGuildGold": { "retCode": -16 } } } ],
       "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold" } },
               { "when": "$has:guild", "add": { "guild.Guild_Gold": "$req.target_Gold", "char.guildDonated": "$req.target_Gold" } },
               { "sub": { "char.gold": "$req.target_Gold" } } ],
       "json": { "donateGuildGold": { "retCode": 1 } } },
-    // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done; guild_Gold is what the guild keeps.
+    // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done, "3" the fund is short; guild_Gold is what the guild keeps,
+    // and every member is paid target_Gold.
     { "path": "Guild/PublicGold/Divide_Guild_Gold.php",
-      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
+      "vars": { "paid": "$mul:req.target_Gold,req.target_PlayerCount" },
+      "cases": [ { "when": "$lt:guild.Guild_Gold,var.paid", "text": "3" } ],
+      "do": [ { "each": "$store.accounts.*.chars.*", "do": [ { "when": "$eq:it.guild,char.guild", "add": { "it.gold": "$req.target_Gold" } } ] }, { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
               { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 4, "Notice_Value1": "$req.target_Gold",
                 "Notice_Value2": "$req.target_PlayerCount" } } ], "text": "0" },
     // renewGuild.cs / ServerFunction.Guild.cs alliances

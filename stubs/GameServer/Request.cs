@@ -826,6 +826,7 @@ namespace GameServerStandIn
 				case "var": return m_Vars;
 				case "guild": return Guild;
 				case "store": return m_Store.Root;
+				case "it": return m_It.Count > 0 ? m_It.Peek() as JsonObject : null;
 				default: throw new FormatException("unknown target scope " + scope);
 			}
 		}
