@@ -223,6 +223,25 @@ namespace UnityEngine
 			if (!IsLive(go))
 				return;
 			Transform root = go.transform.root;
+			// Put under a prefab asset, an object is part of it: in no scene, found by no lookup, not run.
+			if (root.gameObject.m_IsAsset)
+			{
+				foreach (GameObject g in Search.Tree(go))
+				{
+					foreach (Component c in g.m_Components)
+						if (c is MonoBehaviour)
+						{
+							Sleep((MonoBehaviour)c);
+							Coroutines.StopAll((MonoBehaviour)c);
+							Search.RemoveRef(s_Behaviours, (MonoBehaviour)c);
+							if (s_Waiting != null)
+								Search.RemoveRef(s_Waiting, (MonoBehaviour)c);
+						}
+					Registry.Remove(g);
+					g.m_IsAsset = true;
+				}
+				return;
+			}
 			bool keep = s_DontDestroy.Contains(root.gameObject);
 			foreach (GameObject g in Search.Tree(go))
 				g.m_Scene = keep ? SceneManagement.SceneManager.s_DontDestroyScene : root.gameObject.m_Scene;

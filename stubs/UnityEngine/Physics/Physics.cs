@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): colliders, rigidbodies and the CharacterController as holders of their settings; no physics runs, so nothing collides and no ray hits.
+// Stand-in for Unity (UnityEngine): colliders, rigidbodies and the CharacterController as holders of their settings; no physics runs, so nothing collides (but a character controller with its floor) and no ray hits.
 using System;
 
 namespace UnityEngine
@@ -25,17 +25,27 @@ namespace UnityEngine
 	{
 	}
 
-	// Move carries the object by the motion asked for; with no colliders around it never lands on anything.
+	// Move carries the object by the motion asked for. The scenes' ground colliders are not there: the floor is the height at
+	// which the scene places the controller (where it is at its first move); a move down onto it stops there, grounded.
 	public class CharacterController : Collider
 	{
+		float? m_Floor;
+
 		public Vector3 center { get; set; }
-		public bool isGrounded { get { return false; } }
+		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }
 
 		public void Move(Vector3 motion)
 		{
-			transform.position = transform.position + motion;
-			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
+			Vector3 from = transform.position;
+			if (!m_Floor.HasValue)
+				m_Floor = from.y;
+			Vector3 to = from + motion;
+			isGrounded = motion.y <= 0f && to.y <= m_Floor.Value;
+			if (to.y < m_Floor.Value)
+				to.y = m_Floor.Value;
+			transform.position = to;
+			velocity = Time.deltaTime > 0f ? (to - from) / Time.deltaTime : Vector3.zero;
 		}
 	}
 
