@@ -502,8 +502,7 @@ namespace Game.Tests
 			GameHarness.Run(AccountLogin.Instance.Char_Equipment(GameInformation.CharacterPlayer));
 			// A player past the lobby's first tutorial (the game keeps its steps in GameInformation).
 			GameInformation.IsLobbyFirstTutorialDone = true;
-			GuildWarfare warfare = new GameObject("GuildWarfare").AddComponent<GuildWarfare>();
-			warfare.obj = new GameObject("WarfarePanel");
+			GuildWarfare warfare = UnityEngine.Object.FindObjectOfType<GuildWarfare>();
 			GameInformation.GuildLoading = false;
 
 			warfare.OnStartGuildWarfare(0);

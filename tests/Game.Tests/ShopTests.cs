@@ -16,7 +16,7 @@ namespace Game.Tests
 			// The bag as the world map's loading left it.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 
-			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
+			UnityEngine.Object.FindObjectOfType<MerchantClickNPC>().OnPointerClick(null);
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
 			Assert.Equal(1, InitializeData.Instance.MerchantItemCount);
 
@@ -41,7 +41,7 @@ namespace Game.Tests
 			JsonObject me = ShopWorld.EnterLobby(150);
 			GameHarness.Server.Store["merchantPotions"] = new JsonArray(ShopWorld.Potion(7, "Small HP Potion", 100));
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
-			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
+			UnityEngine.Object.FindObjectOfType<MerchantClickNPC>().OnPointerClick(null);
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
 			MerchantItemSlot slot = Program.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
 			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
@@ -356,7 +356,7 @@ namespace Game.Tests
 		// The market, opened by tapping the guide.
 		public static TradeScreen OpenMarket()
 		{
-			new GameObject("Guide").AddComponent<GuideClickNPC>().OnPointerClick(null);
+			UnityEngine.Object.FindObjectOfType<GuideClickNPC>().OnPointerClick(null);
 			return WaitFor<TradeScreen>("TradePanel");
 		}
 
