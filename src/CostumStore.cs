@@ -45,12 +45,7 @@ public class CostumStore : MonoBehaviour
     private void Awake()
     {
         InitValues();
-        CostumList.Add(Male);
-        CostumList.Add(FeMale);
-        CostumView(CharacterType);
-        StartCoroutine(CostumPHP());
-
-
+        // The labels first: CostumView's CostumPHP (and the one below, while the first one's request is out) fills them at once.
         CostumButtonText = new Text[Button.Length];
         // 아이템몰 데이터 로드 전까지 출력.
         for (int i = 0; i < Button.Length; i++)
@@ -59,6 +54,11 @@ public class CostumStore : MonoBehaviour
             Button[i].onClick.RemoveAllListeners();
             CostumButtonText[i].text = "구매불가";    
         }
+        CostumList.Add(Male);
+        CostumList.Add(FeMale);
+        CostumView(CharacterType);
+        StartCoroutine(CostumPHP());
+
 
         for(int i = 1; i < CostumType.Length-1; i++)
         {

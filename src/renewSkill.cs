@@ -401,6 +401,11 @@ public static partial class ServerFunction
             {
                 yield break;
             }
+            LoadingWindowScreen loadingWindow = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (loadingWindow != null)
+            {
+                loadingWindow.OnBack();
+            }
 
             skillsScreen.CurrentSlot.SkillItemData.skillLevel = skillsScreen.CurrentSlot.SkillItemData.skillLevel + 1;
             SkillsDataHandler.Instance.PlayerAvailableSP -= skillsScreen.CurrentSlot.SkillItemData.skillRequiredSP;

@@ -52,15 +52,188 @@ namespace GameServerStandIn
     // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
     "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
       "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
-    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
-    "merchantPotions": [],
-    // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID, Title, Client_Icon, Currency_ID, Amount,
-    // isBestValue, Description, Icon_BG); none shipped.
-    "itemMall": [],
-    // The in-app packs by product id ({ ID, PossBuyCount, CharacterBuyCount, Price, SpriteName, Items: [ { ItemName, ItemType, ItemCount } ] });
-    // none shipped.
-    "iapPacks": {},
-    "merchantTokens": [],
+    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list): potions (bag items) and tokens (materials).
+    "merchantPotions": [
+      {"Item_User": "Player", "Equipment_Name": "Small HP Potion", "Description": "Small HP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 1, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Small MP Potion", "Description": "Small MP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 2, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Medium HP Potion", "Description": "Medium HP Potion", "Effect_Rate": 40, "Cooldown": 5, "Price": 300, "Primary_key": 3, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Medium MP Potion", "Description": "Medium MP Potion", "Effect_Rate": 40, "Cooldown": 5, "Price": 300, "Primary_key": 4, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Large HP Potion", "Description": "Large HP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 5, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Large MP Potion", "Description": "Large MP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 6, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"} ],
+    "merchantTokens": [
+      {"Equipment_Name": "Bronze Level Up Token", "Description": "Bronze Level Up Token", "Price": 1000, "Equipment_ID": 301, "Material_TypeID": 3},
+      {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 3},
+      {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 3},
+      {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 3} ],
+    // The skill table (renew_Skills_Info): active (Skill_Type 1) and passive (2) skills, with StatusField, the form field the skill
+    // screen sends the skill's status in.
+    "skills": [
+      {"Skill_ID": 1, "Skill_Name": "Bash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Bash", "StatusField": "bashStatus"},
+      {"Skill_ID": 2, "Skill_Name": "Sword Impact", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Sword Impact", "StatusField": "sword_impact_Status"},
+      {"Skill_ID": 6, "Skill_Name": "Charge", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "Charge", "StatusField": "chargeStatus"},
+      {"Skill_ID": 7, "Skill_Name": "Raging Force", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "Raging Force", "StatusField": "raging_forceStatus"},
+      {"Skill_ID": 18, "Skill_Name": "Madness", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Madness", "StatusField": "madnessStatus"},
+      {"Skill_ID": 9, "Skill_Name": "Sword Cannon", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Sword Cannon", "StatusField": "sword_cannonStatus"},
+      {"Skill_ID": 10, "Skill_Name": "Tornado Slash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Tornado Slash", "StatusField": "tornado_slashStatus"},
+      {"Skill_ID": 12, "Skill_Name": "Blade Rain", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Blade Rain", "StatusField": "blade_rainStatus"},
+      {"Skill_ID": 16, "Skill_Name": "Fatal Slash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 12, "Skill_Desc": "Fatal Slash", "StatusField": "fatal_slashStatus"},
+      {"Skill_ID": 15, "Skill_Name": "Unlimited Blades", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 12, "Skill_Desc": "Unlimited Blades", "StatusField": "unlimited_bladesStatus"},
+      {"Skill_ID": 8, "Skill_Name": "Physical Training", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Physical Training", "StatusField": "physical_trainingStatus"},
+      {"Skill_ID": 11, "Skill_Name": "HP Recovery", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "HP Recovery", "StatusField": "hp_recoveryStatus"},
+      {"Skill_ID": 13, "Skill_Name": "Vitality Boost", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Vitality Boost", "StatusField": "vitality_boostStatus"},
+      {"Skill_ID": 17, "Skill_Name": "Impenetrable Defense", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Impenetrable Defense", "StatusField": "impenetrable_defenseStatus"} ],
+    // Each skill's stats by level (renew_Skills_Stats, renew_PassiveStatInfo; the production skills 101 to 108 too), the points a level costs.
+    "skillStats": [
+      {"Skill_ID": 1, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 1, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 1, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 1, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 1, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 1, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 2, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 2, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 2, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 2, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 2, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 2, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 6, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 6, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 6, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 6, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 6, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 6, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 7, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 7, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 7, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 7, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 7, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 7, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 18, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.8, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 18, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 2.05, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 18, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.3, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 18, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.55, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 18, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.8, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 18, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 3.05, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 9, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.9, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 9, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 2.15, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 9, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.4, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 9, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.65, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 9, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.9, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 9, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 3.15, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 10, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 10, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 10, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.0, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 10, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.25, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 10, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 10, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 12, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 12, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 12, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 12, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 12, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 12, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 16, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 16, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 16, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 16, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 16, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 16, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 15, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 15, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 15, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.0, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 15, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.25, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 15, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 15, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 8, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 8, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 11, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 11, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 13, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 13, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 17, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 17, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 101, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 101, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 101, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 101, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 101, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 101, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 102, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 102, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 102, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 102, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 102, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 102, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 103, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 103, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 103, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 103, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 103, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 103, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 104, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 104, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 104, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 104, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 104, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 104, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 105, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 105, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 105, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 105, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 105, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 105, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 106, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 106, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 106, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 106, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 106, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 106, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 107, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 107, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 107, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 107, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 107, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 107, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 108, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 108, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 108, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 108, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 108, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 108, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5} ],
+    // The in-app packs and costume products by product id ({ ID, PossBuyCount, CharacterBuyCount, Price, SpriteName, Items: [ { ItemName,
+    // ItemType, ItemCount } ] }): the pack IAPManager names, and each costume CostumStore.GetProductID names.
+    "iapPacks": {
+      "legendsofastra.pack.03": {"ID": "legendsofastra.pack.03", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "Pack03", "Items": [{"ItemName": "Diamond", "ItemType": "gem", "ItemCount": 500}]},
+      "legendsofastra.campus.male_set": {"ID": "legendsofastra.campus.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.campus.male_set", "Items": [{"ItemName": "legendsofastra.campus.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.male_shirt": {"ID": "legendsofastra.campus.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_shirt", "Items": [{"ItemName": "legendsofastra.campus.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.male_pants": {"ID": "legendsofastra.campus.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_pants", "Items": [{"ItemName": "legendsofastra.campus.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_set": {"ID": "legendsofastra.campus.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.campus.female_set", "Items": [{"ItemName": "legendsofastra.campus.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_shirt": {"ID": "legendsofastra.campus.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.female_shirt", "Items": [{"ItemName": "legendsofastra.campus.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_pants": {"ID": "legendsofastra.campus.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.female_pants", "Items": [{"ItemName": "legendsofastra.campus.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_set": {"ID": "legendsofastra.hanbok1.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok1.male_set", "Items": [{"ItemName": "legendsofastra.hanbok1.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_shirt": {"ID": "legendsofastra.hanbok1.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.male_shirt", "Items": [{"ItemName": "legendsofastra.hanbok1.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_pants": {"ID": "legendsofastra.hanbok1.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.male_pants", "Items": [{"ItemName": "legendsofastra.hanbok1.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_set": {"ID": "legendsofastra.hanbok1.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok1.female_set", "Items": [{"ItemName": "legendsofastra.hanbok1.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_shirt": {"ID": "legendsofastra.hanbok1.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.female_shirt", "Items": [{"ItemName": "legendsofastra.hanbok1.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_pants": {"ID": "legendsofastra.hanbok1.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.female_pants", "Items": [{"ItemName": "legendsofastra.hanbok1.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_set": {"ID": "legendsofastra.hanbok2.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok2.male_set", "Items": [{"ItemName": "legendsofastra.hanbok2.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_shirt": {"ID": "legendsofastra.hanbok2.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.male_shirt", "Items": [{"ItemName": "legendsofastra.hanbok2.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_pants": {"ID": "legendsofastra.hanbok2.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.male_pants", "Items": [{"ItemName": "legendsofastra.hanbok2.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_set": {"ID": "legendsofastra.hanbok2.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok2.female_set", "Items": [{"ItemName": "legendsofastra.hanbok2.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_shirt": {"ID": "legendsofastra.hanbok2.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.female_shirt", "Items": [{"ItemName": "legendsofastra.hanbok2.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_pants": {"ID": "legendsofastra.hanbok2.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.female_pants", "Items": [{"ItemName": "legendsofastra.hanbok2.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_set": {"ID": "legendsofastra.party.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.party.male_set", "Items": [{"ItemName": "legendsofastra.party.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_shirt": {"ID": "legendsofastra.party.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.male_shirt", "Items": [{"ItemName": "legendsofastra.party.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_pants": {"ID": "legendsofastra.party.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.male_pants", "Items": [{"ItemName": "legendsofastra.party.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_set": {"ID": "legendsofastra.party.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.party.female_set", "Items": [{"ItemName": "legendsofastra.party.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_shirt": {"ID": "legendsofastra.party.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.female_shirt", "Items": [{"ItemName": "legendsofastra.party.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_pants": {"ID": "legendsofastra.party.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.female_pants", "Items": [{"ItemName": "legendsofastra.party.female_pants", "ItemType": "costumeset", "ItemCount": 1}]} },
+    // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID 1 stamina, 2 gold, 5 companion (13 to 15,
+    // the draws ItemMallConfirmPurchaseScreen animates), 6 gemstone, 7 consumable, 8 token; Title "count#name", Client_Icon, Currency_ID 1
+    // gold, 2 diamonds, Amount, isBestValue, Description, Icon_BG) and what a purchase gives, times the count bought: Stamina, Gold,
+    // Count of an Item (bag row) or Material, or the Companion of data.companions.
+    "itemMall": [
+      { "ItemMall_ID": 1, "ItemMall_TypeID": 1, "Title": "10#Stamina", "Client_Icon": "Stamina", "Currency_ID": 2, "Amount": 10, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Stamina": 10 },
+      { "ItemMall_ID": 2, "ItemMall_TypeID": 2, "Title": "10000#Gold", "Client_Icon": "Gold", "Currency_ID": 2, "Amount": 50, "isBestValue": 1, "Description": "Description", "Icon_BG": "", "Gold": 10000 },
+      { "ItemMall_ID": 13, "ItemMall_TypeID": 5, "Title": "1#Wolf", "Client_Icon": "Wolf", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Wolf" },
+      { "ItemMall_ID": 14, "ItemMall_TypeID": 5, "Title": "1#Bear", "Client_Icon": "Bear", "Currency_ID": 2, "Amount": 200, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Bear" },
+      { "ItemMall_ID": 15, "ItemMall_TypeID": 5, "Title": "1#Fairy", "Client_Icon": "Fairy", "Currency_ID": 2, "Amount": 300, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Fairy" },
+      { "ItemMall_ID": 21, "ItemMall_TypeID": 6, "Title": "1#Ruby Stone", "Client_Icon": "Ruby Stone", "Currency_ID": 2, "Amount": 30, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Ruby Stone", "Desc": "Ruby Stone", "Material_EquipmentID": 401, "Material_TypeID": 2, "Sell_Price": 10 } },
+      { "ItemMall_ID": 22, "ItemMall_TypeID": 7, "Title": "5#Large HP Potion", "Client_Icon": "Large HP Potion", "Currency_ID": 1, "Amount": 2500, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 5,
+        "Item": { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN" } },
+      { "ItemMall_ID": 23, "ItemMall_TypeID": 7, "Title": "1#Blessed Potion(Gold)", "Client_Icon": "Blessed Potion(Gold)", "Currency_ID": 2, "Amount": 50, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Item": { "Item": "Blessed Potion(Gold)", "Desc": "Blessed Potion(Gold)", "Price": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": 16, "Item_Type": "CONSUMEABLE", "Effect_Type": "SPECIAL" } },
+      { "ItemMall_ID": 24, "ItemMall_TypeID": 7, "Title": "1#Blessed Potion(Exp)", "Client_Icon": "Blessed Potion(Exp)", "Currency_ID": 2, "Amount": 50, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Item": { "Item": "Blessed Potion(Exp)", "Desc": "Blessed Potion(Exp)", "Price": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": 17, "Item_Type": "CONSUMEABLE", "Effect_Type": "SPECIAL" } },
+      { "ItemMall_ID": 25, "ItemMall_TypeID": 7, "Title": "1#Gold Fragment Box", "Client_Icon": "ItemMall Gold Fragment Box", "Currency_ID": 2, "Amount": 80, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Fragment Box", "Desc": "Gold Fragment Box", "Material_EquipmentID": 324, "Material_TypeID": 4, "Sell_Price": 0 } },
+      { "ItemMall_ID": 26, "ItemMall_TypeID": 7, "Title": "1#TreasureBox", "Client_Icon": "TreasureBox", "Currency_ID": 2, "Amount": 60, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "TreasureBox", "Desc": "TreasureBox", "Material_EquipmentID": 330, "Material_TypeID": 4, "Sell_Price": 0 } },
+      { "ItemMall_ID": 30, "ItemMall_TypeID": 7, "Title": "#Inventory Expansion", "Client_Icon": "Bag", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "" },
+      { "ItemMall_ID": 31, "ItemMall_TypeID": 8, "Title": "1#Gold Level Up Token", "Client_Icon": "Gold Level Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Level Up Token", "Desc": "Gold Level Up Token", "Material_EquipmentID": 305, "Material_TypeID": 3, "Sell_Price": 0 } },
+      { "ItemMall_ID": 32, "ItemMall_TypeID": 8, "Title": "1#Gold Rank Up Token", "Client_Icon": "Gold Rank Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } } ],
+    // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
+    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list).
+    "companions": [
+      { "Companion": "Wolf", "Grade": "ONESTAR", "CompanionType": "Fighter", "Level": 1, "AttackMin": 5, "AttackMax": 9, "HP": 100, "Defense": 3, "CritRate": 1,
+        "Price": 100, "CompanionSkill": "Bite", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.5, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
+        "Pet_Name": "Wolf", "Pet_Grade": 1, "Value": "1", "Navigation": "1", "Pet_type": "1" },
+      { "Companion": "Bear", "Grade": "TWOSTAR", "CompanionType": "Tank", "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 180, "Defense": 6, "CritRate": 1,
+        "Price": 200, "CompanionSkill": "Roar", "CompanionSkillCooldown": 12, "Companion_Skill_DamageMultiplier": 1.2, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
+        "Pet_Name": "Bear", "Pet_Grade": 2, "Value": "2", "Navigation": "1", "Pet_type": "2" },
+      { "Companion": "Fairy", "Grade": "THREESTAR", "CompanionType": "Support", "Level": 1, "AttackMin": 6, "AttackMax": 10, "HP": 90, "Defense": 2, "CritRate": 3,
+        "Price": 300, "CompanionSkill": "Blessing", "CompanionSkillCooldown": 15, "Companion_Skill_DamageMultiplier": 1.0, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
+        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3" } ],
+    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items and materials.
+    "itemBoxes": {
+      "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
+        "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
+        "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
+          "Bonus_Rate": 0, "Sell_Price": 10 } ] } },
+    // What a fragment box (Material_EquipmentID 317, 324 to 327) gives: life fragments (Frag), Sun Stones and Moon Stones.
+    "fragmentBoxes": {
+      "317": { "Frag": "Life Fragment", "FragCount": 5, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 1 },
+      "324": { "Frag": "Life Fragment", "FragCount": 20, "Sun": "Sun Stone", "SunCount": 3, "Moon": "Moon Stone", "MoonCount": 3 },
+      "325": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 2, "Moon": "Moon Stone", "MoonCount": 2 },
+      "326": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 2 },
+      "327": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 2, "Moon": "Moon Stone", "MoonCount": 1 } },
+    // The stones a fragment box gives, as bag materials.
+    "stones": { "Sun Stone": { "Material": "Sun Stone", "Desc": "Sun Stone", "Material_EquipmentID": 502, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
+    // The blessed potions (by item name): which buff (BlessedPotionInfo's VGold* / VExp*) and for how many seconds.
+    "blessedPotions": { "Blessed Potion(Gold)": { "kind": "Gold", "seconds": 3600 }, "Blessed Potion(Exp)": { "kind": "Exp", "seconds": 3600 } },
+    // What one upgrade level adds (Calculate_Upgraded_Equipment_Next_Stats): attack min and max, defence.
+    "upgradeGain": { "attackMin": 3, "attackMax": 4, "defense": 2 },
+    // The production skills (names as the jsonbundle's ProductionSkillData names them) by the key renew_skills_MakeEquipped answers them under.
+    "productionSkills": { "Portion_Rebate": "Production Skill 101", "Potion_manufacturing": "Production Skill 102", "Function_Potion": "Production Skill 103",
+      "Enhancement_Mastery": "Production Skill 104", "Discount": "Production Skill 105", "Fusion_Mastery": "Production Skill 106", "Mine": "Production Skill 107",
+      "Get_Gold": "Production Skill 108" },
+    "productionSkillIds": { "Portion_Rebate": 101, "Potion_manufacturing": 102, "Function_Potion": 103, "Enhancement_Mastery": 104, "Discount": 105,
+      "Fusion_Mastery": 106, "Mine": 107, "Get_Gold": 108 },
+    // Other players' market listings the store starts with (kind 5 materials, tab 7), as renew_Add_Item keeps a listing.
+    "market": [
+      { "MARKET_ID": 9001, "market": 1, "kind": 5, "type": 7, "seller": 900001, "sellerSlot": 0, "owner": "900001-0", "ITEM_NAME": "Moon Stone", "ITEM_STAR": 0,
+        "GOLD_PRICE": 300, "DIA_PRICE": 0, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 5, "INVENTORY_ID": 9001,
+        "ItemData": { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 5, "Inventory_ID": 9001, "Material_EquipmentID": 501, "Material_TypeID": 1,
+          "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] },
+      { "MARKET_ID": 9002, "market": 1, "kind": 5, "type": 7, "seller": 900002, "sellerSlot": 0, "owner": "900002-0", "ITEM_NAME": "Sun Stone", "ITEM_STAR": 0,
+        "GOLD_PRICE": 0, "DIA_PRICE": 20, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 3, "INVENTORY_ID": 9002,
+        "ItemData": { "Material": "Sun Stone", "Desc": "Sun Stone", "Count": 3, "Inventory_ID": 9002, "Material_EquipmentID": 502, "Material_TypeID": 1,
+          "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] } ],
     // Where an inventory kind (1 weapon, 2 armour, 3 companion, 4 item, 5 material, as the market and gem pages number them) is
     // kept, its id field and the fields a market listing shows.
     "marketKinds": {
@@ -198,9 +371,11 @@ namespace GameServerStandIn
                 "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
                 "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
-    // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S".
+    // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S"; the shirt and pants worn are the character select's costume.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
-      "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } } ],
+      "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } },
+              { "set": { "char.costume": [ "$char.costumes[Status=EQUIPPED&ArmorEquipmentType=SHIRT].Armor|0",
+                  "$char.costumes[Status=EQUIPPED&ArmorEquipmentType=PANTS].Armor|0", "$char.costume.2|0", "$char.costume.3|0" ] } } ],
       "json": { "SavePlayerCostumeItemEquipmentStatus": { "retCode": 1 } } },
     // ServerFunction.Inventory.Implementations.cs LoadInventoryData (GameInformation.Host + ... + Inventory).
     { "path": "LoadPlayerData_SP/Player_Inventory/renew_Inventory.php", "json": { "$include": "inventory" } },
@@ -261,13 +436,22 @@ namespace GameServerStandIn
               { "update": "char.items", "match": { "Item_ID": "$req.slot2" }, "with": { "Count": "$req.countslot2", "Status": "EQUIPPED" } },
               { "remove": "char.items", "match": { "Count": 0 } } ],
       "json": { "characterSavePotion": { "retCode": 1 } } },
-    // BlessedPotionManager.renew_InitData: no potion running (the V* keys absent read as -1).
-    { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php", "json": { "BlessedPotionInfo": { "retCode": 1 } } },
-    // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack; the stand-in has no buff tables,
-    // so no buff runs.
-    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php", "vars": { "potion": "$char.items[Item_ID=req.Item_ID]" },
+    // BlessedPotionManager.renew_InitData: the potion (item id) of each buff running and its seconds left (a buff not running has no
+    // potion key, read as -1, and no time left).
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php",
+      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd|0,var.since", "expLeft": "$sum:char.buff.VExpEnd|0,var.since" },
+      "json": { "BlessedPotionInfo": { "retCode": 1, "VGoldMatID": "$char.buff.VGoldMatID?", "VGoldTime": "$var.goldLeft",
+        "VExpMatID": "$char.buff.VExpMatID?", "VExpTime": "$var.expLeft" } } },
+    // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack, and its buff (data.blessedPotions)
+    // runs for its seconds, on top of what is left of the same buff; -10 when no such potion is held.
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php",
+      "vars": { "potion": "$char.items[Item_ID=req.Item_ID]", "buff": "$data.blessedPotions.{var.potion.Item}" },
+      "cases": [ { "unless": "$has:var.buff", "json": { "UsePotion": { "retCode": -10 } } } ],
       "do": [ { "when": "$lt:1,var.potion.Count", "update": "char.items", "match": { "Item_ID": "$req.Item_ID" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.potion.Count", "remove": "char.items", "match": { "Item_ID": "$req.Item_ID" } } ],
+              { "unless": "$lt:1,var.potion.Count", "remove": "char.items", "match": { "Item_ID": "$req.Item_ID" } },
+              { "unless": "$lt:clock,char.buff.V{var.buff.kind}End", "set": { "char.buff.V{var.buff.kind}End": "$clock" } },
+              { "add": { "char.buff.V{var.buff.kind}End": "$var.buff.seconds" } },
+              { "set": { "char.buff.V{var.buff.kind}MatID": "$req.Item_ID" } } ],
       "json": { "UsePotion": { "retCode": 1 } } },
     // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend.
     { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php",
@@ -373,8 +557,22 @@ namespace GameServerStandIn
     { "path": "Achievement/renew_Claim_Achievement.php", "json": { "ClaimAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
     { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
       "json": { "UpdateCharacterAchievement": { "retCode": 1, "PlayerGold": "$char.gold" } } },
-    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: no fragments given.
-    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php", "json": { "OpenRandomFragReward": { "retCode": 1, "Frag": "", "FragCount": 0 } } },
+    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: the fragment box (material matinventid) is used up, one of its stack, and gives what
+    // data.fragmentBoxes lists for it: life fragments and Sun and Moon Stones (-10 when the box is not held or is no fragment box).
+    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php",
+      "vars": { "box": "$char.materials[Inventory_ID=req.matinventid]", "gives": "$data.fragmentBoxes.{var.box.Material_EquipmentID}" },
+      "cases": [ { "unless": "$has:var.gives", "json": { "OpenRandomFragReward": { "retCode": -10 } } } ],
+      "do": [ { "when": "$lt:1,var.box.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.matinventid" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.matinventid" } },
+              { "add": { "char.lifeFragment": "$var.gives.FragCount" } },
+              { "set": { "var.sun": "$data.stones.{var.gives.Sun}", "var.moon": "$data.stones.{var.gives.Moon}" } },
+              { "set": { "var.sun.Count": "$var.gives.SunCount", "var.sun.Inventory_ID": "$serial", "var.moon.Count": "$var.gives.MoonCount", "var.moon.Inventory_ID": "$serial" } },
+              { "when": "$has:char.materials[Material=var.gives.Sun]", "update": "char.materials", "match": { "Material": "$var.gives.Sun" }, "with": { "Count": "$sum:it.Count,var.gives.SunCount" } },
+              { "unless": "$has:char.materials[Material=var.gives.Sun]", "push": "char.materials", "item": "$var.sun" },
+              { "when": "$has:char.materials[Material=var.gives.Moon]", "update": "char.materials", "match": { "Material": "$var.gives.Moon" }, "with": { "Count": "$sum:it.Count,var.gives.MoonCount" } },
+              { "unless": "$has:char.materials[Material=var.gives.Moon]", "push": "char.materials", "item": "$var.moon" } ],
+      "json": { "OpenRandomFragReward": { "retCode": 1, "Frag": "$var.gives.Frag", "FragCount": "$var.gives.FragCount", "Sun": "$var.gives.Sun",
+        "SunCount": "$var.gives.SunCount", "Moon": "$var.gives.Moon", "MoonCount": "$var.gives.MoonCount" } } },
     // RewardSelectScreen.renew_GetSelectedReward: the stone and count the client chose.
     { "path": "Achievement/Version3/renew_Character_Claim_SelectFragReward.php",
       "json": { "OpenSelectFragReward": { "retCode": 1, "Frag": "$req.selstoneid", "FragCount": "$req.selstoncount" } } },
@@ -510,9 +708,10 @@ namespace GameServerStandIn
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
       "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
       "cases": [ { "when": "$req.curatkmax", "text": "{req.itemlevel},{req.curatkmin},{req.curatkmax},{req.reqXP}" } ] },
-    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def".
+    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" one upgrade level on (data.upgradeGain).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
-      "text": "{req.curdef}", "cases": [ { "when": "$req.curatkmax", "text": "{req.curatkmin},{req.curatkmax}" } ] },
+      "text": "{sum:req.curdef,data.upgradeGain.defense}",
+      "cases": [ { "when": "$req.curatkmax", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
     // AccessoryUpgrade / AccessoryEvolution / AccessoryGivingOptions / AccessoryFabrication / MaterialProcessing: no upgrade or crafting rules; gold as held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php",
       "json": { "AccessoryEventualityReinforce": { "retCode": 1, "UpgradeLevel": 0, "Gold": "$char.gold" } } },
@@ -628,12 +827,24 @@ namespace GameServerStandIn
     { "path": "Material/renew_Upgrade_Gemstone.php", "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
     // renewGemston.cs Create_Gemstone
     { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
-    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack; nothing in it (the
-    // stand-in has no box tables); the materials as left.
-    { "path": "Generate_Items/ItemBox/OpenItemBox.php", "vars": { "box": "$char.materials[Inventory_ID=req.materialId]" },
+    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
+    // for it goes to the bag (-10 when the box is not held or holds nothing); the item inventory (type 4) and the materials as left.
+    { "path": "Generate_Items/ItemBox/OpenItemBox.php",
+      "vars": { "box": "$char.materials[Inventory_ID=req.materialId]", "gives": "$data.itemBoxes.{var.box.Material_EquipmentID}" },
+      "cases": [ { "unless": "$has:var.gives", "json": { "openItemBox": { "retCode": -10 } } } ],
       "do": [ { "when": "$lt:1,var.box.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.materialId" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } } ],
-      "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
+              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } },
+              { "each": "$var.gives.Items", "do": [
+                  { "set": { "var.give": "$it" } },
+                  { "when": "$has:char.items[Item_ID=var.give.Item_ID]", "update": "char.items", "match": { "Item_ID": "$var.give.Item_ID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
+                  { "unless": "$has:char.items[Item_ID=var.give.Item_ID]", "push": "char.items", "item": "$var.give" } ] },
+              { "each": "$var.gives.Materials", "do": [
+                  { "set": { "var.give": "$it" } },
+                  { "when": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "update": "char.materials",
+                    "match": { "Material_EquipmentID": "$var.give.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "set": { "var.give.Inventory_ID": "$serial" } },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] } ],
+      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4 ], "ItemData": { "$include": "inventory" },
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
     // Thyme, the large HP and MP potions). Brewing without the counts it shows (20, 5, 1, 1) is refused (-52); the stand-in has no
@@ -663,13 +874,18 @@ namespace GameServerStandIn
     { "path": "ItemData/renew_GetGatheringResourceData.php", "json": { "GetGatheringResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
     // ProductionStart.renew_Levelcheck
     { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
-    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue the game's tables hold, as comma
-    // lists (store.companionCatalog: Pet_Name, Pet_Grade, Value, Navigation, Pet_type; none shipped); no evolution requirements.
+    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
+    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type; no evolution requirements.
     { "path": "Collectibles/renew_Companion.php",
+      "do": [ { "unless": "$has:store.companionCatalog", "set": { "store.companionCatalog": "$data.companions" } } ],
       "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
         "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "", "Required": "", "Gemstone": "",
         "Required_EvoStone_Count": "0", "Stage": "", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
-    { "path": "Collectibles/CompanionPremium.php", "text": "err" },
+    // "names+stars+stages" of the premium companions (Companion_Kind 1), a stage list each, "." between them.
+    { "path": "Collectibles/CompanionPremium.php",
+      "text": [ { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Name}", "sep": "," }, "+",
+        { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Grade}", "sep": "," }, "+",
+        { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Value}", "sep": "." } ] },
     // StageClearScreen/ChaosGateClearScreen companion exp and level-up (legacy): the stats as sent.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Update_CompanionExp.php", "text": "0" },
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Calculate_Companion_Levelup.php",
@@ -677,18 +893,28 @@ namespace GameServerStandIn
     { "path": "UpdatePlayerData_SP/Companion/Pet_Levelup.php", "text": "xps" },
 
     // ---------------- skills ----------------
-    // renewSkill.cs Skill_Data: the skill's rows of the game's skill stats table (store.skillStats: Skill_ID, Skill_Level and the stat
-    // fields Skill_Data reads; none shipped), its level's row first, then the higher levels'. ProductionSkill / PassiveSkillLevelUp: no tables.
-    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Stats.php", "json": { "SkillsStats": { "retCode": 1,
+    // renewSkill.cs Skill_Data: the skill's rows of the skill stats table (data.skillStats, kept in the store from the first use on: Skill_ID,
+    // Skill_Level and the stat fields Skill_Data reads), its level's row first, then the higher levels'.
+    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Stats.php",
+      "do": [ { "unless": "$has:store.skillStats", "set": { "store.skillStats": "$data.skillStats" } } ], "json": { "SkillsStats": { "retCode": 1,
       "skillStatus": { "$each": "$store.skillStats[Skill_ID=req.id&Skill_Level=req.level],store.skillStats[Skill_ID=req.id&Skill_Level>req.level]" } } } },
+    // renewSkill.ProductionSkill: each production skill's id (data.productionSkillIds) and the level saved under its name (data.productionSkills).
     { "path": "LoadPlayerData_SP/Player_Skills/renew_skills_MakeEquipped.php",
+      "vars": { "p": "$data.productionSkills", "id": "$data.productionSkillIds" },
       "json": { "skillMakeEquipped": { "retCode": 1,
-        "Portion_Rebate": { "Portion_Rebate_ID": 0, "Portion_Rebate": 0 }, "Potion_manufacturing": { "Potion_Manufacturing_ID": 0, "Potion_Manufacturing": 0 },
-        "Function_Potion": { "Function_Potion_ID": 0, "Function_Potion": 0 }, "Discount": { "Discount_ID": 0, "Discount": 0 },
-        "Enhancement_Mastery": { "Enhancement_Mastery_ID": 0, "Enhancement_Mastery": 0 }, "Fusion_Mastery": { "Fusion_Mastery_ID": 0, "Fusion_Mastery": 0 },
-        "Mine": { "Mine_ID": 0, "Mine": 0 }, "Get_Gold": { "Get_Gold_ID": 0, "Get_Gold": 0 } } } },
+        "Portion_Rebate": { "Portion_Rebate_ID": "$var.id.Portion_Rebate", "Portion_Rebate": "$char.skillBase.{var.p.Portion_Rebate}.{var.p.Portion_Rebate}_Level|0" },
+        "Potion_manufacturing": { "Potion_Manufacturing_ID": "$var.id.Potion_manufacturing",
+          "Potion_Manufacturing": "$char.skillBase.{var.p.Potion_manufacturing}.{var.p.Potion_manufacturing}_Level|0" },
+        "Function_Potion": { "Function_Potion_ID": "$var.id.Function_Potion", "Function_Potion": "$char.skillBase.{var.p.Function_Potion}.{var.p.Function_Potion}_Level|0" },
+        "Discount": { "Discount_ID": "$var.id.Discount", "Discount": "$char.skillBase.{var.p.Discount}.{var.p.Discount}_Level|0" },
+        "Enhancement_Mastery": { "Enhancement_Mastery_ID": "$var.id.Enhancement_Mastery",
+          "Enhancement_Mastery": "$char.skillBase.{var.p.Enhancement_Mastery}.{var.p.Enhancement_Mastery}_Level|0" },
+        "Fusion_Mastery": { "Fusion_Mastery_ID": "$var.id.Fusion_Mastery", "Fusion_Mastery": "$char.skillBase.{var.p.Fusion_Mastery}.{var.p.Fusion_Mastery}_Level|0" },
+        "Mine": { "Mine_ID": "$var.id.Mine", "Mine": "$char.skillBase.{var.p.Mine}.{var.p.Mine}_Level|0" },
+        "Get_Gold": { "Get_Gold_ID": "$var.id.Get_Gold", "Get_Gold": "$char.skillBase.{var.p.Get_Gold}.{var.p.Get_Gold}_Level|0" } } } },
+    // renewSkill.PassiveSkillLevelUp: the passive skill's effect at its level (data.skillStats).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/PassiveSkills/renew_PassiveStatInfo.php",
-      "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": 0 } } },
+      "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": "$data.skillStats[Skill_ID=req.skill_ID&Skill_Level=req.skill_level].Skill_Passive_Effect_Value|0" } } },
     // ServerFunction.18.cs / SkillsDiscardScreen ProductionSkill (legacy): empty is no production skills.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
     // SkillsSlot.Skill_Data (legacy): "0data" is no data.
@@ -711,23 +937,29 @@ namespace GameServerStandIn
     { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Equipped.php",
       "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
 
-    // renewSkill.Load_Init_Player_Skills_Info: the skill table (store.skills: rows of Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level,
-    // Skill_Required_Level, Skill_Desc, and StatusField, the form field the skill screen sends its status in; the game's table is not
-    // shipped, a test puts one in), each skill's saved status, level and SP by name, the eight equipped names and the skill points.
+    // renewSkill.Load_Init_Player_Skills_Info: the skill table (data.skills, kept in the store from the first load on), each skill's saved
+    // status, level and SP by name, the eight equipped names and the skill points.
     { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php",
+      "do": [ { "unless": "$has:store.skills", "set": { "store.skills": "$data.skills" } } ],
       "json": { "skillInfo": { "retCode": 1, "skillList": "$store.skills", "skillBaseData": "$char.skillBase?",
         "skillEquipped": [ "$char.skillSlots.0.name|", "$char.skillSlots.1.name|", "$char.skillSlots.2.name|", "$char.skillSlots.3.name|",
           "$char.skillSlots.4.name|", "$char.skillSlots.5.name|", "$char.skillSlots.6.name|", "$char.skillSlots.7.name|" ],
         "Player_Skill_Point": "$char.sp" } } },
     // renewSkill.YesLevelUpSkill / YesProductionLevelUpSkill: the skill's new level and status (a first level leaves it UNEQUIPPED, as
-    // the skill screen shows it) and the skill points left, as sent; the points spent are kept for a reset.
+    // the skill screen shows it) and the skill points left, as sent; the points spent are kept for a reset. Points left below 0 or above
+    // the character's, or a skill above the character's level, are refused (-1).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_Skills_Level.php",
+      "cases": [ { "when": "$lt:req.player_skill_ponts,0", "json": { "skillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.sp,req.player_skill_ponts", "json": { "skillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.level,store.skills[Skill_Name=req.skillname].Skill_Required_Level", "json": { "skillLevelUp": { "retCode": -1 } } } ],
       "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
               { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
                          "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
               { "when": "$eq:req.curskillLevel,1", "set": { "char.skillBase.{req.skillname}.{req.skillname}_Status": "UNEQUIPPED" } } ],
       "json": { "skillLevelUp": { "retCode": 1 } } },
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_MakeSkills_Level.php",
+      "cases": [ { "when": "$lt:req.player_skill_ponts,0", "json": { "makeSkillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.sp,req.player_skill_ponts", "json": { "makeSkillLevelUp": { "retCode": -1 } } } ],
       "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
               { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
                          "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
@@ -796,17 +1028,41 @@ namespace GameServerStandIn
       "do": [ { "unless": "$has:store.itemMall", "set": { "store.itemMall": "$data.itemMall" } } ],
       "json": { "itemMallDateList": { "retCode": 1, "dataList": { "$each": "$store.itemMall" } } } },
     // renew_shop.cs Buy: the catalogue row prodid, count times, for its Amount in its currency (Currency_ID 1 gold, 2 diamonds); -16 / -17
-    // when short, -24 for another currency. The client reads the currencies from every answer.
+    // when short, -24 for another currency. What the row gives goes to the character (see data.itemMall). The client reads the
+    // currencies from every answer.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
-      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count" },
+      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count",
+                "gives": "$mul:var.row.Count|1,req.count" },
       "cases": [ { "unless": "$has:var.row", "json": { "buyItem": { "retCode": -10, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "unless": "$has:var.wallet", "json": { "buyItem": { "retCode": -24, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "when": "$lt:char.{var.wallet},var.price",
                    "json": { "buyItem": { "retCode": "$data.currencyLack.{var.row.Currency_ID}", "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } } ],
-      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } } ],
+      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } },
+              { "add": { "char.stamina": "$mul:var.row.Stamina|0,req.count", "char.gold": "$mul:var.row.Gold|0,req.count" } },
+              { "when": "$has:var.row.Item", "unless": "$has:char.items[Item_ID=var.row.Item.Item_ID]", "push": "char.items",
+                "item": { "Item": "$var.row.Item.Item", "Desc": "$var.row.Item.Desc", "Price": "$var.row.Item.Price", "Count": 0, "Effect_Rate": "$var.row.Item.Effect_Rate",
+                  "Max_Cooldown": "$var.row.Item.Max_Cooldown", "Item_ID": "$var.row.Item.Item_ID", "Item_Type": "$var.row.Item.Item_Type",
+                  "Effect_Type": "$var.row.Item.Effect_Type", "Status": "UNEQUIPPED" } },
+              { "when": "$has:var.row.Item", "update": "char.items", "match": { "Item_ID": "$var.row.Item.Item_ID" }, "with": { "Count": "$sum:it.Count,var.gives" } },
+              { "when": "$has:var.row.Material", "unless": "$has:char.materials[Material_EquipmentID=var.row.Material.Material_EquipmentID]", "push": "char.materials",
+                "item": { "Material": "$var.row.Material.Material", "Desc": "$var.row.Material.Desc", "Count": 0, "Inventory_ID": "$serial",
+                  "Material_EquipmentID": "$var.row.Material.Material_EquipmentID", "Material_TypeID": "$var.row.Material.Material_TypeID", "EquipmentSlot": 0,
+                  "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": "$var.row.Material.Sell_Price" } },
+              { "when": "$has:var.row.Material", "update": "char.materials", "match": { "Material_EquipmentID": "$var.row.Material.Material_EquipmentID" },
+                "with": { "Count": "$sum:it.Count,var.gives" } } ],
       "json": { "buyItem": { "retCode": 1, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
+    // ServerFunction.15.cs BuyCompanion: the catalogue row prodID's companion (data.companions) joins the companions, for the row's diamonds;
+    // -10 no such row, -17 short of diamonds, -40 the companion slots are full.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy_Companion.php",
-      "json": { "buyCompanion": { "retCode": 1, "dispName": "", "dispGrade": "", "Dia": "$char.gem", "name": "", "grade": 0 } } },
+      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodID]", "pet": "$data.companions[Companion={var.row.Companion}]" },
+      "cases": [ { "unless": "$has:var.pet", "json": { "buyCompanion": { "retCode": -10 } } },
+                 { "when": "$lt:char.gem,var.row.Amount", "json": { "buyCompanion": { "retCode": -17 } } },
+                 { "unless": "$lt:count:char.companions,char.unlock.companion", "json": { "buyCompanion": { "retCode": -40 } } } ],
+      "do": [ { "sub": { "char.gem": "$var.row.Amount" } },
+              { "set": { "var.pet.CompanionID": "$serial", "var.pet.StatusPvM": "UNEQUIPPED", "var.pet.StatusPvP": "UNEQUIPPED" } },
+              { "push": "char.companions", "item": "$var.pet" } ],
+      "json": { "buyCompanion": { "retCode": 1, "dispName": "$var.pet.Companion", "dispGrade": "$var.pet.Pet_Grade", "Dia": "$char.gem",
+        "name": "$var.pet.Companion", "grade": "$var.pet.Pet_Grade" } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_GetCostumeStats.php", "json": { "getCostumeStats": { "retCode": 1 } } },
     // ServerFunctionDependence.cs renewIAP.LoadPackage: the in-app packs by product id (data.iapPacks, kept in the store from the first list on).
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php",
@@ -894,8 +1150,10 @@ namespace GameServerStandIn
               { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
               { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
       "json": { "addItem": { "retCode": 1, "Gold": "$char.gold" } } },
-    // renewMarket.Item_List (TradeScreen.LoadTrade): the listings of a market, of one tab (inventoryType, 0 all).
+    // renewMarket.Item_List (TradeScreen.LoadTrade): the listings of a market, of one tab (inventoryType, 0 all); the other players'
+    // listings of data.market join the store's on the first list.
     { "path": "Market/renew_Item_List.php", "vars": { "me": "={acc.id}-{char.slot}" },
+      "do": [ { "unless": "$has:store.marketSeeded", "push": "store.market", "all": true, "item": "$data.market" }, { "set": { "store.marketSeeded": 1 } } ],
       "cases": [ { "when": "$req.inventoryType", "json": { "itemList": { "retCode": 1,
         "MarketList": { "$each": "$store.market", "where": { "market": "$req.market", "type": "$req.inventoryType" }, "item": { "$include": "marketRow" } } } } } ],
       "json": { "itemList": { "retCode": 1, "MarketList": { "$each": "$store.market", "where": { "market": "$req.market" }, "item": { "$include": "marketRow" } } } } },

@@ -89,16 +89,13 @@ namespace Game.Tests
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
 			BlacksmithTests.EnterLobby();
-			GameHarness.Server.Store["companionCatalog"] = new JsonArray {
-				new JsonObject { ["Pet_Name"] = "Wolf", ["Pet_Grade"] = 1, ["Value"] = "1", ["Navigation"] = "1", ["Pet_type"] = "3" },
-				new JsonObject { ["Pet_Name"] = "Bear", ["Pet_Grade"] = 2, ["Value"] = "2", ["Navigation"] = "1", ["Pet_type"] = "2" } };
 			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
 			LoadCompanions();
 
 			// What the HUD's collection button shows once the companions are loaded.
 			CollectionScreen collection = UIScreenManager.Instance.Show("CollectionPanel") as CollectionScreen;
 			Assert.NotNull(collection);
-			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 2, 300));
+			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 3, 300));
 			EngineHost.RunFrames(10);
 
 			Assert.Equal("Obtained : 1", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);

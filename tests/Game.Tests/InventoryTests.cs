@@ -91,10 +91,10 @@ namespace Game.Tests
 			return detail;
 		}
 
-		static JsonObject Stored(string list, string idField, int id)
+		static JsonObject Stored(string list, string idField, object id)
 		{
 			foreach (JsonNode n in (JsonArray)Me()[list])
-				if ((int)n[idField] == id)
+				if (n[idField].ToString() == id.ToString())
 					return (JsonObject)n;
 			return null;
 		}
@@ -195,8 +195,9 @@ namespace Game.Tests
 		public void OpeningAnItemBoxUsesOneBoxUp()
 		{
 			EnterLobby();
-			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 900, ["Material"] = "Treasure Box", ["Desc"] = "", ["Count"] = 2,
-				["Sell_Price"] = 0, ["Material_TypeID"] = 30, ["Material_EquipmentID"] = 400 } };
+			// Two of the item mall's treasure boxes (the shipped box table's 330: three Large HP Potions and two Moon Stones).
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 900, ["Material"] = "TreasureBox", ["Desc"] = "", ["Count"] = 2,
+				["Sell_Price"] = 0, ["Material_TypeID"] = 4, ["Material_EquipmentID"] = 330 } };
 			InventorySystemScreen screen = OpenInventory();
 			screen.OnMaterialTabButtonClick();
 			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].MaterialItemData != null && screen.InventorySlotList[0].InventorySlotState == InventorySlot.SlotState.FULL, 300));
@@ -206,6 +207,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300));
 			Assert.Equal(1, (int)Stored("materials", "Inventory_ID", 900)["Count"]);
 			Assert.Equal(1, InventoryDataHandler.Instance.MaterialInventorySlot[0].MaterialItemData.materialCount);
+			Assert.Equal(2, (int)Stored("materials", "Material", "Moon Stone")["Count"]);
+			Assert.Equal(3, (int)Stored("items", "Item", "Large HP Potion")["Count"]);
+			Assert.Equal("Large HP Potion", InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemName);
 		}
 
 		static JsonObject Potion(int id, string name, int count)

@@ -12,16 +12,16 @@ namespace Game.Tests
 		public void MerchantSellsPotionsForGold()
 		{
 			JsonObject me = ShopWorld.EnterLobby(1000);
-			GameHarness.Server.Store["merchantPotions"] = new JsonArray(ShopWorld.Potion(7, "Small HP Potion", 100));
 			// The bag as the world map's loading left it.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 
 			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
-			Assert.Equal(1, InitializeData.Instance.MerchantItemCount);
+			// The merchant's shipped potions, the small HP potion (100 gold) first.
+			Assert.Equal(6, InitializeData.Instance.MerchantItemCount);
 
 			MerchantItemSlot slot = Program.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
-			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
+			Assert.True(EngineHost.RunUntil(() => slot.itemID == 1, 100));
 			slot.OnPriceButtonClick();
 			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
 			purchase.onAddClick();
@@ -31,7 +31,7 @@ namespace Game.Tests
 			Assert.Equal(800, GameInformation.PlayerGold);
 			Assert.Equal(800, (int)me["gold"]);
 			JsonNode bought = ((JsonArray)me["items"])[0];
-			Assert.Equal(7, (int)bought["Item_ID"]);
+			Assert.Equal("Small HP Potion", (string)bought["Item"]);
 			Assert.Equal(2, (int)bought["Count"]);
 		}
 
@@ -39,12 +39,11 @@ namespace Game.Tests
 		public void MerchantQuantityStopsAtWhatTheGoldPays()
 		{
 			JsonObject me = ShopWorld.EnterLobby(150);
-			GameHarness.Server.Store["merchantPotions"] = new JsonArray(ShopWorld.Potion(7, "Small HP Potion", 100));
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			new GameObject("Merchant").AddComponent<MerchantClickNPC>().OnPointerClick(null);
 			MerchantScreen merchant = ShopWorld.WaitFor<MerchantScreen>("MerchantPanel");
 			MerchantItemSlot slot = Program.Field<GameObject>(merchant, "itemList").transform.GetChild(0).GetComponent<MerchantItemSlot>();
-			Assert.True(EngineHost.RunUntil(() => slot.itemID == 7, 100));
+			Assert.True(EngineHost.RunUntil(() => slot.itemID == 1, 100));
 			slot.OnPriceButtonClick();
 			MerchantPurchaseScreen purchase = ShopWorld.WaitFor<MerchantPurchaseScreen>("MerchantPurchasePanel");
 
@@ -57,18 +56,21 @@ namespace Game.Tests
 			Assert.Equal(1, (int)((JsonArray)me["items"])[0]["Count"]);
 		}
 
-		// The item mall's consumables tab, offering ten stamina potions for 50 diamonds, to a player holding the given diamonds.
+		// The item mall's consumables tab (its second offer a blessed gold potion for 50 diamonds), to a player holding the given diamonds.
 		static ItemMallScreen MallSellingStaminaPotions(JsonObject me, int gems)
 		{
 			ShopWorld.SetGems(me, gems);
-			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
-			{
-				["ItemMall_ID"] = 21, ["ItemMall_TypeID"] = 7, ["Title"] = "10#Stamina Potion", ["Client_Icon"] = "StaminaPotion", ["Currency_ID"] = 2,
-				["Amount"] = 50, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
-			});
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
 			return mall;
+		}
+
+		static ItemMallSlot MallSlot(ItemMallScreen mall, int id)
+		{
+			foreach (Transform t in Program.Field<GameObject>(mall, "ScrollPanel").transform)
+				if (t.GetComponent<ItemMallSlot>().SlotID == id)
+					return t.GetComponent<ItemMallSlot>();
+			return null;
 		}
 
 		[Fact]
@@ -76,14 +78,14 @@ namespace Game.Tests
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
 			ItemMallScreen mall = MallSellingStaminaPotions(me, 300);
-			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
-			Assert.Equal(21, slot.SlotID);
-			slot.OnSlotButtonClick();
+			MallSlot(mall, 23).OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
 
 			Assert.Equal(250, (int)me["gem"]);
 			Assert.Equal(250, GameInformation.PlayerGem);
+			Assert.Equal("Blessed Potion(Gold)", (string)me["items"][0]["Item"]);
+			Assert.Equal(1, (int)me["items"][0]["Count"]);
 		}
 
 		[Fact]
@@ -91,13 +93,14 @@ namespace Game.Tests
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
 			ItemMallScreen mall = MallSellingStaminaPotions(me, 30);
-			Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+			MallSlot(mall, 23).OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
 
 			// The diamonds stay, and the player is asked to buy more.
 			Assert.Equal(30, GameInformation.PlayerGem);
 			Assert.Equal(30, (int)me["gem"]);
+			Assert.Null(me["items"]);
 			DynamicYesNoConfirmationScreen prompt = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
 			Assert.True(prompt.IsOpenDiamond);
 		}
@@ -107,14 +110,9 @@ namespace Game.Tests
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
 			ShopWorld.SetGems(me, 300);
-			GameHarness.Server.Store["itemMall"] = new JsonArray(new JsonObject
-			{
-				["ItemMall_ID"] = 30, ["ItemMall_TypeID"] = 7, ["Title"] = "#Inventory Expansion", ["Client_Icon"] = "Bag", ["Currency_ID"] = 2,
-				["Amount"] = 100, ["isBestValue"] = 0, ["Description"] = "Description", ["Icon_BG"] = "",
-			});
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnConsumablesButtonClick();
-			Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>().OnSlotButtonClick();
+			MallSlot(mall, 30).OnSlotButtonClick();
 
 			ShopWorld.WaitFor<InventoryExpansionScreen>("InventoryExpansionPanel").OnExpandButtonClick(4);
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("InventoryExpansionPanel") == null, 600));
@@ -140,8 +138,9 @@ namespace Game.Tests
 			JsonObject buyer = ShopWorld.EnterLobby(1000);
 			TradeScreen market = ShopWorld.OpenMarket();
 			market.OnFragmentsButtonClick();
-			TradeSlot listing = market.tradeSlots[0];
-			Assert.Equal(500, listing.ItemPriceGold);
+			// Beside the other players' listings the store starts with.
+			Assert.Equal("Moon Stone(5)", market.tradeSlots[0].ItemNameLabel.text);
+			TradeSlot listing = market.tradeSlots.Find(s => s.ItemPriceGold == 500);
 			market.OnBuyButtonClick(listing);
 			ShopWorld.WaitFor<TradeConfirmPurchaseScreen>("TradeConfirmPurchasePanel").OnGoldButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeConfirmPurchasePanel") == null, 600));
@@ -150,7 +149,7 @@ namespace Game.Tests
 			Assert.Equal(500, (int)buyer["gold"]);
 			Assert.Equal(5500, (int)seller["gold"]);
 			Assert.Equal("Moon Stone", (string)buyer["materials"][0]["Material"]);
-			Assert.Empty((JsonArray)GameHarness.Server.Store["market"]);
+			Assert.Equal(2, ((JsonArray)GameHarness.Server.Store["market"]).Count);
 		}
 
 		[Fact]
@@ -162,7 +161,7 @@ namespace Game.Tests
 			ShopWorld.EnterLobby(-1, loginId: ShopWorld.LoginId);
 			TradeScreen market = ShopWorld.OpenMarket();
 			market.OnFragmentsButtonClick();
-			TradeSlot listing = market.tradeSlots[0];
+			TradeSlot listing = market.tradeSlots.Find(s => s.ItemPriceGold == 500);
 			Assert.Equal(1, listing.TradeType);
 			Assert.False(listing.BuyButton.gameObject.activeSelf);
 
@@ -173,7 +172,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradePriceChangePanel") == null, 600));
 
 			Assert.Equal(450, listing.ItemPriceGold);
-			Assert.Equal(450, (int)GameHarness.Server.Store["market"][0]["GOLD_PRICE"]);
+			Assert.Equal(450, (int)GameHarness.Server.Store["market"][2]["GOLD_PRICE"]);
 		}
 
 		[Fact]
@@ -181,14 +180,6 @@ namespace Game.Tests
 		{
 			JsonObject me = ShopWorld.EnterLobby(0, true);
 			ShopWorld.SetGems(me, 10);
-			GameHarness.Server.Store["iapPacks"] = new JsonObject
-			{
-				["legendsofastra.pack.03"] = new JsonObject
-				{
-					["ID"] = "legendsofastra.pack.03", ["PossBuyCount"] = 1, ["CharacterBuyCount"] = 0, ["Price"] = 11000, ["SpriteName"] = "Pack03",
-					["Items"] = new JsonArray(new JsonObject { ["ItemName"] = "Diamond", ["ItemType"] = "gem", ["ItemCount"] = 500 }),
-				},
-			};
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
 			mall.OnPackageButtonClick();
 			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
@@ -309,16 +300,6 @@ namespace Game.Tests
 		{
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen(panel) != null, 600), panel + " did not open");
 			return (T)UIScreenManager.Instance.GetActiveScreen(panel);
-		}
-
-		// A good the merchant's table lists (as renew_Merchant_ItemList_Consumables sends it).
-		public static JsonObject Potion(int id, string name, int price)
-		{
-			return new JsonObject
-			{
-				["Item_User"] = "Player", ["Equipment_Name"] = name, ["Description"] = name, ["Effect_Rate"] = 30, ["Cooldown"] = 5,
-				["Price"] = price, ["Primary_key"] = id, ["Item_Type"] = "CONSUMEABLE", ["Effect_Type"] = "HPREGEN",
-			};
 		}
 
 		// The item mall, opened from the lobby HUD's shop button and the welcome screen's miscellaneous tab.
