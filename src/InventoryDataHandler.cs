@@ -47,8 +47,8 @@ public class InventoryDataHandler
 	public bool IsAdvanceActive;
 
 	/*
-	 * Gemstone and enhancement material tables (parallel string columns, one row per entry).
-	 * Nothing in the game loads them yet, so they start empty.
+	 * Gemstone and enhancement material tables (parallel string columns, one row per entry), empty
+	 * until LoadGemstoneData loads them.
 	 */
 	public string[] AvailableGemStones = new string[0];
 	public string[] AvailableGemStonesID = new string[0];
@@ -281,6 +281,60 @@ public class InventoryDataHandler
 	public IEnumerator LoadMaterialInventoryData()
 	{
 		return ServerFunction.Inventory.LoadMaterialInventoryData();
+	}
+
+	/// <summary>
+	/// Loads the gem tables above from the game server, one column a table in the same row order, and
+	/// marks them loaded (FirstLoadJewel).
+	/// </summary>
+	public IEnumerator LoadGemstoneData()
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("uuid", GameInformation.UserUniqueID);
+		WWWUtility utility = new WWWUtility();
+		yield return utility.CreateWWW("https://www.gameserver.example/DatabasePhp/Material/renew_Gemstone_Data.php", form, (EchoData) =>
+		{
+			SimpleJSON.JSONNode data = null;
+			int retCode = SimpleJSON.JSON.Parse(EchoData, "GemstoneData", out data);
+			if (retCode < 1)
+			{
+				return new System.Exception(utility.ErrorString(retCode));
+			}
+			AvailableGemStones = Column(data, "Gemstone");
+			AvailableGemStonesID = Column(data, "Gemstone_ID");
+			AvailableGemStoneTypes = Column(data, "Gemstone_Type");
+			AvailableGemStoneStatValue = Column(data, "Stat_Value");
+			AvailableGemStoneUpgradeIncrement = Column(data, "Upgrade_Increment");
+			AvailableGemstoneDesc = Column(data, "Description");
+			AvailableGemStoneFragments = Column(data, "Fragment");
+			AvailableGemStoneFragmentsID = Column(data, "Fragment_ID");
+			AvailableFragmentNavigationTypes = Column(data, "Fragment_Navigation");
+			AvailableFragmentStageDrops = Column(data, "Fragment_StageDrop");
+			AvailableEnhancementMaterials = Column(data, "Sand");
+			AvailableEnhancementMaterialsID = Column(data, "Sand_ID");
+			AvailableEnhancementMaterialDesc = Column(data, "Sand_Description");
+			AvailableEnhancementNavigationTypes = Column(data, "Sand_Navigation");
+			AvailableEnhancementStageDrops = Column(data, "Sand_StageDrop");
+			CreateAndInsertGemstoneRequiredLevel = Column(data, "Required_Level");
+			CreateAndInsertGemstoneFragRequired = Column(data, "Fragment_Required");
+			UnlockGemstoneStarGrade = Column(data, "Unlock_StarGrade");
+			UnlockGemstoneEquipmentSlot = System.Array.ConvertAll(Column(data, "Unlock_Slot"), int.Parse);
+			UnlockGemstoneGoldRequired = Column(data, "Unlock_Gold");
+			UnlockGemstoneMoonstoneRequired = Column(data, "Unlock_Moonstone");
+			UnlockGemstoneSunstoneRequired = Column(data, "Unlock_Sunstone");
+			FirstLoadJewel = true;
+			return null;
+		}, false, true);
+	}
+
+	private static string[] Column(SimpleJSON.JSONNode data, string key)
+	{
+		string[] column = new string[data[key].Count];
+		for (int i = 0; i < column.Length; i++)
+		{
+			column[i] = data[key][i].ToString();
+		}
+		return column;
 	}
 
 	public IEnumerator LoadAccessoryData()

@@ -631,6 +631,32 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
     }
 
     /// <summary>
+    /// Puts this slot's weapon or armour in the first empty material slot of the open upgrade panel, or in the advance panel's
+    /// recipe slot, when the panel's main item (of the same kind, another one) is in. False when there is no such slot.
+    /// </summary>
+    private bool TakeAsMaterial()
+    {
+        BlacksmithUpgradeEquipmentScreen upgradeScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
+        BlacksmithAdvanceScreen advanceScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+        UpgradeSlot main = upgradeScreen != null ? upgradeScreen.UpgradeSlotItem : advanceScreen != null ? advanceScreen.UpgradeSlotItem : null;
+        if (main == null || main.UpgradeSlotState != UpgradeSlot.SlotState.FULL)
+            return false;
+        MaterialSlot material = upgradeScreen != null ? upgradeScreen.MaterialSlotList.Find(m => m.MaterialSlotState == MaterialSlot.SlotState.EMPTY) : advanceScreen.MaterialSlotItem;
+        bool sameKind = weaponItemData != null ? main.WeaponItemData != null && main.WeaponItemData.itemID != weaponItemData.itemID
+            : armorItemData != null && main.ArmorItemData != null && main.ArmorItemData.itemID != armorItemData.itemID;
+        if (upgradeScreen != null && upgradeScreen.MaterialSlotList.Exists(m => m.MaterialSlotState == MaterialSlot.SlotState.FULL && m.SlotIndex == SlotIndex))
+            return true;
+        if (material == null || !sameKind)
+            return false;
+        material.WeaponItemData = weaponItemData != null ? ObjectCloner.Clone(weaponItemData) : null;
+        material.ArmorItemData = armorItemData != null ? ObjectCloner.Clone(armorItemData) : null;
+        material.SlotIndex = SlotIndex;
+        material.MaterialSlotState = MaterialSlot.SlotState.FULL;
+        material.InitializeMaterialSlotSprite();
+        return true;
+    }
+
+    /// <summary>
     /// Makes this slot the inventory screen's current slot and opens its details: weapon and
     /// armour stats, and an item's effect data, are fetched first by their Display coroutines,
     /// which then pick the detail panel; other kinds open the item detail window at once.
@@ -642,6 +668,20 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
             yield break;
 
         inventoryScreen.CurrentSlot = this;
+        // The item detail window and the gem screens read the gem tables.
+        if (!InventoryDataHandler.Instance.FirstLoadJewel)
+            yield return StartCoroutine(InventoryDataHandler.Instance.LoadGemstoneData());
+
+        // The fusion panel takes its main item through the advance panel's detail panel (BlacksmithFusionScreen.Back closes it);
+        // the upgrade and advance panels take their materials straight from the bag once their main item is in.
+        BlacksmithFusionScreen fusionScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
+        if (fusionScreen != null && fusionScreen.UpgradeSlotItem.UpgradeSlotState == UpgradeSlot.SlotState.EMPTY && (weaponItemData != null || armorItemData != null))
+        {
+            UIScreenManager.Instance.Show("BlacksmithAdvanceInventoryItemDetailPanel");
+            yield break;
+        }
+        if (TakeAsMaterial())
+            yield break;
 
         if (weaponItemData != null)
             yield return StartCoroutine(DisplayInventoryWeaponStats());

@@ -11,6 +11,20 @@ using UnityEngine.EventSystems;
 public partial class ItemDetailWindowScreen : ActiveScreen
 {
     #region METHODS
+    /// <summary>
+    /// What the enhancement button does for the weapon or armour shown (ShowEnhancement), and its label: an upgrade below the
+    /// maximum upgrade level, else an advance up to three stars and a limit break above (the advance panel's own split).
+    /// </summary>
+    private void SetEnhancement(int upgradeLevel, int maxUpgradeLevel, int star)
+    {
+        string process = upgradeLevel < maxUpgradeLevel ? UPGRADE_STRING : star <= 3 ? ADVANCE_STRING : LIMIT_BREAK_STRING;
+        enhancementBools = new System.Collections.Generic.Dictionary<string, bool>
+        {
+            { UPGRADE_STRING, process == UPGRADE_STRING }, { ADVANCE_STRING, process == ADVANCE_STRING }, { LIMIT_BREAK_STRING, process == LIMIT_BREAK_STRING }
+        };
+        blacksmithProcessText.text = Localization.Localize(process);
+    }
+
     //-----------------------------------------------
     /// <summary>
     /// SET UP WINDOW PANEL
@@ -76,6 +90,8 @@ public partial class ItemDetailWindowScreen : ActiveScreen
             // Activated for both cases above. Material, consumable and accessory branches hide it
             // explicitly instead.
             itemMaxUpgradeLabel.gameObject.SetActive(true);
+            SetEnhancement(_Inventory.CurrentSlot.WeaponItemData.itemUpgradeLevel, _Inventory.CurrentSlot.WeaponItemData.itemMaxUpgradeLevel,
+                GameFormulas.Instance.StarConversion(_Inventory.CurrentSlot.WeaponItemData.itemGrade.ToString()));
 
             // Hides every gem slot element before the loop re-enables only what each slot's status
             // needs. Slots past maxGemstoneSlot therefore stay hidden.
@@ -1570,6 +1586,8 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 
             // Shown in both cases.
             itemMaxUpgradeLabel.gameObject.SetActive(true);
+            SetEnhancement(_Inventory.CurrentSlot.ArmorItemData.itemUpgradeLevel, _Inventory.CurrentSlot.ArmorItemData.itemMaxUpgradeLevel,
+                GameFormulas.Instance.StarConversion(_Inventory.CurrentSlot.ArmorItemData.itemGrade.ToString()));
 
             // Clears every gem slot before the loop re-enables what is needed.
             ResetGemStoneSlots();

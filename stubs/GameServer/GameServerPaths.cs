@@ -80,7 +80,105 @@ namespace GameServerStandIn
     // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
     "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
     "currencyWallet": { "1": "gold", "2": "gem" },
-    "currencyLack": { "1": -16, "2": -17 }
+    "currencyLack": { "1": -16, "2": -17 },
+    // The blacksmith's tables. An upgrade try's chance in percent by how many star grades the main item is above the material
+    // (GameFormulas.EquipmentChanceUpgradePercentage shows the same), and by the main item's upgrade level the gold a try costs and
+    // what a success adds to the attack (min and max) or the defence.
+    "upgradeChance": [ 100, 50, 25, 15, 10, 5 ],
+    "upgradeTable": [
+      { "gold": 1000, "atk": 2, "def": 1 }, { "gold": 2000, "atk": 2, "def": 1 }, { "gold": 3000, "atk": 2, "def": 1 }, { "gold": 4000, "atk": 3, "def": 2 },
+      { "gold": 5000, "atk": 3, "def": 2 }, { "gold": 6000, "atk": 3, "def": 2 }, { "gold": 7000, "atk": 4, "def": 3 }, { "gold": 8000, "atk": 4, "def": 3 },
+      { "gold": 9000, "atk": 4, "def": 3 }, { "gold": 10000, "atk": 5, "def": 4 }, { "gold": 11000, "atk": 5, "def": 4 }, { "gold": 12000, "atk": 5, "def": 4 },
+      { "gold": 13000, "atk": 6, "def": 5 }, { "gold": 14000, "atk": 6, "def": 5 }, { "gold": 15000, "atk": 6, "def": 5 }, { "gold": 16000, "atk": 7, "def": 6 },
+      { "gold": 17000, "atk": 7, "def": 6 }, { "gold": 18000, "atk": 7, "def": 6 }, { "gold": 19000, "atk": 8, "def": 7 }, { "gold": 20000, "atk": 8, "def": 7 } ],
+    // Advancing and limit breaking by star grade: the next grade, the gold by inventory kind (1 weapon, 2 armour: the advance panel's
+    // costs) and the chance in percent.
+    "starTable": {
+      "ONESTAR": { "next": "TWOSTAR", "gold": { "1": 5000, "2": 5000 }, "chance": 100 },
+      "TWOSTAR": { "next": "THREESTAR", "gold": { "1": 10000, "2": 5000 }, "chance": 100 },
+      "THREESTAR": { "next": "FOURSTAR", "gold": { "1": 15000, "2": 5000 }, "chance": 100 },
+      "FOURSTAR": { "next": "FIVESTAR", "gold": { "1": 20000, "2": 5000 }, "chance": 50 },
+      "FIVESTAR": { "next": "SIXSTAR", "gold": { "1": 30000, "2": 5000 }, "chance": 30 } },
+    // Fusion by star grade: its gold and what each token adds to the attack (min and max) or the defence.
+    "fusionTable": {
+      "ONESTAR": { "gold": 300, "atk": 4, "def": 2 }, "TWOSTAR": { "gold": 500, "atk": 6, "def": 3 }, "THREESTAR": { "gold": 1000, "atk": 8, "def": 4 },
+      "FOURSTAR": { "gold": 2000, "atk": 10, "def": 5 }, "FIVESTAR": { "gold": 4000, "atk": 12, "def": 6 } },
+    // Accessory reinforcing by rank (0 normal to 3 legendary): the experience an accessory used up gives, the experience a level
+    // takes and the maximum level (AccessoryUpgrade's ReadOnlyValue.AccessoryEXP, AccessoryMaxEXP over the levels, the grade caps);
+    // the main option's gain by the level reached from (ReadOnlyValue.AccessoryStat) and the ultimate upgrade's chance by level.
+    "accessoryReinforce": { "exp": [ 100, 300, 2000, 10000 ], "levelExp": [ 500, 3000, 10000, 10000 ], "maxLevel": [ 5, 10, 15, 20 ],
+      "stat": [ 10, 10, 10, 10, 15, 15, 15, 15, 20, 30, 30, 40, 50, 60, 70, 80, 90, 100, 120, 150 ],
+      "ultimateChance": [ 90, 90, 85, 85, 80, 80, 75, 75, 70, 70, 60, 55, 50, 45, 40, 35, 30, 25, 20, 15 ] },
+    // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
+    "accessoryEvolutionGold": [ 5000, 10000, 20000 ],
+    "accessoryOptionGold": [ 0, 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000 ],
+    // The sub options an option scroll gives (AccessoryItem.ItemOptions): the amount from min, span values up.
+    "accessoryOptions": [ { "type": 5, "min": 1, "span": 5 }, { "type": 6, "min": 5, "span": 10 }, { "type": 8, "min": 1, "span": 5 },
+      { "type": 12, "min": 5, "span": 10 }, { "type": 13, "min": 5, "span": 10 }, { "type": 14, "min": 1, "span": 3 } ],
+    // Accessory crafting by rank (AccessoryFabrication's 0 normal, 1 rare, 2 unique): the gold a craft (ReadOnlyValue.GoldSell), the
+    // materials a craft of its four (the order of the panel's AccessoryFabricationData) and the accessories a craft makes one of.
+    "accessoryCrafts": [
+      { "gold": 3000, "need": [ 1, 1, 1, 0 ], "made": [
+        { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+        { "Equipment_ID": 2, "AccessoryName": "Copper Necklace", "Accessory_Type": 2, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] },
+      { "gold": 5000, "need": [ 2, 2, 2, 1 ], "made": [
+        { "Equipment_ID": 3, "AccessoryName": "Silver Ring", "Accessory_Type": 1, "Rank": 1, "Default_Type": 1, "Default_Amount": 10 },
+        { "Equipment_ID": 4, "AccessoryName": "Silver Necklace", "Accessory_Type": 2, "Rank": 1, "Default_Type": 2, "Default_Amount": 10 } ] },
+      { "gold": 8000, "need": [ 3, 3, 3, 2 ], "made": [
+        { "Equipment_ID": 5, "AccessoryName": "Gold Ring", "Accessory_Type": 1, "Rank": 2, "Default_Type": 1, "Default_Amount": 20 },
+        { "Equipment_ID": 6, "AccessoryName": "Gold Necklace", "Accessory_Type": 2, "Rank": 2, "Default_Type": 2, "Default_Amount": 20 } ] } ],
+    // Material processing by the ore's Material_EquipmentID (MaterialProcessing's three buttons): the ore a processed one takes.
+    "materialProcessing": { "357": { "need": 100, "made": 363 }, "358": { "need": 100, "made": 364 }, "359": { "need": 100, "made": 365 } },
+    // The materials the blacksmith, the mine and crafting give, by Material_EquipmentID, as the client names them (ProductionBase's
+    // finds, MaterialProcessing's and CraftingScreen's results).
+    "materialRows": {
+      "357": { "Material": "Iron Ore", "Material_EquipmentID": 357, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "358": { "Material": "Mithril", "Material_EquipmentID": 358, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "359": { "Material": "Orihalcon", "Material_EquipmentID": 359, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "360": { "Material": "Meteorite", "Material_EquipmentID": 360, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "361": { "Material": "Borage", "Material_EquipmentID": 361, "Material_TypeID": 2, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "362": { "Material": "Thyme", "Material_EquipmentID": 362, "Material_TypeID": 2, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "363": { "Material": "Unique Iron Ore", "Material_EquipmentID": 363, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "364": { "Material": "Unique Mithril", "Material_EquipmentID": 364, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "365": { "Material": "Unique orihalcon", "Material_EquipmentID": 365, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "500": { "Material": "Fighter Evolution Stone", "Material_EquipmentID": 500, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "501": { "Material": "Assassin Evolution Stone", "Material_EquipmentID": 501, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "502": { "Material": "Tank Evolution Stone", "Material_EquipmentID": 502, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "503": { "Material": "Archer Evolution Stone", "Material_EquipmentID": 503, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "504": { "Material": "Mage Evolution Stone", "Material_EquipmentID": 504, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "505": { "Material": "Support Evolution Stone", "Material_EquipmentID": 505, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
+    // What a mine find (and a jungle gathering) is, each entry as likely (0 nothing; ProductionBase's ids), and the life fragments a
+    // find gives.
+    "miningDrops": { "mine": [ 357, 357, 357, 358, 358, 359, 360, 0, 0, 0 ], "jungle": [ 361, 361, 361, 362, 362, 0 ], "lifeFragment": 5 },
+    // Potion making (PotionManufactureScreen's counts and gold): Borage and Thyme a brew, and what a brew gives, each entry as likely
+    // (the potions by item id as ServerFunction.6.cs names them; an empty one is a failure).
+    "potionRecipe": { "Borage": 20, "Thyme": 5, "gold": 20000, "results": [
+      { "Item_ID": 14, "Item": "Superlative Potion(HP)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 15, "Item": "Superlative Potion(MP)", "Count": 1, "Status": "UNEQUIPPED" },
+      { "Item_ID": 16, "Item": "Blessed Potion(Gold)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 17, "Item": "Blessed Potion(Exp)", "Count": 1, "Status": "UNEQUIPPED" }, {} ] },
+    // Evolution stone crafting (CraftingScreen: 200 life fragments a stone of a code, 80 a random one; the codes' stones as its
+    // notice names them, by Material_EquipmentID) and its chance in percent.
+    // The gems (bonus types as GameStatsInfo.AddGemstoneBonus reads them; a gem's fragment is its first word and " Fragment", as
+    // AddGemstoneSelectScreen names it), the sands gems are made with, the fragments a gem takes by equipment level, what opening a
+    // socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
+    "gemstones": [
+      { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
+        "Navigation": "", "StageDrop": "" },
+      { "Gemstone": "Sapphire Gemstone", "ID": 602, "Type": 4, "Stat": 0.05, "Increment": 0.01, "Desc": "Critical damage", "Fragment": "Sapphire Fragment",
+        "FragmentID": 612, "Navigation": "", "StageDrop": "" },
+      { "Gemstone": "Emerald Gemstone", "ID": 603, "Type": 5, "Stat": 0.05, "Increment": 0.01, "Desc": "Skill damage", "Fragment": "Emerald Fragment",
+        "FragmentID": 613, "Navigation": "", "StageDrop": "" } ],
+    "gemSands": [ { "Material": "Enhancement Sand", "Material_EquipmentID": 621, "Desc": "", "Navigation": "", "StageDrop": "" } ],
+    "gemFragments": [ { "level": 1, "fragments": 10 } ],
+    "gemSockets": [
+      { "star": 1, "slot": 1, "gold": 1000, "moon": 1, "sun": 0 }, { "star": 1, "slot": 2, "gold": 2000, "moon": 2, "sun": 1 }, { "star": 1, "slot": 3, "gold": 3000, "moon": 3, "sun": 2 }, { "star": 1, "slot": 4, "gold": 4000, "moon": 4, "sun": 3 }, { "star": 1, "slot": 5, "gold": 5000, "moon": 5, "sun": 4 }, { "star": 1, "slot": 6, "gold": 6000, "moon": 6, "sun": 5 },
+      { "star": 2, "slot": 1, "gold": 2000, "moon": 1, "sun": 0 }, { "star": 2, "slot": 2, "gold": 4000, "moon": 2, "sun": 1 }, { "star": 2, "slot": 3, "gold": 6000, "moon": 3, "sun": 2 }, { "star": 2, "slot": 4, "gold": 8000, "moon": 4, "sun": 3 }, { "star": 2, "slot": 5, "gold": 10000, "moon": 5, "sun": 4 }, { "star": 2, "slot": 6, "gold": 12000, "moon": 6, "sun": 5 },
+      { "star": 3, "slot": 1, "gold": 3000, "moon": 1, "sun": 0 }, { "star": 3, "slot": 2, "gold": 6000, "moon": 2, "sun": 1 }, { "star": 3, "slot": 3, "gold": 9000, "moon": 3, "sun": 2 }, { "star": 3, "slot": 4, "gold": 12000, "moon": 4, "sun": 3 }, { "star": 3, "slot": 5, "gold": 15000, "moon": 5, "sun": 4 }, { "star": 3, "slot": 6, "gold": 18000, "moon": 6, "sun": 5 },
+      { "star": 4, "slot": 1, "gold": 4000, "moon": 1, "sun": 0 }, { "star": 4, "slot": 2, "gold": 8000, "moon": 2, "sun": 1 }, { "star": 4, "slot": 3, "gold": 12000, "moon": 3, "sun": 2 }, { "star": 4, "slot": 4, "gold": 16000, "moon": 4, "sun": 3 }, { "star": 4, "slot": 5, "gold": 20000, "moon": 5, "sun": 4 }, { "star": 4, "slot": 6, "gold": 24000, "moon": 6, "sun": 5 },
+      { "star": 5, "slot": 1, "gold": 5000, "moon": 1, "sun": 0 }, { "star": 5, "slot": 2, "gold": 10000, "moon": 2, "sun": 1 }, { "star": 5, "slot": 3, "gold": 15000, "moon": 3, "sun": 2 }, { "star": 5, "slot": 4, "gold": 20000, "moon": 4, "sun": 3 }, { "star": 5, "slot": 5, "gold": 25000, "moon": 5, "sun": 4 }, { "star": 5, "slot": 6, "gold": 30000, "moon": 6, "sun": 5 },
+      { "star": 6, "slot": 1, "gold": 6000, "moon": 1, "sun": 0 }, { "star": 6, "slot": 2, "gold": 12000, "moon": 2, "sun": 1 }, { "star": 6, "slot": 3, "gold": 18000, "moon": 3, "sun": 2 }, { "star": 6, "slot": 4, "gold": 24000, "moon": 4, "sun": 3 }, { "star": 6, "slot": 5, "gold": 30000, "moon": 5, "sun": 4 }, { "star": 6, "slot": 6, "gold": 36000, "moon": 6, "sun": 5 } ],
+    "gemRemoveCost": 10,
+    "evoStoneCraft": { "cost": { "a": 200, "b": 200, "c": 200, "d": 200, "e": 200, "f": 200, "r": 80 }, "codes": [ "a", "b", "c", "d", "e", "f" ],
+      "stones": { "a": 500, "b": 501, "c": 502, "d": 503, "e": 504, "f": 505 }, "chance": 90 }
   },
 
   "fragments": {
@@ -489,23 +587,43 @@ namespace GameServerStandIn
     // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
     // ServerFunction.2.2.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
-    // (1 weapon, 2 armour) and up to five materials (0 none). The stand-in has no upgrade table: each material is one try that
-    // fails at 0% for no gold (the item keeps its stats), and the materials are used up. disp_curGold and disp_price lead with
-    // the value before the first try.
+    // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable)
+    // and succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
+    // level and the stats by the row's gains. A try is refused (disp_isOk 0) short of gold and (2) at the maximum level; the
+    // materials of the tries made are used up. disp_curGold and disp_price lead with the value before the first try; -16 when the
+    // first try's gold is not held, -18 when the main item is not.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
-      "vars": { "main": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.main]",
-                "mats": { "$each": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat1],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat2],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat3],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat4],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat5]" } },
-      "do": [ { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat1" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat2" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat3" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat4" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat5" } } ],
-      "json": { "upgradEquipment": { "retCode": 1,
-        "disp_chance": { "$each": "$var.mats", "item": 0 }, "disp_isOk": { "$each": "$var.mats", "item": 1 }, "SuccOrFail": { "$each": "$var.mats", "item": 1 },
-        "disp_curGold": { "$each": "$var.main,var.mats", "item": "$char.gold" }, "disp_price": { "$each": "$var.main,var.mats", "item": 0 },
-        "disp_base_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" }, "disp_up_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" },
-        "disp_base_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" }, "disp_up_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" },
-        "disp_base_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" }, "disp_up_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" } } } },
+      "vars": { "list": "$data.marketKinds.{req.inventoryType}.list", "main": "$char.{var.list}[InventoryID=req.main]",
+                "mats": { "$each": "$char.{var.list}[InventoryID=req.mat1],char.{var.list}[InventoryID=req.mat2],char.{var.list}[InventoryID=req.mat3],char.{var.list}[InventoryID=req.mat4],char.{var.list}[InventoryID=req.mat5]" },
+                "level": "$var.main.Upgrade_Level|0", "star": "$data.starGrades.{var.main.Star_Grade}|0", "gold": "$char.gold|0",
+                "atkMin": "$var.main.Attack_Min|0", "atkMax": "$var.main.Attack_Max|0", "def": "$var.main.Defense|0" },
+      "cases": [ { "unless": "$has:var.main", "json": { "upgradEquipment": { "retCode": -18 } } },
+                 { "when": "$lt:var.gold,data.upgradeTable.{var.level}.gold", "json": { "upgradEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.chance": [], "var.isOk": [], "var.succ": [], "var.curGold": [ "$var.gold" ], "var.price": [ 0 ], "var.baseMin": [], "var.upMin": [],
+                "var.baseMax": [], "var.upMax": [], "var.baseDef": [], "var.upDef": [] } },
+              { "each": "$var.mats", "do": [
+                { "set": { "var.matId": "$it.InventoryID", "var.matStar": "$mul:data.starGrades.{it.Star_Grade},-1", "var.row": "$data.upgradeTable.{var.level}",
+                    "var.ok": 1, "var.win": 0 } },
+                { "set": { "var.gap": "$sum:var.star,var.matStar" } },
+                { "when": "$lt:var.gap,0", "set": { "var.gap": 0 } },
+                { "set": { "var.odds": "$data.upgradeChance.{var.gap}|0" } },
+                { "when": "$lt:var.gold,var.row.gold", "set": { "var.ok": 0 } },
+                { "unless": "$lt:var.level,var.main.Max_Upgrade_Level", "set": { "var.ok": 2 } },
+                { "push": "var.baseMin", "item": "$var.atkMin" }, { "push": "var.baseMax", "item": "$var.atkMax" }, { "push": "var.baseDef", "item": "$var.def" },
+                { "when": "$eq:var.ok,1", "set": { "var.win": "$lt:{rand:100},var.odds" }, "sub": { "var.gold": "$var.row.gold" },
+                  "remove": "char.{var.list}", "match": { "InventoryID": "$var.matId" } },
+                { "when": "$var.win", "add": { "var.level": 1, "var.atkMin": "$var.row.atk", "var.atkMax": "$var.row.atk", "var.def": "$var.row.def" } },
+                { "push": "var.chance", "item": "$mul:var.odds,0.01" }, { "push": "var.isOk", "item": "$var.ok" }, { "push": "var.succ", "item": "$eq:var.win,0" },
+                { "push": "var.curGold", "item": "$var.gold" }, { "push": "var.price", "item": "$var.row.gold|0" },
+                { "push": "var.upMin", "item": "$var.atkMin" }, { "push": "var.upMax", "item": "$var.atkMax" }, { "push": "var.upDef", "item": "$var.def" } ] },
+              { "set": { "char.gold": "$var.gold" } },
+              { "when": "$eq:req.inventoryType,1", "update": "char.{var.list}", "match": { "InventoryID": "$req.main" },
+                "with": { "Upgrade_Level": "$var.level", "Attack_Min": "$var.atkMin", "Attack_Max": "$var.atkMax" } },
+              { "when": "$eq:req.inventoryType,2", "update": "char.{var.list}", "match": { "InventoryID": "$req.main" },
+                "with": { "Upgrade_Level": "$var.level", "Defense": "$var.def" } } ],
+      "json": { "upgradEquipment": { "retCode": 1, "disp_chance": "$var.chance", "disp_isOk": "$var.isOk", "SuccOrFail": "$var.succ",
+        "disp_curGold": "$var.curGold", "disp_price": "$var.price", "disp_base_atkmin": "$var.baseMin", "disp_up_atkmin": "$var.upMin",
+        "disp_base_atkmax": "$var.baseMax", "disp_up_atkmax": "$var.upMax", "disp_base_def": "$var.baseDef", "disp_up_def": "$var.upDef" } } },
     // BlacksmithUpgradeConfirmScreen/BlacksmithUpgradeEquipmentScreen.Upgrade_Equipment_Level: the stats as sent (no upgrade formula).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
       "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
@@ -513,53 +631,87 @@ namespace GameServerStandIn
     // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def".
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
       "text": "{req.curdef}", "cases": [ { "when": "$req.curatkmax", "text": "{req.curatkmin},{req.curatkmax}" } ] },
-    // AccessoryUpgrade / AccessoryEvolution / AccessoryGivingOptions / AccessoryFabrication / MaterialProcessing: no upgrade or crafting rules; gold as held.
+    // AccessoryUpgrade.UltimateUpgradeAccessory: the legendary accessory targetid (-32 another rank, -25 at level 20) tries its next
+    // level with one reinforce charm (the material ReinforceCharmID, -20 when not held) and a shield (ShieldID, 0 none) at
+    // accessoryReinforce's ultimate chance; a success adds the level's stat gain, a failure (-33) from level 10 on destroys the
+    // accessory (-34) unless a shield was used.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php",
-      "json": { "AccessoryEventualityReinforce": { "retCode": 1, "UpgradeLevel": 0, "Gold": "$char.gold" } } },
-    // AccessoryUpgrade.UpgradeAccessory: accessory targetid reinforced with the accessories tid1..tid10 (empty none): the materials
-    // are used up and, with no reinforce table, give no experience; the answer is the target as held.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "level": "$var.target.UpgradeLevel|0",
+                "shield": "$has:char.materials[Material_EquipmentID=req.ShieldID]", "code": -33 },
+      "cases": [ { "unless": "$eq:var.target.Rank,3", "json": { "AccessoryEventualityReinforce": { "retCode": -32 } } },
+                 { "unless": "$lt:var.level,20", "json": { "AccessoryEventualityReinforce": { "retCode": -25 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.ReinforceCharmID]", "json": { "AccessoryEventualityReinforce": { "retCode": -20 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.ReinforceCharmID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "when": "$var.shield", "update": "char.materials", "match": { "Material_EquipmentID": "$req.ShieldID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$lt:{rand:100},data.accessoryReinforce.ultimateChance.{var.level}", "set": { "var.code": 1 },
+                "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
+                "with": { "UpgradeLevel": "$sum:var.level,1", "Default_Amount": "$sum:it.Default_Amount,data.accessoryReinforce.stat.{var.level}" } },
+              { "when": "$eq:var.code,-33", "unless": "$sum:var.shield,{lt:var.level,10}", "set": { "var.code": -34 } },
+              { "when": "$eq:var.code,-34", "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" } } ],
+      "json": { "AccessoryEventualityReinforce": { "retCode": "$var.code", "UpgradeLevel": "$char.accessories[InventoryAccessoryID=req.targetid].UpgradeLevel|0", "Gold": "$char.gold" } } },
+    // AccessoryUpgrade.UpgradeAccessory: accessory targetid reinforced with the accessories tid1..tid10 (empty none), which are used
+    // up: each gives accessoryReinforce's experience for its rank, and every level's experience (by the target's rank) raises the
+    // level, up to the rank's maximum, and the main option by the level's stat gain. -10 for a target not held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryReinforce.php",
-      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]" },
-      "do": [ { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid1" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid2" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid3" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid4" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid5" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid6" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid7" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid8" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid9" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid10" } } ],
-      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.target.UpgradeLevel|0", "Exp": "$var.target.Current_EXP|0",
-        "Default_Amount": "$var.target.Default_Amount|0", "Gold": "$char.gold" } } },
-    // AccessoryEvolution.renew_Evolution: accessory targetid goes up one grade (Rank, as the client shows it) at upgrade level 0; with
-    // no evolution table its name and options stay as held.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]",
+                "mats": { "$each": "$char.accessories[InventoryAccessoryID=req.tid1],char.accessories[InventoryAccessoryID=req.tid2],char.accessories[InventoryAccessoryID=req.tid3],char.accessories[InventoryAccessoryID=req.tid4],char.accessories[InventoryAccessoryID=req.tid5],char.accessories[InventoryAccessoryID=req.tid6],char.accessories[InventoryAccessoryID=req.tid7],char.accessories[InventoryAccessoryID=req.tid8],char.accessories[InventoryAccessoryID=req.tid9],char.accessories[InventoryAccessoryID=req.tid10]" },
+                "level": "$var.target.UpgradeLevel|0", "exp": "$var.target.Current_EXP|0", "amount": "$var.target.Default_Amount|0",
+                "need": "$data.accessoryReinforce.levelExp.{var.target.Rank|0}", "max": "$data.accessoryReinforce.maxLevel.{var.target.Rank|0}" },
+      "cases": [ { "unless": "$has:var.target", "json": { "AccessoryReinforce": { "retCode": -10 } } } ],
+      "do": [ { "each": "$var.mats", "do": [ { "set": { "var.matId": "$it.InventoryAccessoryID" }, "add": { "var.exp": "$data.accessoryReinforce.exp.{it.Rank|0}" } },
+                { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$var.matId" } } ] },
+              { "each": "$data.accessoryReinforce.stat", "do": [ { "when": "$lt:var.level,var.max", "unless": "$lt:var.exp,var.need",
+                "add": { "var.amount": "$data.accessoryReinforce.stat.{var.level}", "var.exp": "$mul:var.need,-1", "var.level": 1 } } ] },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
+                "with": { "UpgradeLevel": "$var.level", "Current_EXP": "$var.exp", "Default_Amount": "$var.amount" } } ],
+      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.level", "Exp": "$var.exp", "Default_Amount": "$var.amount", "Gold": "$char.gold" } } },
+    // AccessoryEvolution.renew_Evolution: accessory targetid, at its rank's maximum level (-25 below, -32 at legendary), goes up one
+    // rank (Rank, as the client shows it) at level 0 for accessoryEvolutionGold of its rank (-16 short).
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
-      "do": [ { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryEvolutionGold.{var.target.Rank|0}|0" },
+      "cases": [ { "unless": "$lt:var.target.Rank,3", "json": { "AdvancementAccessory": { "retCode": -32 } } },
+                 { "when": "$lt:var.target.UpgradeLevel,data.accessoryReinforce.maxLevel.{var.target.Rank|0}", "json": { "AdvancementAccessory": { "retCode": -25 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "AdvancementAccessory": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
       "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "$char.accessories[InventoryAccessoryID=req.targetid].AccessoryName",
         "Accessory_Type": "$req.accessory_type", "ItemID": "$char.accessories[InventoryAccessoryID=req.targetid].Equipment_ID|0",
         "Rank": "$char.accessories[InventoryAccessoryID=req.targetid].Rank|0", "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0",
-        "SubOption_Count": 0, "MainOption_Type": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Type|0",
+        "SubOption_Count": "$char.accessories[InventoryAccessoryID=req.targetid].SubOption_Count|0", "MainOption_Type": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Type|0",
         "MainOption_Amount": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Amount|0" } } },
-    // AccessoryGivingOptions.renew_Option: one option scroll (the material whose Material_EquipmentID is optionscroll) is used and the
-    // try count of accessory targetid goes up; with no option table its options stay as held.
+    // AccessoryGivingOptions.renew_Option: one option scroll (the material whose Material_EquipmentID is optionscroll, -35 when not held)
+    // gives the unique or legendary (-32 below) accessory targetid as many new sub options as its rank, each a row of accessoryOptions
+    // with an amount in its range, for accessoryOptionGold by the tries made before (500000 from the tenth; -16 short).
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetGivingOptionsAccessories.php",
-      "vars": { "scroll": "$char.materials[Material_EquipmentID=req.optionscroll]" },
-      "do": [ { "when": "$lt:1,var.scroll.Count", "update": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.scroll.Count", "remove": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" } },
-              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Option_Count": "$sum:it.Option_Count,1" } } ],
-      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0", "Gold": "$char.gold" } } },
-    // AccessoryFabrication.renew_MakingAccessory: count crafts of the rank's row of the game's crafting table (store.accessoryCrafts, none
-    // shipped: { "rank", "gold" and "need" (of materialID_1..4) a craft, "made": the accessory rows the batch gives, the stand-in rolls
-    // none }): -16 short of gold, -22 short of a material; the answer is what was made and what is left. With no row nothing is made.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryOptionGold.{var.target.Option_Count|0}|500000" },
+      "cases": [ { "unless": "$lt:1,var.target.Rank", "json": { "GivingOptionsAccessories": { "retCode": -32 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.optionscroll]", "json": { "GivingOptionsAccessories": { "retCode": -35 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "GivingOptionsAccessories": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.o1": "$data.accessoryOptions.{rand:6}", "var.o2": "$data.accessoryOptions.{rand:6}", "var.o3": "$data.accessoryOptions.{rand:6}" } },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Option_Count": "$sum:it.Option_Count,1",
+                  "SubOption_Count": "$it.Rank", "Option1_Type": "$var.o1.type", "Option1_Amount": "$sum:var.o1.min,{rand:{var.o1.span}}",
+                  "Option2_Type": "$var.o2.type", "Option2_Amount": "$sum:var.o2.min,{rand:{var.o2.span}}",
+                  "Option3_Type": "$var.o3.type", "Option3_Amount": "$sum:var.o3.min,{rand:{var.o3.span}}" } },
+              { "set": { "var.done": "$char.accessories[InventoryAccessoryID=req.targetid]" } } ],
+      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": "$var.done.Option_Count", "Gold": "$char.gold",
+        "Option1_Type": "$var.done.Option1_Type", "Option2_Type": "$var.done.Option2_Type", "Option3_Type": "$var.done.Option3_Type",
+        "Option1_Amount": "$var.done.Option1_Amount", "Option2_Amount": "$var.done.Option2_Amount", "Option3_Amount": "$var.done.Option3_Amount" } } },
+    // AccessoryFabrication.renew_MakingAccessory: count crafts of the rank's row of accessoryCrafts: its gold and materials (need, of
+    // materialID_1..4, as the crafting panel's data file lists them) a craft, each craft making one of the row's accessories at
+    // random. -16 short of gold, -22 of a material; the answer is what was made and what is left.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingAccessories.php",
-      "vars": { "row": "$store.accessoryCrafts[rank=req.rank]", "gold": "$mul:var.row.gold,req.count",
+      "vars": { "row": "$data.accessoryCrafts.{req.rank}", "gold": "$mul:var.row.gold,req.count",
         "use1": "$mul:var.row.need.0,req.count,-1", "use2": "$mul:var.row.need.1,req.count,-1", "use3": "$mul:var.row.need.2,req.count,-1",
         "use4": "$mul:var.row.need.3,req.count,-1", "left1": "$sum:char.materials[Material_EquipmentID=req.materialID_1].Count,var.use1",
         "left2": "$sum:char.materials[Material_EquipmentID=req.materialID_2].Count,var.use2",
         "left3": "$sum:char.materials[Material_EquipmentID=req.materialID_3].Count,var.use3",
         "left4": "$sum:char.materials[Material_EquipmentID=req.materialID_4].Count,var.use4" },
-      "cases": [ { "when": "$lt:char.gold,var.gold", "json": { "MakingAccessory": { "retCode": -16, "Gold": "$char.gold" } } },
+      "cases": [ { "unless": "$has:var.row", "json": { "MakingAccessory": { "retCode": -20, "Gold": "$char.gold" } } },
+                 { "when": "$lt:char.gold,var.gold", "json": { "MakingAccessory": { "retCode": -16, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left1,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left2,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left3,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
@@ -570,64 +722,183 @@ namespace GameServerStandIn
               { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialID_3" }, "with": { "Count": "$var.left3" } },
               { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialID_4" }, "with": { "Count": "$var.left4" } },
               { "remove": "char.materials", "match": { "Count": 0 } },
-              { "push": "char.accessories", "item": "$var.row.made|[]", "all": true } ],
-      "json": { "MakingAccessory": { "retCode": 1, "ItemCount": "$count:var.row.made", "ItemName": "$var.row.made.*.AccessoryName", "ItemRank": "$var.row.made.*.Rank",
+              { "set": { "var.made": [] } },
+              { "each": "$data.accessoryReinforce.stat", "do": [ { "when": "$lt:{count:var.made},req.count",
+                  "set": { "var.pick": "$var.row.made.{rand:{count:var.row.made}}", "var.pick.InventoryAccessoryID": "$serial" } },
+                { "when": "$lt:{count:var.made},req.count", "push": "var.made", "item": "$var.pick" } ] },
+              { "push": "char.accessories", "item": "$var.made", "all": true } ],
+      "json": { "MakingAccessory": { "retCode": 1, "ItemCount": "$count:var.made", "ItemName": "$var.made.*.AccessoryName", "ItemRank": "$var.made.*.Rank",
         "Material1_Count": "$char.materials[Material_EquipmentID=req.materialID_1].Count|0", "Material2_Count": "$char.materials[Material_EquipmentID=req.materialID_2].Count|0",
         "Material3_Count": "$char.materials[Material_EquipmentID=req.materialID_3].Count|0", "Material4_Count": "$char.materials[Material_EquipmentID=req.materialID_4].Count|0",
         "Gold": "$char.gold" } } },
-    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php", "text": "0" },
-    // ServerFunction.5.cs GenerateEndProductV2: item invenID of invenType (1 weapon, 2 armour) as held (no fusion table): its name,
-    // required level, star count and stats (attack min and max, or defence).
+    // MaterialProcessing.renew_MakingMaterial: count times materialProcessing's amount of the ore materialid makes one of its processed
+    // material; the answer carries the materials (-36 short, nothing made).
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php",
+      "vars": { "row": "$data.materialProcessing.{req.materialid}", "use": "$mul:var.row.need,req.count",
+                "left": "$sum:char.materials[Material_EquipmentID=req.materialid].Count,{mul:var.use,-1}" },
+      "cases": [ { "unless": "$has:var.row", "json": { "MakingMaterial": { "retCode": -36 } } },
+                 { "when": "$lt:var.left,0", "json": { "MakingMaterial": { "retCode": -36 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialid" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$has:char.materials[Material_EquipmentID=var.row.made]", "update": "char.materials",
+                "match": { "Material_EquipmentID": "$var.row.made" }, "with": { "Count": "$sum:it.Count,req.count" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.row.made]", "set": { "var.made": "$data.materialRows.{var.row.made}",
+                  "var.made.Count": "$req.count", "var.made.Inventory_ID": "$serial" } },
+              { "when": "$has:var.made", "push": "char.materials", "item": "$var.made" } ],
+      "json": { "MakingMaterial": { "retCode": 1, "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
+    // ServerFunction.5.cs GenerateEndProductV2: what fusing item invenID of invenType (1 weapon, 2 armour) with a rank up token (star 1)
+    // and a level up token (level 1) makes, by fusionTable's row of its star grade: the next grade (starTable) and 10 more required
+    // levels, each token adding the row's gains to the stats (attack min and max, or defence). -18 for an item not held.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
-      "vars": { "item": "$char.{data.marketKinds.{req.invenType}.list}[InventoryID=req.invenID]" },
-      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.item.Required_Level|0",
-        "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Attack_Min|0", "Stat2": "$var.item.Attack_Max|0" } },
-      "cases": [ { "when": "$eq:req.invenType,2", "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name",
-        "ReqLevel": "$var.item.Required_Level|0", "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Defense|0", "Stat2": 0 } } } ] },
-    // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint / StartFusionAction: the stand-in has no recipes or fusion tables;
-    // advancing is refused (-102, "insufficient requirements"), a limit break fails (-108, the item stays), a fusion leaves the item
-    // as held (the client loads it again) and uses up one of each token and shield named (materials rankToken, levelToken, shield),
-    // with the gold the character has.
-    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php", "json": { "advancingEquipment": { "retCode": -102 } } },
-    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php", "json": { "limitBreakingEquipment": { "retCode": -108 } } },
+      "vars": { "item": "$char.{data.marketKinds.{req.invenType}.list}[InventoryID=req.invenID]", "row": "$data.fusionTable.{var.item.Star_Grade}",
+                "steps": "$sum:req.star,req.level" },
+      "cases": [ { "unless": "$has:var.item", "json": { "stat_preview": { "retCode": -18 } } } ],
+      "do": [ { "set": { "var.grade": "$var.item.Star_Grade", "var.gain": "$mul:var.steps,var.row.atk", "var.defGain": "$mul:var.steps,var.row.def",
+                "var.reqLevel": "$sum:var.item.Required_Level,{mul:req.level,10}" } },
+              { "when": "$eq:req.star,1", "set": { "var.grade": "$data.starTable.{var.item.Star_Grade}.next" } },
+              { "set": { "var.stat1": "$sum:var.item.Attack_Min,var.gain", "var.stat2": "$sum:var.item.Attack_Max,var.gain" } },
+              { "when": "$eq:req.invenType,2", "set": { "var.stat1": "$sum:var.item.Defense,var.defGain", "var.stat2": 0 } } ],
+      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.reqLevel",
+        "Star": "$data.starGrades.{var.grade}|0", "Stat1": "$var.stat1", "Stat2": "$var.stat2" } } },
+    // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint: item main_inventoryID of inventType (1 weapon, 2 armour), at its maximum
+    // upgrade level, goes to the next star grade of starTable for the row's gold (by inventType), using up the recipe
+    // (recipe_inventoryID: another item of the same kind, of the same grade or higher). Advancing (one to three stars) always takes; a
+    // limit break (four and five stars) takes at the row's chance, else fails (-108): the item stays, the gold is spent and the recipe
+    // too, unless a shield (isShield 1: a material named Shield, one used) keeps it. -102 short of a requirement, -16 of gold.
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php",
+      "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
+                "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
+                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
+      "cases": [ { "when": "$var.refused", "json": { "advancingEquipment": { "retCode": -102 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "advancingEquipment": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } }, { "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } },
+              { "update": "char.{var.list}", "match": { "InventoryID": "$req.main_inventoryID" }, "with": { "Star_Grade": "$var.row.next" } } ],
+      "json": { "advancingEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php",
+      "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
+                "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
+                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
+      "cases": [ { "when": "$var.refused", "json": { "limitBreakingEquipment": { "retCode": -102 } } },
+                 { "when": "$eq:req.isShield,1", "unless": "$has:char.materials[Material=Shield]", "json": { "limitBreakingEquipment": { "retCode": -102 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "limitBreakingEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.win": "$lt:{rand:100},var.row.chance", "var.code": -108 } }, { "sub": { "char.gold": "$var.price" } },
+              { "when": "$eq:req.isShield,1", "update": "char.materials", "match": { "Material": "Shield" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$var.win", "set": { "var.code": 1 }, "update": "char.{var.list}", "match": { "InventoryID": "$req.main_inventoryID" },
+                "with": { "Star_Grade": "$var.row.next" } },
+              { "unless": "$sum:var.win,{eq:req.isShield,1}", "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } },
+              { "when": "$var.win", "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } } ],
+      "json": { "limitBreakingEquipment": { "retCode": "$var.code", "Gold": "$char.gold" } } },
+    // renewBlackSmith.StartFusionAction: the fusion the preview shows (above), for fusionTable's gold; the tokens the flags name
+    // (materials rankToken, levelToken) and the shield (shield, 0 none) are used up, one each. -18 for an item not held, -22 for a
+    // token not held or none named, -16 short of gold.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php",
-      "vars": { "rank": "$char.materials[Inventory_ID=req.rankToken]", "level": "$char.materials[Inventory_ID=req.levelToken]",
-                "shield": "$char.materials[Inventory_ID=req.shield]" },
-      "do": [ { "when": "$lt:1,var.rank.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.rankToken" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.rank.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.rankToken" } },
-              { "when": "$lt:1,var.level.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.levelToken" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.level.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.levelToken" } },
-              { "when": "$lt:1,var.shield.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.shield" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.shield.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.shield" } } ],
+      "vars": { "list": "$data.marketKinds.{req.invenType}.list", "item": "$char.{var.list}[InventoryID=req.invenID]", "row": "$data.fusionTable.{var.item.Star_Grade}",
+                "steps": "$sum:req.star,req.level", "rank": "$char.materials[Inventory_ID=req.rankToken]", "level": "$char.materials[Inventory_ID=req.levelToken]" },
+      "cases": [ { "unless": "$has:var.item", "json": { "fusionEquipment": { "retCode": -18 } } },
+                 { "unless": "$var.steps", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$eq:req.star,1", "unless": "$has:var.rank", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$eq:req.level,1", "unless": "$has:var.level", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$lt:char.gold,var.row.gold", "json": { "fusionEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.grade": "$var.item.Star_Grade", "var.gain": "$mul:var.steps,var.row.atk", "var.defGain": "$mul:var.steps,var.row.def",
+                "var.reqLevel": "$sum:var.item.Required_Level,{mul:req.level,10}" } },
+              { "when": "$eq:req.star,1", "set": { "var.grade": "$data.starTable.{var.item.Star_Grade}.next" } },
+              { "sub": { "char.gold": "$var.row.gold" } },
+              { "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" }, "with": { "Star_Grade": "$var.grade", "Required_Level": "$var.reqLevel" } },
+              { "when": "$eq:req.invenType,1", "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" },
+                "with": { "Attack_Min": "$sum:it.Attack_Min,var.gain", "Attack_Max": "$sum:it.Attack_Max,var.gain" } },
+              { "when": "$eq:req.invenType,2", "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" }, "with": { "Defense": "$sum:it.Defense,var.defGain" } },
+              { "when": "$eq:req.star,1", "update": "char.materials", "match": { "Inventory_ID": "$req.rankToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "when": "$eq:req.level,1", "update": "char.materials", "match": { "Inventory_ID": "$req.levelToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "update": "char.materials", "match": { "Inventory_ID": "$req.shield" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } } ],
       "json": { "fusionEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
-    // renewGemston.cs (DynamicYesNoConfirmationScreen): a gem (material matid) goes into socket gemslot of the weapon (inventorytype 1) or
-    // armour (2) itemid, one taken off its stack; -49 when no such gem is held. The answer carries the inventory (GemStoneDataSetting).
+    // InventoryDataHandler.LoadGemstoneData: the gem tables the gem screens list, as the parallel columns the handler keeps: the
+    // gems (gemstones), the sands that make them (gemSands), the fragments a gem takes by equipment level (gemFragments) and what
+    // opening a socket takes by star grade and socket (gemSockets).
+    { "path": "Material/renew_Gemstone_Data.php",
+      "json": { "GemstoneData": { "retCode": 1, "Gemstone": "$data.gemstones.*.Gemstone", "Gemstone_ID": "$data.gemstones.*.ID",
+        "Gemstone_Type": "$data.gemstones.*.Type", "Stat_Value": "$data.gemstones.*.Stat", "Upgrade_Increment": "$data.gemstones.*.Increment",
+        "Description": "$data.gemstones.*.Desc", "Fragment": "$data.gemstones.*.Fragment", "Fragment_ID": "$data.gemstones.*.FragmentID",
+        "Fragment_Navigation": "$data.gemstones.*.Navigation", "Fragment_StageDrop": "$data.gemstones.*.StageDrop",
+        "Sand": "$data.gemSands.*.Material", "Sand_ID": "$data.gemSands.*.Material_EquipmentID", "Sand_Description": "$data.gemSands.*.Desc",
+        "Sand_Navigation": "$data.gemSands.*.Navigation", "Sand_StageDrop": "$data.gemSands.*.StageDrop",
+        "Required_Level": "$data.gemFragments.*.level", "Fragment_Required": "$data.gemFragments.*.fragments",
+        "Unlock_StarGrade": "$data.gemSockets.*.star", "Unlock_Slot": "$data.gemSockets.*.slot", "Unlock_Gold": "$data.gemSockets.*.gold",
+        "Unlock_Moonstone": "$data.gemSockets.*.moon", "Unlock_Sunstone": "$data.gemSockets.*.sun" } } },
+    // renewGemston.cs Insert_Gemstone (DynamicYesNoConfirmationScreen): the gem matid (gemstones' ID) made from gemFragments' first
+    // row of its fragments (the material frageqid; -49 short) goes into socket gemslot of the weapon (inventorytype 1) or armour (2)
+    // itemid. The answer carries the inventory (GemStoneDataSetting).
     { "path": "Material/renew_Insert_Gemstone.php",
-      "vars": { "gem": "$char.materials[Inventory_ID=req.matid]" },
-      "cases": [ { "unless": "$has:var.gem", "json": { "InsertGemstone": { "retCode": -49 } } } ],
-      "do": [ { "when": "$lt:1,var.gem.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.matid" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.gem.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.matid" } },
-              { "set": { "var.gem.Count": 1 } },
+      "vars": { "gem": "$data.gemstones[ID=req.matid]", "need": "$data.gemFragments.0.fragments",
+                "left": "$sum:char.materials[Material_EquipmentID=req.frageqid].Count,{mul:var.need,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "InsertGemstone": { "retCode": -49 } } },
+                 { "unless": "$eq:req.frageqid,var.gem.FragmentID", "json": { "InsertGemstone": { "retCode": -49 } } },
+                 { "when": "$lt:var.left,0", "json": { "InsertGemstone": { "retCode": -49 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.frageqid" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.id": "$serial" } },
               { "push": "char.{data.marketKinds.{req.inventorytype}.gems}", "key": "InventoryID,OnEquipment_Slot", "item": { "InventoryID": "$req.itemid",
-                  "OnEquipment_Slot": "$req.gemslot", "Gemstone_InventoryID": "$req.matid", "Gemstone_Name": "$var.gem.Material", "Bonus_Name": "$var.gem.Bonus_ID",
-                  "Bonus_Stat_Value": "$var.gem.Bonus_Rate", "Upgrade_Value": 0, "material": "$var.gem" } } ],
+                  "OnEquipment_Slot": "$req.gemslot", "Gemstone_InventoryID": "$var.id", "Gemstone_Name": "$var.gem.Gemstone", "Bonus_Name": "$var.gem.Type",
+                  "Bonus_Stat_Value": "$var.gem.Stat", "Upgrade_Value": 0, "material": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID",
+                    "Inventory_ID": "$var.id", "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type",
+                    "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } } ],
       "json": { "InsertGemstone": { "retCode": 1, "$include": "inventory" } } },
-    // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials.
+    // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials, for gemRemoveCost
+    // diamonds (-17 short).
     { "path": "Material/renew_Remove_Gemstone.php",
       "vars": { "gem": "$char.{data.marketKinds.{req.inventType}.gems}[Gemstone_InventoryID=req.gem_inventoryID]" },
-      "do": [ { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
+      "cases": [ { "when": "$lt:char.gem,data.gemRemoveCost", "json": { "RemoveGemstone": { "retCode": -17 } } } ],
+      "do": [ { "when": "$has:var.gem", "sub": { "char.gem": "$data.gemRemoveCost" } },
+              { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
                 "match": { "Inventory_ID": "$var.gem.material.Inventory_ID" }, "with": { "Count": "$sum:it.Count,1" } },
               { "when": "$has:var.gem.material", "unless": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "push": "char.materials",
                 "item": "$var.gem.material" },
               { "remove": "char.{data.marketKinds.{req.inventType}.gems}", "match": { "Gemstone_InventoryID": "$req.gem_inventoryID" } } ],
-      "json": { "RemoveGemstone": { "retCode": 1 } } },
-    // Socket "slot" of the item opens (its cost is the client's own reckoning); the gem upgrade has no tables: the gems stay as held.
+      "json": { "RemoveGemstone": { "retCode": 1, "Gem": "$char.gem" } } },
+    // Socket "slot" of the item opens for what gemSockets' row of its star grade and socket takes: gold (-16 short) and moon and
+    // sun stones (-47 short).
     { "path": "Material/renew_Unlock_Equipment_GemstoneSlot.php",
-      "do": [ { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
+      "vars": { "item": "$char.{data.marketKinds.{req.inventorytype}.list}[InventoryID=req.itemid]",
+                "row": "$data.gemSockets[star={data.starGrades.{var.item.Star_Grade}}&slot=req.slot]",
+                "moon": "$sum:char.materials[Material=Moon Stone].Count,{mul:var.row.moon,-1}", "sun": "$sum:char.materials[Material=Sun Stone].Count,{mul:var.row.sun,-1}" },
+      "cases": [ { "unless": "$has:var.row", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } },
+                 { "when": "$lt:var.moon,0", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } }, { "when": "$lt:var.sun,0", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } },
+                 { "when": "$lt:char.gold,var.row.gold", "json": { "UnlockGemstoneSlot": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.row.gold" } },
+              { "update": "char.materials", "match": { "Material": "Moon Stone" }, "with": { "Count": "$var.moon" } },
+              { "update": "char.materials", "match": { "Material": "Sun Stone" }, "with": { "Count": "$var.sun" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
       "json": { "UnlockGemstoneSlot": { "retCode": 1, "$include": "inventory" } } },
-    { "path": "Material/renew_Upgrade_Gemstone.php", "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
-    // renewGemston.cs Create_Gemstone
-    { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
+    // The socket gem matid (Gemstone_InventoryID) of the item goes up a level, its bonus by its gem's increment, for its fragments
+    // (gemFragments' first row; -49 short).
+    { "path": "Material/renew_Upgrade_Gemstone.php",
+      "vars": { "socket": "$char.{data.marketKinds.{req.inventorytype}.gems}[Gemstone_InventoryID=req.matid]", "gem": "$data.gemstones[Gemstone=var.socket.Gemstone_Name]",
+                "left": "$sum:char.materials[Material_EquipmentID=var.gem.FragmentID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "UpgradeGemstone": { "retCode": -49 } } }, { "when": "$lt:var.left,0", "json": { "UpgradeGemstone": { "retCode": -49 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.FragmentID" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.{data.marketKinds.{req.inventorytype}.gems}", "match": { "Gemstone_InventoryID": "$req.matid" },
+                "with": { "Upgrade_Value": "$sum:it.Upgrade_Value,1", "Bonus_Stat_Value": "$sum:it.Bonus_Stat_Value,var.gem.Increment" } } ],
+      "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
+    // renewGemston.cs Create_Gemstone: a gem of the fragments fragID (gemFragments' first row of them) and one sand sandID (-67 short
+    // of either), into the materials.
+    { "path": "Material/renew_Create_Gemstone.php",
+      "vars": { "gem": "$data.gemstones[FragmentID=req.fragID]",
+                "left": "$sum:char.materials[Material_EquipmentID=req.fragID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "CreateGemstone": { "retCode": -67 } } }, { "when": "$lt:var.left,0", "json": { "CreateGemstone": { "retCode": -67 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.sandID]", "json": { "CreateGemstone": { "retCode": -67 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.fragID" }, "with": { "Count": "$var.left" } },
+              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.sandID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.held": "$has:char.materials[Material_EquipmentID=var.gem.ID]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.ID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "unless": "$var.held", "push": "char.materials", "item": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID", "Inventory_ID": "$serial",
+                  "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
+      "json": { "CreateGemstone": { "retCode": 1 } } },
     // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack; nothing in it (the
     // stand-in has no box tables); the materials as left.
     { "path": "Generate_Items/ItemBox/OpenItemBox.php", "vars": { "box": "$char.materials[Inventory_ID=req.materialId]" },
@@ -636,17 +907,29 @@ namespace GameServerStandIn
       "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
-    // Thyme, the large HP and MP potions). Brewing without the counts it shows (20, 5, 1, 1) is refused (-52); the stand-in has no
-    // potion table, so a brew with them fails (-53) and uses nothing.
+    // Thyme, the large HP and MP potions). A brew takes potionRecipe's materials and potions (-52 short) and, when it takes (one of
+    // potionRecipe's results at random, 0 a failure: -53), its gold (-16 short) and gives the potion (Potion: its item id).
     { "path": "PotionManufacturing/renew_PotionManufacture_GetMatCount.php",
       "json": { "PotionGetMatCount": { "retCode": 1, "Count_Mat1": "$char.materials[Material=Borage].Count|0", "Count_Mat2": "$char.materials[Material=Thyme].Count|0",
         "Count_Item1": "$char.items[Item=Large HP Potion].Count|0", "Count_Item2": "$char.items[Item=Large MP Potion].Count|0" } } },
     { "path": "PotionManufacturing/renew_PotionManufacture_Manufacturing.php",
       "vars": { "mat1": "$char.materials[Material=Borage].Count|0", "mat2": "$char.materials[Material=Thyme].Count|0",
-                "item1": "$char.items[Item=Large HP Potion].Count|0", "item2": "$char.items[Item=Large MP Potion].Count|0" },
-      "cases": [ { "when": "$lt:var.mat1,20", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.mat2,5", "json": { "MakePotion": { "retCode": -52 } } },
-                 { "when": "$lt:var.item1,1", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.item2,1", "json": { "MakePotion": { "retCode": -52 } } } ],
-      "json": { "MakePotion": { "retCode": -53 } } },
+                "item1": "$char.items[Item=Large HP Potion].Count|0", "item2": "$char.items[Item=Large MP Potion].Count|0",
+                "potion": "$data.potionRecipe.results.{rand:{count:data.potionRecipe.results}}", "code": -53 },
+      "cases": [ { "when": "$lt:var.mat1,data.potionRecipe.Borage", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:var.mat2,data.potionRecipe.Thyme", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:var.item1,1", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.item2,1", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:char.gold,data.potionRecipe.gold", "json": { "MakePotion": { "retCode": -16 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material": "Borage" }, "with": { "Count": "$sum:it.Count,{mul:data.potionRecipe.Borage,-1}" } },
+              { "update": "char.materials", "match": { "Material": "Thyme" }, "with": { "Count": "$sum:it.Count,{mul:data.potionRecipe.Thyme,-1}" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "update": "char.items", "match": { "Item": "Large MP Potion" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.items", "match": { "Count": 0 } },
+              { "when": "$var.potion.Item_ID", "set": { "var.code": 1 }, "sub": { "char.gold": "$data.potionRecipe.gold" } },
+              { "when": "$has:char.items[Item_ID=var.potion.Item_ID]", "update": "char.items", "match": { "Item_ID": "$var.potion.Item_ID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.potion.Item_ID", "unless": "$has:char.items[Item_ID=var.potion.Item_ID]", "push": "char.items", "item": "$var.potion" } ],
+      "json": { "MakePotion": { "retCode": "$var.code", "Potion": "$var.potion.Item_ID|0" } } },
     // CraftingScreen.Life_Data / Craft (legacy: "0xData" is no data): the life fragments the character holds (lifeFragment) and its
     // evolution stones (the materials of the names the client shows); no mastery or recipe tables.
     { "path": "LoadPlayerData_SP/Life_Fragment/renew_Data2.php",
@@ -657,10 +940,33 @@ namespace GameServerStandIn
         "TankEvoStone_Count": "$char.materials[Material=Tank Evolution Stone].Count|0", "SupportEvoStone_Count": "$char.materials[Material=Support Evolution Stone].Count|0",
         "AssassinEvoStone_Count": "$char.materials[Material=Assassin Evolution Stone].Count|0", "ArcherEvoStone_Count": "$char.materials[Material=Archer Evolution Stone].Count|0",
         "EvoStone_Data": [] } } },
-    { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php", "text": "0xData" },
-    // ProductionBase.renew_RandomMining: Data 0 is nothing found (no resource tables).
-    { "path": "ItemData/renew_GetMiningResourceData.php", "json": { "GetMiningResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
-    { "path": "ItemData/renew_GetGatheringResourceData.php", "json": { "GetGatheringResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
+    // CraftingScreen.Craft: the evolution stone of purCode (a to f, as the crafting slots send it; r a random one) from the life
+    // fragments evoStoneCraft's cost takes; it takes at its chance and answers the stone's code, else "2" (the fragments spent).
+    // "3" when the fragments are short, "-1" for an unknown code.
+    { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php",
+      "vars": { "code": "$req.purCode", "cost": "$data.evoStoneCraft.cost.{req.purCode}|0", "answer": 2 },
+      "cases": [ { "unless": "$var.cost", "text": "-1" }, { "when": "$lt:char.lifeFragment,var.cost", "text": "3" } ],
+      "do": [ { "when": "$eq:req.purCode,r", "set": { "var.code": "$data.evoStoneCraft.codes.{rand:6}" } }, { "sub": { "char.lifeFragment": "$var.cost" } },
+              { "when": "$lt:{rand:100},data.evoStoneCraft.chance", "set": { "var.answer": "$var.code", "var.m": "$data.materialRows.{data.evoStoneCraft.stones.{var.code}}" } },
+              { "when": "$has:var.m", "set": { "var.held": "$has:char.materials[Material_EquipmentID=var.m.Material_EquipmentID]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.m.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$has:var.m", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "text": "{var.answer}" },
+    // ProductionBase.renew_RandomMining: a find of the mine (gathering in the jungle) from miningDrops at random (0 nothing found):
+    // one of that material (materialRows) and miningDrops' life fragments (lifeFragment, which crafting takes); Mine_Cnt counts the
+    // finds.
+    { "path": "ItemData/renew_GetMiningResourceData.php", "vars": { "drop": "$data.miningDrops.mine.{rand:{count:data.miningDrops.mine}}" },
+      "do": [ { "when": "$var.drop", "add": { "char.mineCount": 1, "char.lifeFragment": "$data.miningDrops.lifeFragment" },
+                "set": { "var.m": "$data.materialRows.{var.drop}", "var.held": "$has:char.materials[Material_EquipmentID=var.drop]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.drop" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.drop", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "json": { "GetMiningResource": { "retCode": 1, "Data": "$var.drop", "Mine_Cnt": "$char.mineCount|0" } } },
+    { "path": "ItemData/renew_GetGatheringResourceData.php", "vars": { "drop": "$data.miningDrops.jungle.{rand:{count:data.miningDrops.jungle}}" },
+      "do": [ { "when": "$var.drop", "add": { "char.mineCount": 1, "char.lifeFragment": "$data.miningDrops.lifeFragment" },
+                "set": { "var.m": "$data.materialRows.{var.drop}", "var.held": "$has:char.materials[Material_EquipmentID=var.drop]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.drop" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.drop", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "json": { "GetGatheringResource": { "retCode": 1, "Data": "$var.drop", "Mine_Cnt": "$char.mineCount|0" } } },
     // ProductionStart.renew_Levelcheck
     { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
     // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue the game's tables hold, as comma

@@ -45,6 +45,12 @@ namespace GameServerStandIn
 			return m_NextSerial++;
 		}
 
+		/// <summary>A whole number from 0 to n - 1, for the chance a table gives.</summary>
+		public int Roll(int n)
+		{
+			return m_Random.Next(Math.Max(n, 1));
+		}
+
 		public long NewUuid()
 		{
 			return m_NextUuid++;

@@ -19,7 +19,7 @@ namespace GameServerStandIn
 	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2&gt;v2]" the
 	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
-	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
+	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values, "$rand:n" draws a whole number from 0 to n - 1 (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
 	/// "when": "$test" of the item, "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
@@ -32,7 +32,7 @@ namespace GameServerStandIn
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
 		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "serial" };
-		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:" };
+		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:", "rand:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -393,6 +393,10 @@ namespace GameServerStandIn
 				JsonNode b = Operand(sides.Length > 1 ? sides[1] : string.Empty);
 				bool yes = expr[0] == 'e' ? Text(a) == Text(b) : GameStore.Number(a) < GameStore.Number(b);
 				value = yes ? 1 : 0;
+			}
+			else if (expr.StartsWith("rand:", StringComparison.Ordinal))
+			{
+				value = m_Store.Roll((int)GameStore.Number(Operand(expr.Substring(5))));
 			}
 			else if (expr.StartsWith("sum:", StringComparison.Ordinal) || expr.StartsWith("mul:", StringComparison.Ordinal))
 			{

@@ -47,12 +47,6 @@ namespace Game.Tests
 			// The lobby and the blacksmith's screens as the start builds them.
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
-			// The production skills, as their table's load gives them: the blacksmith's
-			// discount skill, 104, and the potion skills, 102 and 103, at level 0.
-			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
-			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
-			SkillsDataHandler.Instance.ProductionSkillsSlotList[1].SkillItemData.skillID = 102;
-			SkillsDataHandler.Instance.ProductionSkillsSlotList[2].SkillItemData.skillID = 103;
 			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(10);
 		}
@@ -61,6 +55,8 @@ namespace Game.Tests
 		internal static BlacksmithScreen OpenBlacksmith()
 		{
 			new BlacksmithClickNPC_Normal().OnPointerClick();
+			// The NPC loads the production skills the blacksmith's costs read.
+			Assert.True(EngineHost.RunUntil(() => SkillsDataHandler.Instance.IsFirstLoadSkillsInventory, 300));
 			EngineHost.RunFrames(10);
 			BlacksmithScreen blacksmith = UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel") as BlacksmithScreen;
 			Assert.NotNull(blacksmith);
@@ -79,12 +75,33 @@ namespace Game.Tests
 			return InventoryDataHandler.Instance.WeaponInventorySlot.Find(s => s.WeaponItemData != null && s.WeaponItemData.itemID == id);
 		}
 
+		// A slot of the bag page (the blacksmith's inventory) tapped.
+		static void TapBag(int id)
+		{
+			InventorySystemScreen bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			InventorySlot slot = bag.InventorySlotList.Find(s => s.WeaponItemData != null && s.WeaponItemData.itemID == id);
+			GameManager.g_fClickCoolTime = 0;
+			slot.OnPointerUp(null);
+			EngineHost.RunFrames(60);
+		}
+
+		// A bag weapon tapped while a blacksmith panel waits for its main item: its detail panel, and the select button.
+		static void SelectMain(int id, string panel)
+		{
+			TapBag(id);
+			BlacksmithInventoryItemDetailScreen detail = UIScreenManager.Instance.GetActiveScreen(panel) as BlacksmithInventoryItemDetailScreen;
+			Assert.NotNull(detail);
+			detail.OnSelectButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen(panel));
+		}
+
 		[Fact]
-		public void UpgradeSpendsTheMaterialsOnTheMainWeapon()
+		public void UpgradeTakesTheBagsWeaponsAndRaisesTheMainOne()
 		{
 			EnterLobby();
 			Me()["gold"] = 5000;
-			Me()["weapons"] = new JsonArray { Weapon(11, "TWOSTAR", 0), Weapon(12, "ONESTAR", 0), Weapon(13, "ONESTAR", 0) };
+			Me()["weapons"] = new JsonArray { Weapon(11, "TWOSTAR", 0), Weapon(12, "TWOSTAR", 0), Weapon(13, "TWOSTAR", 0) };
 			GameInformation.PlayerGold = 5000;
 			BlacksmithScreen blacksmith = OpenBlacksmith();
 			blacksmith.OnClickWeaponMenu();
@@ -92,25 +109,24 @@ namespace Game.Tests
 			EngineHost.RunFrames(30);
 			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
 			Assert.NotNull(upgrade);
-			Assert.NotNull(WeaponSlot(13));
 
-			// What the upgrade panel's item picker (not in the source) does: the main weapon and two materials in the slots.
-			PickWeapon(upgrade.UpgradeSlotItem, 11);
-			upgrade.GoldValue.text = "1000";
-			for (int i = 0; i < 2; i++)
-			{
-				upgrade.MaterialSlotList[i].WeaponItemData = ObjectCloner.Clone(WeaponSlot(12 + i).WeaponItemData);
-				upgrade.MaterialSlotList[i].SlotIndex = WeaponSlot(12 + i).SlotIndex;
-				upgrade.MaterialSlotList[i].InitializeMaterialSlotSprite();
-			}
+			// The main weapon through its detail panel, the two others straight into the material slots.
+			SelectMain(11, "BlacksmithUpgradeInventoryItemDetailPanel");
+			Assert.Equal(11, upgrade.UpgradeSlotItem.WeaponItemData.itemID);
+			Assert.Equal("1000", upgrade.GoldValue.text);
+			TapBag(12);
+			TapBag(13);
+			Assert.Equal(13, upgrade.MaterialSlotList[1].WeaponItemData.itemID);
 
 			upgrade.OnStartButtonClick();
 
-			// The weapon tab comes back from the server without the two materials.
+			// Materials of the main weapon's grade take at 100%: two levels for 1000 and 2000 gold.
 			Assert.True(EngineHost.RunUntil(() => WeaponSlot(12) == null, 600));
 			Assert.Null(WeaponSlot(13));
-			Assert.NotNull(WeaponSlot(11));
-			Assert.Single((JsonArray)Me()["weapons"]);
+			JsonNode sword = Me()["weapons"][0];
+			Assert.Equal(2, (int)sword["Upgrade_Level"]);
+			Assert.Equal(14, (int)sword["Attack_Min"]);
+			Assert.Equal(2000, (int)Me()["gold"]);
 		}
 	
 		static string ErrorMessage()
@@ -146,6 +162,33 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void AdvanceWithARecipeRaisesTheGradeForTheGold()
+		{
+			EnterLobby();
+			Me()["gold"] = 12000;
+			GameInformation.PlayerGold = 12000;
+			Me()["weapons"] = new JsonArray { Weapon(22, "TWOSTAR", 10), Weapon(23, "TWOSTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnAdvanceButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+
+			// The fully upgraded weapon through its detail panel, the other one as the recipe.
+			SelectMain(22, "BlacksmithAdvanceInventoryItemDetailPanel");
+			Assert.Equal("10000", advance.GoldValue.text);
+			TapBag(23);
+			Assert.Equal(23, advance.MaterialSlotItem.WeaponItemData.itemID);
+
+			advance.OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null, 600));
+
+			Assert.Equal("THREESTAR", (string)Me()["weapons"][0]["Star_Grade"]);
+			Assert.Single((JsonArray)Me()["weapons"]);
+			Assert.Equal(2000, (int)Me()["gold"]);
+		}
+
+		[Fact]
 		public void FusionSpendsTheRankUpTokenThePreviewWasMadeWith()
 		{
 			EnterLobby();
@@ -161,8 +204,8 @@ namespace Game.Tests
 			BlacksmithFusionScreen fusion = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
 			Assert.NotNull(fusion);
 
-			// What the fusion panel's item picker (not in the source) does: the weapon in the slot.
-			PickWeapon(fusion.UpgradeSlotItem, 31);
+			// The weapon tapped in the bag, through the advance panel's detail panel.
+			SelectMain(31, "BlacksmithAdvanceInventoryItemDetailPanel");
 			// The token's row in the requirement list, tapped.
 			InventorySlot token = InventoryDataHandler.Instance.MaterialInventorySlot.Find(s => s.MaterialItemData != null && s.MaterialItemData.itemID == 41);
 			InventoryRequirement row = new GameObject("Row").AddComponent<InventoryRequirement>();
@@ -171,13 +214,16 @@ namespace Game.Tests
 			row.MaterialName = token.MaterialItemData.materialName;
 			row.OnSelectButtonClick();
 			Assert.True(EngineHost.RunUntil(() => fusion.InventorySlotItem.WeaponItemData != null && fusion.InventorySlotItem.WeaponItemData.itemName == "Broadsword", 300));
-			Assert.Equal(WeaponItem.ItemGrade.TWOSTAR, fusion.InventorySlotItem.WeaponItemData.itemGrade);
+			// The preview of the rank up: the next grade, the two star row's attack gain.
+			Assert.Equal(WeaponItem.ItemGrade.THREESTAR, fusion.InventorySlotItem.WeaponItemData.itemGrade);
+			Assert.Equal(16, fusion.InventorySlotItem.WeaponItemData.attackMinValue);
 
 			fusion.OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") == null, 600));
 
-			Assert.Equal(700, GameInformation.PlayerGold);
+			Assert.Equal(200, GameInformation.PlayerGold);
 			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal("THREESTAR", (string)Me()["weapons"][0]["Star_Grade"]);
 		}
 	
 		// What a blacksmith panel's item picker (not in the source) does with a weapon of the bag: a copy of it in the panel's slot.
@@ -213,27 +259,25 @@ namespace Game.Tests
 			sword["Max_Gemstone_Slot"] = 2;
 			sword["Current_Gemstone_Slot"] = 1;
 			Me()["weapons"] = new JsonArray { sword };
-			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 61, ["Material"] = "Ruby", ["Count"] = 2, ["Bonus_ID"] = 1,
-				["Bonus_Rate"] = 5, ["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 } };
-			// The gem tables the game held (nothing in the source loads them): the fragments a first gem takes.
-			InventoryDataHandler.Instance.CreateAndInsertGemstoneFragRequired = new[] { "1" };
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 61, ["Material"] = "Ruby Fragment", ["Count"] = 12,
+				["Material_TypeID"] = 3, ["Material_EquipmentID"] = 611, ["Sell_Price"] = 1 } };
 			ItemDetailWindowScreen detail = TapWeapon(51);
+			// The tap loaded the gem tables.
+			Assert.Equal("Ruby Gemstone", InventoryDataHandler.Instance.AvailableGemStones[0]);
 
-			// The open socket tapped, then the ruby's row of the gemstone list (the gem tables are not in the source).
+			// The open socket tapped, then the ruby's row of the gemstone list.
 			detail.OnAddGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
 			AddGemstoneSelectScreen add = UIScreenManager.Instance.GetActiveScreen("AddGemStonePanel") as AddGemstoneSelectScreen;
-			AddGemStoneSlot ruby = new GameObject("Ruby").AddComponent<AddGemStoneSlot>();
-			ruby.GemStoneIndex = 0;
-			ruby.ItemID = 61;
-			ruby.GemstoneFragmentID = 7;
+			AddGemStoneSlot ruby = Program.Field<List<AddGemStoneSlot>>(add, "addGemStoneSlot")[0];
+			Assert.Equal("Ruby Fragment", ruby.GemstoneFragmentName);
 			add.OnSelectGemstoneButtonClick(ruby);
 			DynamicYesNoConfirmationScreen yes = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
 			yes.OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("AddGemStonePanel") == null, 600));
 
-			Assert.Equal("Ruby", WeaponSlot(51).WeaponItemData.gemstoneName_One);
+			Assert.Equal("Ruby Gemstone", WeaponSlot(51).WeaponItemData.gemstoneName_One);
 			Assert.Single((JsonArray)Me()["weaponGems"]);
-			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal(2, (int)Me()["materials"][0]["Count"]);
 		}
 	
 		static JsonObject Accessory(int id, int rank)
@@ -280,6 +324,7 @@ namespace Game.Tests
 			JsonObject ring = Accessory(81, 0);
 			ring["UpgradeLevel"] = 5;
 			Me()["accessories"] = new JsonArray { ring };
+			Me()["gold"] = 6000;
 			BlacksmithScreen blacksmith = OpenBlacksmith();
 			blacksmith.OnClickAccessoryMenu();
 			blacksmith.OnEvolutionButtonClick();
@@ -298,6 +343,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => AccessorySlot(81) != null && AccessorySlot(81).Grade == AccessoryItem.AccessoryGrade.Rare, 600));
 			Assert.Equal(1, (int)Me()["accessories"][0]["Rank"]);
 			Assert.Equal(0, AccessorySlot(81).ItemUpgradeLevel);
+			Assert.Equal(1000, (int)Me()["gold"]);
 		}
 	
 		[Fact]
@@ -370,10 +416,11 @@ namespace Game.Tests
 
 			potion.OnClickManufacture();
 
-			// The stand-in has no potion table: the brew fails, and nothing is spent.
-			Assert.True(EngineHost.RunUntil(() => potion.Result_fail.activeSelf, 600));
-			Assert.False(potion.isManufacturing);
-			Assert.Equal(30000, GameInformation.PlayerGold);
+			// The brew takes the herbs and potions; a success (the table's chance) its gold, and gives a potion.
+			Assert.True(EngineHost.RunUntil(() => potion.Result_fail.activeSelf || potion.Result_success.activeSelf, 600));
+			Assert.Equal(2, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal(potion.Result_success.activeSelf ? 10000 : 30000, (int)Me()["gold"]);
+			Assert.Equal(potion.Result_success.activeSelf ? 2 : 1, ((JsonArray)Me()["items"]).Count);
 		}
 	
 		[Fact]
@@ -408,14 +455,14 @@ namespace Game.Tests
 			sword["Max_Gemstone_Slot"] = 2;
 			sword["Current_Gemstone_Slot"] = 1;
 			Me()["weapons"] = new JsonArray { sword };
-			JsonObject ruby = new JsonObject { ["Inventory_ID"] = 62, ["Material"] = "Ruby", ["Count"] = 1, ["Bonus_ID"] = 1, ["Bonus_Rate"] = 5,
+			JsonObject ruby = new JsonObject { ["Inventory_ID"] = 62, ["Material"] = "Ruby Gemstone", ["Count"] = 1, ["Bonus_ID"] = 1, ["Bonus_Rate"] = 5,
 				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 };
 			Me()["materials"] = new JsonArray();
+			Me()["gem"] = 15;
 			Me()["weaponGems"] = new JsonArray { new JsonObject { ["InventoryID"] = 52, ["OnEquipment_Slot"] = 1, ["Gemstone_InventoryID"] = 62,
-				["Gemstone_Name"] = "Ruby", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
-			InventoryDataHandler.Instance.CreateAndInsertGemstoneFragRequired = new[] { "1" };
+				["Gemstone_Name"] = "Ruby Gemstone", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
 			ItemDetailWindowScreen detail = TapWeapon(52);
-			Assert.Equal("Ruby", WeaponSlot(52).WeaponItemData.gemstoneName_One);
+			Assert.Equal("Ruby Gemstone", WeaponSlot(52).WeaponItemData.gemstoneName_One);
 
 			// The ruby's socket: Remove, and Yes.
 			detail.OnRemoveGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
@@ -424,9 +471,10 @@ namespace Game.Tests
 			EngineHost.RunFrames(30);
 
 			Assert.Empty((JsonArray)Me()["weaponGems"]);
-			Assert.Equal("Ruby", (string)Me()["materials"][0]["Material"]);
+			Assert.Equal(5, (int)Me()["gem"]);
+			Assert.Equal("Ruby Gemstone", (string)Me()["materials"][0]["Material"]);
 			Assert.NotNull(InventoryDataHandler.Instance.MaterialInventorySlot.Find(m => m.MaterialItemData != null && m.MaterialItemData.itemID == 62));
-			Assert.NotEqual("Ruby", WeaponSlot(52).WeaponItemData.gemstoneName_One);
+			Assert.NotEqual("Ruby Gemstone", WeaponSlot(52).WeaponItemData.gemstoneName_One);
 		}
 
 		[Fact]

@@ -24,10 +24,9 @@ namespace Game.Tests
 			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
 			GameHarness.BagSizes(BattleWorld.Character);
 			BattleWorld.EnterLobby();
-			// The production skills, as their table's load gives them: the blacksmith's discount skill 104 at level 0.
-			SkillsDataHandler.Instance.InitializeProductionSkillsSlotList();
-			SkillsDataHandler.Instance.ProductionSkillsSlotList[0].SkillItemData.skillID = 104;
 			new BlacksmithClickNPC_Normal().OnPointerClick();
+			// The NPC loads the production skills (the crafting panel's cost reads 104).
+			Assert.True(EngineHost.RunUntil(() => SkillsDataHandler.Instance.IsFirstLoadSkillsInventory, 300));
 			EngineHost.RunFrames(10);
 			BlacksmithScreen blacksmith = (BlacksmithScreen)UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel");
 			blacksmith.OnClickAccessoryMenu();
@@ -45,15 +44,6 @@ namespace Game.Tests
 				["Material_EquipmentID"] = equipmentId, ["Sell_Price"] = 1 };
 		}
 
-		// The normal rank's row of the game's crafting table (server side): 100 gold and one of each ore a craft, a copper ring made.
-		static void Recipe()
-		{
-			GameHarness.Server.Store["accessoryCrafts"] = new JsonArray { new JsonObject { ["rank"] = 0, ["gold"] = 100, ["need"] = new JsonArray(1, 1, 1, 0),
-				["made"] = new JsonArray { new JsonObject { ["InventoryAccessoryID"] = 70, ["Equipment_ID"] = 1, ["AccessoryName"] = "Copper Ring",
-					["Status"] = "UNEQUIPPED", ["Accessory_Type"] = 1, ["Rank"] = 0, ["UpgradeLevel"] = 0, ["Current_EXP"] = 0, ["Default_Type"] = 1,
-					["Default_Amount"] = 5, ["Required_Accessory_Level"] = 1, ["Accessory_SellPrice"] = 10 } } } };
-		}
-
 		static void Confirm(AccessoryFabrication crafting)
 		{
 			crafting.SoloMakingButtonClick();
@@ -63,21 +53,21 @@ namespace Game.Tests
 		[Fact]
 		public void CraftingSpendsTheRanksOreAndGoldForTheRing()
 		{
-			AccessoryFabrication crafting = OpenCrafting(1000, 5);
-			Recipe();
+			AccessoryFabrication crafting = OpenCrafting(5000, 5);
 			Text[] counts = Program.Field<Text[]>(crafting, "MaterialCount");
 			Assert.Equal("5/1", counts[0].text);
 
 			Confirm(crafting);
 
 			Assert.True(EngineHost.RunUntil(() => crafting.CreateSuccessPopUp.activeSelf, 600), "the success cards did not open");
+			// The normal rank's row of the shipped table: 3000 gold and one of each ore but the meteorite, a copper ring or necklace.
 			Assert.Equal(1, AccessorySuccess.ItemCount);
-			Assert.Equal("Copper Ring", AccessorySuccess.accessoryDatas[0].name);
-			Assert.Equal(900, GameInformation.PlayerGold);
+			Assert.StartsWith("Copper", AccessorySuccess.accessoryDatas[0].name);
+			Assert.Equal(2000, GameInformation.PlayerGold);
 			JsonObject me = BattleWorld.Character;
 			Assert.Equal(4, (int)me["materials"][0]["Count"]);
 			Assert.Equal(5, (int)me["materials"][3]["Count"]);
-			Assert.Equal("Copper Ring", (string)me["accessories"][0]["AccessoryName"]);
+			Assert.Equal(AccessorySuccess.accessoryDatas[0].name, (string)me["accessories"][0]["AccessoryName"]);
 			Assert.True(EngineHost.RunUntil(() => counts[0].text == "4/1", 300));
 		}
 
@@ -91,7 +81,6 @@ namespace Game.Tests
 		public void CraftingShortOfGoldIsRefusedAndSpendsNothing()
 		{
 			AccessoryFabrication crafting = OpenCrafting(50, 5);
-			Recipe();
 
 			Confirm(crafting);
 
@@ -105,11 +94,9 @@ namespace Game.Tests
 		[Fact]
 		public void RareRankWithAnOreMissingFromTheBagAsksNothingOfTheServer()
 		{
-			AccessoryFabrication crafting = OpenCrafting(1000, 5);
-			// The iron ore gone from the bag; the rare rank's row of the table is the normal one's.
+			AccessoryFabrication crafting = OpenCrafting(10000, 5);
+			// The iron ore gone from the bag.
 			BattleWorld.Character["materials"].AsArray().RemoveAt(0);
-			Recipe();
-			GameHarness.Server.Store["accessoryCrafts"][0]["rank"] = 1;
 			GameHarness.Run(InventoryDataHandler.Instance.LoadMaterialInventoryData());
 			crafting.OnProductiondifficulty(1);
 			EngineHost.RunFrames(10);
@@ -118,7 +105,7 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => Message() == "Insufficient material.", 600));
 			EngineHost.RunFrames(30);
-			Assert.Equal(1000, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(10000, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(5, (int)BattleWorld.Character["materials"][0]["Count"]);
 			Assert.Null(BattleWorld.Character["accessories"]);
 		}
