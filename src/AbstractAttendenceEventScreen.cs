@@ -11,6 +11,12 @@ public abstract class AbstractAttendenceEventScreen : ActiveScreen
 		// Once today's check-in is done the screen stays hidden; overrides that run after
 		// base.Show still execute.
 		AttendenceEventDataHandler eventData = EventManager.Instance.GetEventData<AttendenceEventDataHandler>();
+		// The day buttons are buttonsParent's children, one for each day of the event.
+		this.attendenceObject = new GameObject[eventData.MaxCount];
+		for (int i = 0; i < eventData.MaxCount; i++)
+		{
+			this.attendenceObject[i] = this.buttonsParent.GetChild(i).gameObject;
+		}
 		if (eventData.TodayAttendence)
 		{
 			return;
@@ -58,5 +64,6 @@ public abstract class AbstractAttendenceEventScreen : ActiveScreen
 	protected GameObject[] attendenceObject;
 
 	// Token: 0x04001466 RID: 5222
+	[SerializeField]
 	protected GameObject attendenceAnimation;
 }

@@ -41,6 +41,29 @@ public class EventServerFunction
 		yield break;
 	}
 
+	/// <summary>
+	/// The running events and this character's part in them (Event/EventList.php), handed to
+	/// EventManager.SetEventData once the character enters the game.
+	/// </summary>
+	public static IEnumerator Load()
+	{
+		string url = "https://www.belretor.com/DatabasePhp/Event/EventList.php";
+		WWWForm form = new WWWForm();
+		form.AddField("uuid", GameInformation.UserUniqueID);
+		WWWUtility utility = new WWWUtility();
+		yield return CoroutineHandler.Instance.StartCoroutine(utility.CreateWWW(url, form, delegate(string EchoData)
+		{
+			JSONNode JsonData = JSON.Parse(EchoData);
+			int asInt = JsonData["EventList"]["retCode"].AsInt;
+			if (asInt < 1)
+			{
+				return new Exception(utility.ErrorString(asInt));
+			}
+			EventManager.Instance.SetEventData(JsonData["EventList"]["Info"], JsonData["EventList"]["User"]);
+			return null;
+		}, false, false));
+	}
+
 	// Token: 0x0600141E RID: 5150 RVA: 0x00037767 File Offset: 0x00035B67
 	private static void AfterExecuteEvent(int returnCode)
 	{

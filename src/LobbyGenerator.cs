@@ -53,6 +53,22 @@ public class LobbyGenerator : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Entering from the character select after the tutorial, the day's attendance opens with the
+	/// event picture over it (PlayerSpawner_Photon keeps the chat closed for them); the picture
+	/// hides the stamina timer until it closes (EventScreen.OnBackButtonClick), and closing the
+	/// attendance opens the attendance event (EventManager).
+	/// </summary>
+	private void Start()
+	{
+		if (isFromCharSelToLobby && GameInformation.isCompanionEvolveTutorialDone && GameInformation.IsEventImageShow)
+		{
+			UIScreenManager.Instance.Show("DailyRewardsPanel");
+			staminaCanvas.SetActive(false);
+			UIScreenManager.Instance.Show("EventPanel");
+		}
+	}
+
 	private void OnDestroy()
 	{
 		if (instance == this)

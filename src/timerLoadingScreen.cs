@@ -150,5 +150,7 @@ public class timerLoadingScreen : MonoBehaviour
 				return e;
 			}
 		}, false, true));
+		// The running events (EventManager: the attendance event opens when the day's rewards close).
+		yield return StartCoroutine(EventServerFunction.Load());
 	}
 }

@@ -81,6 +81,17 @@ namespace GameServerStandIn
     "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
     "currencyWallet": { "1": "gold", "2": "gem" },
     "currencyLack": { "1": -16, "2": -17 },
+    // The running events (EventManager.SetEventData rows: Type 1 is the attendance event, Info.Date its days, Reward one row a day:
+    // RewardType 1 gold, 2 diamonds, 10 stamina, as the mail rewards count them).
+    "attendanceEvents": [
+      { "Id": 1, "Type": 1, "Info": { "Date": 7 }, "Reward": [
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 1000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 2000 },
+        { "RewardName": "Diamonds", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 3000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 20 },
+        { "RewardName": "Diamonds", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 30 } ] } ],
     // What a guild member's attendance gives for each member who checked in the day before (renew_Reward_Attendance_Guild).
     "guildAttendanceReward": { "Guild_Score": 10, "Player_Stamina": 2, "Player_Gold": 500 },
     // The guilds other players founded when a run starts, and their members' accounts (GameServer puts them in the store).
@@ -224,7 +235,7 @@ namespace GameServerStandIn
       "json": { "Character_Basic_Info": { "retCode": 1, "name": "$subject.name", "level": "$subject.level" } } },
     // AccountLogin/TutorialRewardScreen/LobbyPlayerScreen.Load_Info_and_Stats: 33 '+' fields.
     { "path": "LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php",
-      "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+0++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
+      "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+{has:data.attendanceEvents}++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
     // ServerFunction.2.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
     { "path": "LoadPlayerData_SP/Player_Equipment/renew_Equipped_Items.php", "other": [ "idnum", "chargen" ],
       "json": { "Equipped_Items": { "retCode": 1,
@@ -387,8 +398,22 @@ namespace GameServerStandIn
       "json": { "clearAllTutorial": { "retCode": 1 } } },
     // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
     { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
-    // EventServerFunction.Execute: no event rewards; the inventory as held.
-    { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
+    // EventServerFunction.Load: the events (data.attendanceEvents) and the character's count of days and whether today is checked.
+    { "path": "Event/EventList.php",
+      "json": { "EventList": { "retCode": 1, "Info": { "$each": "$data.attendanceEvents" }, "User": { "$each": "$data.attendanceEvents", "item": { "Id": "$it.Id",
+        "UserInfo": { "Count": "$char.eventAttendance.{it.Id}.Count|0", "TodayAttendence": "$eq:char.eventAttendance.{it.Id}.Day,today" } } } } } },
+    // EventServerFunction.Execute (OpenAttendenceEventScreen): today's check of the attendance event; the day's reward is mailed
+    // (-58 no such event or every day taken, -57 already checked today); Count is the days checked.
+    { "path": "Event/EventExecute.php",
+      "vars": { "count": "$char.eventAttendance.{req.EventID}.Count|0", "reward": "$data.attendanceEvents[Id=req.EventID].Reward.{var.count}" },
+      "cases": [ { "unless": "$has:var.reward", "json": { "Inventory": { "retCode": -58 } } },
+                 { "when": "$eq:char.eventAttendance.{req.EventID}.Day,today", "json": { "Inventory": { "retCode": -57 } } } ],
+      "do": [ { "set": { "char.eventAttendance.{req.EventID}": { "Count": "$sum:var.count,1", "Day": "$today" } } },
+              { "push": "char.mail", "item": { "mail_ID": "$serial", "mail_subjectTitle": "Attendance Event", "mail_messageDescription": "=Day {sum:var.count,1} of the attendance event.",
+                "mail_type": 0, "mail_isRead": 0, "mail_expiration": "2099-12-31 00:00:00", "mail_reward1_Type": "$var.reward.RewardType",
+                "mail_reward1_Item": "$var.reward.RewardName", "mail_reward1_Count": "$var.reward.Quantity", "mail_reward1_ItemGrade": "$var.reward.RewardStarGrade",
+                "mail_reward1_ReqLevel": 0 } } ],
+      "json": { "$include": "inventory", "Count": "$char.eventAttendance.{req.EventID}.Count" } },
 
     // ---------------- achievements ----------------
     // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as

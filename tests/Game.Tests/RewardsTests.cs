@@ -62,9 +62,9 @@ namespace Game.Tests
 		public void DailyRewardsCheckTheAttendedDays()
 		{
 			AccountFlow.TutorialDone(true);
-			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
-			// A new session has not read the attendance yet.
+			// A new session has not read the attendance yet (entering from the character select opens it, under the event picture).
 			DailyRewardsScreen.attendCheckNum = -1;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnDailyRewardsButtonClick();
 
@@ -73,6 +73,28 @@ namespace Game.Tests
 			DailyRewardsSlot[] slots = (DailyRewardsSlot[])Field(Screen<DailyRewardsScreen>("DailyRewardsPanel"), "dailyRewardsSlot");
 			Assert.True(slots[4].CheckObject.activeSelf);
 			Assert.False(slots[5].CheckObject.activeSelf);
+		}
+
+		// Job 77: entering the game opens the event picture over the day's attendance; closing both opens the shipped attendance
+		// event, whose first day is checked once and mailed.
+		[Fact]
+		public void AttendanceEventMailsTheDaysReward()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Assert.NotNull(Screen<EventScreen>("EventPanel"));
+			Screen<EventScreen>("EventPanel").OnBackButtonClick();
+			Screen<DailyRewardsScreen>("DailyRewardsPanel").OnBack();
+			OpenAttendenceEventScreen panel = Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel");
+
+			panel.OnClickAttendenceButton(1);
+			panel.OnClickAttendenceButton(0);
+			Assert.True(EngineHost.RunUntil(() => Screen<DynamicErrorScreen>("DynamicErrorPanel") != null, 300), "no message");
+
+			JsonObject mail = (JsonObject)AccountFlow.Character(0)["mail"][0];
+			Assert.Equal("1000", mail["mail_reward1_Count"].ToString());
+			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
+			Assert.Equal(1, (int)AccountFlow.Character(0)["eventAttendance"]["1"]["Count"]);
 		}
 
 		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed on the server.
