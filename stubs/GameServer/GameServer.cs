@@ -11,7 +11,7 @@ namespace GameServerStandIn
 {
 	/// <summary>
 	/// Answers POST /DatabasePhp/&lt;path&gt;.php (form fields urlencoded or multipart, GET query fields too) with the
-	/// shape the client's handler reads, and GET /DatabasePhp/AssetBundles/... with a blank placeholder bundle.
+	/// shape the client's handler reads, GET /DatabasePhp/AssetBundles/... with a blank placeholder bundle, and POST /relay (Relay.cs).
 	/// A path missing from the table is logged and answers "-1", which every handler reads as a failure.
 	/// </summary>
 	public sealed class GameServer : IDisposable
@@ -21,6 +21,7 @@ namespace GameServerStandIn
 		readonly HttpListener m_Listener;
 		readonly PathTable m_Table;
 		readonly GameStore m_Store = new GameStore();
+		readonly Relay m_Relay = new Relay();
 		readonly object m_Lock = new object();
 
 		public string BaseUrl { get; }
@@ -132,6 +133,15 @@ namespace GameServerStandIn
 					// Missing art: any bytes do, the Unity stand-in's bundle loads don't read them.
 					body = new byte[0];
 					contentType = "application/octet-stream";
+				}
+				else if (path == "relay")
+				{
+					// The shared Photon rooms and chat server (Relay.cs).
+					string request = new StreamReader(context.Request.InputStream).ReadToEnd();
+					lock (m_Lock)
+					{
+						body = Encoding.UTF8.GetBytes(m_Relay.Answer(request));
+					}
 				}
 				else
 				{

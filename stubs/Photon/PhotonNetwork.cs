@@ -1,7 +1,10 @@
-// Stand-in for Photon PUN classic: PhotonNetwork, a client alone on its server (as PUN's offline mode plays): it connects at once, rooms hold this player (and the others a test plays), networked objects are made locally.
+// Stand-in for Photon PUN classic: PhotonNetwork. Alone (as PUN's offline mode plays) it connects at once, rooms hold this player (and the
+// others a test plays) and networked objects are made locally; with the relay on (RelayClient) the rooms, their players, properties,
+// instantiations, RPCs and views' updates are shared with the other clients of the game-server stand-in.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +28,13 @@ public static class PhotonNetwork
 	static bool s_QueueRunning = true;
 	static int s_LastViewId;
 	static int s_LastSceneViewId;
+	static int s_MasterId;
 	static PhotonHandler s_Handler;
+
+	static PhotonNetwork()
+	{
+		RelayClient.PhotonEvent = Received;
+	}
 
 	public static NetworkingPeer networkingPeer { get { return s_Peer; } }
 
@@ -88,9 +97,12 @@ public static class PhotonNetwork
 
 	public static bool inRoom { get { return s_Room != null && s_Peer.State == ClientState.Joined; } }
 
-	public static bool isMasterClient { get { return s_OfflineMode || s_Room != null; } }
+	public static bool isMasterClient { get { return s_OfflineMode || (s_Room != null && (!Shared || s_MasterId == s_Player.ID)); } }
 
-	public static PhotonPlayer masterClient { get { return isMasterClient ? s_Player : null; } }
+	public static PhotonPlayer masterClient { get { return Shared ? PhotonPlayer.Find(s_MasterId) : isMasterClient ? s_Player : null; } }
+
+	// Rooms are held by the relay, shared with the other clients.
+	static bool Shared { get { return RelayClient.On && !s_OfflineMode; } }
 
 	public static PhotonPlayer[] playerList
 	{
@@ -128,19 +140,39 @@ public static class PhotonNetwork
 
 	public static GameObject TestHookOtherInstantiate(PhotonPlayer owner, string prefabName, Vector3 position)
 	{
-		return Spawn(prefabName, position, Quaternion.identity, owner.ID);
+		return Spawn(prefabName, position, Quaternion.identity, owner.ID, null);
 	}
 
 	// An RPC this client sends to another client of its room.
 	internal static void SendToOther(PhotonPlayer target, string methodName, object[] parameters)
 	{
-		if (s_Others.Contains(target) && TestHookOtherClient != null)
+		if (s_Others.Contains(target) && TestHookOtherClient != null && !Shared)
 			TestHookOtherClient(target, methodName, parameters);
 	}
 
-	// The visible rooms on the server: only the one this client is in, if any.
+	// An RPC of that view for the other clients of the room (to: an actor, 0: all of them), kept for later joiners if buffered.
+	internal static void SendRpc(PhotonView view, string methodName, object[] parameters, int to, bool buffered)
+	{
+		if (Shared && s_Room != null)
+			RelayClient.Send(new JsonObject { ["op"] = "rpc", ["view"] = view.viewID, ["method"] = methodName, ["args"] = RelayClient.EncodeAll(parameters), ["to"] = to, ["buffered"] = buffered });
+	}
+
+	internal static void SendProperties(int actor, Hashtable props)
+	{
+		if (Shared && s_Room != null && (actor == 0 || actor == s_Player.ID))
+			RelayClient.Send(new JsonObject { ["op"] = "props", ["actor"] = actor, ["props"] = RelayClient.EncodeTable(props) });
+	}
+
+	// The visible rooms on the server: only the one this client is in, if any (with the relay: the relay's).
 	public static RoomInfo[] GetRoomList()
 	{
+		if (Shared)
+		{
+			List<RoomInfo> rooms = new List<RoomInfo>();
+			foreach (JsonNode info in RelayClient.Call(new JsonObject { ["op"] = "rooms" }).AsArray())
+				rooms.Add(RoomOf(info.AsObject()));
+			return rooms.ToArray();
+		}
 		if (!s_OfflineMode && inRoom && s_Room.IsVisible)
 			return new RoomInfo[] { s_Room };
 		return new RoomInfo[0];
@@ -231,8 +263,140 @@ public static class PhotonNetwork
 			return false;
 		}
 		s_Peer.State = ClientState.Joining;
-		Post(delegate { Joined(newRoom); });
+		if (Shared)
+			Post(delegate { JoinShared(operation, roomName, options ?? new RoomOptions()); });
+		else
+			Post(delegate { Joined(newRoom); });
 		return true;
+	}
+
+	// Joins (or creates) the room on the relay, with the players in it, then makes the objects and runs the buffered RPCs it holds.
+	static void JoinShared(string operation, string roomName, RoomOptions options)
+	{
+		JsonObject answer = RelayClient.Call(new JsonObject
+		{
+			["op"] = "join", ["room"] = roomName, ["nick"] = s_Player.NickName, ["playerProps"] = RelayClient.EncodeTable(s_Player.CustomProperties),
+			["mode"] = operation == "CreateRoom" ? "create" : operation == "JoinRoom" ? "join" : operation == "JoinRandomRoom" ? "random" : "joinOrCreate",
+			["max"] = (int)options.MaxPlayers, ["open"] = options.IsOpen, ["visible"] = options.IsVisible, ["props"] = RelayClient.EncodeTable(options.CustomRoomProperties)
+		}).AsObject();
+		if (answer["error"] != null)
+		{
+			s_Peer.State = ClientState.JoinedLobby;
+			SendMonoMessage((string)answer["error"], new object[] { new object[] { (short)32758, (string)answer["message"] } });
+			return;
+		}
+		Room room = (Room)RoomOf(answer["room"].AsObject());
+		foreach (JsonNode p in answer["players"].AsArray())
+			s_Others.Add(PlayerOf(p.AsObject()));
+		room.PlayerCount = s_Others.Count + 1;
+		s_Room = room;
+		s_Player.ID = (int)answer["actor"];
+		s_MasterId = (int)answer["master"];
+		s_Peer.State = ClientState.Joined;
+		if ((bool)answer["created"])
+			SendMonoMessage("OnCreatedRoom");
+		SendMonoMessage("OnJoinedRoom");
+		foreach (JsonNode e in answer["cache"].AsArray())
+			Received(e.AsObject());
+	}
+
+	static RoomInfo RoomOf(JsonObject info)
+	{
+		RoomOptions options = new RoomOptions();
+		options.MaxPlayers = (byte)(int)info["max"];
+		options.IsOpen = (bool)info["open"];
+		options.IsVisible = (bool)info["visible"];
+		options.CustomRoomProperties = RelayClient.DecodeTable(info["props"].AsObject());
+		Room room = new Room((string)info["name"], options);
+		room.PlayerCount = (int)info["count"];
+		return room;
+	}
+
+	static PhotonPlayer PlayerOf(JsonObject info)
+	{
+		PhotonPlayer p = new PhotonPlayer((int)info["actor"]);
+		p.NickName = (string)info["nick"];
+		p.CustomProperties.Merge(RelayClient.DecodeTable(info["props"].AsObject()));
+		return p;
+	}
+
+	// An event of another client of this room, handed on in turn with the server's answers (while the message queue runs).
+	static void Received(JsonObject e)
+	{
+		Room room = s_Room;
+		Enqueue(delegate
+		{
+			if (s_Room == room && room != null)
+				Apply(e);
+		});
+	}
+
+	static void Apply(JsonObject e)
+	{
+		int from = (int)e["from"];
+		PhotonPlayer sender = s_Others.Find(p => p.ID == from);
+		switch ((string)e["op"])
+		{
+			case "joined":
+				PhotonPlayer joined = PlayerOf(e["player"].AsObject());
+				s_Others.Add(joined);
+				s_Room.PlayerCount++;
+				SendMonoMessage("OnPhotonPlayerConnected", joined);
+				break;
+			case "left":
+				PhotonPlayer left = s_Others.Find(p => p.ID == (int)e["actor"]);
+				s_MasterId = (int)e["master"];
+				if (left == null)
+					break;
+				s_Others.Remove(left);
+				s_Room.PlayerCount--;
+				DestroyObjectsOf(left.ID);
+				SendMonoMessage("OnPhotonPlayerDisconnected", left);
+				break;
+			case "props":
+				int actor = (int)e["actor"];
+				Hashtable props = RelayClient.DecodeTable(e["props"].AsObject());
+				if (actor == 0)
+					s_Room.CustomProperties.Merge(props);
+				else if (sender != null)
+					sender.CustomProperties.Merge(props);
+				break;
+			case "inst":
+				JsonArray ids = e["views"].AsArray();
+				int[] viewIds = new int[ids.Count];
+				for (int i = 0; i < viewIds.Length; i++)
+					viewIds[i] = (int)ids[i];
+				Spawn((string)e["prefab"], (Vector3)RelayClient.Decode(e["pos"]), (Quaternion)RelayClient.Decode(e["rot"]), (int)e["owner"], viewIds);
+				break;
+			case "destroy":
+				DestroyObjectsOf((int)e["owner"]);
+				break;
+			case "rpc":
+			case "ser":
+				PhotonView view = FindView((int)e["view"]);
+				if (view == null)
+					Debug.LogWarning("Received " + e["op"] + " for a PhotonView that does not exist here: " + e["view"]);
+				else if ((string)e["op"] == "rpc")
+					view.Execute((string)e["method"], RelayClient.DecodeAll(e["args"]));
+				else
+					view.Serialize(new PhotonStream(false, RelayClient.DecodeAll(e["data"])));
+				break;
+		}
+	}
+
+	// Sends the updates of this client's observed views (a few times a second, as PUN's send rate).
+	internal static void SendViewUpdates()
+	{
+		if (!Shared || s_Room == null || s_Others.Count == 0 || Time.frameCount % 3 != 0)
+			return;
+		foreach (PhotonView view in new List<PhotonView>(s_Views.Values))
+		{
+			if (view == null || !view.isMine)
+				continue;
+			PhotonStream stream = new PhotonStream(true, null);
+			if (view.Serialize(stream))
+				RelayClient.Send(new JsonObject { ["op"] = "ser", ["view"] = view.viewID, ["data"] = RelayClient.EncodeAll(stream.ToArray()) });
+		}
 	}
 
 	static void Joined(Room newRoom)
@@ -276,6 +440,8 @@ public static class PhotonNetwork
 	{
 		if (s_Room == null)
 			return;
+		if (Shared)
+			RelayClient.Send(new JsonObject { ["op"] = "leave" });
 		s_Room = null;
 		s_Others.Clear();
 		s_Player.ID = -1;
@@ -287,7 +453,7 @@ public static class PhotonNetwork
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
 	{
-		return Spawn(prefabName, position, rotation, s_Player.ID);
+		return Spawn(prefabName, position, rotation, s_Player.ID, null);
 	}
 
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
@@ -297,12 +463,13 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room.");
 			return null;
 		}
-		return Spawn(prefabName, position, rotation, 0);
+		return Spawn(prefabName, position, rotation, 0, null);
 	}
 
 	// Makes the prefab from Resources locally and gives its PhotonViews new view ids of its owner (0: the scene).
-	// A prefab without a PhotonView (a blank placeholder) gets one, as every networked prefab has one.
-	static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, int owner)
+	// A prefab without a PhotonView (a blank placeholder) gets one, as every networked prefab has one. Another client's object
+	// (viewIds given) gets the ids its owner gave it; this client's own is sent to the others.
+	static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, int owner, int[] viewIds)
 	{
 		if (s_Room == null)
 		{
@@ -316,10 +483,11 @@ public static class PhotonNetwork
 			return null;
 		}
 		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
+		int next = 0;
 		foreach (PhotonView v in prefabViews)
 		{
 			v.ownerId = owner;
-			v.viewID = NewViewId(owner);
+			v.viewID = viewIds != null ? viewIds[next++] : NewViewId(owner);
 		}
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
 		foreach (PhotonView v in prefabViews)
@@ -331,11 +499,17 @@ public static class PhotonNetwork
 		{
 			PhotonView added = go.AddComponent<PhotonView>();
 			added.ownerId = owner;
-			added.viewID = NewViewId(owner);
+			added.viewID = viewIds != null ? viewIds[next++] : NewViewId(owner);
 		}
+		JsonArray ids = new JsonArray();
 		foreach (PhotonView v in go.GetComponentsInChildren<PhotonView>(true))
+		{
 			RegisterView(v);
+			ids.Add(v.viewID);
+		}
 		s_Instantiated.Add(go);
+		if (viewIds == null && Shared)
+			RelayClient.Send(new JsonObject { ["op"] = "inst", ["prefab"] = prefabName, ["pos"] = RelayClient.Encode(position), ["rot"] = RelayClient.Encode(rotation), ["owner"] = owner, ["views"] = ids });
 		return go;
 	}
 
@@ -351,6 +525,13 @@ public static class PhotonNetwork
 	{
 		if (targetPlayer == null)
 			return;
+		if (Shared && s_Room != null)
+			RelayClient.Send(new JsonObject { ["op"] = "destroy", ["owner"] = targetPlayer.ID });
+		DestroyObjectsOf(targetPlayer.ID);
+	}
+
+	static void DestroyObjectsOf(int actor)
+	{
 		foreach (GameObject go in s_Instantiated.ToArray())
 		{
 			if (go == null)
@@ -359,7 +540,7 @@ public static class PhotonNetwork
 				continue;
 			}
 			PhotonView view = go.GetComponentInChildren<PhotonView>(true);
-			if (view != null && view.ownerId == targetPlayer.ID)
+			if (view != null && view.ownerId == actor)
 			{
 				s_Instantiated.Remove(go);
 				UnityEngine.Object.Destroy(go);
@@ -367,9 +548,11 @@ public static class PhotonNetwork
 		}
 	}
 
-	// Buffered RPCs are kept for players who join later; none can join here, so there is nothing to remove.
+	// Buffered RPCs are kept for players who join later: alone none can join, so there is nothing to remove.
 	public static void RemoveRPCs(PhotonPlayer targetPlayer)
 	{
+		if (Shared && s_Room != null && targetPlayer != null)
+			RelayClient.Send(new JsonObject { ["op"] = "unbuffer", ["owner"] = targetPlayer.ID });
 	}
 
 	public static void RemoveRPCs(PhotonView targetPhotonView)
@@ -470,6 +653,8 @@ internal class PhotonHandler : UnityEngine.MonoBehaviour
 {
 	void Update()
 	{
+		RelayClient.Poll();
 		PhotonNetwork.DispatchIncoming();
+		PhotonNetwork.SendViewUpdates();
 	}
 }

@@ -22,6 +22,7 @@ public class PhotonPlayer
 	public void SetCustomProperties(Hashtable propertiesToSet)
 	{
 		m_Properties.Merge(propertiesToSet);
+		PhotonNetwork.SendProperties(ID, propertiesToSet);
 	}
 
 	// The player with this actor number in the current room, or null.

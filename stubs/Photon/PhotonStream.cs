@@ -36,6 +36,11 @@ public class PhotonStream
 		return m_Data[m_ReadIndex++];
 	}
 
+	internal object[] ToArray()
+	{
+		return m_Data.ToArray();
+	}
+
 	public void ResetWriteStream()
 	{
 		m_Data.Clear();

@@ -65,6 +65,7 @@ public class PhotonView : Photon.MonoBehaviour
 			Execute(methodName, parameters);
 		foreach (PhotonPlayer other in PhotonNetwork.otherPlayers)
 			PhotonNetwork.SendToOther(other, methodName, parameters);
+		PhotonNetwork.SendRpc(this, methodName, parameters, 0, target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered);
 	}
 
 	public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
@@ -79,7 +80,10 @@ public class PhotonView : Photon.MonoBehaviour
 		if (targetPlayer == PhotonNetwork.player)
 			Execute(methodName, parameters);
 		else
+		{
 			PhotonNetwork.SendToOther(targetPlayer, methodName, parameters);
+			PhotonNetwork.SendRpc(this, methodName, parameters, targetPlayer.ID, false);
+		}
 	}
 
 	static bool CanSend(string methodName)
@@ -92,7 +96,7 @@ public class PhotonView : Photon.MonoBehaviour
 
 	// Calls the [PunRPC] method of that name on each script of this object whose parameters take the
 	// arguments (a last PhotonMessageInfo parameter gets the message info).
-	void Execute(string methodName, object[] parameters)
+	internal void Execute(string methodName, object[] parameters)
 	{
 		if (parameters == null)
 			parameters = new object[0];
@@ -117,6 +121,28 @@ public class PhotonView : Photon.MonoBehaviour
 		}
 		if (!found)
 			Debug.LogError("PhotonView with ID " + viewIdField + " has no method \"" + methodName + "\" marked with the [PunRPC] property that takes " + parameters.Length + " argument(s).");
+	}
+
+	// Has the observed scripts (those of this object that have OnPhotonSerializeView) write or read their state; false if none has.
+	internal bool Serialize(PhotonStream stream)
+	{
+		bool found = false;
+		foreach (UnityEngine.MonoBehaviour script in GetComponents<UnityEngine.MonoBehaviour>())
+		{
+			MethodInfo method = script == null ? null : script.GetType().GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (method == null)
+				continue;
+			found = true;
+			try
+			{
+				method.Invoke(script, new object[] { stream, new PhotonMessageInfo(this) });
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException ?? e);
+			}
+		}
+		return found;
 	}
 
 	bool FindRpc(Type type, string methodName, object[] parameters, out MethodInfo method, out object[] args)

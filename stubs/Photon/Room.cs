@@ -79,5 +79,6 @@ public class Room : RoomInfo
 	public void SetCustomProperties(Hashtable propertiesToSet)
 	{
 		customPropertiesField.Merge(propertiesToSet);
+		PhotonNetwork.SendProperties(0, propertiesToSet);
 	}
 }

@@ -1,76 +1,127 @@
-// Stand-in for the game's Socket.IO chat server, in the same process: it answers the one connected client as the server would with no other user online, from what that client sent.
+// Stand-in for the game's Socket.IO chat server: the users that connected (USER_CONNECT) and the events it hands between them.
+// A client alone has its own in process (nobody else online); the starts on one game server share the one the relay holds.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace SocketIO
 {
-	internal static class ChatServer
+	internal sealed class ChatServer
 	{
-		// The user the client registered with USER_CONNECT, and the level it last reported.
-		static string s_Name;
-		static string s_Level = "";
-
-		internal static void Receive(SocketIOComponent client, string ev, JSONObject data)
+		sealed class User
 		{
+			public string Name;
+			public string Level = "";
+			public string Party;
+			public string Guild;
+			public Action<string, JSONObject> Push;
+		}
+
+		// The users by their connection, in the order they connected.
+		readonly Dictionary<object, User> m_Users = new Dictionary<object, User>();
+
+		// An event of the client on that connection; push hands that client the server's events.
+		internal void Receive(object connection, Action<string, JSONObject> push, string ev, JSONObject data)
+		{
+			User me;
+			if (!m_Users.TryGetValue(connection, out me))
+			{
+				me = new User();
+				m_Users[connection] = me;
+			}
+			me.Push = push;
+			string party = Text(data, "partyid");
+			if (!string.IsNullOrEmpty(party) && ev != "LEAVE_PARTY")
+				me.Party = party;
 			switch (ev)
 			{
 				case "USER_CONNECT":
-					s_Name = Text(data, "name");
-					s_Level = Text(data, "level") ?? "";
+					me.Name = Text(data, "name");
+					me.Level = Text(data, "level") ?? "";
 					JSONObject online = new JSONObject();
 					online.AddField("response", "OK");
-					client.Push("PUSH_ONLINE", online);
+					push("PUSH_ONLINE", online);
 					break;
 				case "LEVELUP":
-					if (Text(data, "charname") == s_Name)
-						s_Level = Text(data, "afterlevel") ?? s_Level;
+					if (Text(data, "charname") == me.Name)
+						me.Level = Text(data, "afterlevel") ?? me.Level;
 					break;
 				case "SENDMSG":
 					// A channel message goes to everyone in the channel; one naming a receiver goes to that user only.
 					string to = Text(data, "tochat");
 					if (string.IsNullOrEmpty(to))
-						client.Push("SPREDMSG", Chat(data, "0@" + Text(data, "ch")));
-					else if (to == s_Name)
-						client.Push("SPREDMSG", Chat(data, "3@" + to));
+						Send(u => true, "SPREDMSG", Chat(data, "0@" + Text(data, "ch")));
+					else
+						Send(u => u.Name == to, "SPREDMSG", Chat(data, "3@" + to));
 					break;
 				case "FRIEND_SENDMSG":
-					if (Text(data, "tochat") == s_Name)
-						client.Push("SPREDMSG", Chat(data, "3@" + s_Name));
+					string friend = Text(data, "tochat");
+					Send(u => u.Name == friend, "SPREDMSG", Chat(data, "3@" + friend));
 					break;
 				case "PARTY_SENDMSG":
-					client.Push("PARTY_CHAT", Chat(data, "1@" + Text(data, "partyid")));
+					Send(u => u.Party == me.Party, "PARTY_CHAT", Chat(data, "1@" + Text(data, "partyid")));
 					break;
 				case "GUILD_SENDMSG":
-					client.Push("GUILD_SENDMSG", Chat(data, "2@" + Text(data, "tochat")));
+					me.Guild = Text(data, "tochat");
+					Send(u => u.Guild == me.Guild, "GUILD_SENDMSG", Chat(data, "2@" + Text(data, "tochat")));
+					break;
+				// A party's members hear of one who joins, the stats the others answer him with, and one who leaves.
+				case "ACCEPT_PARTY":
+					Send(u => u != me && u.Party == me.Party, "NEW_PARTY_MEMBER", data);
+					break;
+				case "PASS_TOMYPARTY_STATS":
+					Send(u => u != me && u.Party == me.Party, "PARTY", data);
+					break;
+				case "LEAVE_PARTY":
+					Send(u => u != me && u.Party == me.Party, "LEFT_MEMBER", data);
+					me.Party = null;
 					break;
 				case "RANKING_LEVEL_V2":
 				case "RANKING_LEVEL_V2_OTHERPLAYER":
 				case "RANKING_LEVEL_V2_FRIENDS":
-					client.Push("ranking", Ranking(Text(data, "initrank")));
+					push("ranking", Ranking(me, Text(data, "initrank")));
 					break;
 			}
-			// The other events (party, friend and leaderboard requests...) concern users who are not online.
+			// The other events (friend and leaderboard requests...) are not answered.
 		}
 
-		// The level ranking: this user is the only one, in first place.
-		static JSONObject Ranking(string initRank)
+		void Send(Func<User, bool> to, string ev, JSONObject data)
+		{
+			foreach (User u in m_Users.Values.ToArray())
+				if (u.Name != null && to(u))
+					u.Push(ev, data);
+		}
+
+		// The level ranking of the connected users, highest level first.
+		JSONObject Ranking(User me, string initRank)
 		{
 			JSONObject answer = new JSONObject();
-			if (s_Name == null || (initRank != null && initRank != "0"))
+			if (me.Name == null || (initRank != null && initRank != "0"))
 			{
 				answer.AddField("bottomRank", initRank ?? "0");
 				return answer;
 			}
+			List<User> ranked = m_Users.Values.Where(u => u.Name != null).OrderByDescending(u => Level(u)).ToList();
 			JSONObject rows = new JSONObject(JSONObject.Type.ARRAY);
-			rows.Add(JSONObject.CreateStringObject(s_Name));
-			rows.Add(JSONObject.CreateStringObject(s_Level));
 			JSONObject online = new JSONObject(JSONObject.Type.ARRAY);
-			online.Add(JSONObject.CreateStringObject(s_Name));
+			foreach (User u in ranked)
+			{
+				rows.Add(JSONObject.CreateStringObject(u.Name));
+				rows.Add(JSONObject.CreateStringObject(u.Level));
+				online.Add(JSONObject.CreateStringObject(u.Name));
+			}
 			answer.AddField("data", rows);
 			answer.AddField("startPos", "0");
-			answer.AddField("myrank", "1");
+			answer.AddField("myrank", (ranked.IndexOf(me) + 1).ToString(CultureInfo.InvariantCulture));
 			answer.AddField("online", online);
 			return answer;
+		}
+
+		static int Level(User u)
+		{
+			int level;
+			return int.TryParse(u.Level, out level) ? level : 0;
 		}
 
 		static JSONObject Chat(JSONObject data, string receiver)

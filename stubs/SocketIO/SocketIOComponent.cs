@@ -1,4 +1,5 @@
-// Stand-in for SocketIO for Unity: SocketIOComponent, the client of the chat server; here the server is the in-process ChatServer, whose answers reach the handlers on the next frame.
+// Stand-in for SocketIO for Unity: SocketIOComponent, the client of the chat server: this client's own ChatServer in process, or the one
+// the game-server stand-in's relay shares (RelayClient); the server's events reach the handlers on the next frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ namespace SocketIO
 	{
 		readonly Dictionary<string, List<Action<SocketIOEvent>>> m_Handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
 		readonly Queue<SocketIOEvent> m_Received = new Queue<SocketIOEvent>();
+		readonly ChatServer m_Server = new ChatServer();
 
 		bool m_Connected;
 
@@ -33,6 +35,7 @@ namespace SocketIO
 
 		void Update()
 		{
+			RelayClient.Poll();
 			for (int count = m_Received.Count; count > 0; count--)
 				Dispatch(m_Received.Dequeue());
 		}
@@ -45,6 +48,7 @@ namespace SocketIO
 		public void Connect()
 		{
 			m_Connected = true;
+			RelayClient.ChatEvent = e => Push((string)e["ev"], new JSONObject((string)e["data"]));
 		}
 
 		public void On(string ev, Action<SocketIOEvent> callback)
@@ -72,7 +76,10 @@ namespace SocketIO
 				Debug.LogWarning("SocketIO: \"" + ev + "\" was not sent: not connected.");
 				return;
 			}
-			ChatServer.Receive(this, ev, data);
+			if (RelayClient.On)
+				RelayClient.Send(new System.Text.Json.Nodes.JsonObject { ["op"] = "chat", ["ev"] = ev, ["data"] = data.ToString() });
+			else
+				m_Server.Receive(this, Push, ev, data);
 		}
 
 		// The server sends no acknowledgement, so the callback is not called.
