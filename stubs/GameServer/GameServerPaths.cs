@@ -53,15 +53,188 @@ namespace GameServerStandIn
     // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
     "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
       "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
-    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
-    "merchantPotions": [],
-    // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID, Title, Client_Icon, Currency_ID, Amount,
-    // isBestValue, Description, Icon_BG); none shipped.
-    "itemMall": [],
-    // The in-app packs by product id ({ ID, PossBuyCount, CharacterBuyCount, Price, SpriteName, Items: [ { ItemName, ItemType, ItemCount } ] });
-    // none shipped.
-    "iapPacks": {},
-    "merchantTokens": [],
+    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list): potions (bag items) and tokens (materials).
+    "merchantPotions": [
+      {"Item_User": "Player", "Equipment_Name": "Small HP Potion", "Description": "Small HP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 1, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Small MP Potion", "Description": "Small MP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 2, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Medium HP Potion", "Description": "Medium HP Potion", "Effect_Rate": 40, "Cooldown": 5, "Price": 300, "Primary_key": 3, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Medium MP Potion", "Description": "Medium MP Potion", "Effect_Rate": 40, "Cooldown": 5, "Price": 300, "Primary_key": 4, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Large HP Potion", "Description": "Large HP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 5, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
+      {"Item_User": "Player", "Equipment_Name": "Large MP Potion", "Description": "Large MP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 6, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"} ],
+    "merchantTokens": [
+      {"Equipment_Name": "Bronze Level Up Token", "Description": "Bronze Level Up Token", "Price": 1000, "Equipment_ID": 301, "Material_TypeID": 3},
+      {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 3},
+      {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 3},
+      {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 3} ],
+    // The skill table (renew_Skills_Info): active (Skill_Type 1) and passive (2) skills, with StatusField, the form field the skill
+    // screen sends the skill's status in.
+    "skills": [
+      {"Skill_ID": 1, "Skill_Name": "Bash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Bash", "StatusField": "bashStatus"},
+      {"Skill_ID": 2, "Skill_Name": "Sword Impact", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Sword Impact", "StatusField": "sword_impact_Status"},
+      {"Skill_ID": 6, "Skill_Name": "Charge", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "Charge", "StatusField": "chargeStatus"},
+      {"Skill_ID": 7, "Skill_Name": "Raging Force", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "Raging Force", "StatusField": "raging_forceStatus"},
+      {"Skill_ID": 18, "Skill_Name": "Madness", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Madness", "StatusField": "madnessStatus"},
+      {"Skill_ID": 9, "Skill_Name": "Sword Cannon", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Sword Cannon", "StatusField": "sword_cannonStatus"},
+      {"Skill_ID": 10, "Skill_Name": "Tornado Slash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Tornado Slash", "StatusField": "tornado_slashStatus"},
+      {"Skill_ID": 12, "Skill_Name": "Blade Rain", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Blade Rain", "StatusField": "blade_rainStatus"},
+      {"Skill_ID": 16, "Skill_Name": "Fatal Slash", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 12, "Skill_Desc": "Fatal Slash", "StatusField": "fatal_slashStatus"},
+      {"Skill_ID": 15, "Skill_Name": "Unlimited Blades", "Skill_Type": 1, "Skill_Max_Level": 5, "Skill_Required_Level": 12, "Skill_Desc": "Unlimited Blades", "StatusField": "unlimited_bladesStatus"},
+      {"Skill_ID": 8, "Skill_Name": "Physical Training", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 1, "Skill_Desc": "Physical Training", "StatusField": "physical_trainingStatus"},
+      {"Skill_ID": 11, "Skill_Name": "HP Recovery", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 3, "Skill_Desc": "HP Recovery", "StatusField": "hp_recoveryStatus"},
+      {"Skill_ID": 13, "Skill_Name": "Vitality Boost", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 5, "Skill_Desc": "Vitality Boost", "StatusField": "vitality_boostStatus"},
+      {"Skill_ID": 17, "Skill_Name": "Impenetrable Defense", "Skill_Type": 2, "Skill_Max_Level": 5, "Skill_Required_Level": 8, "Skill_Desc": "Impenetrable Defense", "StatusField": "impenetrable_defenseStatus"} ],
+    // Each skill's stats by level (renew_Skills_Stats, renew_PassiveStatInfo; the production skills 101 to 108 too), the points a level costs.
+    "skillStats": [
+      {"Skill_ID": 1, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 1, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 1, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 1, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 1, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 1, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 2, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 2, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 2, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 2, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 2, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 2, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 6, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 6, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 6, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 6, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 6, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 6, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 7, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 7, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 7, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 7, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 7, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 7, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 18, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.8, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 18, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 2.05, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 18, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.3, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 18, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.55, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 18, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.8, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 18, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 3.05, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 9, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.9, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 9, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 2.15, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 9, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.4, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 9, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.65, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 9, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.9, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 9, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 3.15, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 10, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 10, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 10, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.0, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 10, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.25, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 10, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 10, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 12, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 12, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 12, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.2, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 12, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.45, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 12, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.7, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 12, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.95, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 16, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 16, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 16, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.1, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 16, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.35, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 16, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.6, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 16, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.85, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 15, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Damage_Multiplier": 1.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 10, "Skill_Damage_Multiplier_LastHit": 2.0, "Skill_Effect_Chance": 0}, {"Skill_ID": 15, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Damage_Multiplier": 1.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 12, "Skill_Damage_Multiplier_LastHit": 2.25, "Skill_Effect_Chance": 5}, {"Skill_ID": 15, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Damage_Multiplier": 2.0, "Skill_Cooldown": 8, "Skill_MP_Cost": 14, "Skill_Damage_Multiplier_LastHit": 2.5, "Skill_Effect_Chance": 10},
+      {"Skill_ID": 15, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Damage_Multiplier": 2.25, "Skill_Cooldown": 8, "Skill_MP_Cost": 16, "Skill_Damage_Multiplier_LastHit": 2.75, "Skill_Effect_Chance": 15}, {"Skill_ID": 15, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Damage_Multiplier": 2.5, "Skill_Cooldown": 8, "Skill_MP_Cost": 18, "Skill_Damage_Multiplier_LastHit": 3.0, "Skill_Effect_Chance": 20}, {"Skill_ID": 15, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Damage_Multiplier": 2.75, "Skill_Cooldown": 8, "Skill_MP_Cost": 20, "Skill_Damage_Multiplier_LastHit": 3.25, "Skill_Effect_Chance": 25},
+      {"Skill_ID": 8, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 8, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 8, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 11, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 11, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 11, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 13, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 13, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 13, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 17, "Skill_Level": 0, "Skill_SP_Cost": 1, "Skill_Passive_Effect_Value": 0, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 1, "Skill_SP_Cost": 2, "Skill_Passive_Effect_Value": 5, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 2, "Skill_SP_Cost": 3, "Skill_Passive_Effect_Value": 10, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 17, "Skill_Level": 3, "Skill_SP_Cost": 4, "Skill_Passive_Effect_Value": 15, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 4, "Skill_SP_Cost": 5, "Skill_Passive_Effect_Value": 20, "Skill_Effect_Time_Interval": 5}, {"Skill_ID": 17, "Skill_Level": 5, "Skill_SP_Cost": 6, "Skill_Passive_Effect_Value": 25, "Skill_Effect_Time_Interval": 5},
+      {"Skill_ID": 101, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 101, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 101, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 101, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 101, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 101, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 102, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 102, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 102, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 102, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 102, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 102, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 103, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 103, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 103, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 103, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 103, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 103, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 104, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 104, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 104, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 104, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 104, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 104, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 105, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 105, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 105, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 105, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 105, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 105, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 106, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 106, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 106, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 106, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 106, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 106, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 107, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 107, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 107, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 107, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 107, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 107, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5},
+      {"Skill_ID": 108, "Skill_Level": 0, "Skill_SP": 1, "Skill_Effect": 0, "Skill_NextLevel_Effect": 5, "Skill_mine_num": 0}, {"Skill_ID": 108, "Skill_Level": 1, "Skill_SP": 2, "Skill_Effect": 5, "Skill_NextLevel_Effect": 10, "Skill_mine_num": 1}, {"Skill_ID": 108, "Skill_Level": 2, "Skill_SP": 3, "Skill_Effect": 10, "Skill_NextLevel_Effect": 15, "Skill_mine_num": 2},
+      {"Skill_ID": 108, "Skill_Level": 3, "Skill_SP": 4, "Skill_Effect": 15, "Skill_NextLevel_Effect": 20, "Skill_mine_num": 3}, {"Skill_ID": 108, "Skill_Level": 4, "Skill_SP": 5, "Skill_Effect": 20, "Skill_NextLevel_Effect": 25, "Skill_mine_num": 4}, {"Skill_ID": 108, "Skill_Level": 5, "Skill_SP": 6, "Skill_Effect": 25, "Skill_NextLevel_Effect": 30, "Skill_mine_num": 5} ],
+    // The in-app packs and costume products by product id ({ ID, PossBuyCount, CharacterBuyCount, Price, SpriteName, Items: [ { ItemName,
+    // ItemType, ItemCount } ] }): the pack IAPManager names, and each costume CostumStore.GetProductID names.
+    "iapPacks": {
+      "legendsofastra.pack.03": {"ID": "legendsofastra.pack.03", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "Pack03", "Items": [{"ItemName": "Diamond", "ItemType": "gem", "ItemCount": 500}]},
+      "legendsofastra.campus.male_set": {"ID": "legendsofastra.campus.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.campus.male_set", "Items": [{"ItemName": "legendsofastra.campus.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.male_shirt": {"ID": "legendsofastra.campus.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_shirt", "Items": [{"ItemName": "legendsofastra.campus.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.male_pants": {"ID": "legendsofastra.campus.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_pants", "Items": [{"ItemName": "legendsofastra.campus.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_set": {"ID": "legendsofastra.campus.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.campus.female_set", "Items": [{"ItemName": "legendsofastra.campus.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_shirt": {"ID": "legendsofastra.campus.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.female_shirt", "Items": [{"ItemName": "legendsofastra.campus.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.campus.female_pants": {"ID": "legendsofastra.campus.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.female_pants", "Items": [{"ItemName": "legendsofastra.campus.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_set": {"ID": "legendsofastra.hanbok1.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok1.male_set", "Items": [{"ItemName": "legendsofastra.hanbok1.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_shirt": {"ID": "legendsofastra.hanbok1.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.male_shirt", "Items": [{"ItemName": "legendsofastra.hanbok1.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.male_pants": {"ID": "legendsofastra.hanbok1.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.male_pants", "Items": [{"ItemName": "legendsofastra.hanbok1.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_set": {"ID": "legendsofastra.hanbok1.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok1.female_set", "Items": [{"ItemName": "legendsofastra.hanbok1.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_shirt": {"ID": "legendsofastra.hanbok1.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.female_shirt", "Items": [{"ItemName": "legendsofastra.hanbok1.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok1.female_pants": {"ID": "legendsofastra.hanbok1.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok1.female_pants", "Items": [{"ItemName": "legendsofastra.hanbok1.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_set": {"ID": "legendsofastra.hanbok2.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok2.male_set", "Items": [{"ItemName": "legendsofastra.hanbok2.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_shirt": {"ID": "legendsofastra.hanbok2.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.male_shirt", "Items": [{"ItemName": "legendsofastra.hanbok2.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.male_pants": {"ID": "legendsofastra.hanbok2.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.male_pants", "Items": [{"ItemName": "legendsofastra.hanbok2.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_set": {"ID": "legendsofastra.hanbok2.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.hanbok2.female_set", "Items": [{"ItemName": "legendsofastra.hanbok2.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_shirt": {"ID": "legendsofastra.hanbok2.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.female_shirt", "Items": [{"ItemName": "legendsofastra.hanbok2.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.hanbok2.female_pants": {"ID": "legendsofastra.hanbok2.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.hanbok2.female_pants", "Items": [{"ItemName": "legendsofastra.hanbok2.female_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_set": {"ID": "legendsofastra.party.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.party.male_set", "Items": [{"ItemName": "legendsofastra.party.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_shirt": {"ID": "legendsofastra.party.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.male_shirt", "Items": [{"ItemName": "legendsofastra.party.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.male_pants": {"ID": "legendsofastra.party.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.male_pants", "Items": [{"ItemName": "legendsofastra.party.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_set": {"ID": "legendsofastra.party.female_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.party.female_set", "Items": [{"ItemName": "legendsofastra.party.female_set", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_shirt": {"ID": "legendsofastra.party.female_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.female_shirt", "Items": [{"ItemName": "legendsofastra.party.female_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
+      "legendsofastra.party.female_pants": {"ID": "legendsofastra.party.female_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.party.female_pants", "Items": [{"ItemName": "legendsofastra.party.female_pants", "ItemType": "costumeset", "ItemCount": 1}]} },
+    // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID 1 stamina, 2 gold, 5 companion (13 to 15,
+    // the draws ItemMallConfirmPurchaseScreen animates), 6 gemstone, 7 consumable, 8 token; Title "count#name", Client_Icon, Currency_ID 1
+    // gold, 2 diamonds, Amount, isBestValue, Description, Icon_BG) and what a purchase gives, times the count bought: Stamina, Gold,
+    // Count of an Item (bag row) or Material, or the Companion of data.companions.
+    "itemMall": [
+      { "ItemMall_ID": 1, "ItemMall_TypeID": 1, "Title": "10#Stamina", "Client_Icon": "Stamina", "Currency_ID": 2, "Amount": 10, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Stamina": 10 },
+      { "ItemMall_ID": 2, "ItemMall_TypeID": 2, "Title": "10000#Gold", "Client_Icon": "Gold", "Currency_ID": 2, "Amount": 50, "isBestValue": 1, "Description": "Description", "Icon_BG": "", "Gold": 10000 },
+      { "ItemMall_ID": 13, "ItemMall_TypeID": 5, "Title": "1#Wolf", "Client_Icon": "Wolf", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Wolf" },
+      { "ItemMall_ID": 14, "ItemMall_TypeID": 5, "Title": "1#Bear", "Client_Icon": "Bear", "Currency_ID": 2, "Amount": 200, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Bear" },
+      { "ItemMall_ID": 15, "ItemMall_TypeID": 5, "Title": "1#Fairy", "Client_Icon": "Fairy", "Currency_ID": 2, "Amount": 300, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Companion": "Fairy" },
+      { "ItemMall_ID": 21, "ItemMall_TypeID": 6, "Title": "1#Ruby Stone", "Client_Icon": "Ruby Stone", "Currency_ID": 2, "Amount": 30, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Ruby Stone", "Desc": "Ruby Stone", "Material_EquipmentID": 401, "Material_TypeID": 2, "Sell_Price": 10 } },
+      { "ItemMall_ID": 22, "ItemMall_TypeID": 7, "Title": "5#Large HP Potion", "Client_Icon": "Large HP Potion", "Currency_ID": 1, "Amount": 2500, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 5,
+        "Item": { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN" } },
+      { "ItemMall_ID": 23, "ItemMall_TypeID": 7, "Title": "1#Blessed Potion(Gold)", "Client_Icon": "Blessed Potion(Gold)", "Currency_ID": 2, "Amount": 50, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Item": { "Item": "Blessed Potion(Gold)", "Desc": "Blessed Potion(Gold)", "Price": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": 16, "Item_Type": "CONSUMEABLE", "Effect_Type": "SPECIAL" } },
+      { "ItemMall_ID": 24, "ItemMall_TypeID": 7, "Title": "1#Blessed Potion(Exp)", "Client_Icon": "Blessed Potion(Exp)", "Currency_ID": 2, "Amount": 50, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Item": { "Item": "Blessed Potion(Exp)", "Desc": "Blessed Potion(Exp)", "Price": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": 17, "Item_Type": "CONSUMEABLE", "Effect_Type": "SPECIAL" } },
+      { "ItemMall_ID": 25, "ItemMall_TypeID": 7, "Title": "1#Gold Fragment Box", "Client_Icon": "ItemMall Gold Fragment Box", "Currency_ID": 2, "Amount": 80, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Fragment Box", "Desc": "Gold Fragment Box", "Material_EquipmentID": 324, "Material_TypeID": 4, "Sell_Price": 0 } },
+      { "ItemMall_ID": 26, "ItemMall_TypeID": 7, "Title": "1#TreasureBox", "Client_Icon": "TreasureBox", "Currency_ID": 2, "Amount": 60, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "TreasureBox", "Desc": "TreasureBox", "Material_EquipmentID": 330, "Material_TypeID": 4, "Sell_Price": 0 } },
+      { "ItemMall_ID": 30, "ItemMall_TypeID": 7, "Title": "#Inventory Expansion", "Client_Icon": "Bag", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "" },
+      { "ItemMall_ID": 31, "ItemMall_TypeID": 8, "Title": "1#Gold Level Up Token", "Client_Icon": "Gold Level Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Level Up Token", "Desc": "Gold Level Up Token", "Material_EquipmentID": 305, "Material_TypeID": 3, "Sell_Price": 0 } },
+      { "ItemMall_ID": 32, "ItemMall_TypeID": 8, "Title": "1#Gold Rank Up Token", "Client_Icon": "Gold Rank Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } } ],
+    // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
+    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list).
+    "companions": [
+      { "Companion": "Wolf", "Grade": "ONESTAR", "CompanionType": "Fighter", "Level": 1, "AttackMin": 5, "AttackMax": 9, "HP": 100, "Defense": 3, "CritRate": 1,
+        "Price": 100, "CompanionSkill": "Bite", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.5, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
+        "Pet_Name": "Wolf", "Pet_Grade": 1, "Value": "1", "Navigation": "1", "Pet_type": "1" },
+      { "Companion": "Bear", "Grade": "TWOSTAR", "CompanionType": "Tank", "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 180, "Defense": 6, "CritRate": 1,
+        "Price": 200, "CompanionSkill": "Roar", "CompanionSkillCooldown": 12, "Companion_Skill_DamageMultiplier": 1.2, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
+        "Pet_Name": "Bear", "Pet_Grade": 2, "Value": "2", "Navigation": "1", "Pet_type": "2" },
+      { "Companion": "Fairy", "Grade": "THREESTAR", "CompanionType": "Support", "Level": 1, "AttackMin": 6, "AttackMax": 10, "HP": 90, "Defense": 2, "CritRate": 3,
+        "Price": 300, "CompanionSkill": "Blessing", "CompanionSkillCooldown": 15, "Companion_Skill_DamageMultiplier": 1.0, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
+        "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
+        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3" } ],
+    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items and materials.
+    "itemBoxes": {
+      "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
+        "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
+        "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
+          "Bonus_Rate": 0, "Sell_Price": 10 } ] } },
+    // What a fragment box (Material_EquipmentID 317, 324 to 327) gives: life fragments (Frag), Sun Stones and Moon Stones.
+    "fragmentBoxes": {
+      "317": { "Frag": "Life Fragment", "FragCount": 5, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 1 },
+      "324": { "Frag": "Life Fragment", "FragCount": 20, "Sun": "Sun Stone", "SunCount": 3, "Moon": "Moon Stone", "MoonCount": 3 },
+      "325": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 2, "Moon": "Moon Stone", "MoonCount": 2 },
+      "326": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 2 },
+      "327": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 2, "Moon": "Moon Stone", "MoonCount": 1 } },
+    // The stones a fragment box gives, as bag materials.
+    "stones": { "Sun Stone": { "Material": "Sun Stone", "Desc": "Sun Stone", "Material_EquipmentID": 502, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
+    // The blessed potions (by item name): which buff (BlessedPotionInfo's VGold* / VExp*) and for how many seconds.
+    "blessedPotions": { "Blessed Potion(Gold)": { "kind": "Gold", "seconds": 3600 }, "Blessed Potion(Exp)": { "kind": "Exp", "seconds": 3600 } },
+    // What one upgrade level adds (Calculate_Upgraded_Equipment_Next_Stats): attack min and max, defence.
+    "upgradeGain": { "attackMin": 3, "attackMax": 4, "defense": 2 },
+    // The production skills (names as the jsonbundle's ProductionSkillData names them) by the key renew_skills_MakeEquipped answers them under.
+    "productionSkills": { "Portion_Rebate": "Production Skill 101", "Potion_manufacturing": "Production Skill 102", "Function_Potion": "Production Skill 103",
+      "Enhancement_Mastery": "Production Skill 104", "Discount": "Production Skill 105", "Fusion_Mastery": "Production Skill 106", "Mine": "Production Skill 107",
+      "Get_Gold": "Production Skill 108" },
+    "productionSkillIds": { "Portion_Rebate": 101, "Potion_manufacturing": 102, "Function_Potion": 103, "Enhancement_Mastery": 104, "Discount": 105,
+      "Fusion_Mastery": 106, "Mine": 107, "Get_Gold": 108 },
+    // Other players' market listings the store starts with (kind 5 materials, tab 7), as renew_Add_Item keeps a listing.
+    "market": [
+      { "MARKET_ID": 9001, "market": 1, "kind": 5, "type": 7, "seller": 900001, "sellerSlot": 0, "owner": "900001-0", "ITEM_NAME": "Moon Stone", "ITEM_STAR": 0,
+        "GOLD_PRICE": 300, "DIA_PRICE": 0, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 5, "INVENTORY_ID": 9001,
+        "ItemData": { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 5, "Inventory_ID": 9001, "Material_EquipmentID": 501, "Material_TypeID": 1,
+          "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] },
+      { "MARKET_ID": 9002, "market": 1, "kind": 5, "type": 7, "seller": 900002, "sellerSlot": 0, "owner": "900002-0", "ITEM_NAME": "Sun Stone", "ITEM_STAR": 0,
+        "GOLD_PRICE": 0, "DIA_PRICE": 20, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 3, "INVENTORY_ID": 9002,
+        "ItemData": { "Material": "Sun Stone", "Desc": "Sun Stone", "Count": 3, "Inventory_ID": 9002, "Material_EquipmentID": 502, "Material_TypeID": 1,
+          "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] } ],
     // Where an inventory kind (1 weapon, 2 armour, 3 companion, 4 item, 5 material, as the market and gem pages number them) is
     // kept, its id field and the fields a market listing shows.
     "marketKinds": {
@@ -81,7 +254,155 @@ namespace GameServerStandIn
     // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
     "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
     "currencyWallet": { "1": "gold", "2": "gem" },
-    "currencyLack": { "1": -16, "2": -17 }
+    "currencyLack": { "1": -16, "2": -17 },
+    // The running events (EventManager.SetEventData rows: Type 1 is the attendance event, Info.Date its days, Reward one row a day:
+    // RewardType 1 gold, 2 diamonds, 10 stamina, as the mail rewards count them).
+    "attendanceEvents": [
+      { "Id": 1, "Type": 1, "Info": { "Date": 7 }, "Reward": [
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 1000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 2000 },
+        { "RewardName": "Diamonds", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 3000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 20 },
+        { "RewardName": "Diamonds", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 30 } ] } ],
+    // What a guild member's attendance gives for each member who checked in the day before (renew_Reward_Attendance_Guild).
+    "guildAttendanceReward": { "Guild_Score": 10, "Player_Stamina": 2, "Player_Gold": 500 },
+    // The guilds other players founded when a run starts, and their members' accounts (GameServer puts them in the store).
+    "guildSeed": {
+      "accounts": [
+        { "uuid": 600000001, "id": 900001, "emailid": "seed-aldren", "slot": 0, "chars": [
+          { "id": 900001, "slot": 0, "name": "Aldren", "gender": 0, "level": 24, "exp": 0, "gold": 52000, "gem": 40, "str": 30, "int": 12, "vit": 26, "dex": 18, "agi": 15,
+            "critDmg": 0, "hair": 1, "face": 2, "reputation": 340, "pvpPoints": 120, "guild": "Silver Lions", "guildPosition": 10, "weapons": [], "armors": [] },
+          { "id": 900001, "slot": 1, "name": "Brisa", "gender": 1, "level": 17, "exp": 0, "gold": 18000, "gem": 10, "str": 14, "int": 22, "vit": 16, "dex": 20, "agi": 19,
+            "critDmg": 0, "hair": 3, "face": 1, "reputation": 150, "pvpPoints": 60, "guild": "Silver Lions", "guildPosition": 8, "weapons": [], "armors": [] } ] },
+        { "uuid": 600000002, "id": 900002, "emailid": "seed-corvin", "slot": 0, "chars": [
+          { "id": 900002, "slot": 0, "name": "Corvin", "gender": 0, "level": 31, "exp": 0, "gold": 91000, "gem": 75, "str": 41, "int": 15, "vit": 33, "dex": 24, "agi": 20,
+            "critDmg": 0, "hair": 2, "face": 0, "reputation": 520, "pvpPoints": 210, "guild": "Night Owls", "guildPosition": 10, "weapons": [], "armors": [] },
+          { "id": 900002, "slot": 1, "name": "Delia", "gender": 1, "level": 12, "exp": 0, "gold": 7000, "gem": 5, "str": 10, "int": 16, "vit": 12, "dex": 14, "agi": 13,
+            "critDmg": 0, "hair": 0, "face": 3, "reputation": 80, "pvpPoints": 20, "guild": "Dawn Riders", "guildPosition": 10, "weapons": [], "armors": [] } ] }
+      ],
+      "guilds": {
+        "Silver Lions": { "Guild_Name": "Silver Lions", "Guild_Binary_Data": "1", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 1, "Guild_Introduce": "Everyone is welcome.", "Guild_Master_Name": "Aldren", "Guild_Gold": 120000, "Guild_Score": 1200, "Guild_Exp": 0,
+          "Guild_Level": 3, "Guild_Buff_ID": 0, "Guild_Total_Win": 6, "Guild_Total_Lost": 2, "Guild_Total_Tie": 1, "Yesterday_Attendance_Player": 2,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Aldren", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 24 },
+            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Brisa", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 17 } ] },
+        "Night Owls": { "Guild_Name": "Night Owls", "Guild_Binary_Data": "3", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 0, "Guild_Introduce": "Level 20 and up, please apply.", "Guild_Master_Name": "Corvin", "Guild_Gold": 80000, "Guild_Score": 800, "Guild_Exp": 0,
+          "Guild_Level": 2, "Guild_Buff_ID": 0, "Guild_Total_Win": 3, "Guild_Total_Lost": 3, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Corvin", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 31 } ] },
+        "Dawn Riders": { "Guild_Name": "Dawn Riders", "Guild_Binary_Data": "5", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
+          "Join_Way": 1, "Guild_Introduce": "A small guild for new players.", "Guild_Master_Name": "Delia", "Guild_Gold": 5000, "Guild_Score": 300, "Guild_Exp": 0,
+          "Guild_Level": 1, "Guild_Buff_ID": 0, "Guild_Total_Win": 0, "Guild_Total_Lost": 1, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
+            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Delia", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+              "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 12 } ] }
+      }
+    },
+    // The blacksmith's tables. An upgrade try's chance in percent by how many star grades the main item is above the material
+    // (GameFormulas.EquipmentChanceUpgradePercentage shows the same), and by the main item's upgrade level the gold a try costs and
+    // what a success adds to the attack (min and max) or the defence.
+    "upgradeChance": [ 100, 50, 25, 15, 10, 5 ],
+    "upgradeTable": [
+      { "gold": 1000, "atk": 2, "def": 1 }, { "gold": 2000, "atk": 2, "def": 1 }, { "gold": 3000, "atk": 2, "def": 1 }, { "gold": 4000, "atk": 3, "def": 2 },
+      { "gold": 5000, "atk": 3, "def": 2 }, { "gold": 6000, "atk": 3, "def": 2 }, { "gold": 7000, "atk": 4, "def": 3 }, { "gold": 8000, "atk": 4, "def": 3 },
+      { "gold": 9000, "atk": 4, "def": 3 }, { "gold": 10000, "atk": 5, "def": 4 }, { "gold": 11000, "atk": 5, "def": 4 }, { "gold": 12000, "atk": 5, "def": 4 },
+      { "gold": 13000, "atk": 6, "def": 5 }, { "gold": 14000, "atk": 6, "def": 5 }, { "gold": 15000, "atk": 6, "def": 5 }, { "gold": 16000, "atk": 7, "def": 6 },
+      { "gold": 17000, "atk": 7, "def": 6 }, { "gold": 18000, "atk": 7, "def": 6 }, { "gold": 19000, "atk": 8, "def": 7 }, { "gold": 20000, "atk": 8, "def": 7 } ],
+    // Advancing and limit breaking by star grade: the next grade, the gold by inventory kind (1 weapon, 2 armour: the advance panel's
+    // costs) and the chance in percent.
+    "starTable": {
+      "ONESTAR": { "next": "TWOSTAR", "gold": { "1": 5000, "2": 5000 }, "chance": 100 },
+      "TWOSTAR": { "next": "THREESTAR", "gold": { "1": 10000, "2": 5000 }, "chance": 100 },
+      "THREESTAR": { "next": "FOURSTAR", "gold": { "1": 15000, "2": 5000 }, "chance": 100 },
+      "FOURSTAR": { "next": "FIVESTAR", "gold": { "1": 20000, "2": 5000 }, "chance": 50 },
+      "FIVESTAR": { "next": "SIXSTAR", "gold": { "1": 30000, "2": 5000 }, "chance": 30 } },
+    // Fusion by star grade: its gold and what each token adds to the attack (min and max) or the defence.
+    "fusionTable": {
+      "ONESTAR": { "gold": 300, "atk": 4, "def": 2 }, "TWOSTAR": { "gold": 500, "atk": 6, "def": 3 }, "THREESTAR": { "gold": 1000, "atk": 8, "def": 4 },
+      "FOURSTAR": { "gold": 2000, "atk": 10, "def": 5 }, "FIVESTAR": { "gold": 4000, "atk": 12, "def": 6 } },
+    // Accessory reinforcing by rank (0 normal to 3 legendary): the experience an accessory used up gives, the experience a level
+    // takes and the maximum level (AccessoryUpgrade's ReadOnlyValue.AccessoryEXP, AccessoryMaxEXP over the levels, the grade caps);
+    // the main option's gain by the level reached from (ReadOnlyValue.AccessoryStat) and the ultimate upgrade's chance by level.
+    "accessoryReinforce": { "exp": [ 100, 300, 2000, 10000 ], "levelExp": [ 500, 3000, 10000, 10000 ], "maxLevel": [ 5, 10, 15, 20 ],
+      "stat": [ 10, 10, 10, 10, 15, 15, 15, 15, 20, 30, 30, 40, 50, 60, 70, 80, 90, 100, 120, 150 ],
+      "ultimateChance": [ 90, 90, 85, 85, 80, 80, 75, 75, 70, 70, 60, 55, 50, 45, 40, 35, 30, 25, 20, 15 ] },
+    // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
+    "accessoryEvolutionGold": [ 5000, 10000, 20000 ],
+    "accessoryOptionGold": [ 0, 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000 ],
+    // The sub options an option scroll gives (AccessoryItem.ItemOptions): the amount from min, span values up.
+    "accessoryOptions": [ { "type": 5, "min": 1, "span": 5 }, { "type": 6, "min": 5, "span": 10 }, { "type": 8, "min": 1, "span": 5 },
+      { "type": 12, "min": 5, "span": 10 }, { "type": 13, "min": 5, "span": 10 }, { "type": 14, "min": 1, "span": 3 } ],
+    // Accessory crafting by rank (AccessoryFabrication's 0 normal, 1 rare, 2 unique): the gold a craft (ReadOnlyValue.GoldSell), the
+    // materials a craft of its four (the order of the panel's AccessoryFabricationData) and the accessories a craft makes one of.
+    "accessoryCrafts": [
+      { "gold": 3000, "need": [ 1, 1, 1, 0 ], "made": [
+        { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+        { "Equipment_ID": 2, "AccessoryName": "Copper Necklace", "Accessory_Type": 2, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] },
+      { "gold": 5000, "need": [ 2, 2, 2, 1 ], "made": [
+        { "Equipment_ID": 3, "AccessoryName": "Silver Ring", "Accessory_Type": 1, "Rank": 1, "Default_Type": 1, "Default_Amount": 10 },
+        { "Equipment_ID": 4, "AccessoryName": "Silver Necklace", "Accessory_Type": 2, "Rank": 1, "Default_Type": 2, "Default_Amount": 10 } ] },
+      { "gold": 8000, "need": [ 3, 3, 3, 2 ], "made": [
+        { "Equipment_ID": 5, "AccessoryName": "Gold Ring", "Accessory_Type": 1, "Rank": 2, "Default_Type": 1, "Default_Amount": 20 },
+        { "Equipment_ID": 6, "AccessoryName": "Gold Necklace", "Accessory_Type": 2, "Rank": 2, "Default_Type": 2, "Default_Amount": 20 } ] } ],
+    // Material processing by the ore's Material_EquipmentID (MaterialProcessing's three buttons): the ore a processed one takes.
+    "materialProcessing": { "357": { "need": 100, "made": 363 }, "358": { "need": 100, "made": 364 }, "359": { "need": 100, "made": 365 } },
+    // The materials the blacksmith, the mine and crafting give, by Material_EquipmentID, as the client names them (ProductionBase's
+    // finds, MaterialProcessing's and CraftingScreen's results).
+    "materialRows": {
+      "357": { "Material": "Iron Ore", "Material_EquipmentID": 357, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "358": { "Material": "Mithril", "Material_EquipmentID": 358, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "359": { "Material": "Orihalcon", "Material_EquipmentID": 359, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "360": { "Material": "Meteorite", "Material_EquipmentID": 360, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "361": { "Material": "Borage", "Material_EquipmentID": 361, "Material_TypeID": 2, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "362": { "Material": "Thyme", "Material_EquipmentID": 362, "Material_TypeID": 2, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 1 },
+      "363": { "Material": "Unique Iron Ore", "Material_EquipmentID": 363, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "364": { "Material": "Unique Mithril", "Material_EquipmentID": 364, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "365": { "Material": "Unique orihalcon", "Material_EquipmentID": 365, "Material_TypeID": 1, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "500": { "Material": "Fighter Evolution Stone", "Material_EquipmentID": 500, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "501": { "Material": "Assassin Evolution Stone", "Material_EquipmentID": 501, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "502": { "Material": "Tank Evolution Stone", "Material_EquipmentID": 502, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "503": { "Material": "Archer Evolution Stone", "Material_EquipmentID": 503, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "504": { "Material": "Mage Evolution Stone", "Material_EquipmentID": 504, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "505": { "Material": "Support Evolution Stone", "Material_EquipmentID": 505, "Material_TypeID": 20, "Desc": "", "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
+    // What a mine find (and a jungle gathering) is, each entry as likely (0 nothing; ProductionBase's ids), and the life fragments a
+    // find gives.
+    "miningDrops": { "mine": [ 357, 357, 357, 358, 358, 359, 360, 0, 0, 0 ], "jungle": [ 361, 361, 361, 362, 362, 0 ], "lifeFragment": 5 },
+    // Potion making (PotionManufactureScreen's counts and gold): Borage and Thyme a brew, and what a brew gives, each entry as likely
+    // (the potions by item id as ServerFunction.6.cs names them; an empty one is a failure).
+    "potionRecipe": { "Borage": 20, "Thyme": 5, "gold": 20000, "results": [
+      { "Item_ID": 14, "Item": "Superlative Potion(HP)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 15, "Item": "Superlative Potion(MP)", "Count": 1, "Status": "UNEQUIPPED" },
+      { "Item_ID": 16, "Item": "Blessed Potion(Gold)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 17, "Item": "Blessed Potion(Exp)", "Count": 1, "Status": "UNEQUIPPED" }, {} ] },
+    // Evolution stone crafting (CraftingScreen: 200 life fragments a stone of a code, 80 a random one; the codes' stones as its
+    // notice names them, by Material_EquipmentID) and its chance in percent.
+    // The gems (bonus types as GameStatsInfo.AddGemstoneBonus reads them; a gem's fragment is its first word and " Fragment", as
+    // AddGemstoneSelectScreen names it), the sands gems are made with, the fragments a gem takes by equipment level, what opening a
+    // socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
+    "gemstones": [
+      { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
+        "Navigation": "", "StageDrop": "" },
+      { "Gemstone": "Sapphire Gemstone", "ID": 602, "Type": 4, "Stat": 0.05, "Increment": 0.01, "Desc": "Critical damage", "Fragment": "Sapphire Fragment",
+        "FragmentID": 612, "Navigation": "", "StageDrop": "" },
+      { "Gemstone": "Emerald Gemstone", "ID": 603, "Type": 5, "Stat": 0.05, "Increment": 0.01, "Desc": "Skill damage", "Fragment": "Emerald Fragment",
+        "FragmentID": 613, "Navigation": "", "StageDrop": "" } ],
+    "gemSands": [ { "Material": "Enhancement Sand", "Material_EquipmentID": 621, "Desc": "", "Navigation": "", "StageDrop": "" } ],
+    "gemFragments": [ { "level": 1, "fragments": 10 } ],
+    "gemSockets": [
+      { "star": 1, "slot": 1, "gold": 1000, "moon": 1, "sun": 0 }, { "star": 1, "slot": 2, "gold": 2000, "moon": 2, "sun": 1 }, { "star": 1, "slot": 3, "gold": 3000, "moon": 3, "sun": 2 }, { "star": 1, "slot": 4, "gold": 4000, "moon": 4, "sun": 3 }, { "star": 1, "slot": 5, "gold": 5000, "moon": 5, "sun": 4 }, { "star": 1, "slot": 6, "gold": 6000, "moon": 6, "sun": 5 },
+      { "star": 2, "slot": 1, "gold": 2000, "moon": 1, "sun": 0 }, { "star": 2, "slot": 2, "gold": 4000, "moon": 2, "sun": 1 }, { "star": 2, "slot": 3, "gold": 6000, "moon": 3, "sun": 2 }, { "star": 2, "slot": 4, "gold": 8000, "moon": 4, "sun": 3 }, { "star": 2, "slot": 5, "gold": 10000, "moon": 5, "sun": 4 }, { "star": 2, "slot": 6, "gold": 12000, "moon": 6, "sun": 5 },
+      { "star": 3, "slot": 1, "gold": 3000, "moon": 1, "sun": 0 }, { "star": 3, "slot": 2, "gold": 6000, "moon": 2, "sun": 1 }, { "star": 3, "slot": 3, "gold": 9000, "moon": 3, "sun": 2 }, { "star": 3, "slot": 4, "gold": 12000, "moon": 4, "sun": 3 }, { "star": 3, "slot": 5, "gold": 15000, "moon": 5, "sun": 4 }, { "star": 3, "slot": 6, "gold": 18000, "moon": 6, "sun": 5 },
+      { "star": 4, "slot": 1, "gold": 4000, "moon": 1, "sun": 0 }, { "star": 4, "slot": 2, "gold": 8000, "moon": 2, "sun": 1 }, { "star": 4, "slot": 3, "gold": 12000, "moon": 3, "sun": 2 }, { "star": 4, "slot": 4, "gold": 16000, "moon": 4, "sun": 3 }, { "star": 4, "slot": 5, "gold": 20000, "moon": 5, "sun": 4 }, { "star": 4, "slot": 6, "gold": 24000, "moon": 6, "sun": 5 },
+      { "star": 5, "slot": 1, "gold": 5000, "moon": 1, "sun": 0 }, { "star": 5, "slot": 2, "gold": 10000, "moon": 2, "sun": 1 }, { "star": 5, "slot": 3, "gold": 15000, "moon": 3, "sun": 2 }, { "star": 5, "slot": 4, "gold": 20000, "moon": 4, "sun": 3 }, { "star": 5, "slot": 5, "gold": 25000, "moon": 5, "sun": 4 }, { "star": 5, "slot": 6, "gold": 30000, "moon": 6, "sun": 5 },
+      { "star": 6, "slot": 1, "gold": 6000, "moon": 1, "sun": 0 }, { "star": 6, "slot": 2, "gold": 12000, "moon": 2, "sun": 1 }, { "star": 6, "slot": 3, "gold": 18000, "moon": 3, "sun": 2 }, { "star": 6, "slot": 4, "gold": 24000, "moon": 4, "sun": 3 }, { "star": 6, "slot": 5, "gold": 30000, "moon": 5, "sun": 4 }, { "star": 6, "slot": 6, "gold": 36000, "moon": 6, "sun": 5 } ],
+    "gemRemoveCost": 10,
+    "evoStoneCraft": { "cost": { "a": 200, "b": 200, "c": 200, "d": 200, "e": 200, "f": 200, "r": 80 }, "codes": [ "a", "b", "c", "d", "e", "f" ],
+      "stones": { "a": 500, "b": 501, "c": 502, "d": 503, "e": 504, "f": 505 }, "chance": 90 }
   },
 
   "fragments": {
@@ -193,7 +514,7 @@ namespace GameServerStandIn
       "json": { "Character_Basic_Info": { "retCode": 1, "name": "$subject.name", "level": "$subject.level" } } },
     // AccountLogin/TutorialRewardScreen/LobbyPlayerScreen.Load_Info_and_Stats: 33 '+' fields.
     { "path": "LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php",
-      "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+0++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
+      "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+{has:data.attendanceEvents}++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
     // ServerFunction.2.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
     { "path": "LoadPlayerData_SP/Player_Equipment/renew_Equipped_Items.php", "other": [ "idnum", "chargen" ],
       "json": { "Equipped_Items": { "retCode": 1,
@@ -206,9 +527,11 @@ namespace GameServerStandIn
                 "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
                 "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
-    // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S".
+    // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S"; the shirt and pants worn are the character select's costume.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
-      "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } } ],
+      "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } },
+              { "set": { "char.costume": [ "$char.costumes[Status=EQUIPPED&ArmorEquipmentType=SHIRT].Armor|0",
+                  "$char.costumes[Status=EQUIPPED&ArmorEquipmentType=PANTS].Armor|0", "$char.costume.2|0", "$char.costume.3|0" ] } } ],
       "json": { "SavePlayerCostumeItemEquipmentStatus": { "retCode": 1 } } },
     // ServerFunction.Inventory.Implementations.cs LoadInventoryData (GameInformation.Host + ... + Inventory).
     { "path": "LoadPlayerData_SP/Player_Inventory/renew_Inventory.php", "json": { "$include": "inventory" } },
@@ -269,13 +592,22 @@ namespace GameServerStandIn
               { "update": "char.items", "match": { "Item_ID": "$req.slot2" }, "with": { "Count": "$req.countslot2", "Status": "EQUIPPED" } },
               { "remove": "char.items", "match": { "Count": 0 } } ],
       "json": { "characterSavePotion": { "retCode": 1 } } },
-    // BlessedPotionManager.renew_InitData: no potion running (the V* keys absent read as -1).
-    { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php", "json": { "BlessedPotionInfo": { "retCode": 1 } } },
-    // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack; the stand-in has no buff tables,
-    // so no buff runs.
-    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php", "vars": { "potion": "$char.items[Item_ID=req.Item_ID]" },
+    // BlessedPotionManager.renew_InitData: the potion (item id) of each buff running and its seconds left (a buff not running has no
+    // potion key, read as -1, and no time left).
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php",
+      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd|0,var.since", "expLeft": "$sum:char.buff.VExpEnd|0,var.since" },
+      "json": { "BlessedPotionInfo": { "retCode": 1, "VGoldMatID": "$char.buff.VGoldMatID?", "VGoldTime": "$var.goldLeft",
+        "VExpMatID": "$char.buff.VExpMatID?", "VExpTime": "$var.expLeft" } } },
+    // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack, and its buff (data.blessedPotions)
+    // runs for its seconds, on top of what is left of the same buff; -10 when no such potion is held.
+    { "path": "LoadPlayerData_SP/Player_Buff/renew_UseBlessedPotion.php",
+      "vars": { "potion": "$char.items[Item_ID=req.Item_ID]", "buff": "$data.blessedPotions.{var.potion.Item}" },
+      "cases": [ { "unless": "$has:var.buff", "json": { "UsePotion": { "retCode": -10 } } } ],
       "do": [ { "when": "$lt:1,var.potion.Count", "update": "char.items", "match": { "Item_ID": "$req.Item_ID" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.potion.Count", "remove": "char.items", "match": { "Item_ID": "$req.Item_ID" } } ],
+              { "unless": "$lt:1,var.potion.Count", "remove": "char.items", "match": { "Item_ID": "$req.Item_ID" } },
+              { "unless": "$lt:clock,char.buff.V{var.buff.kind}End", "set": { "char.buff.V{var.buff.kind}End": "$clock" } },
+              { "add": { "char.buff.V{var.buff.kind}End": "$var.buff.seconds" } },
+              { "set": { "char.buff.V{var.buff.kind}MatID": "$req.Item_ID" } } ],
       "json": { "UsePotion": { "retCode": 1 } } },
     // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend.
     { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php",
@@ -366,8 +698,22 @@ namespace GameServerStandIn
       "json": { "clearAllTutorial": { "retCode": 1 } } },
     // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
     { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
-    // EventServerFunction.Execute: no event rewards; the inventory as held.
-    { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
+    // EventServerFunction.Load: the events (data.attendanceEvents) and the character's count of days and whether today is checked.
+    { "path": "Event/EventList.php",
+      "json": { "EventList": { "retCode": 1, "Info": { "$each": "$data.attendanceEvents" }, "User": { "$each": "$data.attendanceEvents", "item": { "Id": "$it.Id",
+        "UserInfo": { "Count": "$char.eventAttendance.{it.Id}.Count|0", "TodayAttendence": "$eq:char.eventAttendance.{it.Id}.Day,today" } } } } } },
+    // EventServerFunction.Execute (OpenAttendenceEventScreen): today's check of the attendance event; the day's reward is mailed
+    // (-58 no such event or every day taken, -57 already checked today); Count is the days checked.
+    { "path": "Event/EventExecute.php",
+      "vars": { "count": "$char.eventAttendance.{req.EventID}.Count|0", "reward": "$data.attendanceEvents[Id=req.EventID].Reward.{var.count}" },
+      "cases": [ { "unless": "$has:var.reward", "json": { "Inventory": { "retCode": -58 } } },
+                 { "when": "$eq:char.eventAttendance.{req.EventID}.Day,today", "json": { "Inventory": { "retCode": -57 } } } ],
+      "do": [ { "set": { "char.eventAttendance.{req.EventID}": { "Count": "$sum:var.count,1", "Day": "$today" } } },
+              { "push": "char.mail", "item": { "mail_ID": "$serial", "mail_subjectTitle": "Attendance Event", "mail_messageDescription": "=Day {sum:var.count,1} of the attendance event.",
+                "mail_type": 0, "mail_isRead": 0, "mail_expiration": "2099-12-31 00:00:00", "mail_reward1_Type": "$var.reward.RewardType",
+                "mail_reward1_Item": "$var.reward.RewardName", "mail_reward1_Count": "$var.reward.Quantity", "mail_reward1_ItemGrade": "$var.reward.RewardStarGrade",
+                "mail_reward1_ReqLevel": 0 } } ],
+      "json": { "$include": "inventory", "Count": "$char.eventAttendance.{req.EventID}.Count" } },
 
     // ---------------- achievements ----------------
     // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as
@@ -391,8 +737,22 @@ namespace GameServerStandIn
     { "path": "Achievement/renew_Claim_Achievement.php", "json": { "ClaimAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
     { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
       "json": { "UpdateCharacterAchievement": { "retCode": 1, "PlayerGold": "$char.gold" } } },
-    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: no fragments given.
-    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php", "json": { "OpenRandomFragReward": { "retCode": 1, "Frag": "", "FragCount": 0 } } },
+    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: the fragment box (material matinventid) is used up, one of its stack, and gives what
+    // data.fragmentBoxes lists for it: life fragments and Sun and Moon Stones (-10 when the box is not held or is no fragment box).
+    { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php",
+      "vars": { "box": "$char.materials[Inventory_ID=req.matinventid]", "gives": "$data.fragmentBoxes.{var.box.Material_EquipmentID}" },
+      "cases": [ { "unless": "$has:var.gives", "json": { "OpenRandomFragReward": { "retCode": -10 } } } ],
+      "do": [ { "when": "$lt:1,var.box.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.matinventid" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.matinventid" } },
+              { "add": { "char.lifeFragment": "$var.gives.FragCount" } },
+              { "set": { "var.sun": "$data.stones.{var.gives.Sun}", "var.moon": "$data.stones.{var.gives.Moon}" } },
+              { "set": { "var.sun.Count": "$var.gives.SunCount", "var.sun.Inventory_ID": "$serial", "var.moon.Count": "$var.gives.MoonCount", "var.moon.Inventory_ID": "$serial" } },
+              { "when": "$has:char.materials[Material=var.gives.Sun]", "update": "char.materials", "match": { "Material": "$var.gives.Sun" }, "with": { "Count": "$sum:it.Count,var.gives.SunCount" } },
+              { "unless": "$has:char.materials[Material=var.gives.Sun]", "push": "char.materials", "item": "$var.sun" },
+              { "when": "$has:char.materials[Material=var.gives.Moon]", "update": "char.materials", "match": { "Material": "$var.gives.Moon" }, "with": { "Count": "$sum:it.Count,var.gives.MoonCount" } },
+              { "unless": "$has:char.materials[Material=var.gives.Moon]", "push": "char.materials", "item": "$var.moon" } ],
+      "json": { "OpenRandomFragReward": { "retCode": 1, "Frag": "$var.gives.Frag", "FragCount": "$var.gives.FragCount", "Sun": "$var.gives.Sun",
+        "SunCount": "$var.gives.SunCount", "Moon": "$var.gives.Moon", "MoonCount": "$var.gives.MoonCount" } } },
     // RewardSelectScreen.renew_GetSelectedReward: the stone and count the client chose.
     { "path": "Achievement/Version3/renew_Character_Claim_SelectFragReward.php",
       "json": { "OpenSelectFragReward": { "retCode": 1, "Frag": "$req.selstoneid", "FragCount": "$req.selstoncount" } } },
@@ -507,77 +867,132 @@ namespace GameServerStandIn
     // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
     // ServerFunction.2.2.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
-    // (1 weapon, 2 armour) and up to five materials (0 none). The stand-in has no upgrade table: each material is one try that
-    // fails at 0% for no gold (the item keeps its stats), and the materials are used up. disp_curGold and disp_price lead with
-    // the value before the first try.
+    // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable)
+    // and succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
+    // level and the stats by the row's gains. A try is refused (disp_isOk 0) short of gold and (2) at the maximum level; the
+    // materials of the tries made are used up. disp_curGold and disp_price lead with the value before the first try; -16 when the
+    // first try's gold is not held, -18 when the main item is not.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
-      "vars": { "main": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.main]",
-                "mats": { "$each": "$char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat1],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat2],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat3],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat4],char.{data.marketKinds.{req.inventoryType}.list}[InventoryID=req.mat5]" } },
-      "do": [ { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat1" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat2" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat3" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat4" } },
-              { "remove": "char.{data.marketKinds.{req.inventoryType}.list}", "match": { "InventoryID": "$req.mat5" } } ],
-      "json": { "upgradEquipment": { "retCode": 1,
-        "disp_chance": { "$each": "$var.mats", "item": 0 }, "disp_isOk": { "$each": "$var.mats", "item": 1 }, "SuccOrFail": { "$each": "$var.mats", "item": 1 },
-        "disp_curGold": { "$each": "$var.main,var.mats", "item": "$char.gold" }, "disp_price": { "$each": "$var.main,var.mats", "item": 0 },
-        "disp_base_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" }, "disp_up_atkmin": { "$each": "$var.mats", "item": "$var.main.Attack_Min|0" },
-        "disp_base_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" }, "disp_up_atkmax": { "$each": "$var.mats", "item": "$var.main.Attack_Max|0" },
-        "disp_base_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" }, "disp_up_def": { "$each": "$var.mats", "item": "$var.main.Defense|0" } } } },
+      "vars": { "list": "$data.marketKinds.{req.inventoryType}.list", "main": "$char.{var.list}[InventoryID=req.main]",
+                "mats": { "$each": "$char.{var.list}[InventoryID=req.mat1],char.{var.list}[InventoryID=req.mat2],char.{var.list}[InventoryID=req.mat3],char.{var.list}[InventoryID=req.mat4],char.{var.list}[InventoryID=req.mat5]" },
+                "level": "$var.main.Upgrade_Level|0", "star": "$data.starGrades.{var.main.Star_Grade}|0", "gold": "$char.gold|0",
+                "atkMin": "$var.main.Attack_Min|0", "atkMax": "$var.main.Attack_Max|0", "def": "$var.main.Defense|0" },
+      "cases": [ { "unless": "$has:var.main", "json": { "upgradEquipment": { "retCode": -18 } } },
+                 { "when": "$lt:var.gold,data.upgradeTable.{var.level}.gold", "json": { "upgradEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.chance": [], "var.isOk": [], "var.succ": [], "var.curGold": [ "$var.gold" ], "var.price": [ 0 ], "var.baseMin": [], "var.upMin": [],
+                "var.baseMax": [], "var.upMax": [], "var.baseDef": [], "var.upDef": [] } },
+              { "each": "$var.mats", "do": [
+                { "set": { "var.matId": "$it.InventoryID", "var.matStar": "$mul:data.starGrades.{it.Star_Grade},-1", "var.row": "$data.upgradeTable.{var.level}",
+                    "var.ok": 1, "var.win": 0 } },
+                { "set": { "var.gap": "$sum:var.star,var.matStar" } },
+                { "when": "$lt:var.gap,0", "set": { "var.gap": 0 } },
+                { "set": { "var.odds": "$data.upgradeChance.{var.gap}|0" } },
+                { "when": "$lt:var.gold,var.row.gold", "set": { "var.ok": 0 } },
+                { "unless": "$lt:var.level,var.main.Max_Upgrade_Level", "set": { "var.ok": 2 } },
+                { "push": "var.baseMin", "item": "$var.atkMin" }, { "push": "var.baseMax", "item": "$var.atkMax" }, { "push": "var.baseDef", "item": "$var.def" },
+                { "when": "$eq:var.ok,1", "set": { "var.win": "$lt:{rand:100},var.odds" }, "sub": { "var.gold": "$var.row.gold" },
+                  "remove": "char.{var.list}", "match": { "InventoryID": "$var.matId" } },
+                { "when": "$var.win", "add": { "var.level": 1, "var.atkMin": "$var.row.atk", "var.atkMax": "$var.row.atk", "var.def": "$var.row.def" } },
+                { "push": "var.chance", "item": "$mul:var.odds,0.01" }, { "push": "var.isOk", "item": "$var.ok" }, { "push": "var.succ", "item": "$eq:var.win,0" },
+                { "push": "var.curGold", "item": "$var.gold" }, { "push": "var.price", "item": "$var.row.gold|0" },
+                { "push": "var.upMin", "item": "$var.atkMin" }, { "push": "var.upMax", "item": "$var.atkMax" }, { "push": "var.upDef", "item": "$var.def" } ] },
+              { "set": { "char.gold": "$var.gold" } },
+              { "when": "$eq:req.inventoryType,1", "update": "char.{var.list}", "match": { "InventoryID": "$req.main" },
+                "with": { "Upgrade_Level": "$var.level", "Attack_Min": "$var.atkMin", "Attack_Max": "$var.atkMax" } },
+              { "when": "$eq:req.inventoryType,2", "update": "char.{var.list}", "match": { "InventoryID": "$req.main" },
+                "with": { "Upgrade_Level": "$var.level", "Defense": "$var.def" } } ],
+      "json": { "upgradEquipment": { "retCode": 1, "disp_chance": "$var.chance", "disp_isOk": "$var.isOk", "SuccOrFail": "$var.succ",
+        "disp_curGold": "$var.curGold", "disp_price": "$var.price", "disp_base_atkmin": "$var.baseMin", "disp_up_atkmin": "$var.upMin",
+        "disp_base_atkmax": "$var.baseMax", "disp_up_atkmax": "$var.upMax", "disp_base_def": "$var.baseDef", "disp_up_def": "$var.upDef" } } },
     // BlacksmithUpgradeConfirmScreen/BlacksmithUpgradeEquipmentScreen.Upgrade_Equipment_Level: the stats as sent (no upgrade formula).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
       "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
       "cases": [ { "when": "$req.curatkmax", "text": "{req.itemlevel},{req.curatkmin},{req.curatkmax},{req.reqXP}" } ] },
-    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def".
+    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" one upgrade level on (data.upgradeGain).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
-      "text": "{req.curdef}", "cases": [ { "when": "$req.curatkmax", "text": "{req.curatkmin},{req.curatkmax}" } ] },
-    // AccessoryUpgrade / AccessoryEvolution / AccessoryGivingOptions / AccessoryFabrication / MaterialProcessing: no upgrade or crafting rules; gold as held.
+      "text": "{sum:req.curdef,data.upgradeGain.defense}",
+      "cases": [ { "when": "$req.curatkmax", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
+    // AccessoryUpgrade.UltimateUpgradeAccessory: the legendary accessory targetid (-32 another rank, -25 at level 20) tries its next
+    // level with one reinforce charm (the material ReinforceCharmID, -20 when not held) and a shield (ShieldID, 0 none) at
+    // accessoryReinforce's ultimate chance; a success adds the level's stat gain, a failure (-33) from level 10 on destroys the
+    // accessory (-34) unless a shield was used.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php",
-      "json": { "AccessoryEventualityReinforce": { "retCode": 1, "UpgradeLevel": 0, "Gold": "$char.gold" } } },
-    // AccessoryUpgrade.UpgradeAccessory: accessory targetid reinforced with the accessories tid1..tid10 (empty none): the materials
-    // are used up and, with no reinforce table, give no experience; the answer is the target as held.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "level": "$var.target.UpgradeLevel|0",
+                "shield": "$has:char.materials[Material_EquipmentID=req.ShieldID]", "code": -33 },
+      "cases": [ { "unless": "$eq:var.target.Rank,3", "json": { "AccessoryEventualityReinforce": { "retCode": -32 } } },
+                 { "unless": "$lt:var.level,20", "json": { "AccessoryEventualityReinforce": { "retCode": -25 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.ReinforceCharmID]", "json": { "AccessoryEventualityReinforce": { "retCode": -20 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.ReinforceCharmID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "when": "$var.shield", "update": "char.materials", "match": { "Material_EquipmentID": "$req.ShieldID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$lt:{rand:100},data.accessoryReinforce.ultimateChance.{var.level}", "set": { "var.code": 1 },
+                "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
+                "with": { "UpgradeLevel": "$sum:var.level,1", "Default_Amount": "$sum:it.Default_Amount,data.accessoryReinforce.stat.{var.level}" } },
+              { "when": "$eq:var.code,-33", "unless": "$sum:var.shield,{lt:var.level,10}", "set": { "var.code": -34 } },
+              { "when": "$eq:var.code,-34", "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" } } ],
+      "json": { "AccessoryEventualityReinforce": { "retCode": "$var.code", "UpgradeLevel": "$char.accessories[InventoryAccessoryID=req.targetid].UpgradeLevel|0", "Gold": "$char.gold" } } },
+    // AccessoryUpgrade.UpgradeAccessory: accessory targetid reinforced with the accessories tid1..tid10 (empty none), which are used
+    // up: each gives accessoryReinforce's experience for its rank, and every level's experience (by the target's rank) raises the
+    // level, up to the rank's maximum, and the main option by the level's stat gain. -10 for a target not held.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryReinforce.php",
-      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]" },
-      "do": [ { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid1" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid2" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid3" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid4" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid5" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid6" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid7" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid8" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid9" } },
-              { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$req.tid10" } } ],
-      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.target.UpgradeLevel|0", "Exp": "$var.target.Current_EXP|0",
-        "Default_Amount": "$var.target.Default_Amount|0", "Gold": "$char.gold" } } },
-    // AccessoryEvolution.renew_Evolution: accessory targetid goes up one grade (Rank, as the client shows it) at upgrade level 0; with
-    // no evolution table its name and options stay as held.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]",
+                "mats": { "$each": "$char.accessories[InventoryAccessoryID=req.tid1],char.accessories[InventoryAccessoryID=req.tid2],char.accessories[InventoryAccessoryID=req.tid3],char.accessories[InventoryAccessoryID=req.tid4],char.accessories[InventoryAccessoryID=req.tid5],char.accessories[InventoryAccessoryID=req.tid6],char.accessories[InventoryAccessoryID=req.tid7],char.accessories[InventoryAccessoryID=req.tid8],char.accessories[InventoryAccessoryID=req.tid9],char.accessories[InventoryAccessoryID=req.tid10]" },
+                "level": "$var.target.UpgradeLevel|0", "exp": "$var.target.Current_EXP|0", "amount": "$var.target.Default_Amount|0",
+                "need": "$data.accessoryReinforce.levelExp.{var.target.Rank|0}", "max": "$data.accessoryReinforce.maxLevel.{var.target.Rank|0}" },
+      "cases": [ { "unless": "$has:var.target", "json": { "AccessoryReinforce": { "retCode": -10 } } } ],
+      "do": [ { "each": "$var.mats", "do": [ { "set": { "var.matId": "$it.InventoryAccessoryID" }, "add": { "var.exp": "$data.accessoryReinforce.exp.{it.Rank|0}" } },
+                { "remove": "char.accessories", "match": { "InventoryAccessoryID": "$var.matId" } } ] },
+              { "each": "$data.accessoryReinforce.stat", "do": [ { "when": "$lt:var.level,var.max", "unless": "$lt:var.exp,var.need",
+                "add": { "var.amount": "$data.accessoryReinforce.stat.{var.level}", "var.exp": "$mul:var.need,-1", "var.level": 1 } } ] },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
+                "with": { "UpgradeLevel": "$var.level", "Current_EXP": "$var.exp", "Default_Amount": "$var.amount" } } ],
+      "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.level", "Exp": "$var.exp", "Default_Amount": "$var.amount", "Gold": "$char.gold" } } },
+    // AccessoryEvolution.renew_Evolution: accessory targetid, at its rank's maximum level (-25 below, -32 at legendary), goes up one
+    // rank (Rank, as the client shows it) at level 0 for accessoryEvolutionGold of its rank (-16 short).
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
-      "do": [ { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryEvolutionGold.{var.target.Rank|0}|0" },
+      "cases": [ { "unless": "$lt:var.target.Rank,3", "json": { "AdvancementAccessory": { "retCode": -32 } } },
+                 { "when": "$lt:var.target.UpgradeLevel,data.accessoryReinforce.maxLevel.{var.target.Rank|0}", "json": { "AdvancementAccessory": { "retCode": -25 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "AdvancementAccessory": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
       "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "$char.accessories[InventoryAccessoryID=req.targetid].AccessoryName",
         "Accessory_Type": "$req.accessory_type", "ItemID": "$char.accessories[InventoryAccessoryID=req.targetid].Equipment_ID|0",
         "Rank": "$char.accessories[InventoryAccessoryID=req.targetid].Rank|0", "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0",
-        "SubOption_Count": 0, "MainOption_Type": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Type|0",
+        "SubOption_Count": "$char.accessories[InventoryAccessoryID=req.targetid].SubOption_Count|0", "MainOption_Type": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Type|0",
         "MainOption_Amount": "$char.accessories[InventoryAccessoryID=req.targetid].Default_Amount|0" } } },
-    // AccessoryGivingOptions.renew_Option: one option scroll (the material whose Material_EquipmentID is optionscroll) is used and the
-    // try count of accessory targetid goes up; with no option table its options stay as held.
+    // AccessoryGivingOptions.renew_Option: one option scroll (the material whose Material_EquipmentID is optionscroll, -35 when not held)
+    // gives the unique or legendary (-32 below) accessory targetid as many new sub options as its rank, each a row of accessoryOptions
+    // with an amount in its range, for accessoryOptionGold by the tries made before (500000 from the tenth; -16 short).
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetGivingOptionsAccessories.php",
-      "vars": { "scroll": "$char.materials[Material_EquipmentID=req.optionscroll]" },
-      "do": [ { "when": "$lt:1,var.scroll.Count", "update": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.scroll.Count", "remove": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" } },
-              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Option_Count": "$sum:it.Option_Count,1" } } ],
-      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0", "Gold": "$char.gold" } } },
-    // AccessoryFabrication.renew_MakingAccessory: count crafts of the rank's row of the game's crafting table (store.accessoryCrafts, none
-    // shipped: { "rank", "gold" and "need" (of materialID_1..4) a craft, "made": the accessory rows the batch gives, the stand-in rolls
-    // none }): -16 short of gold, -22 short of a material; the answer is what was made and what is left. With no row nothing is made.
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryOptionGold.{var.target.Option_Count|0}|500000" },
+      "cases": [ { "unless": "$lt:1,var.target.Rank", "json": { "GivingOptionsAccessories": { "retCode": -32 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.optionscroll]", "json": { "GivingOptionsAccessories": { "retCode": -35 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "GivingOptionsAccessories": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } },
+              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.optionscroll" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.o1": "$data.accessoryOptions.{rand:6}", "var.o2": "$data.accessoryOptions.{rand:6}", "var.o3": "$data.accessoryOptions.{rand:6}" } },
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Option_Count": "$sum:it.Option_Count,1",
+                  "SubOption_Count": "$it.Rank", "Option1_Type": "$var.o1.type", "Option1_Amount": "$sum:var.o1.min,{rand:{var.o1.span}}",
+                  "Option2_Type": "$var.o2.type", "Option2_Amount": "$sum:var.o2.min,{rand:{var.o2.span}}",
+                  "Option3_Type": "$var.o3.type", "Option3_Amount": "$sum:var.o3.min,{rand:{var.o3.span}}" } },
+              { "set": { "var.done": "$char.accessories[InventoryAccessoryID=req.targetid]" } } ],
+      "json": { "GivingOptionsAccessories": { "retCode": 1, "Option_Count": "$var.done.Option_Count", "Gold": "$char.gold",
+        "Option1_Type": "$var.done.Option1_Type", "Option2_Type": "$var.done.Option2_Type", "Option3_Type": "$var.done.Option3_Type",
+        "Option1_Amount": "$var.done.Option1_Amount", "Option2_Amount": "$var.done.Option2_Amount", "Option3_Amount": "$var.done.Option3_Amount" } } },
+    // AccessoryFabrication.renew_MakingAccessory: count crafts of the rank's row of accessoryCrafts: its gold and materials (need, of
+    // materialID_1..4, as the crafting panel's data file lists them) a craft, each craft making one of the row's accessories at
+    // random. -16 short of gold, -22 of a material; the answer is what was made and what is left.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingAccessories.php",
-      "vars": { "row": "$store.accessoryCrafts[rank=req.rank]", "gold": "$mul:var.row.gold,req.count",
+      "vars": { "row": "$data.accessoryCrafts.{req.rank}", "gold": "$mul:var.row.gold,req.count",
         "use1": "$mul:var.row.need.0,req.count,-1", "use2": "$mul:var.row.need.1,req.count,-1", "use3": "$mul:var.row.need.2,req.count,-1",
         "use4": "$mul:var.row.need.3,req.count,-1", "left1": "$sum:char.materials[Material_EquipmentID=req.materialID_1].Count,var.use1",
         "left2": "$sum:char.materials[Material_EquipmentID=req.materialID_2].Count,var.use2",
         "left3": "$sum:char.materials[Material_EquipmentID=req.materialID_3].Count,var.use3",
         "left4": "$sum:char.materials[Material_EquipmentID=req.materialID_4].Count,var.use4" },
-      "cases": [ { "when": "$lt:char.gold,var.gold", "json": { "MakingAccessory": { "retCode": -16, "Gold": "$char.gold" } } },
+      "cases": [ { "unless": "$has:var.row", "json": { "MakingAccessory": { "retCode": -20, "Gold": "$char.gold" } } },
+                 { "when": "$lt:char.gold,var.gold", "json": { "MakingAccessory": { "retCode": -16, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left1,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left2,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
                  { "when": "$lt:var.left3,0", "json": { "MakingAccessory": { "retCode": -22, "Gold": "$char.gold" } } },
@@ -588,83 +1003,226 @@ namespace GameServerStandIn
               { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialID_3" }, "with": { "Count": "$var.left3" } },
               { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialID_4" }, "with": { "Count": "$var.left4" } },
               { "remove": "char.materials", "match": { "Count": 0 } },
-              { "push": "char.accessories", "item": "$var.row.made|[]", "all": true } ],
-      "json": { "MakingAccessory": { "retCode": 1, "ItemCount": "$count:var.row.made", "ItemName": "$var.row.made.*.AccessoryName", "ItemRank": "$var.row.made.*.Rank",
+              { "set": { "var.made": [] } },
+              { "each": "$data.accessoryReinforce.stat", "do": [ { "when": "$lt:{count:var.made},req.count",
+                  "set": { "var.pick": "$var.row.made.{rand:{count:var.row.made}}", "var.pick.InventoryAccessoryID": "$serial" } },
+                { "when": "$lt:{count:var.made},req.count", "push": "var.made", "item": "$var.pick" } ] },
+              { "push": "char.accessories", "item": "$var.made", "all": true } ],
+      "json": { "MakingAccessory": { "retCode": 1, "ItemCount": "$count:var.made", "ItemName": "$var.made.*.AccessoryName", "ItemRank": "$var.made.*.Rank",
         "Material1_Count": "$char.materials[Material_EquipmentID=req.materialID_1].Count|0", "Material2_Count": "$char.materials[Material_EquipmentID=req.materialID_2].Count|0",
         "Material3_Count": "$char.materials[Material_EquipmentID=req.materialID_3].Count|0", "Material4_Count": "$char.materials[Material_EquipmentID=req.materialID_4].Count|0",
         "Gold": "$char.gold" } } },
-    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php", "text": "0" },
-    // ServerFunction.5.cs GenerateEndProductV2: item invenID of invenType (1 weapon, 2 armour) as held (no fusion table): its name,
-    // required level, star count and stats (attack min and max, or defence).
+    // MaterialProcessing.renew_MakingMaterial: count times materialProcessing's amount of the ore materialid makes one of its processed
+    // material; the answer carries the materials (-36 short, nothing made).
+    { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetMakingMaterial.php",
+      "vars": { "row": "$data.materialProcessing.{req.materialid}", "use": "$mul:var.row.need,req.count",
+                "left": "$sum:char.materials[Material_EquipmentID=req.materialid].Count,{mul:var.use,-1}" },
+      "cases": [ { "unless": "$has:var.row", "json": { "MakingMaterial": { "retCode": -36 } } },
+                 { "when": "$lt:var.left,0", "json": { "MakingMaterial": { "retCode": -36 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.materialid" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$has:char.materials[Material_EquipmentID=var.row.made]", "update": "char.materials",
+                "match": { "Material_EquipmentID": "$var.row.made" }, "with": { "Count": "$sum:it.Count,req.count" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.row.made]", "set": { "var.made": "$data.materialRows.{var.row.made}",
+                  "var.made.Count": "$req.count", "var.made.Inventory_ID": "$serial" } },
+              { "when": "$has:var.made", "push": "char.materials", "item": "$var.made" } ],
+      "json": { "MakingMaterial": { "retCode": 1, "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
+    // ServerFunction.5.cs GenerateEndProductV2: what fusing item invenID of invenType (1 weapon, 2 armour) with a rank up token (star 1)
+    // and a level up token (level 1) makes, by fusionTable's row of its star grade: the next grade (starTable) and 10 more required
+    // levels, each token adding the row's gains to the stats (attack min and max, or defence). -18 for an item not held.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
-      "vars": { "item": "$char.{data.marketKinds.{req.invenType}.list}[InventoryID=req.invenID]" },
-      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.item.Required_Level|0",
-        "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Attack_Min|0", "Stat2": "$var.item.Attack_Max|0" } },
-      "cases": [ { "when": "$eq:req.invenType,2", "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name",
-        "ReqLevel": "$var.item.Required_Level|0", "Star": "$data.starGrades.{var.item.Star_Grade}|0", "Stat1": "$var.item.Defense|0", "Stat2": 0 } } } ] },
-    // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint / StartFusionAction: the stand-in has no recipes or fusion tables;
-    // advancing is refused (-102, "insufficient requirements"), a limit break fails (-108, the item stays), a fusion leaves the item
-    // as held (the client loads it again) and uses up one of each token and shield named (materials rankToken, levelToken, shield),
-    // with the gold the character has.
-    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php", "json": { "advancingEquipment": { "retCode": -102 } } },
-    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php", "json": { "limitBreakingEquipment": { "retCode": -108 } } },
+      "vars": { "item": "$char.{data.marketKinds.{req.invenType}.list}[InventoryID=req.invenID]", "row": "$data.fusionTable.{var.item.Star_Grade}",
+                "steps": "$sum:req.star,req.level" },
+      "cases": [ { "unless": "$has:var.item", "json": { "stat_preview": { "retCode": -18 } } } ],
+      "do": [ { "set": { "var.grade": "$var.item.Star_Grade", "var.gain": "$mul:var.steps,var.row.atk", "var.defGain": "$mul:var.steps,var.row.def",
+                "var.reqLevel": "$sum:var.item.Required_Level,{mul:req.level,10}" } },
+              { "when": "$eq:req.star,1", "set": { "var.grade": "$data.starTable.{var.item.Star_Grade}.next" } },
+              { "set": { "var.stat1": "$sum:var.item.Attack_Min,var.gain", "var.stat2": "$sum:var.item.Attack_Max,var.gain" } },
+              { "when": "$eq:req.invenType,2", "set": { "var.stat1": "$sum:var.item.Defense,var.defGain", "var.stat2": 0 } } ],
+      "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.reqLevel",
+        "Star": "$data.starGrades.{var.grade}|0", "Stat1": "$var.stat1", "Stat2": "$var.stat2" } } },
+    // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint: item main_inventoryID of inventType (1 weapon, 2 armour), at its maximum
+    // upgrade level, goes to the next star grade of starTable for the row's gold (by inventType), using up the recipe
+    // (recipe_inventoryID: another item of the same kind, of the same grade or higher). Advancing (one to three stars) always takes; a
+    // limit break (four and five stars) takes at the row's chance, else fails (-108): the item stays, the gold is spent and the recipe
+    // too, unless a shield (isShield 1: a material named Shield, one used) keeps it. -102 short of a requirement, -16 of gold.
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php",
+      "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
+                "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
+                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
+      "cases": [ { "when": "$var.refused", "json": { "advancingEquipment": { "retCode": -102 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "advancingEquipment": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.price" } }, { "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } },
+              { "update": "char.{var.list}", "match": { "InventoryID": "$req.main_inventoryID" }, "with": { "Star_Grade": "$var.row.next" } } ],
+      "json": { "advancingEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
+    { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php",
+      "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
+                "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
+                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
+      "cases": [ { "when": "$var.refused", "json": { "limitBreakingEquipment": { "retCode": -102 } } },
+                 { "when": "$eq:req.isShield,1", "unless": "$has:char.materials[Material=Shield]", "json": { "limitBreakingEquipment": { "retCode": -102 } } },
+                 { "when": "$lt:char.gold,var.price", "json": { "limitBreakingEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.win": "$lt:{rand:100},var.row.chance", "var.code": -108 } }, { "sub": { "char.gold": "$var.price" } },
+              { "when": "$eq:req.isShield,1", "update": "char.materials", "match": { "Material": "Shield" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "when": "$var.win", "set": { "var.code": 1 }, "update": "char.{var.list}", "match": { "InventoryID": "$req.main_inventoryID" },
+                "with": { "Star_Grade": "$var.row.next" } },
+              { "unless": "$sum:var.win,{eq:req.isShield,1}", "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } },
+              { "when": "$var.win", "remove": "char.{var.list}", "match": { "InventoryID": "$req.recipe_inventoryID" } } ],
+      "json": { "limitBreakingEquipment": { "retCode": "$var.code", "Gold": "$char.gold" } } },
+    // renewBlackSmith.StartFusionAction: the fusion the preview shows (above), for fusionTable's gold; the tokens the flags name
+    // (materials rankToken, levelToken) and the shield (shield, 0 none) are used up, one each. -18 for an item not held, -22 for a
+    // token not held or none named, -16 short of gold.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Fusion_Equipment.php",
-      "vars": { "rank": "$char.materials[Inventory_ID=req.rankToken]", "level": "$char.materials[Inventory_ID=req.levelToken]",
-                "shield": "$char.materials[Inventory_ID=req.shield]" },
-      "do": [ { "when": "$lt:1,var.rank.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.rankToken" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.rank.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.rankToken" } },
-              { "when": "$lt:1,var.level.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.levelToken" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.level.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.levelToken" } },
-              { "when": "$lt:1,var.shield.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.shield" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.shield.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.shield" } } ],
+      "vars": { "list": "$data.marketKinds.{req.invenType}.list", "item": "$char.{var.list}[InventoryID=req.invenID]", "row": "$data.fusionTable.{var.item.Star_Grade}",
+                "steps": "$sum:req.star,req.level", "rank": "$char.materials[Inventory_ID=req.rankToken]", "level": "$char.materials[Inventory_ID=req.levelToken]" },
+      "cases": [ { "unless": "$has:var.item", "json": { "fusionEquipment": { "retCode": -18 } } },
+                 { "unless": "$var.steps", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$eq:req.star,1", "unless": "$has:var.rank", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$eq:req.level,1", "unless": "$has:var.level", "json": { "fusionEquipment": { "retCode": -22 } } },
+                 { "when": "$lt:char.gold,var.row.gold", "json": { "fusionEquipment": { "retCode": -16 } } } ],
+      "do": [ { "set": { "var.grade": "$var.item.Star_Grade", "var.gain": "$mul:var.steps,var.row.atk", "var.defGain": "$mul:var.steps,var.row.def",
+                "var.reqLevel": "$sum:var.item.Required_Level,{mul:req.level,10}" } },
+              { "when": "$eq:req.star,1", "set": { "var.grade": "$data.starTable.{var.item.Star_Grade}.next" } },
+              { "sub": { "char.gold": "$var.row.gold" } },
+              { "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" }, "with": { "Star_Grade": "$var.grade", "Required_Level": "$var.reqLevel" } },
+              { "when": "$eq:req.invenType,1", "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" },
+                "with": { "Attack_Min": "$sum:it.Attack_Min,var.gain", "Attack_Max": "$sum:it.Attack_Max,var.gain" } },
+              { "when": "$eq:req.invenType,2", "update": "char.{var.list}", "match": { "InventoryID": "$req.invenID" }, "with": { "Defense": "$sum:it.Defense,var.defGain" } },
+              { "when": "$eq:req.star,1", "update": "char.materials", "match": { "Inventory_ID": "$req.rankToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "when": "$eq:req.level,1", "update": "char.materials", "match": { "Inventory_ID": "$req.levelToken" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "update": "char.materials", "match": { "Inventory_ID": "$req.shield" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } } ],
       "json": { "fusionEquipment": { "retCode": 1, "Gold": "$char.gold" } } },
-    // renewGemston.cs (DynamicYesNoConfirmationScreen): a gem (material matid) goes into socket gemslot of the weapon (inventorytype 1) or
-    // armour (2) itemid, one taken off its stack; -49 when no such gem is held. The answer carries the inventory (GemStoneDataSetting).
+    // InventoryDataHandler.LoadGemstoneData: the gem tables the gem screens list, as the parallel columns the handler keeps: the
+    // gems (gemstones), the sands that make them (gemSands), the fragments a gem takes by equipment level (gemFragments) and what
+    // opening a socket takes by star grade and socket (gemSockets).
+    { "path": "Material/renew_Gemstone_Data.php",
+      "json": { "GemstoneData": { "retCode": 1, "Gemstone": "$data.gemstones.*.Gemstone", "Gemstone_ID": "$data.gemstones.*.ID",
+        "Gemstone_Type": "$data.gemstones.*.Type", "Stat_Value": "$data.gemstones.*.Stat", "Upgrade_Increment": "$data.gemstones.*.Increment",
+        "Description": "$data.gemstones.*.Desc", "Fragment": "$data.gemstones.*.Fragment", "Fragment_ID": "$data.gemstones.*.FragmentID",
+        "Fragment_Navigation": "$data.gemstones.*.Navigation", "Fragment_StageDrop": "$data.gemstones.*.StageDrop",
+        "Sand": "$data.gemSands.*.Material", "Sand_ID": "$data.gemSands.*.Material_EquipmentID", "Sand_Description": "$data.gemSands.*.Desc",
+        "Sand_Navigation": "$data.gemSands.*.Navigation", "Sand_StageDrop": "$data.gemSands.*.StageDrop",
+        "Required_Level": "$data.gemFragments.*.level", "Fragment_Required": "$data.gemFragments.*.fragments",
+        "Unlock_StarGrade": "$data.gemSockets.*.star", "Unlock_Slot": "$data.gemSockets.*.slot", "Unlock_Gold": "$data.gemSockets.*.gold",
+        "Unlock_Moonstone": "$data.gemSockets.*.moon", "Unlock_Sunstone": "$data.gemSockets.*.sun" } } },
+    // renewGemston.cs Insert_Gemstone (DynamicYesNoConfirmationScreen): the gem matid (gemstones' ID) made from gemFragments' first
+    // row of its fragments (the material frageqid; -49 short) goes into socket gemslot of the weapon (inventorytype 1) or armour (2)
+    // itemid. The answer carries the inventory (GemStoneDataSetting).
     { "path": "Material/renew_Insert_Gemstone.php",
-      "vars": { "gem": "$char.materials[Inventory_ID=req.matid]" },
-      "cases": [ { "unless": "$has:var.gem", "json": { "InsertGemstone": { "retCode": -49 } } } ],
-      "do": [ { "when": "$lt:1,var.gem.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.matid" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.gem.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.matid" } },
-              { "set": { "var.gem.Count": 1 } },
+      "vars": { "gem": "$data.gemstones[ID=req.matid]", "need": "$data.gemFragments.0.fragments",
+                "left": "$sum:char.materials[Material_EquipmentID=req.frageqid].Count,{mul:var.need,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "InsertGemstone": { "retCode": -49 } } },
+                 { "unless": "$eq:req.frageqid,var.gem.FragmentID", "json": { "InsertGemstone": { "retCode": -49 } } },
+                 { "when": "$lt:var.left,0", "json": { "InsertGemstone": { "retCode": -49 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.frageqid" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.id": "$serial" } },
               { "push": "char.{data.marketKinds.{req.inventorytype}.gems}", "key": "InventoryID,OnEquipment_Slot", "item": { "InventoryID": "$req.itemid",
-                  "OnEquipment_Slot": "$req.gemslot", "Gemstone_InventoryID": "$req.matid", "Gemstone_Name": "$var.gem.Material", "Bonus_Name": "$var.gem.Bonus_ID",
-                  "Bonus_Stat_Value": "$var.gem.Bonus_Rate", "Upgrade_Value": 0, "material": "$var.gem" } } ],
+                  "OnEquipment_Slot": "$req.gemslot", "Gemstone_InventoryID": "$var.id", "Gemstone_Name": "$var.gem.Gemstone", "Bonus_Name": "$var.gem.Type",
+                  "Bonus_Stat_Value": "$var.gem.Stat", "Upgrade_Value": 0, "material": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID",
+                    "Inventory_ID": "$var.id", "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type",
+                    "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } } ],
       "json": { "InsertGemstone": { "retCode": 1, "$include": "inventory" } } },
-    // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials.
+    // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials, for gemRemoveCost
+    // diamonds (-17 short).
     { "path": "Material/renew_Remove_Gemstone.php",
       "vars": { "gem": "$char.{data.marketKinds.{req.inventType}.gems}[Gemstone_InventoryID=req.gem_inventoryID]" },
-      "do": [ { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
+      "cases": [ { "when": "$lt:char.gem,data.gemRemoveCost", "json": { "RemoveGemstone": { "retCode": -17 } } } ],
+      "do": [ { "when": "$has:var.gem", "sub": { "char.gem": "$data.gemRemoveCost" } },
+              { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
                 "match": { "Inventory_ID": "$var.gem.material.Inventory_ID" }, "with": { "Count": "$sum:it.Count,1" } },
               { "when": "$has:var.gem.material", "unless": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "push": "char.materials",
                 "item": "$var.gem.material" },
               { "remove": "char.{data.marketKinds.{req.inventType}.gems}", "match": { "Gemstone_InventoryID": "$req.gem_inventoryID" } } ],
-      "json": { "RemoveGemstone": { "retCode": 1 } } },
-    // Socket "slot" of the item opens (its cost is the client's own reckoning); the gem upgrade has no tables: the gems stay as held.
+      "json": { "RemoveGemstone": { "retCode": 1, "Gem": "$char.gem" } } },
+    // Socket "slot" of the item opens for what gemSockets' row of its star grade and socket takes: gold (-16 short) and moon and
+    // sun stones (-47 short).
     { "path": "Material/renew_Unlock_Equipment_GemstoneSlot.php",
-      "do": [ { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
+      "vars": { "item": "$char.{data.marketKinds.{req.inventorytype}.list}[InventoryID=req.itemid]",
+                "row": "$data.gemSockets[star={data.starGrades.{var.item.Star_Grade}}&slot=req.slot]",
+                "moon": "$sum:char.materials[Material=Moon Stone].Count,{mul:var.row.moon,-1}", "sun": "$sum:char.materials[Material=Sun Stone].Count,{mul:var.row.sun,-1}" },
+      "cases": [ { "unless": "$has:var.row", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } },
+                 { "when": "$lt:var.moon,0", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } }, { "when": "$lt:var.sun,0", "json": { "UnlockGemstoneSlot": { "retCode": -47 } } },
+                 { "when": "$lt:char.gold,var.row.gold", "json": { "UnlockGemstoneSlot": { "retCode": -16 } } } ],
+      "do": [ { "sub": { "char.gold": "$var.row.gold" } },
+              { "update": "char.materials", "match": { "Material": "Moon Stone" }, "with": { "Count": "$var.moon" } },
+              { "update": "char.materials", "match": { "Material": "Sun Stone" }, "with": { "Count": "$var.sun" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
       "json": { "UnlockGemstoneSlot": { "retCode": 1, "$include": "inventory" } } },
-    { "path": "Material/renew_Upgrade_Gemstone.php", "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
-    // renewGemston.cs Create_Gemstone
-    { "path": "Material/renew_Create_Gemstone.php", "json": { "CreateGemstone": { "retCode": 1 } } },
-    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack; nothing in it (the
-    // stand-in has no box tables); the materials as left.
-    { "path": "Generate_Items/ItemBox/OpenItemBox.php", "vars": { "box": "$char.materials[Inventory_ID=req.materialId]" },
+    // The socket gem matid (Gemstone_InventoryID) of the item goes up a level, its bonus by its gem's increment, for its fragments
+    // (gemFragments' first row; -49 short).
+    { "path": "Material/renew_Upgrade_Gemstone.php",
+      "vars": { "socket": "$char.{data.marketKinds.{req.inventorytype}.gems}[Gemstone_InventoryID=req.matid]", "gem": "$data.gemstones[Gemstone=var.socket.Gemstone_Name]",
+                "left": "$sum:char.materials[Material_EquipmentID=var.gem.FragmentID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "UpgradeGemstone": { "retCode": -49 } } }, { "when": "$lt:var.left,0", "json": { "UpgradeGemstone": { "retCode": -49 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.FragmentID" }, "with": { "Count": "$var.left" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.{data.marketKinds.{req.inventorytype}.gems}", "match": { "Gemstone_InventoryID": "$req.matid" },
+                "with": { "Upgrade_Value": "$sum:it.Upgrade_Value,1", "Bonus_Stat_Value": "$sum:it.Bonus_Stat_Value,var.gem.Increment" } } ],
+      "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
+    // renewGemston.cs Create_Gemstone: a gem of the fragments fragID (gemFragments' first row of them) and one sand sandID (-67 short
+    // of either), into the materials.
+    { "path": "Material/renew_Create_Gemstone.php",
+      "vars": { "gem": "$data.gemstones[FragmentID=req.fragID]",
+                "left": "$sum:char.materials[Material_EquipmentID=req.fragID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+      "cases": [ { "unless": "$has:var.gem", "json": { "CreateGemstone": { "retCode": -67 } } }, { "when": "$lt:var.left,0", "json": { "CreateGemstone": { "retCode": -67 } } },
+                 { "unless": "$has:char.materials[Material_EquipmentID=req.sandID]", "json": { "CreateGemstone": { "retCode": -67 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.fragID" }, "with": { "Count": "$var.left" } },
+              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.sandID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "set": { "var.held": "$has:char.materials[Material_EquipmentID=var.gem.ID]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.ID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "unless": "$var.held", "push": "char.materials", "item": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID", "Inventory_ID": "$serial",
+                  "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
+      "json": { "CreateGemstone": { "retCode": 1 } } },
+    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
+    // for it goes to the bag (-10 when the box is not held or holds nothing); the item inventory (type 4) and the materials as left.
+    { "path": "Generate_Items/ItemBox/OpenItemBox.php",
+      "vars": { "box": "$char.materials[Inventory_ID=req.materialId]", "gives": "$data.itemBoxes.{var.box.Material_EquipmentID}" },
+      "cases": [ { "unless": "$has:var.gives", "json": { "openItemBox": { "retCode": -10 } } } ],
       "do": [ { "when": "$lt:1,var.box.Count", "update": "char.materials", "match": { "Inventory_ID": "$req.materialId" }, "with": { "Count": "$sum:it.Count,-1" } },
-              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } } ],
-      "json": { "openItemBox": { "retCode": 1, "InventoryType": [], "ItemData": {},
+              { "unless": "$lt:1,var.box.Count", "remove": "char.materials", "match": { "Inventory_ID": "$req.materialId" } },
+              { "each": "$var.gives.Items", "do": [
+                  { "set": { "var.give": "$it" } },
+                  { "when": "$has:char.items[Item_ID=var.give.Item_ID]", "update": "char.items", "match": { "Item_ID": "$var.give.Item_ID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
+                  { "unless": "$has:char.items[Item_ID=var.give.Item_ID]", "push": "char.items", "item": "$var.give" } ] },
+              { "each": "$var.gives.Materials", "do": [
+                  { "set": { "var.give": "$it" } },
+                  { "when": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "update": "char.materials",
+                    "match": { "Material_EquipmentID": "$var.give.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "set": { "var.give.Inventory_ID": "$serial" } },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] } ],
+      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4 ], "ItemData": { "$include": "inventory" },
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
-    // Thyme, the large HP and MP potions). Brewing without the counts it shows (20, 5, 1, 1) is refused (-52); the stand-in has no
-    // potion table, so a brew with them fails (-53) and uses nothing.
+    // Thyme, the large HP and MP potions). A brew takes potionRecipe's materials and potions (-52 short) and, when it takes (one of
+    // potionRecipe's results at random, 0 a failure: -53), its gold (-16 short) and gives the potion (Potion: its item id).
     { "path": "PotionManufacturing/renew_PotionManufacture_GetMatCount.php",
       "json": { "PotionGetMatCount": { "retCode": 1, "Count_Mat1": "$char.materials[Material=Borage].Count|0", "Count_Mat2": "$char.materials[Material=Thyme].Count|0",
         "Count_Item1": "$char.items[Item=Large HP Potion].Count|0", "Count_Item2": "$char.items[Item=Large MP Potion].Count|0" } } },
     { "path": "PotionManufacturing/renew_PotionManufacture_Manufacturing.php",
       "vars": { "mat1": "$char.materials[Material=Borage].Count|0", "mat2": "$char.materials[Material=Thyme].Count|0",
-                "item1": "$char.items[Item=Large HP Potion].Count|0", "item2": "$char.items[Item=Large MP Potion].Count|0" },
-      "cases": [ { "when": "$lt:var.mat1,20", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.mat2,5", "json": { "MakePotion": { "retCode": -52 } } },
-                 { "when": "$lt:var.item1,1", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.item2,1", "json": { "MakePotion": { "retCode": -52 } } } ],
-      "json": { "MakePotion": { "retCode": -53 } } },
+                "item1": "$char.items[Item=Large HP Potion].Count|0", "item2": "$char.items[Item=Large MP Potion].Count|0",
+                "potion": "$data.potionRecipe.results.{rand:{count:data.potionRecipe.results}}", "code": -53 },
+      "cases": [ { "when": "$lt:var.mat1,data.potionRecipe.Borage", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:var.mat2,data.potionRecipe.Thyme", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:var.item1,1", "json": { "MakePotion": { "retCode": -52 } } }, { "when": "$lt:var.item2,1", "json": { "MakePotion": { "retCode": -52 } } },
+                 { "when": "$lt:char.gold,data.potionRecipe.gold", "json": { "MakePotion": { "retCode": -16 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material": "Borage" }, "with": { "Count": "$sum:it.Count,{mul:data.potionRecipe.Borage,-1}" } },
+              { "update": "char.materials", "match": { "Material": "Thyme" }, "with": { "Count": "$sum:it.Count,{mul:data.potionRecipe.Thyme,-1}" } },
+              { "remove": "char.materials", "match": { "Count": 0 } },
+              { "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "update": "char.items", "match": { "Item": "Large MP Potion" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "remove": "char.items", "match": { "Count": 0 } },
+              { "when": "$var.potion.Item_ID", "set": { "var.code": 1 }, "sub": { "char.gold": "$data.potionRecipe.gold" } },
+              { "when": "$has:char.items[Item_ID=var.potion.Item_ID]", "update": "char.items", "match": { "Item_ID": "$var.potion.Item_ID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.potion.Item_ID", "unless": "$has:char.items[Item_ID=var.potion.Item_ID]", "push": "char.items", "item": "$var.potion" } ],
+      "json": { "MakePotion": { "retCode": "$var.code", "Potion": "$var.potion.Item_ID|0" } } },
     // CraftingScreen.Life_Data / Craft (legacy: "0xData" is no data): the life fragments the character holds (lifeFragment) and its
     // evolution stones (the materials of the names the client shows); no mastery or recipe tables.
     { "path": "LoadPlayerData_SP/Life_Fragment/renew_Data2.php",
@@ -675,19 +1233,47 @@ namespace GameServerStandIn
         "TankEvoStone_Count": "$char.materials[Material=Tank Evolution Stone].Count|0", "SupportEvoStone_Count": "$char.materials[Material=Support Evolution Stone].Count|0",
         "AssassinEvoStone_Count": "$char.materials[Material=Assassin Evolution Stone].Count|0", "ArcherEvoStone_Count": "$char.materials[Material=Archer Evolution Stone].Count|0",
         "EvoStone_Data": [] } } },
-    { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php", "text": "0xData" },
-    // ProductionBase.renew_RandomMining: Data 0 is nothing found (no resource tables).
-    { "path": "ItemData/renew_GetMiningResourceData.php", "json": { "GetMiningResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
-    { "path": "ItemData/renew_GetGatheringResourceData.php", "json": { "GetGatheringResource": { "retCode": 1, "Data": 0, "Mine_Cnt": "$char.mineCount|0" } } },
+    // CraftingScreen.Craft: the evolution stone of purCode (a to f, as the crafting slots send it; r a random one) from the life
+    // fragments evoStoneCraft's cost takes; it takes at its chance and answers the stone's code, else "2" (the fragments spent).
+    // "3" when the fragments are short, "-1" for an unknown code.
+    { "path": "LoadPlayerData_SP/Life_Fragment/Craft2.php",
+      "vars": { "code": "$req.purCode", "cost": "$data.evoStoneCraft.cost.{req.purCode}|0", "answer": 2 },
+      "cases": [ { "unless": "$var.cost", "text": "-1" }, { "when": "$lt:char.lifeFragment,var.cost", "text": "3" } ],
+      "do": [ { "when": "$eq:req.purCode,r", "set": { "var.code": "$data.evoStoneCraft.codes.{rand:6}" } }, { "sub": { "char.lifeFragment": "$var.cost" } },
+              { "when": "$lt:{rand:100},data.evoStoneCraft.chance", "set": { "var.answer": "$var.code", "var.m": "$data.materialRows.{data.evoStoneCraft.stones.{var.code}}" } },
+              { "when": "$has:var.m", "set": { "var.held": "$has:char.materials[Material_EquipmentID=var.m.Material_EquipmentID]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.m.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$has:var.m", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "text": "{var.answer}" },
+    // ProductionBase.renew_RandomMining: a find of the mine (gathering in the jungle) from miningDrops at random (0 nothing found):
+    // one of that material (materialRows) and miningDrops' life fragments (lifeFragment, which crafting takes); Mine_Cnt counts the
+    // finds.
+    { "path": "ItemData/renew_GetMiningResourceData.php", "vars": { "drop": "$data.miningDrops.mine.{rand:{count:data.miningDrops.mine}}" },
+      "do": [ { "when": "$var.drop", "add": { "char.mineCount": 1, "char.lifeFragment": "$data.miningDrops.lifeFragment" },
+                "set": { "var.m": "$data.materialRows.{var.drop}", "var.held": "$has:char.materials[Material_EquipmentID=var.drop]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.drop" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.drop", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "json": { "GetMiningResource": { "retCode": 1, "Data": "$var.drop", "Mine_Cnt": "$char.mineCount|0" } } },
+    { "path": "ItemData/renew_GetGatheringResourceData.php", "vars": { "drop": "$data.miningDrops.jungle.{rand:{count:data.miningDrops.jungle}}" },
+      "do": [ { "when": "$var.drop", "add": { "char.mineCount": 1, "char.lifeFragment": "$data.miningDrops.lifeFragment" },
+                "set": { "var.m": "$data.materialRows.{var.drop}", "var.held": "$has:char.materials[Material_EquipmentID=var.drop]" } },
+              { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.drop" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$var.drop", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
+      "json": { "GetGatheringResource": { "retCode": 1, "Data": "$var.drop", "Mine_Cnt": "$char.mineCount|0" } } },
     // ProductionStart.renew_Levelcheck
     { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
-    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue the game's tables hold, as comma
-    // lists (store.companionCatalog: Pet_Name, Pet_Grade, Value, Navigation, Pet_type; none shipped); no evolution requirements.
+    // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
+    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type; no evolution requirements.
     { "path": "Collectibles/renew_Companion.php",
+      "do": [ { "unless": "$has:store.companionCatalog", "set": { "store.companionCatalog": "$data.companions" } } ],
       "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
         "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "", "Required": "", "Gemstone": "",
         "Required_EvoStone_Count": "0", "Stage": "", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
-    { "path": "Collectibles/CompanionPremium.php", "text": "err" },
+    // "names+stars+stages" of the premium companions (Companion_Kind 1), a stage list each, "." between them.
+    { "path": "Collectibles/CompanionPremium.php",
+      "text": [ { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Name}", "sep": "," }, "+",
+        { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Grade}", "sep": "," }, "+",
+        { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Value}", "sep": "." } ] },
     // StageClearScreen/ChaosGateClearScreen companion exp and level-up (legacy): the stats as sent.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Update_CompanionExp.php", "text": "0" },
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Calculate_Companion_Levelup.php",
@@ -695,18 +1281,28 @@ namespace GameServerStandIn
     { "path": "UpdatePlayerData_SP/Companion/Pet_Levelup.php", "text": "xps" },
 
     // ---------------- skills ----------------
-    // renewSkill.cs Skill_Data: the skill's rows of the game's skill stats table (store.skillStats: Skill_ID, Skill_Level and the stat
-    // fields Skill_Data reads; none shipped), its level's row first, then the higher levels'. ProductionSkill / PassiveSkillLevelUp: no tables.
-    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Stats.php", "json": { "SkillsStats": { "retCode": 1,
+    // renewSkill.cs Skill_Data: the skill's rows of the skill stats table (data.skillStats, kept in the store from the first use on: Skill_ID,
+    // Skill_Level and the stat fields Skill_Data reads), its level's row first, then the higher levels'.
+    { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Stats.php",
+      "do": [ { "unless": "$has:store.skillStats", "set": { "store.skillStats": "$data.skillStats" } } ], "json": { "SkillsStats": { "retCode": 1,
       "skillStatus": { "$each": "$store.skillStats[Skill_ID=req.id&Skill_Level=req.level],store.skillStats[Skill_ID=req.id&Skill_Level>req.level]" } } } },
+    // renewSkill.ProductionSkill: each production skill's id (data.productionSkillIds) and the level saved under its name (data.productionSkills).
     { "path": "LoadPlayerData_SP/Player_Skills/renew_skills_MakeEquipped.php",
+      "vars": { "p": "$data.productionSkills", "id": "$data.productionSkillIds" },
       "json": { "skillMakeEquipped": { "retCode": 1,
-        "Portion_Rebate": { "Portion_Rebate_ID": 0, "Portion_Rebate": 0 }, "Potion_manufacturing": { "Potion_Manufacturing_ID": 0, "Potion_Manufacturing": 0 },
-        "Function_Potion": { "Function_Potion_ID": 0, "Function_Potion": 0 }, "Discount": { "Discount_ID": 0, "Discount": 0 },
-        "Enhancement_Mastery": { "Enhancement_Mastery_ID": 0, "Enhancement_Mastery": 0 }, "Fusion_Mastery": { "Fusion_Mastery_ID": 0, "Fusion_Mastery": 0 },
-        "Mine": { "Mine_ID": 0, "Mine": 0 }, "Get_Gold": { "Get_Gold_ID": 0, "Get_Gold": 0 } } } },
+        "Portion_Rebate": { "Portion_Rebate_ID": "$var.id.Portion_Rebate", "Portion_Rebate": "$char.skillBase.{var.p.Portion_Rebate}.{var.p.Portion_Rebate}_Level|0" },
+        "Potion_manufacturing": { "Potion_Manufacturing_ID": "$var.id.Potion_manufacturing",
+          "Potion_Manufacturing": "$char.skillBase.{var.p.Potion_manufacturing}.{var.p.Potion_manufacturing}_Level|0" },
+        "Function_Potion": { "Function_Potion_ID": "$var.id.Function_Potion", "Function_Potion": "$char.skillBase.{var.p.Function_Potion}.{var.p.Function_Potion}_Level|0" },
+        "Discount": { "Discount_ID": "$var.id.Discount", "Discount": "$char.skillBase.{var.p.Discount}.{var.p.Discount}_Level|0" },
+        "Enhancement_Mastery": { "Enhancement_Mastery_ID": "$var.id.Enhancement_Mastery",
+          "Enhancement_Mastery": "$char.skillBase.{var.p.Enhancement_Mastery}.{var.p.Enhancement_Mastery}_Level|0" },
+        "Fusion_Mastery": { "Fusion_Mastery_ID": "$var.id.Fusion_Mastery", "Fusion_Mastery": "$char.skillBase.{var.p.Fusion_Mastery}.{var.p.Fusion_Mastery}_Level|0" },
+        "Mine": { "Mine_ID": "$var.id.Mine", "Mine": "$char.skillBase.{var.p.Mine}.{var.p.Mine}_Level|0" },
+        "Get_Gold": { "Get_Gold_ID": "$var.id.Get_Gold", "Get_Gold": "$char.skillBase.{var.p.Get_Gold}.{var.p.Get_Gold}_Level|0" } } } },
+    // renewSkill.PassiveSkillLevelUp: the passive skill's effect at its level (data.skillStats).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/PassiveSkills/renew_PassiveStatInfo.php",
-      "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": 0 } } },
+      "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": "$data.skillStats[Skill_ID=req.skill_ID&Skill_Level=req.skill_level].Skill_Passive_Effect_Value|0" } } },
     // ServerFunction.18.cs / SkillsDiscardScreen ProductionSkill (legacy): empty is no production skills.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
     // SkillsSlot.Skill_Data (legacy): "0data" is no data.
@@ -729,23 +1325,29 @@ namespace GameServerStandIn
     { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Equipped.php",
       "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
 
-    // renewSkill.Load_Init_Player_Skills_Info: the skill table (store.skills: rows of Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level,
-    // Skill_Required_Level, Skill_Desc, and StatusField, the form field the skill screen sends its status in; the game's table is not
-    // shipped, a test puts one in), each skill's saved status, level and SP by name, the eight equipped names and the skill points.
+    // renewSkill.Load_Init_Player_Skills_Info: the skill table (data.skills, kept in the store from the first load on), each skill's saved
+    // status, level and SP by name, the eight equipped names and the skill points.
     { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php",
+      "do": [ { "unless": "$has:store.skills", "set": { "store.skills": "$data.skills" } } ],
       "json": { "skillInfo": { "retCode": 1, "skillList": "$store.skills", "skillBaseData": "$char.skillBase?",
         "skillEquipped": [ "$char.skillSlots.0.name|", "$char.skillSlots.1.name|", "$char.skillSlots.2.name|", "$char.skillSlots.3.name|",
           "$char.skillSlots.4.name|", "$char.skillSlots.5.name|", "$char.skillSlots.6.name|", "$char.skillSlots.7.name|" ],
         "Player_Skill_Point": "$char.sp" } } },
     // renewSkill.YesLevelUpSkill / YesProductionLevelUpSkill: the skill's new level and status (a first level leaves it UNEQUIPPED, as
-    // the skill screen shows it) and the skill points left, as sent; the points spent are kept for a reset.
+    // the skill screen shows it) and the skill points left, as sent; the points spent are kept for a reset. Points left below 0 or above
+    // the character's, or a skill above the character's level, are refused (-1).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_Skills_Level.php",
+      "cases": [ { "when": "$lt:req.player_skill_ponts,0", "json": { "skillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.sp,req.player_skill_ponts", "json": { "skillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.level,store.skills[Skill_Name=req.skillname].Skill_Required_Level", "json": { "skillLevelUp": { "retCode": -1 } } } ],
       "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
               { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
                          "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
               { "when": "$eq:req.curskillLevel,1", "set": { "char.skillBase.{req.skillname}.{req.skillname}_Status": "UNEQUIPPED" } } ],
       "json": { "skillLevelUp": { "retCode": 1 } } },
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/LevelUp_Skills/renew_SavePlayer_MakeSkills_Level.php",
+      "cases": [ { "when": "$lt:req.player_skill_ponts,0", "json": { "makeSkillLevelUp": { "retCode": -1 } } },
+                 { "when": "$lt:char.sp,req.player_skill_ponts", "json": { "makeSkillLevelUp": { "retCode": -1 } } } ],
       "do": [ { "add": { "char.spSpent": "$char.sp" } }, { "sub": { "char.spSpent": "$req.player_skill_ponts" } },
               { "set": { "char.sp": "$req.player_skill_ponts", "char.skillBase.{req.skillname}.{req.skillname}_Level": "$req.curskillLevel",
                          "char.skillBase.{req.skillname}.{req.skillname}_Status": "$req.skillstatus" } },
@@ -814,17 +1416,41 @@ namespace GameServerStandIn
       "do": [ { "unless": "$has:store.itemMall", "set": { "store.itemMall": "$data.itemMall" } } ],
       "json": { "itemMallDateList": { "retCode": 1, "dataList": { "$each": "$store.itemMall" } } } },
     // renew_shop.cs Buy: the catalogue row prodid, count times, for its Amount in its currency (Currency_ID 1 gold, 2 diamonds); -16 / -17
-    // when short, -24 for another currency. The client reads the currencies from every answer.
+    // when short, -24 for another currency. What the row gives goes to the character (see data.itemMall). The client reads the
+    // currencies from every answer.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
-      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count" },
+      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count",
+                "gives": "$mul:var.row.Count|1,req.count" },
       "cases": [ { "unless": "$has:var.row", "json": { "buyItem": { "retCode": -10, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "unless": "$has:var.wallet", "json": { "buyItem": { "retCode": -24, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "when": "$lt:char.{var.wallet},var.price",
                    "json": { "buyItem": { "retCode": "$data.currencyLack.{var.row.Currency_ID}", "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } } ],
-      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } } ],
+      "do": [ { "sub": { "char.{var.wallet}": "$var.price" } },
+              { "add": { "char.stamina": "$mul:var.row.Stamina|0,req.count", "char.gold": "$mul:var.row.Gold|0,req.count" } },
+              { "when": "$has:var.row.Item", "unless": "$has:char.items[Item_ID=var.row.Item.Item_ID]", "push": "char.items",
+                "item": { "Item": "$var.row.Item.Item", "Desc": "$var.row.Item.Desc", "Price": "$var.row.Item.Price", "Count": 0, "Effect_Rate": "$var.row.Item.Effect_Rate",
+                  "Max_Cooldown": "$var.row.Item.Max_Cooldown", "Item_ID": "$var.row.Item.Item_ID", "Item_Type": "$var.row.Item.Item_Type",
+                  "Effect_Type": "$var.row.Item.Effect_Type", "Status": "UNEQUIPPED" } },
+              { "when": "$has:var.row.Item", "update": "char.items", "match": { "Item_ID": "$var.row.Item.Item_ID" }, "with": { "Count": "$sum:it.Count,var.gives" } },
+              { "when": "$has:var.row.Material", "unless": "$has:char.materials[Material_EquipmentID=var.row.Material.Material_EquipmentID]", "push": "char.materials",
+                "item": { "Material": "$var.row.Material.Material", "Desc": "$var.row.Material.Desc", "Count": 0, "Inventory_ID": "$serial",
+                  "Material_EquipmentID": "$var.row.Material.Material_EquipmentID", "Material_TypeID": "$var.row.Material.Material_TypeID", "EquipmentSlot": 0,
+                  "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": "$var.row.Material.Sell_Price" } },
+              { "when": "$has:var.row.Material", "update": "char.materials", "match": { "Material_EquipmentID": "$var.row.Material.Material_EquipmentID" },
+                "with": { "Count": "$sum:it.Count,var.gives" } } ],
       "json": { "buyItem": { "retCode": 1, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
+    // ServerFunction.15.cs BuyCompanion: the catalogue row prodID's companion (data.companions) joins the companions, for the row's diamonds;
+    // -10 no such row, -17 short of diamonds, -40 the companion slots are full.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy_Companion.php",
-      "json": { "buyCompanion": { "retCode": 1, "dispName": "", "dispGrade": "", "Dia": "$char.gem", "name": "", "grade": 0 } } },
+      "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodID]", "pet": "$data.companions[Companion={var.row.Companion}]" },
+      "cases": [ { "unless": "$has:var.pet", "json": { "buyCompanion": { "retCode": -10 } } },
+                 { "when": "$lt:char.gem,var.row.Amount", "json": { "buyCompanion": { "retCode": -17 } } },
+                 { "unless": "$lt:count:char.companions,char.unlock.companion", "json": { "buyCompanion": { "retCode": -40 } } } ],
+      "do": [ { "sub": { "char.gem": "$var.row.Amount" } },
+              { "set": { "var.pet.CompanionID": "$serial", "var.pet.StatusPvM": "UNEQUIPPED", "var.pet.StatusPvP": "UNEQUIPPED" } },
+              { "push": "char.companions", "item": "$var.pet" } ],
+      "json": { "buyCompanion": { "retCode": 1, "dispName": "$var.pet.Companion", "dispGrade": "$var.pet.Pet_Grade", "Dia": "$char.gem",
+        "name": "$var.pet.Companion", "grade": "$var.pet.Pet_Grade" } } },
     { "path": "ItemMall_SP/Shop/renew_ItemMall_GetCostumeStats.php", "json": { "getCostumeStats": { "retCode": 1 } } },
     // ServerFunctionDependence.cs renewIAP.LoadPackage: the in-app packs by product id (data.iapPacks, kept in the store from the first list on).
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack.php",
@@ -912,8 +1538,10 @@ namespace GameServerStandIn
               { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
               { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
       "json": { "addItem": { "retCode": 1, "Gold": "$char.gold" } } },
-    // renewMarket.Item_List (TradeScreen.LoadTrade): the listings of a market, of one tab (inventoryType, 0 all).
+    // renewMarket.Item_List (TradeScreen.LoadTrade): the listings of a market, of one tab (inventoryType, 0 all); the other players'
+    // listings of data.market join the store's on the first list.
     { "path": "Market/renew_Item_List.php", "vars": { "me": "={acc.id}-{char.slot}" },
+      "do": [ { "unless": "$has:store.marketSeeded", "push": "store.market", "all": true, "item": "$data.market" }, { "set": { "store.marketSeeded": 1 } } ],
       "cases": [ { "when": "$req.inventoryType", "json": { "itemList": { "retCode": 1,
         "MarketList": { "$each": "$store.market", "where": { "market": "$req.market", "type": "$req.inventoryType" }, "item": { "$include": "marketRow" } } } } } ],
       "json": { "itemList": { "retCode": 1, "MarketList": { "$each": "$store.market", "where": { "market": "$req.market" }, "item": { "$include": "marketRow" } } } } },
@@ -1010,29 +1638,32 @@ namespace GameServerStandIn
     { "path": "Party/Leave_Party.php", "text": "1" },
 
     // ---------------- guild ----------------
-    // ServerFunction.Guild.cs CreateGuildPHP: -94 the name is taken, -93 already in a guild; the maker is master (position 10).
+    // ServerFunction.Guild.cs CreateGuildPHP: -10 no name, -94 the name is taken, -93 already in a guild; the maker is master (position 10).
     { "path": "Guild/Management/renew_Make_New_Guild.php",
-      "cases": [ { "when": "$has:guild", "json": { "makeGuild": { "retCode": -94 } } },
+      "cases": [ { "unless": "$has:req.guild_Name", "json": { "makeGuild": { "retCode": -10 } } },
+                 { "when": "$has:guild", "json": { "makeGuild": { "retCode": -94 } } },
                  { "when": "$has:char.guild", "json": { "makeGuild": { "retCode": -93 } } } ],
       "do": [ { "set": { "guild": { "Guild_Name": "$req.guild_Name", "Guild_Binary_Data": "$req.binaryData", "Guild_Image_Width": "$req.width",
                   "Guild_Image_Height": "$req.height", "Guild_Image_Format": "$req.format", "Join_Way": "$req.join_way", "Guild_Introduce": "$req.guild_introduce",
                   "Guild_Master_Name": "$char.name", "Guild_Gold": 0, "Guild_Score": 0, "Guild_Exp": 0, "Guild_Level": 1, "Guild_Buff_ID": 0,
                   "Guild_Total_Win": 0, "Guild_Total_Lost": 0, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 0, "Today_Attendance_Player": 0,
-                  "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [] } } },
+                  "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [], "allianceRequests": [] } } },
               { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 10 } },
               { "push": "guild.members", "item": { "$include": "member" } },
               { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Player_Position": 10 } } ],
       "json": { "makeGuild": { "retCode": 1 } } },
     // GuildScreenParent/GuildNewsScreen/GuildContentsScreen (raw text parsed again): the guild record.
+    // Guild_Rank: its place among the guilds by score.
     { "path": "Guild/Management/renew_Get_Guild_Information.php",
       "cases": [ { "unless": "$has:guild", "json": { "getGuildInfo": { "retCode": -1 } } } ],
+      "vars": { "above": { "$each": "$guilds", "when": "$lt:guild.Guild_Score,it.Guild_Score", "count": true } },
       "json": { "getGuildInfo": { "retCode": 1, "guildInformation": { "Guild_Name": "$guild.Guild_Name", "Guild_Binary_Data": "$guild.Guild_Binary_Data",
         "Guild_Image_Width": "$guild.Guild_Image_Width", "Guild_Image_Height": "$guild.Guild_Image_Height", "Guild_Image_Format": "$guild.Guild_Image_Format",
         "Guild_Master_Name": "$guild.Guild_Master_Name", "Guild_Gold": "$guild.Guild_Gold", "Guild_Player": "$count:guild.members",
         "Guild_Score": "$guild.Guild_Score", "Guild_Exp": "$guild.Guild_Exp", "Guild_Total_Win": "$guild.Guild_Total_Win", "Guild_Total_Lost": "$guild.Guild_Total_Lost",
         "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$guild.Guild_Buff_ID", "Guild_Level": "$guild.Guild_Level",
         "Join_Way": "$guild.Join_Way", "Yesterday_Attendance_Player": "$guild.Yesterday_Attendance_Player", "Today_Attendance_Player": "$guild.Today_Attendance_Player",
-        "Wars_Status": "$guild.Wars_Status" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
+        "Wars_Status": "$guild.Wars_Status", "Guild_Rank": "$sum:1,var.above" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
     { "path": "Guild/Management/renew_Get_Guild_PlayerList.php",
       "json": { "guildPlayerList": { "retCode": 1, "PlayerList": { "$each": "$guild.members" } } } },
     { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
@@ -1042,14 +1673,17 @@ namespace GameServerStandIn
     { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
       "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "sort": "-Guild_Score", "limit": 10, "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$var.index",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
-        "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
+        "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
     { "path": "Guild/Management/renew_Random_Guild_List.php",
       "json": { "randomGuildList": { "retCode": 1, "randomGuildList": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
-        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way" } } } } },
-    // ServerFunction.Guild.cs JoinGuild: -77 already in a guild, 2 joined (Join_Way 1, free), 3 applied (Join_Way 0).
+        "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way",
+        "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height",
+        "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
+    // ServerFunction.Guild.cs JoinGuild: -77 already in a guild, -78 already applied, 2 joined (Join_Way 1, free), 3 applied (Join_Way 0).
     { "path": "Guild/Management/renew_Join_Guild_Player.php",
       "cases": [ { "when": "$has:char.guild", "json": { "joinGuild": { "retCode": -77 } } },
                  { "unless": "$has:guild", "json": { "joinGuild": { "retCode": -1 } } },
+                 { "when": "$has:guild.applicants[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot]", "json": { "joinGuild": { "retCode": -78 } } },
                  { "when": "$guild.Join_Way",
                    "do": [ { "push": "guild.members", "key": "Guild_Player_CharID,Guild_Player_CharGen", "item": { "$include": "member" } },
                            { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 8 } },
@@ -1069,9 +1703,11 @@ namespace GameServerStandIn
               { "when": "$eq:req.guild_accept,1", "set": { "other.guild": "$char.guild", "other.guildPosition": 8 } },
               { "when": "$eq:req.guild_accept,1", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 3, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "joinLimitGuild": { "retCode": 1 } } },
-    // ServerFunction.Guild.cs SetDelegationAndAppointment
+    // ServerFunction.Guild.cs SetDelegationAndAppointment: handing over the master (10) makes the old master a member (8).
     { "path": "Guild/Management/renew_Change_Guild_Position.php", "other": [ "guild_delayPlayerIdnum", "guild_delayPlayerChargen" ],
-      "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" },
+      "do": [ { "when": "$eq:req.guild_Position,10", "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" },
+                "with": { "Guild_Player_Position": 8 } },
+              { "when": "$eq:req.guild_Position,10", "set": { "char.guildPosition": 8, "guild.Guild_Master_Name": "$other.name" } }, { "update": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_delayPlayerIdnum", "Guild_Player_CharGen": "$req.guild_delayPlayerChargen" },
                 "with": { "Guild_Player_Position": "$req.guild_Position" } },
               { "set": { "other.guildPosition": "$req.guild_Position" } } ],
       "json": { "changeGuildPosition": { "retCode": 1 } } },
@@ -1095,14 +1731,17 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs NewsData
     { "path": "Guild/Management/renew_Load_New_Guild_Notice.php",
       "json": { "guildNotice": { "retCode": 1, "arrGuildNoticeLists": { "$each": "$guild.notices" } } } },
-    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the stand-in
-    // knows no reward amounts, so none are given.
+    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the reward
+    // (data guildAttendanceReward, for each member who checked in yesterday) raises the guild's score and the member's stamina and gold.
     { "path": "Guild/Management/renew_Reward_Attendance_Guild.php",
-      "cases": [ { "when": "$has:guild.members[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot&Guild_Attendance_Check=1]",
+      "vars": { "score": "$mul:data.guildAttendanceReward.Guild_Score,guild.Yesterday_Attendance_Player",
+        "stamina": "$mul:data.guildAttendanceReward.Player_Stamina,guild.Yesterday_Attendance_Player",
+        "gold": "$mul:data.guildAttendanceReward.Player_Gold,guild.Yesterday_Attendance_Player" },
+      "cases": [ { "unless": "$has:guild", "json": { "reward_attendance_guild": { "retCode": -1 } } }, { "when": "$has:guild.members[Guild_Player_CharID=char.id&Guild_Player_CharGen=char.slot&Guild_Attendance_Check=1]",
                    "json": { "reward_attendance_guild": { "retCode": -99 } } } ],
       "do": [ { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Attendance_Check": 1 } },
-              { "when": "$has:guild", "add": { "guild.Today_Attendance_Player": 1 } } ],
-      "json": { "reward_attendance_guild": { "retCode": 1 } } },
+              { "add": { "guild.Today_Attendance_Player": 1, "guild.Guild_Score": "$var.score", "char.stamina": "$var.stamina", "char.gold": "$var.gold" } } ],
+      "json": { "reward_attendance_guild": { "retCode": 1, "Guild_Score": "$var.score", "Player_Stamina": "$var.stamina", "Player_Gold": "$var.gold" } } },
     // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
     { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
       "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
@@ -1110,13 +1749,17 @@ namespace GameServerStandIn
     { "path": "Guild/PublicGold/renew_Get_Guild_Have_Gold.php",
       "json": { "getGuildHaveGold": { "retCode": 1, "Donate_Gold": "$char.guildDonated|0", "Divide_Gold": "$guild.Divide_Gold|0" } } },
     { "path": "Guild/PublicGold/renew_Donate_Guild_Gold.php",
+      "cases": [ { "when": "$lt:char.gold,req.target_Gold", "json": { "donateGuildGold": { "retCode": -16 } } } ],
       "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold" } },
               { "when": "$has:guild", "add": { "guild.Guild_Gold": "$req.target_Gold", "char.guildDonated": "$req.target_Gold" } },
               { "sub": { "char.gold": "$req.target_Gold" } } ],
       "json": { "donateGuildGold": { "retCode": 1 } } },
-    // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done; guild_Gold is what the guild keeps.
+    // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done, "3" the fund is short; guild_Gold is what the guild keeps,
+    // and every member is paid target_Gold.
     { "path": "Guild/PublicGold/Divide_Guild_Gold.php",
-      "do": [ { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
+      "vars": { "paid": "$mul:req.target_Gold,req.target_PlayerCount" },
+      "cases": [ { "when": "$lt:guild.Guild_Gold,var.paid", "text": "3" } ],
+      "do": [ { "each": "$store.accounts.*.chars.*", "do": [ { "when": "$eq:it.guild,char.guild", "add": { "it.gold": "$req.target_Gold" } } ] }, { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
               { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 4, "Notice_Value1": "$req.target_Gold",
                 "Notice_Value2": "$req.target_PlayerCount" } } ], "text": "0" },
     // renewGuild.cs / ServerFunction.Guild.cs alliances

@@ -19,8 +19,8 @@ namespace GameServerStandIn
 	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2&gt;v2]" the
 	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
-	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
-	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
+	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values, "$rand:n" draws a whole number from 0 to n - 1 (an operand not starting with a scope is a literal);
+	/// "$players" (the named characters of the other accounts), "$guilds", "$now", "$today", "$serial" and "$clock" (seconds since 1970) are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
 	/// "when": "$test" of the item, "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
 	/// $var.index is the item's place, from 1);
@@ -31,8 +31,8 @@ namespace GameServerStandIn
 		static readonly Regex IntText = new Regex(@"^-?(0|[1-9]\d{0,8})$");
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
-		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "serial" };
-		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:" };
+		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "today", "serial", "clock" };
+		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:", "rand:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -229,7 +229,9 @@ namespace GameServerStandIn
 				case "store": root = m_Store.Root; break;
 				case "data": root = m_Table.Data; break;
 				case "now": root = JsonValue.Create(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)); break;
+				case "today": root = JsonValue.Create(DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)); break;
 				case "serial": root = JsonValue.Create(m_Store.NextSerial()); break;
+				case "clock": root = JsonValue.Create((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()); break;
 				default: throw new FormatException("unknown scope in $" + expr);
 			}
 			AddPath(result, root, parts, 1);
@@ -393,6 +395,10 @@ namespace GameServerStandIn
 				JsonNode b = Operand(sides.Length > 1 ? sides[1] : string.Empty);
 				bool yes = expr[0] == 'e' ? Text(a) == Text(b) : GameStore.Number(a) < GameStore.Number(b);
 				value = yes ? 1 : 0;
+			}
+			else if (expr.StartsWith("rand:", StringComparison.Ordinal))
+			{
+				value = m_Store.Roll((int)GameStore.Number(Operand(expr.Substring(5))));
 			}
 			else if (expr.StartsWith("sum:", StringComparison.Ordinal) || expr.StartsWith("mul:", StringComparison.Ordinal))
 			{
@@ -826,6 +832,7 @@ namespace GameServerStandIn
 				case "var": return m_Vars;
 				case "guild": return Guild;
 				case "store": return m_Store.Root;
+				case "it": return m_It.Count > 0 ? m_It.Peek() as JsonObject : null;
 				default: throw new FormatException("unknown target scope " + scope);
 			}
 		}
