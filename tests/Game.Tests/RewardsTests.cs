@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -62,9 +63,9 @@ namespace Game.Tests
 		public void DailyRewardsCheckTheAttendedDays()
 		{
 			AccountFlow.TutorialDone(true);
-			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
-			// A new session has not read the attendance yet.
+			// A new session has not read the attendance yet (entering from the character select opens it, under the event picture).
 			DailyRewardsScreen.attendCheckNum = -1;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnDailyRewardsButtonClick();
 
@@ -75,7 +76,29 @@ namespace Game.Tests
 			Assert.False(slots[5].CheckObject.activeSelf);
 		}
 
-		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed on the server.
+		// Job 77: entering the game opens the event picture over the day's attendance; closing both opens the shipped attendance
+		// event, whose first day is checked once and mailed.
+		[Fact]
+		public void AttendanceEventMailsTheDaysReward()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Assert.NotNull(Screen<EventScreen>("EventPanel"));
+			Screen<EventScreen>("EventPanel").OnBackButtonClick();
+			Screen<DailyRewardsScreen>("DailyRewardsPanel").OnBack();
+			OpenAttendenceEventScreen panel = Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel");
+
+			panel.OnClickAttendenceButton(1);
+			panel.OnClickAttendenceButton(0);
+			Assert.True(EngineHost.RunUntil(() => Screen<DynamicErrorScreen>("DynamicErrorPanel") != null, 300), "no message");
+
+			JsonObject mail = (JsonObject)AccountFlow.Character(0)["mail"][0];
+			Assert.Equal("1000", mail["mail_reward1_Count"].ToString());
+			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
+			Assert.Equal(1, (int)AccountFlow.Character(0)["eventAttendance"]["1"]["Count"]);
+		}
+
+		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
 		[Fact]
 		public void TheForestTutorialRewardIsClaimed()
 		{
@@ -87,23 +110,60 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 3, 300), "the reward was not claimed");
 			Assert.NotNull(Screen<TutorialRewardScreen>("TutorialRewardPanel"));
+			// What the panel shows is paid: 50000 gold and 25 Large HP Potions.
+			Assert.Equal(50000, (int)AccountFlow.Character(0)["gold"]);
+			Assert.Equal(25, (int)AccountFlow.Character(0)["items"].AsArray().Single(i => (string)i["Item"] == "Large HP Potion")["Count"]);
 		}
 
-		// Job 78: quitting the tutorial from the lobby's settings button clears every tutorial on the server.
+		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
+		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
+		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
 		[Fact]
-		public void QuittingTheTutorialClearsItAll()
+		public void QuittingTheTutorialEndsItWithItsReward()
 		{
 			AccountFlow.TutorialDone(false);
-			AccountFlow.Lobby();
+			AccountFlow.CharacterSelect();
+			ThroughTheIntro();
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
 
 			Screen<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
 
 			Assert.True(AccountFlow.RunUntilScene("LoadingScreen", 10));
 			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load again");
-			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone, 600), "the tutorial was not cleared");
-			Assert.Equal(1, (int?)AccountFlow.Character(0)["tutorialCleared"]);
-			Assert.True(GameInformation.IsInventoryTutorialDone);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone && Screen<TutorialScreen>("TutorialPanel") != null, 600), "the tutorial was not cleared");
+			Assert.Equal(10, (int?)AccountFlow.Character(0)["tutorial"]);
+			Assert.Null(Screen<LoadingWindowScreen>("LoadingWindowPanel2"));
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<TutorialRewardScreen>("TutorialRewardPanel") != null;
+			}, 300), "the reward did not show");
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["exp"] == 500, 300), "the reward was not paid");
+			Assert.Equal(10, (int)AccountFlow.Character(0)["weapons"].AsArray().Single(w => (string)w["Equipment_Name"] == "Broadsword")["Required_Level"]);
+
+			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsAccountTutorialDone, 300), "the tutorial did not end");
+			Assert.Equal(500, GameInformation.Expirience);
+			Assert.True(Screen<LobbyHUDScreen>("LobbyHUDPanel").HudContainer.activeSelf);
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			Assert.False(PhotonNetwork.inRoom);
+
+			ThroughTheIntro();
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>());
+		}
+
+		// Start play with the shown level-1 character, the intro, its skip button (OnClick is private: the engine calls it) and the lobby.
+		static void ThroughTheIntro()
+		{
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
+			typeof(Intro_Skip).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UnityEngine.Object.FindObjectOfType<Intro_Skip>(), null);
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
 		}
 	}
 }
