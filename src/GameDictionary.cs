@@ -303,6 +303,11 @@ public class GameDictionary : MonoBehaviour
 				attendanceCompInfoList.Add (info);
 			} catch(Exception e) {Error (string.Format ("Companion_Collection : {0}", e.Message));}
 		}
+		// The exp each level needs (GameInformation.RequiredExp, read by the exp bars and the clear screens' level-up).
+		for (int i = 0; i < ALLDATA["ExpTable"].Count && i < GameInformation.RequiredExp.Length; i++)
+		{
+			GameInformation.RequiredExp[i] = ALLDATA["ExpTable"][i].AsFloat;
+		}
 		for( int i = 0; i < ALLDATA ["Stage_Drop"].Count; i++ )
 		{
 			try {

@@ -51,7 +51,95 @@ namespace GameServerStandIn
       "swordatlasassetbundle": 1, "textbundle": 1, "tutorialbundle": 1, "uiprefabbundle": 1, "uiprefabbundle2": 1, "weaponbundle": 1, "worldmapbundle": 1 },
     // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
     "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
-      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
+      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [],
+      // The daily rewards by day (Reward_Type 1 gold, 2 diamonds, 10 stamina; no equipment).
+      "AttendanceCompensation": [ { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 1000 }, { "Reward_Type": 10, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 10 },
+        { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 2000 }, { "Reward_Type": 2, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 5 },
+        { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 3000 }, { "Reward_Type": 10, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 20 },
+        { "Reward_Type": 2, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 10 } ],
+      // The exp a level needs to reach the next (GameInformation.RequiredExp, by level; index 0 unused, the last level 150).
+      "ExpTable": [ 0, 30, 60, 100, 150, 210, 280, 360, 450, 550, 660, 780, 910, 1050, 1200, 1360, 1530, 1710, 1900, 2100, 2310 ] },
+
+    // ---------------- battle, progression and rewards: the game's tables ----------------
+    // The stage monsters by the name the spawn rows give (the prefab the start registers under that name, and its display name):
+    // level, attack, hit points, defence, crit, speed, event points and the exp each one gives; the attack and skill coefficients,
+    // frequencies and delays left out are the spawn answer's defaults.
+    "monsters": {
+      "Slime": { "Monster_Level": 1, "Monster_AttackMIN": 3, "Monster_AttackMAX": 5, "Monster_HP": 20, "Monster_DEF": 0, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 1, "Bonus_Exp": 5 },
+      "Mushroom": { "Monster_Level": 2, "Monster_AttackMIN": 4, "Monster_AttackMAX": 7, "Monster_HP": 30, "Monster_DEF": 1, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 2, "Bonus_Exp": 8 },
+      "Wolf": { "Monster_Level": 4, "Monster_AttackMIN": 6, "Monster_AttackMAX": 10, "Monster_HP": 45, "Monster_DEF": 2, "Monster_CritRate": 5, "Monster_CritDamage": 120, "Monster_MovementSpeed": 1.5, "Event_Points": 3, "Bonus_Exp": 12 },
+      "Goblin": { "Monster_Level": 6, "Monster_AttackMIN": 9, "Monster_AttackMAX": 14, "Monster_HP": 70, "Monster_DEF": 4, "Monster_CritRate": 5, "Monster_CritDamage": 130, "Monster_MovementSpeed": 1.2, "Event_Points": 5, "Bonus_Exp": 18 } },
+    // The spawn table (renew_midSpawn_Monster / _ChaosGate_Monster): a stage's row by its number counted from 1 (the first area's 15
+    // stages, the first being the tutorial's; 3001 and 3002 the Chaos Gate's first stages, the boss raid's Ready button starts 3000): the
+    // kinds, each wave's count of each kind ("wave+wave", a count a kind), each kind's positions ("wave/wave", a position a
+    // monster; the Chaos Gate places its monsters itself and reads one a wave), the wave-count ends and the number of monsters in all.
+    "monsterSpawn": [
+      { "Stage": 1, "Monster_Name": [ "Slime" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
+      { "Stage": 2, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "3,0+2,2", "Postion": [ "5,8,11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 3, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "2,1+1,3", "Postion": [ "5,8/6", "11/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 4, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "3,0+1,2", "Postion": [ "5,8,11/6", "/9,12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 5, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 6, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "2,2+0,3", "Postion": [ "5,8/", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 7, "Monster_Name": [ "Wolf" ], "Wave_Info": "3+4", "Postion": [ "5,8,11/6,9,12,15" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 8, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,0+2,1", "Postion": [ "5,8,11/6,9", "/12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 9, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 10, "Monster_Name": [ "Mushroom", "Goblin" ], "Wave_Info": "3,1+0,3", "Postion": [ "5,8,11/", "13/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 11, "Monster_Name": [ "Goblin" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
+      { "Stage": 12, "Monster_Name": [ "Slime", "Goblin" ], "Wave_Info": "4,0+0,3", "Postion": [ "5,7,9,11/", "/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 13, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,2+1,3", "Postion": [ "5,8/6", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 8 },
+      { "Stage": 14, "Monster_Name": [ "Mushroom", "Wolf", "Goblin" ], "Wave_Info": "2,1,0+0,2,2", "Postion": [ "5,8/", "11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 15, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,1+1,4", "Postion": [ "5,8,11/6", "13/7,10,12,15" ], "Etc": "1", "ToTal_Monster": 9 },
+      { "Stage": 3001, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
+      { "Stage": 3002, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
+    // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
+    // and gold a clear gives (the exp is what the stage's monsters are worth, as the clear screen counts it).
+    "stages": [
+      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 25, "Gold": 100 },
+      { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41, "Gold": 120 },
+      { "Stage": 3, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 47, "Gold": 140 },
+      { "Stage": 4, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 56, "Gold": 160 },
+      { "Stage": 5, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 68, "Gold": 180 },
+      { "Stage": 6, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 70, "Gold": 200 },
+      { "Stage": 7, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 84, "Gold": 220 },
+      { "Stage": 8, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 78, "Gold": 240 },
+      { "Stage": 9, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 102, "Gold": 260 },
+      { "Stage": 10, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 96, "Gold": 280 },
+      { "Stage": 11, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 90, "Gold": 300 },
+      { "Stage": 12, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 74, "Gold": 320 },
+      { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
+      { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
+      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 } ],
+    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 4 consumable, 5 material, with
+    // the bag row's fields.
+    "stageLoot": [
+      { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Sell_Price": 50 },
+      { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
+      { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      { "Stage": 4, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
+      { "Stage": 5, "Equipment_Name": "Iron Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "3", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 14, "Attack_Max": 20, "Sell_Price": 120 },
+      { "Stage": 6, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
+      { "Stage": 7, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
+      { "Stage": 8, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
+      { "Stage": 9, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
+      { "Stage": 10, "Equipment_Name": "Steel Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "6", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28, "Sell_Price": 200 },
+      { "Stage": 11, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
+      { "Stage": 12, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
+      { "Stage": 13, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
+      { "Stage": 14, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 4 },
+      { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Sell_Price": 400 } ],
+    // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
+    "revivePrice": 10,
+    // What a level-up adds to the character (renew_StageClear_Achievements.php).
+    "levelUp": { "str": 2, "int": 1, "vit": 2, "dex": 1, "agi": 1, "sp": 1 },
+    // The boss raid's boss (BossRaidBestInfo.php).
+    "raidBoss": { "Recommended_Attack": 320, "Recommended_Armor": 150 },
+    // The story table (StoryGenerator: StoryLine's fields): told before the second stage (area 1, stage 2, timing 0), for each class.
+    "storyLines": [
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 0, "StoryIndex": 0, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Stay close, [플레이어 이름]. The forest is awake.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 0, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 0, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Stay close, [플레이어 이름]. The forest is awake.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" } ],
     // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list); none shipped.
     "merchantPotions": [],
     // The item mall's catalogue (renew_ItemMall_DataList rows: ItemMall_ID, ItemMall_TypeID, Title, Client_Icon, Currency_ID, Amount,
@@ -95,17 +183,19 @@ namespace GameServerStandIn
       "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
     },
     // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
-    // game's spawn table in $var.spawn (empty when it has none); Gold and Dia are the character's (InitializeData.InitMonsterInfo).
-    "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]", "Monster_Level": "$var.spawn.Monster_Level|[]", "Monster_AttackMIN": "$var.spawn.Monster_AttackMIN|[]",
-      "Monster_AttackMAX": "$var.spawn.Monster_AttackMAX|[]", "Monster_HP": "$var.spawn.Monster_HP|[]", "Monster_DEF": "$var.spawn.Monster_DEF|[]",
-      "Monster_CritRate": "$var.spawn.Monster_CritRate|[]", "Monster_CritDamage": "$var.spawn.Monster_CritDamage|[]", "Monster_MovementSpeed": "$var.spawn.Monster_MovementSpeed|[]",
-      "Delay1": "$var.spawn.Delay1|[]", "Delay2": "$var.spawn.Delay2|[]", "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]",
-      "MS_TimeScale": "$var.spawn.MS_TimeScale|[]", "ASPD_TimeScale": "$var.spawn.ASPD_TimeScale|[]", "Postion": "$var.spawn.Postion|[]",
-      "Event_Points": "$var.spawn.Event_Points|[]", "Bonus_Exp": "$var.spawn.Bonus_Exp|[]", "Gold": "$char.gold", "Dia": "$char.gem",
-      "Last_Wave": "$var.spawn.Last_Wave|[]", "Attack1": "$var.spawn.Attack1|[]", "Attack2": "$var.spawn.Attack2|[]", "Attack3": "$var.spawn.Attack3|[]",
-      "Attack4": "$var.spawn.Attack4|[]", "Monster_Skill": "$var.spawn.Monster_Skill|[]", "Attack_Frequency1": "$var.spawn.Attack_Frequency1|[]",
-      "Attack_Frequency2": "$var.spawn.Attack_Frequency2|[]", "Attack_Frequency3": "$var.spawn.Attack_Frequency3|[]",
-      "Attack_Frequency4": "$var.spawn.Attack_Frequency4|[]", "Skill_Frequency": "$var.spawn.Skill_Frequency|[]", "ToTal_Monster": "$var.spawn.ToTal_Monster|[]" },
+    // game's spawn table in $var.spawn (empty when it has none), each kind's values from the monster table; Gold and Dia are the
+    // character's (InitializeData.InitMonsterInfo).
+    "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]",
+      "Monster_Level": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Level" }, "Monster_AttackMIN": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMIN" }, "Monster_AttackMAX": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMAX" },
+      "Monster_HP": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_HP" }, "Monster_DEF": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_DEF" }, "Monster_CritRate": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritRate" },
+      "Monster_CritDamage": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritDamage" }, "Monster_MovementSpeed": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_MovementSpeed" }, "Delay1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay1|1" },
+      "Delay2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay2|1" }, "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]", "MS_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.MS_TimeScale|1" },
+      "ASPD_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.ASPD_TimeScale|1" }, "Postion": "$var.spawn.Postion|[]", "Event_Points": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Event_Points" },
+      "Bonus_Exp": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Bonus_Exp" }, "Gold": "$char.gold", "Dia": "$char.gem", "Last_Wave": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Last_Wave|0" },
+      "Attack1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack1|1" }, "Attack2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack2|1" }, "Attack3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack3|1" },
+      "Attack4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack4|1" }, "Monster_Skill": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Skill|1" }, "Attack_Frequency1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency1|1" },
+      "Attack_Frequency2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency2|0" }, "Attack_Frequency3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency3|0" }, "Attack_Frequency4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency4|0" },
+      "Skill_Frequency": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Skill_Frequency|0" }, "ToTal_Monster": "$var.spawn.ToTal_Monster|[]" },
     // A market listing as renewMarket.Item_List reads it, for a listing in $it (isOWNER 1 for the requester's own).
     "marketRow": { "MARKET_ID": "$it.MARKET_ID", "ITEM_NAME": "$it.ITEM_NAME", "ITEM_STAR": "$it.ITEM_STAR", "GOLD_PRICE": "$it.GOLD_PRICE",
       "DIA_PRICE": "$it.DIA_PRICE", "ITEM_EXPIRATION": "$it.ITEM_EXPIRATION", "UPGRADE_LEVEL": "$it.UPGRADE_LEVEL", "ITEM_COUNT": "$it.ITEM_COUNT",
@@ -239,8 +329,16 @@ namespace GameServerStandIn
               { "op": "statusData", "ids": "Ring2", "list": "accessories", "idField": "InventoryAccessoryID",
                 "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" } } ],
       "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
-    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina: the stand-in keeps no stamina rule.
-    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php", "json": { "CharacterUseStamina": { "retCode": 1 } } },
+    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (-45 when
+    // short); else the stamina left goes and "use" is the shortfall paid in Stardust (-46 when short).
+    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php",
+      "vars": { "need": "$data.stages[Stage={sum:req.stage,1}].Required_Sta|0", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
+      "cases": [ { "when": "$eq:req.use,0", "unless": "$lt:char.stamina,var.need", "do": [ { "sub": { "char.stamina": "$var.need" } } ] },
+                 { "when": "$eq:req.use,0", "json": { "CharacterUseStamina": { "retCode": -45 } } },
+                 { "when": "$lt:var.dust,req.use", "json": { "CharacterUseStamina": { "retCode": -46 } } } ],
+      "do": [ { "set": { "char.stamina": 0 } }, { "update": "char.materials", "match": { "Material": "Stardust" }, "with": { "Count": "$var.dustLeft" } },
+              { "remove": "char.materials", "match": { "Count": 0 } } ],
+      "json": { "CharacterUseStamina": { "retCode": 1 } } },
     // ServerFunction.renew_StartSavePlayerStamina: the stamina the client has.
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Save_Character_Stamina.php", "do": [ { "set": { "char.stamina": "$req.amount" } } ],
       "json": { "characterSaveStamina": { "retCode": 1 } } },
@@ -276,23 +374,49 @@ namespace GameServerStandIn
         "AtParty": 0, "AtGuild": 0 } } },
 
     // ---------------- stage, drops, monsters, level ----------------
-    // ServerFunction.9.cs DropPreview: the rows of the stage's loot table (store.stageLoot: Stage, Required_Sta, Required_Stardust, MapDesc,
-    // Equipment_Name, StarGrade_ID, Inventory_Type_ID, Required_Level); none shipped.
-    { "path": "Generate_Items/DropSystem/renew_DropPreview.php",
-      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$store.stageLoot", "where": { "Stage": "$req.stage" } } } } },
-    // ServerFunction.9.cs DropZone: nothing dropped; the open slots are the unlocked ones.
+    // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust and description (read
+    // from the first row).
+    { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "vars": { "stage": "$data.stages[Stage=req.stage]" },
+      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage]",
+        "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|",
+          "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
+    // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon a new row, a consumable
+    // or material onto its stack) and is listed; the open slots are the unlocked ones.
     { "path": "Generate_Items/DropSystem/renew_DropZone.php",
-      "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": 0, "StringClientDisplay": [],
+      "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
+                { "when": "$eq:it.Inventory_Type_ID,1", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
+                    "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Attack_Min": "$it.Attack_Min",
+                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
+                { "when": "$has:char.items[Item=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,5", "update": "char.items",
+                  "match": { "Item": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
+                { "unless": "$has:char.items[Item=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,4", "push": "char.items",
+                  "item": { "Item_ID": "$serial", "Item": "$it.Equipment_Name", "Count": "$it.Count", "Status": "UNEQUIPPED" } },
+                { "when": "$has:char.materials[Material=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,4", "update": "char.materials",
+                  "match": { "Material": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
+                { "unless": "$has:char.materials[Material=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,5", "push": "char.materials",
+                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count" } } ] } ],
+      "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": "$count:data.stageLoot[Stage=req.stage]",
+        "StringClientDisplay": { "$each": "$data.stageLoot[Stage=req.stage]", "item": { "ItemName": "$it.Equipment_Name", "DropTypeItem": "$it.Inventory_Type_ID",
+          "ItemStarGradeID": "$it.StarGrade_ID", "ItemRequiredLevel": "$it.Required_Level", "ItemCount": "$it.Count|1" } },
         "ArmorOpenSlot": "$char.unlock.armor", "WeaponOpenSlot": "$char.unlock.weapon", "CompanionOpenSlot": "$char.unlock.companion", "ItemOpenSlot": "$char.unlock.consumable" } } },
     // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens, from the stage's row (Stage, the
-    // stage counted from 1, as asked) of the game's spawn table (store.monsterSpawn, rows of those keys; none shipped).
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
+    // stage counted from 1, as asked) of the game's spawn table.
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
-    // ServerFunction.9.cs StageClear: the exp and gold the client sends; no level-up rule (Player_Level stays, so no level-up is shown).
-    { "path": "Achievement/Part2/renew_StageClear_Achievements.php",
-      "do": [ { "set": { "char.exp": "$req.pxp", "char.gold": "$req.pgold", "char.stageAvail": "$req.stageAvail" } } ],
+    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added, a level gained for each full step of
+    // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
+    // reached kept.
+    { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]" },
+      "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" } },
+              { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
+              { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
+              { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
+                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } },
+              { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
+              { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
+                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } } ],
       "json": { "StageClear": { "retCode": 1, "Player_Level": "$char.level", "Player_Exp": "$char.exp", "Result_Gold": "$char.gold",
         "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex", "LevelUp_AGI": "$char.agi",
         "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp", "Player_Skill_Point": "$char.sp" } } },
@@ -301,8 +425,9 @@ namespace GameServerStandIn
       "do": [ { "set": { "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
       "json": { "Levelup_Stats": { "retCode": 1, "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex",
         "LevelUp_AGI": "$char.agi", "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp" } } },
-    // ServerFunction.9.cs Revive: the revive's price (the game's revive table, store.revivePrice; none shipped) taken, the gems left.
-    { "path": "Revive/renew_Revive.php", "do": [ { "sub": { "char.gem": "$store.revivePrice|0" } } ],
+    // ServerFunction.9.cs Revive: the revive's price taken, the gems left; -17 (gems short) when the character has fewer.
+    { "path": "Revive/renew_Revive.php", "cases": [ { "when": "$lt:char.gem,data.revivePrice", "json": { "Revive": { "retCode": -17 } } } ],
+      "do": [ { "sub": { "char.gem": "$data.revivePrice" } } ],
       "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
     // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
     { "path": "Revive/Revive.php", "text": "{char.gem}" },
@@ -315,9 +440,9 @@ namespace GameServerStandIn
     { "path": "ChaosGate/renew_ChaosGateRanking.php",
       "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
         "item": { "Player_Name": "$it.name", "Rank": 0, "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
-    // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table store.raidBoss; none
-    // shipped) and LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
-    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{store.raidBoss.Recommended_Attack|0}+{store.raidBoss.Recommended_Armor|0}",
+    // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table) and
+    // LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
+    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{data.raidBoss.Recommended_Attack}+{data.raidBoss.Recommended_Armor}",
       "cases": [ { "when": "$has:req.bossValue", "text": "{char.bossTrials|0},{char.bossBest|0},{char.bossReward|0}" } ] },
     // BossGenerator.BossRaidEndBattle: "result,gold".
     { "path": "BossRaid/BossRaidEndBattle.php", "text": "{req.battleStatus},0" },
@@ -331,13 +456,13 @@ namespace GameServerStandIn
     // GameDictionary.renew_LoadnewALLData
     { "path": "LoadPlayerData_SP/Game_StaticData/renew_GetGameCompDictionary.php",
       "json": { "getGameCompDictionary": { "retCode": 1, "gameData": "$data.gameData" } } },
-    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): the lines of the game's story table (store.storyLines, rows of StoryLine's
-    // fields; none shipped) for the stage area, number, timing and class asked.
+    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): the lines of the game's story table (rows of StoryLine's fields) for the
+    // stage area, number, timing and class asked.
     { "path": "StoryBoard/Load_Astra_Story.php", "open": true,
-      "json": { "items": { "$each": "$store.storyLines", "where": { "m_StageArea": "$req.Area", "m_StageNumber": "$req.Number", "m_Timing": "$req.timing", "Class": "$req.class" } } } },
+      "json": { "items": { "$each": "$data.storyLines", "where": { "m_StageArea": "$req.Area", "m_StageNumber": "$req.Number", "m_Timing": "$req.timing", "Class": "$req.class" } } } },
     // StoryGenerator.StoryChechk: the stories the table holds for the class (a row a line).
     { "path": "StoryBoard/renew_Check_Story.php", "open": true,
-      "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$store.storyLines", "where": { "Class": "$req.class" },
+      "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$data.storyLines", "where": { "Class": "$req.class" },
         "item": { "m_StageArea": "$it.m_StageArea", "m_StageNumber": "$it.m_StageNumber", "m_StageTiming": "$it.m_Timing" } } } } },
     // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends.
     { "path": "Tutorial/renew_TutorialEnd_Reward_ver2.php",

@@ -14,14 +14,12 @@ namespace Game.Tests
 	// start/Program.cs builds them.
 	internal static class BattleWorld
 	{
-		// A new account logged in on a fresh device, with none of the game's tables a test of this area put in the store.
+		// A new account logged in on a fresh device.
 		public static void Login(int rivals = 0)
 		{
 			GameHarness.Begin();
 			FreshStart();
 			Rivals.Clear();
-			foreach (string table in new[] { "stageLoot", "storyLines", "monsterSpawn", "raidBoss", "revivePrice" })
-				GameHarness.Server.Store.Remove(table);
 			// Other players' accounts (two characters each), made by the game's login before the player's own.
 			for (int i = 0; i < rivals; i++)
 			{
@@ -102,22 +100,6 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 		}
 
-		// The row of the game's spawn table for a stage (counted from 1): one kind of monster, the given number of it in one wave
-		// (at 5 units from the player), with the given hit points, no defence, level 1, worth the given exp and gold.
-		public static void Spawn(int stage, string monster, int count, int hp)
-		{
-			JsonArray spawn = GameHarness.Server.Store["monsterSpawn"] as JsonArray;
-			if (spawn == null)
-				GameHarness.Server.Store["monsterSpawn"] = spawn = new JsonArray();
-			string positions = string.Join(",", System.Linq.Enumerable.Repeat("5", Math.Max(count, 1)));
-			spawn.Add(JsonNode.Parse("{\"Stage\":" + stage + ",\"Monster_Name\":[\"" + monster + "\"],\"Monster_Level\":[1],\"Monster_AttackMIN\":[1],"
-				+ "\"Monster_AttackMAX\":[2],\"Monster_HP\":[" + hp + "],\"Monster_DEF\":[0],\"Monster_CritRate\":[0],\"Monster_CritDamage\":[0],"
-				+ "\"Monster_MovementSpeed\":[1],\"Delay1\":[1],\"Delay2\":[1],\"Wave_Info\":[\"" + count + "\"],\"Etc\":[1],\"MS_TimeScale\":[1],"
-				+ "\"ASPD_TimeScale\":[1],\"Postion\":[\"" + positions + "\"],\"Event_Points\":[1],\"Bonus_Exp\":[10],\"Last_Wave\":[1],\"Attack1\":[1],"
-				+ "\"Attack2\":[1],\"Attack3\":[1],\"Attack4\":[1],\"Monster_Skill\":[1],\"Attack_Frequency1\":[1],\"Attack_Frequency2\":[0],"
-				+ "\"Attack_Frequency3\":[0],\"Attack_Frequency4\":[0],\"Skill_Frequency\":[0],\"ToTal_Monster\":" + count + "}"));
-		}
-
 		// The player's sword hits a monster: the trigger the engine calls with the sword's collider, then its exit.
 		public static void Strike(EnemyControlEvent monster)
 		{
@@ -128,34 +110,12 @@ namespace Game.Tests
 			EngineHost.RunFrames(5);
 		}
 
-		// A line of the game's story table, told by the male character's stories (area, stage number counted from 1, timing 0 before
-		// the stage).
-		public static void StoryLine(int area, int number, int timing, string text)
-		{
-			JsonArray lines = GameHarness.Server.Store["storyLines"] as JsonArray;
-			if (lines == null)
-				GameHarness.Server.Store["storyLines"] = lines = new JsonArray();
-			lines.Add(new JsonObject { ["m_StageArea"] = area, ["m_StageNumber"] = number, ["m_Timing"] = timing, ["Class"] = 0,
-				["StoryIndex"] = lines.Count, ["L_SpriteName"] = "No Image", ["R_SpriteName"] = "No Image", ["m_FoucsName"] = "Guide",
-				["m_Focus"] = 0, ["m_StoryString"] = text, ["m_BGMSound"] = "", ["m_SFXSound"] = "" });
-		}
-
 		// From the lobby through the portal to the world map (Portal_Normal.PartyCheckAndGoToWorld, a player with no party).
 		public static void ToWorldMap()
 		{
 			UnityEngine.Object.FindObjectOfType<Portal_Normal>().PartyCheckAndGoToWorld();
 			Assert.True(EngineHost.RunUntil(() => Scene == "WorldMap", 1500), "the world map did not load");
 			EngineHost.RunFrames(30);
-		}
-
-		// A row of the game's loot table for a stage (counted from 1, as DropPreview asks): one weapon, and the stamina it costs.
-		public static void StageLoot(int stage, int stamina)
-		{
-			JsonArray loot = GameHarness.Server.Store["stageLoot"] as JsonArray;
-			if (loot == null)
-				GameHarness.Server.Store["stageLoot"] = loot = new JsonArray();
-			loot.Add(new JsonObject { ["Stage"] = stage, ["Required_Sta"] = stamina, ["Required_Stardust"] = 0, ["MapDesc"] = "Forest",
-				["Equipment_Name"] = "Wooden Sword", ["StarGrade_ID"] = "1", ["Inventory_Type_ID"] = "1", ["Required_Level"] = "1" });
 		}
 
 		// Taps a stage of the world map's first area (WorldMapStage.OnStageClick) and gives the start screen that opens once its loot
@@ -217,27 +177,9 @@ namespace Game.Tests
 		{
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
-			// A stage monster of the tests' spawn tables (its name is the tests' own; the game's spawn table, none shipped, names it): under its follow layer object, the monster itself (skeleton, body collider,
-			// its events and stats; EnemySpawn_Forest.InstantiateMonster, EnemyInfo.Awake).
-			EngineHost.RegisterPrefab("Slime", p =>
-			{
-				GameObject monster = p.transform.GetChild(0).gameObject;
-				monster.name = "Slime";
-				monster.AddComponent<Spine.Unity.SkeletonAnimation>();
-				monster.AddComponent<CapsuleCollider>();
-				EnemyControlEvent events = monster.AddComponent<EnemyControlEvent>();
-				// No companion's skill is holding the monster yet (the prefab leaves it empty); its stats are its own.
-				events.petUseSkillIgnoreBounce = null;
-				UnityEngine.Object.DestroyImmediate(events.m_pEnemyInfo.gameObject);
-				events.m_pEnemyInfo = monster.AddComponent<EnemyInfo>();
-				// Where its hit numbers show.
-				events.spawnPointMonsterText = new GameObject("MonsterTextPoint");
-				events.spawnPointMonsterText.transform.SetParent(monster.transform, false);
-			});
-			// The game over screen's revive price, which its prefab's label holds (GameOverScreen.OnReviveClick reads its text): the test's
-			// revive table's (store.revivePrice; none shipped).
-			EngineHost.RegisterPrefab("GameOverPanel", p =>
-				p.GetComponent<GameOverScreen>().ReviveAmount.text = ((int?)GameHarness.Server.Store["revivePrice"] ?? 0).ToString());
+			// The game over screen's revive price, which its prefab's label holds (GameOverScreen.OnReviveClick reads its text): the
+			// game server's.
+			EngineHost.RegisterPrefab("GameOverPanel", p => p.GetComponent<GameOverScreen>().ReviveAmount.text = "10");
 		}
 	}
 
@@ -257,7 +199,6 @@ namespace Game.Tests
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
 			Assert.Equal(20, GameInformation.PlayerStamina);
-			BattleWorld.StageLoot(1, 5);
 
 			WorldMapStartScreen start = BattleWorld.OpenStage(0);
 			Assert.Equal(0, GameInformation.StageAvailable);
@@ -274,11 +215,11 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["stamina"] = 3;
+			BattleWorld.Character["materials"] = JsonNode.Parse("[{\"Inventory_ID\":1,\"Material\":\"Stardust\",\"Count\":10}]");
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
 			// The Stardust the material inventory holds.
 			GameInformation.PlayerStardust = 10;
-			BattleWorld.StageLoot(1, 5);
 
 			BattleWorld.OpenStage(0).OnStartButtonClick();
 			DynamicYesNoConfirmationScreen confirm = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
@@ -288,23 +229,25 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
 			Assert.Equal(0, GameInformation.PlayerStamina);
 			Assert.Equal(8, GameInformation.PlayerStardust);
+			Assert.Equal(0, (int)BattleWorld.Character["stamina"]);
+			Assert.Equal(8, (int)BattleWorld.Character["materials"][0]["Count"]);
 		}
 
-		// Job 66: a stage with a story before it: the story scene tells its lines (the player taps through them), the stage loads
-		// after it, and a story once told is not told again.
+		// Job 66: the second stage has a story before it: the story scene tells its lines (the player taps through them), the stage
+		// loads after it, and a story once told is not told again.
 		[Fact]
 		public void AStoryIsToldBeforeItsStageOnce()
 		{
 			BattleWorld.Login();
-			BattleWorld.StoryLine(1, 1, 0, "Stay close, [플레이어 이름].");
-			BattleWorld.StoryLine(1, 1, 0, "The forest is awake.");
 			BattleWorld.EnterLobby();
+			// The first stage cleared in this session, the second one reached.
+			GameInformation.ChangeStageAvail = GameInformation.StageAvailable = 1;
 			BattleWorld.ToWorldMap();
 
-			BattleWorld.OpenStage(0).OnStartButtonClick();
+			BattleWorld.OpenStage(1).OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Story", 300), "the story did not start");
 			Assert.Equal(2, StoryUtility.StoryGenerator.storyLines.Count);
-			Assert.Equal("Stay close, " + GameInformation.FinalUsername + ".", StoryUtility.StoryGenerator.storyLines[0].m_StoryString);
+			Assert.Equal("Stay close, " + GameInformation.FinalUsername + ". The forest is awake.", StoryUtility.StoryGenerator.storyLines[0].m_StoryString);
 			ButtonManager buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
 			Assert.True(EngineHost.RunUntil(() =>
 			{
@@ -316,34 +259,9 @@ namespace Game.Tests
 			GeneratorParent.forestGenerator.OnClickReturnWorldMapAction();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
 			EngineHost.RunFrames(30);
-			BattleWorld.OpenStage(0).OnStartButtonClick();
+			BattleWorld.OpenStage(1).OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "WorldMap", 300), "the stage did not start");
 			Assert.Equal("LoadingScreen", BattleWorld.Scene);
-		}
-
-		// Job 65: a cleared stage reports its clear (the stage reached is saved), shows its drops, and goes on to the next stage's
-		// start on the world map.
-		[Fact]
-		public void AClearedStageIsSavedAndLeadsToTheNextStage()
-		{
-			BattleWorld.Login();
-			// A stage whose spawn table has no monster to beat, and a character with a weapon (the way on needs one).
-			BattleWorld.Spawn(1, "Slime", 0, 10);
-			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
-				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
-			BattleWorld.EnterLobby();
-			BattleWorld.ToWorldMap();
-			BattleWorld.OpenStage(0).OnStartButtonClick();
-			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
-
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
-			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
-			Assert.Equal(1, GameInformation.ChangeStageAvail);
-
-			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
-			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel") != null, 300), "the next stage did not open");
-			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
 		// Job 68: the lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
@@ -352,7 +270,6 @@ namespace Game.Tests
 		public void TheBossRaidShowsItsBossAndMatchesACreatedTeam()
 		{
 			BattleWorld.Login();
-			GameHarness.Server.Store["raidBoss"] = new JsonObject { ["Recommended_Attack"] = 320, ["Recommended_Armor"] = 150 };
 			BattleWorld.EnterLobby();
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
@@ -372,32 +289,52 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam"));
 		}
 
-		// Job 63: a stage's monster comes out of its spawn table, falls to the player's sword (the trigger the engine would call
-		// with the sword's collider) and the stage is cleared. A player with no critical rate lands no critical hit: the monster's
-		// roll for the hit is kept where its damage is worked out.
+		// Jobs 63, 65, 23: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
+		// engine would call with the sword's collider; a player with no critical rate lands no critical hit). The clear is reported:
+		// the stage's exp and gold are added and a full step of the exp table is a level gained, its loot goes into the bag, the stage
+		// reached is saved, and the next stage's start opens on the world map.
 		[Fact]
-		public void TheStageMonsterFallsToTheSwordAndTheStageIsCleared()
+		public void TheFirstStageIsFoughtClearedAndRewarded()
 		{
 			BattleWorld.Login();
-			BattleWorld.Spawn(1, "Slime", 1, 3);
+			BattleWorld.Character["exp"] = 10;
+			BattleWorld.Character["gold"] = 50;
+			// A character with a weapon (the way on needs one).
+			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
+				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
 			BattleWorld.OpenStage(0).OnStartButtonClick();
-			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
-			Assert.True(EngineHost.RunUntil(() => GeneratorParent.forestGenerator.entranceComplete
-				&& GeneratorParent.forestGenerator.AllEnemyPool.Count == 1, 600), "the monster did not come out");
-			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool[0].transform.GetChild(0).GetComponent<EnemyInfo>();
-			Assert.Equal(3f, slime.tempEnemyHp);
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
+			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
+			Assert.Equal(20f, slime.tempEnemyHp);
 
 			BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
-			Assert.True(slime.tempEnemyHp < 3f, "the sword did no damage");
+			Assert.True(slime.tempEnemyHp < 20f, "the sword did no damage");
 			Assert.Equal(0, GeneratorParent.forestGenerator.CritX5Count);
 			Assert.True(EngineHost.RunUntil(() =>
 			{
-				BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
+				GameObject next = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
+				if (next != null)
+					BattleWorld.Strike(next.transform.GetChild(0).GetComponent<EnemyControlEvent>());
 				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
-			}, 60), "the stage was not cleared");
+			}, 600), "the stage was not cleared");
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
+
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+			Assert.Equal(2, (int)BattleWorld.Character["level"]);
+			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
+			Assert.Equal(150, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(2, GameInformation.PlayerLevel);
+			Assert.Equal(2, (int)BattleWorld.Character["items"][0]["Count"]);
+			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
+			Assert.Equal(1, GameInformation.ChangeStageAvail);
+
+			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel") != null, 300), "the next stage did not open");
+			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
 		// Job 64: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health.
@@ -405,8 +342,6 @@ namespace Game.Tests
 		public void ABeatenPlayerRevivesForGems()
 		{
 			BattleWorld.Login();
-			BattleWorld.Spawn(1, "Slime", 1, 100);
-			GameHarness.Server.Store["revivePrice"] = 10;
 			BattleWorld.Character["gem"] = 25;
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
@@ -439,7 +374,6 @@ namespace Game.Tests
 		public void TheChaosGateKeepsTheBestPointsOfARun()
 		{
 			BattleWorld.Login();
-			BattleWorld.Spawn(3001, "Slime", 5, 1);
 			BattleWorld.Character["chaosPoint"] = 0;
 			BattleWorld.EnterLobby();
 			// The stamina the item inventory brings, and no stage's cost previewed yet in this session.
