@@ -39,6 +39,8 @@ namespace GameServerStandIn
 			m_Listener = listener;
 			m_Table = PathTable.Load();
 			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
+			// The game's other players are there before anyone logs in.
+			m_Store.Root["accounts"] = m_Table.Data["accounts"].DeepClone();
 			BaseUrl = "http://127.0.0.1:" + port;
 		}
 

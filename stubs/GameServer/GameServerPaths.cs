@@ -61,6 +61,74 @@ namespace GameServerStandIn
       "ExpTable": [ 0, 30, 60, 100, 150, 210, 280, 360, 450, 550, 660, 780, 910, 1050, 1200, 1360, 1530, 1710, 1900, 2100, 2310 ] },
 
     // ---------------- battle, progression and rewards: the game's tables ----------------
+    // Other players of the game (a character each, in its gender's slot, the other slot unnamed): the opponents the PvP boards offer
+    // (four with a PvP team of four companions), the names the rankings list; the store starts with them.
+    "accounts": [
+      { "uuid": 800000001, "id": 900001, "emailid": "player1", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900001, "slot": 0, "name": "Arden", "gender": 0, "level": 8, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 16, "int": 8, "vit": 16, "dex": 8, "agi": 8, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 120, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 40, "arena": { "score1": 35, "win1": 7, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 24, "Attack_Max": 34 } ],
+        "companions": [ { "CompanionID": 9000010, "Companion": "Big Hooves", "Grade": "TWOSTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 12, "AttackMax": 18, "HP": 220, "Defense": 12, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000011, "Companion": "Cave Orc", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 14, "AttackMax": 22, "HP": 160, "Defense": 8, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000012, "Companion": "Sabretooth", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 16, "AttackMax": 24, "HP": 120, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000013, "Companion": "Warlock", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 15, "AttackMax": 21, "HP": 110, "Defense": 4, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000002, "id": 900002, "emailid": "player2", "encryptionKey": "", "slot": 1, "chars": [ { "id": 900002, "slot": 0, "name": "" },
+        { "id": 900002, "slot": 1, "name": "Brina", "gender": 1, "level": 6, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 12, "int": 6, "vit": 12, "dex": 6, "agi": 6, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 80, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 25, "arena": { "score1": 20, "win1": 4, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 18, "Attack_Max": 26 } ],
+        "companions": [ { "CompanionID": 9000020, "Companion": "Seeker", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 12, "AttackMax": 18, "HP": 100, "Defense": 4, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000021, "Companion": "Snapper", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 8, "AttackMax": 12, "HP": 180, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000022, "Companion": "Nekobo", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 15, "HP": 120, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000023, "Companion": "Gremlin", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 9, "AttackMax": 14, "HP": 110, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000003, "id": 900003, "emailid": "player3", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900003, "slot": 0, "name": "Corvin", "gender": 0, "level": 5, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 10, "int": 5, "vit": 10, "dex": 5, "agi": 5, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 60, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 12, "arena": { "score1": 15, "win1": 3, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 14, "Attack_Max": 20 } ],
+        "companions": [ { "CompanionID": 9000030, "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 7, "AttackMax": 11, "HP": 170, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000031, "Companion": "Arachmite", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 16, "HP": 90, "Defense": 3, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000032, "Companion": "Chunk", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 6, "AttackMax": 10, "HP": 190, "Defense": 11, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000033, "Companion": "Varmint", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 9, "AttackMax": 13, "HP": 105, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000004, "id": 900004, "emailid": "player4", "encryptionKey": "", "slot": 1, "chars": [ { "id": 900004, "slot": 0, "name": "" },
+        { "id": 900004, "slot": 1, "name": "Della", "gender": 1, "level": 10, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 20, "int": 10, "vit": 20, "dex": 10, "agi": 10, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Silver", "reputation": 160, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 60, "arena": { "score1": 50, "win1": 10, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 30, "Attack_Max": 42 } ],
+        "companions": [ { "CompanionID": 9000040, "Companion": "Pyromancer", "Grade": "THREESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 8, "AttackMin": 22, "AttackMax": 30, "HP": 200, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000041, "Companion": "Tribal Warrior", "Grade": "TWOSTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 7, "AttackMin": 18, "AttackMax": 26, "HP": 210, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000042, "Companion": "Beaked Spearman", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 17, "AttackMax": 25, "HP": 140, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000043, "Companion": "Vicious Herb", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 10, "AttackMax": 15, "HP": 240, "Defense": 14, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] } ],
+    // The achievements (renew_Character_AchievementList.php): each counts the character field "counter" names up to its required
+    // count; AchievementType is the Go button's destination (16 the arena), the reward type 1 gold, 2 diamonds, 7 exp, 10 stamina.
+    "achievements": [
+      { "cat": 1, "AchievementID": 1, "AchievementName": "Growing Up", "AchievementDescription": "Reach level 2", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "level", "AchievementRequiredCount": 2, "AchievementState": 0, "AchievementRewardType": "1", "AchievementRewardValue": "500" },
+      { "cat": 1, "AchievementID": 2, "AchievementName": "Forest Walker", "AchievementDescription": "Clear 3 stages", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "stageAvail", "AchievementRequiredCount": 3, "AchievementState": 0, "AchievementRewardType": "2", "AchievementRewardValue": "10" },
+      { "cat": 1, "AchievementID": 3, "AchievementName": "Veteran", "AchievementDescription": "Reach level 5", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "level", "AchievementRequiredCount": 5, "AchievementState": 0, "AchievementRewardType": "10", "AchievementRewardValue": "20" },
+      { "cat": 2, "AchievementID": 4, "AchievementName": "Duelist", "AchievementDescription": "Win a 1 vs 1 battle", "AchievementType": 16, "Progress_Count": 16,
+        "counter": "pvp.SOLO.WIN", "AchievementRequiredCount": 1, "AchievementState": 0, "AchievementRewardType": "1", "AchievementRewardValue": "1000" },
+      { "cat": 2, "AchievementID": 5, "AchievementName": "Gatecrasher", "AchievementDescription": "Score 50 points in the Chaos Gate", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "chaosPoint", "AchievementRequiredCount": 50, "AchievementState": 0, "AchievementRewardType": "7", "AchievementRewardValue": "100" } ],
+    // The events (EventManager.SetEventData's info rows: Id, Type 1 the attendance event, Info.Date its days, Reward a row a day with
+    // RewardType 1 gold, 2 diamonds, 10 stamina).
+    "events": [
+      { "Id": 1, "Type": 1, "Info": { "Date": 7 }, "Reward": [
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 2000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gem", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 5 },
+        { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 4000 },
+        { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 20 },
+        { "RewardName": "Gem", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 10 },
+        { "RewardName": "Gem", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 30 } ] } ],
+    // The coupons (renew_Input_CouponNumber.php): the number typed, upper case, and the mail its reward comes in (reward type 1 gold,
+    // 2 diamonds, 10 stamina).
+    "coupons": [
+      { "number": "WELCOME2024", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Welcome to the forest!", "mail_expiration": "2099-12-31 00:00:00",
+        "mail_reward1_Type": 1, "mail_reward1_Item": "Gold", "mail_reward1_Count": 5000, "mail_reward2_Type": 2, "mail_reward2_Item": "Diamonds", "mail_reward2_Count": 20 } },
+      { "number": "STAMINA10", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Stamina for the road.", "mail_expiration": "2099-12-31 00:00:00",
+        "mail_reward1_Type": 10, "mail_reward1_Item": "Stamina", "mail_reward1_Count": 10 } } ],
     // The stage monsters by the name the spawn rows give (the prefab the start registers under that name, and its display name):
     // level, attack, hit points, defence, crit, speed, event points and the exp each one gives; the attack and skill coefficients,
     // frequencies and delays left out are the spawn answer's defaults.
@@ -264,8 +332,14 @@ namespace GameServerStandIn
       "json": { "UpdatePlayerStatusOffline": { "retCode": 1 } } },
     // ChatUI.SetupConnection, BossRaidInfoScreen.CreateARoom (GET): the answer is not read.
     { "path": "UpdatePlayerStatus/UpdatePlayerCheckStatusOnline.php", "open": true, "text": "0" },
-    // DailyRewardsScreen.renew_TotalAttendance (ReadOnlyValue.renew_GetTotalAttendanceURL).
-    { "path": "Login/renew_GetTotalAttendance.php", "json": { "GetTotalAttendance": { "retCode": 1, "TotalAttendance": "$char.attendance" } } },
+    // DailyRewardsScreen.renew_TotalAttendance (ReadOnlyValue.renew_GetTotalAttendanceURL): the first ask of a day is that day's
+    // attendance (a new character's first day is counted already), paid by the day's row of the attendance rewards.
+    { "path": "Login/renew_GetTotalAttendance.php",
+      "do": [ { "unless": "$eq:char.attendDay,today", "when": "$has:char.attendDay", "add": { "char.attendance": 1 } },
+              { "unless": "$eq:char.attendDay,today", "set": { "var.pay": "$data.gameData.AttendanceCompensation.{sum:char.attendance,-1}", "char.attendDay": "$today" } },
+              { "when": "$eq:var.pay.Reward_Type,1", "add": { "char.gold": "$var.pay.Quantity" } }, { "when": "$eq:var.pay.Reward_Type,2", "add": { "char.gem": "$var.pay.Quantity" } },
+              { "when": "$eq:var.pay.Reward_Type,10", "add": { "char.stamina": "$var.pay.Quantity" } } ],
+      "json": { "GetTotalAttendance": { "retCode": 1, "TotalAttendance": "$char.attendance" } } },
 
     // ---------------- character state ----------------
     // PlayerUpdateData.UpdatePlayerInformation: the client sends only which value changed; its handler reads retCode 0 as done.
@@ -473,13 +547,25 @@ namespace GameServerStandIn
       "json": { "clearAllTutorial": { "retCode": 1 } } },
     // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
     { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
-    // EventServerFunction.Execute: no event rewards; the inventory as held.
-    { "path": "Event/EventExecute.php", "json": { "$include": "inventory" } },
+    // EventServerFunction.Execute (AbstractAttendenceEventScreen): the event's check-in of the day (once a day) pays the reward of the
+    // next day of the event's table and counts it (char.eventCounts and eventDays by event id); the inventory as held then.
+    { "path": "Event/EventExecute.php", "vars": { "ev": "$data.events[Id=req.EventID]" },
+      "do": [ { "unless": "$eq:char.eventDays.{req.EventID},today", "set": { "var.pay": "$var.ev.Reward.{char.eventCounts.{req.EventID}|0}" } },
+              { "when": "$eq:var.pay.RewardType,1", "add": { "char.gold": "$var.pay.Quantity" } }, { "when": "$eq:var.pay.RewardType,2", "add": { "char.gem": "$var.pay.Quantity" } },
+              { "when": "$eq:var.pay.RewardType,10", "add": { "char.stamina": "$var.pay.Quantity" } },
+              { "unless": "$eq:char.eventDays.{req.EventID},today", "when": "$has:var.ev", "set": { "char.eventDays.{req.EventID}": "$today" },
+                "add": { "char.eventCounts.{req.EventID}": 1 } } ],
+      "json": { "$include": "inventory" } },
 
     // ---------------- achievements ----------------
     // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as
-    // the list reader reads them plus "cat"; the stand-in ships no achievement table, so a new character has none).
+    // the list reader reads them plus "cat"): the game's achievements the character has not had yet are added, and each one's count
+    // is read again from the character field its "counter" names.
     { "path": "Achievement/Version3/renew_Character_AchievementList.php",
+      "do": [ { "each": "$data.achievements", "do": [ { "set": { "var.a": "$it" } },
+                { "unless": "$has:char.achievements[AchievementID=var.a.AchievementID]", "push": "char.achievements", "item": "$var.a" },
+                { "update": "char.achievements", "match": { "AchievementID": "$var.a.AchievementID" },
+                  "with": { "Achievement_COUNTING_CURRENT": "$char.{var.a.counter}|0" } } ] } ],
       "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": { "$each": "$char.achievements", "where": { "cat": "$req.cat" } } } } },
     // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunctions2.cs (legacy): "0" is no achievements.
     { "path": "Achievement/Version3/Character_AchievementList.php", "text": "0" },
@@ -511,7 +597,12 @@ namespace GameServerStandIn
         "PersonBattle_Score": "$char.arena.score1|0", "PersonBattle_Victory": "$char.arena.win1|0", "PersonBattle_Defeat": "$char.arena.lose1|0",
         "CompanionBattle_Score": "$char.arena.score2|0", "CompanionBattle_Victory": "$char.arena.win2|0", "CompanionBattle_Defeat": "$char.arena.lose2|0",
         "OtherBattle_Score": "$char.arena.score3|0", "OtherBattle_Victory": "$char.arena.win3|0", "OtherBattle_Defeat": "$char.arena.lose3|0" } } },
-    { "path": "Arena/renew_ArenaPlayerClear.php", "json": { "arenaClear": { "retCode": 1 } } },
+    // ArenaHandler.ArenaClear: the match's result (judg 1 won, 0 lost) counted in the arena of its type (0 1 vs 1, 1 companions, 2 the
+    // other), a win worth 10 points.
+    { "path": "Arena/renew_ArenaPlayerClear.php", "vars": { "t": "$sum:req.type,1" },
+      "do": [ { "when": "$eq:req.judg,1", "add": { "char.arena.score{var.t}": 10, "char.arena.win{var.t}": 1 } },
+              { "unless": "$eq:req.judg,1", "add": { "char.arena.lose{var.t}": 1 } } ],
+      "json": { "arenaClear": { "retCode": 1 } } },
     // The ranking numbers its list from 1 (the place ArenaLobbyScreen.RankingView shows; rank 0 is read as no entries).
     { "path": "Arena/renew_ArenaRanking.php",
       "json": { "arena_ranking": { "retCode": 1, "rankingList": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
@@ -600,9 +691,12 @@ namespace GameServerStandIn
         {"$each": "$var.teams", "item": {"$each": "$it.companions[StatusPvP=EQUIPPED]", "item": "{it.Companion_Skill_DamageMultiplier|0}", "sep": ","}, "sep": ","} ] },
     // AIPlayerData.LoadSkills (arena AI): "flags+equipment+skills"; the stand-in holds no skill stats, so the flags say none ("0,0").
     { "path": "PVP_Opponent_Data/OneVsOne/Opponent_SkillsAndEquip.php", "text": "0,0" },
-    // PVP_Generator.UpdatePlayerReputationPoints: "reputation,class,pvpPoints" as the client sends them.
+    // PVP_Generator.UpdatePlayerReputationPoints: the reputation and class the client works out, the fight's result (WIN/LOSE) counted
+    // by its mode (SOLO, TEAMBATTLE, PETBATTLE) and a win worth 10 PvP points: "reputation,class,pvpPoints".
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
-      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } } ],
+      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } },
+              { "add": { "char.pvp.{req.mode}.{req.result}": 1 } },
+              { "when": "$eq:req.result,WIN", "add": { "char.pvpPoints": 10 } } ],
       "text": "{char.reputation},{char.classRank},{char.pvpPoints}" },
     // ArenaScreen.LoadRank_WithinClass: the character's place among the characters of its class (req.class), by reputation.
     { "path": "LeaderBoard/PlayerRank_ClassGroup.php",
@@ -907,12 +1001,13 @@ namespace GameServerStandIn
                 { "when": "$eq:it.mail_reward3_Type,1", "add": { "char.gold": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,2", "add": { "char.gem": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,10", "add": { "char.stamina": "$it.mail_reward3_Count" } } ] },
               { "remove": "char.mail", "match": { "mail_type": 0 } } ],
       "json": { "getAllReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
-    // CouponLobbyOptionScreen.CorLoadCoupon: a coupon of store.coupons ({ "number", "mail": the reward mail }, none shipped) is
-    // used once an account and mails its reward; -139 used already, -140 no such coupon.
-    { "path": "Mail/renew_Input_CouponNumber.php", "vars": { "coupon": "$store.coupons[number=req.couponNO]" },
+    // CouponLobbyOptionScreen.CorLoadCoupon: a coupon of the coupon table is used once an account and mails its reward (a mail of its
+    // own id); -139 used already, -140 no such coupon.
+    { "path": "Mail/renew_Input_CouponNumber.php", "vars": { "coupon": "$data.coupons[number=req.couponNO]" },
       "cases": [ { "unless": "$has:var.coupon", "json": { "coupon": { "retCode": -140 } } },
                  { "when": "$has:acc.coupons[number=req.couponNO]", "json": { "coupon": { "retCode": -139 } } } ],
-      "do": [ { "push": "acc.coupons", "item": { "number": "$req.couponNO" } }, { "push": "char.mail", "item": "$var.coupon.mail" } ],
+      "do": [ { "push": "acc.coupons", "item": { "number": "$req.couponNO" } }, { "push": "char.mail", "item": "$var.coupon.mail" },
+              { "update": "char.mail", "match": { "mail_ID": 0 }, "with": { "mail_ID": "$serial" } } ],
       "json": { "coupon": { "retCode": 1 } } },
 
     // ---------------- shops ----------------

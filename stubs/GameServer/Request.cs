@@ -20,7 +20,7 @@ namespace GameServerStandIn
 	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
 	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values (an operand not starting with a scope is a literal);
-	/// "$players" (the named characters of the other accounts), "$guilds", "$now" and "$serial" are computed;
+	/// "$players" (the named characters of the other accounts), "$guilds", "$now", "$today" and "$serial" are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
 	/// "when": "$test" of the item, "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
 	/// $var.index is the item's place, from 1);
@@ -31,7 +31,7 @@ namespace GameServerStandIn
 		static readonly Regex IntText = new Regex(@"^-?(0|[1-9]\d{0,8})$");
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
-		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "serial" };
+		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "today", "serial" };
 		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
@@ -229,6 +229,7 @@ namespace GameServerStandIn
 				case "store": root = m_Store.Root; break;
 				case "data": root = m_Table.Data; break;
 				case "now": root = JsonValue.Create(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)); break;
+				case "today": root = JsonValue.Create(DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)); break;
 				case "serial": root = JsonValue.Create(m_Store.NextSerial()); break;
 				default: throw new FormatException("unknown scope in $" + expr);
 			}

@@ -410,20 +410,14 @@ namespace Game.Tests
 		{
 			AccountFlow.TutorialDone(true);
 			AccountFlow.Lobby();
-			// A coupon the operator issued.
-			GameHarness.Server.Store["coupons"] = new JsonArray(new JsonObject
-			{
-				["number"] = "WELCOME7",
-				["mail"] = new JsonObject { ["mail_ID"] = 900, ["mail_type"] = 2, ["mail_subjectTitle"] = "Coupon", ["mail_reward1_Type"] = 1,
-					["mail_reward1_Item"] = "Gold", ["mail_reward1_Count"] = 500, ["mail_isRead"] = 0, ["mail_expiration"] = "2099-01-01 00:00:00" },
-			});
 			Hud.OnSettingsButtonClick();
 			EngineHost.RunFrames(2);
 
-			Assert.Equal("메일함을 확인해주세요", Coupon("welcome7"));
-			Assert.Equal(900, (int)AccountFlow.Character(0)["mail"][0]["mail_ID"]);
+			// A coupon the game issued.
+			Assert.Equal("메일함을 확인해주세요", Coupon("welcome2024"));
+			Assert.Equal(5000, (int)AccountFlow.Character(0)["mail"][0]["mail_reward1_Count"]);
 
-			Assert.Equal("이미 사용한 쿠폰입니다.\n 쿠폰번호를 확인해주세요", Coupon("welcome7"));
+			Assert.Equal("이미 사용한 쿠폰입니다.\n 쿠폰번호를 확인해주세요", Coupon("welcome2024"));
 			Assert.Equal("잘못된 쿠폰 번호입니다.\n쿠폰 번호를 확인해주세요", Coupon("nosuch1"));
 			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
 		}

@@ -23,11 +23,11 @@ namespace Game.Tests
 		}
 
 		// Four companions in a character's PvP team (ids from the given one), as the companion inventory keeps them.
-		static void PvpTeam(JsonObject character, int firstId, string grade = "ONESTAR")
+		static void PvpTeam(JsonObject character, int firstId)
 		{
 			JsonArray team = new JsonArray();
 			for (int i = 0; i < 4; i++)
-				team.Add(new JsonObject { ["CompanionID"] = firstId + i, ["Companion"] = "Wolf" + i, ["Grade"] = i == 0 ? grade : "ONESTAR",
+				team.Add(new JsonObject { ["CompanionID"] = firstId + i, ["Companion"] = "Wolf" + i, ["Grade"] = "ONESTAR",
 					["StatusPvM"] = "UNEQUIPPED", ["StatusPvP"] = "EQUIPPED", ["CompanionType"] = "Fighter", ["Level"] = 3 + i, ["AttackMin"] = 10 + i,
 					["AttackMax"] = 20 + i, ["HP"] = 100 + i, ["Defense"] = 5, ["CritRate"] = 1, ["CompanionSkillCooldown"] = 8,
 					["Companion_Skill_DamageMultiplier"] = 2 });
@@ -55,11 +55,9 @@ namespace Game.Tests
 			return Screen<ArenaLobbyScreen>("ArenaLobbyPanel");
 		}
 
-		// Into the lobby with a PvP team of the player's own and the others' (the lobby's loading loads the player's teams), and the arena menu open.
+		// Into the lobby with a PvP team of the player's own (the lobby's loading loads the player's teams), and the arena menu open.
 		static ArenaScreen ArenaMenu()
 		{
-			foreach (JsonObject rival in BattleWorld.Rivals)
-				PvpTeam(rival, 100 * (BattleWorld.Rivals.IndexOf(rival) + 1), "THREESTAR");
 			PvpTeam(BattleWorld.Character, 900);
 			BattleWorld.EnterLobby();
 			return UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen;
@@ -69,23 +67,20 @@ namespace Game.Tests
 		[Fact]
 		public void TheClassRankingPlacesTheCharacterAmongItsClass()
 		{
-			BattleWorld.Login(2);
-			foreach (JsonObject rival in BattleWorld.Rivals)
-				rival["classRank"] = "Bronze";
-			BattleWorld.Rivals[0]["reputation"] = 50;
-			BattleWorld.Rivals[2]["reputation"] = 30;
+			// Among the game's Bronze players, two have more reputation.
+			BattleWorld.Login();
 			BattleWorld.Character["classRank"] = "Bronze";
-			BattleWorld.Character["reputation"] = 40;
+			BattleWorld.Character["reputation"] = 70;
 			BattleWorld.EnterLobby();
 			// The class and reputation the tutorial's reward screen reads with the character's stats.
 			GameInformation.PlayerClassRank = "Bronze";
-			GameInformation.PlayerReputationPoints = "40";
+			GameInformation.PlayerReputationPoints = "70";
 
 			ArenaScreen arena = UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen;
 			arena.OnAiVsAiButtonClick();
 
 			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null, 300), "the 1 vs 1 board did not open");
-			Assert.Equal("2", GameInformation.PlayerRank);
+			Assert.Equal("3", GameInformation.PlayerRank);
 		}
 
 		// Job 71: the 1 vs 1 board lists four other players with their stats and gear; challenging one shows them against the
@@ -93,10 +88,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheOneOnOneBoardChallengesAnotherPlayer()
 		{
-			BattleWorld.Login(2);
+			BattleWorld.Login();
 			JsonObject rival = BattleWorld.OtherPlayers()[0];
-			rival["level"] = 7;
-			rival["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Iron Sword\",\"EquipmentType\":\"WEAPON\",\"Status\":\"EQUIPPED\",\"Attack_Min\":30,\"Attack_Max\":40}]");
 			BattleWorld.EnterLobby();
 
 			(UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen).OnAiVsAiButtonClick();
@@ -111,8 +104,9 @@ namespace Game.Tests
 
 			Assert.NotNull(Screen<AiVsAiConfirmScreen>("AiVsAiConfirmPanel"));
 			Assert.Equal((string)rival["name"], PVPDataHandler.Instance.OpponentPlayerName);
-			Assert.Equal(7, PVPDataHandler.Instance.OpponentPlayerLevel);
-			Assert.Equal(GameFormulas.Instance.PlayerMinATK(7, GameFormulas.Instance.PlayerStr((int)rival["str"], 0), 30), PVPDataHandler.Instance.OpponentPlayerAttackMin);
+			Assert.Equal((int)rival["level"], PVPDataHandler.Instance.OpponentPlayerLevel);
+			Assert.Equal(GameFormulas.Instance.PlayerMinATK((int)rival["level"], GameFormulas.Instance.PlayerStr((int)rival["str"], 0),
+				(int)rival["weapons"][0]["Attack_Min"]), PVPDataHandler.Instance.OpponentPlayerAttackMin);
 			Assert.Equal(board.EnemyName, (string)rival["name"]);
 		}
 
@@ -122,7 +116,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheTeamBattleChallengesAnotherPlayersTeam()
 		{
-			BattleWorld.Login(2);
+			BattleWorld.Login();
 			ArenaScreen arena = ArenaMenu();
 			arena.OnPVPButtonClick();
 
@@ -137,10 +131,10 @@ namespace Game.Tests
 			board.OnChallengeButtonClick(0);
 			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
 			Assert.Equal((string)rival["name"], PVPDataHandler.Instance.OpponentPlayerName);
-			Assert.Equal(new List<string> { "Wolf0", "Wolf1", "Wolf2", "Wolf3" }, PVPPetDataHandler.Instance.PetName);
+			Assert.Equal(((JsonArray)rival["companions"]).Select(p => (string)p["Companion"]).ToList(), PVPPetDataHandler.Instance.PetName);
 			Assert.Equal((int)rival["companions"][2]["HP"], PVPPetDataHandler.Instance.PetHp[2]);
 			// The confirmation shows the enemy companions' grades: the stars the board lit (from the last one down) counted from the last one.
-			Assert.Equal(new List<int> { 3, 1, 1, 1 }, board.EnemyPetGradeCountList);
+			Assert.Equal(new List<int> { 2, 1, 1, 1 }, board.EnemyPetGradeCountList);
 
 			Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel").OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "ForestBoss", 1500), "the battle did not load " + BattleWorld.Scene);
@@ -152,7 +146,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheCompanionBrawlChallengesAnotherPlayersCompanions()
 		{
-			BattleWorld.Login(2);
+			BattleWorld.Login();
 			ArenaScreen arena = ArenaMenu();
 			arena.OnCompanionBrawlButtonClick();
 
@@ -161,12 +155,12 @@ namespace Game.Tests
 			CompanionBrawlScreen board = Screen<CompanionBrawlScreen>("CompanionBrawlPanel");
 			JsonObject rival = Teams()[0];
 			Assert.Equal((string)rival["name"], Program.Field<Text>(board, "enemyOneNameLabel").text);
-			Assert.Equal("Lvl. 4", Program.Field<Text>(board, "enemyTwoPetTwoLevel").text);
+			Assert.Equal("Lvl. " + Teams()[1]["companions"][1]["Level"], Program.Field<Text>(board, "enemyTwoPetTwoLevel").text);
 
 			board.OnChallengeOneButtonClick();
 			Assert.NotNull(Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel"));
 			Assert.Equal((string)rival["name"], board.EnemyName);
-			Assert.Equal(new List<int> { 3, 1, 1, 1 }, PVPPetDataHandler.Instance.PetGrade);
+			Assert.Equal(new List<int> { 2, 1, 1, 1 }, PVPPetDataHandler.Instance.PetGrade);
 			Assert.Equal((int)rival["companions"][3]["AttackMax"], PVPPetDataHandler.Instance.PetAtkMax[3]);
 
 			Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel").OnStartButtonClick();
@@ -180,7 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheArenaRanksThePlayersAndMatchingWaitsInARoomForTwo()
 		{
-			BattleWorld.Login(1);
+			BattleWorld.Login();
 			ArenaLobbyScreen lobby = OneOnOneArena();
 			string first = (string)BattleWorld.OtherPlayers()[0]["name"];
 			Assert.True(EngineHost.RunUntil(() => lobby.topRankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text == first, 300),
@@ -204,7 +198,7 @@ namespace Game.Tests
 		[Fact]
 		public void AChallengeNeedsFourCompanionsInThePvpTeam()
 		{
-			BattleWorld.Login(2);
+			BattleWorld.Login();
 			ArenaScreen arena = ArenaMenu();
 			// The player's fourth companion left the PvP team (the team loaded on entering the lobby).
 			PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[3].PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;

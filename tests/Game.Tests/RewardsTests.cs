@@ -19,7 +19,7 @@ namespace Game.Tests
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 
-		// Job 75: a reached achievement is listed, and claiming it pays its reward and clears it.
+		// Job 75: the game's achievements are listed with the character's progress; claiming a reached one pays its reward and clears it.
 		[Fact]
 		public void ClaimingAnAchievementPaysItsReward()
 		{
@@ -27,18 +27,15 @@ namespace Game.Tests
 			AccountFlow.Lobby(() =>
 			{
 				AccountFlow.Character(0)["gold"] = 100;
-				// The character's progress on the game's achievements, as the stage and update requests kept it.
-				AccountFlow.Character(0)["achievements"] = new JsonArray(
-					Achievement(5, 3, 3, 1, 500),
-					Achievement(6, 1, 3, 1, 700));
+				AccountFlow.Character(0)["level"] = 2;
 			});
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnAchievementsButtonCick();
 			AchievementsScreen screen = null;
 			EngineHost.RunUntil(() => (screen = Screen<AchievementsScreen>("AchievementsPanel")) != null && screen.Achievements != null && screen.Achievements.Count > 0, 300);
-			Assert.Equal(2, screen.Achievements.Count);
+			Assert.Equal(3, screen.Achievements.Count);
 			Assert.Equal(1, screen.Achievements[0].achievementState);
 			Assert.Equal(0, screen.Achievements[1].achievementState);
-			AchievementReward row = Array.Find(UnityEngine.Object.FindObjectsOfType<AchievementReward>(), r => r.AchievementID == 5);
+			AchievementReward row = Array.Find(UnityEngine.Object.FindObjectsOfType<AchievementReward>(), r => r.AchievementID == 1);
 
 			screen.OnClaimButtonClick(row);
 
@@ -47,17 +44,7 @@ namespace Game.Tests
 			Assert.Equal(2, (int)AccountFlow.Character(0)["achievements"][0]["AchievementState"]);
 		}
 
-		static JsonObject Achievement(int id, int count, int required, int goldType, int gold)
-		{
-			return new JsonObject
-			{
-				["AchievementID"] = id, ["AchievementName"] = "Achievement " + id, ["AchievementDescription"] = "", ["AchievementType"] = 1, ["cat"] = 1,
-				["Achievement_COUNTING_CURRENT"] = count, ["AchievementRequiredCount"] = required, ["AchievementState"] = 0,
-				["AchievementRewardType"] = goldType.ToString(), ["AchievementRewardValue"] = gold.ToString(),
-			};
-		}
-
-		// Job 76: the daily rewards check off the days the character has attended.
+		// Job 76: the daily rewards check off the days the character has attended; the day's first look pays the day's reward.
 		[Fact]
 		public void DailyRewardsCheckTheAttendedDays()
 		{
@@ -65,11 +52,14 @@ namespace Game.Tests
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 5);
 			// A new session has not read the attendance yet.
 			DailyRewardsScreen.attendCheckNum = -1;
+			int gold = (int)AccountFlow.Character(0)["gold"];
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnDailyRewardsButtonClick();
 
 			Assert.True(EngineHost.RunUntil(() => DailyRewardsScreen.attendCheckNum != -1, 300));
 			Assert.Equal(4, DailyRewardsScreen.attendCheckNum);
+			// The fifth day's reward: 3000 gold.
+			Assert.Equal(gold + 3000, (int)AccountFlow.Character(0)["gold"]);
 			DailyRewardsSlot[] slots = (DailyRewardsSlot[])Field(Screen<DailyRewardsScreen>("DailyRewardsPanel"), "dailyRewardsSlot");
 			Assert.True(slots[4].CheckObject.activeSelf);
 			Assert.False(slots[5].CheckObject.activeSelf);
