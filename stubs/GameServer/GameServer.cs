@@ -40,6 +40,8 @@ namespace GameServerStandIn
 			m_Listener = listener;
 			m_Table = PathTable.Load();
 			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
+			// The game's other players are there before anyone logs in.
+			m_Store.Root["accounts"] = m_Table.Data["accounts"].DeepClone();
 			// The guilds other players founded, and their members' accounts.
 			m_Store.Root["guilds"] = m_Table.Data["guildSeed"]["guilds"].DeepClone();
 			foreach (System.Text.Json.Nodes.JsonNode account in (System.Text.Json.Nodes.JsonArray)m_Table.Data["guildSeed"]["accounts"])
