@@ -1815,36 +1815,15 @@ public class CollectionScreen : ActiveScreen
     }
 
     /// <summary>
-    /// Moves the grade filter one step at a time until it equals star, so each step reloads the
-    /// carousel. star must lie between 1 and MAX_STAR, or the loop never reaches it. When the
-    /// filter already equals star, a step left and a step right still trigger one reload with the
-    /// same grade.
+    /// Sets the grade filter to star and reloads the carousel once. (Stepping the filter towards star
+    /// never got there when a grade on the way had no companion: each reload sets the filter to the
+    /// grade of the companion it shows first.)
     /// </summary>
     private void SelectStarButtonClick(int star)
     {
-        if (currentStarFilter > star)
-        {
-            while (true)
-            {
-                OnStarLeftButtonClick();
-                if (currentStarFilter == star)
-                    break;
-            }
-        }
-        else if (currentStarFilter < star)
-        {
-            while (true)
-            {
-                OnStarRightButtonClick();
-                if (currentStarFilter == star)
-                    break;
-            }
-        }
-        else
-        {
-            OnStarLeftButtonClick();
-            OnStarRightButtonClick();
-        }
+        currentStarFilter = star;
+        starFilterLabel.GetComponent<Text>().text = currentStarFilter.ToString();
+        OnStarButtonClickPart();
     }
 
     /// <summary>

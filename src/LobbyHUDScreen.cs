@@ -330,7 +330,8 @@ public class LobbyHUDScreen : ActiveScreen
 	{
 		UIScreenManager.Instance.Show("InventorySystemPanel");
 		UIScreenManager.Instance.Show("EquipmentPanel");
-		UIScreenManager.Instance.Show("BackPanel");
+		// One back closes both panels under the bar.
+		((BackScreen)UIScreenManager.Instance.Show("BackPanel")).Count = 2;
 		yield return null;
 	}
 

@@ -545,7 +545,8 @@ public class LobbyHUDScreen_Tutorial : LobbyHUDScreen_Base {
         }
         UIScreenManager.Instance.Show("InventorySystemPanel");
         UIScreenManager.Instance.Show("EquipmentPanel");
-        UIScreenManager.Instance.Show("BackPanel");
+        // One back closes both panels under the bar.
+        ((BackScreen)UIScreenManager.Instance.Show("BackPanel")).Count = 2;
         // Waiting one frame lets the inventory panels become active before the hand pointer is
         // placed over them.
         yield return null;

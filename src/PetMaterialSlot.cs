@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -8,7 +9,7 @@ using UnityEngine.UI;
 /// one accessory part (amulet, ring) of the companion shown in the detail panel. It shows what it
 /// is given.
 /// </summary>
-public class PetMaterialSlot : MonoBehaviour
+public class PetMaterialSlot : MonoBehaviour, IPointerClickHandler
 {
 	public enum MaterialSlotState
 	{
@@ -63,6 +64,29 @@ public class PetMaterialSlot : MonoBehaviour
 	public bool ChangeRing2;
 
 	private static readonly string[] GRADE_CATEGORY_NAMES = { "NORMAL", "NORMAL", "ENHANCED", "MAGICAL", "RARE", "EPIC", "LEGENDARY" };
+
+	/// <summary>
+	/// An accessory place of the companion detail panel, tapped: the accessory's detail
+	/// (CompanionAccessoryItemDetailPanel, with its unequip button) opens for it.
+	/// </summary>
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		CompanionDetailScreen companion = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+		if (companion == null)
+		{
+			return;
+		}
+		AccessoryTypeKinds kind = this == companion.PetAmuletMaterialSlots ? AccessoryTypeKinds.Amulet
+			: this == companion.PetRing1MaterialSlots ? AccessoryTypeKinds.Ring1 : AccessoryTypeKinds.Ring2;
+		AccessoryItem accessory = kind == AccessoryTypeKinds.Amulet ? amuletData : kind == AccessoryTypeKinds.Ring1 ? ring1Data : ring2Data;
+		if ((kind == AccessoryTypeKinds.Ring2 && this != companion.PetRing2MaterialSlots) || accessory == null || string.IsNullOrEmpty(accessory.ItemName))
+		{
+			return;
+		}
+		SoundManager.Instance.PlaySFX("ButtonTap");
+		CompanionAccessoryItemDetailScreen detail = UIScreenManager.Instance.Show("CompanionAccessoryItemDetailPanel") as CompanionAccessoryItemDetailScreen;
+		detail.SetData(accessory, kind);
+	}
 
 	public int SlotIndex
 	{

@@ -75,9 +75,9 @@ namespace Game.Tests
 			detail.OnEquipOrganizeButtonClick();
 			EngineHost.RunFrames(30);
 
-			// The ring's slot tapped (its opener is not in the source): the ring's detail, then Unequip.
-			CompanionAccessoryItemDetailScreen ringDetail = UIScreenManager.Instance.Show("CompanionAccessoryItemDetailPanel") as CompanionAccessoryItemDetailScreen;
-			ringDetail.SetData(detail.PetRing1MaterialSlots.Ring1Data, AccessoryTypeKinds.Ring1);
+			// The ring's place tapped: the ring's detail, then Unequip.
+			detail.PetRing1MaterialSlots.OnPointerClick(null);
+			CompanionAccessoryItemDetailScreen ringDetail = UIScreenManager.Instance.GetActiveScreen("CompanionAccessoryItemDetailPanel") as CompanionAccessoryItemDetailScreen;
 			ringDetail.OnUnEquipButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionAccessoryItemDetailPanel") == null, 600));
 
@@ -89,7 +89,8 @@ namespace Game.Tests
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
 			BlacksmithTests.EnterLobby();
-			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
+			// Two of the shipped catalogue's three (browsing the grades with two once looped without end).
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf"), Companion(202, "Bear") };
 			LoadCompanions();
 
 			// What the HUD's collection button shows once the companions are loaded.
@@ -98,9 +99,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 3, 300));
 			EngineHost.RunFrames(10);
 
-			Assert.Equal("Obtained : 1", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
-			// The carousel opens on the held wolf's grade, the wolf first.
-			Assert.Equal("Wolf", Program.Field<Text[]>(collection, "companionName")[0].text);
+			Assert.Equal("Obtained : 2", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
+			// The carousel opens on the highest grade held, the bear (two stars) first.
+			Assert.Equal("Bear", Program.Field<Text[]>(collection, "companionName")[0].text);
 			Assert.Equal("X 1", Program.Field<Text[]>(collection, "companionAmountLabel")[0].text);
 		}
 	}

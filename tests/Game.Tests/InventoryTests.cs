@@ -128,6 +128,11 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ArmorItemData != null, 300));
 			Assert.Equal("Leather Shirt", screen.InventorySlotList[0].ArmorItemData.itemName);
 			Assert.Equal(ArmorItem.ItemType.SHIRT, screen.InventorySlotList[0].ArmorItemData.itemType);
+
+			// The back bar closes the bag and the equipment panel.
+			((BackScreen)UIScreenManager.Instance.GetActiveScreen("BackPanel")).OnBackButtonClick();
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("EquipmentPanel"));
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel"));
 		}
 
 		// Job 14: a weapon from the bag is worn (and saved so), then taken off again.
