@@ -36,9 +36,16 @@ public class DismantleConfirmationScreen : ActiveScreen
 
     public IEnumerator DismantleEquipment()
     {
+        InventorySystemScreen inventorySystemScreen = UIScreenManager.Instance.GetActiveScreen(ScreenID.InventorySystemPanel) as InventorySystemScreen;
+        // The selection of the bundle view goes to the server first; one fragment comes back an item.
+        yield return StartCoroutine(inventorySystemScreen.InventoryBundleSellScreen.Dismantle(count => dismantleAmount = count));
+        if (dismantleAmount == 0)
+        {
+            OnBack();
+            yield break;
+        }
         UIScreenManager.Instance.Show("DismantleObtainPanel");
         DismantleObtainScreen dismantleObtainScreen = UIScreenManager.Instance.GetActiveScreen(ScreenID.DismantleObtainPanel) as DismantleObtainScreen;
-        InventorySystemScreen inventorySystemScreen = UIScreenManager.Instance.GetActiveScreen(ScreenID.InventorySystemPanel) as InventorySystemScreen;
 
         if (inventorySystemScreen.CurrentSlot.ArmorItemData != null)
         {
@@ -49,8 +56,8 @@ public class DismantleConfirmationScreen : ActiveScreen
             dismantleResult = "Weapon fragment";
         }
 
-        dismantleAmount = 1;
         dismantleObtainScreen.InitializeDismantleResult(dismantleResult, dismantleAmount);
+        OnBack();
 
         yield return null;
     }

@@ -38,7 +38,9 @@ public class DismantleObtainScreen : ActiveScreen
             }
         }
         DynamicYesNoConfirmationScreen dynamicYesNoConfirmationScreen = UIScreenManager.Instance.GetActiveScreen(ScreenID.DynamicYesNoConfirmationPanel) as DynamicYesNoConfirmationScreen;
-        dynamicYesNoConfirmationScreen.OnBack();
+        // The dismantle is confirmed on DismantleConfirmationPanel, which has closed already: no yes/no panel may be up.
+        if (dynamicYesNoConfirmationScreen != null)
+            dynamicYesNoConfirmationScreen.OnBack();
         ShowNextItem();
     }
     public void OnCloseButtonClick()

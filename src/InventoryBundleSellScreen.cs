@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -133,6 +136,123 @@ public class InventoryBundleSellScreen : ActiveScreen
 
 		ClearSelection();
 		ShowSelection();
+	}
+
+	/// <summary>
+	/// The view's action button: selling sends the selection at once and shows the result;
+	/// dismantling asks first (DismantleConfirmationPanel, whose yes sends it through Dismantle).
+	/// </summary>
+	public void OnConfirmButtonClick()
+	{
+		if (selectedKeys.Count == 0)
+		{
+			return;
+		}
+		SoundManager.Instance.PlaySFX("ButtonTap");
+		if (isSell)
+		{
+			StartCoroutine(Sell());
+		}
+		else
+		{
+			UIScreenManager.Instance.Show(ScreenID.DismantleConfirmationPanel);
+		}
+	}
+
+	private IEnumerator Sell()
+	{
+		int sold = 0;
+		int gold = GameInformation.PlayerGold;
+		yield return StartCoroutine(Send("renew_Sell_Item.php", "sellItem", res =>
+		{
+			sold++;
+			gold = res["Gold"].AsInt;
+		}));
+		GameInformation.PlayerGold = gold;
+		totalPriceLabel.text = totalPrice.ToString();
+		selectedCountLabel.text = sold.ToString();
+		resultObject.SetActive(sold > 0);
+		yield return StartCoroutine(Reload());
+	}
+
+	/// <summary>
+	/// Dismantles the selection (DismantleConfirmationScreen's yes); done gets how many were dismantled.
+	/// </summary>
+	public IEnumerator Dismantle(Action<int> done)
+	{
+		int count = 0;
+		yield return StartCoroutine(Send("renew_Dismantle_Item.php", "dismantleItem", res => count++));
+		ClearSelection();
+		ShowSelection();
+		done(count);
+	}
+
+	/// <summary>
+	/// One request a selected item (inventoryType 1 weapon, 2 armor, 3 accessory, and its inventory
+	/// id); each success is handed to onItem. The selection is dropped afterwards.
+	/// </summary>
+	private IEnumerator Send(string page, string root, Action<JSONNode> onItem)
+	{
+		UIScreenManager.Instance.Show("LoadingWindowPanel2");
+		foreach (string key in selectedKeys.ToArray())
+		{
+			WWWForm form = new WWWForm();
+			form.AddField("uuid", GameInformation.UserUniqueID);
+			form.AddField("inventoryType", key[0] == 'W' ? 1 : key[0] == 'A' ? 2 : 3);
+			form.AddField("inventoryID", key.Substring(1));
+			WWWUtility utility = new WWWUtility();
+			yield return StartCoroutine(utility.CreateWWW("https://www.gameserver.example/DatabasePhp/UpdatePlayerData_SP/Player_Equipment/" + page, form, (EchoData) =>
+			{
+				try
+				{
+					JSONNode res = null;
+					int retCode = JSON.Parse(EchoData, root, out res);
+					if (retCode < 1)
+					{
+						return new Exception(utility.ErrorString(retCode));
+					}
+					onItem(res);
+					return null;
+				}
+				catch (Exception e)
+				{
+					return e;
+				}
+			}, false, true));
+		}
+		LoadingWindowScreen loading = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+		if (loading != null)
+		{
+			loading.OnBack();
+		}
+	}
+
+	/// <summary>
+	/// The open tab again, as the server now holds it, and the currency labels.
+	/// </summary>
+	private IEnumerator Reload()
+	{
+		UnSelectSlots();
+		InventoryDataHandler.Instance.FirstLoadWeapon = false;
+		InventoryDataHandler.Instance.FirstLoadArmor = false;
+		InventoryDataHandler.Instance.FirstLoadAccessory = false;
+		if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsWeaponTabOpen)
+		{
+			yield return StartCoroutine(m_InventorySystemScreen.InitializeWeaponTab(false));
+		}
+		else if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsArmorTabOpen)
+		{
+			yield return StartCoroutine(m_InventorySystemScreen.InitializeArmorTab(false));
+		}
+		else if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsAccessoryTabOpen)
+		{
+			yield return StartCoroutine(m_InventorySystemScreen.InitializeAccessoryTab());
+		}
+		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		if (lobbyHUDScreen != null)
+		{
+			lobbyHUDScreen.InitializeHUDLabels();
+		}
 	}
 
 	/// <summary>

@@ -242,6 +242,14 @@ namespace GameServerStandIn
       "3": { "list": "companions", "id": "CompanionID", "name": "Companion", "star": "Grade", "upgrade": "StrengthenLevel" },
       "4": { "list": "items", "id": "Item_ID", "name": "Item", "count": "Count" },
       "5": { "list": "materials", "id": "Inventory_ID", "name": "Material", "count": "Count" } },
+    // What the bag's sell and dismantle view (InventoryBundleSellScreen) sends, by inventoryType (1 weapon, 2 armour, 3 accessory): where it
+    // is kept, its id field, its gems, and the fragment (a material) a dismantle gives.
+    "sellKinds": {
+      "1": { "list": "weapons", "id": "InventoryID", "gems": "weaponGems", "fragment": { "Material": "Weapon fragment", "Desc": "Weapon fragment",
+        "Material_EquipmentID": 601, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
+      "2": { "list": "armors", "id": "InventoryID", "gems": "armorGems", "fragment": { "Material": "Armor fragment", "Desc": "Armor fragment",
+        "Material_EquipmentID": 602, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
+      "3": { "list": "accessories", "id": "InventoryAccessoryID", "gems": "accessoryGems" } },
     // The market tab (TradeScreen.LoadTradeType) of a listing: by kind, and for armour by its EquipmentType.
     "marketCategories": { "1": 1, "1WEAPON": 1, "2SHIRT": 2, "2GAUNTLET": 3, "2PANTS": 4, "2SHOES": 5, "3": 6, "4": 7, "5": 7 },
     // The star grade names as numbers (the market list's ITEM_STAR is read with int.Parse).
@@ -371,6 +379,31 @@ namespace GameServerStandIn
                 "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
                 "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
+    // InventoryBundleSellScreen.Sell: the item (inventoryType, inventoryID; data.sellKinds) leaves the bag, with its gems, for its Sell_Price
+    // in gold; -65 when the bag holds no such item or it is worn.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Sell_Item.php",
+      "vars": { "kind": "$data.sellKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]" },
+      "cases": [ { "unless": "$has:var.item", "json": { "sellItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,EQUIPPED", "json": { "sellItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,CEQUIPPED", "json": { "sellItem": { "retCode": -65 } } } ],
+      "do": [ { "add": { "char.gold": "$var.item.Sell_Price|0" } },
+              { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
+              { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
+      "json": { "sellItem": { "retCode": 1, "Gold": "$char.gold" } } },
+    // InventoryBundleSellScreen.Dismantle: the weapon or armour leaves the bag, with its gems, for one of its fragment (data.sellKinds);
+    // -65 when the bag holds no such item, it is worn, or it is not a weapon or armour.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Dismantle_Item.php",
+      "vars": { "kind": "$data.sellKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]", "fragment": "$var.kind.fragment" },
+      "cases": [ { "unless": "$has:var.item", "json": { "dismantleItem": { "retCode": -65 } } },
+                 { "unless": "$has:var.fragment", "json": { "dismantleItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,EQUIPPED", "json": { "dismantleItem": { "retCode": -65 } } } ],
+      "do": [ { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
+              { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } },
+              { "when": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "update": "char.materials",
+                "match": { "Material_EquipmentID": "$var.fragment.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "set": { "var.fragment.Count": 1, "var.fragment.Inventory_ID": "$serial" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "push": "char.materials", "item": "$var.fragment" } ],
+      "json": { "dismantleItem": { "retCode": 1, "Material": "$var.fragment.Material", "Count": 1 } } },
     // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S"; the shirt and pants worn are the character select's costume.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
       "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } },

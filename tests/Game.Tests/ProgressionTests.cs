@@ -137,15 +137,16 @@ namespace Game.Tests
 			return detail;
 		}
 
-		// Job 16: the detail window's Sell puts the weapon, with its price, in the bag's bundle sell view and closes; its
-		// Dismantle starts a new selection in dismantle mode. (The sale and the dismantle themselves are not in the first
-		// commit: no request sells or dismantles an item.)
+		// Job 16: the detail window's Sell puts the weapon, with its price, in the bag's bundle sell view; the view's button sells it
+		// for its price. The next weapon's Dismantle starts a selection in dismantle mode; confirmed, it becomes a weapon fragment.
 		[Fact]
-		public void SellAndDismantleSelectTheItemInTheBundleView()
+		public void AWeaponIsSoldAndAnotherDismantled()
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":501,\"Equipment_Name\":\"Broadsword\",\"Status\":\"UNEQUIPPED\","
 				+ "\"Star_Grade\":\"TWOSTAR\",\"Required_Level\":1,\"Upgrade_Level\":0,\"Attack_Min\":10,\"Attack_Max\":20,\"Sell_Price\":100,"
+				+ "\"EquipmentType\":\"WEAPON\",\"Character\":0},{\"InventoryID\":502,\"Equipment_Name\":\"Dagger\",\"Status\":\"UNEQUIPPED\","
+				+ "\"Star_Grade\":\"ONESTAR\",\"Required_Level\":1,\"Upgrade_Level\":0,\"Attack_Min\":5,\"Attack_Max\":8,\"Sell_Price\":40,"
 				+ "\"EquipmentType\":\"WEAPON\",\"Character\":0}]");
 			BattleWorld.EnterLobby();
 			// The weapon bag's size from the character's stats (nothing on the way in reads it, as the inventory tests note).
@@ -162,12 +163,27 @@ namespace Game.Tests
 			Assert.Equal("1", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
 			Assert.Equal("100", Program.Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
 			Assert.True(bag.InventorySlotList[0].CancelLabel.gameObject.activeSelf);
+			bundle.OnConfirmButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 100, 300), "the weapon was not sold");
+			EngineHost.RunFrames(10);
+			Assert.Equal(100, (int)BattleWorld.Character["gold"]);
+			Assert.Single((JsonArray)BattleWorld.Character["weapons"]);
+			Assert.Equal("Dagger", bag.InventorySlotList[0].WeaponItemData.itemName);
 
 			TapFirst(bag).OnDismantleButtonClick();
 			EngineHost.RunFrames(10);
 			Assert.Equal("1", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
 			Assert.Equal(string.Empty, Program.Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
 			Assert.False(bundle.Tab_dismantle_button.interactable);
+			bundle.OnConfirmButtonClick();
+			((DismantleConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DismantleConfirmationPanel")).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DismantleObtainPanel") != null, 300), "nothing was dismantled");
+			Assert.Empty((JsonArray)BattleWorld.Character["weapons"]);
+			Assert.Equal("Weapon fragment", (string)BattleWorld.Character["materials"][0]["Material"]);
+			DismantleObtainScreen obtain = (DismantleObtainScreen)UIScreenManager.Instance.GetActiveScreen("DismantleObtainPanel");
+			Assert.Equal("x1", Program.Field<UnityEngine.UI.Text>(obtain, "outputAmountLabel").text);
+			obtain.OnCloseButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DismantleObtainPanel") == null, 300));
 		}
 
 		// Job 20's rules: a skill costing more points than the player has, or at its highest level, is not levelled up;
