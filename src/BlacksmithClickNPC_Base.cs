@@ -30,11 +30,5 @@ public class BlacksmithClickNPC_Base
         }
         // Turns off the Image on the inventory screen's first child.
         inventorySystem.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().enabled = false;
-        // The blacksmith's costs read production skill 104 (and the potion panel 102 and 103): the skills load here when the skill
-        // screen has not loaded them yet, as the stage's skill button does.
-        if (!SkillsDataHandler.Instance.IsFirstLoadSkillsInventory)
-        {
-            Util.CUtil.Instance.StartCoroutine(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate(int slot) { }));
-        }
     }
 }

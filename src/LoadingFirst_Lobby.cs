@@ -51,6 +51,13 @@ public class LoadingFirst_Lobby : LoadingFirst
             
         }
 
+        // The skills, with the production skills whose levels the blacksmith's costs read (104) and
+        // the potion panel's (102, 103), once like the companions.
+        if (!SkillsDataHandler.Instance.IsFirstLoadSkillsInventory)
+        {
+            yield return StartCoroutine(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate(int slot) { }));
+        }
+
         yield return StartCoroutine(base.CorRun());
     }
 }

@@ -47,6 +47,8 @@ namespace Game.Tests
 			// The lobby and the blacksmith's screens as the start builds them.
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
+			// The skills the lobby's loading screen loads, with the production skills the blacksmith's costs read.
+			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate (int slot) { }));
 			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(10);
 		}
@@ -55,8 +57,6 @@ namespace Game.Tests
 		internal static BlacksmithScreen OpenBlacksmith()
 		{
 			new BlacksmithClickNPC_Normal().OnPointerClick();
-			// The NPC loads the production skills the blacksmith's costs read.
-			Assert.True(EngineHost.RunUntil(() => SkillsDataHandler.Instance.IsFirstLoadSkillsInventory, 300));
 			EngineHost.RunFrames(10);
 			BlacksmithScreen blacksmith = UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel") as BlacksmithScreen;
 			Assert.NotNull(blacksmith);
@@ -249,6 +249,23 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") != null, 300));
 			EngineHost.RunFrames(10);
 			return UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen;
+		}
+
+		[Fact]
+		public void EnhancementButtonPutsTheWeaponInTheUpgradePanel()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(16, "TWOSTAR", 3) };
+			ItemDetailWindowScreen detail = TapWeapon(16);
+			Assert.True(detail.EnhancementBools[ItemDetailWindowScreen.UPGRADE_STRING]);
+
+			detail.OnEnhancementButtonClick();
+
+			BlacksmithUpgradeEquipmentScreen upgrade = null;
+			Assert.True(EngineHost.RunUntil(() => (upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen) != null
+				&& upgrade.UpgradeSlotItem.WeaponItemData != null, 300));
+			Assert.Equal(16, upgrade.UpgradeSlotItem.WeaponItemData.itemID);
+			Assert.Equal("4000", upgrade.GoldValue.text);
 		}
 
 		[Fact]

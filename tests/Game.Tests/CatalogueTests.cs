@@ -24,9 +24,9 @@ namespace Game.Tests
 			me["materials"] = new JsonArray { Ore(1, "Iron Ore", 357, ironOre), Ore(2, "Mithril", 358, 5), Ore(3, "Orihalcon", 359, 5), Ore(4, "Meteorite", 360, 5) };
 			GameHarness.BagSizes(BattleWorld.Character);
 			BattleWorld.EnterLobby();
+			// The skills the lobby's loading screen loads (the crafting panel's cost reads production skill 104).
+			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate (int slot) { }));
 			new BlacksmithClickNPC_Normal().OnPointerClick();
-			// The NPC loads the production skills (the crafting panel's cost reads 104).
-			Assert.True(EngineHost.RunUntil(() => SkillsDataHandler.Instance.IsFirstLoadSkillsInventory, 300));
 			EngineHost.RunFrames(10);
 			BlacksmithScreen blacksmith = (BlacksmithScreen)UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel");
 			blacksmith.OnClickAccessoryMenu();
