@@ -410,6 +410,8 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => processing.NoticeScreen.activeSelf, 600));
 			Assert.Equal("Material processing succeeded.", processing.NoticeText.text);
+			Assert.Equal(50, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal("Unique Iron Ore", (string)Me()["materials"][1]["Material"]);
 		}
 	
 		[Fact]
@@ -462,6 +464,15 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 
 			Assert.Equal("You don't have enough the life fragments", ErrorMessage());
+
+			// With the fragments a stone takes: they are spent, and the stone given at the table's chance.
+			Me()["lifeFragment"] = 230;
+			GameHarness.Run(crafting.Life_Data());
+			fighter.OnCraftButtonClick("a");
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["lifeFragment"] == 30, 600));
+			EngineHost.RunFrames(30);
+			Assert.InRange((int)Me()["materials"][0]["Count"], 2, 3);
 		}
 	
 		[Fact]
