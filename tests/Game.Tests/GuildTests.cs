@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -137,14 +138,15 @@ namespace Game.Tests
 		public void PlayerWithoutGuildJoinsAnOpenGuildFromTheList()
 		{
 			EnterLobby();
-			string guild = OthersGuild(1);
+			// A shipped open guild, with the fifth default emblem.
+			string guild = "Dawn Riders";
 
 			// The lobby HUD's guild button (a new player's lobby runs the tutorial HUD, which has the guild).
 			UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel").GetComponent<LobbyHUDScreenHandler>().OnGuildButtonClick();
 			Settle();
 			NoGuildScreen noGuild = (NoGuildScreen)UIScreenManager.Instance.GetActiveScreen("NoGuildPanel");
 			GuildRankingSlot slot = noGuild.m_RandomSlots.Find(s => s.m_GuildName == guild);
-			Assert.NotNull(slot);
+			Assert.Equal("5", slot.m_binaryData);
 			slot.OnSingUpButtonClick();
 			Settle();
 
@@ -224,6 +226,7 @@ namespace Game.Tests
 			EnterLobby();
 			string guild = OthersGuild(1);
 			GuildScreenController panel = JoinFromList(guild);
+			Assert.StartsWith("1/50 ", panel.m_DataScreen.m_PeopleCountLabel.text);
 
 			panel.m_DataScreen.detailContent.OnLeaveButtonClick();
 			EngineHost.Frame();
@@ -235,6 +238,15 @@ namespace Game.Tests
 			Assert.Empty(Guild(guild)["members"].AsArray());
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("NoGuildPanel"));
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("GuildPanel"));
+
+			// The guild button asks the server again each time after a leave.
+			for (int i = 0; i < 2; i++)
+			{
+				UIScreenManager.Instance.ForceHide("NoGuildPanel");
+				UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel").GetComponent<LobbyHUDScreenHandler>().OnGuildButtonClick();
+				Settle();
+				Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("NoGuildPanel"));
+			}
 		}
 
 		// Job 57: guild funds.
@@ -331,6 +343,12 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, GameInformation.GuildNames);
 			Assert.Equal("Someone", Guild(taken)["Guild_Master_Name"].ToString());
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
+
+			// A guild without a name is refused.
+			GameHarness.Run(ServerFunction.Guild.CreateGuildPHP(string.Empty, 1, "Nameless", "0"));
+			Settle();
+			Assert.Null(Guild(string.Empty));
+			Assert.Equal(0, (int)MyChar()["guildPosition"]);
 		}
 
 		[Fact]
@@ -350,6 +368,35 @@ namespace Game.Tests
 			Assert.Contains(Guild(guild)["applicants"].AsArray(), a => a["Guild_PlayerCharacterName"].ToString() == GameInformation.FinalUsername);
 			Assert.Empty(Guild(guild)["members"].AsArray());
 			Assert.Equal(string.Empty, MyChar()["guild"].ToString());
+
+			UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel").OnBack();
+			noGuild.m_RandomSlots.Find(s => s.m_GuildName == guild).OnSingUpButtonClick();
+			Settle();
+			Assert.Equal(Localization.Localize("I already applied for subscription."), Message());
+			Assert.Single(Guild(guild)["applicants"].AsArray());
+		}
+
+		[Fact]
+		public void MasterHandsTheGuildOver()
+		{
+			JsonObject other = OtherPlayer();
+			EnterLobby();
+			GuildScreenController panel = FoundGuild(1);
+			string guild = GameInformation.GuildNames;
+			AddMember(guild, other, 8);
+			panel = ReopenGuildPanel(panel);
+
+			panel.m_DataScreen.OnDelegationButtonClick();
+			panel.m_DataScreen.memberSlots.Find(m => m.m_PlayerName == other["name"].ToString()).OnPlayerInfomationButtonClick();
+			EngineHost.Frame();
+			panel.OnConfirmationButtonClick(true);
+			Settle();
+
+			Assert.Equal(10, (int)other["guildPosition"]);
+			Assert.Equal(8, (int)MyChar()["guildPosition"]);
+			Assert.Equal(8, GameInformation.GuildPoition);
+			Assert.Equal(other["name"].ToString(), Guild(guild)["Guild_Master_Name"].ToString());
+			Assert.Single(Guild(guild)["members"].AsArray(), m => (int)m["Guild_Player_Position"] == 10);
 		}
 
 		[Fact]
@@ -442,6 +489,8 @@ namespace Game.Tests
 			Assert.Equal(500, (int)Guild(guild)["Guild_Gold"]);
 			Assert.Equal(500, panel.m_DataScreen.m_Gold);
 			Assert.Equal(600, GameInformation.PlayerGold);
+			Assert.Equal(500, (int)other["gold"]);
+			Assert.Equal(500, (int)MyChar()["gold"]);
 			Assert.Equal(Localization.Localize("I have successfully distributed the guild funds."), Message());
 		}
 
@@ -455,22 +504,27 @@ namespace Game.Tests
 		public void MemberChecksAttendanceOnceADay()
 		{
 			EnterLobby();
-			GuildScreenController panel = FoundGuild(1);
-			string guild = GameInformation.GuildNames;
+			// A shipped guild two of whose members checked in yesterday; its place among the guilds by score.
+			string guild = "Silver Lions";
+			int score = (int)Guild(guild)["Guild_Score"];
+			GuildScreenController panel = JoinFromList(guild);
+			int gold = (int)MyChar()["gold"];
+			GameInformation.PlayerGold = gold;
+			Assert.Equal(1 + Store["guilds"].AsObject().Count(g => (int)g.Value["Guild_Score"] > score), panel.m_DataScreen.m_GuildRanking);
 			PlayerPrefs.SetInt(GameInformation.CharacterPlayer + "AttendanceButton", 0);
 
 			panel.OnAttendanceCompensationButtonClick();
 			Settle();
-			// The stand-in gives no reward amounts: the game reads that as nobody having attended yesterday.
-			Assert.Equal(Localization.Localize("There are no attendance yesterday."), Message());
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("RewardPanel"));
 			Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt(GameInformation.CharacterPlayer + "AttendanceButton"));
-			Assert.Equal(1, (int)Guild(guild)["Today_Attendance_Player"]);
+			Assert.Equal(score + 20, (int)Guild(guild)["Guild_Score"]);
+			Assert.Equal(gold + 1000, (int)MyChar()["gold"]);
+			Assert.Equal(gold + 1000, GameInformation.PlayerGold);
 
-			UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel").OnBack();
 			panel.OnAttendanceCompensationButtonClick();
 			Settle();
 			Assert.Equal(Localization.Localize("You already received attendance compensation."), Message());
-			Assert.Equal(1, (int)Guild(guild)["Today_Attendance_Player"]);
+			Assert.Equal(score + 20, (int)Guild(guild)["Guild_Score"]);
 		}
 
 		// Job 60: guild ranking.

@@ -23,6 +23,8 @@ namespace Game.Tests
 			ChatMessage said = ChatUI.chatUi.Msgs.Find(m => m.Message == "who sells moon stones?");
 			Assert.NotNull(said);
 			Assert.Equal(GameInformation.FinalUsername, said.Sender);
+			// The line shows in the bubble over the player (the SendChatBubbleMessage RPC).
+			Assert.Equal("who sells moon stones?", GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().chatBubbleText.text);
 		}
 
 		[Fact]
@@ -117,6 +119,10 @@ namespace Game.Tests
 			Assert.Equal("1", first.rankPlace);
 			Assert.Equal(me["level"].ToString(), first.rankPoints);
 			Assert.Equal("Online", first.rankRewards);
+
+			// The Event tab opens (it has no list of its own).
+			board.OnEventButtonClick();
+			Assert.Empty(board.RankingList);
 		}
 
 	}
