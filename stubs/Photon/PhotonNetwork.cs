@@ -333,7 +333,7 @@ public static class PhotonNetwork
 
 	static void Apply(JsonObject e)
 	{
-		int from = (int)e["from"];
+		int from = e["from"] == null ? 0 : (int)e["from"];
 		PhotonPlayer sender = s_Others.Find(p => p.ID == from);
 		switch ((string)e["op"])
 		{
