@@ -667,14 +667,18 @@ namespace GameServerStandIn
                 "with": { "UpgradeLevel": "$var.level", "Current_EXP": "$var.exp", "Default_Amount": "$var.amount" } } ],
       "json": { "AccessoryReinforce": { "retCode": 1, "UpgradeLevel": "$var.level", "Exp": "$var.exp", "Default_Amount": "$var.amount", "Gold": "$char.gold" } } },
     // AccessoryEvolution.renew_Evolution: accessory targetid, at its rank's maximum level (-25 below, -32 at legendary), goes up one
-    // rank (Rank, as the client shows it) at level 0 for accessoryEvolutionGold of its rank (-16 short).
+    // rank (Rank, as the client shows it) at level 0 for accessoryEvolutionGold of its rank (-16 short), becoming the accessory of its
+    // kind that accessoryCrafts makes at that rank, where there is one.
     { "path": "Generate_Items/Blacksmith/MakingAccessories/renew_GetAdvancementAccessory.php",
-      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryEvolutionGold.{var.target.Rank|0}|0" },
+      "vars": { "target": "$char.accessories[InventoryAccessoryID=req.targetid]", "price": "$data.accessoryEvolutionGold.{var.target.Rank|0}|0",
+                "next": "$data.accessoryCrafts.{sum:var.target.Rank,1}.made[Accessory_Type=var.target.Accessory_Type]" },
       "cases": [ { "unless": "$lt:var.target.Rank,3", "json": { "AdvancementAccessory": { "retCode": -32 } } },
                  { "when": "$lt:var.target.UpgradeLevel,data.accessoryReinforce.maxLevel.{var.target.Rank|0}", "json": { "AdvancementAccessory": { "retCode": -25 } } },
                  { "when": "$lt:char.gold,var.price", "json": { "AdvancementAccessory": { "retCode": -16 } } } ],
       "do": [ { "sub": { "char.gold": "$var.price" } },
-              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } } ],
+              { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } },
+              { "when": "$has:var.next", "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
+                "with": { "AccessoryName": "$var.next.AccessoryName", "Equipment_ID": "$var.next.Equipment_ID" } } ],
       "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "$char.accessories[InventoryAccessoryID=req.targetid].AccessoryName",
         "Accessory_Type": "$req.accessory_type", "ItemID": "$char.accessories[InventoryAccessoryID=req.targetid].Equipment_ID|0",
         "Rank": "$char.accessories[InventoryAccessoryID=req.targetid].Rank|0", "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0",

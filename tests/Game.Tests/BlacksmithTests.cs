@@ -359,6 +359,7 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => AccessorySlot(81) != null && AccessorySlot(81).Grade == AccessoryItem.AccessoryGrade.Rare, 600));
 			Assert.Equal(1, (int)Me()["accessories"][0]["Rank"]);
+			Assert.Equal("Silver Ring", (string)Me()["accessories"][0]["AccessoryName"]);
 			Assert.Equal(0, AccessorySlot(81).ItemUpgradeLevel);
 			Assert.Equal(1000, (int)Me()["gold"]);
 		}
