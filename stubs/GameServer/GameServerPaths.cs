@@ -158,8 +158,9 @@ namespace GameServerStandIn
     // Evolution stone crafting (CraftingScreen: 200 life fragments a stone of a code, 80 a random one; the codes' stones as its
     // notice names them, by Material_EquipmentID) and its chance in percent.
     // The gems (bonus types as GameStatsInfo.AddGemstoneBonus reads them; a gem's fragment is its first word and " Fragment", as
-    // AddGemstoneSelectScreen names it), the sands gems are made with, the fragments a gem takes by equipment level, what opening a
-    // socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
+    // AddGemstoneSelectScreen names it), the sands gems are made with (SandSelectionScreen's, with the count a gem takes), the
+    // fragments a gem takes by equipment level (4 more a level the gem has, ItemDetailWindowScreen.GetFragmentValueV3), what opening
+    // a socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
     "gemstones": [
       { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
         "Navigation": "", "StageDrop": "" },
@@ -167,8 +168,10 @@ namespace GameServerStandIn
         "FragmentID": 612, "Navigation": "", "StageDrop": "" },
       { "Gemstone": "Emerald Gemstone", "ID": 603, "Type": 5, "Stat": 0.05, "Increment": 0.01, "Desc": "Skill damage", "Fragment": "Emerald Fragment",
         "FragmentID": 613, "Navigation": "", "StageDrop": "" } ],
-    "gemSands": [ { "Material": "Enhancement Sand", "Material_EquipmentID": 621, "Desc": "", "Navigation": "", "StageDrop": "" } ],
-    "gemFragments": [ { "level": 1, "fragments": 10 } ],
+    "gemSands": [ { "Material": "Unrefined Sand", "Material_EquipmentID": 621, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
+      { "Material": "Greater Sand", "Material_EquipmentID": 622, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
+      { "Material": "Illustrious Sand", "Material_EquipmentID": 623, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" } ],
+    "gemFragments": [ { "level": 1, "fragments": 100 } ],
     "gemSockets": [
       { "star": 1, "slot": 1, "gold": 1000, "moon": 1, "sun": 0 }, { "star": 1, "slot": 2, "gold": 2000, "moon": 2, "sun": 1 }, { "star": 1, "slot": 3, "gold": 3000, "moon": 3, "sun": 2 }, { "star": 1, "slot": 4, "gold": 4000, "moon": 4, "sun": 3 }, { "star": 1, "slot": 5, "gold": 5000, "moon": 5, "sun": 4 }, { "star": 1, "slot": 6, "gold": 6000, "moon": 6, "sun": 5 },
       { "star": 2, "slot": 1, "gold": 2000, "moon": 1, "sun": 0 }, { "star": 2, "slot": 2, "gold": 4000, "moon": 2, "sun": 1 }, { "star": 2, "slot": 3, "gold": 6000, "moon": 3, "sun": 2 }, { "star": 2, "slot": 4, "gold": 8000, "moon": 4, "sun": 3 }, { "star": 2, "slot": 5, "gold": 10000, "moon": 5, "sun": 4 }, { "star": 2, "slot": 6, "gold": 12000, "moon": 6, "sun": 5 },
@@ -878,25 +881,27 @@ namespace GameServerStandIn
               { "update": "char.{data.marketKinds.{req.inventorytype}.list}", "match": { "InventoryID": "$req.itemid" }, "with": { "Current_Gemstone_Slot": "$req.slot" } } ],
       "json": { "UnlockGemstoneSlot": { "retCode": 1, "$include": "inventory" } } },
     // The socket gem matid (Gemstone_InventoryID) of the item goes up a level, its bonus by its gem's increment, for its fragments
-    // (gemFragments' first row; -49 short).
+    // (gemFragments' first row and 4 a level it has; -49 short).
     { "path": "Material/renew_Upgrade_Gemstone.php",
       "vars": { "socket": "$char.{data.marketKinds.{req.inventorytype}.gems}[Gemstone_InventoryID=req.matid]", "gem": "$data.gemstones[Gemstone=var.socket.Gemstone_Name]",
-                "left": "$sum:char.materials[Material_EquipmentID=var.gem.FragmentID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+                "left": "$sum:char.materials[Material_EquipmentID=var.gem.FragmentID].Count,{mul:data.gemFragments.0.fragments,-1},{mul:var.socket.Upgrade_Value,-4}" },
       "cases": [ { "unless": "$has:var.gem", "json": { "UpgradeGemstone": { "retCode": -49 } } }, { "when": "$lt:var.left,0", "json": { "UpgradeGemstone": { "retCode": -49 } } } ],
       "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.FragmentID" }, "with": { "Count": "$var.left" } },
               { "remove": "char.materials", "match": { "Count": 0 } },
               { "update": "char.{data.marketKinds.{req.inventorytype}.gems}", "match": { "Gemstone_InventoryID": "$req.matid" },
                 "with": { "Upgrade_Value": "$sum:it.Upgrade_Value,1", "Bonus_Stat_Value": "$sum:it.Bonus_Stat_Value,var.gem.Increment" } } ],
       "json": { "UpgradeGemstone": { "retCode": 1, "$include": "inventory" } } },
-    // renewGemston.cs Create_Gemstone: a gem of the fragments fragID (gemFragments' first row of them) and one sand sandID (-67 short
-    // of either), into the materials.
+    // renewGemston.cs Create_Gemstone: a gem of the fragments fragID (gemFragments' first row of them) and the sand sandID (its row's
+    // count; -67 short of either), into the materials.
     { "path": "Material/renew_Create_Gemstone.php",
       "vars": { "gem": "$data.gemstones[FragmentID=req.fragID]",
-                "left": "$sum:char.materials[Material_EquipmentID=req.fragID].Count,{mul:data.gemFragments.0.fragments,-1}" },
+                "left": "$sum:char.materials[Material_EquipmentID=req.fragID].Count,{mul:data.gemFragments.0.fragments,-1}",
+                "sand": "$sum:char.materials[Material_EquipmentID=req.sandID].Count,{mul:data.gemSands[Material_EquipmentID=req.sandID].need,-1}" },
       "cases": [ { "unless": "$has:var.gem", "json": { "CreateGemstone": { "retCode": -67 } } }, { "when": "$lt:var.left,0", "json": { "CreateGemstone": { "retCode": -67 } } },
-                 { "unless": "$has:char.materials[Material_EquipmentID=req.sandID]", "json": { "CreateGemstone": { "retCode": -67 } } } ],
+                 { "unless": "$has:data.gemSands[Material_EquipmentID=req.sandID]", "json": { "CreateGemstone": { "retCode": -67 } } },
+                 { "when": "$lt:var.sand,0", "json": { "CreateGemstone": { "retCode": -67 } } } ],
       "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.fragID" }, "with": { "Count": "$var.left" } },
-              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.sandID" }, "with": { "Count": "$sum:it.Count,-1" } },
+              { "update": "char.materials", "match": { "Material_EquipmentID": "$req.sandID" }, "with": { "Count": "$var.sand" } },
               { "remove": "char.materials", "match": { "Count": 0 } },
               { "set": { "var.held": "$has:char.materials[Material_EquipmentID=var.gem.ID]" } },
               { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.gem.ID" }, "with": { "Count": "$sum:it.Count,1" } },

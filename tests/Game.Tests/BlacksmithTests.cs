@@ -269,6 +269,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GemIsMadeOfItsFragmentsAndSand()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(53, "THREESTAR", 0) };
+			Me()["materials"] = new JsonArray {
+				new JsonObject { ["Inventory_ID"] = 63, ["Material"] = "Ruby Fragment", ["Count"] = 130, ["Material_TypeID"] = 3, ["Material_EquipmentID"] = 611 },
+				new JsonObject { ["Inventory_ID"] = 64, ["Material"] = "Unrefined Sand", ["Count"] = 10, ["Material_TypeID"] = 3, ["Material_EquipmentID"] = 621 } };
+			ItemDetailWindowScreen detail = TapWeapon(53);
+
+			// The gem info button, the ruby's fragment row, the unrefined sand, and create.
+			detail.OnGemstoneInfoButtonClick();
+			GemStoneCreateSelectScreen select = UIScreenManager.Instance.GetActiveScreen("GemStoneCreateSelectPanel") as GemStoneCreateSelectScreen;
+			select.OnCreateGemstoneButtonClick(Program.Field<FragmentSlot[]>(select, "fragmentSlots")[0]);
+			GemStoneCreationScreen creation = UIScreenManager.Instance.GetActiveScreen("GemStoneCreationPanel") as GemStoneCreationScreen;
+			creation.OnSandSelectionButtonClick();
+			SandSelectionScreen sands = UIScreenManager.Instance.GetActiveScreen("SandSelectionPanel") as SandSelectionScreen;
+			sands.OnUnrefinedSandClick(sands.transform.Find("UnrefinedSand").GetComponent<Image>());
+			creation.OnCreateButtonClick();
+
+			// A hundred fragments and the ten sands make the ruby.
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["materials"][0]["Count"] == 30, 600));
+			Assert.Equal("Ruby Gemstone", (string)Me()["materials"][1]["Material"]);
+			Assert.Equal(2, ((JsonArray)Me()["materials"]).Count);
+		}
+
+		[Fact]
 		public void GemGoesIntoTheWeaponsOpenSocket()
 		{
 			EnterLobby();
@@ -276,7 +302,7 @@ namespace Game.Tests
 			sword["Max_Gemstone_Slot"] = 2;
 			sword["Current_Gemstone_Slot"] = 1;
 			Me()["weapons"] = new JsonArray { sword };
-			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 61, ["Material"] = "Ruby Fragment", ["Count"] = 12,
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 61, ["Material"] = "Ruby Fragment", ["Count"] = 102,
 				["Material_TypeID"] = 3, ["Material_EquipmentID"] = 611, ["Sell_Price"] = 1 } };
 			ItemDetailWindowScreen detail = TapWeapon(51);
 			// The tap loaded the gem tables.
@@ -477,7 +503,7 @@ namespace Game.Tests
 		}
 	
 		[Fact]
-		public void RemovedGemGoesBackToTheMaterials()
+		public void SocketGemIsUpgradedThenTakenOutForItsDiamonds()
 		{
 			EnterLobby();
 			JsonObject sword = Weapon(52, "THREESTAR", 0);
@@ -486,14 +512,22 @@ namespace Game.Tests
 			Me()["weapons"] = new JsonArray { sword };
 			JsonObject ruby = new JsonObject { ["Inventory_ID"] = 62, ["Material"] = "Ruby Gemstone", ["Count"] = 1, ["Bonus_ID"] = 1, ["Bonus_Rate"] = 5,
 				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 };
-			Me()["materials"] = new JsonArray();
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 65, ["Material"] = "Ruby Fragment", ["Count"] = 100, ["Material_TypeID"] = 3,
+				["Material_EquipmentID"] = 611 } };
 			Me()["gem"] = 15;
 			Me()["weaponGems"] = new JsonArray { new JsonObject { ["InventoryID"] = 52, ["OnEquipment_Slot"] = 1, ["Gemstone_InventoryID"] = 62,
 				["Gemstone_Name"] = "Ruby Gemstone", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
 			ItemDetailWindowScreen detail = TapWeapon(52);
 			Assert.Equal("Ruby Gemstone", WeaponSlot(52).WeaponItemData.gemstoneName_One);
 
-			// The ruby's socket: Remove, and Yes.
+			// The ruby's socket: Upgrade, for its hundred fragments, and Yes.
+			detail.OnUpgradeGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["weaponGems"][0]["Upgrade_Value"] == 1, 600));
+			Assert.Empty((JsonArray)Me()["materials"]);
+			EngineHost.RunFrames(30);
+
+			// Then Remove, and Yes.
 			detail.OnRemoveGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
 			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => ErrorMessage() == "Gemstone removed successfully", 600));
