@@ -269,6 +269,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LockedSocketOpensForItsGoldAndMoonStone()
+		{
+			EnterLobby();
+			JsonObject sword = Weapon(54, "THREESTAR", 0);
+			sword["Max_Gemstone_Slot"] = 2;
+			sword["Current_Gemstone_Slot"] = 0;
+			Me()["weapons"] = new JsonArray { sword };
+			Me()["gold"] = 5000;
+			GameInformation.PlayerGold = 5000;
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 66, ["Material"] = "Moon Stone", ["Count"] = 2, ["Material_TypeID"] = 3,
+				["Material_EquipmentID"] = 700 } };
+			ItemDetailWindowScreen detail = TapWeapon(54);
+
+			// The first socket of a three star weapon: 3000 gold and a moon stone.
+			detail.OnUnlockButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => (int?)Me()["weapons"][0]["Current_Gemstone_Slot"] == 1, 600));
+			Assert.Equal(2000, (int)Me()["gold"]);
+			Assert.Equal(1, (int)Me()["materials"][0]["Count"]);
+		}
+
+		[Fact]
 		public void GemIsMadeOfItsFragmentsAndSand()
 		{
 			EnterLobby();
@@ -358,6 +381,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => AccessorySlot(72) == null, 600));
 			Assert.NotNull(AccessorySlot(71));
 			Assert.Single((JsonArray)Me()["accessories"]);
+			// A normal accessory gives 100 experience; a level of a normal one takes 500.
+			Assert.Equal(100, (int)Me()["accessories"][0]["Current_EXP"]);
+			Assert.Equal(0, (int)Me()["accessories"][0]["UpgradeLevel"]);
 		}
 	
 		[Fact]
