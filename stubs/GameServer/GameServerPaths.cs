@@ -73,14 +73,6 @@ namespace GameServerStandIn
     "marketCategories": { "1": 1, "1WEAPON": 1, "2SHIRT": 2, "2GAUNTLET": 3, "2PANTS": 4, "2SHOES": 5, "3": 6, "4": 7, "5": 7 },
     // The star grade names as numbers (the market list's ITEM_STAR is read with int.Parse).
     "starGrades": { "ONESTAR": 1, "TWOSTAR": 2, "THREESTAR": 3, "FOURSTAR": 4, "FIVESTAR": 5, "SIXSTAR": 6 },
-    // The listing durations in seconds, by the duration number TradeConfirmationScreen sends (30 mins, 1 hour, 1, 2, 3 days).
-    "marketDurations": [ 1800, 3600, 86400, 172800, 259200 ],
-    // The gold fee of a listing by its duration number (TradeToScreen.OnDurationValueChange).
-    "marketFees": [ 5000, 10000, 15000, 20000, 25000 ],
-    // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
-    "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
-    "currencyWallet": { "1": "gold", "2": "gem" },
-    "currencyLack": { "1": -16, "2": -17 },
     // The blacksmith's tables. An upgrade try's chance in percent by how many star grades the main item is above the material
     // (GameFormulas.EquipmentChanceUpgradePercentage shows the same), and by the main item's upgrade level the gold a try costs and
     // what a success adds to the attack (min and max) or the defence.
@@ -181,7 +173,15 @@ namespace GameServerStandIn
       { "star": 6, "slot": 1, "gold": 6000, "moon": 1, "sun": 0 }, { "star": 6, "slot": 2, "gold": 12000, "moon": 2, "sun": 1 }, { "star": 6, "slot": 3, "gold": 18000, "moon": 3, "sun": 2 }, { "star": 6, "slot": 4, "gold": 24000, "moon": 4, "sun": 3 }, { "star": 6, "slot": 5, "gold": 30000, "moon": 5, "sun": 4 }, { "star": 6, "slot": 6, "gold": 36000, "moon": 6, "sun": 5 } ],
     "gemRemoveCost": 10,
     "evoStoneCraft": { "cost": { "a": 200, "b": 200, "c": 200, "d": 200, "e": 200, "f": 200, "r": 80 }, "codes": [ "a", "b", "c", "d", "e", "f" ],
-      "stones": { "a": 500, "b": 501, "c": 502, "d": 503, "e": 504, "f": 505 }, "chance": 90 }
+      "stones": { "a": 500, "b": 501, "c": 502, "d": 503, "e": 504, "f": 505 }, "chance": 90 },
+    // The listing durations in seconds, by the duration number TradeConfirmationScreen sends (30 mins, 1 hour, 1, 2, 3 days).
+    "marketDurations": [ 1800, 3600, 86400, 172800, 259200 ],
+    // The gold fee of a listing by its duration number (TradeToScreen.OnDurationValueChange).
+    "marketFees": [ 5000, 10000, 15000, 20000, 25000 ],
+    // Market currency 1 gold, 2 diamonds: the listing's price field, the character's field and the code when it runs short.
+    "currencyPrice": { "1": "GOLD_PRICE", "2": "DIA_PRICE" },
+    "currencyWallet": { "1": "gold", "2": "gem" },
+    "currencyLack": { "1": -16, "2": -17 }
   },
 
   "fragments": {
