@@ -758,14 +758,17 @@ public static class GameInformation
 	}
 
 	/// <summary>
-	/// Sets the loading screen's destination: the flag of _eToScene on, the other four off.
+	/// Sets the loading screen's destination: the flag of _eToScene on and the flags the loading handler
+	/// ranks after it (LoadingFirstHandler: intro, lobby, world map, forest, production) off, and the
+	/// intro's (no loader clears it); a lobby or world map ranked before it that the caller chose stays
+	/// first (ForestStageClear: the village before the world map).
 	/// </summary>
 	public static void ChangeToScene(EToScene _eToScene)
 	{
 		ToIntro = _eToScene == EToScene.INTRO;
-		ToLobby = _eToScene == EToScene.LOBBY;
-		ToWorldMap = _eToScene == EToScene.WORLDMAP;
-		ToForest = _eToScene == EToScene.FOREST;
+		ToLobby = (ToLobby && _eToScene > EToScene.LOBBY) || _eToScene == EToScene.LOBBY;
+		ToWorldMap = (ToWorldMap && _eToScene > EToScene.WORLDMAP) || _eToScene == EToScene.WORLDMAP;
+		ToForest = (ToForest && _eToScene > EToScene.FOREST) || _eToScene == EToScene.FOREST;
 		ToProduction = _eToScene == EToScene.PRODUCTION;
 	}
 

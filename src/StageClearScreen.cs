@@ -481,6 +481,8 @@ public class StageClearScreen : ActiveScreen {
 				stageRank = 1;
 			
 			yield return StartCoroutine (DropSystem.Instance.DropItemServer (stageCount + 1, isSolo, Equip3StarPet, isTrickster, isBeast, stageRank, GameInformation.ClearTime[stageCount]));
+			// The PvE team's share of the clear's exp.
+			yield return StartCoroutine (hasCompanionEquip ());
 
 		}
 	}

@@ -198,6 +198,8 @@ namespace GameServerStandIn
       { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Sell_Price": 400 } ],
     // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
     "revivePrice": 10,
+    // What a companion's level-up adds (Pet_Levelup.php).
+    "companionLevelUp": { "ReqExp": 20, "Attack": 2, "HP": 15, "Defense": 1 },
     // What a level-up adds to the character (renew_StageClear_Achievements.php).
     "levelUp": { "str": 2, "int": 1, "vit": 2, "dex": 1, "agi": 1, "sp": 1 },
     // The boss raid's boss (BossRaidBestInfo.php).
@@ -483,7 +485,7 @@ namespace GameServerStandIn
     // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
     // reached kept.
     { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]" },
-      "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" } },
+      "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
               { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
               { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
               { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
@@ -893,7 +895,23 @@ namespace GameServerStandIn
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Update_CompanionExp.php", "text": "0" },
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_LevelUp/Companion_LevelUp/Calculate_Companion_Levelup.php",
       "text": "0,{req.petminatk},{req.petmaxatk},{req.pethp},{req.petdef},{req.petcritrate}" },
-    { "path": "UpdatePlayerData_SP/Companion/Pet_Levelup.php", "text": "xps" },
+    // StageClearScreen.CompanionExperience ("ids+current exps+" of the PvE team, then "id:old level:..." for levels the client counted):
+    // each companion of the PvE team gets the last clear's exp; at its ReqExp it gains a level (its ReqExp, attack, hit points and
+    // defence grow by the companion level-up row). "ids+attack min+max+HP+defence+crit rate" of the team, "xps" when it has none.
+    { "path": "UpdatePlayerData_SP/Companion/Pet_Levelup.php",
+      "do": [ { "each": "$char.companions[StatusPvM=EQUIPPED]", "do": [ { "set": { "var.c": "$it" } },
+                { "update": "char.companions", "match": { "CompanionID": "$var.c.CompanionID" }, "with": { "CurExp": "$sum:it.CurExp,char.lastClearExp" } },
+                { "when": "$has:char.companions[CompanionID=var.c.CompanionID&ReqExp>0&CurExp>{sum:var.c.ReqExp,-1}]", "update": "char.companions", "match": { "CompanionID": "$var.c.CompanionID" },
+                  "with": { "CurExp": "$sum:it.CurExp,-{it.ReqExp}", "Level": "$sum:it.Level,1", "ReqExp": "$sum:it.ReqExp,data.companionLevelUp.ReqExp",
+                    "AttackMin": "$sum:it.AttackMin,data.companionLevelUp.Attack", "AttackMax": "$sum:it.AttackMax,data.companionLevelUp.Attack",
+                    "HP": "$sum:it.HP,data.companionLevelUp.HP", "Defense": "$sum:it.Defense,data.companionLevelUp.Defense" } } ] } ],
+      "text": [ { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.CompanionID}", "sep": "," }, "+",
+        { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.AttackMin}", "sep": "," }, "+",
+        { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.AttackMax}", "sep": "," }, "+",
+        { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.HP}", "sep": "," }, "+",
+        { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.Defense}", "sep": "," }, "+",
+        { "$each": "$char.companions[StatusPvM=EQUIPPED]", "item": "{it.CritRate}", "sep": "," } ],
+      "cases": [ { "unless": "$has:char.companions[StatusPvM=EQUIPPED]", "text": "xps" } ] },
 
     // ---------------- skills ----------------
     // renewSkill.cs Skill_Data: the skill's rows of the game's skill stats table (store.skillStats: Skill_ID, Skill_Level and the stat

@@ -289,10 +289,10 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam"));
 		}
 
-		// Jobs 63, 65, 23: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
+		// Jobs 63, 65, 23, 37: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
 		// engine would call with the sword's collider; a player with no critical rate lands no critical hit). The clear is reported:
-		// the stage's exp and gold are added and a full step of the exp table is a level gained, its loot goes into the bag, the stage
-		// reached is saved, and the next stage's start opens on the world map.
+		// the stage's exp and gold are added and a full step of the exp table is a level gained (the PvE team's companion's too), its
+		// loot goes into the bag, the stage reached is saved, and the next stage's start opens on the world map.
 		[Fact]
 		public void TheFirstStageIsFoughtClearedAndRewarded()
 		{
@@ -302,6 +302,9 @@ namespace Game.Tests
 			// A character with a weapon (the way on needs one).
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
 				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
+			// A companion in the PvE team, 25 exp short of its next level.
+			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
+				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
 			BattleWorld.OpenStage(0).OnStartButtonClick();
@@ -330,6 +333,10 @@ namespace Game.Tests
 			Assert.Equal(2, (int)BattleWorld.Character["items"][0]["Count"]);
 			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
 			Assert.Equal(1, GameInformation.ChangeStageAvail);
+			// The companion's share: a level gained.
+			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["Level"] == 2, 300), "the companion gained no level");
+			Assert.Equal(5, (int)BattleWorld.Character["companions"][0]["CurExp"]);
+			Assert.Equal(7, PetPVEEquipmentDataHandler.Instance.PetEquipSlotList[0].PetItemData.petAttackMin);
 
 			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
