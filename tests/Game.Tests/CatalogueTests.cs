@@ -139,8 +139,8 @@ namespace Game.Tests
 				["Items"] = new JsonArray(new JsonObject { ["ItemName"] = id, ["ItemType"] = "costumeset", ["ItemCount"] = 1 }) };
 		}
 
-		// The item mall's costume tab, opened from the lobby HUD, for an account that signed in with Google or as a guest, with these
-		// parts of the male campus costume on sale (the other costumes are not in the list).
+		// The item mall's costume tab, opened from the lobby HUD, for an account that signed in with Google or as a guest, with the shipped
+		// products on sale, or only these parts of the male campus costume (the other costumes not in the list).
 		static CostumStore OpenCostumes(bool google, params string[] parts)
 		{
 			BattleWorld.Login();
@@ -149,12 +149,20 @@ namespace Game.Tests
 				GameHarness.Run(ServerFunction.Login.CheckLogin("google-" + System.Guid.NewGuid().ToString("N"), "Gmail", "Buyer", "buyer@example.com"));
 			GameHarness.BagSizes(BattleWorld.Character);
 			BattleWorld.EnterLobby();
-			// The store's set-up reads the third pack's type (IAPManager.OnInitialized), so the list holds it too.
-			JsonObject packs = new JsonObject { ["legendsofastra.pack.03"] = Costume("legendsofastra.pack.03") };
-			packs["legendsofastra.pack.03"]["Items"][0]["ItemType"] = "gem";
-			foreach (string part in parts)
-				packs["legendsofastra.campus.male_" + part] = Costume("legendsofastra.campus.male_" + part);
-			GameHarness.Server.Store["iapPacks"] = packs;
+			if (parts.Length > 0)
+			{
+				// The store's set-up reads the third pack's type (IAPManager.OnInitialized), so the list holds it too.
+				JsonObject packs = new JsonObject { ["legendsofastra.pack.03"] = Costume("legendsofastra.pack.03") };
+				packs["legendsofastra.pack.03"]["Items"][0]["ItemType"] = "gem";
+				foreach (string part in parts)
+					packs["legendsofastra.campus.male_" + part] = Costume("legendsofastra.campus.male_" + part);
+				GameHarness.Server.Store["iapPacks"] = packs;
+			}
+			else
+			{
+				// The shipped list again, after another test's own.
+				GameHarness.Server.Store.Remove("iapPacks");
+			}
 			ServerFunction.IAP_Instance.g_firstLoad = false;
 			// The store not yet set up in this run (an earlier test's set-up knew that test's packs only).
 			typeof(IAPManager).GetField("storeController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -195,9 +203,9 @@ namespace Game.Tests
 		[Fact]
 		public void CostumeSetOnSaleGoesToTheStoreUnderItsProductId()
 		{
-			CostumStore store = OpenCostumes(true, "set", "shirt", "pants");
+			CostumStore store = OpenCostumes(true);
 			Assert.Equal("22,000 ￦", Label(store, 0));
-			Assert.Equal("착용하기", Label(store, 1));
+			Assert.Equal("22,000 ￦", Label(store, 1));
 
 			PaidTap(store, 0);
 
@@ -222,7 +230,7 @@ namespace Game.Tests
 		[Fact]
 		public void GuestAccountsTapReachesNoStore()
 		{
-			CostumStore store = OpenCostumes(false, "set", "shirt", "pants");
+			CostumStore store = OpenCostumes(false);
 			Assert.Equal("22,000 ￦", Label(store, 0));
 
 			PaidTap(store, 0);

@@ -271,27 +271,16 @@ namespace Game.Tests
 			Assert.Equal(1, InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemCount);
 		}
 
-		// The game's skill table, as the server would hold it.
-		static void PutSkillTable()
-		{
-			GameHarness.Server.Store["skills"] = new JsonArray
-			{
-				new JsonObject { ["Skill_ID"] = 1, ["Skill_Name"] = "Sword Impact", ["Skill_Type"] = 1, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "sword_impact_Status" },
-				new JsonObject { ["Skill_ID"] = 8, ["Skill_Name"] = "Physical Training", ["Skill_Type"] = 2, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "physical_trainingStatus" },
-			};
-		}
-
-		// A player with 4 skill points spent on Sword Impact (level 2) and some diamonds, its skills loaded as the skill button loads them.
+		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill) and some diamonds, its skills loaded as the skill button loads them.
 		static void LoadSpentSkills(int gems)
 		{
-			PutSkillTable();
 			Me()["gem"] = gems;
 			GameInformation.PlayerGem = gems;
 			Me()["sp"] = 0;
 			Me()["spSpent"] = 4;
 			Me()["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "UNEQUIPPED", ["Sword Impact_Level"] = 2, ["Sword Impact_SP"] = 2 } };
 			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(slot => { }));
-			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
 		}
 
 		// Job 21: the skills are reset for diamonds; the points spent come back and the skills start over.
@@ -309,7 +298,7 @@ namespace Game.Tests
 			Assert.Equal(4, (int)Me()["sp"]);
 			Assert.Equal(30, GameInformation.PlayerGem);
 			Assert.Equal(4, SkillsDataHandler.Instance.PlayerAvailableSP);
-			Assert.Equal(0, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+			Assert.Equal(0, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
 		}
 
 		// Job 21, too few diamonds: the reset is refused and nothing changes.
@@ -326,7 +315,7 @@ namespace Game.Tests
 			Assert.Equal(0, (int)Me()["sp"]);
 			Assert.Equal(20, GameInformation.PlayerGem);
 			Assert.Equal(0, SkillsDataHandler.Instance.PlayerAvailableSP);
-			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
 		}
 
 		// The stamina timer the loading scene leaves running, with the stamina the character has.

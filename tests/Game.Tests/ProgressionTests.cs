@@ -19,21 +19,12 @@ namespace Game.Tests
 			BattleWorld.Leave();
 		}
 
-		// The game's skill table as the server holds it (Sword Impact, an active skill, learned for the given skill points),
-		// and a level 2 player with three skill points who may learn it.
-		static void LearnableSwordImpact(int cost)
+		// A level 2 player with the given skill points who may learn Sword Impact (the shipped skill table's second skill, an active one
+		// whose first level costs one point).
+		static void LearnableSwordImpact(int sp)
 		{
-			GameHarness.Server.Store["skillStats"] = new JsonArray
-			{
-				new JsonObject { ["Skill_ID"] = 1, ["Skill_Level"] = 0, ["Skill_SP_Cost"] = cost, ["Skill_Damage_Multiplier"] = 1.5, ["Skill_Cooldown"] = 8 },
-			};
-			GameHarness.Server.Store["skills"] = new JsonArray
-			{
-				new JsonObject { ["Skill_ID"] = 1, ["Skill_Name"] = "Sword Impact", ["Skill_Type"] = 1, ["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1,
-					["Skill_Desc"] = "", ["StatusField"] = "sword_impact_Status" },
-			};
 			BattleWorld.Character["level"] = 2;
-			BattleWorld.Character["sp"] = 3;
+			BattleWorld.Character["sp"] = sp;
 			BattleWorld.Character["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "AVAILABLE",
 				["Sword Impact_Level"] = 0, ["Sword Impact_SP"] = 1 } };
 		}
@@ -68,22 +59,24 @@ namespace Game.Tests
 		public void ASkillIsLearnedEquippedAndSaved()
 		{
 			BattleWorld.Login();
-			LearnableSwordImpact(2);
+			LearnableSwordImpact(3);
 			BattleWorld.EnterLobby();
 			SkillsScreen screen = OpenSkills();
-			Assert.Equal("Sword Impact", screen.AllSkillsSlotList[0].SkillItemData.skillName);
+			Assert.Equal("Sword Impact", screen.AllSkillsSlotList[1].SkillItemData.skillName);
 			Assert.Equal(3, SkillsDataHandler.Instance.PlayerAvailableSP);
 
-			Tap(screen, screen.AllSkillsSlotList[0]);
+			Tap(screen, screen.AllSkillsSlotList[1]);
 			screen.OnConfirmButtonClick();
 			SkillNoticeScreen notice = (SkillNoticeScreen)UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel");
 			notice.OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => (int?)SavedSkill("Sword Impact", "Level") == 1, 300), "the skill's level was not saved");
 			EngineHost.RunFrames(10);
 			Assert.Equal("UNEQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
-			Assert.Equal(1, (int)BattleWorld.Character["sp"]);
-			Assert.Equal(1, SkillsDataHandler.Instance.PlayerAvailableSP);
-			Assert.Equal(1, SkillsDataHandler.Instance.AllSkillsSlotList[0].SkillItemData.skillLevel);
+			Assert.Equal(2, (int)BattleWorld.Character["sp"]);
+			Assert.Equal(2, SkillsDataHandler.Instance.PlayerAvailableSP);
+			Assert.Equal(1, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
+			// The level-up's loading window is gone: the skill screen takes taps again.
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 
 			screen.OnEquipButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
@@ -113,7 +106,12 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => (int?)SavedSkill("Production Skill 101", "Level") == 1, 300), "the production skill's level was not saved");
 			EngineHost.RunFrames(10);
 			Assert.Equal(1, SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(s => s.SkillItemData.skillID == 101).SkillItemData.skillLevel);
-			Assert.Equal(3, (int)BattleWorld.Character["sp"]);
+			// Its first level cost the shipped table's one point.
+			Assert.Equal(2, (int)BattleWorld.Character["sp"]);
+			// The saved level loads back (renew_skills_MakeEquipped).
+			SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(s => s.SkillItemData.skillID == 101).SkillItemData.skillLevel = 0;
+			GameHarness.Run(ServerFunction.Skill.ProductionSkill());
+			Assert.Equal(1, SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(s => s.SkillItemData.skillID == 101).SkillItemData.skillLevel);
 		}
 
 		// The HUD's bag button: the bag opens on its weapons.
@@ -192,23 +190,21 @@ namespace Game.Tests
 		public void ASkillIsNotLevelledUpWithoutThePointsOrPastItsMaximum()
 		{
 			BattleWorld.Login();
-			LearnableSwordImpact(5);
+			LearnableSwordImpact(0);
 			// And Bash, learned to its highest level.
-			((JsonArray)GameHarness.Server.Store["skills"]).Add(new JsonObject { ["Skill_ID"] = 2, ["Skill_Name"] = "Bash", ["Skill_Type"] = 1,
-				["Skill_Max_Level"] = 5, ["Skill_Required_Level"] = 1, ["Skill_Desc"] = "", ["StatusField"] = "bashStatus" });
 			BattleWorld.Character["skillBase"]["Bash"] = new JsonObject { ["Bash_Status"] = "UNEQUIPPED", ["Bash_Level"] = 5, ["Bash_SP"] = 0 };
 			BattleWorld.EnterLobby();
 			SkillsScreen screen = OpenSkills();
 
-			Tap(screen, screen.AllSkillsSlotList[0]);
-			Assert.Equal(5, screen.CurrentSlot.SkillItemData.skillRequiredSP);
+			Tap(screen, screen.AllSkillsSlotList[1]);
+			Assert.Equal(1, screen.CurrentSlot.SkillItemData.skillRequiredSP);
 			screen.OnConfirmButtonClick();
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
 			DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
 			Assert.Equal("Not enough SP.", Program.Field<UnityEngine.UI.Text>(error, "messageLabel").text);
 			error.OnBack();
 
-			Tap(screen, screen.AllSkillsSlotList[1]);
+			Tap(screen, screen.AllSkillsSlotList[0]);
 			screen.OnConfirmButtonClick();
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel"));
 			error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
@@ -216,7 +212,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(30);
 			Assert.Equal(0, (int)SavedSkill("Sword Impact", "Level"));
 			Assert.Equal(5, (int)SavedSkill("Bash", "Level"));
-			Assert.Equal(3, (int)BattleWorld.Character["sp"]);
+			Assert.Equal(0, (int)BattleWorld.Character["sp"]);
 		}
 
 		// Job 20: a skill tapped in its equipped slot comes off, and the arrangement saved on leaving has it off.
@@ -224,7 +220,7 @@ namespace Game.Tests
 		public void AnEquippedSkillTappedInItsSlotIsUnequippedAndSaved()
 		{
 			BattleWorld.Login();
-			LearnableSwordImpact(2);
+			LearnableSwordImpact(3);
 			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Status"] = "EQUIPPED";
 			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Level"] = 1;
 			BattleWorld.Character["skillSlots"] = new JsonArray { new JsonObject { ["name"] = "Sword Impact", ["level"] = 1, ["slot"] = 0 } };

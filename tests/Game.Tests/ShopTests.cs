@@ -141,6 +141,7 @@ namespace Game.Tests
 			// Beside the other players' listings the store starts with.
 			Assert.Equal("Moon Stone(5)", market.tradeSlots[0].ItemNameLabel.text);
 			TradeSlot listing = market.tradeSlots.Find(s => s.ItemPriceGold == 500);
+			int listings = ((JsonArray)GameHarness.Server.Store["market"]).Count;
 			market.OnBuyButtonClick(listing);
 			ShopWorld.WaitFor<TradeConfirmPurchaseScreen>("TradeConfirmPurchasePanel").OnGoldButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeConfirmPurchasePanel") == null, 600));
@@ -149,7 +150,7 @@ namespace Game.Tests
 			Assert.Equal(500, (int)buyer["gold"]);
 			Assert.Equal(5500, (int)seller["gold"]);
 			Assert.Equal("Moon Stone", (string)buyer["materials"][0]["Material"]);
-			Assert.Equal(2, ((JsonArray)GameHarness.Server.Store["market"]).Count);
+			Assert.Equal(listings - 1, ((JsonArray)GameHarness.Server.Store["market"]).Count);
 		}
 
 		[Fact]
@@ -172,7 +173,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradePriceChangePanel") == null, 600));
 
 			Assert.Equal(450, listing.ItemPriceGold);
-			Assert.Equal(450, (int)GameHarness.Server.Store["market"][2]["GOLD_PRICE"]);
+			JsonArray stored = (JsonArray)GameHarness.Server.Store["market"];
+			Assert.Equal(450, (int)stored[stored.Count - 1]["GOLD_PRICE"]);
 		}
 
 		[Fact]
