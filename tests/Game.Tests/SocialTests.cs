@@ -25,6 +25,19 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.FinalUsername, said.Sender);
 		}
 
+		// Job 47: a chat phrase edited in the macro editor is saved once its on-screen keyboard is done.
+		[Fact]
+		public void ChatPhraseTypedOnTheKeyboardIsSaved()
+		{
+			ShopWorld.EnterLobby(0);
+			ChatHUDPanel.Get.OnMacroButtonClick();
+			MacroSettingPanel editor = ShopWorld.WaitFor<MacroSettingPanel>("MacroSettingPanel");
+			editor.OnMacroButtonClick(1);
+			Program.Field<TouchScreenKeyboard>(editor, "keyboard").text = "Let's hunt slimes!";
+			EngineHost.RunFrames(2);
+			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
+		}
+
 		[Fact]
 		public void FriendRequestIsAcceptedByTheOtherPlayer()
 		{
