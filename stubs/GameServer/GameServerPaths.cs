@@ -52,7 +52,152 @@ namespace GameServerStandIn
       "swordatlasassetbundle": 1, "textbundle": 1, "tutorialbundle": 1, "uiprefabbundle": 1, "uiprefabbundle2": 1, "weaponbundle": 1, "worldmapbundle": 1 },
     // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
     "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
-      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [], "AttendanceCompensation": [] },
+      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [],
+      // The daily rewards by day (Reward_Type 1 gold, 2 diamonds, 10 stamina; no equipment).
+      "AttendanceCompensation": [ { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 1000 }, { "Reward_Type": 10, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 10 },
+        { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 2000 }, { "Reward_Type": 2, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 5 },
+        { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 3000 }, { "Reward_Type": 10, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 20 },
+        { "Reward_Type": 2, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 10 } ],
+      // The exp a level needs to reach the next (GameInformation.RequiredExp, by level; index 0 unused, the last level 150).
+      "ExpTable": [ 0, 30, 60, 100, 150, 210, 280, 360, 450, 550, 660, 780, 910, 1050, 1200, 1360, 1530, 1710, 1900, 2100, 2310 ] },
+
+    // ---------------- battle, progression and rewards: the game's tables ----------------
+    // Other players of the game (a character each, in its gender's slot, the other slot unnamed): the opponents the PvP boards offer
+    // (four with a PvP team of four companions), the names the rankings list; the store starts with them.
+    "accounts": [
+      { "uuid": 800000001, "id": 900001, "emailid": "player1", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900001, "slot": 0, "name": "Arden", "gender": 0, "level": 8, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 16, "int": 8, "vit": 16, "dex": 8, "agi": 8, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 120, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 40, "arena": { "score1": 35, "win1": 7, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 24, "Attack_Max": 34 } ],
+        "companions": [ { "CompanionID": 9000010, "Companion": "Big Hooves", "Grade": "TWOSTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 12, "AttackMax": 18, "HP": 220, "Defense": 12, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000011, "Companion": "Cave Orc", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 14, "AttackMax": 22, "HP": 160, "Defense": 8, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000012, "Companion": "Sabretooth", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 16, "AttackMax": 24, "HP": 120, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000013, "Companion": "Warlock", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 15, "AttackMax": 21, "HP": 110, "Defense": 4, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000002, "id": 900002, "emailid": "player2", "encryptionKey": "", "slot": 1, "chars": [ { "id": 900002, "slot": 0, "name": "" },
+        { "id": 900002, "slot": 1, "name": "Brina", "gender": 1, "level": 6, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 12, "int": 6, "vit": 12, "dex": 6, "agi": 6, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 80, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 25, "arena": { "score1": 20, "win1": 4, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 18, "Attack_Max": 26 } ],
+        "companions": [ { "CompanionID": 9000020, "Companion": "Seeker", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 12, "AttackMax": 18, "HP": 100, "Defense": 4, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000021, "Companion": "Snapper", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 8, "AttackMax": 12, "HP": 180, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000022, "Companion": "Nekobo", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 15, "HP": 120, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000023, "Companion": "Gremlin", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 9, "AttackMax": 14, "HP": 110, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000003, "id": 900003, "emailid": "player3", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900003, "slot": 0, "name": "Corvin", "gender": 0, "level": 5, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 10, "int": 5, "vit": 10, "dex": 5, "agi": 5, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 60, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 12, "arena": { "score1": 15, "win1": 3, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 14, "Attack_Max": 20 } ],
+        "companions": [ { "CompanionID": 9000030, "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 7, "AttackMax": 11, "HP": 170, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000031, "Companion": "Arachmite", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 16, "HP": 90, "Defense": 3, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000032, "Companion": "Chunk", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 6, "AttackMax": 10, "HP": 190, "Defense": 11, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000033, "Companion": "Varmint", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 9, "AttackMax": 13, "HP": 105, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
+      { "uuid": 800000004, "id": 900004, "emailid": "player4", "encryptionKey": "", "slot": 1, "chars": [ { "id": 900004, "slot": 0, "name": "" },
+        { "id": 900004, "slot": 1, "name": "Della", "gender": 1, "level": 10, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 20, "int": 10, "vit": 20, "dex": 10, "agi": 10, "critDmg": 0,
+        "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Silver", "reputation": 160, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
+        "costume": [ "0", "0", "0", "0" ], "chaosPoint": 60, "arena": { "score1": 50, "win1": 10, "lose1": 2 },
+        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 30, "Attack_Max": 42 } ],
+        "companions": [ { "CompanionID": 9000040, "Companion": "Pyromancer", "Grade": "THREESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 8, "AttackMin": 22, "AttackMax": 30, "HP": 200, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000041, "Companion": "Tribal Warrior", "Grade": "TWOSTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 7, "AttackMin": 18, "AttackMax": 26, "HP": 210, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000042, "Companion": "Beaked Spearman", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 17, "AttackMax": 25, "HP": 140, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
+          { "CompanionID": 9000043, "Companion": "Vicious Herb", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 10, "AttackMax": 15, "HP": 240, "Defense": 14, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] } ],
+    // The achievements (renew_Character_AchievementList.php): each counts the character field "counter" names up to its required
+    // count; AchievementType is the Go button's destination (16 the arena), the reward type 1 gold, 2 diamonds, 7 exp, 10 stamina.
+    "achievements": [
+      { "cat": 1, "AchievementID": 1, "AchievementName": "Growing Up", "AchievementDescription": "Reach level 2", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "level", "AchievementRequiredCount": 2, "AchievementState": 0, "AchievementRewardType": "1", "AchievementRewardValue": "500" },
+      { "cat": 1, "AchievementID": 2, "AchievementName": "Forest Walker", "AchievementDescription": "Clear 3 stages", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "stageAvail", "AchievementRequiredCount": 3, "AchievementState": 0, "AchievementRewardType": "2", "AchievementRewardValue": "10" },
+      { "cat": 1, "AchievementID": 3, "AchievementName": "Veteran", "AchievementDescription": "Reach level 5", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "level", "AchievementRequiredCount": 5, "AchievementState": 0, "AchievementRewardType": "10", "AchievementRewardValue": "20" },
+      { "cat": 2, "AchievementID": 4, "AchievementName": "Duelist", "AchievementDescription": "Win a 1 vs 1 battle", "AchievementType": 16, "Progress_Count": 16,
+        "counter": "pvp.SOLO.WIN", "AchievementRequiredCount": 1, "AchievementState": 0, "AchievementRewardType": "1", "AchievementRewardValue": "1000" },
+      { "cat": 2, "AchievementID": 5, "AchievementName": "Gatecrasher", "AchievementDescription": "Score 50 points in the Chaos Gate", "AchievementType": 1, "Progress_Count": 1,
+        "counter": "chaosPoint", "AchievementRequiredCount": 50, "AchievementState": 0, "AchievementRewardType": "7", "AchievementRewardValue": "100" } ],
+    // The coupons (renew_Input_CouponNumber.php): the number typed, upper case, and the mail its reward comes in (reward type 1 gold,
+    // 2 diamonds, 10 stamina).
+    "coupons": [
+      { "number": "WELCOME2024", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Welcome to the forest!", "mail_expiration": "2099-12-31 00:00:00",
+        "mail_reward1_Type": 1, "mail_reward1_Item": "Gold", "mail_reward1_Count": 5000, "mail_reward2_Type": 2, "mail_reward2_Item": "Diamonds", "mail_reward2_Count": 20 } },
+      { "number": "STAMINA10", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Stamina for the road.", "mail_expiration": "2099-12-31 00:00:00",
+        "mail_reward1_Type": 10, "mail_reward1_Item": "Stamina", "mail_reward1_Count": 10 } } ],
+    // The stage monsters by the name the spawn rows give (the prefab the start registers under that name, and its display name):
+    // level, attack, hit points, defence, crit, speed, event points and the exp each one gives; the attack and skill coefficients,
+    // frequencies and delays left out are the spawn answer's defaults.
+    "monsters": {
+      "Slime": { "Monster_Level": 1, "Monster_AttackMIN": 3, "Monster_AttackMAX": 5, "Monster_HP": 20, "Monster_DEF": 0, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 1, "Bonus_Exp": 5 },
+      "Mushroom": { "Monster_Level": 2, "Monster_AttackMIN": 4, "Monster_AttackMAX": 7, "Monster_HP": 30, "Monster_DEF": 1, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 2, "Bonus_Exp": 8 },
+      "Wolf": { "Monster_Level": 4, "Monster_AttackMIN": 6, "Monster_AttackMAX": 10, "Monster_HP": 45, "Monster_DEF": 2, "Monster_CritRate": 5, "Monster_CritDamage": 120, "Monster_MovementSpeed": 1.5, "Event_Points": 3, "Bonus_Exp": 12 },
+      "Goblin": { "Monster_Level": 6, "Monster_AttackMIN": 9, "Monster_AttackMAX": 14, "Monster_HP": 70, "Monster_DEF": 4, "Monster_CritRate": 5, "Monster_CritDamage": 130, "Monster_MovementSpeed": 1.2, "Event_Points": 5, "Bonus_Exp": 18 } },
+    // The spawn table (renew_midSpawn_Monster / _ChaosGate_Monster): a stage's row by its number counted from 1 (the first area's 15
+    // stages, the first being the tutorial's; 3001 and 3002 the Chaos Gate's first stages, the boss raid's Ready button starts 3000): the
+    // kinds, each wave's count of each kind ("wave+wave", a count a kind), each kind's positions ("wave/wave", a position a
+    // monster; the Chaos Gate places its monsters itself and reads one a wave), the wave-count ends and the number of monsters in all.
+    "monsterSpawn": [
+      { "Stage": 1, "Monster_Name": [ "Slime" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
+      { "Stage": 2, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "3,0+2,2", "Postion": [ "5,8,11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 3, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "2,1+1,3", "Postion": [ "5,8/6", "11/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 4, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "3,0+1,2", "Postion": [ "5,8,11/6", "/9,12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 5, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 6, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "2,2+0,3", "Postion": [ "5,8/", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 7, "Monster_Name": [ "Wolf" ], "Wave_Info": "3+4", "Postion": [ "5,8,11/6,9,12,15" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 8, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,0+2,1", "Postion": [ "5,8,11/6,9", "/12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 9, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 10, "Monster_Name": [ "Mushroom", "Goblin" ], "Wave_Info": "3,1+0,3", "Postion": [ "5,8,11/", "13/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 11, "Monster_Name": [ "Goblin" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
+      { "Stage": 12, "Monster_Name": [ "Slime", "Goblin" ], "Wave_Info": "4,0+0,3", "Postion": [ "5,7,9,11/", "/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 13, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,2+1,3", "Postion": [ "5,8/6", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 8 },
+      { "Stage": 14, "Monster_Name": [ "Mushroom", "Wolf", "Goblin" ], "Wave_Info": "2,1,0+0,2,2", "Postion": [ "5,8/", "11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 15, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,1+1,4", "Postion": [ "5,8,11/6", "13/7,10,12,15" ], "Etc": "1", "ToTal_Monster": 9 },
+      { "Stage": 3001, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
+      { "Stage": 3002, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
+    // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
+    // and gold a clear gives (the exp is what the stage's monsters are worth, as the clear screen counts it).
+    "stages": [
+      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 25, "Gold": 100 },
+      { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41, "Gold": 120 },
+      { "Stage": 3, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 47, "Gold": 140 },
+      { "Stage": 4, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 56, "Gold": 160 },
+      { "Stage": 5, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 68, "Gold": 180 },
+      { "Stage": 6, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 70, "Gold": 200 },
+      { "Stage": 7, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 84, "Gold": 220 },
+      { "Stage": 8, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 78, "Gold": 240 },
+      { "Stage": 9, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 102, "Gold": 260 },
+      { "Stage": 10, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 96, "Gold": 280 },
+      { "Stage": 11, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 90, "Gold": 300 },
+      { "Stage": 12, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 74, "Gold": 320 },
+      { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
+      { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
+      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 } ],
+    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 4 consumable, 5 material, with
+    // the bag row's fields.
+    "stageLoot": [
+      { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Sell_Price": 50 },
+      { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
+      { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      { "Stage": 4, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
+      { "Stage": 5, "Equipment_Name": "Iron Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "3", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 14, "Attack_Max": 20, "Sell_Price": 120 },
+      { "Stage": 6, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
+      { "Stage": 7, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
+      { "Stage": 8, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
+      { "Stage": 9, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
+      { "Stage": 10, "Equipment_Name": "Steel Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "6", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28, "Sell_Price": 200 },
+      { "Stage": 11, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
+      { "Stage": 12, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
+      { "Stage": 13, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
+      { "Stage": 14, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 4 },
+      { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Sell_Price": 400 } ],
+    // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
+    "revivePrice": 10,
+    // What a level-up adds to the character (renew_StageClear_Achievements.php).
+    "levelUp": { "str": 2, "int": 1, "vit": 2, "dex": 1, "agi": 1, "sp": 1 },
+    // The boss raid's boss (BossRaidBestInfo.php).
+    "raidBoss": { "Recommended_Attack": 320, "Recommended_Armor": 150 },
+    // The story table (StoryGenerator: StoryLine's fields): told before the second stage (area 1, stage 2, timing 0), for each class.
+    "storyLines": [
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 0, "StoryIndex": 0, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Stay close, [플레이어 이름]. The forest is awake.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 0, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 0, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Stay close, [플레이어 이름]. The forest is awake.", "m_BGMSound": "", "m_SFXSound": "" },
+      { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" } ],
     // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list): potions (bag items) and tokens (materials).
     "merchantPotions": [
       {"Item_User": "Player", "Equipment_Name": "Small HP Potion", "Description": "Small HP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 1, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
@@ -243,6 +388,14 @@ namespace GameServerStandIn
       "3": { "list": "companions", "id": "CompanionID", "name": "Companion", "star": "Grade", "upgrade": "StrengthenLevel" },
       "4": { "list": "items", "id": "Item_ID", "name": "Item", "count": "Count" },
       "5": { "list": "materials", "id": "Inventory_ID", "name": "Material", "count": "Count" } },
+    // What the bag's sell and dismantle view (InventoryBundleSellScreen) sends, by inventoryType (1 weapon, 2 armour, 3 accessory): where it
+    // is kept, its id field, its gems, and the fragment (a material) a dismantle gives.
+    "sellKinds": {
+      "1": { "list": "weapons", "id": "InventoryID", "gems": "weaponGems", "fragment": { "Material": "Weapon fragment", "Desc": "Weapon fragment",
+        "Material_EquipmentID": 601, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
+      "2": { "list": "armors", "id": "InventoryID", "gems": "armorGems", "fragment": { "Material": "Armor fragment", "Desc": "Armor fragment",
+        "Material_EquipmentID": 602, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
+      "3": { "list": "accessories", "id": "InventoryAccessoryID", "gems": "accessoryGems" } },
     // The market tab (TradeScreen.LoadTradeType) of a listing: by kind, and for armour by its EquipmentType.
     "marketCategories": { "1": 1, "1WEAPON": 1, "2SHIRT": 2, "2GAUNTLET": 3, "2PANTS": 4, "2SHOES": 5, "3": 6, "4": 7, "5": 7 },
     // The star grade names as numbers (the market list's ITEM_STAR is read with int.Parse).
@@ -417,17 +570,19 @@ namespace GameServerStandIn
       "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
     },
     // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
-    // game's spawn table in $var.spawn (empty when it has none); Gold and Dia are the character's (InitializeData.InitMonsterInfo).
-    "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]", "Monster_Level": "$var.spawn.Monster_Level|[]", "Monster_AttackMIN": "$var.spawn.Monster_AttackMIN|[]",
-      "Monster_AttackMAX": "$var.spawn.Monster_AttackMAX|[]", "Monster_HP": "$var.spawn.Monster_HP|[]", "Monster_DEF": "$var.spawn.Monster_DEF|[]",
-      "Monster_CritRate": "$var.spawn.Monster_CritRate|[]", "Monster_CritDamage": "$var.spawn.Monster_CritDamage|[]", "Monster_MovementSpeed": "$var.spawn.Monster_MovementSpeed|[]",
-      "Delay1": "$var.spawn.Delay1|[]", "Delay2": "$var.spawn.Delay2|[]", "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]",
-      "MS_TimeScale": "$var.spawn.MS_TimeScale|[]", "ASPD_TimeScale": "$var.spawn.ASPD_TimeScale|[]", "Postion": "$var.spawn.Postion|[]",
-      "Event_Points": "$var.spawn.Event_Points|[]", "Bonus_Exp": "$var.spawn.Bonus_Exp|[]", "Gold": "$char.gold", "Dia": "$char.gem",
-      "Last_Wave": "$var.spawn.Last_Wave|[]", "Attack1": "$var.spawn.Attack1|[]", "Attack2": "$var.spawn.Attack2|[]", "Attack3": "$var.spawn.Attack3|[]",
-      "Attack4": "$var.spawn.Attack4|[]", "Monster_Skill": "$var.spawn.Monster_Skill|[]", "Attack_Frequency1": "$var.spawn.Attack_Frequency1|[]",
-      "Attack_Frequency2": "$var.spawn.Attack_Frequency2|[]", "Attack_Frequency3": "$var.spawn.Attack_Frequency3|[]",
-      "Attack_Frequency4": "$var.spawn.Attack_Frequency4|[]", "Skill_Frequency": "$var.spawn.Skill_Frequency|[]", "ToTal_Monster": "$var.spawn.ToTal_Monster|[]" },
+    // game's spawn table in $var.spawn (empty when it has none), each kind's values from the monster table; Gold and Dia are the
+    // character's (InitializeData.InitMonsterInfo).
+    "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]",
+      "Monster_Level": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Level" }, "Monster_AttackMIN": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMIN" }, "Monster_AttackMAX": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMAX" },
+      "Monster_HP": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_HP" }, "Monster_DEF": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_DEF" }, "Monster_CritRate": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritRate" },
+      "Monster_CritDamage": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritDamage" }, "Monster_MovementSpeed": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_MovementSpeed" }, "Delay1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay1|1" },
+      "Delay2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay2|1" }, "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]", "MS_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.MS_TimeScale|1" },
+      "ASPD_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.ASPD_TimeScale|1" }, "Postion": "$var.spawn.Postion|[]", "Event_Points": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Event_Points" },
+      "Bonus_Exp": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Bonus_Exp" }, "Gold": "$char.gold", "Dia": "$char.gem", "Last_Wave": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Last_Wave|0" },
+      "Attack1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack1|1" }, "Attack2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack2|1" }, "Attack3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack3|1" },
+      "Attack4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack4|1" }, "Monster_Skill": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Skill|1" }, "Attack_Frequency1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency1|1" },
+      "Attack_Frequency2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency2|0" }, "Attack_Frequency3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency3|0" }, "Attack_Frequency4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency4|0" },
+      "Skill_Frequency": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Skill_Frequency|0" }, "ToTal_Monster": "$var.spawn.ToTal_Monster|[]" },
     // A market listing as renewMarket.Item_List reads it, for a listing in $it (isOWNER 1 for the requester's own).
     "marketRow": { "MARKET_ID": "$it.MARKET_ID", "ITEM_NAME": "$it.ITEM_NAME", "ITEM_STAR": "$it.ITEM_STAR", "GOLD_PRICE": "$it.GOLD_PRICE",
       "DIA_PRICE": "$it.DIA_PRICE", "ITEM_EXPIRATION": "$it.ITEM_EXPIRATION", "UPGRADE_LEVEL": "$it.UPGRADE_LEVEL", "ITEM_COUNT": "$it.ITEM_COUNT",
@@ -503,8 +658,14 @@ namespace GameServerStandIn
       "json": { "UpdatePlayerStatusOffline": { "retCode": 1 } } },
     // ChatUI.SetupConnection, BossRaidInfoScreen.CreateARoom (GET): the answer is not read.
     { "path": "UpdatePlayerStatus/UpdatePlayerCheckStatusOnline.php", "open": true, "text": "0" },
-    // DailyRewardsScreen.renew_TotalAttendance (ReadOnlyValue.renew_GetTotalAttendanceURL).
-    { "path": "Login/renew_GetTotalAttendance.php", "json": { "GetTotalAttendance": { "retCode": 1, "TotalAttendance": "$char.attendance" } } },
+    // DailyRewardsScreen.renew_TotalAttendance (ReadOnlyValue.renew_GetTotalAttendanceURL): the first ask of a day is that day's
+    // attendance (a new character's first day is counted already), paid by the day's row of the attendance rewards.
+    { "path": "Login/renew_GetTotalAttendance.php",
+      "do": [ { "unless": "$eq:char.attendDay,today", "when": "$has:char.attendDay", "add": { "char.attendance": 1 } },
+              { "unless": "$eq:char.attendDay,today", "set": { "var.pay": "$data.gameData.AttendanceCompensation.{sum:char.attendance,-1}", "char.attendDay": "$today" } },
+              { "when": "$eq:var.pay.Reward_Type,1", "add": { "char.gold": "$var.pay.Quantity" } }, { "when": "$eq:var.pay.Reward_Type,2", "add": { "char.gem": "$var.pay.Quantity" } },
+              { "when": "$eq:var.pay.Reward_Type,10", "add": { "char.stamina": "$var.pay.Quantity" } } ],
+      "json": { "GetTotalAttendance": { "retCode": 1, "TotalAttendance": "$char.attendance" } } },
 
     // ---------------- character state ----------------
     // PlayerUpdateData.UpdatePlayerInformation: the client sends only which value changed; its handler reads retCode 0 as done.
@@ -527,6 +688,31 @@ namespace GameServerStandIn
                 "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
                 "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
+    // InventoryBundleSellScreen.Sell: the item (inventoryType, inventoryID; data.sellKinds) leaves the bag, with its gems, for its Sell_Price
+    // in gold; -65 when the bag holds no such item or it is worn.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Sell_Item.php",
+      "vars": { "kind": "$data.sellKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]" },
+      "cases": [ { "unless": "$has:var.item", "json": { "sellItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,EQUIPPED", "json": { "sellItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,CEQUIPPED", "json": { "sellItem": { "retCode": -65 } } } ],
+      "do": [ { "add": { "char.gold": "$var.item.Sell_Price|0" } },
+              { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
+              { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
+      "json": { "sellItem": { "retCode": 1, "Gold": "$char.gold" } } },
+    // InventoryBundleSellScreen.Dismantle: the weapon or armour leaves the bag, with its gems, for one of its fragment (data.sellKinds);
+    // -65 when the bag holds no such item, it is worn, or it is not a weapon or armour.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Dismantle_Item.php",
+      "vars": { "kind": "$data.sellKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]", "fragment": "$var.kind.fragment" },
+      "cases": [ { "unless": "$has:var.item", "json": { "dismantleItem": { "retCode": -65 } } },
+                 { "unless": "$has:var.fragment", "json": { "dismantleItem": { "retCode": -65 } } },
+                 { "when": "$eq:var.item.Status,EQUIPPED", "json": { "dismantleItem": { "retCode": -65 } } } ],
+      "do": [ { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
+              { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } },
+              { "when": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "update": "char.materials",
+                "match": { "Material_EquipmentID": "$var.fragment.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "set": { "var.fragment.Count": 1, "var.fragment.Inventory_ID": "$serial" } },
+              { "unless": "$has:char.materials[Material_EquipmentID=var.fragment.Material_EquipmentID]", "push": "char.materials", "item": "$var.fragment" } ],
+      "json": { "dismantleItem": { "retCode": 1, "Material": "$var.fragment.Material", "Count": 1 } } },
     // InventoryDataSave.InventoryCostumSave: "Armor:id+ArmorStatus:S"; the shirt and pants worn are the character select's costume.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Equipment_Inventory_Status_Costume.php",
       "do": [ { "op": "statusData", "ids": "Armor", "list": "costumes", "idField": "ArmorID", "fields": { "Status": "ArmorStatus" } },
@@ -570,8 +756,16 @@ namespace GameServerStandIn
               { "op": "statusData", "ids": "Ring2", "list": "accessories", "idField": "InventoryAccessoryID",
                 "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" } } ],
       "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
-    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina: the stand-in keeps no stamina rule.
-    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php", "json": { "CharacterUseStamina": { "retCode": 1 } } },
+    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (-45 when
+    // short); else the stamina left goes and "use" is the shortfall paid in Stardust (-46 when short).
+    { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php",
+      "vars": { "need": "$data.stages[Stage={sum:req.stage,1}].Required_Sta|0", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
+      "cases": [ { "when": "$eq:req.use,0", "unless": "$lt:char.stamina,var.need", "do": [ { "sub": { "char.stamina": "$var.need" } } ] },
+                 { "when": "$eq:req.use,0", "json": { "CharacterUseStamina": { "retCode": -45 } } },
+                 { "when": "$lt:var.dust,req.use", "json": { "CharacterUseStamina": { "retCode": -46 } } } ],
+      "do": [ { "set": { "char.stamina": 0 } }, { "update": "char.materials", "match": { "Material": "Stardust" }, "with": { "Count": "$var.dustLeft" } },
+              { "remove": "char.materials", "match": { "Count": 0 } } ],
+      "json": { "CharacterUseStamina": { "retCode": 1 } } },
     // ServerFunction.renew_StartSavePlayerStamina: the stamina the client has.
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Save_Character_Stamina.php", "do": [ { "set": { "char.stamina": "$req.amount" } } ],
       "json": { "characterSaveStamina": { "retCode": 1 } } },
@@ -616,23 +810,49 @@ namespace GameServerStandIn
         "AtParty": 0, "AtGuild": 0 } } },
 
     // ---------------- stage, drops, monsters, level ----------------
-    // ServerFunction.9.cs DropPreview: the rows of the stage's loot table (store.stageLoot: Stage, Required_Sta, Required_Stardust, MapDesc,
-    // Equipment_Name, StarGrade_ID, Inventory_Type_ID, Required_Level); none shipped.
-    { "path": "Generate_Items/DropSystem/renew_DropPreview.php",
-      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$store.stageLoot", "where": { "Stage": "$req.stage" } } } } },
-    // ServerFunction.9.cs DropZone: nothing dropped; the open slots are the unlocked ones.
+    // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust and description (read
+    // from the first row).
+    { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "vars": { "stage": "$data.stages[Stage=req.stage]" },
+      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage]",
+        "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|",
+          "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
+    // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon a new row, a consumable
+    // or material onto its stack) and is listed; the open slots are the unlocked ones.
     { "path": "Generate_Items/DropSystem/renew_DropZone.php",
-      "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": 0, "StringClientDisplay": [],
+      "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
+                { "when": "$eq:it.Inventory_Type_ID,1", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
+                    "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Attack_Min": "$it.Attack_Min",
+                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
+                { "when": "$has:char.items[Item=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,5", "update": "char.items",
+                  "match": { "Item": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
+                { "unless": "$has:char.items[Item=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,4", "push": "char.items",
+                  "item": { "Item_ID": "$serial", "Item": "$it.Equipment_Name", "Count": "$it.Count", "Status": "UNEQUIPPED" } },
+                { "when": "$has:char.materials[Material=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,4", "update": "char.materials",
+                  "match": { "Material": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
+                { "unless": "$has:char.materials[Material=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,5", "push": "char.materials",
+                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count" } } ] } ],
+      "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": "$count:data.stageLoot[Stage=req.stage]",
+        "StringClientDisplay": { "$each": "$data.stageLoot[Stage=req.stage]", "item": { "ItemName": "$it.Equipment_Name", "DropTypeItem": "$it.Inventory_Type_ID",
+          "ItemStarGradeID": "$it.StarGrade_ID", "ItemRequiredLevel": "$it.Required_Level", "ItemCount": "$it.Count|1" } },
         "ArmorOpenSlot": "$char.unlock.armor", "WeaponOpenSlot": "$char.unlock.weapon", "CompanionOpenSlot": "$char.unlock.companion", "ItemOpenSlot": "$char.unlock.consumable" } } },
     // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens, from the stage's row (Stage, the
-    // stage counted from 1, as asked) of the game's spawn table (store.monsterSpawn, rows of those keys; none shipped).
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
+    // stage counted from 1, as asked) of the game's spawn table.
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
-    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$store.monsterSpawn[Stage=req.stage]" },
+    { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
-    // ServerFunction.9.cs StageClear: the exp and gold the client sends; no level-up rule (Player_Level stays, so no level-up is shown).
-    { "path": "Achievement/Part2/renew_StageClear_Achievements.php",
-      "do": [ { "set": { "char.exp": "$req.pxp", "char.gold": "$req.pgold", "char.stageAvail": "$req.stageAvail" } } ],
+    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added, a level gained for each full step of
+    // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
+    // reached kept.
+    { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]" },
+      "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" } },
+              { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
+              { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
+              { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
+                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } },
+              { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
+              { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
+                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } } ],
       "json": { "StageClear": { "retCode": 1, "Player_Level": "$char.level", "Player_Exp": "$char.exp", "Result_Gold": "$char.gold",
         "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex", "LevelUp_AGI": "$char.agi",
         "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp", "Player_Skill_Point": "$char.sp" } } },
@@ -641,8 +861,9 @@ namespace GameServerStandIn
       "do": [ { "set": { "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
       "json": { "Levelup_Stats": { "retCode": 1, "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex",
         "LevelUp_AGI": "$char.agi", "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp" } } },
-    // ServerFunction.9.cs Revive: the revive's price (the game's revive table, store.revivePrice; none shipped) taken, the gems left.
-    { "path": "Revive/renew_Revive.php", "do": [ { "sub": { "char.gem": "$store.revivePrice|0" } } ],
+    // ServerFunction.9.cs Revive: the revive's price taken, the gems left; -17 (gems short) when the character has fewer.
+    { "path": "Revive/renew_Revive.php", "cases": [ { "when": "$lt:char.gem,data.revivePrice", "json": { "Revive": { "retCode": -17 } } } ],
+      "do": [ { "sub": { "char.gem": "$data.revivePrice" } } ],
       "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
     // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
     { "path": "Revive/Revive.php", "text": "{char.gem}" },
@@ -655,9 +876,9 @@ namespace GameServerStandIn
     { "path": "ChaosGate/renew_ChaosGateRanking.php",
       "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
         "item": { "Player_Name": "$it.name", "Rank": 0, "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
-    // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table store.raidBoss; none
-    // shipped) and LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
-    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{store.raidBoss.Recommended_Attack|0}+{store.raidBoss.Recommended_Armor|0}",
+    // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table) and
+    // LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
+    { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{data.raidBoss.Recommended_Attack}+{data.raidBoss.Recommended_Armor}",
       "cases": [ { "when": "$has:req.bossValue", "text": "{char.bossTrials|0},{char.bossBest|0},{char.bossReward|0}" } ] },
     // BossGenerator.BossRaidEndBattle: "result,gold".
     { "path": "BossRaid/BossRaidEndBattle.php", "text": "{req.battleStatus},0" },
@@ -671,13 +892,13 @@ namespace GameServerStandIn
     // GameDictionary.renew_LoadnewALLData
     { "path": "LoadPlayerData_SP/Game_StaticData/renew_GetGameCompDictionary.php",
       "json": { "getGameCompDictionary": { "retCode": 1, "gameData": "$data.gameData" } } },
-    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): the lines of the game's story table (store.storyLines, rows of StoryLine's
-    // fields; none shipped) for the stage area, number, timing and class asked.
+    // StoryGenerator.StoryGet (JsonUtility Temp<StoryLine>): the lines of the game's story table (rows of StoryLine's fields) for the
+    // stage area, number, timing and class asked.
     { "path": "StoryBoard/Load_Astra_Story.php", "open": true,
-      "json": { "items": { "$each": "$store.storyLines", "where": { "m_StageArea": "$req.Area", "m_StageNumber": "$req.Number", "m_Timing": "$req.timing", "Class": "$req.class" } } } },
+      "json": { "items": { "$each": "$data.storyLines", "where": { "m_StageArea": "$req.Area", "m_StageNumber": "$req.Number", "m_Timing": "$req.timing", "Class": "$req.class" } } } },
     // StoryGenerator.StoryChechk: the stories the table holds for the class (a row a line).
     { "path": "StoryBoard/renew_Check_Story.php", "open": true,
-      "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$store.storyLines", "where": { "Class": "$req.class" },
+      "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$data.storyLines", "where": { "Class": "$req.class" },
         "item": { "m_StageArea": "$it.m_StageArea", "m_StageNumber": "$it.m_StageNumber", "m_StageTiming": "$it.m_Timing" } } } } },
     // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends, and the reward that
     // TutorialRewardScreen.Show shows for the step: after the forest (3) 50000 gold and 25 Large HP Potions, at the end (10) a
@@ -717,8 +938,13 @@ namespace GameServerStandIn
 
     // ---------------- achievements ----------------
     // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as
-    // the list reader reads them plus "cat"; the stand-in ships no achievement table, so a new character has none).
+    // the list reader reads them plus "cat"): the game's achievements the character has not had yet are added, and each one's count
+    // is read again from the character field its "counter" names.
     { "path": "Achievement/Version3/renew_Character_AchievementList.php",
+      "do": [ { "each": "$data.achievements", "do": [ { "set": { "var.a": "$it" } },
+                { "unless": "$has:char.achievements[AchievementID=var.a.AchievementID]", "push": "char.achievements", "item": "$var.a" },
+                { "update": "char.achievements", "match": { "AchievementID": "$var.a.AchievementID" },
+                  "with": { "Achievement_COUNTING_CURRENT": "$char.{var.a.counter}|0" } } ] } ],
       "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": { "$each": "$char.achievements", "where": { "cat": "$req.cat" } } } } },
     // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunctions2.cs (legacy): "0" is no achievements.
     { "path": "Achievement/Version3/Character_AchievementList.php", "text": "0" },
@@ -764,7 +990,12 @@ namespace GameServerStandIn
         "PersonBattle_Score": "$char.arena.score1|0", "PersonBattle_Victory": "$char.arena.win1|0", "PersonBattle_Defeat": "$char.arena.lose1|0",
         "CompanionBattle_Score": "$char.arena.score2|0", "CompanionBattle_Victory": "$char.arena.win2|0", "CompanionBattle_Defeat": "$char.arena.lose2|0",
         "OtherBattle_Score": "$char.arena.score3|0", "OtherBattle_Victory": "$char.arena.win3|0", "OtherBattle_Defeat": "$char.arena.lose3|0" } } },
-    { "path": "Arena/renew_ArenaPlayerClear.php", "json": { "arenaClear": { "retCode": 1 } } },
+    // ArenaHandler.ArenaClear: the match's result (judg 1 won, 0 lost) counted in the arena of its type (0 1 vs 1, 1 companions, 2 the
+    // other), a win worth 10 points.
+    { "path": "Arena/renew_ArenaPlayerClear.php", "vars": { "t": "$sum:req.type,1" },
+      "do": [ { "when": "$eq:req.judg,1", "add": { "char.arena.score{var.t}": 10, "char.arena.win{var.t}": 1 } },
+              { "unless": "$eq:req.judg,1", "add": { "char.arena.lose{var.t}": 1 } } ],
+      "json": { "arenaClear": { "retCode": 1 } } },
     // The ranking numbers its list from 1 (the place ArenaLobbyScreen.RankingView shows; rank 0 is read as no entries).
     { "path": "Arena/renew_ArenaRanking.php",
       "json": { "arena_ranking": { "retCode": 1, "rankingList": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
@@ -853,9 +1084,12 @@ namespace GameServerStandIn
         {"$each": "$var.teams", "item": {"$each": "$it.companions[StatusPvP=EQUIPPED]", "item": "{it.Companion_Skill_DamageMultiplier|0}", "sep": ","}, "sep": ","} ] },
     // AIPlayerData.LoadSkills (arena AI): "flags+equipment+skills"; the stand-in holds no skill stats, so the flags say none ("0,0").
     { "path": "PVP_Opponent_Data/OneVsOne/Opponent_SkillsAndEquip.php", "text": "0,0" },
-    // PVP_Generator.UpdatePlayerReputationPoints: "reputation,class,pvpPoints" as the client sends them.
+    // PVP_Generator.UpdatePlayerReputationPoints: the reputation and class the client works out, the fight's result (WIN/LOSE) counted
+    // by its mode (SOLO, TEAMBATTLE, PETBATTLE) and a win worth 10 PvP points: "reputation,class,pvpPoints".
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
-      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } } ],
+      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } },
+              { "add": { "char.pvp.{req.mode}.{req.result}": 1 } },
+              { "when": "$eq:req.result,WIN", "add": { "char.pvpPoints": 10 } } ],
       "text": "{char.reputation},{char.classRank},{char.pvpPoints}" },
     // ArenaScreen.LoadRank_WithinClass: the character's place among the characters of its class (req.class), by reputation.
     { "path": "LeaderBoard/PlayerRank_ClassGroup.php",
@@ -1402,12 +1636,13 @@ namespace GameServerStandIn
                 { "when": "$eq:it.mail_reward3_Type,1", "add": { "char.gold": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,2", "add": { "char.gem": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,10", "add": { "char.stamina": "$it.mail_reward3_Count" } } ] },
               { "remove": "char.mail", "match": { "mail_type": 0 } } ],
       "json": { "getAllReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
-    // CouponLobbyOptionScreen.CorLoadCoupon: a coupon of store.coupons ({ "number", "mail": the reward mail }, none shipped) is
-    // used once an account and mails its reward; -139 used already, -140 no such coupon.
-    { "path": "Mail/renew_Input_CouponNumber.php", "vars": { "coupon": "$store.coupons[number=req.couponNO]" },
+    // CouponLobbyOptionScreen.CorLoadCoupon: a coupon of the coupon table is used once an account and mails its reward (a mail of its
+    // own id); -139 used already, -140 no such coupon.
+    { "path": "Mail/renew_Input_CouponNumber.php", "vars": { "coupon": "$data.coupons[number=req.couponNO]" },
       "cases": [ { "unless": "$has:var.coupon", "json": { "coupon": { "retCode": -140 } } },
                  { "when": "$has:acc.coupons[number=req.couponNO]", "json": { "coupon": { "retCode": -139 } } } ],
-      "do": [ { "push": "acc.coupons", "item": { "number": "$req.couponNO" } }, { "push": "char.mail", "item": "$var.coupon.mail" } ],
+      "do": [ { "push": "acc.coupons", "item": { "number": "$req.couponNO" } }, { "push": "char.mail", "item": "$var.coupon.mail" },
+              { "update": "char.mail", "match": { "mail_ID": 0 }, "with": { "mail_ID": "$serial" } } ],
       "json": { "coupon": { "retCode": 1 } } },
 
     // ---------------- shops ----------------

@@ -47,6 +47,8 @@ namespace Game.Tests
 			// The lobby and the blacksmith's screens as the start builds them.
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
+			// The skills the lobby's loading screen loads, with the production skills the blacksmith's costs read.
+			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate (int slot) { }));
 			SceneManager.LoadScene("Lobby");
 			EngineHost.RunFrames(10);
 		}
@@ -55,8 +57,6 @@ namespace Game.Tests
 		internal static BlacksmithScreen OpenBlacksmith()
 		{
 			new BlacksmithClickNPC_Normal().OnPointerClick();
-			// The NPC loads the production skills the blacksmith's costs read.
-			Assert.True(EngineHost.RunUntil(() => SkillsDataHandler.Instance.IsFirstLoadSkillsInventory, 300));
 			EngineHost.RunFrames(10);
 			BlacksmithScreen blacksmith = UIScreenManager.Instance.GetActiveScreen("BlacksmithPanel") as BlacksmithScreen;
 			Assert.NotNull(blacksmith);
@@ -252,6 +252,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EnhancementButtonPutsTheWeaponInTheUpgradePanel()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(16, "TWOSTAR", 3) };
+			ItemDetailWindowScreen detail = TapWeapon(16);
+			Assert.True(detail.EnhancementBools[ItemDetailWindowScreen.UPGRADE_STRING]);
+
+			detail.OnEnhancementButtonClick();
+
+			BlacksmithUpgradeEquipmentScreen upgrade = null;
+			Assert.True(EngineHost.RunUntil(() => (upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen) != null
+				&& upgrade.UpgradeSlotItem.WeaponItemData != null, 300));
+			Assert.Equal(16, upgrade.UpgradeSlotItem.WeaponItemData.itemID);
+			Assert.Equal("4000", upgrade.GoldValue.text);
+		}
+
+		[Fact]
 		public void GemGoesIntoTheWeaponsOpenSocket()
 		{
 			EnterLobby();
@@ -393,6 +410,8 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => processing.NoticeScreen.activeSelf, 600));
 			Assert.Equal("Material processing succeeded.", processing.NoticeText.text);
+			Assert.Equal(50, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal("Unique Iron Ore", (string)Me()["materials"][1]["Material"]);
 		}
 	
 		[Fact]
@@ -445,6 +464,15 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 
 			Assert.Equal("You don't have enough the life fragments", ErrorMessage());
+
+			// With the fragments a stone takes: they are spent, and the stone given at the table's chance.
+			Me()["lifeFragment"] = 230;
+			GameHarness.Run(crafting.Life_Data());
+			fighter.OnCraftButtonClick("a");
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["lifeFragment"] == 30, 600));
+			EngineHost.RunFrames(30);
+			Assert.InRange((int)Me()["materials"][0]["Count"], 2, 3);
 		}
 	
 		[Fact]
