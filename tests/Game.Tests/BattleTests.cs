@@ -177,9 +177,6 @@ namespace Game.Tests
 		{
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
-			// The game over screen's revive price, which its prefab's label holds (GameOverScreen.OnReviveClick reads its text): the
-			// game server's.
-			EngineHost.RegisterPrefab("GameOverPanel", p => p.GetComponent<GameOverScreen>().ReviveAmount.text = "10");
 		}
 	}
 
