@@ -487,7 +487,7 @@ public static class PhotonNetwork
 		foreach (PhotonView v in prefabViews)
 		{
 			v.ownerId = owner;
-			v.viewID = viewIds != null ? viewIds[next++] : NewViewId(owner);
+			v.viewID = viewIds != null && next < viewIds.Length ? viewIds[next++] : NewViewId(owner);
 		}
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
 		foreach (PhotonView v in prefabViews)
@@ -499,7 +499,7 @@ public static class PhotonNetwork
 		{
 			PhotonView added = go.AddComponent<PhotonView>();
 			added.ownerId = owner;
-			added.viewID = viewIds != null ? viewIds[next++] : NewViewId(owner);
+			added.viewID = viewIds != null && next < viewIds.Length ? viewIds[next++] : NewViewId(owner);
 		}
 		JsonArray ids = new JsonArray();
 		foreach (PhotonView v in go.GetComponentsInChildren<PhotonView>(true))

@@ -61,7 +61,7 @@ public static class RelayClient
 	}
 
 	// A value of an RPC, a view's update or a property, as JSON that keeps its type: [tag, value...].
-	internal static JsonNode Encode(object v)
+	public static JsonNode Encode(object v)
 	{
 		switch (v)
 		{
@@ -87,7 +87,7 @@ public static class RelayClient
 		throw new ArgumentException("The relay can't send a " + v.GetType());
 	}
 
-	internal static object Decode(JsonNode n)
+	public static object Decode(JsonNode n)
 	{
 		if (n == null)
 			return null;
@@ -116,7 +116,7 @@ public static class RelayClient
 	}
 
 	// A table keyed by each key's own encoding, so that the server merges property updates key by key.
-	internal static JsonObject EncodeTable(Hashtable h)
+	public static JsonObject EncodeTable(Hashtable h)
 	{
 		JsonObject o = new JsonObject();
 		if (h != null)
@@ -125,7 +125,7 @@ public static class RelayClient
 		return o;
 	}
 
-	internal static Hashtable DecodeTable(JsonObject o)
+	public static Hashtable DecodeTable(JsonObject o)
 	{
 		Hashtable h = new Hashtable();
 		foreach (KeyValuePair<string, JsonNode> pair in o)
@@ -133,7 +133,7 @@ public static class RelayClient
 		return h;
 	}
 
-	internal static JsonArray EncodeAll(object[] values)
+	public static JsonArray EncodeAll(object[] values)
 	{
 		JsonArray a = new JsonArray();
 		foreach (object v in values ?? new object[0])
@@ -141,7 +141,7 @@ public static class RelayClient
 		return a;
 	}
 
-	internal static object[] DecodeAll(JsonNode n)
+	public static object[] DecodeAll(JsonNode n)
 	{
 		JsonArray a = n.AsArray();
 		object[] values = new object[a.Count];

@@ -1,0 +1,65 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Two clients on one game server (issue 22): this one, and another whose stand-ins speak to the server's relay as its own would.
+	public class TwoClientsTests : IDisposable
+	{
+		static readonly HttpClient s_Http = new HttpClient();
+
+		public void Dispose()
+		{
+			PhotonNetwork.Disconnect();
+			RelayClient.Url = null;
+			BattleWorld.Leave();
+		}
+
+		// What the other client sends the relay; the events it is handed.
+		static JsonArray Other(params JsonObject[] ops)
+		{
+			JsonObject request = new JsonObject { ["client"] = "other", ["ops"] = new JsonArray(ops) };
+			string answer = s_Http.PostAsync(GameHarness.Server.BaseUrl + "/relay", new StringContent(request.ToJsonString(), Encoding.UTF8)).Result.Content.ReadAsStringAsync().Result;
+			return JsonNode.Parse(answer)["events"].AsArray();
+		}
+
+		// Jobs 49, 50, 52: the other player in the channel room is a second avatar that its updates name; tapping it opens its panel
+		// and the party invite reaches its client; the chat server's level ranking lists both players.
+		[Fact]
+		public void TheOtherClientIsASecondPlayerInTheRoomAndOnTheChatServer()
+		{
+			JsonObject other = null;
+			PlayersWorld.EnterLobby(1, me =>
+			{
+				RelayClient.Url = GameHarness.Server.BaseUrl;
+				other = BattleWorld.Rivals[0];
+				Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = (string)other["name"], ["max"] = 100,
+					["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = RelayClient.EncodeTable(new ExitGames.Client.Photon.Hashtable { { "PartyID", "" } }) },
+					new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
+					["owner"] = 1, ["views"] = new JsonArray(1001) },
+					new JsonObject { ["op"] = "chat", ["ev"] = "USER_CONNECT", ["data"] = "{\"name\":\"" + other["name"] + "\",\"level\":\"99\"}" });
+			});
+			Other(new JsonObject { ["op"] = "ser", ["view"] = 1001, ["data"] = RelayClient.EncodeAll(new object[] { Vector3.zero, false, "", (string)other["name"],
+				(int)other["id"], 0, 99 }) });
+			EngineHost.RunFrames(40);
+
+			PhotonPlayer otherPlayer = Assert.Single(PhotonNetwork.otherPlayers);
+			Assert.Equal((string)other["name"], otherPlayer.NickName);
+			LobbyPlayerScreen panel = PlayersWorld.Tap((PhotonNetworkMovement)PhotonView.Find(1001).GetComponent<PhotonNetworkMovement>());
+			Assert.Equal((string)other["name"], panel.PlayerName);
+			panel.OnInviteToPartyClick();
+			EngineHost.RunFrames(2);
+			JsonArray events = Other(new JsonObject { ["op"] = "chat", ["ev"] = "RANKING_LEVEL_V2", ["data"] = "{\"initrank\":\"0\"}" });
+
+			JsonNode invite = Assert.Single(events, e => (string)e["method"] == "PartyInvite");
+			Assert.Equal(GameInformation.FinalUsername, RelayClient.DecodeAll(invite["args"])[0]);
+			JsonNode ranking = Assert.Single(events, e => (string)e["ev"] == "ranking");
+			Assert.Equal(new JsonArray((string)other["name"], "99", GameInformation.FinalUsername, GameInformation.PlayerLevel.ToString()).ToJsonString(),
+				JsonNode.Parse((string)ranking["data"])["data"].ToJsonString());
+		}
+	}
+}
