@@ -117,6 +117,54 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// Another player's party invite (LobbyPlayerScreen.OnInviteToPartyClick): its popup, as the
+	/// chat server's INVITE shows it; accepting answers with PartyPushMember.
+	/// </summary>
+	[PunRPC]
+	public void PartyInvite(string _strName, int _nViewID, int _nGender, int _nLevel)
+	{
+		string text = _strName + "(" + Localization.Localize("Lvl.") + _nLevel + ") " + Localization.Localize("has invited you to a party");
+		PartyListener.Get.StartCoroutine(PartyListener.Get.SetPartyInvite(text, _nViewID, _nGender, 0, _strName, _nLevel));
+	}
+
+	/// <summary>
+	/// The invited player accepted (PartyInviter.OnAcceptPartyInviteClick): the inviter is the
+	/// master of the party the member named after it, and lists the member as the chat server's
+	/// NEW_PARTY_MEMBER does.
+	/// </summary>
+	[PunRPC]
+	public void PartyPushMember(string _strName, int _nViewID, int _nGender, int _nLevel, int _nMaxHp, int _nMaxMp, int _nUserID)
+	{
+		if (GameInformation.partyMembersID.Contains(_nUserID))
+			return;
+		if (GameInformation.ePartyMaster == GameInformation.E_PARTYMASTER.E_NONE)
+		{
+			GameInformation.ePartyMaster = GameInformation.E_PARTYMASTER.E_MASTER;
+			GameInformation.partyMasterName = GameInformation.FinalUsername;
+			GameInformation.PartyID = GameInformation.FinalUsername + "_Party";
+			GameInformation.partyMyNumberCheck.Add(GameInformation.FinalUsername);
+			GameInfoProperties.SetProperties(null);
+		}
+		PhotonView memberView = PhotonView.Find(_nViewID);
+		GameInformation.partyMembersName.Add(_strName);
+		GameInformation.partyMembersGender.Add(_nGender.ToString());
+		GameInformation.partyMembersID.Add(_nUserID);
+		GameInformation.partyViewID.Add(_nViewID);
+		GameInformation.partyMembersActID.Add(memberView != null ? memberView.ownerId : 0);
+		GameInformation.partyMembersHP.Add(_nMaxHp.ToString());
+		GameInformation.partyMembersMP.Add(_nMaxMp.ToString());
+		GameInformation.partyMembersLevel.Add(_nLevel.ToString());
+		GameInformation.partyMyNumberCheck.Add(_strName);
+
+		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		if (lobbyHUDScreen != null)
+		{
+			lobbyHUDScreen.m_PartyView.gameObject.SetActive(true);
+			lobbyHUDScreen.m_PartyView.DataUpdate();
+		}
+	}
+
+	/// <summary>
 	/// A chat line this player sent to the room (ChatUI, ChatContent, ChatHUDPanel): shown in the
 	/// bubble over the player for a few seconds.
 	/// </summary>
