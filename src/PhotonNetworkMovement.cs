@@ -165,6 +165,30 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// A party member's info (PartyHandler.GetJSonString): the stage it may enter, at its place in
+	/// the party's lists.
+	/// </summary>
+	[PunRPC]
+	public void SendingMyPartyInfo(string _strJson)
+	{
+		SimpleJSON.JSONNode info = SimpleJSON.JSON.Parse(_strJson);
+		int index = GameInformation.partyMembersName.IndexOf(info["member_Name"].Value);
+		if (index >= 0 && index < GameInformation.partyStageAvail.Length)
+			GameInformation.partyStageAvail[index] = info["member_AvailStage"].AsInt;
+	}
+
+	/// <summary>
+	/// The invited player declined the party invite (or let it pass: _bClicked false).
+	/// </summary>
+	[PunRPC]
+	public void PartyNo(string _strName, bool _bClicked)
+	{
+		TopNotificationManager.Instance.TopNotificationPanel.Initialize(string.Format(Localization.Localize("{0} has declined the party invitation."), _strName));
+		TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
+		TopNotificationManager.Instance.TopNotificationPanel.HideTopNotification(5f);
+	}
+
+	/// <summary>
 	/// A chat line this player sent to the room (ChatUI, ChatContent, ChatHUDPanel): shown in the
 	/// bubble over the player for a few seconds.
 	/// </summary>

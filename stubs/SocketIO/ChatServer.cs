@@ -14,7 +14,6 @@ namespace SocketIO
 			public string Name;
 			public string Level = "";
 			public string Party;
-			public string Guild;
 			public Action<string, JSONObject> Push;
 		}
 
@@ -59,12 +58,12 @@ namespace SocketIO
 					string friend = Text(data, "tochat");
 					Send(u => u.Name == friend, "SPREDMSG", Chat(data, "3@" + friend));
 					break;
+				// A party's or guild's line goes to everyone; a client shows those of its own party or guild (ChatUI.ChatEvt).
 				case "PARTY_SENDMSG":
-					Send(u => u.Party == me.Party, "PARTY_CHAT", Chat(data, "1@" + Text(data, "partyid")));
+					Send(u => true, "PARTY_CHAT", Chat(data, "1@" + Text(data, "partyid")));
 					break;
 				case "GUILD_SENDMSG":
-					me.Guild = Text(data, "tochat");
-					Send(u => u.Guild == me.Guild, "GUILD_SENDMSG", Chat(data, "2@" + Text(data, "tochat")));
+					Send(u => true, "GUILD_SENDMSG", Chat(data, "2@" + Text(data, "tochat")));
 					break;
 				// A party's members hear of one who joins, the stats the others answer him with, and one who leaves.
 				case "ACCEPT_PARTY":
