@@ -472,7 +472,7 @@ namespace GameServerStandIn
     // BlessedPotionManager.renew_InitData: the potion (item id) of each buff running and its seconds left (a buff not running has no
     // potion key, read as -1, and no time left).
     { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php",
-      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd|0,var.since", "expLeft": "$sum:char.buff.VExpEnd|0,var.since" },
+      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd,var.since", "expLeft": "$sum:char.buff.VExpEnd,var.since" },
       "json": { "BlessedPotionInfo": { "retCode": 1, "VGoldMatID": "$char.buff.VGoldMatID?", "VGoldTime": "$var.goldLeft",
         "VExpMatID": "$char.buff.VExpMatID?", "VExpTime": "$var.expLeft" } } },
     // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack, and its buff (data.blessedPotions)
@@ -1065,13 +1065,13 @@ namespace GameServerStandIn
     // currencies from every answer.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
       "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count",
-                "gives": "$mul:var.row.Count|1,req.count" },
+                "gives": "$mul:var.row.Count,req.count" },
       "cases": [ { "unless": "$has:var.row", "json": { "buyItem": { "retCode": -10, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "unless": "$has:var.wallet", "json": { "buyItem": { "retCode": -24, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "when": "$lt:char.{var.wallet},var.price",
                    "json": { "buyItem": { "retCode": "$data.currencyLack.{var.row.Currency_ID}", "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } } ],
       "do": [ { "sub": { "char.{var.wallet}": "$var.price" } },
-              { "add": { "char.stamina": "$mul:var.row.Stamina|0,req.count", "char.gold": "$mul:var.row.Gold|0,req.count" } },
+              { "add": { "char.stamina": "$mul:var.row.Stamina,req.count", "char.gold": "$mul:var.row.Gold,req.count" } },
               { "when": "$has:var.row.Item", "unless": "$has:char.items[Item_ID=var.row.Item.Item_ID]", "push": "char.items",
                 "item": { "Item": "$var.row.Item.Item", "Desc": "$var.row.Item.Desc", "Price": "$var.row.Item.Price", "Count": 0, "Effect_Rate": "$var.row.Item.Effect_Rate",
                   "Max_Cooldown": "$var.row.Item.Max_Cooldown", "Item_ID": "$var.row.Item.Item_ID", "Item_Type": "$var.row.Item.Item_Type",

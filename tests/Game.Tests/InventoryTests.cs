@@ -250,7 +250,7 @@ namespace Game.Tests
 			Assert.Equal("EQUIPPED", (string)Stored("items", "Item_ID", 301)["Status"]);
 		}
 
-		// Job 19: a blessed potion is used from the bag; one of the stack is gone.
+		// Job 19: a blessed potion is used from the bag; one of the stack is gone and its buff runs.
 		[Fact]
 		public void UsingABlessedPotionUsesOneUp()
 		{
@@ -269,6 +269,10 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
 			Assert.Equal(1, (int)Stored("items", "Item_ID", 401)["Count"]);
 			Assert.Equal(1, InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemCount);
+			// Its gold buff runs (the shipped hour), and the lobby's timer shows it.
+			Assert.Equal(401, (int)Me()["buff"]["VGoldMatID"]);
+			EngineHost.RunFrames(90);
+			Assert.Equal("59분", BlessedPotionManager.Instance.potionTimerList[0].text);
 		}
 
 		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill) and some diamonds, its skills loaded as the skill button loads them.

@@ -105,6 +105,23 @@ namespace Game.Tests
 			Assert.True(prompt.IsOpenDiamond);
 		}
 
+		// Job 41: the companions tab's first draw (the shipped catalogue's wolf, 100 diamonds) joins the player's companions.
+		[Fact]
+		public void ItemMallCompanionJoinsTheCompanions()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ShopWorld.SetGems(me, 150);
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnCompanionButtonClick();
+			MallSlot(mall, 13).OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGem == 50, 600), "the companion was not bought");
+
+			Assert.Equal(50, (int)me["gem"]);
+			Assert.Equal("Wolf", (string)me["companions"][0]["Companion"]);
+			Assert.Equal("Wolf", ((ItemMallConfirmPurchaseScreen)UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel")).Companion_Name[0]);
+		}
+
 		[Fact]
 		public void InventoryExpansionBuysATabOfItemsAndMaterials()
 		{
