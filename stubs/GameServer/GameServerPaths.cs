@@ -952,8 +952,12 @@ namespace GameServerStandIn
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
     // SkillsSlot.Skill_Data (legacy): "0data" is no data.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_Stats.php", "text": "0data" },
-    // SkillsScreen.Load_First_Skill_Display / SkillsSlot.Display_Additional_Skill_Info: no skill tables, zeros.
-    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Information_PerTouch.php", "text": "0,0,0,0,0,0,0,0,0,0" },
+    // SkillsScreen.Load_First_Skill_Display / SkillsSlot.Display_Additional_Skill_Info: the named skill's damage multiplier, cooldown, MP
+    // and SP at its level, then at the next (data.skills, data.skillStats), no required skill name, 0.
+    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Information_PerTouch.php",
+      "vars": { "id": "$data.skills[Skill_Name=req.name].Skill_ID", "next": "$sum:req.level,1",
+                "cur": "$data.skillStats[Skill_ID={var.id}&Skill_Level={req.level}]", "after": "$data.skillStats[Skill_ID={var.id}&Skill_Level={var.next}]" },
+      "text": "{var.cur.Skill_Damage_Multiplier|0},{var.cur.Skill_Cooldown|0},{var.cur.Skill_MP_Cost|0},{var.cur.Skill_SP_Cost|0},{var.after.Skill_Damage_Multiplier|0},{var.after.Skill_Cooldown|0},{var.after.Skill_MP_Cost|0},{var.after.Skill_SP_Cost|0},,0" },
     // SkillsScreen.UnEquip_Skill: the eight equipped slots as sent.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/SavePlayer_Skills_UnEquip.php",
       "do": [ { "set": { "char.skillSlots": [
