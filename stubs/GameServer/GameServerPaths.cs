@@ -794,7 +794,7 @@ namespace GameServerStandIn
     // BlessedPotionManager.renew_InitData: the potion (item id) of each buff running and its seconds left (a buff not running has no
     // potion key, read as -1, and no time left).
     { "path": "LoadPlayerData_SP/Player_Buff/renew_BlessedPotionPlayerInfo.php",
-      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd|0,var.since", "expLeft": "$sum:char.buff.VExpEnd|0,var.since" },
+      "vars": { "since": "$mul:clock,-1", "goldLeft": "$sum:char.buff.VGoldEnd,var.since", "expLeft": "$sum:char.buff.VExpEnd,var.since" },
       "json": { "BlessedPotionInfo": { "retCode": 1, "VGoldMatID": "$char.buff.VGoldMatID?", "VGoldTime": "$var.goldLeft",
         "VExpMatID": "$char.buff.VExpMatID?", "VExpTime": "$var.expLeft" } } },
     // BlessedPotionManager.renew_StartUsePotion: the potion (Item_ID) is used up, one of its stack, and its buff (data.blessedPotions)
@@ -1568,8 +1568,12 @@ namespace GameServerStandIn
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
     // SkillsSlot.Skill_Data (legacy): "0data" is no data.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_Stats.php", "text": "0data" },
-    // SkillsScreen.Load_First_Skill_Display / SkillsSlot.Display_Additional_Skill_Info: no skill tables, zeros.
-    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Information_PerTouch.php", "text": "0,0,0,0,0,0,0,0,0,0" },
+    // SkillsScreen.Load_First_Skill_Display / SkillsSlot.Display_Additional_Skill_Info: the named skill's damage multiplier, cooldown, MP
+    // and SP at its level, then at the next (data.skills, data.skillStats), no required skill name, 0.
+    { "path": "LoadPlayer_V2/PlayerSkills/LoadPlayer_Skills_Information_PerTouch.php",
+      "vars": { "id": "$data.skills[Skill_Name=req.name].Skill_ID", "next": "$sum:req.level,1",
+                "cur": "$data.skillStats[Skill_ID={var.id}&Skill_Level={req.level}]", "after": "$data.skillStats[Skill_ID={var.id}&Skill_Level={var.next}]" },
+      "text": "{var.cur.Skill_Damage_Multiplier|0},{var.cur.Skill_Cooldown|0},{var.cur.Skill_MP_Cost|0},{var.cur.Skill_SP_Cost|0},{var.after.Skill_Damage_Multiplier|0},{var.after.Skill_Cooldown|0},{var.after.Skill_MP_Cost|0},{var.after.Skill_SP_Cost|0},,0" },
     // SkillsScreen.UnEquip_Skill: the eight equipped slots as sent.
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/SavePlayer_Skills_UnEquip.php",
       "do": [ { "set": { "char.skillSlots": [
@@ -1682,13 +1686,13 @@ namespace GameServerStandIn
     // currencies from every answer.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
       "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count",
-                "gives": "$mul:var.row.Count|1,req.count" },
+                "gives": "$mul:var.row.Count,req.count" },
       "cases": [ { "unless": "$has:var.row", "json": { "buyItem": { "retCode": -10, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "unless": "$has:var.wallet", "json": { "buyItem": { "retCode": -24, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
                  { "when": "$lt:char.{var.wallet},var.price",
                    "json": { "buyItem": { "retCode": "$data.currencyLack.{var.row.Currency_ID}", "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } } ],
       "do": [ { "sub": { "char.{var.wallet}": "$var.price" } },
-              { "add": { "char.stamina": "$mul:var.row.Stamina|0,req.count", "char.gold": "$mul:var.row.Gold|0,req.count" } },
+              { "add": { "char.stamina": "$mul:var.row.Stamina,req.count", "char.gold": "$mul:var.row.Gold,req.count" } },
               { "when": "$has:var.row.Item", "unless": "$has:char.items[Item_ID=var.row.Item.Item_ID]", "push": "char.items",
                 "item": { "Item": "$var.row.Item.Item", "Desc": "$var.row.Item.Desc", "Price": "$var.row.Item.Price", "Count": 0, "Effect_Rate": "$var.row.Item.Effect_Rate",
                   "Max_Cooldown": "$var.row.Item.Max_Cooldown", "Item_ID": "$var.row.Item.Item_ID", "Item_Type": "$var.row.Item.Item_Type",
