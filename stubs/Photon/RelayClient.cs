@@ -77,6 +77,7 @@ public static class RelayClient
 			case Vector2 p: return new JsonArray("v2", (double)p.x, (double)p.y);
 			case Quaternion q: return new JsonArray("q", (double)q.x, (double)q.y, (double)q.z, (double)q.w);
 			case Hashtable h: return new JsonArray("h", EncodeTable(h));
+			case PhotonPlayer p: return new JsonArray("p", p.ID, p.NickName);
 			case Enum e: return new JsonArray("e", e.GetType().AssemblyQualifiedName, Convert.ToInt32(e));
 			case Array a:
 				JsonArray items = new JsonArray();
@@ -105,6 +106,7 @@ public static class RelayClient
 			case "v2": return new Vector2((float)(double)a[1], (float)(double)a[2]);
 			case "q": return new Quaternion((float)(double)a[1], (float)(double)a[2], (float)(double)a[3], (float)(double)a[4]);
 			case "h": return DecodeTable(a[1].AsObject());
+			case "p": return PhotonPlayer.Find((int)a[1]) ?? new PhotonPlayer((int)a[1]) { NickName = (string)a[2] };
 			case "e": return Enum.ToObject(Type.GetType((string)a[1]), (int)a[2]);
 			default:
 				JsonArray items = a[2].AsArray();
