@@ -40,6 +40,14 @@ public class AssetManager : MonoBehaviour
 	/// </summary>
 	public string[] BundleVersion;
 
+	/// <summary>
+	/// The title scene's objects that wait for the bundles (its LoadScene, which ends the download
+	/// phase, and the character select, which reads the bundles as it wakes), off until the
+	/// download ends.
+	/// </summary>
+	[SerializeField]
+	private GameObject m_Downloaded;
+
 	public static AssetManager Instance
 	{
 		get
@@ -60,6 +68,11 @@ public class AssetManager : MonoBehaviour
 	{
 		if (instance != null && instance != this)
 		{
+			// The title loaded again (a logout): the bundles are in already.
+			if (s_bLoaded)
+			{
+				Downloaded(m_Downloaded);
+			}
 			Destroy(gameObject);
 			return;
 		}
@@ -72,6 +85,10 @@ public class AssetManager : MonoBehaviour
 		if (!s_bLoaded)
 		{
 			StartCoroutine(CorLoadAssets());
+		}
+		else
+		{
+			Downloaded(m_Downloaded);
 		}
 	}
 
@@ -125,6 +142,19 @@ public class AssetManager : MonoBehaviour
 
 		s_bLoaded = true;
 		GameInformation.AssetLoading = false;
+		Downloaded(m_Downloaded);
+	}
+
+	/// <summary>
+	/// Ends the title's download phase: the title is the scene LoadScene loads for.
+	/// </summary>
+	private static void Downloaded(GameObject waiting)
+	{
+		GameInformation.SceneName = "TitleScreenVersion2";
+		if (waiting != null)
+		{
+			waiting.SetActive(true);
+		}
 	}
 
 	/// <summary>

@@ -42,9 +42,6 @@ public class LoadScene : MonoBehaviour
 	// Token: 0x06001955 RID: 6485 RVA: 0x000440FE File Offset: 0x000424FE
 	private IEnumerator LoadTitleScreen()
 	{
-		// LoadScene takes effect at the end of the frame, so the rest of this method still runs
-		// against the current scene's objects.
-		SceneManager.LoadScene("LoadingScreen");
 		if (this.objLoadingAssetBundle != null && !GameInformation.isLogout)
 		{
 			// Fills the asset-loading slider to the end unless the player is logging out or it was

@@ -123,14 +123,13 @@ namespace Game.Tests
 			get { return Path.Combine(Application.persistentDataPath, "GameAgre.skip"); }
 		}
 
-		// A first start of the game (no saved terms): the title asks for the terms.
+		// A first start of the game (no saved terms): the title asks for the terms once the download has ended.
 		static Agreement TermsOnFirstStart(out TitleScreen_RenriRo title)
 		{
 			File.Delete(SavedTerms);
 			GameInformation.IsAgreementDone = false;
 			AccountFlow.Title();
 			title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
-			title.ChecNewLogIn();
 			EngineHost.RunFrames(2);
 			return title.agreement.GetComponent<Agreement>();
 		}
@@ -154,7 +153,6 @@ namespace Game.Tests
 			AccountFlow.Title();
 			title = UnityEngine.Object.FindObjectOfType<TitleScreen_RenriRo>();
 			EngineHost.RunFrames(2);
-			title.ChecNewLogIn();
 			Assert.True(GameInformation.IsAgreementDone);
 			Assert.False(title.agreement.activeSelf);
 		}
