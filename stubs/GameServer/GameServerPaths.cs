@@ -13,7 +13,8 @@ namespace GameServerStandIn
 {
   "data": {
     // What the server gives a new account: the male (slot 0) and female (slot 1) characters, not yet named (the character select's
-    // name panel names them), with a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them).
+    // name panel names them), with a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them)
+    // and the Training Sword a new character is shown with (AccountLogin), equipped.
     "newCharacters": [
       { "name": "", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
@@ -22,7 +23,9 @@ namespace GameServerStandIn
         "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
         "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
-        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 },
+        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
+        "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
+          "Required_Level": 1, "Upgrade_Level": 0, "Attack_Min": 5, "Attack_Max": 8 } ] },
       { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
@@ -30,7 +33,9 @@ namespace GameServerStandIn
         "guild": "", "guildPosition": 0, "guildBuff": 0, "playtime": 0, "attendance": 1,
         "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
-        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3 }
+        "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
+        "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
+          "Required_Level": 1, "Upgrade_Level": 0, "Attack_Min": 5, "Attack_Max": 8 } ] }
     ],
     // The channels the client lists (ChannelSelectScreen asks for 1 to 50), with the player counts the client reports.
     "channels": [ { "no": 1 }, { "no": 2 }, { "no": 3 }, { "no": 4 }, { "no": 5 }, { "no": 6 }, { "no": 7 }, { "no": 8 }, { "no": 9 }, { "no": 10 }, { "no": 11 }, { "no": 12 }, { "no": 13 }, { "no": 14 }, { "no": 15 }, { "no": 16 }, { "no": 17 }, { "no": 18 }, { "no": 19 }, { "no": 20 }, { "no": 21 }, { "no": 22 }, { "no": 23 }, { "no": 24 }, { "no": 25 }, { "no": 26 }, { "no": 27 }, { "no": 28 }, { "no": 29 }, { "no": 30 }, { "no": 31 }, { "no": 32 }, { "no": 33 }, { "no": 34 }, { "no": 35 }, { "no": 36 }, { "no": 37 }, { "no": 38 }, { "no": 39 }, { "no": 40 }, { "no": 41 }, { "no": 42 }, { "no": 43 }, { "no": 44 }, { "no": 45 }, { "no": 46 }, { "no": 47 }, { "no": 48 }, { "no": 49 }, { "no": 50 } ],
@@ -917,7 +922,8 @@ namespace GameServerStandIn
               { "when": "$eq:req.tutorialdone,3", "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,25" } },
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
-                  "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0 } } ],
+                  "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
+                  "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28 } } ],
       "json": { "tutorialEndReward": { "retCode": 1 } } },
     // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],

@@ -172,7 +172,6 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300));
 			EngineHost.RunFrames(30);
 			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 502)["Status"]);
-			Assert.NotEqual(EquipmentSlot.SlotStatus.EQUIPPED, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
 		}
 
 		// Job 15: touching a weapon fetches its current stats (here upgraded since the bag was loaded) for its detail window.

@@ -217,6 +217,8 @@ namespace Game.Tests
 		public void TheArenaNeedsAnEquippedWeapon()
 		{
 			BattleWorld.Login();
+			// The Training Sword a new character has, taken off.
+			BattleWorld.Character["weapons"][0]["Status"] = "UNEQUIPPED";
 			BattleWorld.EnterLobby();
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnArenaButtonClick();
