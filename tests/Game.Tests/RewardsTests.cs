@@ -66,14 +66,15 @@ namespace Game.Tests
 			Assert.False(slots[5].CheckObject.activeSelf);
 		}
 
-		// Job 77: entering the game opens the event picture over the day's attendance; closing both opens the shipped attendance
+		// Job 77: entering the game opens the event picture (the event bundle's first) over the day's attendance; closing both opens the shipped attendance
 		// event, whose first day is checked once and mailed.
 		[Fact]
 		public void AttendanceEventMailsTheDaysReward()
 		{
 			AccountFlow.TutorialDone(true);
 			AccountFlow.Lobby();
-			Assert.NotNull(Screen<EventScreen>("EventPanel"));
+			// Its first picture, the event bundle's first banner.
+			Assert.Equal("event0", Screen<EventScreen>("EventPanel").eventImage.sprite.name);
 			Screen<EventScreen>("EventPanel").OnBackButtonClick();
 			Screen<DailyRewardsScreen>("DailyRewardsPanel").OnBack();
 			OpenAttendenceEventScreen panel = Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel");

@@ -40,14 +40,26 @@ namespace UnityEngine
 		public static bool ready { get { return true; } }
 	}
 
-	// A downloaded or loaded bundle: its assets are made on demand (see Assets.Resolve); it lists no asset names.
+	// A downloaded or loaded bundle: its assets are made on demand (see Assets.Resolve); it lists the asset names that a shipped file of
+	// its download path holds, one a line (a bundle whose reader indexes them: AssetBundles/NewVer3/event), else none.
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+		string[] m_Names = new string[0];
 
 		public AssetBundle() { Assets.s_BundleCaches.Add(m_Loaded); }
 
 		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { name = "memory" }; }
+
+		internal static AssetBundle Downloaded(string url)
+		{
+			AssetBundle bundle = LoadFromMemory(new byte[0]);
+			int at = url.IndexOf("AssetBundles/", StringComparison.OrdinalIgnoreCase);
+			string file = at < 0 ? null : Assets.ShippedFile(url.Substring(at));
+			if (file != null)
+				bundle.m_Names = File.ReadAllLines(file);
+			return bundle;
+		}
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
 
 		public static AssetBundle LoadFromFile(string path)
@@ -60,7 +72,7 @@ namespace UnityEngine
 			return new AssetBundle { name = Path.GetFileNameWithoutExtension(path) };
 		}
 
-		public string[] GetAllAssetNames() { return new string[0]; }
+		public string[] GetAllAssetNames() { return (string[])m_Names.Clone(); }
 		public Object LoadAsset(string name) { return Assets.Resolve(name, typeof(Object), m_Loaded); }
 		public Object LoadAsset(string name, Type type) { return Assets.Resolve(name, type, m_Loaded); }
 		public T LoadAsset<T>(string name) where T : Object { return (T)Assets.Resolve(name, typeof(T), m_Loaded); }
@@ -173,7 +185,7 @@ namespace UnityEngine
 		}
 
 		// A file the repo ships for an asset path: same name (any extension) under a folder whose path ends like the asset's.
-		static string ShippedFile(string path)
+		internal static string ShippedFile(string path)
 		{
 			if (s_Files == null)
 				s_Files = IndexRepoFiles();

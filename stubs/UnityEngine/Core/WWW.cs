@@ -185,8 +185,8 @@ namespace UnityEngine
 		public static string UnEscapeURL(string s) { return s == null ? null : WebUtility.UrlDecode(s); }
 		public static string UnEscapeURL(string s, Encoding e) { return UnEscapeURL(s); }
 
-		// Asset bundles are assets: the request completes at once with a blank bundle, without going to the network.
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, AssetBundle.LoadFromMemory(new byte[0])); }
+		// Asset bundles are assets: the request completes at once with a blank bundle (listing the names shipped for it), without going to the network.
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, AssetBundle.Downloaded(url)); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return LoadFromCacheOrDownload(url, version); }
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return LoadFromCacheOrDownload(url, 0); }
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc) { return LoadFromCacheOrDownload(url, 0); }
