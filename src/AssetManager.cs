@@ -150,9 +150,9 @@ public class AssetManager : MonoBehaviour
 	/// </summary>
 	private static void Downloaded(GameObject waiting)
 	{
-		GameInformation.SceneName = "TitleScreenVersion2";
 		if (waiting != null)
 		{
+			GameInformation.SceneName = "TitleScreenVersion2";
 			waiting.SetActive(true);
 		}
 	}
