@@ -8,6 +8,7 @@ public class UIScreenManager_ChaosGate : UIScreenManager_Base
 {
 	public override void Init()
 	{
+		m_listScreenName.Add("ChaosGateStartPanel");
 		m_listScreenName.Add("ChaosGateClearPanel");
 	}
 

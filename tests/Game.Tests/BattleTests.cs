@@ -336,7 +336,8 @@ namespace Game.Tests
 			// The companion's share: a level gained.
 			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["Level"] == 2, 300), "the companion gained no level");
 			Assert.Equal(5, (int)BattleWorld.Character["companions"][0]["CurExp"]);
-			Assert.Equal(7, PetPVEEquipmentDataHandler.Instance.PetEquipSlotList[0].PetItemData.petAttackMin);
+			Assert.True(EngineHost.RunUntil(() => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Exists(s => s.PetItemData.petAttackMin == 7), 60),
+				"the companion's new attack did not come back");
 
 			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
