@@ -39,8 +39,10 @@ public class LoadingFirst_Production : LoadingFirst
 
 	public override IEnumerator CorRun()
 	{
-		// The inventory fully loads before the base load begins.
+		// The inventory fully loads before the base load begins, then the skills with the production skills whose levels pick the
+		// mine's tool (ProductionManager.SettingSword).
 		yield return StartCoroutine(ServerFunction.Inventory.LoadItemInventoryData());
+		yield return StartCoroutine(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate(int slot) { }));
 		yield return base.CorRun();
 	}
 }

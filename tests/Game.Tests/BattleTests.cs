@@ -420,7 +420,7 @@ namespace Game.Tests
 		}
 
 		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
-		// loading screen into the mine, whose HUD shows the mine's channel.
+		// loading screen (which loads the skills) into the mine, whose HUD shows the mine's channel.
 		[Fact]
 		public void TheProductionPortalTakesTheCharacterIntoTheMine()
 		{
@@ -435,6 +435,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MinePanel") != null, 300), "the mine's HUD did not show");
 			Assert.Contains("MineChannel", GameInformation.channelToConnect);
 			Assert.False(ProductionManager.Jungle);
+			// The production skills, whose levels pick the mine's tool, were loaded on the way in.
+			Assert.Equal(8, SkillsDataHandler.Instance.ProductionSkillsSlotList.Count);
 		}
 	}
 }
