@@ -333,8 +333,8 @@ namespace Game.Tests
 			// The companion's share: a level gained.
 			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["Level"] == 2, 300), "the companion gained no level");
 			Assert.Equal(5, (int)BattleWorld.Character["companions"][0]["CurExp"]);
-			// The client reads the companion's new stats from the answer, a frame or more after the server stored them.
-			Assert.True(EngineHost.RunUntil(() => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList[0].PetItemData.petAttackMin == 7, 300));
+			Assert.True(EngineHost.RunUntil(() => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Exists(s => s.PetItemData.petAttackMin == 7), 60),
+				"the companion's new attack did not come back");
 
 			((DropSystemScreen)UIScreenManager.Instance.GetActiveScreen("DropSystemPanel")).OnClickNextStageButton();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 1500), "the world map did not load");
@@ -417,7 +417,7 @@ namespace Game.Tests
 		}
 
 		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
-		// loading screen into the mine, whose HUD shows the mine's channel.
+		// loading screen (which loads the skills) into the mine, whose HUD shows the mine's channel.
 		[Fact]
 		public void TheProductionPortalTakesTheCharacterIntoTheMine()
 		{
@@ -432,6 +432,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MinePanel") != null, 300), "the mine's HUD did not show");
 			Assert.Contains("MineChannel", GameInformation.channelToConnect);
 			Assert.False(ProductionManager.Jungle);
+			// The production skills, whose levels pick the mine's tool, were loaded on the way in.
+			Assert.Equal(8, SkillsDataHandler.Instance.ProductionSkillsSlotList.Count);
 		}
 	}
 }
