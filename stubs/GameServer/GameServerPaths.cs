@@ -213,6 +213,10 @@ namespace GameServerStandIn
       {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 3},
       {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 3},
       {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 3} ],
+    // The stones a gem socket opens with (renew_Unlock_Equipment_GemstoneSlot), in the merchant's material list after the tokens.
+    "merchantStones": [
+      {"Equipment_Name": "Moon Stone", "Description": "Moon Stone", "Price": 500, "Equipment_ID": 700, "Material_TypeID": 3},
+      {"Equipment_Name": "Sun Stone", "Description": "Sun Stone", "Price": 1500, "Equipment_ID": 701, "Material_TypeID": 3} ],
     // The skill table (renew_Skills_Info): active (Skill_Type 1) and passive (2) skills, with StatusField, the form field the skill
     // screen sends the skill's status in.
     "skills": [
@@ -917,7 +921,8 @@ namespace GameServerStandIn
               { "when": "$eq:req.tutorialdone,3", "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,25" } },
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
-                  "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0 } } ],
+                  "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
+                  "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Sell_Price": 400 } } ],
       "json": { "tutorialEndReward": { "retCode": 1 } } },
     // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],
@@ -1150,7 +1155,7 @@ namespace GameServerStandIn
     // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" one upgrade level on (data.upgradeGain).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
       "text": "{sum:req.curdef,data.upgradeGain.defense}",
-      "cases": [ { "when": "$req.curatkmax", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
+      "cases": [ { "when": "$eq:req.EquipType,Weapon", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
     // AccessoryUpgrade.UltimateUpgradeAccessory: the legendary accessory targetid (-32 another rank, -25 at level 20) tries its next
     // level with one reinforce charm (the material ReinforceCharmID, -20 when not held) and a shield (ShieldID, 0 none) at
     // accessoryReinforce's ultimate chance; a success adds the level's stat gain, a failure (-33) from level 10 on destroys the
@@ -1746,7 +1751,7 @@ namespace GameServerStandIn
       "do": [ { "unless": "$has:store.merchantPotions", "set": { "store.merchantPotions": "$data.merchantPotions" } } ],
       "json": { "potions": { "retCode": 1, "potions": { "$each": "$store.merchantPotions" } } } },
     { "path": "Merchant/renew_Merchant_ItemList_Token.php",
-      "do": [ { "unless": "$has:store.merchantTokens", "set": { "store.merchantTokens": "$data.merchantTokens" } } ],
+      "do": [ { "unless": "$has:store.merchantTokens", "set": { "store.merchantTokens": { "$each": "$data.merchantTokens,data.merchantStones" } } } ],
       "json": { "token": { "retCode": 1, "itemList": { "$each": "$store.merchantTokens" } } } },
     // BuyMaterials / BuyPotions: count of the good (by Equipment_ID / Primary_key) for its price times the count; -16 short of gold.
     { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Materials.php",
