@@ -922,7 +922,7 @@ namespace GameServerStandIn
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
                   "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
-                  "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Sell_Price": 400 } } ],
+                  "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Sell_Price": 400, "Max_Gemstone_Slot": 2 } } ],
       "json": { "tutorialEndReward": { "retCode": 1 } } },
     // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],
