@@ -171,6 +171,13 @@ namespace GameServerStandIn
     // the bag row's fields.
     "stageLoot": [
       { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      // The gem fragments and sands, at the stages the gem tables' StageDrop names (RequirementNavScreen's stage navigation).
+      { "Stage": 3, "Equipment_Name": "Ruby Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 611, "Material_TypeID": 3 },
+      { "Stage": 4, "Equipment_Name": "Unrefined Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 621, "Material_TypeID": 3 },
+      { "Stage": 6, "Equipment_Name": "Sapphire Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 612, "Material_TypeID": 3 },
+      { "Stage": 7, "Equipment_Name": "Greater Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 622, "Material_TypeID": 3 },
+      { "Stage": 9, "Equipment_Name": "Emerald Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 613, "Material_TypeID": 3 },
+      { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
       { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
@@ -546,14 +553,14 @@ namespace GameServerStandIn
     // a socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
     "gemstones": [
       { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
-        "Navigation": "", "StageDrop": "" },
+        "Navigation": "1", "StageDrop": "3" },
       { "Gemstone": "Sapphire Gemstone", "ID": 602, "Type": 4, "Stat": 0.05, "Increment": 0.01, "Desc": "Critical damage", "Fragment": "Sapphire Fragment",
-        "FragmentID": 612, "Navigation": "", "StageDrop": "" },
+        "FragmentID": 612, "Navigation": "1", "StageDrop": "6" },
       { "Gemstone": "Emerald Gemstone", "ID": 603, "Type": 5, "Stat": 0.05, "Increment": 0.01, "Desc": "Skill damage", "Fragment": "Emerald Fragment",
-        "FragmentID": 613, "Navigation": "", "StageDrop": "" } ],
-    "gemSands": [ { "Material": "Unrefined Sand", "Material_EquipmentID": 621, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
-      { "Material": "Greater Sand", "Material_EquipmentID": 622, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
-      { "Material": "Illustrious Sand", "Material_EquipmentID": 623, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" } ],
+        "FragmentID": 613, "Navigation": "1", "StageDrop": "9" } ],
+    "gemSands": [ { "Material": "Unrefined Sand", "Material_EquipmentID": 621, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "4" },
+      { "Material": "Greater Sand", "Material_EquipmentID": 622, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "7" },
+      { "Material": "Illustrious Sand", "Material_EquipmentID": 623, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "12" } ],
     "gemFragments": [ { "level": 1, "fragments": 100 } ],
     "gemSockets": [
       { "star": 1, "slot": 1, "gold": 1000, "moon": 1, "sun": 0 }, { "star": 1, "slot": 2, "gold": 2000, "moon": 2, "sun": 1 }, { "star": 1, "slot": 3, "gold": 3000, "moon": 3, "sun": 2 }, { "star": 1, "slot": 4, "gold": 4000, "moon": 4, "sun": 3 }, { "star": 1, "slot": 5, "gold": 5000, "moon": 5, "sun": 4 }, { "star": 1, "slot": 6, "gold": 6000, "moon": 6, "sun": 5 },
@@ -839,7 +846,8 @@ namespace GameServerStandIn
                 { "when": "$has:char.materials[Material=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,4", "update": "char.materials",
                   "match": { "Material": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
                 { "unless": "$has:char.materials[Material=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,5", "push": "char.materials",
-                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count" } } ] } ],
+                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count",
+                    "Material_EquipmentID": "$it.Material_EquipmentID?", "Material_TypeID": "$it.Material_TypeID?" } } ] } ],
       "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": "$count:data.stageLoot[Stage=req.stage]",
         "StringClientDisplay": { "$each": "$data.stageLoot[Stage=req.stage]", "item": { "ItemName": "$it.Equipment_Name", "DropTypeItem": "$it.Inventory_Type_ID",
           "ItemStarGradeID": "$it.StarGrade_ID", "ItemRequiredLevel": "$it.Required_Level", "ItemCount": "$it.Count|1" } },
