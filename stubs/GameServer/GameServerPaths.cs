@@ -176,6 +176,13 @@ namespace GameServerStandIn
     // the bag row's fields.
     "stageLoot": [
       { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
+      // The gem fragments and sands, at the stages the gem tables' StageDrop names (RequirementNavScreen's stage navigation).
+      { "Stage": 3, "Equipment_Name": "Ruby Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 611, "Material_TypeID": 3 },
+      { "Stage": 4, "Equipment_Name": "Unrefined Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 621, "Material_TypeID": 3 },
+      { "Stage": 6, "Equipment_Name": "Sapphire Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 612, "Material_TypeID": 3 },
+      { "Stage": 7, "Equipment_Name": "Greater Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 622, "Material_TypeID": 3 },
+      { "Stage": 9, "Equipment_Name": "Emerald Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 613, "Material_TypeID": 3 },
+      { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
       { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
@@ -218,6 +225,10 @@ namespace GameServerStandIn
       {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 3},
       {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 3},
       {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 3} ],
+    // The stones a gem socket opens with (renew_Unlock_Equipment_GemstoneSlot), in the merchant's material list after the tokens.
+    "merchantStones": [
+      {"Equipment_Name": "Moon Stone", "Description": "Moon Stone", "Price": 500, "Equipment_ID": 700, "Material_TypeID": 3},
+      {"Equipment_Name": "Sun Stone", "Description": "Sun Stone", "Price": 1500, "Equipment_ID": 701, "Material_TypeID": 3} ],
     // The skill table (renew_Skills_Info): active (Skill_Type 1) and passive (2) skills, with StatusField, the form field the skill
     // screen sends the skill's status in.
     "skills": [
@@ -547,14 +558,14 @@ namespace GameServerStandIn
     // a socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
     "gemstones": [
       { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
-        "Navigation": "", "StageDrop": "" },
+        "Navigation": "1", "StageDrop": "3" },
       { "Gemstone": "Sapphire Gemstone", "ID": 602, "Type": 4, "Stat": 0.05, "Increment": 0.01, "Desc": "Critical damage", "Fragment": "Sapphire Fragment",
-        "FragmentID": 612, "Navigation": "", "StageDrop": "" },
+        "FragmentID": 612, "Navigation": "1", "StageDrop": "6" },
       { "Gemstone": "Emerald Gemstone", "ID": 603, "Type": 5, "Stat": 0.05, "Increment": 0.01, "Desc": "Skill damage", "Fragment": "Emerald Fragment",
-        "FragmentID": 613, "Navigation": "", "StageDrop": "" } ],
-    "gemSands": [ { "Material": "Unrefined Sand", "Material_EquipmentID": 621, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
-      { "Material": "Greater Sand", "Material_EquipmentID": 622, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" },
-      { "Material": "Illustrious Sand", "Material_EquipmentID": 623, "need": 10, "Desc": "", "Navigation": "", "StageDrop": "" } ],
+        "FragmentID": 613, "Navigation": "1", "StageDrop": "9" } ],
+    "gemSands": [ { "Material": "Unrefined Sand", "Material_EquipmentID": 621, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "4" },
+      { "Material": "Greater Sand", "Material_EquipmentID": 622, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "7" },
+      { "Material": "Illustrious Sand", "Material_EquipmentID": 623, "need": 10, "Desc": "", "Navigation": "1", "StageDrop": "12" } ],
     "gemFragments": [ { "level": 1, "fragments": 100 } ],
     "gemSockets": [
       { "star": 1, "slot": 1, "gold": 1000, "moon": 1, "sun": 0 }, { "star": 1, "slot": 2, "gold": 2000, "moon": 2, "sun": 1 }, { "star": 1, "slot": 3, "gold": 3000, "moon": 3, "sun": 2 }, { "star": 1, "slot": 4, "gold": 4000, "moon": 4, "sun": 3 }, { "star": 1, "slot": 5, "gold": 5000, "moon": 5, "sun": 4 }, { "star": 1, "slot": 6, "gold": 6000, "moon": 6, "sun": 5 },
@@ -840,7 +851,8 @@ namespace GameServerStandIn
                 { "when": "$has:char.materials[Material=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,4", "update": "char.materials",
                   "match": { "Material": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
                 { "unless": "$has:char.materials[Material=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,5", "push": "char.materials",
-                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count" } } ] } ],
+                  "item": { "Inventory_ID": "$serial", "Material": "$it.Equipment_Name", "Count": "$it.Count",
+                    "Material_EquipmentID": "$it.Material_EquipmentID?", "Material_TypeID": "$it.Material_TypeID?" } } ] } ],
       "json": { "DropZone": { "retCode": 1, "dropCounterDisplay": "$count:data.stageLoot[Stage=req.stage]",
         "StringClientDisplay": { "$each": "$data.stageLoot[Stage=req.stage]", "item": { "ItemName": "$it.Equipment_Name", "DropTypeItem": "$it.Inventory_Type_ID",
           "ItemStarGradeID": "$it.StarGrade_ID", "ItemRequiredLevel": "$it.Required_Level", "ItemCount": "$it.Count|1" } },
@@ -923,7 +935,7 @@ namespace GameServerStandIn
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
                   "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
-                  "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28 } } ],
+                  "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Sell_Price": 400, "Max_Gemstone_Slot": 2 } } ],
       "json": { "tutorialEndReward": { "retCode": 1 } } },
     // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],
@@ -1156,7 +1168,7 @@ namespace GameServerStandIn
     // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" one upgrade level on (data.upgradeGain).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
       "text": "{sum:req.curdef,data.upgradeGain.defense}",
-      "cases": [ { "when": "$req.curatkmax", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
+      "cases": [ { "when": "$eq:req.EquipType,Weapon", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
     // AccessoryUpgrade.UltimateUpgradeAccessory: the legendary accessory targetid (-32 another rank, -25 at level 20) tries its next
     // level with one reinforce charm (the material ReinforceCharmID, -20 when not held) and a shield (ShieldID, 0 none) at
     // accessoryReinforce's ultimate chance; a success adds the level's stat gain, a failure (-33) from level 10 on destroys the
@@ -1756,7 +1768,7 @@ namespace GameServerStandIn
       "do": [ { "unless": "$has:store.merchantPotions", "set": { "store.merchantPotions": "$data.merchantPotions" } } ],
       "json": { "potions": { "retCode": 1, "potions": { "$each": "$store.merchantPotions" } } } },
     { "path": "Merchant/renew_Merchant_ItemList_Token.php",
-      "do": [ { "unless": "$has:store.merchantTokens", "set": { "store.merchantTokens": "$data.merchantTokens" } } ],
+      "do": [ { "unless": "$has:store.merchantTokens", "set": { "store.merchantTokens": { "$each": "$data.merchantTokens,data.merchantStones" } } } ],
       "json": { "token": { "retCode": 1, "itemList": { "$each": "$store.merchantTokens" } } } },
     // BuyMaterials / BuyPotions: count of the good (by Equipment_ID / Primary_key) for its price times the count; -16 short of gold.
     { "path": "UpdatePlayerData_SP/Merchant/renew_Buy_Materials.php",
