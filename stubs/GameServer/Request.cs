@@ -373,7 +373,8 @@ namespace GameServerStandIn
 				expr = RenderPath(expr);
 			}
 			JsonNode fallback = null;
-			int bar = expr.IndexOf('|');
+			// The operands of $sum, $mul, $eq and $lt each keep their own "|default".
+			int bar = Regex.IsMatch(expr, "^(sum|mul|eq|lt):") ? -1 : expr.IndexOf('|');
 			if (bar >= 0)
 			{
 				fallback = Literal(expr.Substring(bar + 1));
