@@ -345,7 +345,8 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
-		// Job 64: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health.
+		// Jobs 64, 65: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
+		// way back to the village leads there.
 		[Fact]
 		public void ABeatenPlayerRevivesForGems()
 		{
@@ -368,6 +369,10 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaxHp, GameInformation.CurHp);
 			Assert.Equal(15, GameInformation.PlayerGem);
 			Assert.Equal(15, (int)BattleWorld.Character["gem"]);
+
+			// The stage's return to the village goes to the Lobby, not to the world map its loading falls back to.
+			GeneratorParent.forestGenerator.OnClickReturnVillageAction();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load: " + BattleWorld.Scene);
 		}
 
 		// A slime of the wave out on the field (the gate sometimes sends a Lulu, and a fallen monster waits in the pool).
