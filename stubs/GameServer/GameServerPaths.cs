@@ -216,10 +216,10 @@ namespace GameServerStandIn
       {"Item_User": "Player", "Equipment_Name": "Large HP Potion", "Description": "Large HP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 5, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
       {"Item_User": "Player", "Equipment_Name": "Large MP Potion", "Description": "Large MP Potion", "Effect_Rate": 60, "Cooldown": 5, "Price": 600, "Primary_key": 6, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"} ],
     "merchantTokens": [
-      {"Equipment_Name": "Bronze Level Up Token", "Description": "Bronze Level Up Token", "Price": 1000, "Equipment_ID": 301, "Material_TypeID": 3},
-      {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 3},
-      {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 3},
-      {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 3} ],
+      {"Equipment_Name": "Bronze Level Up Token", "Description": "Bronze Level Up Token", "Price": 1000, "Equipment_ID": 301, "Material_TypeID": 22},
+      {"Equipment_Name": "Bronze Rank Up Token", "Description": "Bronze Rank Up Token", "Price": 1000, "Equipment_ID": 302, "Material_TypeID": 25},
+      {"Equipment_Name": "Silver Level Up Token", "Description": "Silver Level Up Token", "Price": 3000, "Equipment_ID": 303, "Material_TypeID": 23},
+      {"Equipment_Name": "Silver Rank Up Token", "Description": "Silver Rank Up Token", "Price": 3000, "Equipment_ID": 304, "Material_TypeID": 26} ],
     // The stones a gem socket opens with (renew_Unlock_Equipment_GemstoneSlot), in the merchant's material list after the tokens.
     "merchantStones": [
       {"Equipment_Name": "Moon Stone", "Description": "Moon Stone", "Price": 500, "Equipment_ID": 700, "Material_TypeID": 3},
