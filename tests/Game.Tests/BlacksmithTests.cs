@@ -206,13 +206,9 @@ namespace Game.Tests
 
 			// The weapon tapped in the bag, through the advance panel's detail panel.
 			SelectMain(31, "BlacksmithAdvanceInventoryItemDetailPanel");
-			// The token's row in the requirement list, tapped.
-			InventorySlot token = InventoryDataHandler.Instance.MaterialInventorySlot.Find(s => s.MaterialItemData != null && s.MaterialItemData.itemID == 41);
-			InventoryRequirement row = new GameObject("Row").AddComponent<InventoryRequirement>();
-			row.materialItem = token.MaterialItemData;
-			row.slotindex = token.SlotIndex;
-			row.MaterialName = token.MaterialItemData.materialName;
-			row.OnSelectButtonClick();
+			// The rank up requirement tapped, and the bronze token's row (after the three level up ones) in its list.
+			fusion.RankUpTokenRequirement.GetComponent<RequirementItemLoader>().OnRequirementClick();
+			(UIScreenManager.Instance.GetActiveScreen("RequirementNavPanel") as RequirementNavScreen).inventoryRequirements[3].OnSelectButtonClick();
 			Assert.True(EngineHost.RunUntil(() => fusion.InventorySlotItem.WeaponItemData != null && fusion.InventorySlotItem.WeaponItemData.itemName == "Broadsword", 300));
 			// The preview of the rank up: the next grade, the two star row's attack gain.
 			Assert.Equal(WeaponItem.ItemGrade.THREESTAR, fusion.InventorySlotItem.WeaponItemData.itemGrade);
