@@ -550,6 +550,12 @@ public static partial class ServerFunction
 					return result;
 				}
 			}));
+			// The loading window shown above closes with the answer.
+			LoadingWindowScreen loadingWindowPanel = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+			if (loadingWindowPanel != null)
+			{
+				loadingWindowPanel.OnBack();
+			}
 		}
 
 		public override IEnumerator InitializeMerchantTokenData()
