@@ -29,6 +29,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MerchantPurchasePanel") == null, 600));
 
 			Assert.Equal(800, GameInformation.PlayerGold);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 			Assert.Equal(800, (int)me["gold"]);
 			JsonNode bought = ((JsonArray)me["items"])[0];
 			Assert.Equal("Small HP Potion", (string)bought["Item"]);
