@@ -110,6 +110,33 @@ namespace Game.Tests
 			Assert.Equal(board.EnemyName, (string)rival["name"]);
 		}
 
+		// Job 71: the fight itself: both fighters come, the opponent's sword lands on the player's body (a contact, as the start types it)
+		// until the player falls; the loss is sent and stored, and the end panel shows.
+		[Fact]
+		public void TheOneOnOneFightEndsWithItsResultStored()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			(UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen).OnAiVsAiButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the opponents did not load");
+			Screen<AiVsAiScreen>("AiVsAiPanel").OnChallengeOneButtonClick();
+			Screen<AiVsAiConfirmScreen>("AiVsAiConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("MalePlayer2(Clone)") != null, 1500), "the fighters did not come");
+			EngineHost.RunFrames(30);
+			PVP_Info player = GameObject.Find("MalePlayer1(Clone)").GetComponentInChildren<PVP_Info>();
+			Collider sword = GameObject.Find("MalePlayer2(Clone)").transform.Find("Sword").GetComponent<Collider>();
+
+			for (int i = 0; i < 20 && player.PlayerTempHp > 0; i++)
+			{
+				typeof(PVP_Info).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(player, new object[] { sword });
+				EngineHost.RunFrames(10);
+			}
+
+			Assert.True(EngineHost.RunUntil(() => Screen<PVPEndScreen>("PVPEndPanel") != null, 300), "no end panel");
+			Assert.Equal(1, (int)BattleWorld.Character["pvp"]["SOLO"]["LOSE"]);
+		}
+
 		// Job 72: the arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four
 		// companions in the team) shows both teams, takes the opponent and its companions, and starting goes into the battle's scene (not
 		// back to the lobby the loading screen was last sent to).
