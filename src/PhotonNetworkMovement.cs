@@ -178,6 +178,62 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// The party master walked into the town's portal (Portal_Normal.Loading): the name of who entered.
+	/// </summary>
+	[PunRPC]
+	public void PartyEnterWorldPlayer(string _strName)
+	{
+		GameInformation.EnterPartyWorldName = _strName;
+	}
+
+	/// <summary>
+	/// The party master asks the members to go to the world map with it (Portal_Normal.Loading): each answer goes back
+	/// to the master's avatar (LoadLevelAnswer), and a yes takes the member there.
+	/// </summary>
+	[PunRPC]
+	public void LoadLevelConfirm()
+	{
+		UIScreenManager.Instance.Show("DynamicYesNoConfirmationPanel");
+		DynamicYesNoConfirmationScreen screen = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
+		screen.bIsCustomYesButton = true;
+		screen.bIsCustomNoButton = true;
+		UnityEngine.UI.Button yes = screen.transform.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Button>();
+		UnityEngine.UI.Button no = screen.transform.GetChild(0).GetChild(1).GetComponent<UnityEngine.UI.Button>();
+		yes.onClick.RemoveAllListeners();
+		yes.onClick.AddListener(() => { photonView.RPC("LoadLevelAnswer", photonView.owner, true); GoToWorldMap(); });
+		no.onClick.RemoveAllListeners();
+		no.onClick.AddListener(() => { photonView.RPC("LoadLevelAnswer", photonView.owner, false); UIScreenManager.Instance.ForceHide("DynamicYesNoConfirmationPanel"); });
+		screen.MessageLabel.text = Localization.Localize("Would you like to enter the adventure stage?");
+	}
+
+	/// <summary>
+	/// A member's answer, counted on the master's own avatar (Portal_Normal.SelectDelay shows the count); once every
+	/// member has answered, the master goes to the world map.
+	/// </summary>
+	[PunRPC]
+	public void LoadLevelAnswer(bool _bYes)
+	{
+		if (_bYes)
+			nConfirmcount++;
+		else
+			nNoCount++;
+		if (nConfirmcount + nNoCount < GameInformation.partyMembersName.Count)
+			return;
+		nConfirmcount = nNoCount = 0;
+		UIScreenManager.Instance.ForceHide("DynamicYesNoConfirmationPanel");
+		GoToWorldMap();
+	}
+
+	// As Portal_Normal sends a player to the world map: through the loading screen, out of the town's room.
+	private void GoToWorldMap()
+	{
+		GameInformation.ChangeToScene(GameInformation.EToScene.WORLDMAP);
+		GameInformation.Character_Location = "World Map";
+		PhotonNetwork.Disconnect();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingScreen");
+	}
+
+	/// <summary>
 	/// The invited player declined the party invite (or let it pass: _bClicked false).
 	/// </summary>
 	[PunRPC]

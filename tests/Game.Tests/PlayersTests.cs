@@ -171,6 +171,28 @@ namespace Game.Tests
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
 		}
 
+		// Job 50: the party's master, at the town's portal, asks its members (LoadLevelConfirm): the member's yes answers the master's
+		// avatar and takes the member to the world map.
+		[Fact]
+		public void AMemberSayingYesToTheMasterGoesToTheWorldMap()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement master = PlayersWorld.OtherJoins(other);
+			PartyInviter popup = PlayersWorld.InvitePopup();
+			PlayersWorld.Invited(other, master.viewID, 7);
+			popup.OnAcceptPartyInviteClick();
+
+			master.PartyEnterWorldPlayer((string)other["name"]);
+			master.LoadLevelConfirm();
+			DynamicYesNoConfirmationScreen prompt = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
+			prompt.transform.GetChild(0).GetChild(0).GetComponent<Button>().onClick.Invoke();
+
+			Assert.Equal((string)other["name"], GameInformation.EnterPartyWorldName);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "LoadLevelAnswer" && (bool)rpc[2]);
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
+		}
+
 		// Job 50: a player in no party invites another (the invite goes to them); once a member of someone else's party, only
 		// its master may invite, and nothing is sent.
 		[Fact]
