@@ -763,14 +763,16 @@ public static class GameInformation
 	/// Sets the loading screen's destination: the flag of _eToScene on and the flags the loading handler
 	/// ranks after it (LoadingFirstHandler: intro, lobby, world map, forest, production) off, and the
 	/// intro's (no loader clears it); a lobby or world map ranked before it that the caller chose stays
-	/// first (ForestStageClear: the village before the world map).
+	/// first, and a lobby, or a forest and not the world map, that the caller chose stays in place of the world
+	/// map (ForestStageClear: the village, the replay and the next stage).
 	/// </summary>
 	public static void ChangeToScene(EToScene _eToScene)
 	{
+		bool chosen = (ToLobby || (ToForest && !ToWorldMap)) && _eToScene == EToScene.WORLDMAP;
 		ToIntro = _eToScene == EToScene.INTRO;
 		ToLobby = (ToLobby && _eToScene > EToScene.LOBBY) || _eToScene == EToScene.LOBBY;
-		ToWorldMap = (ToWorldMap && _eToScene > EToScene.WORLDMAP) || _eToScene == EToScene.WORLDMAP;
-		ToForest = (ToForest && _eToScene > EToScene.FOREST) || _eToScene == EToScene.FOREST;
+		ToWorldMap = (ToWorldMap && _eToScene > EToScene.WORLDMAP) || (_eToScene == EToScene.WORLDMAP && !chosen);
+		ToForest = (ToForest && _eToScene > EToScene.FOREST) || _eToScene == EToScene.FOREST || (ToForest && chosen);
 		ToProduction = _eToScene == EToScene.PRODUCTION;
 	}
 

@@ -367,6 +367,24 @@ namespace Game.Tests
 			Assert.Equal(15, (int)BattleWorld.Character["gem"]);
 		}
 
+		// Jobs 65, 67: the stage clear's buttons (ForestStageClear) land where chosen: the replay in the Forest, the village in the Lobby.
+		[Fact]
+		public void TheStageClearsButtonsLandWhereChosen()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the stage did not start");
+
+			GeneratorParent.forestGenerator.OnReplayAction();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "Forest", 300), "the replay did not leave");
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the replay did not land in the Forest");
+			GeneratorParent.forestGenerator.OnClickReturnVillageAction();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the village did not load");
+			Assert.False(GameInformation.ToWorldMap);
+		}
+
 		// A slime of the wave out on the field (the gate sometimes sends a Lulu, and a fallen monster waits in the pool).
 		static bool IsSlimeOut(GameObject monster)
 		{
