@@ -84,7 +84,7 @@ public class timerLoadingScreen : MonoBehaviour
 	/// <summary>
 	/// Loads the chosen character's status once on entering the game (after the character select
 	/// or the intro): its info and stats (level, stats, currencies, stamina, bag sizes...) read as
-	/// TutorialRewardScreen reads them, then its guild, guild position and buff, the accessory and
+	/// TutorialRewardScreen reads them, what it wears, then its guild, guild position and buff, the accessory and
 	/// costume bag sizes and the tutorial step it has reached.
 	/// </summary>
 	public IEnumerator AccountCharacterStatus()
@@ -108,6 +108,8 @@ public class timerLoadingScreen : MonoBehaviour
 		{
 			TutorialRewardScreen.ReadInfoAndStats(infoPost.text.Split('+'));
 		}
+		// What the character wears (AccountLogin.Char_Equipment: the equipment and costume slots).
+		yield return StartCoroutine(AccountLogin.Instance.Char_Equipment(GameInformation.CharacterPlayer));
 
 		if (!ReadOnlyValue.LocalServer)
 		{
