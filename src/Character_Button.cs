@@ -224,6 +224,8 @@ public class Character_Button : MonoBehaviour
 
         yield return GameDictionary.Instance.LoadAllData(); // 텍스트 데이터 읽기.
         BlessedPotionManager.InitIsOn();    // 축복 포션 활성화 리스트 갱신.
+        // The chosen character's equipped items (the portals and the stage's ways on check its weapon).
+        yield return StartCoroutine(AccountLogin.Instance.Char_Equipment(GameInformation.CharacterPlayer));
 
         // 서버 번호 DB로부터 받아서
         string temp = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
