@@ -309,6 +309,8 @@ namespace Game.Tests
 				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
 			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
 			Assert.Equal(20f, slime.tempEnemyHp);
+			// The PvE team's companion was summoned into the stage (its "Cave OrcForest" prefab).
+			Assert.Single(GeneratorParent.forestGenerator.petForestEquipped);
 
 			BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
 			Assert.True(slime.tempEnemyHp < 20f, "the sword did no damage");
