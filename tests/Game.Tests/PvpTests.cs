@@ -221,6 +221,52 @@ namespace Game.Tests
 			Assert.Equal("ArenaLobby", BattleWorld.Scene);
 		}
 
+		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
+		// until all fall; the loss is stored and the end panel shows.
+		[Fact]
+		public void TheTeamBattleEndsWithItsResultStored()
+		{
+			BattleWorld.Login();
+			ArenaMenu().OnPVPButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<TeamBattleScreen>("TeamBattlePanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the team battle board did not open");
+			Screen<TeamBattleScreen>("TeamBattlePanel").OnChallengeButtonClick(0);
+			Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("TeamPlayerMale1(Clone)") != null, 1500), "the fighters did not come");
+			Fight();
+			Assert.Equal(1, (int)BattleWorld.Character["pvp"]["TEAMBATTLE"]["LOSE"]);
+		}
+
+		// The foes' swords on the player's side, each on the fighter it targets, until the end panel shows.
+		static void Fight()
+		{
+			MethodInfo contact = typeof(PVP_PetInfo).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
+			for (int i = 0; i < 600 && Screen<PVPEndScreen>("PVPEndPanel") == null; i++)
+			{
+				foreach (PVP_PetInfo pet in UnityEngine.Object.FindObjectsOfType<PVP_PetInfo>())
+					if (pet.Character.isCharacterPlayer1 && pet.Hitter != null && pet.CharacterTempHp > 0)
+						contact.Invoke(pet, new object[] { pet.Hitter.transform.Find("Sword").GetComponent<Collider>() });
+				EngineHost.RunFrames(5);
+			}
+			Assert.NotNull(Screen<PVPEndScreen>("PVPEndPanel"));
+		}
+
+		// Job 73, the brawl itself: both sides' companions come and pick their foes; each foe's sword lands (a contact, as the start types
+		// it) on the player's companions until all fall; the loss is stored and the end panel shows.
+		[Fact]
+		public void TheCompanionBrawlEndsWithItsResultStored()
+		{
+			BattleWorld.Login();
+			ArenaMenu().OnCompanionBrawlButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<CompanionBrawlScreen>("CompanionBrawlPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the companion brawl board did not open");
+			Screen<CompanionBrawlScreen>("CompanionBrawlPanel").OnChallengeOneButtonClick();
+			Screen<CompanionBrawlConfirmScreen>("CompanionBrawlConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("Wolf3PVP(Clone)") != null, 1500), "the companions did not come");
+			Fight();
+			Assert.Equal(1, (int)BattleWorld.Character["pvp"]["PETBATTLE"]["LOSE"]);
+		}
+
 		// A player whose PvP team is short of four companions can't challenge: the brawl says so and opens no confirmation.
 		[Fact]
 		public void AChallengeNeedsFourCompanionsInThePvpTeam()

@@ -38,7 +38,8 @@ namespace UnityEngine
 			s_Builders[name] = build;
 		}
 
-		// What a blank prefab of that name holds besides the classes its name names (the classes and tag the code shows it has).
+		// What a blank prefab of that name holds besides the classes its name names (the classes and tag the code shows it has);
+		// a name "*end" stands for every prefab whose name ends so and has no builder of its own.
 		public static void RegisterPrefab(string name, Action<GameObject> build)
 		{
 			s_Prefabs[name] = build;
@@ -47,7 +48,12 @@ namespace UnityEngine
 		internal static Action<GameObject> PrefabBuilder(string name)
 		{
 			Action<GameObject> build;
-			return s_Prefabs.TryGetValue(name, out build) ? build : null;
+			if (s_Prefabs.TryGetValue(name, out build))
+				return build;
+			foreach (KeyValuePair<string, Action<GameObject>> p in s_Prefabs)
+				if (p.Key.StartsWith("*", StringComparison.Ordinal) && name.EndsWith(p.Key.Substring(1), StringComparison.Ordinal))
+					return p.Value;
+			return null;
 		}
 
 		internal static Action SceneBuilder(string name)
