@@ -148,9 +148,10 @@ namespace UnityEngine
 				return true;
 			if (t.IsArray)
 				return t.GetArrayRank() == 1 && IsCopied(t.GetElementType());
+			// A list of a [Serializable] class is kept as Unity keeps it, whatever the class's constructors.
 			Type element = Placeholders.ListElement(t);
 			if (element != null)
-				return IsCopied(element);
+				return IsCopied(element) || element.IsSerializable;
 			return Placeholders.IsPlainSerializable(t);
 		}
 
