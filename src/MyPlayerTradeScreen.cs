@@ -117,13 +117,14 @@ public class MyPlayerTradeScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// Marks this side ready; the trade listener asks both players to finalize once the other
-	/// trader is ready too.
+	/// Marks this side ready and tells the other trader; the trade listener asks both players to
+	/// finalize once the other trader is ready too.
 	/// </summary>
 	public void OnReadyButtonClick()
 	{
 		SoundManager.Instance.PlaySFX("ButtonTap");
 		readyButton.interactable = false;
 		TradeListener.Get.IsMyTradeReady = true;
+		PhotonNetworkMovement.SendToTrader("PlayerTradeReady");
 	}
 }

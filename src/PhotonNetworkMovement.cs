@@ -263,6 +263,70 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// Another player asks this one to trade (LobbyPlayerScreen, TradeListingSlot): the trade invite popup.
+	/// </summary>
+	[PunRPC]
+	public void InitiateTradeWithPlayer(int _nGender, int _nUserID, int _nViewID, string _strName)
+	{
+		string text = string.Format(Localization.Localize("{0} wants to trade with you."), _strName);
+		TradeListener.Get.StartCoroutine(TradeListener.Get.SetTradeInvite(text, _nUserID, _nGender, _nViewID, _strName));
+	}
+
+	/// <summary>
+	/// The asked player accepted (TradeInviter.OnAcceptTradeInviteClick): it is the other trader of the trade it opened,
+	/// and the inviter's trade screens open as the accepter's did.
+	/// </summary>
+	[PunRPC]
+	public void AcceptTradeInvite(int _nViewID, int _nUserID, int _nGender, string _strName, string _strTradeID)
+	{
+		GameInformation.otherTraderID = _nUserID;
+		GameInformation.otherTraderName = _strName;
+		GameInformation.otherTraderViewID = _nViewID;
+		GameInformation.otherTraderGender = _nGender;
+		GameInformation.TradeID = _strTradeID;
+
+		UIScreenManager.Instance.Show("OtherPlayerTradeReceieverPanel");
+		UIScreenManager.Instance.Show("InventorySystemPanel");
+		UIScreenManager.Instance.Show("MyPlayerTradePanel");
+	}
+
+	/// <summary>
+	/// The other trader is ready (MyPlayerTradeScreen.OnReadyButtonClick).
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeReady()
+	{
+		TradeListener.Get.IsOtherTraderReady = true;
+		OtherPlayerTradeReceiverScreen otherScreen = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradeReceieverPanel") as OtherPlayerTradeReceiverScreen;
+		if (otherScreen != null)
+		{
+			otherScreen.ShowTradeReady(true);
+		}
+	}
+
+	/// <summary>
+	/// The other trader agreed to finalize (TradePlayerResponseScreen.OnYesButtonClick).
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeConfirm()
+	{
+		TradeListener.Get.IsOtherGoodForTradingToDb = true;
+	}
+
+	/// <summary>
+	/// Sends an RPC to the other trader, on its avatar, as the trade listener sends PlayerTradeFail.
+	/// </summary>
+	public static void SendToTrader(string _strRpc)
+	{
+		PhotonView otherView = PhotonView.Find(GameInformation.otherTraderViewID);
+		PhotonPlayer trader = System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName == GameInformation.otherTraderName);
+		if (otherView != null && trader != null)
+		{
+			otherView.RPC(_strRpc, trader);
+		}
+	}
+
+	/// <summary>
 	/// The trade ended without exchange: the trade screens close and the reason (text or error
 	/// code) is shown.
 	/// </summary>

@@ -53,8 +53,9 @@ public class TradePlayerResponseScreen : ActiveScreen
 		SoundManager.Instance.PlaySFX("ButtonTap");
 		StopCountdown();
 
-		// The listener saves the trade once the other trader has agreed as well.
+		// The listener saves the trade once the other trader (told here) has agreed as well.
 		TradeListener.Get.IsGoodForTradingToDB = true;
+		PhotonNetworkMovement.SendToTrader("PlayerTradeConfirm");
 	}
 
 	public void OnNoButtonClick()

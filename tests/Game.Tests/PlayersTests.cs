@@ -121,8 +121,7 @@ namespace Game.Tests
 			Assert.Equal("(7 - 9)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
-		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request (its receiver,
-		// which would show them the trade popup, is not in the game's code).
+		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
 		{
@@ -138,6 +137,38 @@ namespace Game.Tests
 			Assert.Equal(TradeListener.TradeState.TradeMain, TradeListener.tradeState);
 			EngineHost.RunFrames(2);
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
+		}
+
+		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; both ready and
+		// both agreed, the trade is saved and the gold offered goes to the other trader.
+		[Fact]
+		public void AnAcceptedTradeMovesTheGoldOffered()
+		{
+			PlayersWorld.EnterLobby();
+			GameInformation.PlayerGold = 1000;
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			PhotonNetworkMovement mine = GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>();
+
+			mine.InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
+			EngineHost.RunFrames(2);
+			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "AcceptTradeInvite");
+
+			MyPlayerTradeScreen myTrade = (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
+			myTrade.GoldInputField.text = "300";
+			myTrade.OnReadyButtonClick();
+			avatar.PlayerTradeReady();
+			EngineHost.RunFrames(2);
+			((TradePlayerResponseScreen)UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel")).OnYesButtonClick();
+			avatar.PlayerTradeConfirm();
+
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 700, 600), "the trade was not saved");
+			Assert.Equal(700, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(300, (int)other["gold"]);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeConfirm");
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);
 		}
 
 		// Job 50: another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
