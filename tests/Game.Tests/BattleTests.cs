@@ -459,6 +459,16 @@ namespace Game.Tests
 			Assert.False(ProductionManager.Jungle);
 			// The production skills, whose levels pick the mine's tool, were loaded on the way in.
 			Assert.Equal(8, SkillsDataHandler.Instance.ProductionSkillsSlotList.Count);
+
+			// The start button mines round after round through the player's one gauge, with the pickaxe's effect beside the player; the
+			// server stores the finds.
+			EngineHost.RunFrames(60);
+			UnityEngine.Object.FindObjectOfType<ProductionStart>().ProductionStatButtonClick();
+			Assert.True(EngineHost.RunUntil(() => ProductionManager.ProductionCount >= 2, 3000), "the mine's rounds found nothing");
+			Assert.Equal(ProductionManager.ProductionCount, (int)BattleWorld.Character["mineCount"]);
+			Assert.Equal(ProductionManager.ProductionCount, System.Linq.Enumerable.Sum(BattleWorld.Character["materials"].AsArray(), m => (int)m["Count"]));
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PRODUCTION.MiningProduction>());
+			Assert.Equal(ProductionEffectAnimation.EffectKinds.None, Assert.Single(ProductionEffectAnimation.Get.m_OtherEffectKinds));
 		}
 	}
 }
