@@ -1523,8 +1523,9 @@ namespace GameServerStandIn
               { "when": "$var.held", "update": "char.materials", "match": { "Material_EquipmentID": "$var.drop" }, "with": { "Count": "$sum:it.Count,1" } },
               { "when": "$var.drop", "unless": "$var.held", "set": { "var.m.Inventory_ID": "$serial", "var.m.Count": 1 }, "push": "char.materials", "item": "$var.m" } ],
       "json": { "GetGatheringResource": { "retCode": 1, "Data": "$var.drop", "Mine_Cnt": "$char.mineCount|0" } } },
-    // ProductionStart.renew_Levelcheck
-    { "path": "ItemData/renew_GetLevel.php", "json": { "GetLevel": { "retCode": 1 } } },
+    // ProductionStart.renew_Levelcheck: the mine and the jungle ask level 10 (0 refuses).
+    { "path": "ItemData/renew_GetLevel.php", "cases": [ { "when": "$lt:req.playerlevel,10", "json": { "GetLevel": { "retCode": 0 } } } ],
+      "json": { "GetLevel": { "retCode": 1 } } },
     // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
     // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type; no evolution requirements.
     { "path": "Collectibles/renew_Companion.php",
