@@ -212,12 +212,15 @@ public class ChaosGateClearScreen : ActiveScreen {
 		gameObject.AddComponent<Canvas>();
 		gameObject.GetComponent<Canvas>().overrideSorting = true;
 		gameObject.GetComponent<Canvas>().sortingOrder = 0;
+		stageCount = GameInformation.StageAvailable;
+		StartCoroutine(ClearTimeAnim());
 	}
 
 	void Update(){
 		 
 		if(isClearTime){
 		  isClearTime  = false;
+		  StartCoroutine(GoldGain());
 		}
 
 	}
@@ -481,7 +484,8 @@ public class ChaosGateClearScreen : ActiveScreen {
 		 int isTrickster = 0;
 		 int isBeast = 0;
 
-		 yield return null;
+		 // The PvE team's share of the clear's exp.
+		 yield return StartCoroutine(hasCompanionEquip());
 	}
 	
 	public void OnLeftArrowButtonClick()

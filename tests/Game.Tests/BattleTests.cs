@@ -405,6 +405,10 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["chaosPoint"] = 0;
+			// Job 37: a companion in the PvE team gets the last clear's exp when the clear panel's count ends.
+			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
+				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
+			BattleWorld.Character["lastClearExp"] = 5;
 			BattleWorld.EnterLobby();
 			// The stamina the item inventory brings, and no stage's cost previewed yet in this session.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
@@ -429,6 +433,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the run did not end");
 			EngineHost.RunFrames(10);
 			Assert.Equal(points, (int)BattleWorld.Character["chaosPoint"]);
+			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["CurExp"] == 15, 300), "the companion got no exp");
 
 			// Back in the lobby (which reports the gate again with no points), the best stays and the ranking shows it.
 			GameInformation.ToLobby = true;
