@@ -284,6 +284,11 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.FinalUsername, matching.BossRaidInfoPlayer[0].NameText.text);
 			Assert.Equal("LV 1", matching.BossRaidInfoPlayer[0].LevelText.text);
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam"));
+
+			// Its Ready runs the stage the first commit names.
+			matching.OnReadyButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the raid's stage did not load");
+			Assert.Equal(3000, GameInformation.StageAvailable);
 		}
 
 		// Jobs 63, 65, 23, 37: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
