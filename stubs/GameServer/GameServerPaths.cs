@@ -121,7 +121,7 @@ namespace GameServerStandIn
     // 2 diamonds, 10 stamina).
     "coupons": [
       { "number": "WELCOME2024", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Welcome to the forest!", "mail_expiration": "2099-12-31 00:00:00",
-        "mail_reward1_Type": 1, "mail_reward1_Item": "Gold", "mail_reward1_Count": 5000, "mail_reward2_Type": 2, "mail_reward2_Item": "Diamonds", "mail_reward2_Count": 20 } },
+        "mail_reward1_Type": 1, "mail_reward1_Item": "Gold", "mail_reward1_Count": 5000, "mail_reward2_Type": 2, "mail_reward2_Item": "Diamonds", "mail_reward2_Count": 2000 } },
       { "number": "STAMINA10", "mail": { "mail_ID": 0, "mail_type": 0, "mail_isRead": 0, "mail_subjectTitle": "Coupon", "mail_messageDescription": "Stamina for the road.", "mail_expiration": "2099-12-31 00:00:00",
         "mail_reward1_Type": 10, "mail_reward1_Item": "Stamina", "mail_reward1_Count": 10 } } ],
     // The stage monsters by the name the spawn rows give (the prefab the start registers under that name, and its display name):
