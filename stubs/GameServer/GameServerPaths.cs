@@ -2051,13 +2051,15 @@ namespace GameServerStandIn
     // GuildNewsScreen.AllianceData: the alliance requests other guilds sent to this one.
     { "path": "Guild/Alliance_Condition/renew_Request_Guild_Alliance.php",
       "json": { "requestGuildAlliance": { "retCode": 1, "Alliance_info": { "$each": "$guild.allianceRequests" } } } },
-    // GuildDetailContent.OtherGuildAlliance: a request to the other guild; -91 already allied, -90 already requested, -92 four alliances.
+    // GuildDetailContent.OtherGuildAlliance: a request to the other guild, with the asking guild's place by score (as Guild_Rank);
+    // -91 already allied, -90 already requested, -92 four alliances.
     { "path": "Guild/Alliance_Condition/renew_Join_Guild_Alliance.php",
+      "vars": { "above": { "$each": "$guilds", "when": "$lt:guild.Guild_Score,it.Guild_Score", "count": true } },
       "cases": [ { "when": "$has:guild.alliances[Alliance_Name=req.other_guild_Name]", "json": { "joinGuildAlliance": { "retCode": -91 } } },
                  { "when": "$has:store.guilds.{req.other_guild_Name}.allianceRequests[Alliance_Name=req.guild_Name]", "json": { "joinGuildAlliance": { "retCode": -90 } } },
                  { "when": "$lt:3,count:guild.alliances", "json": { "joinGuildAlliance": { "retCode": -92 } } } ],
       "do": [ { "when": "$has:store.guilds.{req.other_guild_Name}", "push": "store.guilds.{req.other_guild_Name}.allianceRequests",
-                "item": { "Alliance_Name": "$req.guild_Name", "Alliance_Rank": "$guild.Guild_Rank|0" } } ],
+                "item": { "Alliance_Name": "$req.guild_Name", "Alliance_Rank": "$sum:1,var.above" } } ],
       "json": { "joinGuildAlliance": { "retCode": 1 } } },
     // GuildAllianceSlot.ReleaseAlliance: both guilds drop the alliance.
     { "path": "Guild/Alliance_Condition/renew_Release_Guild_Alliance.php",

@@ -458,7 +458,9 @@ namespace Game.Tests
 			panel.m_DataScreen.detailContent.SignUp();
 			Settle();
 			Assert.Equal(Localization.Localize("You have completed your guild alliance."), Message());
-			Assert.Contains(Guild(other)["allianceRequests"].AsArray(), r => r["Alliance_Name"].ToString() == mine);
+			// The request carries the asking guild's place by score.
+			int rank = 1 + Store["guilds"].AsObject().Count(g => (int)g.Value["Guild_Score"] > 0);
+			Assert.Contains(Guild(other)["allianceRequests"].AsArray(), r => r["Alliance_Name"].ToString() == mine && (int)r["Alliance_Rank"] == rank);
 
 			UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel").OnBack();
 			panel.m_DataScreen.detailContent.SignUp();
