@@ -145,7 +145,7 @@ public class GuildContentsScreen : MonoBehaviour
             slots.m_WinCount = Node["getGuildInfo"]["guildInformation"]["Guild_Total_Win"].AsInt;
             slots.m_LoseCount = Node["getGuildInfo"]["guildInformation"]["Guild_Total_Lost"].AsInt;
             slots.m_DrawCount = Node["getGuildInfo"]["guildInformation"]["Guild_Total_Tie"].AsInt;
-            slots.m_GuildRanking = Node["getGuildInfo"]["guildInformation"]["Guild_Exp"].AsInt;
+            slots.m_GuildRanking = Node["getGuildInfo"]["guildInformation"]["Guild_Rank"].AsInt;
         };
 
         yield return StartCoroutine(ServerFunction.Guild.GuildData(

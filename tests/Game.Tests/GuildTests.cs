@@ -300,6 +300,7 @@ namespace Game.Tests
 			panel.OnTabButtonClick(2);
 			Settle();
 			Assert.Equal(other, panel.m_GuildContentsScreen.m_AllianceSlotList[0].m_GuildName);
+			Assert.Equal(1 + Store["guilds"].AsObject().Count(g => (int)g.Value["Guild_Score"] > 0), panel.m_GuildContentsScreen.m_AllianceSlotList[0].m_GuildRanking);
 		}
 
 		[Fact]
