@@ -1999,13 +1999,13 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs ExitPlayer
     { "path": "Guild/Management/renew_Forced_Withdrawal_Guild.php", "other": [ "guild_outPlayerIdnum", "guild_outPlayerChargen" ],
       "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$req.guild_outPlayerIdnum", "Guild_Player_CharGen": "$req.guild_outPlayerChargen" } },
-              { "set": { "other.guild": "", "other.guildPosition": 0 } },
+              { "set": { "other.guild": "", "other.guildPosition": 0, "other.guildDonated": 0 } },
               { "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 5, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "forcedWithdrawalGuild": { "retCode": 1 } } },
     // ServerFunction.11.cs GuildLeave
     { "path": "Guild/Management/renew_Out_Player_Guild.php",
       "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" } },
-              { "set": { "char.guild": "", "char.guildPosition": 0 } },
+              { "set": { "char.guild": "", "char.guildPosition": 0, "char.guildDonated": 0 } },
               { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 1, "Notice_Value1": "$char.name", "Notice_Value2": "" } } ],
       "json": { "outPlayerGuild": { "retCode": 1 } } },
     // ServerFunction.11.cs OnModifyData (success is 1 on the renew server).
@@ -2030,7 +2030,8 @@ namespace GameServerStandIn
     // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
     { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
       "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
-    // ServerFunction.11.cs LoadFundData / DonatePHP (guild_Gold is the guild's gold before, target_Gold the gift).
+    // ServerFunction.11.cs LoadFundData / DonatePHP (guild_Gold is the guild's gold before, target_Gold the gift); Donate_Gold is what
+    // the character gave its present guild (leaving or an exile clears it).
     { "path": "Guild/PublicGold/renew_Get_Guild_Have_Gold.php",
       "json": { "getGuildHaveGold": { "retCode": 1, "Donate_Gold": "$char.guildDonated|0", "Divide_Gold": "$guild.Divide_Gold|0" } } },
     { "path": "Guild/PublicGold/renew_Donate_Guild_Gold.php",

@@ -227,6 +227,8 @@ namespace Game.Tests
 			string guild = OthersGuild(1);
 			GuildScreenController panel = JoinFromList(guild);
 			Assert.StartsWith("1/50 ", panel.m_DataScreen.m_PeopleCountLabel.text);
+			// What the member gave this guild (its donations) stays with it.
+			MyChar()["guildDonated"] = 500;
 
 			panel.m_DataScreen.detailContent.OnLeaveButtonClick();
 			EngineHost.Frame();
@@ -236,6 +238,7 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, GameInformation.GuildNames);
 			Assert.Equal(string.Empty, MyChar()["guild"].ToString());
 			Assert.Empty(Guild(guild)["members"].AsArray());
+			Assert.Equal(0, (int)MyChar()["guildDonated"]);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("NoGuildPanel"));
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("GuildPanel"));
 
