@@ -1610,9 +1610,12 @@ namespace GameServerStandIn
       "text": { "$each": "$char.skillSlots", "unless": { "name": "" }, "item": "{it.name},{it.level|1},0,,0,0,,{it.slot},", "sep": "", "empty": "1" } },
 
     // renewSkill.Load_Init_Player_Skills_Info: the skill table (data.skills, kept in the store from the first load on), each skill's saved
-    // status, level and SP by name, the eight equipped names and the skill points.
+    // status, level and SP by name (a skill not learned yet is AVAILABLE from its required level on, so the skill screen loads its
+    // first level's cost), the eight equipped names and the skill points.
     { "path": "LoadPlayerData_SP/Player_Skills/renew_Skills_Info.php",
-      "do": [ { "unless": "$has:store.skills", "set": { "store.skills": "$data.skills" } } ],
+      "do": [ { "unless": "$has:store.skills", "set": { "store.skills": "$data.skills" } },
+              { "each": "$store.skills", "do": [ { "unless": "$lt:char.level,it.Skill_Required_Level", "when": "$eq:char.skillBase.{it.Skill_Name}.{it.Skill_Name}_Level|0,0",
+                  "set": { "char.skillBase.{it.Skill_Name}.{it.Skill_Name}_Status": "AVAILABLE" } } ] } ],
       "json": { "skillInfo": { "retCode": 1, "skillList": "$store.skills", "skillBaseData": "$char.skillBase?",
         "skillEquipped": [ "$char.skillSlots.0.name|", "$char.skillSlots.1.name|", "$char.skillSlots.2.name|", "$char.skillSlots.3.name|",
           "$char.skillSlots.4.name|", "$char.skillSlots.5.name|", "$char.skillSlots.6.name|", "$char.skillSlots.7.name|" ],

@@ -19,14 +19,12 @@ namespace Game.Tests
 			BattleWorld.Leave();
 		}
 
-		// A level 2 player with the given skill points who may learn Sword Impact (the shipped skill table's second skill, an active one
-		// whose first level costs one point).
+		// A level 2 player with the given skill points, who has learned no skill: the server gives Sword Impact (the shipped skill table's
+		// second skill, an active one whose first level costs one point) as one to learn.
 		static void LearnableSwordImpact(int sp)
 		{
 			BattleWorld.Character["level"] = 2;
 			BattleWorld.Character["sp"] = sp;
-			BattleWorld.Character["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "AVAILABLE",
-				["Sword Impact_Level"] = 0, ["Sword Impact_SP"] = 1 } };
 		}
 
 		// The lobby HUD's skill button: the skills are loaded and the skill screen opens.
@@ -192,7 +190,7 @@ namespace Game.Tests
 			BattleWorld.Login();
 			LearnableSwordImpact(0);
 			// And Bash, learned to its highest level.
-			BattleWorld.Character["skillBase"]["Bash"] = new JsonObject { ["Bash_Status"] = "UNEQUIPPED", ["Bash_Level"] = 5, ["Bash_SP"] = 0 };
+			BattleWorld.Character["skillBase"] = new JsonObject { ["Bash"] = new JsonObject { ["Bash_Status"] = "UNEQUIPPED", ["Bash_Level"] = 5, ["Bash_SP"] = 0 } };
 			BattleWorld.EnterLobby();
 			SkillsScreen screen = OpenSkills();
 
@@ -210,7 +208,7 @@ namespace Game.Tests
 			error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
 			Assert.Equal("You have already reached the highest level.", Program.Field<UnityEngine.UI.Text>(error, "messageLabel").text);
 			EngineHost.RunFrames(30);
-			Assert.Equal(0, (int)SavedSkill("Sword Impact", "Level"));
+			Assert.Equal("AVAILABLE", (string)SavedSkill("Sword Impact", "Status"));
 			Assert.Equal(5, (int)SavedSkill("Bash", "Level"));
 			Assert.Equal(0, (int)BattleWorld.Character["sp"]);
 		}
@@ -221,8 +219,7 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			LearnableSwordImpact(3);
-			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Status"] = "EQUIPPED";
-			BattleWorld.Character["skillBase"]["Sword Impact"]["Sword Impact_Level"] = 1;
+			BattleWorld.Character["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "EQUIPPED", ["Sword Impact_Level"] = 1 } };
 			BattleWorld.Character["skillSlots"] = new JsonArray { new JsonObject { ["name"] = "Sword Impact", ["level"] = 1, ["slot"] = 0 } };
 			BattleWorld.EnterLobby();
 			SkillsScreen screen = OpenSkills();
