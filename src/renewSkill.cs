@@ -619,6 +619,13 @@ public static partial class ServerFunction
                 SkillsSlot skillSlot = string.IsNullOrEmpty(skillName) ? null : allSkills.Find(x => x.SkillItemData.skillName == skillName);
                 if (skillSlot == null)
                 {
+                    // A slot the server holds empty (after a reset too) is emptied, as the skill screen's unequip does.
+                    SkillsItem empty = new SkillsItem(skillSprite: null);
+                    empty.skillStatus = SkillsItem.SkillStatus.EMPTY;
+                    equippedSkills[k].SkillSlotState = SkillsSlot.SlotState.EMPTY;
+                    equippedSkills[k].SlotIndex = -1;
+                    equippedSkills[k].InitializeSkillItemData(empty);
+                    equippedSkills[k].SkillItemData.skillEquipSlotIndex = k;
                     continue;
                 }
                 equippedSkills[k].SkillSlotState = SkillsSlot.SlotState.FULL;
@@ -688,6 +695,7 @@ public static partial class ServerFunction
         if (skillsScreen != null)
         {
             yield return StartCoroutine(skillsScreen.Load_Init_Player_Skills_Info());
+            yield return StartCoroutine(skillsScreen.SetupEquipSkills());
             skillsScreen.RefreshLeftWindow();
         }
         else

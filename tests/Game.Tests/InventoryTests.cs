@@ -274,19 +274,21 @@ namespace Game.Tests
 			Assert.Equal("59분", BlessedPotionManager.Instance.potionTimerList[0].text);
 		}
 
-		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill) and some diamonds, its skills loaded as the skill button loads them.
+		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill, on the skill bar) and some
+		// diamonds, its skills loaded as the skill button loads them.
 		static void LoadSpentSkills(int gems)
 		{
 			Me()["gem"] = gems;
 			GameInformation.PlayerGem = gems;
 			Me()["sp"] = 0;
 			Me()["spSpent"] = 4;
-			Me()["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "UNEQUIPPED", ["Sword Impact_Level"] = 2, ["Sword Impact_SP"] = 2 } };
+			Me()["skillBase"] = new JsonObject { ["Sword Impact"] = new JsonObject { ["Sword Impact_Status"] = "EQUIPPED", ["Sword Impact_Level"] = 2, ["Sword Impact_SP"] = 2 } };
+			Me()["skillSlots"] = new JsonArray { new JsonObject { ["name"] = "Sword Impact", ["level"] = 2, ["slot"] = 0 } };
 			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(slot => { }));
 			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
 		}
 
-		// Job 21: the skills are reset for diamonds; the points spent come back and the skills start over.
+		// Job 21: the skills are reset for diamonds; the points spent come back and the skills (and the skill bar) start over.
 		[Fact]
 		public void ResettingSkillsGivesThePointsBackForDiamonds()
 		{
@@ -302,6 +304,7 @@ namespace Game.Tests
 			Assert.Equal(30, GameInformation.PlayerGem);
 			Assert.Equal(4, SkillsDataHandler.Instance.PlayerAvailableSP);
 			Assert.Equal(0, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
+			Assert.Equal(SkillsSlot.SlotState.EMPTY, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
 		}
 
 		// Job 21, too few diamonds: the reset is refused and nothing changes.
