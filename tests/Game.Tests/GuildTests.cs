@@ -31,20 +31,16 @@ namespace Game.Tests
 			return Store["guilds"][name] as JsonObject;
 		}
 
-		// A guild another player made (what that player's own creation would have stored).
-		static string OthersGuild(int joinWay)
+		// Another player's request through the game's code, under their account (uuid) and guild.
+		static void As(string uuid, string guild, System.Collections.IEnumerator request)
 		{
-			string name = "Others" + (++s_Guilds) + "-" + Environment.ProcessId;
-			Store["guilds"][name] = new JsonObject
-			{
-				["Guild_Name"] = name, ["Guild_Binary_Data"] = "1", ["Guild_Image_Width"] = 256, ["Guild_Image_Height"] = 256,
-				["Guild_Image_Format"] = 5, ["Join_Way"] = joinWay, ["Guild_Introduce"] = "hello", ["Guild_Master_Name"] = "Someone",
-				["Guild_Gold"] = 0, ["Guild_Score"] = 0, ["Guild_Exp"] = 0, ["Guild_Level"] = 1, ["Guild_Buff_ID"] = 0,
-				["Guild_Total_Win"] = 0, ["Guild_Total_Lost"] = 0, ["Guild_Total_Tie"] = 0,
-				["Yesterday_Attendance_Player"] = 0, ["Today_Attendance_Player"] = 0, ["Wars_Status"] = 0,
-				["members"] = new JsonArray(),
-			};
-			return name;
+			string me = GameInformation.UserUniqueID, mine = GameInformation.GuildNames;
+			GameInformation.UserUniqueID = uuid;
+			GameInformation.GuildNames = guild;
+			GameHarness.Run(request);
+			Settle();
+			GameInformation.UserUniqueID = me;
+			GameInformation.GuildNames = mine;
 		}
 
 		// Runs frames until no request of the game's is in flight for a few frames (a reply often starts the next one).
@@ -93,14 +89,10 @@ namespace Game.Tests
 			return panel;
 		}
 
-		// Another player's character in a guild, as their joining left it.
-		static void AddMember(string guild, JsonObject other, int position)
+		// The other player (OtherPlayer) joins or applies to a guild with the game's join request.
+		static void Join(JsonObject other, string guild)
 		{
-			Guild(guild)["members"].AsArray().Add(new JsonObject { ["Guild_Player_CharID"] = (int)other["id"], ["Guild_Player_CharGen"] = 0,
-				["Guild_PlayerCharacterName"] = other["name"].ToString(), ["Guild_Player_Position"] = position, ["Guild_Attendance_Check"] = 0,
-				["PlayerStatus"] = "Online", ["Guild_Player_Active_Date"] = "", ["Guild_Join_Check"] = 1, ["Guild_Player_Level"] = 1 });
-			other["guild"] = guild;
-			other["guildPosition"] = position;
+			As(other.Parent.Parent["uuid"].ToString(), "", ServerFunction.Guild.JoinGuild(_ => { }, guild));
 		}
 
 		// A new account's male character in the lobby: the title scene's asset download, then the lobby's canvas.
@@ -198,9 +190,7 @@ namespace Game.Tests
 			Assert.Equal("Now recruiting", Guild(guild)["Guild_Introduce"].ToString());
 			Assert.Equal("Now recruiting", panel.m_DataScreen.m_GuildIntroduce);
 
-			// The other player's application, as their join request left it.
-			Guild(guild)["applicants"] = new JsonArray(new JsonObject { ["Guild_Player_CharID"] = (int)applicant["id"], ["Guild_Player_CharGen"] = 0,
-				["Guild_PlayerCharacterName"] = applicant["name"].ToString(), ["Guild_PlayerLevel"] = 1 });
+			Join(applicant, guild);
 			panel.OnTabButtonClick(1);
 			Settle();
 			panel.m_NewsScreen.OnButtonClick(1);
@@ -224,9 +214,10 @@ namespace Game.Tests
 		public void MemberLeavesTheGuild()
 		{
 			EnterLobby();
-			string guild = OthersGuild(1);
+			// A shipped open guild.
+			string guild = "Dawn Riders";
 			GuildScreenController panel = JoinFromList(guild);
-			Assert.StartsWith("1/50 ", panel.m_DataScreen.m_PeopleCountLabel.text);
+			Assert.StartsWith(Guild(guild)["members"].AsArray().Count + "/50 ", panel.m_DataScreen.m_PeopleCountLabel.text);
 			// What the member gave this guild (its donations) stays with it.
 			MyChar()["guildDonated"] = 500;
 
@@ -237,7 +228,7 @@ namespace Game.Tests
 
 			Assert.Equal(string.Empty, GameInformation.GuildNames);
 			Assert.Equal(string.Empty, MyChar()["guild"].ToString());
-			Assert.Empty(Guild(guild)["members"].AsArray());
+			Assert.DoesNotContain(Guild(guild)["members"].AsArray(), m => m["Guild_PlayerCharacterName"].ToString() == GameInformation.FinalUsername);
 			Assert.Equal(0, (int)MyChar()["guildDonated"]);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("NoGuildPanel"));
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("GuildPanel"));
@@ -259,8 +250,8 @@ namespace Game.Tests
 			EnterLobby();
 			MyChar()["gold"] = 5000;
 			GameInformation.PlayerGold = 5000;
-			string guild = OthersGuild(1);
-			Guild(guild)["Guild_Gold"] = 700;
+			string guild = "Silver Lions";
+			int fund = (int)Guild(guild)["Guild_Gold"];
 			GuildScreenController panel = JoinFromList(guild);
 
 			panel.m_DataScreen.detailContent.SignUp();
@@ -270,10 +261,10 @@ namespace Game.Tests
 			donate.OnDonateButtonClick();
 			Settle();
 
-			Assert.Equal(1900, (int)Guild(guild)["Guild_Gold"]);
+			Assert.Equal(fund + 1200, (int)Guild(guild)["Guild_Gold"]);
 			Assert.Equal(3800, (int)MyChar()["gold"]);
 			Assert.Equal(3800, GameInformation.PlayerGold);
-			Assert.Equal(1900, panel.m_DataScreen.m_Gold);
+			Assert.Equal(fund + 1200, panel.m_DataScreen.m_Gold);
 			Assert.Equal(1200, panel.m_DataScreen.m_MyAllDonatedGold);
 		}
 
@@ -284,9 +275,11 @@ namespace Game.Tests
 			EnterLobby();
 			GuildScreenController panel = FoundGuild(1);
 			string mine = GameInformation.GuildNames;
-			string other = OthersGuild(1);
-			// The other guild's master asked for the alliance (what their request stored).
-			Guild(mine)["allianceRequests"] = new JsonArray(new JsonObject { ["Alliance_Name"] = other, ["Alliance_Rank"] = 0 });
+			// The shipped Night Owls' master (Corvin's account) asks for the alliance.
+			string other = "Night Owls";
+			int score = (int)Guild(other)["Guild_Score"];
+			As("600000002", other, ServerFunction.Guild.OtherGuildAlliance());
+			UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel").OnBack();
 
 			panel.OnTabButtonClick(1);
 			Settle();
@@ -303,21 +296,20 @@ namespace Game.Tests
 			panel.OnTabButtonClick(2);
 			Settle();
 			Assert.Equal(other, panel.m_GuildContentsScreen.m_AllianceSlotList[0].m_GuildName);
-			Assert.Equal(1 + Store["guilds"].AsObject().Count(g => (int)g.Value["Guild_Score"] > 0), panel.m_GuildContentsScreen.m_AllianceSlotList[0].m_GuildRanking);
+			Assert.Equal(1 + Store["guilds"].AsObject().Count(g => (int)g.Value["Guild_Score"] > score), panel.m_GuildContentsScreen.m_AllianceSlotList[0].m_GuildRanking);
 		}
 
 		[Fact]
 		public void MasterReleasesAnAllianceAfterSayingYes()
 		{
 			EnterLobby();
-			string other = OthersGuild(1);
 			GuildScreenController panel = FoundGuild(1);
 			string mine = GameInformation.GuildNames;
-			Guild(mine)["alliances"] = new JsonArray(new JsonObject { ["Alliance_Name"] = other, ["Alliance_Rank"] = 0 });
-			Guild(other)["alliances"] = new JsonArray(new JsonObject { ["Alliance_Name"] = mine, ["Alliance_Rank"] = 0 });
-			panel.OnBack();
-			panel = (GuildScreenController)UIScreenManager.Instance.Show("GuildPanel", GameInformation.lobbyAbName, GameInformation.lobbyBundleVersion);
-			Settle();
+			// The shipped Silver Lions' master (Aldren's account) asks, and this master says yes.
+			string other = "Silver Lions";
+			As("600000001", other, ServerFunction.Guild.OtherGuildAlliance());
+			GameHarness.Run(ServerFunction.Guild.Guild_Alliance(1, other, _ => { }));
+			panel = ReopenGuildPanel(panel);
 			panel.OnTabButtonClick(2);
 			Settle();
 			GuildAllianceSlot slot = panel.m_GuildContentsScreen.m_AllianceSlotList[0];
@@ -329,7 +321,7 @@ namespace Game.Tests
 			Settle();
 
 			Assert.Empty(Guild(mine)["alliances"].AsArray());
-			Assert.Empty(Guild(other)["alliances"].AsArray());
+			Assert.DoesNotContain(Guild(other)["alliances"].AsArray(), a => a["Alliance_Name"].ToString() == mine);
 			Assert.DoesNotContain(other, panel.m_DataScreen.m_GuildAllianceNames);
 			Assert.Equal(string.Empty, slot.m_GuildName);
 		}
@@ -338,14 +330,14 @@ namespace Game.Tests
 		public void CreatingAGuildUnderATakenNameSaysSo()
 		{
 			EnterLobby();
-			string taken = OthersGuild(1);
+			string taken = "Night Owls";
 
 			GameHarness.Run(ServerFunction.Guild.CreateGuildPHP(taken, 1, "Mine now", "0"));
 			Settle();
 
 			Assert.Equal(Localization.Localize("The name of the guild already exists."), Message());
 			Assert.Equal(string.Empty, GameInformation.GuildNames);
-			Assert.Equal("Someone", Guild(taken)["Guild_Master_Name"].ToString());
+			Assert.Equal("Corvin", Guild(taken)["Guild_Master_Name"].ToString());
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 
 			// A guild without a name is refused.
@@ -359,7 +351,9 @@ namespace Game.Tests
 		public void JoiningAGuildThatScreensMembersFilesAnApplication()
 		{
 			EnterLobby();
-			string guild = OthersGuild(0);
+			// The shipped guild that screens its members.
+			string guild = "Night Owls";
+			int members = Guild(guild)["members"].AsArray().Count;
 			GameInformation.GuildMemeberApply = false;
 
 			NoGuildScreen noGuild = (NoGuildScreen)UIScreenManager.Instance.Show("NoGuildPanel", GameInformation.lobbyAbName, GameInformation.lobbyBundleVersion);
@@ -370,14 +364,14 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, GameInformation.GuildNames);
 			Assert.True(GameInformation.GuildMemeberApply);
 			Assert.Contains(Guild(guild)["applicants"].AsArray(), a => a["Guild_PlayerCharacterName"].ToString() == GameInformation.FinalUsername);
-			Assert.Empty(Guild(guild)["members"].AsArray());
+			Assert.Equal(members, Guild(guild)["members"].AsArray().Count);
 			Assert.Equal(string.Empty, MyChar()["guild"].ToString());
 
 			UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel").OnBack();
 			noGuild.m_RandomSlots.Find(s => s.m_GuildName == guild).OnSingUpButtonClick();
 			Settle();
 			Assert.Equal(Localization.Localize("I already applied for subscription."), Message());
-			Assert.Single(Guild(guild)["applicants"].AsArray());
+			Assert.Single(Guild(guild)["applicants"].AsArray(), a => a["Guild_PlayerCharacterName"].ToString() == GameInformation.FinalUsername);
 		}
 
 		[Fact]
@@ -387,7 +381,7 @@ namespace Game.Tests
 			EnterLobby();
 			GuildScreenController panel = FoundGuild(1);
 			string guild = GameInformation.GuildNames;
-			AddMember(guild, other, 8);
+			Join(other, guild);
 			panel = ReopenGuildPanel(panel);
 
 			panel.m_DataScreen.OnDelegationButtonClick();
@@ -410,7 +404,7 @@ namespace Game.Tests
 			EnterLobby();
 			GuildScreenController panel = FoundGuild(1);
 			string guild = GameInformation.GuildNames;
-			AddMember(guild, other, 8);
+			Join(other, guild);
 			panel = ReopenGuildPanel(panel);
 			Func<MemberSlot> slot = () => panel.m_DataScreen.memberSlots.Find(m => m.m_PlayerName == other["name"].ToString());
 
@@ -446,8 +440,7 @@ namespace Game.Tests
 		public void MasterAsksAnotherGuildForAnAllianceOnce()
 		{
 			EnterLobby();
-			string other = OthersGuild(1);
-			Guild(other)["Guild_Score"] = 999999;
+			string other = "Dawn Riders";
 			GuildScreenController panel = FoundGuild(1);
 			string mine = GameInformation.GuildNames;
 
@@ -470,7 +463,7 @@ namespace Game.Tests
 			panel.m_DataScreen.detailContent.SignUp();
 			Settle();
 			Assert.Equal(Localization.Localize("It is a guild already applied."), Message());
-			Assert.Single(Guild(other)["allianceRequests"].AsArray());
+			Assert.Single(Guild(other)["allianceRequests"].AsArray(), r => r["Alliance_Name"].ToString() == mine);
 		}
 
 		[Fact]
@@ -480,7 +473,7 @@ namespace Game.Tests
 			EnterLobby();
 			GuildScreenController panel = FoundGuild(1);
 			string guild = GameInformation.GuildNames;
-			AddMember(guild, other, 8);
+			Join(other, guild);
 			Guild(guild)["Guild_Gold"] = 1500;
 			GameInformation.PlayerGold = 100;
 			panel = ReopenGuildPanel(panel);
@@ -538,17 +531,14 @@ namespace Game.Tests
 		public void RankingListsGuildsByScore()
 		{
 			EnterLobby();
-			string third = OthersGuild(1), first = OthersGuild(1), second = OthersGuild(1);
-			Guild(third)["Guild_Score"] = 2000000001;
-			Guild(first)["Guild_Score"] = 2000000003;
-			Guild(second)["Guild_Score"] = 2000000002;
 
 			NoGuildScreen noGuild = (NoGuildScreen)UIScreenManager.Instance.Show("NoGuildPanel", GameInformation.lobbyAbName, GameInformation.lobbyBundleVersion);
 			Settle();
 			noGuild.OnRingkingButtonClick();
 			Settle();
 
-			Assert.Equal(new[] { first, second, third }, noGuild.m_GuildRankingSlots.GetRange(0, 3).ConvertAll(s => s.m_GuildName));
+			// The shipped guilds by score.
+			Assert.Equal(new[] { "Silver Lions", "Night Owls", "Dawn Riders" }, noGuild.m_GuildRankingSlots.GetRange(0, 3).ConvertAll(s => s.m_GuildName));
 			Assert.Equal(new[] { 1, 2, 3 }, noGuild.m_GuildRankingSlots.GetRange(0, 3).ConvertAll(s => s.m_RankingNumber));
 			Assert.True(noGuild.m_GuildRankingSlots.Count <= 10);
 		}

@@ -95,17 +95,19 @@ namespace Game.Tests
 		[Fact]
 		public void TappingAnotherPlayerShowsTheirPanelAndEquipment()
 		{
-			PlayersWorld.EnterLobby(1, me =>
+			// Arden (a shipped player, a sword equipped) asks the player for friendship and the player says yes, through the game's code.
+			PlayersWorld.EnterLobby(0, me =>
 			{
-				JsonObject friend = BattleWorld.Rivals[0];
-				me["friends"] = new JsonArray(new JsonObject { ["Player_Name"] = (string)friend["name"], ["Player_Level"] = 1,
-					["Player_ID"] = (int)friend["id"], ["Player_Chargen"] = 0, ["PlayerStatus"] = "Online", ["Channel"] = 1 });
-				friend["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Rival Sword\",\"EquipmentType\":\"WEAPON\","
-					+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":7,\"Attack_Max\":9}]");
+				string uuid = GameInformation.UserUniqueID;
+				GameInformation.UserUniqueID = "800000001";
+				GameHarness.Run(ServerFunction.Friend.AddFriends(new[] { (string)me["name"], "", "0", me["id"].ToString() }, () => { }));
+				GameInformation.UserUniqueID = uuid;
+				GameHarness.Run(ServerFunction.Friend.AcceptFriends(new[] { "Arden", "", "0", "900001" }, 1, () => { }));
 			});
+			JsonObject arden = BattleWorld.OtherPlayers().Find(c => (string)c["name"] == "Arden");
 
-			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(BattleWorld.Rivals[0]));
-			Assert.Equal((string)BattleWorld.Rivals[0]["name"], panel.PlayerName);
+			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(arden));
+			Assert.Equal("Arden", panel.PlayerName);
 			Assert.False(Program.Field<Button>(panel, "friendButton").interactable);
 			Assert.Equal("Already a Friend", Program.Field<Text>(panel, "friendTextLabel").text);
 			Assert.True(Program.Field<Button>(panel, "partyButton").interactable);
@@ -114,11 +116,11 @@ namespace Game.Tests
 			panel.OnViewInfoButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") != null, 300), "the equipment did not open");
 			EngineHost.RunFrames(30);
-			Assert.Equal("Rival Sword", EquipmentDataHandlerVer2.Instance.OtherWeaponSlot.WeaponItemData.itemName);
+			Assert.Equal("Iron Sword", EquipmentDataHandlerVer2.Instance.OtherWeaponSlot.WeaponItemData.itemName);
 			((EquipmentScreen)UIScreenManager.Instance.GetActiveScreen("EquipmentPanel")).OnDetailsButtonClick();
 			EngineHost.RunFrames(5);
 			OtherPlayerDetailsScreen details = (OtherPlayerDetailsScreen)UIScreenManager.Instance.GetActiveScreen("OtherPlayerDetailsPanel");
-			Assert.Equal("(7 - 9)", Program.Field<Text>(details, "atkAddedValue").text);
+			Assert.Equal("(24 - 34)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
 		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
