@@ -29,8 +29,8 @@ namespace Game.Tests
 			}
 			GameHarness.Login();
 			GameInformation.CharacterPlayer = 0;
-			LoadAssets();
 			RegisterScenes();
+			LoadAssets();
 		}
 
 		// The game's static state as this area's first test found it (data handlers made anew), so that what an earlier test
@@ -163,12 +163,12 @@ namespace Game.Tests
 			get { return SceneManager.GetActiveScene().name; }
 		}
 
-		// The title's asset download (AssetManager), once a run: the bundles stay in AssetBundleLoader.
+		// The title's asset download (the start's title scene), once a run: the bundles stay in AssetBundleLoader.
 		public static void LoadAssets()
 		{
 			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0)
 				return;
-			new GameObject("AssetManager").AddComponent<AssetManager>();
+			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 1000), "the bundles did not load");
 		}

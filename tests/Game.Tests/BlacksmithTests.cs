@@ -40,13 +40,12 @@ namespace Game.Tests
 			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
 			GameHarness.BagSizes(Me());
 
-			new GameObject("AssetManager").AddComponent<AssetManager>();
-			EngineHost.Frame();
-			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
-
-			// The lobby and the blacksmith's screens as the start builds them.
+			// The title (its asset download), the lobby and the blacksmith's screens as the start builds them.
 			Program.RegisterScenes();
 			Program.RegisterPrefabs();
+			SceneManager.LoadScene("TitleScreenVersion2");
+			EngineHost.Frame();
+			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 3000));
 			// The skills the lobby's loading screen loads, with the production skills the blacksmith's costs read.
 			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate (int slot) { }));
 			SceneManager.LoadScene("Lobby");

@@ -260,7 +260,7 @@ namespace Game.Tests
 			Program.RegisterPrefabs();
 			if (!AssetsLoaded())
 			{
-				new GameObject("AssetManager").AddComponent<AssetManager>();
+				SceneManager.LoadScene("TitleScreenVersion2");
 				Assert.True(EngineHost.RunUntil(AssetsLoaded, 3000));
 			}
 			// The lobby's loading drops the prefabs taken from the bundles (LoadingFirst_Lobby); the bundles (kept for the run) drop the

@@ -70,27 +70,35 @@ namespace Game.Tests
 		public void MailedGoldIsClaimedOnce()
 		{
 			JsonObject me = ShopWorld.EnterLobby(100);
-			me["mail"] = new JsonArray(SocialWorld.Mail(501, 0, "1", "Gold", "300"));
+			// The welcome coupon's mail (5000 gold and diamonds), the coupon typed in the settings.
+			LobbyHUDScreen_Normal hud = UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>();
+			hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+			CouponLobbyOptionScreen coupon = ((SettingsScreen)UIScreenManager.Instance.GetActiveScreen("SettingsPanel")).m_pCouponLobbyOptionScreen;
+			coupon.m_pInputField.text = "WELCOME2024";
+			GameHarness.Run(coupon.CorLoadCoupon());
+			UIScreenManager.Instance.ForceHide("DynamicErrorPanel");
+			UIScreenManager.Instance.ForceHide("SettingsPanel");
 
-			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnMailButtonClick();
+			hud.OnMailButtonClick();
 			MailScreen mail = ShopWorld.WaitFor<MailScreen>("MailPanel");
 			EngineHost.RunFrames(10);
 			mail.OnGoldButtonClick();
 			MailReward row = mail.mailRewards[0];
-			Assert.Equal(501, row.MailID);
+			Assert.Equal((int)me["mail"][0]["mail_ID"], row.MailID);
 			mail.OnOpenButtonClick(row);
 			ShopWorld.WaitFor<MailClaimScreen>("MailClaimPanel");
 
-			Assert.Equal(400, GameInformation.PlayerGold);
-			Assert.Equal(400, (int)me["gold"]);
+			Assert.Equal(5100, GameInformation.PlayerGold);
+			Assert.Equal(5100, (int)me["gold"]);
 			Assert.Empty((JsonArray)me["mail"]);
 
 			// A second tap on the same row finds the mail claimed.
 			UIScreenManager.Instance.ForceHide("MailClaimPanel");
 			mail.OnOpenButtonClick(row);
 			EngineHost.RunFrames(30);
-			Assert.Equal(400, GameInformation.PlayerGold);
-			Assert.Equal(400, (int)me["gold"]);
+			Assert.Equal(5100, GameInformation.PlayerGold);
+			Assert.Equal(5100, (int)me["gold"]);
 		}
 
 		[Fact]
