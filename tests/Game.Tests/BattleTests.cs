@@ -87,7 +87,7 @@ namespace Game.Tests
 			GameHarness.Run(GameDictionary.Instance.LoadAllData());
 			// The chosen character's level, stats and equipment (with its look), read by the character select's own loaders (these
 			// tests skip the character select, after which the loading screen reads the stats).
-			AccountLogin characters = new GameObject("AccountLogin").AddComponent<AccountLogin>();
+			AccountLogin characters = AccountLogin.Instance;
 			GameHarness.Run(characters.Load_Info_and_Stats(0));
 			GameHarness.Run(characters.Char_Equipment(0));
 			GameInformation.ToLobby = true;
@@ -163,11 +163,9 @@ namespace Game.Tests
 			get { return SceneManager.GetActiveScene().name; }
 		}
 
-		// The title's asset download (the start's title scene), once a run: the bundles stay in AssetBundleLoader.
+		// The title scene as the start builds it: its asset download (the bundles stay in AssetBundleLoader), its login object.
 		public static void LoadAssets()
 		{
-			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0)
-				return;
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 			Assert.True(EngineHost.RunUntil(() => !GameInformation.AssetLoading, 1000), "the bundles did not load");

@@ -474,7 +474,9 @@ namespace Game.Tests
 			GuildScreenController panel = FoundGuild(1);
 			string guild = GameInformation.GuildNames;
 			Join(other, guild);
-			Guild(guild)["Guild_Gold"] = 1500;
+			// The master's 1500 gold given to the fund by the game's donation.
+			MyChar()["gold"] = 1500;
+			GameHarness.Run(ServerFunction.Guild.DonatePHP(_ => UIScreenManager.Instance.ForceHide("LoadingWindowPanel2"), 0, 1500));
 			GameInformation.PlayerGold = 100;
 			panel = ReopenGuildPanel(panel);
 
