@@ -25,7 +25,7 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Attack_Min": 5, "Attack_Max": 8 } ] },
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Attack_Min": 5, "Attack_Max": 8 } ] },
       { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
@@ -35,7 +35,7 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Attack_Min": 5, "Attack_Max": 8 } ] }
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Attack_Min": 5, "Attack_Max": 8 } ] }
     ],
     // The channels the client lists (ChannelSelectScreen asks for 1 to 50), with the player counts the client reports.
     "channels": [ { "no": 1 }, { "no": 2 }, { "no": 3 }, { "no": 4 }, { "no": 5 }, { "no": 6 }, { "no": 7 }, { "no": 8 }, { "no": 9 }, { "no": 10 }, { "no": 11 }, { "no": 12 }, { "no": 13 }, { "no": 14 }, { "no": 15 }, { "no": 16 }, { "no": 17 }, { "no": 18 }, { "no": 19 }, { "no": 20 }, { "no": 21 }, { "no": 22 }, { "no": 23 }, { "no": 24 }, { "no": 25 }, { "no": 26 }, { "no": 27 }, { "no": 28 }, { "no": 29 }, { "no": 30 }, { "no": 31 }, { "no": 32 }, { "no": 33 }, { "no": 34 }, { "no": 35 }, { "no": 36 }, { "no": 37 }, { "no": 38 }, { "no": 39 }, { "no": 40 }, { "no": 41 }, { "no": 42 }, { "no": 43 }, { "no": 44 }, { "no": 45 }, { "no": 46 }, { "no": 47 }, { "no": 48 }, { "no": 49 }, { "no": 50 } ],
@@ -177,13 +177,13 @@ namespace GameServerStandIn
     "stageLoot": [
       { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       // The gem fragments and sands, at the stages the gem tables' StageDrop names (RequirementNavScreen's stage navigation).
-      { "Stage": 3, "Equipment_Name": "Ruby Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 611, "Material_TypeID": 3 },
-      { "Stage": 4, "Equipment_Name": "Unrefined Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 621, "Material_TypeID": 3 },
+      { "Stage": 3, "Equipment_Name": "Ruby Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 100, "Material_EquipmentID": 611, "Material_TypeID": 3 },
+      { "Stage": 4, "Equipment_Name": "Unrefined Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 10, "Material_EquipmentID": 621, "Material_TypeID": 3 },
       { "Stage": 6, "Equipment_Name": "Sapphire Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 612, "Material_TypeID": 3 },
       { "Stage": 7, "Equipment_Name": "Greater Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 622, "Material_TypeID": 3 },
       { "Stage": 9, "Equipment_Name": "Emerald Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 613, "Material_TypeID": 3 },
       { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
-      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Sell_Price": 50 },
+      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       { "Stage": 4, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
@@ -555,7 +555,8 @@ namespace GameServerStandIn
     // The gems (bonus types as GameStatsInfo.AddGemstoneBonus reads them; a gem's fragment is its first word and " Fragment", as
     // AddGemstoneSelectScreen names it), the sands gems are made with (SandSelectionScreen's, with the count a gem takes), the
     // fragments a gem takes by equipment level (4 more a level the gem has, ItemDetailWindowScreen.GetFragmentValueV3), what opening
-    // a socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs.
+    // a socket takes by star grade and socket (gold, moon and sun stones) and the diamonds taking a gem out costs, times one more than
+    // its socket (20 for the first: ItemDetailWindowScreen.OnRemoveGemstoneButtonClick's prompt).
     "gemstones": [
       { "Gemstone": "Ruby Gemstone", "ID": 601, "Type": 1, "Stat": 0.05, "Increment": 0.01, "Desc": "Attack", "Fragment": "Ruby Fragment", "FragmentID": 611,
         "Navigation": "1", "StageDrop": "3" },
@@ -843,7 +844,7 @@ namespace GameServerStandIn
       "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
                 { "when": "$eq:it.Inventory_Type_ID,1", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
                     "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Attack_Min": "$it.Attack_Min",
-                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
+                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Max_Upgrade_Level": "$it.Max_Upgrade_Level?", "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
                 { "when": "$has:char.items[Item=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,5", "update": "char.items",
                   "match": { "Item": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
                 { "unless": "$has:char.items[Item=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,4", "push": "char.items",
@@ -869,12 +870,10 @@ namespace GameServerStandIn
     { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]" },
       "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
               { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
+              { "each": "$data.gameData.ExpTable", "do": [
               { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
               { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
-                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } },
-              { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
-              { "when": "$var.up", "set": { "var.up": 0 }, "add": { "char.level": 1, "char.str": "$data.levelUp.str", "char.int": "$data.levelUp.int", "char.vit": "$data.levelUp.vit",
-                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } } ],
+                "char.dex": "$data.levelUp.dex", "char.agi": "$data.levelUp.agi", "char.sp": "$data.levelUp.sp" } } ] } ],
       "json": { "StageClear": { "retCode": 1, "Player_Level": "$char.level", "Player_Exp": "$char.exp", "Result_Gold": "$char.gold",
         "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex", "LevelUp_AGI": "$char.agi",
         "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp", "Player_Skill_Point": "$char.sp" } } },
@@ -1389,11 +1388,12 @@ namespace GameServerStandIn
                     "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } } ],
       "json": { "InsertGemstone": { "retCode": 1, "$include": "inventory" } } },
     // The gem (gem_inventoryID) comes out of the weapon (inventType 1) or armour (2) and back to the materials, for gemRemoveCost
-    // diamonds (-17 short).
+    // diamonds times one more than its socket (-17 short).
     { "path": "Material/renew_Remove_Gemstone.php",
-      "vars": { "gem": "$char.{data.marketKinds.{req.inventType}.gems}[Gemstone_InventoryID=req.gem_inventoryID]" },
-      "cases": [ { "when": "$lt:char.gem,data.gemRemoveCost", "json": { "RemoveGemstone": { "retCode": -17 } } } ],
-      "do": [ { "when": "$has:var.gem", "sub": { "char.gem": "$data.gemRemoveCost" } },
+      "vars": { "gem": "$char.{data.marketKinds.{req.inventType}.gems}[Gemstone_InventoryID=req.gem_inventoryID]",
+                "cost": "$mul:data.gemRemoveCost,{sum:var.gem.OnEquipment_Slot,1}" },
+      "cases": [ { "when": "$lt:char.gem,var.cost", "json": { "RemoveGemstone": { "retCode": -17 } } } ],
+      "do": [ { "when": "$has:var.gem", "sub": { "char.gem": "$var.cost" } },
               { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
                 "match": { "Inventory_ID": "$var.gem.material.Inventory_ID" }, "with": { "Count": "$sum:it.Count,1" } },
               { "when": "$has:var.gem.material", "unless": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "push": "char.materials",

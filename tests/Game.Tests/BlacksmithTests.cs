@@ -536,7 +536,7 @@ namespace Game.Tests
 				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 };
 			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 65, ["Material"] = "Ruby Fragment", ["Count"] = 100, ["Material_TypeID"] = 3,
 				["Material_EquipmentID"] = 611 } };
-			Me()["gem"] = 15;
+			Me()["gem"] = 25;
 			Me()["weaponGems"] = new JsonArray { new JsonObject { ["InventoryID"] = 52, ["OnEquipment_Slot"] = 1, ["Gemstone_InventoryID"] = 62,
 				["Gemstone_Name"] = "Ruby Gemstone", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
 			ItemDetailWindowScreen detail = TapWeapon(52);
