@@ -25,7 +25,7 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Attack_Min": 5, "Attack_Max": 8 } ] },
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 } ] },
       { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
@@ -35,7 +35,7 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Attack_Min": 5, "Attack_Max": 8 } ] }
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 } ] }
     ],
     // The channels the client lists (ChannelSelectScreen asks for 1 to 50), with the player counts the client reports.
     "channels": [ { "no": 1 }, { "no": 2 }, { "no": 3 }, { "no": 4 }, { "no": 5 }, { "no": 6 }, { "no": 7 }, { "no": 8 }, { "no": 9 }, { "no": 10 }, { "no": 11 }, { "no": 12 }, { "no": 13 }, { "no": 14 }, { "no": 15 }, { "no": 16 }, { "no": 17 }, { "no": 18 }, { "no": 19 }, { "no": 20 }, { "no": 21 }, { "no": 22 }, { "no": 23 }, { "no": 24 }, { "no": 25 }, { "no": 26 }, { "no": 27 }, { "no": 28 }, { "no": 29 }, { "no": 30 }, { "no": 31 }, { "no": 32 }, { "no": 33 }, { "no": 34 }, { "no": 35 }, { "no": 36 }, { "no": 37 }, { "no": 38 }, { "no": 39 }, { "no": 40 }, { "no": 41 }, { "no": 42 }, { "no": 43 }, { "no": 44 }, { "no": 45 }, { "no": 46 }, { "no": 47 }, { "no": 48 }, { "no": 49 }, { "no": 50 } ],
@@ -183,7 +183,7 @@ namespace GameServerStandIn
       { "Stage": 7, "Equipment_Name": "Greater Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 622, "Material_TypeID": 3 },
       { "Stage": 9, "Equipment_Name": "Emerald Fragment", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 20, "Material_EquipmentID": 613, "Material_TypeID": 3 },
       { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
-      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Sell_Price": 50 },
+      { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       { "Stage": 4, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
@@ -844,7 +844,7 @@ namespace GameServerStandIn
       "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
                 { "when": "$eq:it.Inventory_Type_ID,1", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
                     "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Attack_Min": "$it.Attack_Min",
-                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Max_Upgrade_Level": "$it.Max_Upgrade_Level?", "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
+                    "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Max_Upgrade_Level": "$it.Max_Upgrade_Level?", "Max_Gemstone_Slot": "$it.Max_Gemstone_Slot?", "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
                 { "when": "$has:char.items[Item=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,5", "update": "char.items",
                   "match": { "Item": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
                 { "unless": "$has:char.items[Item=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,4", "push": "char.items",
