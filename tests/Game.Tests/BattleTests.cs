@@ -293,13 +293,13 @@ namespace Game.Tests
 
 		// Jobs 63, 65, 23, 37: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
 		// engine would call with the sword's collider; a player with no critical rate lands no critical hit). The clear is reported:
-		// the stage's exp and gold are added and a full step of the exp table is a level gained (the PvE team's companion's too), its
+		// the stage's exp and gold are added and each full step of the exp table is a level gained (the PvE team's companion's too), its
 		// loot goes into the bag, the stage reached is saved, and the next stage's start opens on the world map.
 		[Fact]
 		public void TheFirstStageIsFoughtClearedAndRewarded()
 		{
 			BattleWorld.Login();
-			BattleWorld.Character["exp"] = 10;
+			BattleWorld.Character["exp"] = 170;
 			BattleWorld.Character["gold"] = 50;
 			// A character with a weapon (the way on needs one).
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
@@ -330,10 +330,10 @@ namespace Game.Tests
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
 
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
-			Assert.Equal(2, (int)BattleWorld.Character["level"]);
+			Assert.Equal(4, (int)BattleWorld.Character["level"]);
 			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
 			Assert.Equal(150, (int)BattleWorld.Character["gold"]);
-			Assert.Equal(2, GameInformation.PlayerLevel);
+			Assert.Equal(4, GameInformation.PlayerLevel);
 			Assert.Equal(2, (int)BattleWorld.Character["items"][0]["Count"]);
 			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
 			Assert.Equal(1, GameInformation.ChangeStageAvail);
