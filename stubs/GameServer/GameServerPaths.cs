@@ -348,7 +348,8 @@ namespace GameServerStandIn
       { "ItemMall_ID": 32, "ItemMall_TypeID": 8, "Title": "1#Gold Rank Up Token", "Client_Icon": "Gold Rank Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } } ],
     // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
-    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list).
+    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list; a companion above two stars is evolved from
+    // Evolve_From with Evolve_Stone_Count of Evolve_Stone, dropped at stage Evolve_Stage).
     "companions": [
       { "Companion": "Wolf", "Grade": "ONESTAR", "CompanionType": "Fighter", "Level": 1, "AttackMin": 5, "AttackMax": 9, "HP": 100, "Defense": 3, "CritRate": 1,
         "Price": 100, "CompanionSkill": "Bite", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.5, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
@@ -361,7 +362,8 @@ namespace GameServerStandIn
       { "Companion": "Fairy", "Grade": "THREESTAR", "CompanionType": "Support", "Level": 1, "AttackMin": 6, "AttackMax": 10, "HP": 90, "Defense": 2, "CritRate": 3,
         "Price": 300, "CompanionSkill": "Blessing", "CompanionSkillCooldown": 15, "Companion_Skill_DamageMultiplier": 1.0, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
-        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3" } ],
+        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
+        "Evolve_From": "Bear", "Evolve_Stone": "Support Evolution Stone", "Evolve_Stone_Count": 10, "Evolve_Stage": "3" } ],
     // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items and materials.
     "itemBoxes": {
       "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
@@ -1527,12 +1529,14 @@ namespace GameServerStandIn
     { "path": "ItemData/renew_GetLevel.php", "cases": [ { "when": "$lt:req.playerlevel,10", "json": { "GetLevel": { "retCode": 0 } } } ],
       "json": { "GetLevel": { "retCode": 1 } } },
     // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
-    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type; no evolution requirements.
+    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type, and what those evolved from another take (Main, Required,
+    // Gemstone, Required_EvoStone_Count, Stage).
     { "path": "Collectibles/renew_Companion.php",
       "do": [ { "unless": "$has:store.companionCatalog", "set": { "store.companionCatalog": "$data.companions" } } ],
       "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
-        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "", "Required": "", "Gemstone": "",
-        "Required_EvoStone_Count": "0", "Stage": "", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
+        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "={store.companionCatalog[Evolve_Stone_Count>0].Pet_Name}",
+        "Required": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_From}", "Gemstone": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone}",
+        "Required_EvoStone_Count": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone_Count}", "Stage": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stage}", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
     // "names+stars+stages" of the premium companions (Companion_Kind 1), a stage list each, "." between them.
     { "path": "Collectibles/CompanionPremium.php",
       "text": [ { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Name}", "sep": "," }, "+",

@@ -89,8 +89,9 @@ namespace Game.Tests
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
 			BlacksmithTests.EnterLobby();
-			// Two of the shipped catalogue's three (browsing the grades with two once looped without end).
-			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf"), Companion(202, "Bear") };
+			// The shipped catalogue's three (browsing the grades with two once looped without end; the three-star Fairy shows what it is
+			// evolved from).
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf"), Companion(202, "Bear"), Companion(203, "Fairy") };
 			LoadCompanions();
 
 			// What the HUD's collection button shows once the companions are loaded.
@@ -99,10 +100,12 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => collection.companionNameDescendingOrder.Count == 3, 300));
 			EngineHost.RunFrames(10);
 
-			Assert.Equal("Obtained : 2", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
-			// The carousel opens on the highest grade held, the bear (two stars) first.
-			Assert.Equal("Bear", Program.Field<Text[]>(collection, "companionName")[0].text);
+			Assert.Equal("Obtained : 3", Program.Field<GameObject>(collection, "totalCompObtained").GetComponent<Text>().text);
+			// The carousel opens on the highest grade held, the Fairy (three stars) first.
+			Assert.Equal("Fairy", Program.Field<Text[]>(collection, "companionName")[0].text);
 			Assert.Equal("X 1", Program.Field<Text[]>(collection, "companionAmountLabel")[0].text);
+			// Its evolution takes ten of its stone.
+			Assert.Equal("10", Program.Field<GameObject[]>(collection, "companionAmtRequirement")[1].GetComponent<Text>().text);
 		}
 	}
 }
