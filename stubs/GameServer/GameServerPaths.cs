@@ -364,12 +364,16 @@ namespace GameServerStandIn
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
         "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
         "Evolve_From": "Bear", "Evolve_Stone": "Support Evolution Stone", "Evolve_Stone_Count": 10, "Evolve_Stage": "3" } ],
-    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items and materials.
+    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items, materials and accessories (a
+    // character's ring, Accessory_Type 1, and a companion's ring and necklace, 3 and 4).
     "itemBoxes": {
       "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
         "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
         "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
-          "Bonus_Rate": 0, "Sell_Price": 10 } ] } },
+          "Bonus_Rate": 0, "Sell_Price": 10 } ],
+        "Accessories": [ { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+          { "Equipment_ID": 11, "AccessoryName": "Companion Ring", "Accessory_Type": 3, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+          { "Equipment_ID": 12, "AccessoryName": "Companion Necklace", "Accessory_Type": 4, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] } },
     // What a fragment box (Material_EquipmentID 317, 324 to 327) gives: life fragments (Frag), Sun Stones and Moon Stones.
     "fragmentBoxes": {
       "317": { "Frag": "Life Fragment", "FragCount": 5, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 1 },
@@ -1446,7 +1450,8 @@ namespace GameServerStandIn
                   "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
       "json": { "CreateGemstone": { "retCode": 1 } } },
     // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
-    // for it goes to the bag (-10 when the box is not held or holds nothing); the item inventory (type 4) and the materials as left.
+    // for it goes to the bag (-10 when the box is not held or holds nothing); the item and accessory inventories (types 4, 6) and the
+    // materials as left.
     { "path": "Generate_Items/ItemBox/OpenItemBox.php",
       "vars": { "box": "$char.materials[Inventory_ID=req.materialId]", "gives": "$data.itemBoxes.{var.box.Material_EquipmentID}" },
       "cases": [ { "unless": "$has:var.gives", "json": { "openItemBox": { "retCode": -10 } } } ],
@@ -1461,8 +1466,10 @@ namespace GameServerStandIn
                   { "when": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "update": "char.materials",
                     "match": { "Material_EquipmentID": "$var.give.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
                   { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "set": { "var.give.Inventory_ID": "$serial" } },
-                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] } ],
-      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4 ], "ItemData": { "$include": "inventory" },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] },
+              { "each": "$var.gives.Accessories", "do": [ { "set": { "var.give": "$it" } }, { "set": { "var.give.InventoryAccessoryID": "$serial" } },
+                  { "push": "char.accessories", "item": "$var.give" } ] } ],
+      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4, 6 ], "ItemData": { "$include": "inventory" },
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
     // Thyme, the large HP and MP potions). A brew takes potionRecipe's materials and potions (-52 short) and, when it takes (one of

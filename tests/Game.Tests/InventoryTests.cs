@@ -199,7 +199,7 @@ namespace Game.Tests
 		public void OpeningAnItemBoxUsesOneBoxUp()
 		{
 			EnterLobby();
-			// Two of the item mall's treasure boxes (the shipped box table's 330: three Large HP Potions and two Moon Stones).
+			// Two of the item mall's treasure boxes (the shipped box table's 330: three Large HP Potions, two Moon Stones and three accessories).
 			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 900, ["Material"] = "TreasureBox", ["Desc"] = "", ["Count"] = 2,
 				["Sell_Price"] = 0, ["Material_TypeID"] = 4, ["Material_EquipmentID"] = 330 } };
 			InventorySystemScreen screen = OpenInventory();
@@ -214,6 +214,7 @@ namespace Game.Tests
 			Assert.Equal(2, (int)Stored("materials", "Material", "Moon Stone")["Count"]);
 			Assert.Equal(3, (int)Stored("items", "Item", "Large HP Potion")["Count"]);
 			Assert.Equal("Large HP Potion", InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemName);
+			Assert.Equal("Companion Ring", InventoryDataHandler.Instance.AccessoryItemsSlot[1].ItemName);
 		}
 
 		static JsonObject Potion(int id, string name, int count)
