@@ -71,18 +71,18 @@ public static partial class ServerFunction
 					return ex;
 				}
 			}));
-			// On any failure, including a handled popup, nothing below runs, so the loading panel
-			// is not closed here.
-			if (!isSucess)
-			{
-				yield break;
-			}
-			ItemMallConfirmPurchaseScreen ItemMall = UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") as ItemMallConfirmPurchaseScreen;
+			// The loading panel closes with the answer, so a refusal's popup can be answered.
 			LoadingWindowScreen loadingWindowPanel = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
 			if (loadingWindowPanel != null)
 			{
 				loadingWindowPanel.OnBack();
 			}
+			// On any failure, including a handled popup, nothing below runs.
+			if (!isSucess)
+			{
+				yield break;
+			}
+			ItemMallConfirmPurchaseScreen ItemMall = UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") as ItemMallConfirmPurchaseScreen;
 			// Set false after every successful companion purchase, the same as Expand does after
 			// rebuilding the pet slots.
 			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
@@ -319,6 +319,11 @@ public static partial class ServerFunction
 					return result;
 				}
 			}));
+			LoadingWindowScreen loadingWindowPanel = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+			if (loadingWindowPanel != null)
+			{
+				loadingWindowPanel.OnBack();
+			}
 		}
 
 		public override IEnumerator CostumeStats(string costumeName)

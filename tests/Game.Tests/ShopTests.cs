@@ -123,6 +123,24 @@ namespace Game.Tests
 			Assert.Equal("Wolf", ((ItemMallConfirmPurchaseScreen)UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel")).Companion_Name[0]);
 		}
 
+		// Short of diamonds, the draw is refused and the player asked to buy more, with no loading window left over the prompt.
+		[Fact]
+		public void ItemMallCompanionShortOfDiamondsIsRefused()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ShopWorld.SetGems(me, 50);
+			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			mall.OnCompanionButtonClick();
+			MallSlot(mall, 13).OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") != null, 600));
+
+			EngineHost.RunFrames(5);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
+			Assert.Null(me["companions"]);
+			Assert.Equal(50, (int)me["gem"]);
+		}
+
 		[Fact]
 		public void InventoryExpansionBuysATabOfItemsAndMaterials()
 		{
@@ -141,6 +159,7 @@ namespace Game.Tests
 			Assert.Equal(36, InventoryDataHandler.Instance.ItemInventorySlot.Count);
 			Assert.Equal(200, GameInformation.PlayerGem);
 			Assert.Equal(200, (int)me["gem"]);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 		}
 
 		[Fact]
