@@ -348,7 +348,8 @@ namespace GameServerStandIn
       { "ItemMall_ID": 32, "ItemMall_TypeID": 8, "Title": "1#Gold Rank Up Token", "Client_Icon": "Gold Rank Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } } ],
     // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
-    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list).
+    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list; a companion above two stars is evolved from
+    // Evolve_From with Evolve_Stone_Count of Evolve_Stone, dropped at stage Evolve_Stage).
     "companions": [
       { "Companion": "Wolf", "Grade": "ONESTAR", "CompanionType": "Fighter", "Level": 1, "AttackMin": 5, "AttackMax": 9, "HP": 100, "Defense": 3, "CritRate": 1,
         "Price": 100, "CompanionSkill": "Bite", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.5, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
@@ -361,13 +362,18 @@ namespace GameServerStandIn
       { "Companion": "Fairy", "Grade": "THREESTAR", "CompanionType": "Support", "Level": 1, "AttackMin": 6, "AttackMax": 10, "HP": 90, "Defense": 2, "CritRate": 3,
         "Price": 300, "CompanionSkill": "Blessing", "CompanionSkillCooldown": 15, "Companion_Skill_DamageMultiplier": 1.0, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
-        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3" } ],
-    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items and materials.
+        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
+        "Evolve_From": "Bear", "Evolve_Stone": "Support Evolution Stone", "Evolve_Stone_Count": 10, "Evolve_Stage": "3" } ],
+    // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items, materials and accessories (a
+    // character's ring, Accessory_Type 1, and a companion's ring and necklace, 3 and 4).
     "itemBoxes": {
       "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
         "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
         "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
-          "Bonus_Rate": 0, "Sell_Price": 10 } ] } },
+          "Bonus_Rate": 0, "Sell_Price": 10 } ],
+        "Accessories": [ { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+          { "Equipment_ID": 11, "AccessoryName": "Companion Ring", "Accessory_Type": 3, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
+          { "Equipment_ID": 12, "AccessoryName": "Companion Necklace", "Accessory_Type": 4, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] } },
     // What a fragment box (Material_EquipmentID 317, 324 to 327) gives: life fragments (Frag), Sun Stones and Moon Stones.
     "fragmentBoxes": {
       "317": { "Frag": "Life Fragment", "FragCount": 5, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 1 },
@@ -1444,7 +1450,8 @@ namespace GameServerStandIn
                   "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
       "json": { "CreateGemstone": { "retCode": 1 } } },
     // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
-    // for it goes to the bag (-10 when the box is not held or holds nothing); the item inventory (type 4) and the materials as left.
+    // for it goes to the bag (-10 when the box is not held or holds nothing); the item and accessory inventories (types 4, 6) and the
+    // materials as left.
     { "path": "Generate_Items/ItemBox/OpenItemBox.php",
       "vars": { "box": "$char.materials[Inventory_ID=req.materialId]", "gives": "$data.itemBoxes.{var.box.Material_EquipmentID}" },
       "cases": [ { "unless": "$has:var.gives", "json": { "openItemBox": { "retCode": -10 } } } ],
@@ -1459,8 +1466,10 @@ namespace GameServerStandIn
                   { "when": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "update": "char.materials",
                     "match": { "Material_EquipmentID": "$var.give.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,var.give.Count" } },
                   { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "set": { "var.give.Inventory_ID": "$serial" } },
-                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] } ],
-      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4 ], "ItemData": { "$include": "inventory" },
+                  { "unless": "$has:char.materials[Material_EquipmentID=var.give.Material_EquipmentID]", "push": "char.materials", "item": "$var.give" } ] },
+              { "each": "$var.gives.Accessories", "do": [ { "set": { "var.give": "$it" } }, { "set": { "var.give.InventoryAccessoryID": "$serial" } },
+                  { "push": "char.accessories", "item": "$var.give" } ] } ],
+      "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4, 6 ], "ItemData": { "$include": "inventory" },
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
     // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
     // Thyme, the large HP and MP potions). A brew takes potionRecipe's materials and potions (-52 short) and, when it takes (one of
@@ -1527,12 +1536,14 @@ namespace GameServerStandIn
     { "path": "ItemData/renew_GetLevel.php", "cases": [ { "when": "$lt:req.playerlevel,10", "json": { "GetLevel": { "retCode": 0 } } } ],
       "json": { "GetLevel": { "retCode": 1 } } },
     // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
-    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type; no evolution requirements.
+    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type, and what those evolved from another take (Main, Required,
+    // Gemstone, Required_EvoStone_Count, Stage).
     { "path": "Collectibles/renew_Companion.php",
       "do": [ { "unless": "$has:store.companionCatalog", "set": { "store.companionCatalog": "$data.companions" } } ],
       "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
-        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "", "Required": "", "Gemstone": "",
-        "Required_EvoStone_Count": "0", "Stage": "", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
+        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "={store.companionCatalog[Evolve_Stone_Count>0].Pet_Name}",
+        "Required": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_From}", "Gemstone": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone}",
+        "Required_EvoStone_Count": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone_Count}", "Stage": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stage}", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
     // "names+stars+stages" of the premium companions (Companion_Kind 1), a stage list each, "." between them.
     { "path": "Collectibles/CompanionPremium.php",
       "text": [ { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Name}", "sep": "," }, "+",
