@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games plugin: sign-in is never available here, so Authenticate answers false (not signed in).
+// Stand-in for the Google Play Games plugin: sign-in reaches no Google account; Authenticate signs in this machine's one local player.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -36,13 +36,12 @@ namespace GooglePlayGames
 		{
 		}
 
-		public string userName { get { return ""; } }
-		public string id { get { return ""; } }
-		public string Email { get { return ""; } }
-		// There is no Google account to sign in with.
+		public string userName { get { return "Player"; } }
+		public string id { get { return "local-player"; } }
+		public string Email { get { return "player@localhost"; } }
 		public void Authenticate(Action<bool> callback)
 		{
-			callback(false);
+			callback(true);
 		}
 	}
 
