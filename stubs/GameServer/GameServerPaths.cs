@@ -346,7 +346,11 @@ namespace GameServerStandIn
       { "ItemMall_ID": 31, "ItemMall_TypeID": 8, "Title": "1#Gold Level Up Token", "Client_Icon": "Gold Level Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "Gold Level Up Token", "Desc": "Gold Level Up Token", "Material_EquipmentID": 305, "Material_TypeID": 3, "Sell_Price": 0 } },
       { "ItemMall_ID": 32, "ItemMall_TypeID": 8, "Title": "1#Gold Rank Up Token", "Client_Icon": "Gold Rank Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
-        "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } } ],
+        "Material": { "Material": "Gold Rank Up Token", "Desc": "Gold Rank Up Token", "Material_EquipmentID": 306, "Material_TypeID": 3, "Sell_Price": 0 } },
+      { "ItemMall_ID": 33, "ItemMall_TypeID": 7, "Title": "1#RingOptionScroll", "Client_Icon": "RingOptionScroll", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "RingOptionScroll", "Desc": "RingOptionScroll", "Material_EquipmentID": 564, "Material_TypeID": 30, "Sell_Price": 0 } },
+      { "ItemMall_ID": 34, "ItemMall_TypeID": 7, "Title": "1#AmuletOptionScroll", "Client_Icon": "AmuletOptionScroll", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "AmuletOptionScroll", "Desc": "AmuletOptionScroll", "Material_EquipmentID": 565, "Material_TypeID": 30, "Sell_Price": 0 } } ],
     // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
     // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list).
     "companions": [
@@ -506,7 +510,7 @@ namespace GameServerStandIn
       "ultimateChance": [ 90, 90, 85, 85, 80, 80, 75, 75, 70, 70, 60, 55, 50, 45, 40, 35, 30, 25, 20, 15 ] },
     // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
     "accessoryEvolutionGold": [ 5000, 10000, 20000 ],
-    "accessoryOptionGold": [ 0, 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000 ],
+    "accessoryOptionGold": [ 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000, 500000 ],
     // The sub options an option scroll gives (AccessoryItem.ItemOptions): the amount from min, span values up.
     "accessoryOptions": [ { "type": 5, "min": 1, "span": 5 }, { "type": 6, "min": 5, "span": 10 }, { "type": 8, "min": 1, "span": 5 },
       { "type": 12, "min": 5, "span": 10 }, { "type": 13, "min": 5, "span": 10 }, { "type": 14, "min": 1, "span": 3 } ],

@@ -417,6 +417,7 @@ namespace Game.Tests
 		{
 			EnterLobby();
 			Me()["accessories"] = new JsonArray { Accessory(91, 2) };
+			Me()["gold"] = 60000;
 			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 92, ["Material"] = "Option Scroll", ["Count"] = 3,
 				["Material_TypeID"] = 30, ["Material_EquipmentID"] = 564, ["Sell_Price"] = 10 } };
 			BlacksmithScreen blacksmith = OpenBlacksmith();
@@ -435,6 +436,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => (int?)Me()["materials"][0]["Count"] == 2 && !Program.Field<bool>(options, "Optioning"), 600));
 			Assert.Equal(1, (int)Me()["accessories"][0]["Option_Count"]);
 			Assert.Equal(1, AccessorySlot(91).UpgradeTryCount);
+			// A first try costs 50000 gold, as the panel shows it.
+			Assert.Equal(10000, (int)Me()["gold"]);
 		}
 	
 		[Fact]
