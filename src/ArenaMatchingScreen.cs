@@ -202,6 +202,8 @@ public class ArenaMatchingScreen : ActiveScreen
             if (PhotonNetwork.room == null)
             {
                 yield return StartCoroutine(Matching());
+                // A join or create is answered on a later frame; Matching ends at once when it finds a room.
+                yield return null;
             }
 
             else
