@@ -50,7 +50,8 @@ public static class GameInformation
 	public enum TeamState
 	{
 		NO,
-		TeamMaster
+		// The matching screen marks the master by its TeamState of 2 (BossRaidMatchingScreen.SetPlayerView).
+		TeamMaster = 2
 	}
 
 	/// <summary>

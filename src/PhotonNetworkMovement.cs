@@ -234,6 +234,108 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// A boss raid team's master invites this player (BossInvitePlayerSlot.OnInviteButtonClick: the master's name, its team, its
+	/// "masterViewID,title,boss,level" and its BossTeamString): a yes takes the team's settings and asks the master to take this
+	/// player in (BossPartyParticipation, as BossTeamList's application).
+	/// </summary>
+	[PunRPC]
+	public void BossInvitePlayer(string _strMaster, string _strParty, string _strBoss, string _strTeam, string _strMessage, string _strQuestion)
+	{
+		UIScreenManager.Instance.Show("DynamicYesNoConfirmationPanel");
+		DynamicYesNoConfirmationScreen screen = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
+		screen.bIsCustomYesButton = true;
+		UnityEngine.UI.Button yes = screen.transform.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Button>();
+		yes.onClick.RemoveAllListeners();
+		yes.onClick.AddListener(() =>
+		{
+			UIScreenManager.Instance.ForceHide("DynamicYesNoConfirmationPanel");
+			string[] boss = _strBoss.Split(',');
+			GameInformation.BossTeamData = new TeamMainData { MasterViewID = int.Parse(boss[0]), TitleName = boss[1], BossType = int.Parse(boss[2]), LevelSetting = int.Parse(boss[3]) };
+			GameInformation.BossTeamString = _strTeam;
+			GameInformation.MyPhotonView.RPC("BossPartyParticipation", photonView.owner, GameInformation.FinalUsername);
+		});
+		screen.InitializeMessage(string.Format(Localization.Localize(_strMessage), _strMaster), _strQuestion);
+	}
+
+	/// <summary>
+	/// A player asks this team master to join its boss raid team (BossTeamList.OnParticipationButtonClick, or a yes to its invite):
+	/// the master takes it in from its player properties, publishes the team and hands it to the members (BossRaidClickRPC).
+	/// </summary>
+	[PunRPC]
+	public void BossPartyParticipation(string _strName)
+	{
+		PhotonPlayer player = System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName == _strName);
+		if (GameInformation.BossteamState != GameInformation.TeamState.TeamMaster || player == null || GameInformation.teamMembers.Exists(x => x.Name == _strName))
+			return;
+		ExitGames.Client.Photon.Hashtable props = player.CustomProperties;
+		GameInformation.teamMembers.Add(new TeamMemberData(_strName, (int)props["PlayerID"], (int)props["ViewID"], (int)props["Gender"], (int)props["PlayerLevel"]));
+		GameInformation.SetBossString(GameInformation.BossTeamData.BossType);
+		ShowBossTeam();
+		string team = string.Join("/", GameInformation.teamMembers.ConvertAll(x => x.GetSerializbleString()).ToArray());
+		foreach (TeamMemberData member in GameInformation.teamMembers)
+		{
+			PhotonPlayer target = System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName == member.Name);
+			if (target != null)
+				GameInformation.MyPhotonView.RPC("BossRaidClickRPC", target, team);
+		}
+	}
+
+	/// <summary>
+	/// The team master hands this member its boss raid team, "name,R_id,P_id,gender,level/..." (BossRaidCreateTeamView for its
+	/// party, BossPartyParticipation): the team's matching screen shows it.
+	/// </summary>
+	[PunRPC]
+	public void BossRaidClickRPC(string _strTeam)
+	{
+		GameInformation.teamMembers = new System.Collections.Generic.List<TeamMemberData>();
+		foreach (string member in _strTeam.Split('/'))
+		{
+			TeamMemberData data = new TeamMemberData();
+			data.SetSerializbleString(member);
+			GameInformation.teamMembers.Add(data);
+		}
+		UIScreenManager.Instance.Show("BossRaidMatchingPanel", "https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/bossraid", GameInformation.bossBundleVersion);
+		ShowBossTeam();
+	}
+
+	/// <summary>
+	/// A member left the team (BossRaidMatchingScreen.OnBackEvent: its R_id).
+	/// </summary>
+	[PunRPC]
+	public void BossReleaseMemeber(int _nRandID)
+	{
+		GameInformation.teamMembers.RemoveAll(x => x.R_id == _nRandID);
+		ShowBossTeam();
+	}
+
+	/// <summary>
+	/// The leaving team master hands this member the team (BossRaidMatchingScreen.MasterChange).
+	/// </summary>
+	[PunRPC]
+	public void BossTeamMaster()
+	{
+		GameInformation.BossteamState = GameInformation.TeamState.TeamMaster;
+		if (GameInformation.BossTeamData != null)
+		{
+			GameInformation.BossTeamData.MasterViewID = GameInformation.MyPhotonView.viewID;
+			GameInformation.SetBossString(GameInformation.BossTeamData.BossType);
+		}
+		ShowBossTeam();
+	}
+
+	// Publishes this player's team state and draws the team on its matching screen.
+	private void ShowBossTeam()
+	{
+		GameInfoProperties.SetProperties(null);
+		BossRaidMatchingScreen screen = UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel") as BossRaidMatchingScreen;
+		if (screen != null)
+		{
+			screen.PlayerAllInit();
+			screen.SetPlayerView();
+		}
+	}
+
+	/// <summary>
 	/// The invited player declined the party invite (or let it pass: _bClicked false).
 	/// </summary>
 	[PunRPC]
