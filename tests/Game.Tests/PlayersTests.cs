@@ -224,6 +224,31 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
 		}
 
+		// Job 68: another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
+		// master on the applicant's avatar: the master's matching screen lists both, and the team is handed to the member.
+		[Fact]
+		public void ABossRaidTeamTakesInAnotherPlayer()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement applicant = PlayersWorld.OtherJoins(other);
+			PhotonNetwork.otherPlayers[0].SetCustomProperties(new Hashtable { { "PlayerID", (int)other["id"] }, { "ViewID", applicant.viewID },
+				{ "Gender", 0 }, { "PlayerLevel", 3 }, { "TeamState", 0 } });
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			((BossRaidInfoScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel")).CreateARoom();
+			((BossRaidCreateTeamView)UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam")).OnCreateTeamButtonClick();
+
+			applicant.BossPartyParticipation((string)other["name"]);
+
+			BossRaidMatchingScreen matching = (BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel");
+			Assert.Equal((string)other["name"], matching.BossRaidInfoPlayer[1].NameText.text);
+			Assert.Equal("LV 3", matching.BossRaidInfoPlayer[1].LevelText.text);
+			object[] team = Assert.Single(PlayersWorld.Sent, rpc => (string)rpc[1] == "BossRaidClickRPC");
+			Assert.Equal((string)other["name"], team[0]);
+			Assert.EndsWith("/" + other["name"] + "," + other["id"] + "," + applicant.viewID + ",0,3", (string)team[2]);
+		}
+
 		// Job 50: a player in no party invites another (the invite goes to them); once a member of someone else's party, only
 		// its master may invite, and nothing is sent.
 		[Fact]
