@@ -365,6 +365,16 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// The other player blocked this one (ServerFunction FriendBlockPlayer: the blocker's view, this player's ID): the blocker's
+	/// avatar leaves this player's town, as this player's left the blocker's.
+	/// </summary>
+	[PunRPC]
+	public void RemoveMyPlayer(int _nViewID, int _nPlayerID)
+	{
+		Destroy(PhotonView.Find(_nViewID).gameObject);
+	}
+
+	/// <summary>
 	/// Another player asks this one to trade (LobbyPlayerScreen, TradeListingSlot): the trade invite popup.
 	/// </summary>
 	[PunRPC]

@@ -672,7 +672,7 @@ public static partial class ServerFunction {
                                                GameInformation.blockedPlayersList.Add(lobbyPlayerScreen.PlayerID.ToString());
 
                                                PhotonView photonView = PhotonView.Find(GameInformation.playerViewID).gameObject.GetComponent<PhotonView>();
-                                               photonView.RPC("RemoveMyPlayer", PhotonPlayer.Find(lobbyPlayerScreen.ViewID), GameInformation.playerViewID, lobbyPlayerScreen.PlayerID);
+                                               photonView.RPC("RemoveMyPlayer", PhotonView.Find(lobbyPlayerScreen.ViewID).owner, GameInformation.playerViewID, lobbyPlayerScreen.PlayerID);
 
                                                GameObject blockedPlayer = PhotonView.Find(lobbyPlayerScreen.ViewID).gameObject;
                                                UnityEngine.Object.Destroy(blockedPlayer);

@@ -121,6 +121,23 @@ namespace Game.Tests
 			Assert.Equal("(7 - 9)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
+		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's.
+		[Fact]
+		public void BlockingAnotherPlayerRemovesEachFromTheOthersTown()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			int viewId = avatar.viewID;
+			PlayersWorld.Tap(avatar).OnBlockButtonClick();
+			((DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel")).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Count > 0, 300), "the other client was not told");
+			Assert.Equal(new object[] { (string)other["name"], "RemoveMyPlayer", GameInformation.playerViewID, (int)other["id"] }, PlayersWorld.Sent[0]);
+			Assert.Null(PhotonView.Find(viewId));
+			Assert.Contains(other["id"].ToString(), GameInformation.blockedPlayersList);
+		}
+
 		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
