@@ -375,6 +375,40 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// This player put up a trade listing (OtherPlayerTradeScreen.OnEnterListingClick): the other players list it by its name
+	/// (OtherPlayerTradeEditScreen), where a request to trade reaches it (TradeListingSlot).
+	/// </summary>
+	[PunRPC]
+	public void SendTradeActivity(string _strListing)
+	{
+		if (photonView.isMine)
+			return;
+		RemoveListing(photonView.owner.NickName);
+		GameInformation.otherPlayerListingName.Add(photonView.owner.NickName);
+		GameInformation.otherPlayerListing.Add(_strListing);
+	}
+
+	/// <summary>
+	/// A player's listing closes (0) as its trade begins (TradeInviter: its view): it leaves the listings.
+	/// </summary>
+	[PunRPC]
+	public void OpenCloseListing(int _nOpen, int _nViewID)
+	{
+		if (_nOpen == 0)
+			RemoveListing(PhotonView.Find(_nViewID).owner.NickName);
+	}
+
+	// As ChatUI drops a player's listing when it leaves.
+	private static void RemoveListing(string _strName)
+	{
+		int index = GameInformation.otherPlayerListingName.IndexOf(_strName);
+		if (index < 0)
+			return;
+		GameInformation.otherPlayerListing.RemoveAt(index);
+		GameInformation.otherPlayerListingName.RemoveAt(index);
+	}
+
+	/// <summary>
 	/// Another player asks this one to trade (LobbyPlayerScreen, TradeListingSlot): the trade invite popup.
 	/// </summary>
 	[PunRPC]

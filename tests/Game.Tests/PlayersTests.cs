@@ -138,6 +138,25 @@ namespace Game.Tests
 			Assert.Contains(other["id"].ToString(), GameInformation.blockedPlayersList);
 		}
 
+		// Job 46: another player's trade listing shows on the trade board, whose request to trade reaches it; its trade begun, the
+		// listing closes.
+		[Fact]
+		public void AnotherPlayersTradeListingIsOnTheBoardUntilItsTradeBegins()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement trader = PlayersWorld.OtherJoins(other);
+			trader.SendTradeActivity("Broadsword");
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnTradingButtonClick();
+			TradeListingSlot slot = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradePanel").GetComponentInChildren<TradeListingSlot>();
+			Assert.Equal("Broadsword", Program.Field<Text>(slot, "tradeListing").text);
+
+			slot.OnRequestTradeButtonClick();
+			Assert.Equal("InitiateTradeWithPlayer", Assert.Single(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"])[1]);
+			trader.OpenCloseListing(0, trader.viewID);
+			Assert.Empty(GameInformation.otherPlayerListingName);
+		}
+
 		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
