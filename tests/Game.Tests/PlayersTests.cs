@@ -123,6 +123,42 @@ namespace Game.Tests
 			Assert.Equal("(24 - 34)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
+		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's.
+		[Fact]
+		public void BlockingAnotherPlayerRemovesEachFromTheOthersTown()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			int viewId = avatar.viewID;
+			PlayersWorld.Tap(avatar).OnBlockButtonClick();
+			((DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel")).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Count > 0, 300), "the other client was not told");
+			Assert.Equal(new object[] { (string)other["name"], "RemoveMyPlayer", GameInformation.playerViewID, (int)other["id"] }, PlayersWorld.Sent[0]);
+			Assert.Null(PhotonView.Find(viewId));
+			Assert.Contains(other["id"].ToString(), GameInformation.blockedPlayersList);
+		}
+
+		// Job 46: another player's trade listing shows on the trade board, whose request to trade reaches it; its trade begun, the
+		// listing closes.
+		[Fact]
+		public void AnotherPlayersTradeListingIsOnTheBoardUntilItsTradeBegins()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement trader = PlayersWorld.OtherJoins(other);
+			trader.SendTradeActivity("Broadsword");
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnTradingButtonClick();
+			TradeListingSlot slot = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradePanel").GetComponentInChildren<TradeListingSlot>();
+			Assert.Equal("Broadsword", Program.Field<Text>(slot, "tradeListing").text);
+
+			slot.OnRequestTradeButtonClick();
+			Assert.Equal("InitiateTradeWithPlayer", Assert.Single(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"])[1]);
+			trader.OpenCloseListing(0, trader.viewID);
+			Assert.Empty(GameInformation.otherPlayerListingName);
+		}
+
 		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
@@ -224,6 +260,31 @@ namespace Game.Tests
 			Assert.Equal((string)other["name"], GameInformation.EnterPartyWorldName);
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "LoadLevelAnswer" && (bool)rpc[2]);
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
+		}
+
+		// Job 68: another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
+		// master on the applicant's avatar: the master's matching screen lists both, and the team is handed to the member.
+		[Fact]
+		public void ABossRaidTeamTakesInAnotherPlayer()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement applicant = PlayersWorld.OtherJoins(other);
+			PhotonNetwork.otherPlayers[0].SetCustomProperties(new Hashtable { { "PlayerID", (int)other["id"] }, { "ViewID", applicant.viewID },
+				{ "Gender", 0 }, { "PlayerLevel", 3 }, { "TeamState", 0 } });
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			((BossRaidInfoScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel")).CreateARoom();
+			((BossRaidCreateTeamView)UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam")).OnCreateTeamButtonClick();
+
+			applicant.BossPartyParticipation((string)other["name"]);
+
+			BossRaidMatchingScreen matching = (BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel");
+			Assert.Equal((string)other["name"], matching.BossRaidInfoPlayer[1].NameText.text);
+			Assert.Equal("LV 3", matching.BossRaidInfoPlayer[1].LevelText.text);
+			object[] team = Assert.Single(PlayersWorld.Sent, rpc => (string)rpc[1] == "BossRaidClickRPC");
+			Assert.Equal((string)other["name"], team[0]);
+			Assert.EndsWith("/" + other["name"] + "," + other["id"] + "," + applicant.viewID + ",0,3", (string)team[2]);
 		}
 
 		// Job 50: a player in no party invites another (the invite goes to them); once a member of someone else's party, only
