@@ -373,7 +373,7 @@ namespace GameServerStandIn
     "itemBoxes": {
       "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
         "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
-        "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
+        "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 700, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
           "Bonus_Rate": 0, "Sell_Price": 10 } ],
         "Accessories": [ { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
           { "Equipment_ID": 11, "AccessoryName": "Companion Ring", "Accessory_Type": 3, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
@@ -386,8 +386,8 @@ namespace GameServerStandIn
       "326": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 2 },
       "327": { "Frag": "Life Fragment", "FragCount": 10, "Sun": "Sun Stone", "SunCount": 2, "Moon": "Moon Stone", "MoonCount": 1 } },
     // The stones a fragment box gives, as bag materials.
-    "stones": { "Sun Stone": { "Material": "Sun Stone", "Desc": "Sun Stone", "Material_EquipmentID": 502, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
-      "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 501, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
+    "stones": { "Sun Stone": { "Material": "Sun Stone", "Desc": "Sun Stone", "Material_EquipmentID": 701, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 },
+      "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 700, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
     // The blessed potions (by item name): which buff (BlessedPotionInfo's VGold* / VExp*) and for how many seconds.
     "blessedPotions": { "Blessed Potion(Gold)": { "kind": "Gold", "seconds": 3600 }, "Blessed Potion(Exp)": { "kind": "Exp", "seconds": 3600 } },
     // What one upgrade level adds (Calculate_Upgraded_Equipment_Next_Stats): attack min and max, defence.
@@ -402,11 +402,11 @@ namespace GameServerStandIn
     "market": [
       { "MARKET_ID": 9001, "market": 1, "kind": 5, "type": 7, "seller": 900001, "sellerSlot": 0, "owner": "900001-0", "ITEM_NAME": "Moon Stone", "ITEM_STAR": 0,
         "GOLD_PRICE": 300, "DIA_PRICE": 0, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 5, "INVENTORY_ID": 9001,
-        "ItemData": { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 5, "Inventory_ID": 9001, "Material_EquipmentID": 501, "Material_TypeID": 1,
+        "ItemData": { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 5, "Inventory_ID": 9001, "Material_EquipmentID": 700, "Material_TypeID": 1,
           "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] },
       { "MARKET_ID": 9002, "market": 1, "kind": 5, "type": 7, "seller": 900002, "sellerSlot": 0, "owner": "900002-0", "ITEM_NAME": "Sun Stone", "ITEM_STAR": 0,
         "GOLD_PRICE": 0, "DIA_PRICE": 20, "ITEM_EXPIRATION": 259200, "UPGRADE_LEVEL": 0, "ITEM_COUNT": 3, "INVENTORY_ID": 9002,
-        "ItemData": { "Material": "Sun Stone", "Desc": "Sun Stone", "Count": 3, "Inventory_ID": 9002, "Material_EquipmentID": 502, "Material_TypeID": 1,
+        "ItemData": { "Material": "Sun Stone", "Desc": "Sun Stone", "Count": 3, "Inventory_ID": 9002, "Material_EquipmentID": 701, "Material_TypeID": 1,
           "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 }, "GemstoneData": [] } ],
     // Where an inventory kind (1 weapon, 2 armour, 3 companion, 4 item, 5 material, as the market and gem pages number them) is
     // kept, its id field and the fields a market listing shows.

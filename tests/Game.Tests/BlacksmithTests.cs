@@ -472,7 +472,7 @@ namespace Game.Tests
 			Me()["gold"] = 30000;
 			GameInformation.PlayerGold = 30000;
 			Me()["materials"] = new JsonArray {
-				new JsonObject { ["Inventory_ID"] = 101, ["Material"] = "Borage", ["Count"] = 20, ["Material_TypeID"] = 2, ["Material_EquipmentID"] = 401 },
+				new JsonObject { ["Inventory_ID"] = 101, ["Material"] = "Borage", ["Count"] = 20, ["Material_TypeID"] = 2, ["Material_EquipmentID"] = 361 },
 				new JsonObject { ["Inventory_ID"] = 102, ["Material"] = "Thyme", ["Count"] = 7, ["Material_TypeID"] = 2, ["Material_EquipmentID"] = 402 } };
 			Me()["items"] = new JsonArray {
 				new JsonObject { ["Item_ID"] = 103, ["Item"] = "Large HP Potion", ["Count"] = 1, ["Status"] = "UNEQUIPPED" },

@@ -358,7 +358,7 @@ namespace Game.Tests
 		{
 			seller["materials"] = new JsonArray(new JsonObject
 			{
-				["Material"] = "Moon Stone", ["Desc"] = "Moon Stone", ["Count"] = 3, ["Inventory_ID"] = 55, ["Material_EquipmentID"] = 501,
+				["Material"] = "Moon Stone", ["Desc"] = "Moon Stone", ["Count"] = 3, ["Inventory_ID"] = 55, ["Material_EquipmentID"] = 700,
 				["Material_TypeID"] = 1, ["EquipmentSlot"] = 0, ["Bonus_ID"] = 0, ["Bonus_Rate"] = 0, ["Sell_Price"] = 10,
 			});
 			GameHarness.Run(InventoryDataHandler.Instance.LoadMaterialInventoryData());
