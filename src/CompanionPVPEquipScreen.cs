@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The PVP companion team ("CompanionPVPEquipPanel"), shown beside the companion inventory before
-/// a companion battle.
+/// a companion battle. The companion selected in the inventory is equipped or taken off here.
 /// </summary>
 public class CompanionPVPEquipScreen : ActiveScreen
 {
@@ -39,5 +39,48 @@ public class CompanionPVPEquipScreen : ActiveScreen
 		}
 
 		yield return null;
+	}
+
+	/// <summary>
+	/// Equips the companion selected in the inventory into the first free team slot, or takes it
+	/// off when it is already in the team, as the PVE team screen does.
+	/// </summary>
+	public void OnEquipButtonClick()
+	{
+		CompanionInventoryScreen companionInventoryScreen = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
+		if (companionInventoryScreen == null || companionInventoryScreen.CurrentSlot == null || companionInventoryScreen.CurrentSlot.PetItemData == null)
+		{
+			return;
+		}
+
+		PetInventorySlot selected = companionInventoryScreen.CurrentSlot;
+		List<PetEquipmentSlot> team = PetPVPEquipmentDataHandler.Instance.PetEquipSlotList;
+
+		PetEquipmentSlot slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData != null && x.PetItemData.itemID == selected.PetItemData.itemID);
+		if (slot != null)
+		{
+			slot.PetItemData.petEquipStatusPVP = PetItem.PetEquipStatusPVP.UNEQUIPPED;
+			slot.PetItemData = new PetItem();
+			slot.SlotIndex = -1;
+			slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
+		}
+		else
+		{
+			slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EMPTY);
+			if (slot == null)
+			{
+				// Every team slot is taken.
+				SoundManager.Instance.PlaySFX("Restrict");
+				return;
+			}
+			slot.PetItemData = selected.PetItemData;
+			slot.SlotIndex = selected.SlotIndex;
+			slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EQUIPPED;
+			slot.PetItemData.petEquipStatusPVP = PetItem.PetEquipStatusPVP.EQUIPPED;
+		}
+
+		SoundManager.Instance.PlaySFX("ButtonTap");
+		StartCoroutine(Initialize());
+		companionInventoryScreen.InitializePetInventory(false, false);
 	}
 }

@@ -31,11 +31,12 @@ public class PVPDataHandler : ScriptableObject
     /// The skill arrays are separate fields, and nothing here keeps their lengths consistent with
     /// each other.
     /// </summary>
-    string[] playerSkillName;
-    float[] playerSkillOriginalManaCooldown;
-    int[] playerSkillManaCost;
-    float[] playerSkillDamageMultiplier;
-    float[] playerSkillLastDamageMultiplier;
+    // No skills until an opponent's are loaded (the team battle's opponent has none loaded).
+    string[] playerSkillName = new string[0];
+    float[] playerSkillOriginalManaCooldown = new float[0];
+    int[] playerSkillManaCost = new int[0];
+    float[] playerSkillDamageMultiplier = new float[0];
+    float[] playerSkillLastDamageMultiplier = new float[0];
 
     string opponentShirtName, opponentShortName, opponentGlovesName, opponentBootsName, opponentWeaponName;
     bool opponentHasSkills;
