@@ -168,6 +168,36 @@ namespace Game.Tests
 			Assert.Equal("PVPGroupHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
 		}
 
+		// Job 36's PvP side: the team battle's team setting shows the PvP team beside the companions; each companion tapped and equipped
+		// goes into the PvP team, and with four the challenge opens the confirmation.
+		[Fact]
+		public void TheTeamSettingPutsCompanionsInThePvpTeam()
+		{
+			BattleWorld.Login();
+			PvpTeam(BattleWorld.Character, 900);
+			foreach (JsonNode pet in (JsonArray)BattleWorld.Character["companions"])
+				pet["StatusPvP"] = "UNEQUIPPED";
+			GameHarness.BagSizes(BattleWorld.Character);
+			BattleWorld.EnterLobby();
+			(UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen).OnPVPButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<TeamBattleScreen>("TeamBattlePanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the team battle board did not open");
+
+			Screen<TeamBattleScreen>("TeamBattlePanel").OnSetupTeamButtonClick();
+			CompanionInventoryScreen companions = null;
+			Assert.True(EngineHost.RunUntil(() => (companions = Screen<CompanionInventoryScreen>("CompanionInventoryPanel")) != null
+				&& companions.PetInventorySlotList[3].PetSlotState == PetInventorySlot.SlotState.FULL, 300), "the team setting did not open");
+			for (int i = 0; i < 4; i++)
+			{
+				companions.PetInventorySlotList[i].OnPointerUp(null);
+				Screen<CompanionPVPEquipScreen>("CompanionPVPEquipPanel").OnEquipButtonClick();
+			}
+
+			Assert.Equal(4, PetPVPEquipmentDataHandler.Instance.PetEquipSlotList.Count(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED));
+			Screen<TeamBattleScreen>("TeamBattlePanel").OnChallengeButtonClick(0);
+			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
+		}
+
 		// Job 73: the arena menu's companion brawl lists four other players' PvP companions; challenging the first takes its four companions
 		// and starting goes into the battle's scene.
 		[Fact]
