@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -567,6 +568,13 @@ namespace Game.Tests
 			Assert.True(me.photonView.isMine);
 			Assert.Equal(-1650f, me.transform.position.y);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("GuildHUDPanel"));
+
+			// The blue side shows only the right portal, which the body walks into: the war's centre channel.
+			GuildWarsPoratl portal = UnityEngine.Object.FindObjectOfType<GuildWarsPoratl>();
+			Assert.False(portal.m_bLeft);
+			typeof(GuildWarsPoratl).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(portal, new object[] { me.transform.GetChild(0).GetComponent<Collider>() });
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.Name == TestStaticData.CenterChannel, 3000));
+			Assert.Equal(TestStaticData.Team1Channel, GameInformation.prevToChannel);
 			PhotonNetwork.Disconnect();
 		}
 	}
