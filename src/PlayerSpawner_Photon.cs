@@ -325,10 +325,10 @@ public class PlayerSpawner_Photon : Photon.MonoBehaviour
         AttachmentNames attachmentNames = new AttachmentNames();
         RegionNames regionNames = new RegionNames();
 
-        // Guild teams share the spawner's x and z but start far apart vertically, blue at y -1650
-        // and red at y 360.
-        Vector3 blueTeamPos = new Vector3(transform.position.x, -1650f, transform.position.z);
-        Vector3 redTeamPos = new Vector3(transform.position.x, 360, transform.position.z);
+        // Guild teams share the spawner's y and z and start at the field's two ends, blue at x -1650
+        // (the left) and red at x 360.
+        Vector3 blueTeamPos = new Vector3(-1650f, transform.position.y, transform.position.z);
+        Vector3 redTeamPos = new Vector3(360, transform.position.y, transform.position.z);
 
         // Arena spawns take x from ArenaStaticData, keep the spawner's y and force z to 0.
         Vector3 arenaBluePos = new Vector3(ArenaStaticData.ArenaSpawn1_x, transform.position.y, 0);

@@ -566,7 +566,7 @@ namespace Game.Tests
 			Assert.Equal(TestStaticData.Team1Channel, PhotonNetwork.room.Name);
 			PhotonNetworkMovement_Guild me = UnityEngine.Object.FindObjectOfType<PhotonNetworkMovement_Guild>();
 			Assert.True(me.photonView.isMine);
-			Assert.Equal(-1650f, me.transform.position.y);
+			Assert.Equal(-1650f, me.transform.position.x);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("GuildHUDPanel"));
 
 			// The blue side shows only the right portal, which the body walks into: the war's centre channel.
