@@ -682,6 +682,13 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         }
         if (TakeAsMaterial())
             yield break;
+        // During a trade (the player's own side, or the market's register panel) the bag's item window is the trade's, with its trade button.
+        if (UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null || UIScreenManager.Instance.GetActiveScreen("TradeToPanel") != null)
+        {
+            UIScreenManager.Instance.Show("TradeItemInfoPanel");
+            (UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel") as TradeItemInfoScreen).SetUpWindow();
+            yield break;
+        }
 
         if (weaponItemData != null)
             yield return StartCoroutine(DisplayInventoryWeaponStats());

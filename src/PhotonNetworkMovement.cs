@@ -460,15 +460,37 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// The other trader offered a bag item (TradeItemInfoScreen.OnTradeButtonClick), _nKind as the trade's server path counts them
+	/// (1 weapon, 2 armour, 4 item, 5 material): it fills the same slot of its side here, which the trade listener and the item window read.
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeItem(int _nSlot, int _nKind, string _strItem)
+	{
+		OtherPlayerTradeReceiverScreen otherScreen = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradeReceieverPanel") as OtherPlayerTradeReceiverScreen;
+		if (otherScreen == null)
+			return;
+		TradeSlot slot = otherScreen.TradeSlots[_nSlot];
+		slot.ResetData();
+		slot.TradeSlotState = TradeSlot.SlotState.FULL;
+		slot.WeaponItemData = _nKind == 1 ? JsonUtility.FromJson<WeaponItem>(_strItem) : null;
+		slot.ArmorItemData = _nKind == 2 ? JsonUtility.FromJson<ArmorItem>(_strItem) : null;
+		slot.ItemData = _nKind == 4 ? JsonUtility.FromJson<Item>(_strItem) : null;
+		slot.MaterialItemData = _nKind == 5 ? JsonUtility.FromJson<MaterialItem>(_strItem) : null;
+		slot.InitializeDefaultTradeSlot();
+		slot.InitializeTradeSlot();
+		otherScreen.CheckForItemMarker();
+	}
+
+	/// <summary>
 	/// Sends an RPC to the other trader, on its avatar, as the trade listener sends PlayerTradeFail.
 	/// </summary>
-	public static void SendToTrader(string _strRpc)
+	public static void SendToTrader(string _strRpc, params object[] _args)
 	{
 		PhotonView otherView = PhotonView.Find(GameInformation.otherTraderViewID);
 		PhotonPlayer trader = System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName == GameInformation.otherTraderName);
 		if (otherView != null && trader != null)
 		{
-			otherView.RPC(_strRpc, trader);
+			otherView.RPC(_strRpc, trader, _args);
 		}
 	}
 

@@ -69,11 +69,6 @@ public class TradeItemCounterScreen : ActiveScreen {
 	{
 		SoundManager.Instance.PlaySFX ("BuySell");
 
-		MerchantScreen currentScreen = UIScreenManager.Instance.GetActiveScreen ("MerchantPanel") as MerchantScreen;
-
-		if (!currentScreen.CheckMerchantItem (currentScreen.CurrentSlot.itemName.text, quantityValue))
-			return;
-
 		StartCoroutine (OnOkayAction ());
 	}
 
@@ -137,11 +132,13 @@ public class TradeItemCounterScreen : ActiveScreen {
 
 			yield return StartCoroutine (currentScreen.InitializeMaterialsTab (false, false));
 		}
+
+		UIScreenManager.Instance.ForceHide ("TradeItemCounterPanel");
 	}
 
 	public void onCancelClick ()
 	{
 		SoundManager.Instance.PlaySFX ("ButtonTap");
-		UIScreenManager.Instance.ForceHide ("MerchantPurchasePanel");
+		UIScreenManager.Instance.ForceHide ("TradeItemCounterPanel");
 	}
 }

@@ -91,6 +91,69 @@ public partial class TradeItemInfoScreen : ActiveScreen
     }
 
     /// <summary>
+    /// Offers the bag's current item: into the first empty item slot of a direct trade, whose other trader is told of it, or into
+    /// the market's register slot, where an item or material first takes its count (TradeItemCounterScreen). An equipped item is
+    /// refused.
+    /// </summary>
+    public void OnTradeButtonClick()
+    {
+        SoundManager.Instance.PlaySFX("ButtonTap");
+        InventorySystemScreen inventoryScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+        TradeToScreen tradeToScreen = UIScreenManager.Instance.GetActiveScreen("TradeToPanel") as TradeToScreen;
+        MyPlayerTradeScreen myPlayerTradeScreen = UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") as MyPlayerTradeScreen;
+        InventorySlot current = inventoryScreen.CurrentSlot;
+        if ((current.WeaponItemData != null && current.WeaponItemData.itemStatus == WeaponItem.ItemStatus.EQUIPPED)
+            || (current.ArmorItemData != null && current.ArmorItemData.itemStatus == ArmorItem.ItemStatus.EQUIPPED)
+            || (current.ItemData != null && current.ItemData.itemStatus == Item.ItemStatus.EQUIPPED))
+        {
+            UIScreenManager.Instance.Show("DynamicErrorPanel");
+            DynamicErrorScreen errorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            errorScreen.InitializeMessage("Cannot trade equipped item");
+            return;
+        }
+        OnBack();
+        if (tradeToScreen != null && (current.ItemData != null || current.MaterialItemData != null))
+        {
+            UIScreenManager.Instance.Show("TradeItemCounterPanel");
+            return;
+        }
+        TradeSlot slot = tradeToScreen != null ? tradeToScreen.TradeSlot : Array.Find(myPlayerTradeScreen.TradeSlots, s => s.TradeSlotState == TradeSlot.SlotState.EMPTY);
+        if (slot == null)
+        {
+            return;
+        }
+        slot.ResetData();
+        slot.TradeSlotState = TradeSlot.SlotState.FULL;
+        slot.SlotIndex = current.SlotIndex;
+        slot.WeaponItemData = current.WeaponItemData != null ? ObjectCloner.Clone(current.WeaponItemData) : null;
+        slot.ArmorItemData = current.ArmorItemData != null ? ObjectCloner.Clone(current.ArmorItemData) : null;
+        slot.ItemData = current.ItemData != null ? ObjectCloner.Clone(current.ItemData) : null;
+        slot.MaterialItemData = current.MaterialItemData != null ? ObjectCloner.Clone(current.MaterialItemData) : null;
+        slot.InitializeDefaultTradeSlot();
+        slot.InitializeTradeSlot();
+        if (tradeToScreen != null)
+        {
+            tradeToScreen.ResetItemText();
+            tradeToScreen.SetItemNameLabel(inventoryScreen.TranslateItemName(current.WeaponItemData != null ? current.WeaponItemData.itemName : current.ArmorItemData.itemName));
+            tradeToScreen.SetItemStatsLabel(slot);
+            tradeToScreen.SetItemStats(string.Empty);
+            tradeToScreen.SetSlotCountLabel(slot);
+            tradeToScreen.SetSlotCount(string.Empty);
+            tradeToScreen.SetItemTextTransform(slot);
+            tradeToScreen.SelectedPanel();
+        }
+        else
+        {
+            int kind = slot.WeaponItemData != null ? 1 : slot.ArmorItemData != null ? 2 : slot.ItemData != null ? 4 : 5;
+            object data = (object)slot.WeaponItemData ?? (object)slot.ArmorItemData ?? (object)slot.ItemData ?? slot.MaterialItemData;
+            PhotonNetworkMovement.SendToTrader("PlayerTradeItem", Array.IndexOf(myPlayerTradeScreen.TradeSlots, slot), kind, JsonUtility.ToJson(data));
+        }
+        // The bag marks what is now in the trade.
+        inventoryScreen.StartCoroutine(current.WeaponItemData != null ? inventoryScreen.InitializeWeaponTab() : current.ArmorItemData != null
+            ? inventoryScreen.InitializeArmorTab() : current.ItemData != null ? inventoryScreen.InitializeItemTab() : inventoryScreen.InitializeMaterialsTab());
+    }
+
+    /// <summary>
     /// Hides the six gem slots and all of their parts, as ItemDetailWindowScreen does, so the
     /// refresh that follows turns on only what applies.
     /// </summary>

@@ -1817,9 +1817,10 @@ namespace GameServerStandIn
     { "path": "Trade/renew_Accept_TradeItems.php", "json": { "acceptTradeItems": { "retCode": 1, "TradeID": "$serial" } } },
     // ServerFunction.renew_Cancel_Trade: the answer is not read.
     { "path": "Trade/renew_Cancel_TradeItem.php", "json": { "renew_Cancel_TradeItem": { "retCode": 1 } } },
-    // TradeListener.renew_ProcessTrade: the gold the client holds, less what it gives; the other side gets it.
+    // TradeListener.renew_ProcessTrade: the gold the client holds, less what it gives; the other side gets it, and the items it offers.
     { "path": "Trade/renew_Process_TradeItems.php", "other": [ "sub_idnum", "sub_chargen" ],
-      "do": [ { "set": { "char.gold": "$req.gold|0" } }, { "sub": { "char.gold": "$req.trade_gold|0" } }, { "add": { "other.gold": "$req.trade_gold|0" } } ],
+      "do": [ { "set": { "char.gold": "$req.gold|0" } }, { "sub": { "char.gold": "$req.trade_gold|0" } }, { "add": { "other.gold": "$req.trade_gold|0" } },
+              { "op": "tradeItems" } ],
       "json": { "processTradeItems": { "retCode": 1, "Result": 1, "Main_Gold": "$char.gold", "Sub_Gold": "$other.gold|0" } } },
 
     // ---------------- market ----------------

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -971,8 +972,64 @@ namespace GameServerStandIn
 				case "statusData":
 					StatusData(op);
 					break;
+				case "tradeItems":
+					TradeItems();
+					break;
 				default:
 					throw new FormatException("unknown op " + name);
+			}
+		}
+
+		/// <summary>
+		/// A direct trade's items (req.itemtype, iteminventory, itemcount: "@" lists, the kinds of data.marketKinds) go from the
+		/// character's bag to the other's: a weapon or armour with its gems; an item or material's count, onto the other's stack of
+		/// its name when there is one.
+		/// </summary>
+		void TradeItems()
+		{
+			string[] types = Text(Req("itemtype")).Split('@');
+			string[] ids = Text(Req("iteminventory")).Split('@');
+			string[] counts = Text(Req("itemcount")).Split('@');
+			for (int i = 0; i < types.Length && i < ids.Length; i++)
+			{
+				JsonObject kind = m_Table.Data["marketKinds"]?[types[i]] as JsonObject;
+				JsonArray mine = kind != null ? List("char." + Text(kind["list"]), false) : null;
+				JsonNode item = mine?.FirstOrDefault(x => Text(x?[Text(kind["id"])]) == ids[i]);
+				if (item == null || Other == null)
+				{
+					continue;
+				}
+				JsonArray theirs = List("other." + Text(kind["list"]), true);
+				string countField = Text(kind["count"]);
+				int count = countField.Length > 0 && i < counts.Length ? (int)GameStore.Number(Literal(counts[i])) : 0;
+				if (countField.Length > 0 && count < GameStore.Number(item[countField]))
+				{
+					item[countField] = GameStore.Number(item[countField]) - count;
+					item = item.DeepClone();
+					item[countField] = count;
+				}
+				else
+				{
+					mine.Remove(item);
+				}
+				JsonNode stack = countField.Length > 0 ? theirs.FirstOrDefault(x => Text(x?[Text(kind["name"])]) == Text(item[Text(kind["name"])])) : null;
+				if (stack != null)
+				{
+					stack[countField] = GameStore.Number(stack[countField]) + count;
+				}
+				else
+				{
+					theirs.Add(item);
+				}
+				if (kind["gems"] != null)
+				{
+					JsonArray gems = List("char." + Text(kind["gems"]), false);
+					foreach (JsonNode gem in gems?.Where(g => Text(g?["InventoryID"]) == ids[i]).ToList() ?? new List<JsonNode>())
+					{
+						gems.Remove(gem);
+						List("other." + Text(kind["gems"]), true).Add(gem);
+					}
+				}
 			}
 		}
 

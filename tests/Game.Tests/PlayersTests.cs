@@ -177,13 +177,17 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
 		}
 
-		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; both ready and
-		// both agreed, the trade is saved and the gold offered goes to the other trader.
+		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; a bag item
+		// offered from its item window is told to the other trader; both ready and both agreed, the trade is saved and the gold and
+		// the item offered go to the other trader.
 		[Fact]
-		public void AnAcceptedTradeMovesTheGoldOffered()
+		public void AnAcceptedTradeMovesTheGoldAndItemsOffered()
 		{
-			PlayersWorld.EnterLobby();
+			// A player past the bag's tutorial, its starting sword taken off, its bag's sizes and materials read.
+			PlayersWorld.EnterLobby(1, me => { me["weapons"][0]["Status"] = "UNEQUIPPED"; GameHarness.BagSizes(me); });
 			GameInformation.PlayerGold = 1000;
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			InventoryDataHandler.Instance.FirstLoadMaterial = true;
 			JsonObject other = BattleWorld.Rivals[0];
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
 			PhotonNetworkMovement mine = GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>();
@@ -193,6 +197,13 @@ namespace Game.Tests
 			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "AcceptTradeInvite");
+
+			InventorySystemScreen bag = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
+			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[0].WeaponItemData != null, 300), "the bag did not load");
+			bag.InventorySlotList[0].OnPointerUp(new PointerEventData(EventSystem.current));
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel") != null, 300), "no item window");
+			((TradeItemInfoScreen)UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel")).OnTradeButtonClick();
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeItem" && (int)rpc[2] == 0 && (int)rpc[3] == 1);
 
 			MyPlayerTradeScreen myTrade = (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
 			myTrade.GoldInputField.text = "300";
@@ -205,6 +216,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 700, 600), "the trade was not saved");
 			Assert.Equal(700, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(300, (int)other["gold"]);
+			Assert.Empty((JsonArray)BattleWorld.Character["weapons"]);
+			Assert.Equal("UNEQUIPPED", (string)other["weapons"][1]["Status"]);
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeConfirm");
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);
 		}

@@ -364,7 +364,7 @@ namespace Game.Tests
 			GameHarness.Run(InventoryDataHandler.Instance.LoadMaterialInventoryData());
 			OpenMarket().OnRegisterButtonClick();
 			TradeToScreen tradeTo = WaitFor<TradeToScreen>("TradeToPanel");
-			// The material picked in the bag (the code that picks it is not in the source).
+			// The material in the register slot, as the bag's item window and count picker put it (TradeItemInfoScreen.OnTradeButtonClick).
 			tradeTo.TradeSlot.TradeSlotState = TradeSlot.SlotState.FULL;
 			tradeTo.TradeSlot.MaterialItemData = InventoryDataHandler.Instance.MaterialInventorySlot[0].MaterialItemData;
 			tradeTo.ItemPriceGold.text = price.ToString();
