@@ -671,6 +671,8 @@ public class SettingsScreen : ActiveScreen {
         GameInformation.alreadyLogin = false;
         Skip.SaveAccountStat();
         GameInformation.isLogout = true;
+        // The title's character select is opened again from the title screen (Character_FadeOut.OpenCharSelect).
+        GameInformation.isFromTitleScreen = true;
         if (PhotonNetwork.connected)
         {
             PhotonNetwork.Disconnect();

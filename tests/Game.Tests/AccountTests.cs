@@ -442,6 +442,8 @@ namespace Game.Tests
 			Assert.True(AccountFlow.RunUntilScene("TitleScreenVersion2", 600), "the title did not load");
 			Assert.Equal(0, (int)AccountFlow.Character(0)["online"]);
 			Assert.False(GameInformation.alreadyLogin);
+			// The title's character select fades in again (Character_FadeOut stays on for it).
+			Assert.True(GameInformation.isFromTitleScreen);
 		}
 
 		static string Coupon(string typed)
