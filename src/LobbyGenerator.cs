@@ -39,6 +39,8 @@ public class LobbyGenerator : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
+		// The town is no battle area (a stage or the arena sets it as it starts).
+		GameInformation.InBattleArea = false;
 
 		isFromCharSelToLobby = timerLoadingScreen.FromCharSelToLobby;
 		if (isFromCharSelToLobby)

@@ -107,5 +107,29 @@ namespace Game.Tests
 			// Its evolution takes ten of its stone.
 			Assert.Equal("10", Program.Field<GameObject[]>(collection, "companionAmtRequirement")[1].GetComponent<Text>().text);
 		}
+
+		[Fact]
+		public void PremiumCollectionListsThePremiumCompanionAndGoesToItsStage()
+		{
+			// As a stage leaves it; the town clears it.
+			GameInformation.InBattleArea = true;
+			BlacksmithTests.EnterLobby();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(203, "Fairy") };
+			LoadCompanions();
+
+			CollectionPremiumScreen premium = UIScreenManager.Instance.Show("CollectionPremiumPanel") as CollectionPremiumScreen;
+			Assert.True(EngineHost.RunUntil(() => premium.companionNameDescendingOrder.Count == 1, 300));
+			EngineHost.RunFrames(10);
+			Assert.Equal("Fairy", Program.Field<Text[]>(premium, "companionName")[0].text);
+			Assert.Equal("X 1", Program.Field<Text[]>(premium, "companionAmountLabel")[0].text);
+
+			// Its Go, with a sword worn and its stage reached, leaves for the world map.
+			EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
+			GameInformation.ChangeStageAvail = 2;
+			GameInformation.ToWorldMap = false;
+			CompanionPremiumInfo fairy = Program.Field<GameObject[]>(premium, "companionParent")[0].transform.parent.GetComponent<CompanionPremiumInfo>();
+			fairy.OnGoButtonClick(fairy);
+			Assert.True(GameInformation.ToWorldMap);
+		}
 	}
 }
