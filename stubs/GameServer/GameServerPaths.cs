@@ -130,7 +130,7 @@ namespace GameServerStandIn
     "monsters": {
       "Slime": { "Monster_Level": 1, "Monster_AttackMIN": 3, "Monster_AttackMAX": 5, "Monster_HP": 20, "Monster_DEF": 0, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 1, "Bonus_Exp": 5 },
       "Mushroom": { "Monster_Level": 2, "Monster_AttackMIN": 4, "Monster_AttackMAX": 7, "Monster_HP": 30, "Monster_DEF": 1, "Monster_CritRate": 0, "Monster_CritDamage": 0, "Monster_MovementSpeed": 1, "Event_Points": 2, "Bonus_Exp": 8 },
-      "Wolf": { "Monster_Level": 4, "Monster_AttackMIN": 6, "Monster_AttackMAX": 10, "Monster_HP": 45, "Monster_DEF": 2, "Monster_CritRate": 5, "Monster_CritDamage": 120, "Monster_MovementSpeed": 1.5, "Event_Points": 3, "Bonus_Exp": 12 },
+      "Boar": { "Monster_Level": 4, "Monster_AttackMIN": 6, "Monster_AttackMAX": 10, "Monster_HP": 45, "Monster_DEF": 2, "Monster_CritRate": 5, "Monster_CritDamage": 120, "Monster_MovementSpeed": 1.5, "Event_Points": 3, "Bonus_Exp": 12 },
       "Goblin": { "Monster_Level": 6, "Monster_AttackMIN": 9, "Monster_AttackMAX": 14, "Monster_HP": 70, "Monster_DEF": 4, "Monster_CritRate": 5, "Monster_CritDamage": 130, "Monster_MovementSpeed": 1.2, "Event_Points": 5, "Bonus_Exp": 18 } },
     // The spawn table (renew_midSpawn_Monster / _ChaosGate_Monster): a stage's row by its number counted from 1 (the first area's 15
     // stages, the first being the tutorial's; 3001 and 3002 the Chaos Gate's first stages, the boss raid's Ready button starts 3000): the
@@ -140,20 +140,20 @@ namespace GameServerStandIn
       { "Stage": 1, "Monster_Name": [ "Slime" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
       { "Stage": 2, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "3,0+2,2", "Postion": [ "5,8,11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
       { "Stage": 3, "Monster_Name": [ "Slime", "Mushroom" ], "Wave_Info": "2,1+1,3", "Postion": [ "5,8/6", "11/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 4, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "3,0+1,2", "Postion": [ "5,8,11/6", "/9,12" ], "Etc": "1", "ToTal_Monster": 6 },
-      { "Stage": 5, "Monster_Name": [ "Mushroom", "Wolf" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 6, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "2,2+0,3", "Postion": [ "5,8/", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 7, "Monster_Name": [ "Wolf" ], "Wave_Info": "3+4", "Postion": [ "5,8,11/6,9,12,15" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 8, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,0+2,1", "Postion": [ "5,8,11/6,9", "/12" ], "Etc": "1", "ToTal_Monster": 6 },
-      { "Stage": 9, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 4, "Monster_Name": [ "Mushroom", "Boar" ], "Wave_Info": "3,0+1,2", "Postion": [ "5,8,11/6", "/9,12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 5, "Monster_Name": [ "Mushroom", "Boar" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 6, "Monster_Name": [ "Slime", "Boar" ], "Wave_Info": "2,2+0,3", "Postion": [ "5,8/", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 7, "Monster_Name": [ "Boar" ], "Wave_Info": "3+4", "Postion": [ "5,8,11/6,9,12,15" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 8, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "3,0+2,1", "Postion": [ "5,8,11/6,9", "/12" ], "Etc": "1", "ToTal_Monster": 6 },
+      { "Stage": 9, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "2,1+2,2", "Postion": [ "5,8/6,9", "11/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
       { "Stage": 10, "Monster_Name": [ "Mushroom", "Goblin" ], "Wave_Info": "3,1+0,3", "Postion": [ "5,8,11/", "13/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
       { "Stage": 11, "Monster_Name": [ "Goblin" ], "Wave_Info": "2+3", "Postion": [ "5,8/6,9,12" ], "Etc": "1", "ToTal_Monster": 5 },
       { "Stage": 12, "Monster_Name": [ "Slime", "Goblin" ], "Wave_Info": "4,0+0,3", "Postion": [ "5,7,9,11/", "/6,9,12" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 13, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "2,2+1,3", "Postion": [ "5,8/6", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 8 },
-      { "Stage": 14, "Monster_Name": [ "Mushroom", "Wolf", "Goblin" ], "Wave_Info": "2,1,0+0,2,2", "Postion": [ "5,8/", "11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
-      { "Stage": 15, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,1+1,4", "Postion": [ "5,8,11/6", "13/7,10,12,15" ], "Etc": "1", "ToTal_Monster": 9 },
-      { "Stage": 3001, "Monster_Name": [ "Slime", "Wolf" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
-      { "Stage": 3002, "Monster_Name": [ "Wolf", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
+      { "Stage": 13, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "2,2+1,3", "Postion": [ "5,8/6", "6,9/7,10,13" ], "Etc": "1", "ToTal_Monster": 8 },
+      { "Stage": 14, "Monster_Name": [ "Mushroom", "Boar", "Goblin" ], "Wave_Info": "2,1,0+0,2,2", "Postion": [ "5,8/", "11/6,9", "/7,10" ], "Etc": "1", "ToTal_Monster": 7 },
+      { "Stage": 15, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "3,1+1,4", "Postion": [ "5,8,11/6", "13/7,10,12,15" ], "Etc": "1", "ToTal_Monster": 9 },
+      { "Stage": 3001, "Monster_Name": [ "Slime", "Boar" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
+      { "Stage": 3002, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
     // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
     // and gold a clear gives (the exp is what the stage's monsters are worth, as the clear screen counts it).
     "stages": [
