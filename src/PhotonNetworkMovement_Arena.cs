@@ -113,6 +113,7 @@ public class PhotonNetworkMovement_Arena : Photon.MonoBehaviour
             ArenaGenerator.arenaGenerator.playerList.Add(transform.GetChild(0).GetComponent<PlayerControlEvent_Arena>());
 
             m_eTeam = ArenaStaticData.m_eTeam;
+            PhotonView_Arena.Get(this).Team = m_eTeam;
         }
 
     }

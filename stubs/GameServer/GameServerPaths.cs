@@ -1023,10 +1023,11 @@ namespace GameServerStandIn
         "CompanionBattle_Score": "$char.arena.score2|0", "CompanionBattle_Victory": "$char.arena.win2|0", "CompanionBattle_Defeat": "$char.arena.lose2|0",
         "OtherBattle_Score": "$char.arena.score3|0", "OtherBattle_Victory": "$char.arena.win3|0", "OtherBattle_Defeat": "$char.arena.lose3|0" } } },
     // ArenaHandler.ArenaClear: the match's result (judg 1 won, 0 lost) counted in the arena of its type (0 1 vs 1, 1 companions, 2 the
-    // other), a win worth 10 points.
+    // other), a win worth 10 points; every match ends with medals (Glory: a win 10, a loss 1), which the result screen waits to see change
+    // (ArenaClearScreen.WaitForUpdateArenaInfo).
     { "path": "Arena/renew_ArenaPlayerClear.php", "vars": { "t": "$sum:req.type,1" },
-      "do": [ { "when": "$eq:req.judg,1", "add": { "char.arena.score{var.t}": 10, "char.arena.win{var.t}": 1 } },
-              { "unless": "$eq:req.judg,1", "add": { "char.arena.lose{var.t}": 1 } } ],
+      "do": [ { "when": "$eq:req.judg,1", "add": { "char.arena.score{var.t}": 10, "char.arena.win{var.t}": 1, "char.arena.glory": 10 } },
+              { "unless": "$eq:req.judg,1", "add": { "char.arena.lose{var.t}": 1, "char.arena.glory": 1 } } ],
       "json": { "arenaClear": { "retCode": 1 } } },
     // The ranking numbers its list from 1 (the place ArenaLobbyScreen.RankingView shows; rank 0 is read as no entries).
     { "path": "Arena/renew_ArenaRanking.php",
