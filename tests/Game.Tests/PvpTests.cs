@@ -221,6 +221,38 @@ namespace Game.Tests
 			Assert.Equal("ArenaLobby", BattleWorld.Scene);
 		}
 
+		// Job 70, the fight, with the room matched (the master's, Blue): the other player's Red fighter comes into the field and its sword
+		// lands on the player's fighter until its HP is gone; both fighters were counted in their teams, the result screen shows and the
+		// loss is stored with its medal.
+		[Fact]
+		public void AnArenaFightEndsWithTheLossStored()
+		{
+			BattleWorld.Login();
+			OneOnOneArena();
+			ArenaStaticData.m_eTeam = eTeam.Blue;
+			ArenaHandler.isMaster = true;
+			ArenaHandler.PlayerCountForWait = 2;
+			GameInformation.currentRoom = "Arena_1";
+			ArenaStaticData.ToArenaField = true;
+			UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingScreen");
+			Assert.True(EngineHost.RunUntil(() => PlayerControlEvent_Arena.playerControlEventArena != null, 600), "the field did not load");
+			PhotonPlayer rival = PhotonNetwork.TestHookOtherPlayerJoins("Rival", new ExitGames.Client.Photon.Hashtable { { "ArenaData", ArenaPlayerData.LocalData.Get } });
+			GameObject foe = PhotonNetwork.TestHookOtherInstantiate(rival, "PlayerMaleArena", GameInformation.MyPhotonView.transform.position);
+			PhotonView_Arena.Get(foe).Team = eTeam.Red;
+			Assert.True(EngineHost.RunUntil(() => ArenaGenerator.arenaGenerator.myTeam.Count == 1 && ArenaGenerator.arenaGenerator.enemyTeam.Count == 1, 900),
+				"the teams were not made");
+
+			MethodInfo contact = typeof(PlayerControlEvent_Arena).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
+			for (int i = 0; i < 200 && Screen<ArenaClearScreen>(ArenaStaticData.Arena_Clear_Screen) == null; i++)
+			{
+				contact.Invoke(PlayerControlEvent_Arena.playerControlEventArena, new object[] { foe.transform.Find("Body/NormalAttack").GetComponent<Collider>() });
+				EngineHost.RunFrames(2);
+			}
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Character["arena"]?["glory"] != null, 300), "the result was not stored");
+			Assert.Equal(1, (int)BattleWorld.Character["arena"]["lose1"]);
+			Assert.Equal(0, ArenaHandler.judg);
+		}
+
 		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
 		// until all fall; the loss is stored and the end panel shows.
 		[Fact]
