@@ -67,6 +67,12 @@ public class MyPlayerTradeScreen : ActiveScreen
 		}
 	}
 
+	private void Start()
+	{
+		// The typed gold offer goes through its check to the other trader.
+		goldInputField.onValueChanged.AddListener(OnGoldChangedValue);
+	}
+
 	public override void Show()
 	{
 		base.Show();
@@ -105,7 +111,7 @@ public class MyPlayerTradeScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// Offers no more than the gold the player holds.
+	/// Offers no more than the gold the player holds, and shows the offer on the other trader's screen.
 	/// </summary>
 	public void OnGoldChangedValue(string goldText)
 	{
@@ -114,6 +120,7 @@ public class MyPlayerTradeScreen : ActiveScreen
 		{
 			goldInputField.text = GameInformation.PlayerGold.ToString();
 		}
+		PhotonNetworkMovement.SendToTrader("PlayerTradeGold", goldInputField.text);
 	}
 
 	/// <summary>

@@ -451,12 +451,25 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// The other trader agreed to finalize (TradePlayerResponseScreen.OnYesButtonClick).
+	/// The other trader agreed to finalize (TradePlayerResponseScreen.OnYesButtonClick). A save carries only the saver's own offer
+	/// (TradeListener.renew_ProcessTrade), so each side saves its own: the accepter (TradeSub) first, once both agreed; the other on its success.
 	/// </summary>
 	[PunRPC]
 	public void PlayerTradeConfirm()
 	{
-		TradeListener.Get.IsOtherGoodForTradingToDb = true;
+		if (TradeListener.tradeState == TradeListener.TradeState.TradeSub)
+			TradeListener.Get.IsOtherGoodForTradingToDb = true;
+	}
+
+	/// <summary>
+	/// The other trader typed its gold offer (MyPlayerTradeScreen.OnGoldChangedValue): its side here shows it.
+	/// </summary>
+	[PunRPC]
+	public void PlayerTradeGold(string _strGold)
+	{
+		OtherPlayerTradeReceiverScreen otherScreen = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradeReceieverPanel") as OtherPlayerTradeReceiverScreen;
+		if (otherScreen != null)
+			otherScreen.OnGoldChangedValue(_strGold);
 	}
 
 	/// <summary>
@@ -517,6 +530,13 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	[PunRPC]
 	public void PlayerTradeSuccess(int _nGold)
 	{
+		// The accepter saved its offer first: this side, its trade still open, now saves its own with the gold it holds now.
+		if (UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null)
+		{
+			GameInformation.PlayerGold = _nGold;
+			TradeListener.Get.IsOtherGoodForTradingToDb = true;
+			return;
+		}
 		TradeListener.tradeState = TradeListener.TradeState.None;
 		ClearTrader();
 

@@ -207,6 +207,7 @@ namespace Game.Tests
 
 			MyPlayerTradeScreen myTrade = (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
 			myTrade.GoldInputField.text = "300";
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeGold" && (string)rpc[2] == "300");
 			myTrade.OnReadyButtonClick();
 			avatar.PlayerTradeReady();
 			EngineHost.RunFrames(2);
