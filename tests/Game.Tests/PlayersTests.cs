@@ -159,13 +159,16 @@ namespace Game.Tests
 			Assert.Empty(GameInformation.otherPlayerListingName);
 		}
 
-		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request.
+		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request; once they
+		// accepted and both agreed, the asker saves its own offer only after the accepter's save (its success) hands it its gold.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
 		{
 			PlayersWorld.EnterLobby();
+			GameInformation.PlayerGold = 1000;
 			JsonObject other = BattleWorld.Rivals[0];
-			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(other));
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			LobbyPlayerScreen panel = PlayersWorld.Tap(avatar);
 
 			panel.OnViewItemsForTradeButtonClick();
 
@@ -175,6 +178,21 @@ namespace Game.Tests
 			Assert.Equal(TradeListener.TradeState.TradeMain, TradeListener.tradeState);
 			EngineHost.RunFrames(2);
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
+
+			GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().AcceptTradeInvite(avatar.viewID, (int)other["id"], (int)other["gender"], (string)other["name"], "1");
+			MyPlayerTradeScreen myTrade = (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
+			myTrade.GoldInputField.text = "200";
+			myTrade.OnReadyButtonClick();
+			avatar.PlayerTradeReady();
+			EngineHost.RunFrames(2);
+			((TradePlayerResponseScreen)UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel")).OnYesButtonClick();
+			avatar.PlayerTradeConfirm();
+			EngineHost.RunFrames(60);
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess");
+			avatar.PlayerTradeSuccess(1300);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 1100, 600), "the asker's offer was not saved");
+			Assert.Equal(200, (int)other["gold"]);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel"));
 		}
 
 		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; a bag item
