@@ -104,6 +104,8 @@ namespace GameServerStandIn
           { "CompanionID": 9000041, "Companion": "Tribal Warrior", "Grade": "TWOSTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 7, "AttackMin": 18, "AttackMax": 26, "HP": 210, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000042, "Companion": "Beaked Spearman", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 17, "AttackMax": 25, "HP": 140, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000043, "Companion": "Vicious Herb", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 10, "AttackMax": 15, "HP": 240, "Defense": 14, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] } ],
+    // A character's PlayerStatus in the friend lists, by its "online" flag (set when it is played, cleared at the logout).
+    "presence": [ "Offline", "Online" ],
     // The achievements (renew_Character_AchievementList.php): each counts the character field "counter" names up to its required
     // count; AchievementType is the Go button's destination (16 the arena), the reward type 1 gold, 2 diamonds, 7 exp, 10 stamina.
     "achievements": [
@@ -621,7 +623,11 @@ namespace GameServerStandIn
       "isOWNER": "$eq:it.owner,var.me", "INVENTORY_ID": "$it.INVENTORY_ID", "type": "$it.type" },
     // The row the renew friend lists read (renewFriend.cs), for a stored character in $it.
     "friendRow": { "Player_Name": "$it.name", "Player_Level": "$it.level", "Player_ID": "$it.id", "Player_Chargen": "$it.slot",
-      "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 },
+      "Player_Active_Date": "$now", "PlayerStatus": "$data.presence.{it.online|0}", "Channel": "$it.online|0" },
+    // A stored friend row (in $it) with its character's present state (channel 0, "not connected", when offline).
+    "storedFriendRow": { "Player_Name": "$it.Player_Name", "Player_Level": "$it.Player_Level", "Player_ID": "$it.Player_ID", "Player_Chargen": "$it.Player_Chargen",
+      "Player_Active_Date": "$it.Player_Active_Date", "PlayerStatus": "$data.presence.{store.accounts[id=it.Player_ID].chars[slot=it.Player_Chargen].online|0}",
+      "Channel": "$mul:it.Channel|1,store.accounts[id=it.Player_ID].chars[slot=it.Player_Chargen].online|0" },
     // A guild member row (ServerFunction.Guild.cs GetGuildPlayerData), for the requesting character.
     "member": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot", "Guild_PlayerCharacterName": "$char.name",
       "Guild_Player_Position": 8, "Guild_Attendance_Check": 0, "PlayerStatus": "Online", "Guild_Player_Active_Date": "$now",
@@ -654,8 +660,8 @@ namespace GameServerStandIn
         "Login_EquippedGemstones": [],
         "Login_EquippedCostume": [ "$acc.chars.0.costume.0", "$acc.chars.0.costume.1", "$acc.chars.0.costume.2", "$acc.chars.0.costume.3",
           "$acc.chars.1.costume.0", "$acc.chars.1.costume.1", "$acc.chars.1.costume.2", "$acc.chars.1.costume.3" ] } } },
-    // Character_Button.IFunc_NewChangeCharacter: the chosen slot becomes the account's character.
-    { "path": "InsertNewData/renew_ChangeCharacter.php", "do": [ { "set": { "acc.slot": "$req.ch_no" } } ],
+    // Character_Button.IFunc_NewChangeCharacter: the chosen slot becomes the account's character, now online.
+    { "path": "InsertNewData/renew_ChangeCharacter.php", "do": [ { "set": { "acc.slot": "$req.ch_no" } }, { "set": { "char.online": 1 } } ],
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
     // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 is a character that loads (the loading screen
     // goes on to the intro, which a level-1 character plays on each start); guild fields only when in a guild;
@@ -901,12 +907,12 @@ namespace GameServerStandIn
     // ServerFunction.8.cs ChaosGateClear (also sent with 0 points on each lobby visit, LobbyHUDScreen_Normal): the character's best points.
     { "path": "ChaosGate/renew_ChaosGateClear.php", "do": [ { "when": "$lt:char.chaosPoint,req.point", "set": { "char.chaosPoint": "$req.point" } } ],
       "json": { "chaos_clear": { "retCode": 1, "LuLu": "false", "reward_info": [] } } },
-    // ServerFunction.8.cs ChaosMyRanking / ChaosRanking
+    // ServerFunction.8.cs ChaosMyRanking / ChaosRanking: the places by best points, from 1.
     { "path": "ChaosGate/renew_ChaosGateMyRanking.php",
-      "json": { "chaos_my_ranking": { "retCode": 1, "myRank": { "Player_Name": "$char.name", "Rank": 0, "Point": "$char.chaosPoint|0", "Player_Level": "$char.level" } } } },
+      "json": { "chaos_my_ranking": { "retCode": 1, "myRank": { "Player_Name": "$char.name", "Rank": "$sum:count:store.accounts.*.chars[chaosPoint>char.chaosPoint],1", "Point": "$char.chaosPoint|0", "Player_Level": "$char.level" } } } },
     { "path": "ChaosGate/renew_ChaosGateRanking.php",
-      "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
-        "item": { "Player_Name": "$it.name", "Rank": 0, "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
+      "json": { "chaos_ranking": { "retCode": 1, "ranking": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" }, "sort": "-chaosPoint",
+        "item": { "Player_Name": "$it.name", "Rank": "$var.index", "Point": "$it.chaosPoint|0", "Player_Level": "$it.level" } } } } },
     // BossRaidInfoScreen.GetBossInfo ("0@boss+recommended attack+recommended armour", from the game's raid boss table) and
     // LobbyHUDScreen_Normal.BossData (bossValue sent: "trials,best,reward").
     { "path": "BossRaid/BossRaidBestInfo.php", "text": "0@Spirit Reaver+{data.raidBoss.Recommended_Attack}+{data.raidBoss.Recommended_Armor}",
@@ -1029,12 +1035,14 @@ namespace GameServerStandIn
       "do": [ { "when": "$eq:req.judg,1", "add": { "char.arena.score{var.t}": 10, "char.arena.win{var.t}": 1, "char.arena.glory": 10 } },
               { "unless": "$eq:req.judg,1", "add": { "char.arena.lose{var.t}": 1, "char.arena.glory": 1 } } ],
       "json": { "arenaClear": { "retCode": 1 } } },
-    // The ranking numbers its list from 1 (the place ArenaLobbyScreen.RankingView shows; rank 0 is read as no entries).
+    // The ranking numbers its list from 1 by score (the place ArenaLobbyScreen.RankingView shows; rank 0 is read as no entries); the
+    // character's own place is one more than the characters that score more.
     { "path": "Arena/renew_ArenaRanking.php",
-      "json": { "arena_ranking": { "retCode": 1, "rankingList": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" },
+      "json": { "arena_ranking": { "retCode": 1, "rankingList": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" }, "sort": "-arena.score1",
         "item": { "Arena_Rank": "$var.index", "Player_CharID": "$it.id", "Player_CharGen": "$it.slot", "Player_Name": "$it.name", "Score": "$it.arena.score1|0" } } } } },
     { "path": "Arena/renew_ArenaMyRanking.php",
-      "json": { "myRank": { "retCode": 1, "MyRankingList": [ { "Arena_Rank": 0, "Player_CharID": "$char.id", "Player_CharGen": "$char.slot",
+      "vars": { "above": { "$each": "$store.accounts.*.chars.*", "unless": { "name": "" }, "when": "$lt:char.arena.score1|0,it.arena.score1|0", "count": true } },
+      "json": { "myRank": { "retCode": 1, "MyRankingList": [ { "Arena_Rank": "$sum:var.above,1", "Player_CharID": "$char.id", "Player_CharGen": "$char.slot",
         "Player_Name": "$char.name", "Score": "$char.arena.score1|0" } ] } } },
     // Opponents are the other players of this run.
     { "path": "Arena/renew_ArenaRandomAi.php",
@@ -1878,10 +1886,10 @@ namespace GameServerStandIn
     // renewFriend.cs: recommended are the other players of this run; a friend request goes to the other player's request list.
     { "path": "Friends/renew_RecommendedFriends.php",
       "json": { "recommendedFriend": { "retCode": 1, "recommendedFriendList": { "$each": "$players", "item": { "$include": "friendRow" } } } } },
-    { "path": "Friends/renew_PlayerFriendsList.php", "json": { "friendList": { "retCode": 1, "friendList": { "$each": "$char.friends" } } } },
-    { "path": "Friends/renew_Players_FriendAddList.php", "json": { "addFriendList": { "retCode": 1, "friendList": { "$each": "$char.friendSent" } } } },
+    { "path": "Friends/renew_PlayerFriendsList.php", "json": { "friendList": { "retCode": 1, "friendList": { "$each": "$char.friends", "item": { "$include": "storedFriendRow" } } } } },
+    { "path": "Friends/renew_Players_FriendAddList.php", "json": { "addFriendList": { "retCode": 1, "friendList": { "$each": "$char.friendSent", "item": { "$include": "storedFriendRow" } } } } },
     { "path": "Friends/renew_Players_Players_FriendRequest.php",
-      "json": { "friendRequest": { "retCode": 1, "requestFriendList": { "$each": "$char.friendRequests" } } } },
+      "json": { "friendRequest": { "retCode": 1, "requestFriendList": { "$each": "$char.friendRequests", "item": { "$include": "storedFriendRow" } } } } },
     { "path": "Friends/renew_AddFriends.php", "other": [ "friend_idnum", "friend_chargen" ],
       "do": [ { "push": "char.friendSent", "key": "Player_ID", "item": { "Player_Name": "$req.friendname", "Player_Level": "$other.level|1", "Player_ID": "$req.friend_idnum",
                   "Player_Chargen": "$req.friend_chargen", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } },
@@ -1925,7 +1933,7 @@ namespace GameServerStandIn
     { "path": "Friends/renew_SearchPlayer.php", "otherName": "friendname",
       "cases": [ { "unless": "$has:other", "json": { "searchFriend": { "retCode": 1, "friendList": [] } } } ],
       "json": { "searchFriend": { "retCode": 1, "friendList": { "Player_Name": "$other.name", "Player_Level": "$other.level", "Player_ID": "$other.id",
-        "Player_Chargen": "$other.slot", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } } } },
+        "Player_Chargen": "$other.slot", "Player_Active_Date": "$now", "PlayerStatus": "$data.presence.{other.online|0}", "Channel": "$other.online|0" } } } },
     // renewFriend.FriendBlockPlayer (DynamicYesNoConfirmationScreen): the touched player goes to the block list and out of the friends.
     { "path": "LoadPlayerData_SP/Blocked_List/renew_Block_Character.php", "other": [ "iblockid", "iblockgen" ],
       "do": [ { "push": "char.blocked", "key": "Blocked_ID,Blocked_CharGen", "item": { "Player_Name": "$other.name", "Player_Level": "$other.level",
@@ -1974,13 +1982,13 @@ namespace GameServerStandIn
     { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
       "json": { "getGuildLimit": { "retCode": 1, "Limit_PlayerLists": { "$each": "$guild.applicants" } } } },
     // ServerFunction.Guild.cs LoadRankingData: the guilds by score, highest first (the client asks for places 1 to 10).
-    // ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run.
+    // ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run, with its place by score.
     { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
       "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "sort": "-Guild_Score", "limit": 10, "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$var.index",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
         "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height", "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },
     { "path": "Guild/Management/renew_Random_Guild_List.php",
-      "json": { "randomGuildList": { "retCode": 1, "randomGuildList": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": 0,
+      "json": { "randomGuildList": { "retCode": 1, "randomGuildList": { "$each": "$guilds", "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$sum:count:store.guilds[Guild_Score>it.Guild_Score],1",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce", "Join_Way": "$it.Join_Way",
         "Guild_Binary_Data": "$it.Guild_Binary_Data", "Guild_Image_Width": "$it.Guild_Image_Width", "Guild_Image_Height": "$it.Guild_Image_Height",
         "Guild_Image_Format": "$it.Guild_Image_Format" } } } } },

@@ -312,7 +312,9 @@ namespace GameServerStandIn
 				// "list[k=v&k2>v2]": the elements of the list whose fields equal the values (or, with ">", are greater numbers).
 				string name = part.Substring(0, bracket);
 				JsonNode listNode = name.Length == 0 ? node : node is JsonObject named ? named[name] : null;
-				if (listNode is JsonArray elements)
+				// A map (the store's guilds) is filtered by its values.
+				IEnumerable<JsonNode> elements = listNode is JsonObject map && name.Length > 0 ? System.Linq.Enumerable.Select(map, p => p.Value) : listNode as JsonArray;
+				if (elements != null)
 				{
 					string[] conditions = part.Substring(bracket + 1, part.Length - bracket - 2).Split('&');
 					foreach (JsonNode element in elements)
@@ -563,12 +565,13 @@ namespace GameServerStandIn
 			List<JsonNode> elements = Sequence(Text(spec["$each"]).Substring(1));
 			if (spec["sort"] != null)
 			{
-				// "-field" sorts the largest first.
+				// "-field" sorts the largest first; "a.b" is a field of a field.
 				string field = Text(spec["sort"]);
 				bool largestFirst = field.StartsWith("-", StringComparison.Ordinal);
-				field = field.TrimStart('-');
-				elements = new List<JsonNode>(largestFirst ? System.Linq.Enumerable.OrderByDescending(elements, e => GameStore.Number(e?[field]))
-					: System.Linq.Enumerable.OrderBy(elements, e => GameStore.Number(e?[field])));
+				string[] fieldPath = field.TrimStart('-').Split('.');
+				Func<JsonNode, double> key = e => { foreach (string f in fieldPath) { e = (e as JsonObject)?[f]; } return GameStore.Number(e); };
+				elements = new List<JsonNode>(largestFirst ? System.Linq.Enumerable.OrderByDescending(elements, key)
+					: System.Linq.Enumerable.OrderBy(elements, key));
 			}
 			foreach (JsonNode element in elements)
 			{

@@ -226,14 +226,14 @@ namespace Game.Tests
 		}
 
 		// Job 70: the lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
-		// server keeps and starting the matching opens a room for two and waits there. The match needs a second real-time player (the
+		// server keeps (by score) and starting the matching opens a room for two and waits there. The match needs a second real-time player (the
 		// code's fill-in with an AI opponent never comes: its wait is compared with float.MaxValue), so the job runs this far.
 		[Fact]
 		public void TheArenaRanksThePlayersAndMatchingWaitsInARoomForTwo()
 		{
 			BattleWorld.Login();
 			ArenaLobbyScreen lobby = OneOnOneArena();
-			string first = (string)BattleWorld.OtherPlayers()[0]["name"];
+			string first = (string)BattleWorld.OtherPlayers().OrderByDescending(c => (int?)c["arena"]?["score1"] ?? 0).First()["name"];
 			Assert.True(EngineHost.RunUntil(() => lobby.topRankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text == first, 300),
 				"the ranking did not show");
 			Assert.Equal("1", lobby.topRankingSlot[0].transform.GetChild(0).GetComponentInChildren<Text>().text);
@@ -281,6 +281,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Character["arena"]?["glory"] != null, 300), "the result was not stored");
 			Assert.Equal(1, (int)BattleWorld.Character["arena"]["lose1"]);
 			Assert.Equal(0, ArenaHandler.judg);
+			// The result screen's place: after the players who score more.
+			int above = BattleWorld.OtherPlayers().FindAll(c => (int?)c["arena"]?["score1"] > 0).Count;
+			Assert.True(EngineHost.RunUntil(() => ArenaStaticData.ArenaMyRank == above + 1, 300), "the place is not the player's");
 		}
 
 		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
