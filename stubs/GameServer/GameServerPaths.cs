@@ -841,11 +841,13 @@ namespace GameServerStandIn
               { "add": { "char.buff.V{var.buff.kind}End": "$var.buff.seconds" } },
               { "set": { "char.buff.V{var.buff.kind}MatID": "$req.Item_ID" } } ],
       "json": { "UsePotion": { "retCode": 1 } } },
-    // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend.
-    { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php",
+    // LobbyPlayerClick.GetPlayerState: whether the touched player is a friend, and its guild as LobbyPlayerScreen reads it (0 in none,
+    // 1 in another, 2 in the player's own, 3 the player in none). Parties are the chat server's: none is kept here.
+    { "path": "LoadPlayerData_SP/Other_Players/renew_Touch_Character.php", "other": [ "other_idnum", "other_chnum" ],
+      "vars": { "mine": "$has:char.guild", "noGuild": "$mul:{sum:var.mine,-1},-3", "joined": "$mul:var.mine,{has:other.guild},{sum:{eq:char.guild,other.guild},1}" },
       "json": { "touchCharacter": { "retCode": 1,
         "isFriend": { "$each": "$char.friends", "where": { "Player_ID": "$req.other_idnum", "Player_Chargen": "$req.other_chnum" }, "count": true },
-        "AtParty": 0, "AtGuild": 0 } } },
+        "AtParty": 0, "AtGuild": "$sum:var.noGuild,var.joined" } } },
 
     // ---------------- stage, drops, monsters, level ----------------
     // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust and description (read

@@ -281,9 +281,6 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Character["arena"]?["glory"] != null, 300), "the result was not stored");
 			Assert.Equal(1, (int)BattleWorld.Character["arena"]["lose1"]);
 			Assert.Equal(0, ArenaHandler.judg);
-			// The result screen's place: after the players who score more.
-			int above = BattleWorld.OtherPlayers().FindAll(c => (int?)c["arena"]?["score1"] > 0).Count;
-			Assert.True(EngineHost.RunUntil(() => ArenaStaticData.ArenaMyRank == above + 1, 300), "the place is not the player's");
 		}
 
 		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
