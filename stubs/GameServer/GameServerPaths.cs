@@ -454,15 +454,15 @@ namespace GameServerStandIn
     // The guilds other players founded when a run starts, and their members' accounts (GameServer puts them in the store).
     "guildSeed": {
       "accounts": [
-        { "uuid": 600000001, "id": 900001, "emailid": "seed-aldren", "slot": 0, "chars": [
-          { "id": 900001, "slot": 0, "name": "Aldren", "gender": 0, "level": 24, "exp": 0, "gold": 52000, "gem": 40, "str": 30, "int": 12, "vit": 26, "dex": 18, "agi": 15,
+        { "uuid": 600000001, "id": 900011, "emailid": "seed-aldren", "slot": 0, "chars": [
+          { "id": 900011, "slot": 0, "name": "Aldren", "gender": 0, "level": 24, "exp": 0, "gold": 52000, "gem": 40, "str": 30, "int": 12, "vit": 26, "dex": 18, "agi": 15,
             "critDmg": 0, "hair": 1, "face": 2, "reputation": 340, "pvpPoints": 120, "guild": "Silver Lions", "guildPosition": 10, "weapons": [], "armors": [] },
-          { "id": 900001, "slot": 1, "name": "Brisa", "gender": 1, "level": 17, "exp": 0, "gold": 18000, "gem": 10, "str": 14, "int": 22, "vit": 16, "dex": 20, "agi": 19,
+          { "id": 900011, "slot": 1, "name": "Brisa", "gender": 1, "level": 17, "exp": 0, "gold": 18000, "gem": 10, "str": 14, "int": 22, "vit": 16, "dex": 20, "agi": 19,
             "critDmg": 0, "hair": 3, "face": 1, "reputation": 150, "pvpPoints": 60, "guild": "Silver Lions", "guildPosition": 8, "weapons": [], "armors": [] } ] },
-        { "uuid": 600000002, "id": 900002, "emailid": "seed-corvin", "slot": 0, "chars": [
-          { "id": 900002, "slot": 0, "name": "Corvin", "gender": 0, "level": 31, "exp": 0, "gold": 91000, "gem": 75, "str": 41, "int": 15, "vit": 33, "dex": 24, "agi": 20,
+        { "uuid": 600000002, "id": 900012, "emailid": "seed-corvin", "slot": 0, "chars": [
+          { "id": 900012, "slot": 0, "name": "Corvin", "gender": 0, "level": 31, "exp": 0, "gold": 91000, "gem": 75, "str": 41, "int": 15, "vit": 33, "dex": 24, "agi": 20,
             "critDmg": 0, "hair": 2, "face": 0, "reputation": 520, "pvpPoints": 210, "guild": "Night Owls", "guildPosition": 10, "weapons": [], "armors": [] },
-          { "id": 900002, "slot": 1, "name": "Delia", "gender": 1, "level": 12, "exp": 0, "gold": 7000, "gem": 5, "str": 10, "int": 16, "vit": 12, "dex": 14, "agi": 13,
+          { "id": 900012, "slot": 1, "name": "Delia", "gender": 1, "level": 12, "exp": 0, "gold": 7000, "gem": 5, "str": 10, "int": 16, "vit": 12, "dex": 14, "agi": 13,
             "critDmg": 0, "hair": 0, "face": 3, "reputation": 80, "pvpPoints": 20, "guild": "Dawn Riders", "guildPosition": 10, "weapons": [], "armors": [] } ] }
       ],
       "guilds": {
@@ -470,21 +470,21 @@ namespace GameServerStandIn
           "Join_Way": 1, "Guild_Introduce": "Everyone is welcome.", "Guild_Master_Name": "Aldren", "Guild_Gold": 120000, "Guild_Score": 1200, "Guild_Exp": 0,
           "Guild_Level": 3, "Guild_Buff_ID": 0, "Guild_Total_Win": 6, "Guild_Total_Lost": 2, "Guild_Total_Tie": 1, "Yesterday_Attendance_Player": 2,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
-            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Aldren", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+            { "Guild_Player_CharID": 900011, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Aldren", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 24 },
-            { "Guild_Player_CharID": 900001, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Brisa", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
+            { "Guild_Player_CharID": 900011, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Brisa", "Guild_Player_Position": 8, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 17 } ] },
         "Night Owls": { "Guild_Name": "Night Owls", "Guild_Binary_Data": "3", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
           "Join_Way": 0, "Guild_Introduce": "Level 20 and up, please apply.", "Guild_Master_Name": "Corvin", "Guild_Gold": 80000, "Guild_Score": 800, "Guild_Exp": 0,
           "Guild_Level": 2, "Guild_Buff_ID": 0, "Guild_Total_Win": 3, "Guild_Total_Lost": 3, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
-            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Corvin", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+            { "Guild_Player_CharID": 900012, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Corvin", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 31 } ] },
         "Dawn Riders": { "Guild_Name": "Dawn Riders", "Guild_Binary_Data": "5", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
           "Join_Way": 1, "Guild_Introduce": "A small guild for new players.", "Guild_Master_Name": "Delia", "Guild_Gold": 5000, "Guild_Score": 300, "Guild_Exp": 0,
           "Guild_Level": 1, "Guild_Buff_ID": 0, "Guild_Total_Win": 0, "Guild_Total_Lost": 1, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
-            { "Guild_Player_CharID": 900002, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Delia", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
+            { "Guild_Player_CharID": 900012, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Delia", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 12 } ] }
       }
     },
