@@ -97,36 +97,48 @@ public class CompanionPVEEquipScreen : ActiveScreen
 
 		SoundManager.Instance.PlaySFX("ButtonTap");
 
-		PetInventorySlot selected = companionInventoryScreen.CurrentSlot;
-		List<PetEquipmentSlot> team = PetPVEEquipmentDataHandler.Instance.PetEquipSlotList;
-
-		PetEquipmentSlot equipped = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData != null && x.PetItemData.itemID == selected.PetItemData.itemID);
-		if (equipped != null)
+		PetEquipmentSlot slot = ToggleInTeam(PetPVEEquipmentDataHandler.Instance.PetEquipSlotList, companionInventoryScreen.CurrentSlot,
+			(pet, on) => pet.petEquipStatusPVE = on ? PetItem.PetEquipStatusPVE.EQUIPPED : PetItem.PetEquipStatusPVE.UNEQUIPPED);
+		if (slot == null)
 		{
-			equipped.PetItemData.petEquipStatusPVE = PetItem.PetEquipStatusPVE.UNEQUIPPED;
-			equipped.PetItemData = new PetItem();
-			equipped.SlotIndex = -1;
-			equipped.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
+			SoundManager.Instance.PlaySFX("Restrict");
+			return;
 		}
-		else
+		if (slot.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED)
 		{
-			PetEquipmentSlot free = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EMPTY);
-			if (free == null)
-			{
-				// Every team slot is taken.
-				SoundManager.Instance.PlaySFX("Restrict");
-				return;
-			}
-
-			free.PetItemData = selected.PetItemData;
-			free.SlotIndex = selected.SlotIndex;
-			free.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EQUIPPED;
-			free.PetItemData.petEquipStatusPVE = PetItem.PetEquipStatusPVE.EQUIPPED;
-			free.PetItemData.petPositionIndex = 0;
-			SetPosition(free.PetItemData, NextFreePosition(0));
+			slot.PetItemData.petPositionIndex = 0;
+			SetPosition(slot.PetItemData, NextFreePosition(0));
 		}
 
 		StartCoroutine(SaveTeam());
+	}
+
+	/// <summary>
+	/// Takes the selected companion out of the team when it is in it, else puts it in the first free slot; mark sets its
+	/// equipped status for this team. The slot it left or filled, or null when every slot is taken (the PVP team screen too).
+	/// </summary>
+	internal static PetEquipmentSlot ToggleInTeam(List<PetEquipmentSlot> team, PetInventorySlot selected, System.Action<PetItem, bool> mark)
+	{
+		PetEquipmentSlot slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData != null && x.PetItemData.itemID == selected.PetItemData.itemID);
+		if (slot != null)
+		{
+			mark(slot.PetItemData, false);
+			slot.PetItemData = new PetItem();
+			slot.SlotIndex = -1;
+			slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
+			return slot;
+		}
+
+		slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EMPTY);
+		if (slot == null)
+		{
+			return null;
+		}
+		slot.PetItemData = selected.PetItemData;
+		slot.SlotIndex = selected.SlotIndex;
+		slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EQUIPPED;
+		mark(slot.PetItemData, true);
+		return slot;
 	}
 
 	/// <summary>

@@ -53,30 +53,12 @@ public class CompanionPVPEquipScreen : ActiveScreen
 			return;
 		}
 
-		PetInventorySlot selected = companionInventoryScreen.CurrentSlot;
-		List<PetEquipmentSlot> team = PetPVPEquipmentDataHandler.Instance.PetEquipSlotList;
-
-		PetEquipmentSlot slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData != null && x.PetItemData.itemID == selected.PetItemData.itemID);
-		if (slot != null)
+		if (CompanionPVEEquipScreen.ToggleInTeam(PetPVPEquipmentDataHandler.Instance.PetEquipSlotList, companionInventoryScreen.CurrentSlot,
+			(pet, on) => pet.petEquipStatusPVP = on ? PetItem.PetEquipStatusPVP.EQUIPPED : PetItem.PetEquipStatusPVP.UNEQUIPPED) == null)
 		{
-			slot.PetItemData.petEquipStatusPVP = PetItem.PetEquipStatusPVP.UNEQUIPPED;
-			slot.PetItemData = new PetItem();
-			slot.SlotIndex = -1;
-			slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EMPTY;
-		}
-		else
-		{
-			slot = team.Find(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EMPTY);
-			if (slot == null)
-			{
-				// Every team slot is taken.
-				SoundManager.Instance.PlaySFX("Restrict");
-				return;
-			}
-			slot.PetItemData = selected.PetItemData;
-			slot.SlotIndex = selected.SlotIndex;
-			slot.PetEquipmentSlotStatus = PetEquipmentSlot.SlotStatus.EQUIPPED;
-			slot.PetItemData.petEquipStatusPVP = PetItem.PetEquipStatusPVP.EQUIPPED;
+			// Every team slot is taken.
+			SoundManager.Instance.PlaySFX("Restrict");
+			return;
 		}
 
 		SoundManager.Instance.PlaySFX("ButtonTap");
