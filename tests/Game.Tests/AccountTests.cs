@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -444,6 +445,36 @@ namespace Game.Tests
 			Assert.False(GameInformation.alreadyLogin);
 			// The title's character select fades in again (Character_FadeOut stays on for it).
 			Assert.True(GameInformation.isFromTitleScreen);
+		}
+
+		// Jobs 1 and 10: the settings' account toggles, the character's shadow and the push messages, are saved as turned and shown so when
+		// the settings open again.
+		[Fact]
+		public void TheSettingsAccountTogglesKeepTheShadowAndThePushMessages()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+			SettingsScreen settings = Screen<SettingsScreen>("SettingsPanel");
+			List<AccountToggle> toggles = Program.Field<List<AccountToggle>>(settings, "AccountToggles");
+			Assert.Equal(new[] { "Shadow", "PushMessage" }, toggles.ConvertAll(t => t.KeyName).ToArray());
+
+			foreach (AccountToggle t in toggles)
+			{
+				t.toggle.isOn = true;
+				settings.OnAgreementButtonClick(t.toggle);
+			}
+
+			Assert.True(PlayerSaveData.playerSaveData.Character_Shadow);
+			Assert.False(PhotonPoolMng.SetHide);
+			Assert.True(PlayerSaveData.playerSaveData.PushMessage);
+			settings.OnBack();
+			EngineHost.RunFrames(10);
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+			toggles = Program.Field<List<AccountToggle>>(Screen<SettingsScreen>("SettingsPanel"), "AccountToggles");
+			Assert.True(toggles.TrueForAll(t => t.toggle.isOn));
 		}
 
 		static string Coupon(string typed)

@@ -443,7 +443,7 @@ namespace Game.Tests
 		public void MaterialProcessingOfEnoughOreEndsInTheSuccessNotice()
 		{
 			EnterLobby();
-			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 95, ["Material"] = "Iron Ore", ["Count"] = 150,
+			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 95, ["Material"] = "Iron Ore", ["Count"] = 350,
 				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 357, ["Sell_Price"] = 1 } };
 			ProductionCountPopup.iCount = 1;
 			BlacksmithScreen blacksmith = OpenBlacksmith();
@@ -455,14 +455,36 @@ namespace Game.Tests
 
 			// Iron ore (the first button), made once and confirmed.
 			processing.OnProductiondifficulty(1);
-			Assert.Equal("150 / 100", processing.ItemCountText.text);
+			Assert.Equal("350 / 100", processing.ItemCountText.text);
 			processing.OnMakingButtonClick();
 			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
 
 			Assert.True(EngineHost.RunUntil(() => processing.NoticeScreen.activeSelf, 600));
 			Assert.Equal("Material processing succeeded.", processing.NoticeText.text);
-			Assert.Equal(50, (int)Me()["materials"][0]["Count"]);
+			Assert.Equal(250, (int)Me()["materials"][0]["Count"]);
 			Assert.Equal("Unique Iron Ore", (string)Me()["materials"][1]["Material"]);
+
+			// With 250 left, the count popup's three at once is more than held: refused; two at once take 200 and make two.
+			processing.OnCloseNoice();
+			EngineHost.RunFrames(60);
+			processing.OnMultyCountButtonClick();
+			ProductionCountPopup popup = UIScreenManager.Instance.GetActiveScreen("MultyProductionCountPopup") as ProductionCountPopup;
+			popup.OnUpArrowClick();
+			popup.OnUpArrowClick();
+			popup.OnYesButton();
+			Assert.Equal("250 / 300", processing.ItemCountText.text);
+			processing.OnMakingButtonClick();
+			Assert.Equal("Insufficient material.", ErrorMessage());
+			UIScreenManager.Instance.ForceHide("DynamicErrorPanel");
+			processing.OnMultyCountButtonClick();
+			popup = UIScreenManager.Instance.GetActiveScreen("MultyProductionCountPopup") as ProductionCountPopup;
+			popup.OnDownArrowClick();
+			popup.OnYesButton();
+			processing.OnMakingButtonClick();
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (int)Me()["materials"][0]["Count"] == 50, 600));
+			Assert.Equal(3, (int)Me()["materials"][1]["Count"]);
+			ProductionCountPopup.iCount = 1;
 		}
 	
 		[Fact]
@@ -524,6 +546,17 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => (int)Me()["lifeFragment"] == 30, 600));
 			EngineHost.RunFrames(30);
 			Assert.InRange((int)Me()["materials"][0]["Count"], 2, 3);
+
+			// Each stone has its slot, which asks for its own stone: the archer's, and the random one's (80 fragments).
+			CraftingSlot[] slots = Program.Field<CraftingSlot[]>(crafting, "craftingSlots");
+			CraftingSlot archer = System.Array.Find(slots, slot => slot.stoneName == "Archer Evolution Stone");
+			archer.OnCraftButtonClick("d");
+			Assert.Equal("Are you sure you want to create a Archer Evolution Stone?",
+				(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).MessageLabel.text);
+			UIScreenManager.Instance.ForceHide("DynamicYesNoConfirmationPanel");
+			GameHarness.Run(crafting.Life_Data());
+			CraftingSlot random = System.Array.Find(slots, slot => slot.stoneName == "Random Evolution Stone");
+			Assert.Equal("30 / 80", random.lifeFragment.text);
 		}
 	
 		[Fact]

@@ -87,6 +87,18 @@ namespace Game.Tests
 			Assert.Equal(250, GameInformation.PlayerGem);
 			Assert.Equal("Blessed Potion(Gold)", (string)me["items"][0]["Item"]);
 			Assert.Equal(1, (int)me["items"][0]["Count"]);
+
+			// Two at once (the confirmation's add button), then one again: the next confirmation's count starts at one.
+			MallSlot(mall, 23).OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").onAddClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
+			Assert.Equal(150, (int)me["gem"]);
+			MallSlot(mall, 23).OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
+			Assert.Equal(100, (int)me["gem"]);
+			Assert.Equal(4, (int)me["items"][0]["Count"]);
 		}
 
 		[Fact]
