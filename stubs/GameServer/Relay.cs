@@ -81,7 +81,7 @@ namespace GameServerStandIn
 					return new JsonArray(m_Rooms.Values.Where(r => r.Visible).Select(r => (JsonNode)r.Info()).ToArray());
 				case "nick":
 					client.Nick = (string)op["nick"];
-					return null;
+					break;
 				case "chat":
 					m_Chat.Receive(client.Id, (ev, data) => Push(client, new JsonObject { ["kind"] = "chat", ["ev"] = ev, ["data"] = data.ToString() }),
 						(string)op["ev"], new JSONObject((string)op["data"]));

@@ -90,7 +90,12 @@ public static class PhotonNetwork
 	public static string playerName
 	{
 		get { return s_Player.NickName; }
-		set { s_Player.NickName = value; }
+		set
+		{
+			s_Player.NickName = value;
+			if (Shared)
+				RelayClient.Send(new JsonObject { ["op"] = "nick", ["nick"] = value });
+		}
 	}
 
 	public static Room room { get { return s_Room; } }
@@ -360,6 +365,10 @@ public static class PhotonNetwork
 					s_Room.CustomProperties.Merge(props);
 				else if (sender != null)
 					sender.CustomProperties.Merge(props);
+				break;
+			case "nick":
+				if (sender != null)
+					sender.NickName = (string)e["nick"];
 				break;
 			case "inst":
 				JsonArray ids = e["views"].AsArray();
