@@ -347,6 +347,58 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// A notice of another player for this one (TradeInviter: the trade was refused), shown at the top, as the world map's.
+	/// </summary>
+	[PunRPC]
+	private void PartyMessage(string strMessage)
+	{
+		TopNotificationManager.Instance.TopNotificationPanel.Initialize(strMessage);
+		TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
+		TopNotificationManager.Instance.TopNotificationPanel.HideTopNotification(5f);
+	}
+
+	/// <summary>
+	/// The party's master left (PartyListener.MasterChange): this member, the next in its list, is the master now.
+	/// </summary>
+	[PunRPC]
+	public void PartyMasterAssignmentRPC()
+	{
+		GameInformation.ePartyMaster = GameInformation.E_PARTYMASTER.E_MASTER;
+		GameInformation.partyMasterName = GameInformation.FinalUsername;
+		GameInformation.partyMasterViewID = GameInformation.MyPhotonView.viewID;
+	}
+
+	/// <summary>
+	/// A member left the party (PartyListener.LeaveParty): it leaves this player's lists (a member holds fewer lists than the
+	/// master, PartyInviter.OnAcceptPartyInviteClick) and party view; with nobody left this player is in no party.
+	/// </summary>
+	[PunRPC]
+	public void ReleaseParty(string name)
+	{
+		int index = GameInformation.partyMembersName.IndexOf(name);
+		if (index == -1)
+			return;
+		foreach (System.Collections.IList list in new System.Collections.IList[] { GameInformation.partyMembersName, GameInformation.partyViewID,
+			GameInformation.partyMembersGender, GameInformation.partyMembersLevel, GameInformation.partyMembersHP, GameInformation.partyMembersMP,
+			GameInformation.partyMembersID, GameInformation.partyMembersActID })
+			if (index < list.Count)
+				list.RemoveAt(index);
+		GameInformation.partyMyNumberCheck.Remove(name);
+		GameInformation.partyStageAvail[index] = 0;
+		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		if (GameInformation.partyMembersName.Count < 1)
+		{
+			GameInformation.PartyID = string.Empty;
+			GameInformation.ePartyMaster = GameInformation.E_PARTYMASTER.E_NONE;
+			GameInfoProperties.SetProperties(null);
+			if (lobbyHUDScreen != null)
+				lobbyHUDScreen.m_PartyView.gameObject.SetActive(false);
+		}
+		else if (lobbyHUDScreen != null && lobbyHUDScreen.m_PartyView.gameObject.activeSelf)
+			lobbyHUDScreen.m_PartyView.DataUpdate();
+	}
+
+	/// <summary>
 	/// A chat line this player sent to the room (ChatUI, ChatContent, ChatHUDPanel): shown in the
 	/// bubble over the player for a few seconds.
 	/// </summary>
