@@ -648,7 +648,7 @@ public class LobbyPlayerScreen : ActiveScreen {
 			blockTextlabel.text = Localization.Localize ("Cannot block");
 			blockButton.interactable = false;
 		} else{
-			guildTextLabel.text = Localization.Localize ("Already in a guild");
+			blockTextlabel.text = Localization.Localize ("Block");
 			blockButton.interactable = true;
 		}
 
