@@ -323,7 +323,7 @@ public class DynamicYesNoConfirmationScreen : ActiveScreen
 				actions.Add(() =>
 				{
 					CoroutineHandler.Instance.StartCoroutine(ServerFunction.Friend.FriendBlockPlayer(playerName));
-					lobbyPlayer.OnBack();
+					UIScreenManager.Instance.ForceHide(lobbyPlayer.ScreenName);
 				});
 			}
 		}
