@@ -90,7 +90,7 @@ namespace Game.Tests
 		}
 
 		// Job 49: tapping another player in the lobby asks the server about them and opens their panel (a friend already, so no
-		// friend request; not in a party, so an invite); viewing their information opens their equipment as the server has it and,
+		// friend request; not in a party, so an invite; neither in a guild; a block offered); viewing their information opens their equipment as the server has it and,
 		// from it, their details.
 		[Fact]
 		public void TappingAnotherPlayerShowsTheirPanelAndEquipment()
@@ -112,6 +112,8 @@ namespace Game.Tests
 			Assert.Equal("Already a Friend", Program.Field<Text>(panel, "friendTextLabel").text);
 			Assert.True(Program.Field<Button>(panel, "partyButton").interactable);
 			Assert.Equal("Invite to Party", Program.Field<Text>(panel, "partyTextLabel").text);
+			Assert.Equal("You have no guild", Program.Field<Text>(panel, "guildTextLabel").text);
+			Assert.Equal("Block", Program.Field<Text>(panel, "blockTextlabel").text);
 
 			panel.OnViewInfoButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") != null, 300), "the equipment did not open");
@@ -123,7 +125,8 @@ namespace Game.Tests
 			Assert.Equal("(24 - 34)", Program.Field<Text>(details, "atkAddedValue").text);
 		}
 
-		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's.
+		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's;
+		// the panel closes.
 		[Fact]
 		public void BlockingAnotherPlayerRemovesEachFromTheOthersTown()
 		{
@@ -138,6 +141,9 @@ namespace Game.Tests
 			Assert.Equal(new object[] { (string)other["name"], "RemoveMyPlayer", GameInformation.playerViewID, (int)other["id"] }, PlayersWorld.Sent[0]);
 			Assert.Null(PhotonView.Find(viewId));
 			Assert.Contains(other["id"].ToString(), GameInformation.blockedPlayersList);
+			// The panel of the removed avatar is closed, not left in the history for the next back to reopen.
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
+			Assert.DoesNotContain("LobbyPlayerPanel", Program.Field<List<string>>(UIScreenManager.Instance, "screenStacks"));
 		}
 
 		// Job 46: another player's trade listing shows on the trade board, whose request to trade reaches it; its trade begun, the

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -60,6 +61,44 @@ namespace Game.Tests
 			JsonNode ranking = Assert.Single(events, e => (string)e["ev"] == "ranking");
 			Assert.Equal(new JsonArray((string)other["name"], "99", GameInformation.FinalUsername, GameInformation.PlayerLevel.ToString()).ToJsonString(),
 				JsonNode.Parse((string)ranking["data"])["data"].ToJsonString());
+		}
+
+		// Issue 30's names, jobs 50 and 46: the other client's name set after it joined reaches this one; its party's member leaving
+		// (ReleaseParty on its avatar) leaves this master in no party; its refused trade (PartyMessage) shows its notice here.
+		[Fact]
+		public void TheOtherClientsNamePartyLeaveAndTradeRefusalReachThisOne()
+		{
+			JsonObject other = null;
+			PlayersWorld.EnterLobby(1, me =>
+			{
+				RelayClient.Url = GameHarness.Server.BaseUrl;
+				other = BattleWorld.Rivals[0];
+				Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = "", ["max"] = 100,
+					["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = new JsonObject() },
+					new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
+					["owner"] = 1, ["views"] = new JsonArray(1001) });
+			});
+			string name = (string)other["name"];
+			Other(new JsonObject { ["op"] = "nick", ["nick"] = name });
+			EngineHost.RunFrames(5);
+			Assert.Equal(name, Assert.Single(PhotonNetwork.otherPlayers).NickName);
+
+			int me = PhotonNetwork.player.ID;
+			Other(new JsonObject { ["op"] = "rpc", ["view"] = 1001, ["method"] = "PartyPushMember", ["to"] = me, ["buffered"] = false,
+				["args"] = RelayClient.EncodeAll(new object[] { name, 1001, 0, 9, 500, 100, (int)other["id"] }) });
+			EngineHost.RunFrames(5);
+			Assert.Equal(new List<string> { name }, GameInformation.partyMembersName);
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_MASTER, GameInformation.ePartyMaster);
+			Other(new JsonObject { ["op"] = "rpc", ["view"] = 1001, ["method"] = "ReleaseParty", ["to"] = me, ["buffered"] = false,
+				["args"] = RelayClient.EncodeAll(new object[] { name }) },
+				new JsonObject { ["op"] = "rpc", ["view"] = 1001, ["method"] = "PartyMessage", ["to"] = me, ["buffered"] = false,
+				["args"] = RelayClient.EncodeAll(new object[] { name + " has refused to trade." }) });
+			EngineHost.RunFrames(5);
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NONE, GameInformation.ePartyMaster);
+			Assert.Equal("", GameInformation.PartyID);
+			Assert.Equal(name + " has refused to trade.", Program.Field<UnityEngine.UI.Text>(TopNotificationManager.Instance.TopNotificationPanel, "message").text);
 		}
 	}
 }
