@@ -62,7 +62,36 @@ public class CompanionPVPEquipScreen : ActiveScreen
 		}
 
 		SoundManager.Instance.PlaySFX("ButtonTap");
+		StartCoroutine(SaveTeam());
 		StartCoroutine(Initialize());
 		companionInventoryScreen.InitializePetInventory(false, false);
+	}
+
+	/// <summary>
+	/// Saves the team's companion ids, as the PVE team screen saves its own: the companions not named leave the PVP team.
+	/// </summary>
+	private IEnumerator SaveTeam()
+	{
+		List<string> ids = new List<string>();
+		List<PetEquipmentSlot> team = PetPVPEquipmentDataHandler.Instance.PetEquipSlotList;
+
+		for (int i = 0; i < team.Count; i++)
+		{
+			if (team[i].PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && team[i].PetItemData.petEquipStatusPVP == PetItem.PetEquipStatusPVP.EQUIPPED)
+			{
+				ids.Add(team[i].PetItemData.itemID.ToString());
+			}
+		}
+
+		WWWForm form = new WWWForm();
+		form.AddField("uuid", GameInformation.UserUniqueID);
+		form.AddField("data", string.Join(",", ids.ToArray()));
+		WWWUtility web = new WWWUtility();
+		yield return StartCoroutine(web.CreateWWW("https://api.game-server.example/DatabasePhp/UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_PVP_Status.php",
+			form, EchoData =>
+		{
+			int retCode = SimpleJSON.JSON.Parse(EchoData)["SavePlayerCompanionPVPStatus"]["retCode"].AsInt;
+			return retCode < (int)WWWUtility.eError.Success ? new System.Exception(web.ErrorString(retCode)) : null;
+		}, false, false));
 	}
 }

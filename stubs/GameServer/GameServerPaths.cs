@@ -784,6 +784,11 @@ namespace GameServerStandIn
               { "op": "statusData", "ids": "0", "list": "companions", "idField": "CompanionID",
                 "fields": { "StatusPvM": "=EQUIPPED", "teamIndex": "1", "Starting_Point": "2" } } ],
       "json": { "SavePlayerCompanionStatus": { "retCode": 1 } } },
+    // CompanionPVPEquipScreen.SaveTeam: the PVP team's companion ids; the companions not named leave it.
+    { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_PVP_Status.php",
+      "do": [ { "update": "char.companions", "match": { "StatusPvP": "EQUIPPED" }, "with": { "StatusPvP": "UNEQUIPPED" } },
+              { "op": "statusData", "ids": "0", "list": "companions", "idField": "CompanionID", "fields": { "StatusPvP": "=EQUIPPED" } } ],
+      "json": { "SavePlayerCompanionPVPStatus": { "retCode": 1 } } },
     // renewSave.SaveCompanionAccessory: "Companion:id+Amulet:id+AmuletStatus:S+Ring1:id+Ring1Status:S+Ring2:id+Ring2Status:S" (an
     // empty id leaves that slot); CEQUIPPED puts the accessory on the companion, UNCEQUIPPED takes it off.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_Accessory_Status.php",

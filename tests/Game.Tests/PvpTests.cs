@@ -169,7 +169,7 @@ namespace Game.Tests
 		}
 
 		// Job 36's PvP side: the team battle's team setting shows the PvP team beside the companions; each companion tapped and equipped
-		// goes into the PvP team, and with four the challenge opens the confirmation.
+		// goes into the PvP team, saved on the server, and with four the challenge opens the confirmation.
 		[Fact]
 		public void TheTeamSettingPutsCompanionsInThePvpTeam()
 		{
@@ -191,9 +191,12 @@ namespace Game.Tests
 			{
 				companions.PetInventorySlotList[i].OnPointerUp(null);
 				Screen<CompanionPVPEquipScreen>("CompanionPVPEquipPanel").OnEquipButtonClick();
+				EngineHost.RunFrames(10);
 			}
 
 			Assert.Equal(4, PetPVPEquipmentDataHandler.Instance.PetEquipSlotList.Count(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED));
+			// The team is saved: the server's companions are the PvP team the loader reads back.
+			Assert.All((JsonArray)BattleWorld.Character["companions"], pet => Assert.Equal("EQUIPPED", (string)pet["StatusPvP"]));
 			Screen<TeamBattleScreen>("TeamBattlePanel").OnChallengeButtonClick(0);
 			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
 		}
