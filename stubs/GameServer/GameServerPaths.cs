@@ -55,9 +55,26 @@ namespace GameServerStandIn
       "monster9skeletondataassetbundle": 1, "monsterbossskeletondataassetbundle": 1, "peticonbundle": 1, "petskill1bundle": 1, "pvpbundle": 1,
       "skillsbundle": 1, "spritesheet": 1, "spritesheetprefab": 1, "stagebossbundle": 1, "stagemapbundle": 1, "stagemonsterbundle": 1, "storybundle": 1,
       "swordatlasassetbundle": 1, "textbundle": 1, "tutorialbundle": 1, "uiprefabbundle": 1, "uiprefabbundle2": 1, "weaponbundle": 1, "worldmapbundle": 1 },
-    // The static game data the client reads once a session (GameDictionary.gameData); the stand-in holds none of the game's tables.
-    "gameData": { "EquipmentItem": [], "Companion_Collection": [], "Comapnion_Stat": [], "Companion_Detail": [], "Companion_EvolveHighGrade": [],
-      "Companion_NavigationData": [], "Companion_Skills": [], "Companion_TypeData": [], "Stage_Drop": [],
+    // The static game data the client reads once a session (GameDictionary.gameData): the companions the item mall sells (data.companions)
+    // as the collection's info panel reads them: their equipment rows (Inventory_Type_ID 3), collection entries, stats from a new one's to
+    // its fifth level-up's (data.companionLevelUp; Companion_Type_ID as GetEvolutionStoneNameFromType numbers the types) and skills.
+    "gameData": { "EquipmentItem": [
+        { "Equipment_ID": 801, "Equipment_Name": "Wolf", "Inventory_Type_ID": 3, "Sell_Price": 50, "Character_ID": 0, "Equipment_Type_ID": 0, "Required_Level": 1 },
+        { "Equipment_ID": 802, "Equipment_Name": "Bear", "Inventory_Type_ID": 3, "Sell_Price": 100, "Character_ID": 0, "Equipment_Type_ID": 0, "Required_Level": 1 },
+        { "Equipment_ID": 803, "Equipment_Name": "Fairy", "Inventory_Type_ID": 3, "Sell_Price": 150, "Character_ID": 0, "Equipment_Type_ID": 0, "Required_Level": 1 } ],
+      "Companion_Collection": [ { "Equipment_CompanionID": 801, "StarGrade_ID": 1 }, { "Equipment_CompanionID": 802, "StarGrade_ID": 2 }, { "Equipment_CompanionID": 803, "StarGrade_ID": 3 } ],
+      "Comapnion_Stat": [
+        { "Companion_ID": 801, "Companion_Grade_ID": 1, "Attack_Min_Min": 5, "Attack_Min_Max": 15, "HP_Min": 100, "HP_Max": 175, "DEF_Min": 3, "DEF_Max": 8,
+          "CRIT_Rate_Min": 1, "CRIT_Rate_Max": 1, "MaxStrengthen_UpgradeLevel": 5, "Companion_Type_ID": 5 },
+        { "Companion_ID": 802, "Companion_Grade_ID": 2, "Attack_Min_Min": 4, "Attack_Min_Max": 14, "HP_Min": 180, "HP_Max": 255, "DEF_Min": 6, "DEF_Max": 11,
+          "CRIT_Rate_Min": 1, "CRIT_Rate_Max": 1, "MaxStrengthen_UpgradeLevel": 5, "Companion_Type_ID": 2 },
+        { "Companion_ID": 803, "Companion_Grade_ID": 3, "Attack_Min_Min": 6, "Attack_Min_Max": 16, "HP_Min": 90, "HP_Max": 165, "DEF_Min": 2, "DEF_Max": 7,
+          "CRIT_Rate_Min": 3, "CRIT_Rate_Max": 3, "MaxStrengthen_UpgradeLevel": 5, "Companion_Type_ID": 4 } ],
+      "Companion_Detail": [ { "Companion_ID": 801, "Companion_Skill_ID": 1 }, { "Companion_ID": 802, "Companion_Skill_ID": 2 }, { "Companion_ID": 803, "Companion_Skill_ID": 3 } ],
+      "Companion_EvolveHighGrade": [], "Companion_NavigationData": [],
+      "Companion_Skills": [ { "Skill_ID": 1, "Skill_Name": "Bite", "Skill_Desc": "Bite" }, { "Skill_ID": 2, "Skill_Name": "Roar", "Skill_Desc": "Roar" },
+        { "Skill_ID": 3, "Skill_Name": "Blessing", "Skill_Desc": "Blessing" } ],
+      "Companion_TypeData": [], "Stage_Drop": [],
       // The daily rewards by day (Reward_Type 1 gold, 2 diamonds, 10 stamina; no equipment).
       "AttendanceCompensation": [ { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 1000 }, { "Reward_Type": 10, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 10 },
         { "Reward_Type": 1, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 2000 }, { "Reward_Type": 2, "Equipment_ID": 0, "StarGrade_ID": 0, "Quantity": 5 },
@@ -202,6 +219,13 @@ namespace GameServerStandIn
       { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Sell_Price": 400 } ],
     // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
     "revivePrice": 10,
+    // The Chaos Gate's run (renew_ChaosGateClear.php): the rewards by the wave reached (each row whose Wave, counted from 1, the run
+    // reached: Reward_No the clear panel's icon, ChaosGateData.ERewardType 1 life fragments, 2 gold, 8 diamonds; EquipmentName, Quantity and
+    // the character field it adds to), the exp each wave reached gives the PvE team, and the wave from which the Lulu may come.
+    "chaosGate": { "waveExp": 15, "luluWave": 2, "lulu": [ "false", "true" ], "rewards": [
+      { "Wave": 1, "Reward_No": 2, "EquipmentName": "Gold", "Quantity": 500, "field": "gold" },
+      { "Wave": 2, "Reward_No": 8, "EquipmentName": "Dia", "Quantity": 10, "field": "gem" },
+      { "Wave": 3, "Reward_No": 1, "EquipmentName": "Life Fragment", "Quantity": 5, "field": "lifeFragment" } ] },
     // What a companion's level-up adds (Pet_Levelup.php).
     "companionLevelUp": { "ReqExp": 20, "Attack": 2, "HP": 15, "Defense": 1 },
     // What a level-up adds to the character (renew_StageClear_Achievements.php).
@@ -298,6 +322,9 @@ namespace GameServerStandIn
     // ItemType, ItemCount } ] }): the pack IAPManager names, and each costume CostumStore.GetProductID names.
     "iapPacks": {
       "legendsofastra.pack.03": {"ID": "legendsofastra.pack.03", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "Pack03", "Items": [{"ItemName": "Diamond", "ItemType": "gem", "ItemCount": 500}]},
+      // The diamond products (an id holding "gem": the item mall's Diamonds tab).
+      "legendsofastra.gem.100": {"ID": "legendsofastra.gem.100", "PossBuyCount": 999, "CharacterBuyCount": 0, "Price": 1200, "SpriteName": "Gem100", "Items": [{"ItemName": "Diamond", "ItemType": "gem", "ItemCount": 100}]},
+      "legendsofastra.gem.550": {"ID": "legendsofastra.gem.550", "PossBuyCount": 999, "CharacterBuyCount": 0, "Price": 5900, "SpriteName": "Gem550", "Items": [{"ItemName": "Diamond", "ItemType": "gem", "ItemCount": 550}]},
       "legendsofastra.campus.male_set": {"ID": "legendsofastra.campus.male_set", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 22000, "SpriteName": "legendsofastra.campus.male_set", "Items": [{"ItemName": "legendsofastra.campus.male_set", "ItemType": "costumeset", "ItemCount": 1}]},
       "legendsofastra.campus.male_shirt": {"ID": "legendsofastra.campus.male_shirt", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_shirt", "Items": [{"ItemName": "legendsofastra.campus.male_shirt", "ItemType": "costumeset", "ItemCount": 1}]},
       "legendsofastra.campus.male_pants": {"ID": "legendsofastra.campus.male_pants", "PossBuyCount": 1, "CharacterBuyCount": 0, "Price": 11000, "SpriteName": "legendsofastra.campus.male_pants", "Items": [{"ItemName": "legendsofastra.campus.male_pants", "ItemType": "costumeset", "ItemCount": 1}]},
@@ -392,6 +419,8 @@ namespace GameServerStandIn
       "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 700, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
     // The blessed potions (by item name): which buff (BlessedPotionInfo's VGold* / VExp*) and for how many seconds.
     "blessedPotions": { "Blessed Potion(Gold)": { "kind": "Gold", "seconds": 3600 }, "Blessed Potion(Exp)": { "kind": "Exp", "seconds": 3600 } },
+    // What a running buff adds to a stage clear's gold or exp (BlessedPotionManager.BLESSED_GOLD_POTION_INC / BLESSED_EXP_POTION_INC).
+    "blessedPotionBonus": 0.5,
     // What one upgrade level adds (Calculate_Upgraded_Equipment_Next_Stats): attack min and max, defence.
     "upgradeGain": { "attackMin": 3, "attackMax": 4, "defense": 2 },
     // The production skills (names as the jsonbundle's ProductionSkillData names them) by the key renew_skills_MakeEquipped answers them under.
@@ -785,14 +814,18 @@ namespace GameServerStandIn
                 "fields": { "StatusPvM": "=EQUIPPED", "teamIndex": "1", "Starting_Point": "2" } } ],
       "json": { "SavePlayerCompanionStatus": { "retCode": 1 } } },
     // renewSave.SaveCompanionAccessory: "Companion:id+Amulet:id+AmuletStatus:S+Ring1:id+Ring1Status:S+Ring2:id+Ring2Status:S" (an
-    // empty id leaves that slot); CEQUIPPED puts the accessory on the companion, UNCEQUIPPED takes it off.
+    // empty id leaves that slot); CEQUIPPED puts the accessory on the companion, and the one it wore in that place comes off
+    // (the client sends only the new one); UNCEQUIPPED takes it off.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Saving_Player_Companion_Accessory_Status.php",
       "do": [ { "op": "statusData", "ids": "Amulet", "list": "accessories", "idField": "InventoryAccessoryID",
-                "fields": { "Status": "AmuletStatus", "CompanionID": "Companion", "InventoryAccessoryNum": "=1" } },
+                "fields": { "Status": "AmuletStatus", "CompanionID": "Companion", "InventoryAccessoryNum": "=1" },
+                "place": "Status,CompanionID,InventoryAccessoryNum", "vacate": { "Status": "=UNEQUIPPED" } },
               { "op": "statusData", "ids": "Ring1", "list": "accessories", "idField": "InventoryAccessoryID",
-                "fields": { "Status": "Ring1Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=2" } },
+                "fields": { "Status": "Ring1Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=2" },
+                "place": "Status,CompanionID,InventoryAccessoryNum", "vacate": { "Status": "=UNEQUIPPED" } },
               { "op": "statusData", "ids": "Ring2", "list": "accessories", "idField": "InventoryAccessoryID",
-                "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" } } ],
+                "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" },
+                "place": "Status,CompanionID,InventoryAccessoryNum", "vacate": { "Status": "=UNEQUIPPED" } } ],
       "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
     // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (-45 when
     // short); else the stamina left goes and "use" is the shortfall paid in Stardust (-46 when short).
@@ -880,13 +913,18 @@ namespace GameServerStandIn
     // stage counted from 1, as asked) of the game's spawn table.
     { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
+    // The Chaos Gate's spawn opens a run (chaosRun), whose clear is rewarded once.
     { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
+      "do": [ { "set": { "char.chaosRun": 1 } } ],
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
-    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added, a level gained for each full step of
+    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added (each with the blessed potion's bonus
+    // while its buff runs), a level gained for each full step of
     // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
     // reached kept.
-    { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]" },
-      "do": [ { "add": { "char.exp": "$var.stage.Exp|0", "char.gold": "$var.stage.Gold|0" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
+    { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]",
+        "exp": "$floor:{mul:var.stage.Exp|0,{sum:1,{mul:{lt:clock,char.buff.VExpEnd|0},data.blessedPotionBonus}}}",
+        "gold": "$floor:{mul:var.stage.Gold|0,{sum:1,{mul:{lt:clock,char.buff.VGoldEnd|0},data.blessedPotionBonus}}}" },
+      "do": [ { "add": { "char.exp": "$var.exp", "char.gold": "$var.gold" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
               { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
               { "each": "$data.gameData.ExpTable", "do": [
               { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },
@@ -906,9 +944,16 @@ namespace GameServerStandIn
       "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
     // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
     { "path": "Revive/Revive.php", "text": "{char.gem}" },
-    // ServerFunction.8.cs ChaosGateClear (also sent with 0 points on each lobby visit, LobbyHUDScreen_Normal): the character's best points.
-    { "path": "ChaosGate/renew_ChaosGateClear.php", "do": [ { "when": "$lt:char.chaosPoint,req.point", "set": { "char.chaosPoint": "$req.point" } } ],
-      "json": { "chaos_clear": { "retCode": 1, "LuLu": "false", "reward_info": [] } } },
+    // ServerFunction.8.cs ChaosGateClear (also sent on each lobby visit, LobbyHUDScreen_Normal, with the last run's points and wave): the
+    // character's best points. The clear of an open run (chaosRun) gives the rewards of data.chaosGate for the wave reached (each row
+    // whose Wave it reached) and the PvE team's exp of the waves (lastClearExp, which Pet_Levelup gives); LuLu from the Lulu's wave on.
+    { "path": "ChaosGate/renew_ChaosGateClear.php", "vars": { "run": "$char.chaosRun|0", "next": "$sum:req.wave|0,1" },
+      "do": [ { "when": "$lt:char.chaosPoint,req.point", "set": { "char.chaosPoint": "$req.point" } },
+              { "when": "$var.run", "set": { "char.chaosRun": 0, "char.lastClearExp": "$mul:req.wave|0,data.chaosGate.waveExp" } },
+              { "when": "$var.run", "each": "$data.chaosGate.rewards", "do": [ { "when": "$lt:it.Wave,var.next", "add": { "char.{it.field}": "$it.Quantity" } } ] } ],
+      "json": { "chaos_clear": { "retCode": 1, "LuLu": "$data.chaosGate.lulu.{lt:data.chaosGate.luluWave,var.next}",
+        "reward_info": { "$each": "$data.chaosGate.rewards", "when": "$mul:var.run,{lt:it.Wave,var.next}",
+          "item": { "Reward_No": "$it.Reward_No", "EquipmentName": "$it.EquipmentName", "Quantity": "$it.Quantity" } } } } },
     // ServerFunction.8.cs ChaosMyRanking / ChaosRanking: the places by best points, from 1.
     { "path": "ChaosGate/renew_ChaosGateMyRanking.php",
       "json": { "chaos_my_ranking": { "retCode": 1, "myRank": { "Player_Name": "$char.name", "Rank": "$sum:count:store.accounts.*.chars[chaosPoint>char.chaosPoint],1", "Point": "$char.chaosPoint|0", "Player_Level": "$char.level" } } } },

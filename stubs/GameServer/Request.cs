@@ -20,7 +20,7 @@ namespace GameServerStandIn
 	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2&gt;v2]" the
 	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
-	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values, "$rand:n" draws a whole number from 0 to n - 1 (an operand not starting with a scope is a literal);
+	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values, "$floor:a" rounds down, "$rand:n" draws a whole number from 0 to n - 1 (an operand not starting with a scope is a literal);
 	/// "$players" (the named characters of the other accounts), "$guilds", "$now", "$today", "$serial" and "$clock" (seconds since 1970) are computed;
 	/// "=text {expression}" is a text with values put in. {"$each": list, "where"/"unless": {field: value},
 	/// "when": "$test" of the item, "item": template, "limit": n, "sort": field or "-field", "count": true} maps or counts a list ("a,b" joins two lists;
@@ -33,7 +33,7 @@ namespace GameServerStandIn
 		static readonly Regex FloatText = new Regex(@"^-?\d+\.\d+$");
 		static readonly Regex Placeholder = new Regex(@"\{([^{}]+)\}");
 		static readonly HashSet<string> Scopes = new HashSet<string> { "req", "acc", "char", "other", "subject", "guild", "it", "var", "store", "data", "players", "guilds", "now", "today", "serial", "clock" };
-		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:", "rand:" };
+		static readonly string[] Functions = { "count:", "has:", "eq:", "lt:", "sum:", "mul:", "rand:", "floor:" };
 
 		static readonly JsonSerializerOptions Output = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -60,7 +60,9 @@ namespace GameServerStandIn
 			string idnum;
 			if (m_Fields.TryGetValue("uuid", out uuid))
 			{
-				m_Account = m_Store.FindAccount("uuid", uuid);
+				// A request the client built before its uuid changed goes out after the change (WWWUtility.CreateWWW holds it while
+				// UUIDChange runs): the uuid the change replaced still names the account.
+				m_Account = m_Store.FindAccount("uuid", uuid) ?? m_Store.FindAccount("lastUuid", uuid);
 			}
 			else if (m_Fields.TryGetValue("idnum", out idnum))
 			{
@@ -399,6 +401,10 @@ namespace GameServerStandIn
 				JsonNode b = Operand(sides.Length > 1 ? sides[1] : string.Empty);
 				bool yes = expr[0] == 'e' ? Text(a) == Text(b) : GameStore.Number(a) < GameStore.Number(b);
 				value = yes ? 1 : 0;
+			}
+			else if (expr.StartsWith("floor:", StringComparison.Ordinal))
+			{
+				value = (int)Math.Floor(GameStore.Number(Operand(expr.Substring(6))));
 			}
 			else if (expr.StartsWith("rand:", StringComparison.Ordinal))
 			{
@@ -969,6 +975,7 @@ namespace GameServerStandIn
 				case "newUuid":
 					if (m_Account != null)
 					{
+						m_Account["lastUuid"] = m_Account["uuid"]?.DeepClone();
 						m_Account["uuid"] = m_Store.NewUuid();
 					}
 					break;
@@ -1041,7 +1048,7 @@ namespace GameServerStandIn
 		/// column named by its position, "0", "1"...). For each row, the item whose id field equals the
 		/// "ids" column, in the list the "types" column names through "lists" (or the one "list"), takes the
 		/// "fields": each a column's value in that row, or "=text" for a fixed value. The id field is "idField", or
-		/// the list's in "idFields".
+		/// the list's in "idFields". With "vacate" and "place", another item holding the place the row's item takes leaves it.
 		/// </summary>
 		void StatusData(JsonObject op)
 		{
@@ -1080,6 +1087,33 @@ namespace GameServerStandIn
 					continue;
 				}
 				string idField = idFields != null && idFields[listName] != null ? Text(idFields[listName]) : Text(op["idField"]);
+				int row = i;
+				Func<string, JsonNode> rowValue = field =>
+				{
+					string source = Text(sets[field]);
+					string[] column;
+					if (source.StartsWith("=", StringComparison.Ordinal))
+					{
+						return Literal(source.Substring(1));
+					}
+					return columns.TryGetValue(source, out column) && row < column.Length ? Literal(column[row]) : null;
+				};
+				if (op["vacate"] is JsonObject vacate)
+				{
+					// "vacate" (with "place", the fields naming a place): another item that holds the place this row's item takes
+					// leaves it, taking the vacate fields.
+					string[] place = Text(op["place"]).Split(',');
+					foreach (JsonNode other in list)
+					{
+						if (other != null && Text(other[idField]) != ids[i] && place.All(f => rowValue(f) != null && Text(other[f]) == Text(rowValue(f))))
+						{
+							foreach (KeyValuePair<string, JsonNode> set in vacate)
+							{
+								other[set.Key] = Literal(Text(set.Value).TrimStart('='));
+							}
+						}
+					}
+				}
 				foreach (JsonNode item in list)
 				{
 					if (Text(item?[idField]) != ids[i])
@@ -1088,15 +1122,10 @@ namespace GameServerStandIn
 					}
 					foreach (KeyValuePair<string, JsonNode> set in sets)
 					{
-						string source = Text(set.Value);
-						string[] column;
-						if (source.StartsWith("=", StringComparison.Ordinal))
+						JsonNode value = rowValue(set.Key);
+						if (value != null)
 						{
-							item[set.Key] = Literal(source.Substring(1));
-						}
-						else if (columns.TryGetValue(source, out column) && i < column.Length)
-						{
-							item[set.Key] = Literal(column[i]);
+							item[set.Key] = value;
 						}
 					}
 				}

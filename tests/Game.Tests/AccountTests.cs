@@ -187,6 +187,22 @@ namespace Game.Tests
 			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
 		}
 
+		// Jobs 29, 33-35, 69: a request built while the uuid changes (its form holds the old one; WWWUtility holds it until the change
+		// is done) is answered after the change, not refused.
+		[Fact]
+		public void ARequestHeldByTheUuidChangeIsAnswered()
+		{
+			AccountFlow.Title();
+			GameHarness.Login();
+			string first = GameInformation.UserUniqueID;
+
+			CoroutineHandler.Instance.StartCoroutine(new WWWUtility().UUIDChange());
+			GameInformation.MaleName = string.Empty;
+			GameHarness.Run(AccountLogin.Instance.LoadCharactersData(), 300);
+			Assert.NotEqual(first, GameInformation.UserUniqueID);
+			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
+		}
+
 		// Job 4: the character select shows both characters as the server keeps them, with the equipped weapon.
 		[Fact]
 		public void CharacterSelectShowsTheStoredCharacters()

@@ -299,6 +299,9 @@ namespace Game.Tests
 			BattleWorld.Login();
 			BattleWorld.Character["exp"] = 170;
 			BattleWorld.Character["gold"] = 50;
+			// Job 19: a blessed gold potion's buff running (half the clear's gold more), the exp one's run out.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			BattleWorld.Character["buff"] = new JsonObject { ["VGoldEnd"] = now + 3600, ["VGoldMatID"] = 16, ["VExpEnd"] = now - 60, ["VExpMatID"] = 17 };
 			// A character with a weapon (the way on needs one).
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
 				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
@@ -330,7 +333,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
 			Assert.Equal(4, (int)BattleWorld.Character["level"]);
 			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
-			Assert.Equal(150, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(200, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(200, GameInformation.PlayerGold);
 			Assert.Equal(4, GameInformation.PlayerLevel);
 			Assert.Equal(2, (int)BattleWorld.Character["items"][0]["Count"]);
 			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
@@ -408,7 +412,8 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["chaosPoint"] = 0;
-			// Job 37: a companion in the PvE team gets the last clear's exp when the clear panel's count ends.
+			// Job 37: a companion in the PvE team gets the run's exp (the waves reached, not an earlier stage clear's) when the clear
+			// panel's count ends.
 			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
 				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
 			BattleWorld.Character["lastClearExp"] = 5;
@@ -431,12 +436,20 @@ namespace Game.Tests
 			}, 60), "the monster did not fall");
 			int points = Singleton<ChaosGateData>.Instance.m_nChaosGatePoint;
 			Assert.True(points > 0);
+			// Job 67: a run that reached the first wave (five kills) gets the first wave's row of the shipped table, its gold.
+			Singleton<ChaosGateData>.Instance.m_nCurChaosKill = 5;
+			int gold = (int)BattleWorld.Character["gold"];
 
 			PlayerController.playerController.GetComponent<PlayerControlEvent>().PlayerTakeDamage(10000, true);
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the run did not end");
 			EngineHost.RunFrames(10);
 			Assert.Equal(points, (int)BattleWorld.Character["chaosPoint"]);
-			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["CurExp"] == 15, 300), "the companion got no exp");
+			Assert.Equal(1, Singleton<ChaosGateData>.Instance.m_nReachWave);
+			ChaosGateData.tagRewardsInfo reward = Assert.Single(Singleton<ChaosGateData>.Instance.m_listRewards);
+			Assert.Equal("Gold", reward.strName);
+			Assert.Equal(gold + reward.nNum, (int)BattleWorld.Character["gold"]);
+			Assert.False(Singleton<ChaosGateData>.Instance.m_bLuluSpawn);
+			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["CurExp"] == 25, 300), "the companion got no exp");
 
 			// Back in the lobby (which reports the gate again with no points), the best stays and the ranking shows it.
 			GameInformation.ToLobby = true;
@@ -444,6 +457,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load");
 			EngineHost.RunFrames(10);
 			Assert.Equal(points, (int)BattleWorld.Character["chaosPoint"]);
+			// The lobby's report of the same run is no new run: nothing more is given.
+			Assert.Equal(gold + reward.nNum, (int)BattleWorld.Character["gold"]);
+			Assert.Single(Singleton<ChaosGateData>.Instance.m_listRewards);
 			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
 			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());

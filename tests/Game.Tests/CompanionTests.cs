@@ -84,7 +84,51 @@ namespace Game.Tests
 			Assert.Equal("UNCEQUIPPED", (string)BlacksmithTests.Me()["accessories"][0]["Status"]);
 			Assert.NotNull(InventoryDataHandler.Instance.AccessoryItemsSlot.Find(a => a != null && a.InventoryID == 55));
 		}
-	
+
+		// Job 38: a third ring put on a companion whose two ring places are full takes the first place; the ring that was there comes off.
+		[Fact]
+		public void RingPutOnAFullRingPlaceTakesTheWornOneOff()
+		{
+			BlacksmithTests.EnterLobby();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf") };
+			JsonObject Ring(int id, string status, int place)
+			{
+				return new JsonObject { ["InventoryAccessoryID"] = id, ["Equipment_ID"] = 11, ["AccessoryName"] = "Companion Ring", ["Status"] = status,
+					["CompanionID"] = 201, ["InventoryAccessoryNum"] = place, ["Accessory_Type"] = 3, ["Rank"] = 0, ["Default_Type"] = 1, ["Default_Amount"] = 5 };
+			}
+			JsonObject bagRing = Ring(57, "UNEQUIPPED", 0);
+			bagRing.Remove("CompanionID");
+			BlacksmithTests.Me()["accessories"] = new JsonArray { Ring(55, "CEQUIPPED", 2), Ring(56, "CEQUIPPED", 3), bagRing };
+			LoadCompanions();
+
+			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+			hud.OnCompanionButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
+			PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).OnPointerUp(null);
+			CompanionDetailScreen detail = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			detail.OnEquipOrganizeButtonClick();
+			EngineHost.RunFrames(30);
+			InventorySystemScreen bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			bag.OnAccessoryTabButtonClick();
+			InventorySlot slot = null;
+			Assert.True(EngineHost.RunUntil(() => (slot = bag.InventorySlotList.Find(x => x.AccessoryItemData != null && x.AccessoryItemData.InventoryID == 57)) != null, 300));
+			slot.OnPointerUp(null);
+			ItemDetailWindowScreen ringDetail = null;
+			Assert.True(EngineHost.RunUntil(() => (ringDetail = UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen) != null, 300));
+			ringDetail.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => (string)BlacksmithTests.Me()["accessories"][2]["Status"] == "CEQUIPPED", 300), "the ring was not put on");
+
+			Assert.Equal(2, (int)BlacksmithTests.Me()["accessories"][2]["InventoryAccessoryNum"]);
+			Assert.Equal("UNEQUIPPED", (string)BlacksmithTests.Me()["accessories"][0]["Status"]);
+			Assert.Equal("CEQUIPPED", (string)BlacksmithTests.Me()["accessories"][1]["Status"]);
+			// Loaded again, the companion wears the new ring and the second, and the first is in the bag.
+			LoadCompanions();
+			EngineHost.RunFrames(10);
+			PetItem wolf = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).PetItemData;
+			Assert.Equal(57, wolf.Ring1Data.InventoryID);
+			Assert.Equal(56, wolf.Ring2Data.InventoryID);
+		}
+
 		[Fact]
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
@@ -106,6 +150,14 @@ namespace Game.Tests
 			Assert.Equal("X 1", Program.Field<Text[]>(collection, "companionAmountLabel")[0].text);
 			// Its evolution takes ten of its stone.
 			Assert.Equal("10", Program.Field<GameObject[]>(collection, "companionAmtRequirement")[1].GetComponent<Text>().text);
+
+			// Job 39: its info panel shows the shipped game data's row of it (the static data the character's start reads).
+			GameHarness.Run(GameDictionary.Instance.LoadAllData());
+			collection.OnShowCompanionInfoScreen(false);
+			Assert.True(collection.dictionaryCompanionScreen.gameObject.activeSelf);
+			Assert.Equal("Fairy", Program.Field<Text>(collection.dictionaryCompanionScreen, "petNameLabel").text);
+			Assert.Equal("90 - 165", Program.Field<Text>(collection.dictionaryCompanionScreen, "hpValueLabel").text);
+			Assert.Equal("Blessing", Program.Field<Text>(collection.dictionaryCompanionScreen, "skillNameLabel").text);
 		}
 
 		[Fact]

@@ -220,6 +220,11 @@ namespace Game.Tests
 			JsonObject me = ShopWorld.EnterLobby(0, true);
 			ShopWorld.SetGems(me, 10);
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
+			// Job 43: the Diamonds tab lists the products the client files under diamonds.
+			mall.OnDiamondButtonClick();
+			Transform slots = Program.Field<GameObject>(mall, "ScrollPanel").transform;
+			Assert.True(EngineHost.RunUntil(() => slots.GetChild(0).GetComponent<ItemMallSlot>().IAP_ID == "legendsofastra.gem.100", 300));
+			Assert.Equal("legendsofastra.gem.550", slots.GetChild(1).GetComponent<ItemMallSlot>().IAP_ID);
 			mall.OnPackageButtonClick();
 			ItemMallSlot slot = Program.Field<GameObject>(mall, "ScrollPanel").transform.GetChild(0).GetComponent<ItemMallSlot>();
 			Assert.True(EngineHost.RunUntil(() => slot.IAP_ID == "legendsofastra.pack.03", 300));
