@@ -1,4 +1,4 @@
-// Stand-in for the game's PHP back end: an HTTP server on 127.0.0.1 that answers the client's /DatabasePhp/ paths from the path table and a per-run store.
+// Stand-in for the game's PHP back end: an HTTP server on 127.0.0.1 that answers the client's /DatabasePhp/ paths from the path table and a store kept in a file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,8 +21,13 @@ namespace GameServerStandIn
 		readonly HttpListener m_Listener;
 		readonly PathTable m_Table;
 		readonly GameStore m_Store = new GameStore();
-		readonly Relay m_Relay = new Relay();
+		readonly Relay m_Relay;
 		readonly object m_Lock = new object();
+		// The file the store is kept in between runs (null: this run only), and its text as last written.
+		readonly string m_StoreFile;
+		string m_Saved;
+		// The servers running in this process by their address (a chat server in process ranks the characters of its client's).
+		static readonly System.Collections.Concurrent.ConcurrentDictionary<string, GameServer> s_Running = new System.Collections.Concurrent.ConcurrentDictionary<string, GameServer>();
 
 		public string BaseUrl { get; }
 
@@ -35,26 +40,38 @@ namespace GameServerStandIn
 			get { return m_Store.Root; }
 		}
 
-		GameServer(HttpListener listener, int port)
+		GameServer(HttpListener listener, int port, string storeFile)
 		{
 			m_Listener = listener;
 			m_Table = PathTable.Load();
-			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
-			// The game's other players are there before anyone logs in.
-			m_Store.Root["accounts"] = m_Table.Data["accounts"].DeepClone();
-			// The guilds other players founded, and their members' accounts.
-			m_Store.Root["guilds"] = m_Table.Data["guildSeed"]["guilds"].DeepClone();
-			foreach (System.Text.Json.Nodes.JsonNode account in (System.Text.Json.Nodes.JsonArray)m_Table.Data["guildSeed"]["accounts"])
+			m_Relay = new Relay(StoredCharacters);
+			m_StoreFile = storeFile;
+			if (storeFile != null && File.Exists(storeFile))
 			{
-				m_Store.Accounts.Add(account.DeepClone());
+				// The store as the last run left it.
+				m_Store.Load(storeFile);
 			}
+			else
+			{
+				// The game's other players are there before anyone logs in.
+				m_Store.Root["accounts"] = m_Table.Data["accounts"].DeepClone();
+				// The guilds other players founded, and their members' accounts.
+				m_Store.Root["guilds"] = m_Table.Data["guildSeed"]["guilds"].DeepClone();
+				foreach (System.Text.Json.Nodes.JsonNode account in (System.Text.Json.Nodes.JsonArray)m_Table.Data["guildSeed"]["accounts"])
+				{
+					m_Store.Accounts.Add(account.DeepClone());
+				}
+			}
+			m_Store.Root["channels"] = m_Table.Data["channels"].DeepClone();
 			BaseUrl = "http://127.0.0.1:" + port;
 		}
 
 		/// <summary>
-		/// Starts the server. port -1: the environment variable GAME_SERVER_PORT, default 8787; port 0: any free port.
+		/// Starts the server. port -1: the environment variable GAME_SERVER_PORT, default 8787, and the store kept in the file
+		/// GAME_SERVER_STORE names, default GameServerStore.json in the game's data folder (UNITY_PERSISTENT_DATA_PATH); port 0:
+		/// any free port, and the store kept in storeFile, or for this run only when none is given.
 		/// </summary>
-		public static GameServer Start(int port = -1)
+		public static GameServer Start(int port = -1, string storeFile = null)
 		{
 			if (port < 0)
 			{
@@ -62,6 +79,11 @@ namespace GameServerStandIn
 				if (string.IsNullOrEmpty(env) || !int.TryParse(env, out port) || port < 0)
 				{
 					port = 8787;
+				}
+				storeFile = Environment.GetEnvironmentVariable("GAME_SERVER_STORE");
+				if (string.IsNullOrEmpty(storeFile))
+				{
+					storeFile = Path.Combine(UnityEngine.Application.persistentDataPath, "GameServerStore.json");
 				}
 			}
 			for (int attempt = 0; ; attempt++)
@@ -83,7 +105,9 @@ namespace GameServerStandIn
 					}
 					continue;
 				}
-				GameServer server = new GameServer(listener, chosen);
+				GameServer server = new GameServer(listener, chosen, storeFile);
+				s_Running[server.BaseUrl] = server;
+				SocketIO.ChatServer.StoredAt = url => url != null && s_Running.TryGetValue(url, out GameServer running) ? running.StoredCharacters() : null;
 				Task.Run(server.Listen);
 				return server;
 			}
@@ -91,6 +115,7 @@ namespace GameServerStandIn
 
 		public void Dispose()
 		{
+			s_Running.TryRemove(BaseUrl, out _);
 			try
 			{
 				m_Listener.Stop();
@@ -158,6 +183,7 @@ namespace GameServerStandIn
 					lock (m_Lock)
 					{
 						answer = Answer(path, fields);
+						Save();
 					}
 					body = Encoding.UTF8.GetBytes(answer);
 				}
@@ -178,6 +204,51 @@ namespace GameServerStandIn
 			catch (Exception)
 			{
 			}
+		}
+
+		/// <summary>The store's named characters: each one's name, level and its friends' names (the chat server's level ranking).</summary>
+		List<(string Name, int Level, List<string> Friends)> StoredCharacters()
+		{
+			lock (m_Lock)
+			{
+				List<(string Name, int Level, List<string> Friends)> characters = new List<(string Name, int Level, List<string> Friends)>();
+				foreach (System.Text.Json.Nodes.JsonNode account in m_Store.Accounts)
+				{
+					foreach (System.Text.Json.Nodes.JsonNode character in (System.Text.Json.Nodes.JsonArray)account["chars"])
+					{
+						string name = GameStore.Text(character["name"]);
+						if (name.Length == 0)
+						{
+							continue;
+						}
+						List<string> friends = new List<string>();
+						foreach (System.Text.Json.Nodes.JsonNode friend in character["friends"] as System.Text.Json.Nodes.JsonArray ?? new System.Text.Json.Nodes.JsonArray())
+						{
+							friends.Add(GameStore.Text(friend["Player_Name"]));
+						}
+						characters.Add((name, (int)GameStore.Number(character["level"]), friends));
+					}
+				}
+				return characters;
+			}
+		}
+
+		/// <summary>Writes the store to its file when a request changed it.</summary>
+		void Save()
+		{
+			if (m_StoreFile == null)
+			{
+				return;
+			}
+			string text = m_Store.Saved();
+			if (text == m_Saved)
+			{
+				return;
+			}
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(m_StoreFile)));
+			File.WriteAllText(m_StoreFile + ".new", text);
+			File.Move(m_StoreFile + ".new", m_StoreFile, true);
+			m_Saved = text;
 		}
 
 		/// <summary>The answer text for a path after /DatabasePhp/ and its form fields.</summary>

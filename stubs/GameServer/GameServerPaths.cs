@@ -449,6 +449,14 @@ namespace GameServerStandIn
         { "RewardName": "Gold", "RewardType": 1, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 3000 },
         { "RewardName": "Stamina", "RewardType": 10, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 20 },
         { "RewardName": "Diamonds", "RewardType": 2, "RewardEquipmentID": 0, "RewardStarGrade": 0, "Quantity": 30 } ] } ],
+    // The guild buffs by the guild gold each needs (the client's GuildData, GuildBuff): a guild has every buff its gold reaches.
+    "GuildBuff": { "1": { "NeedGuildGold": 10000 }, "2": { "NeedGuildGold": 30000 }, "3": { "NeedGuildGold": 60000 }, "4": { "NeedGuildGold": 100000 },
+      "5": { "NeedGuildGold": 150000 } },
+    // PvP: the reputation a fight's result gives (WIN) or takes (LOSE), and the classes by the reputation they need, lowest first (the
+    // client's tier names: Normal, Bronze, Silver, Gold).
+    "pvpReputation": { "WIN": 10, "LOSE": 5 },
+    "pvpClasses": [ { "class": "Normal", "reputation": 0 }, { "class": "Bronze", "reputation": 50 }, { "class": "Silver", "reputation": 150 },
+      { "class": "Gold", "reputation": 300 } ],
     // What a guild member's attendance gives for each member who checked in the day before (renew_Reward_Attendance_Guild).
     "guildAttendanceReward": { "Guild_Score": 10, "Player_Stamina": 2, "Player_Gold": 500 },
     // The guilds other players founded when a run starts, and their members' accounts (GameServer puts them in the store).
@@ -456,19 +464,19 @@ namespace GameServerStandIn
       "accounts": [
         { "uuid": 600000001, "id": 900011, "emailid": "seed-aldren", "slot": 0, "chars": [
           { "id": 900011, "slot": 0, "name": "Aldren", "gender": 0, "level": 24, "exp": 0, "gold": 52000, "gem": 40, "str": 30, "int": 12, "vit": 26, "dex": 18, "agi": 15,
-            "critDmg": 0, "hair": 1, "face": 2, "reputation": 340, "pvpPoints": 120, "guild": "Silver Lions", "guildPosition": 10, "weapons": [], "armors": [] },
+            "critDmg": 0, "hair": 1, "face": 2, "classRank": "Gold", "reputation": 340, "pvpPoints": 120, "guild": "Silver Lions", "guildPosition": 10, "weapons": [], "armors": [] },
           { "id": 900011, "slot": 1, "name": "Brisa", "gender": 1, "level": 17, "exp": 0, "gold": 18000, "gem": 10, "str": 14, "int": 22, "vit": 16, "dex": 20, "agi": 19,
-            "critDmg": 0, "hair": 3, "face": 1, "reputation": 150, "pvpPoints": 60, "guild": "Silver Lions", "guildPosition": 8, "weapons": [], "armors": [] } ] },
+            "critDmg": 0, "hair": 3, "face": 1, "classRank": "Silver", "reputation": 150, "pvpPoints": 60, "guild": "Silver Lions", "guildPosition": 8, "weapons": [], "armors": [] } ] },
         { "uuid": 600000002, "id": 900012, "emailid": "seed-corvin", "slot": 0, "chars": [
           { "id": 900012, "slot": 0, "name": "Corvin", "gender": 0, "level": 31, "exp": 0, "gold": 91000, "gem": 75, "str": 41, "int": 15, "vit": 33, "dex": 24, "agi": 20,
-            "critDmg": 0, "hair": 2, "face": 0, "reputation": 520, "pvpPoints": 210, "guild": "Night Owls", "guildPosition": 10, "weapons": [], "armors": [] },
+            "critDmg": 0, "hair": 2, "face": 0, "classRank": "Gold", "reputation": 520, "pvpPoints": 210, "guild": "Night Owls", "guildPosition": 10, "weapons": [], "armors": [] },
           { "id": 900012, "slot": 1, "name": "Delia", "gender": 1, "level": 12, "exp": 0, "gold": 7000, "gem": 5, "str": 10, "int": 16, "vit": 12, "dex": 14, "agi": 13,
-            "critDmg": 0, "hair": 0, "face": 3, "reputation": 80, "pvpPoints": 20, "guild": "Dawn Riders", "guildPosition": 10, "weapons": [], "armors": [] } ] }
+            "critDmg": 0, "hair": 0, "face": 3, "classRank": "Bronze", "reputation": 80, "pvpPoints": 20, "guild": "Dawn Riders", "guildPosition": 10, "weapons": [], "armors": [] } ] }
       ],
       "guilds": {
         "Silver Lions": { "Guild_Name": "Silver Lions", "Guild_Binary_Data": "1", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
           "Join_Way": 1, "Guild_Introduce": "Everyone is welcome.", "Guild_Master_Name": "Aldren", "Guild_Gold": 120000, "Guild_Score": 1200, "Guild_Exp": 0,
-          "Guild_Level": 3, "Guild_Buff_ID": 0, "Guild_Total_Win": 6, "Guild_Total_Lost": 2, "Guild_Total_Tie": 1, "Yesterday_Attendance_Player": 2,
+          "Guild_Level": 3, "Guild_Total_Win": 6, "Guild_Total_Lost": 2, "Guild_Total_Tie": 1, "Yesterday_Attendance_Player": 2,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
             { "Guild_Player_CharID": 900011, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Aldren", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 24 },
@@ -476,13 +484,13 @@ namespace GameServerStandIn
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 17 } ] },
         "Night Owls": { "Guild_Name": "Night Owls", "Guild_Binary_Data": "3", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
           "Join_Way": 0, "Guild_Introduce": "Level 20 and up, please apply.", "Guild_Master_Name": "Corvin", "Guild_Gold": 80000, "Guild_Score": 800, "Guild_Exp": 0,
-          "Guild_Level": 2, "Guild_Buff_ID": 0, "Guild_Total_Win": 3, "Guild_Total_Lost": 3, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Guild_Level": 2, "Guild_Total_Win": 3, "Guild_Total_Lost": 3, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
             { "Guild_Player_CharID": 900012, "Guild_Player_CharGen": 0, "Guild_PlayerCharacterName": "Corvin", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 31 } ] },
         "Dawn Riders": { "Guild_Name": "Dawn Riders", "Guild_Binary_Data": "5", "Guild_Image_Width": 256, "Guild_Image_Height": 256, "Guild_Image_Format": 5,
           "Join_Way": 1, "Guild_Introduce": "A small guild for new players.", "Guild_Master_Name": "Delia", "Guild_Gold": 5000, "Guild_Score": 300, "Guild_Exp": 0,
-          "Guild_Level": 1, "Guild_Buff_ID": 0, "Guild_Total_Win": 0, "Guild_Total_Lost": 1, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
+          "Guild_Level": 1, "Guild_Total_Win": 0, "Guild_Total_Lost": 1, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 1,
           "Today_Attendance_Player": 0, "Wars_Status": 0, "applicants": [], "notices": [], "alliances": [], "allianceRequests": [], "members": [
             { "Guild_Player_CharID": 900012, "Guild_Player_CharGen": 1, "Guild_PlayerCharacterName": "Delia", "Guild_Player_Position": 10, "Guild_Attendance_Check": 0,
               "PlayerStatus": "Offline", "Guild_Player_Active_Date": "2026-01-01 10:00:00", "Guild_Join_Check": 1, "Guild_Player_Level": 12 } ] }
@@ -648,14 +656,15 @@ namespace GameServerStandIn
     // WWWUtility.UUIDChange, UUIDManager: a new uuid for the account.
     { "path": "Login/ChangeUUID.php", "do": [ { "op": "newUuid" } ],
       "json": { "changeUUID": { "retCode": 1, "uuid": "$acc.uuid" } } },
-    // AccountLogin.renew_LoadCharactersData: both characters for the character select.
+    // AccountLogin.renew_LoadCharactersData: both characters for the character select; an equipped item's Character is the slot of the
+    // character whose list holds it.
     { "path": "Login/Characters_InitData/renew_Equipment.php",
       "json": { "Equipment": { "retCode": 1,
         "Login_Character_Style": { "Hair_Style": [ "$acc.chars.0.hair", "$acc.chars.1.hair" ], "Face_Style": [ "$acc.chars.0.face", "$acc.chars.1.face" ] },
         "Login_StatsAndInfo": { "$each": "$acc.chars", "item": { "Char_GENDER": "$it.slot", "Char_NAME": "$it.name", "Char_STR": "$it.str", "Char_INT": "$it.int",
           "Char_VIT": "$it.vit", "Char_DEX": "$it.dex", "Char_AGI": "$it.agi", "Char_CRITDMG": "$it.critDmg", "Char_LEVEL": "$it.level" } },
         "Login_EquippedItems": { "$each": "$acc.chars.*.weapons.*,acc.chars.*.armors.*", "where": { "Status": "EQUIPPED" },
-          "item": { "Character": "$it.Character", "EquipmentType": "$it.EquipmentType", "Equipment_Name": "$it.Equipment_Name",
+          "item": { "Character": "$it.^.^.slot", "EquipmentType": "$it.EquipmentType", "Equipment_Name": "$it.Equipment_Name",
             "Attack_Min": "$it.Attack_Min|0", "Attack_Max": "$it.Attack_Max|0", "Defense": "$it.Defense|0" } },
         "Login_EquippedGemstones": [],
         "Login_EquippedCostume": [ "$acc.chars.0.costume.0", "$acc.chars.0.costume.1", "$acc.chars.0.costume.2", "$acc.chars.0.costume.3",
@@ -665,10 +674,11 @@ namespace GameServerStandIn
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
     // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 is a character that loads (the loading screen
     // goes on to the intro, which a level-1 character plays on each start); guild fields only when in a guild;
-    // the accessory and costume bag sizes and the tutorial step saved last.
+    // the accessory and costume bag sizes and the tutorial step saved last; the guild's buffs are those its gold reaches.
     { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php",
+      "vars": { "buff": { "$each": "$data.GuildBuff.*", "when": "$lt:it.NeedGuildGold,{sum:guild.Guild_Gold,1}", "count": true } },
       "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
-        "guildBuffID": "$char.guildBuff", "chNo": "$char.slot", "Accessory": "$char.unlock.accessory", "Costume": "$char.unlock.costume",
+        "guildBuffID": "$var.buff", "chNo": "$char.slot", "Accessory": "$char.unlock.accessory", "Costume": "$char.unlock.costume",
         "tutorial": "$char.tutorial" } } },
     // LobbyHUDScreen_Normal/_Tutorial.GuildCheck: "status,reward,inGuild,guildName,position".
     { "path": "InsertNewData/LoadPlayerCharacterStatus.php", "text": "1,0,{has:char.guild},{char.guild},{char.guildPosition}" },
@@ -1127,13 +1137,17 @@ namespace GameServerStandIn
         {"$each": "$var.teams", "item": {"$each": "$it.companions[StatusPvP=EQUIPPED]", "item": "{it.Companion_Skill_DamageMultiplier|0}", "sep": ","}, "sep": ","} ] },
     // AIPlayerData.LoadSkills (arena AI): "flags+equipment+skills"; the stand-in holds no skill stats, so the flags say none ("0,0").
     { "path": "PVP_Opponent_Data/OneVsOne/Opponent_SkillsAndEquip.php", "text": "0,0" },
-    // PVP_Generator.UpdatePlayerReputationPoints: the reputation and class the client works out, the fight's result (WIN/LOSE) counted
-    // by its mode (SOLO, TEAMBATTLE, PETBATTLE) and a win worth 10 PvP points: "reputation,class,pvpPoints".
-    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
-      "do": [ { "set": { "char.reputation": "$req.curRep", "char.classRank": "$req.curClass" } },
+    // PVP_Generator.UpdatePlayerReputationPoints: the fight's result (WIN/LOSE) counted by its mode (SOLO, TEAMBATTLE, PETBATTLE), the
+    // reputation it gives or takes (pvpReputation, not below 0) and the class the reputation reaches (pvpClasses), a win worth 10 PvP
+    // points: "reputation,class,points given or taken" (PVPEndScreen shows them as "+ n" or "- n").
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php", "vars": { "points": "$data.pvpReputation.{req.result}" },
+      "do": [ { "when": "$eq:req.result,WIN", "add": { "char.reputation": "$var.points" } },
+              { "when": "$eq:req.result,LOSE", "sub": { "char.reputation": "$var.points" } },
+              { "when": "$lt:char.reputation,0", "set": { "char.reputation": 0 } },
+              { "each": "$data.pvpClasses", "do": [ { "unless": "$lt:char.reputation,it.reputation", "set": { "char.classRank": "$it.class" } } ] },
               { "add": { "char.pvp.{req.mode}.{req.result}": 1 } },
               { "when": "$eq:req.result,WIN", "add": { "char.pvpPoints": 10 } } ],
-      "text": "{char.reputation},{char.classRank},{char.pvpPoints}" },
+      "text": "{char.reputation},{char.classRank},{var.points}" },
     // ArenaScreen.LoadRank_WithinClass: the character's place among the characters of its class (req.class), by reputation.
     { "path": "LeaderBoard/PlayerRank_ClassGroup.php",
       "text": "{sum:count:store.accounts.*.chars[classRank=req.class&reputation>char.reputation],1}" },
@@ -1892,7 +1906,10 @@ namespace GameServerStandIn
     { "path": "Friends/renew_Players_FriendAddList.php", "json": { "addFriendList": { "retCode": 1, "friendList": { "$each": "$char.friendSent", "item": { "$include": "storedFriendRow" } } } } },
     { "path": "Friends/renew_Players_Players_FriendRequest.php",
       "json": { "friendRequest": { "retCode": 1, "requestFriendList": { "$each": "$char.friendRequests", "item": { "$include": "storedFriendRow" } } } } },
+    // -84 when they are friends already, -83 when the player has asked already.
     { "path": "Friends/renew_AddFriends.php", "other": [ "friend_idnum", "friend_chargen" ],
+      "cases": [ { "when": "$has:char.friends[Player_ID=req.friend_idnum&Player_Chargen=req.friend_chargen]", "json": { "addFriend": { "retCode": -84 } } },
+                 { "when": "$has:char.friendSent[Player_ID=req.friend_idnum&Player_Chargen=req.friend_chargen]", "json": { "addFriend": { "retCode": -83 } } } ],
       "do": [ { "push": "char.friendSent", "key": "Player_ID", "item": { "Player_Name": "$req.friendname", "Player_Level": "$other.level|1", "Player_ID": "$req.friend_idnum",
                   "Player_Chargen": "$req.friend_chargen", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } },
               { "push": "other.friendRequests", "key": "Player_ID", "item": { "Player_Name": "$char.name", "Player_Level": "$char.level", "Player_ID": "$char.id",
@@ -1960,7 +1977,7 @@ namespace GameServerStandIn
                  { "when": "$has:char.guild", "json": { "makeGuild": { "retCode": -93 } } } ],
       "do": [ { "set": { "guild": { "Guild_Name": "$req.guild_Name", "Guild_Binary_Data": "$req.binaryData", "Guild_Image_Width": "$req.width",
                   "Guild_Image_Height": "$req.height", "Guild_Image_Format": "$req.format", "Join_Way": "$req.join_way", "Guild_Introduce": "$req.guild_introduce",
-                  "Guild_Master_Name": "$char.name", "Guild_Gold": 0, "Guild_Score": 0, "Guild_Exp": 0, "Guild_Level": 1, "Guild_Buff_ID": 0,
+                  "Guild_Master_Name": "$char.name", "Guild_Gold": 0, "Guild_Score": 0, "Guild_Exp": 0, "Guild_Level": 1,
                   "Guild_Total_Win": 0, "Guild_Total_Lost": 0, "Guild_Total_Tie": 0, "Yesterday_Attendance_Player": 0, "Today_Attendance_Player": 0,
                   "Wars_Status": 0, "members": [], "applicants": [], "notices": [], "alliances": [], "allianceRequests": [] } } },
               { "set": { "char.guild": "$req.guild_Name", "char.guildPosition": 10 } },
@@ -1968,15 +1985,16 @@ namespace GameServerStandIn
               { "update": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" }, "with": { "Guild_Player_Position": 10 } } ],
       "json": { "makeGuild": { "retCode": 1 } } },
     // GuildScreenParent/GuildNewsScreen/GuildContentsScreen (raw text parsed again): the guild record.
-    // Guild_Rank: its place among the guilds by score.
+    // Guild_Rank: its place among the guilds by score; Guild_Buff_ID: the buffs its gold reaches.
     { "path": "Guild/Management/renew_Get_Guild_Information.php",
       "cases": [ { "unless": "$has:guild", "json": { "getGuildInfo": { "retCode": -1 } } } ],
-      "vars": { "above": { "$each": "$guilds", "when": "$lt:guild.Guild_Score,it.Guild_Score", "count": true } },
+      "vars": { "above": { "$each": "$guilds", "when": "$lt:guild.Guild_Score,it.Guild_Score", "count": true },
+        "buff": { "$each": "$data.GuildBuff.*", "when": "$lt:it.NeedGuildGold,{sum:guild.Guild_Gold,1}", "count": true } },
       "json": { "getGuildInfo": { "retCode": 1, "guildInformation": { "Guild_Name": "$guild.Guild_Name", "Guild_Binary_Data": "$guild.Guild_Binary_Data",
         "Guild_Image_Width": "$guild.Guild_Image_Width", "Guild_Image_Height": "$guild.Guild_Image_Height", "Guild_Image_Format": "$guild.Guild_Image_Format",
         "Guild_Master_Name": "$guild.Guild_Master_Name", "Guild_Gold": "$guild.Guild_Gold", "Guild_Player": "$count:guild.members",
         "Guild_Score": "$guild.Guild_Score", "Guild_Exp": "$guild.Guild_Exp", "Guild_Total_Win": "$guild.Guild_Total_Win", "Guild_Total_Lost": "$guild.Guild_Total_Lost",
-        "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$guild.Guild_Buff_ID", "Guild_Level": "$guild.Guild_Level",
+        "Guild_Total_Tie": "$guild.Guild_Total_Tie", "Guild_Introduce": "$guild.Guild_Introduce", "Guild_Buff_ID": "$var.buff", "Guild_Level": "$guild.Guild_Level",
         "Join_Way": "$guild.Join_Way", "Yesterday_Attendance_Player": "$guild.Yesterday_Attendance_Player", "Today_Attendance_Player": "$guild.Today_Attendance_Player",
         "Wars_Status": "$guild.Wars_Status", "Guild_Rank": "$sum:1,var.above" }, "guildAllianceInformation": { "$each": "$guild.alliances", "item": "$it.Alliance_Name" } } } },
     { "path": "Guild/Management/renew_Get_Guild_PlayerList.php",
@@ -2071,12 +2089,12 @@ namespace GameServerStandIn
               { "sub": { "char.gold": "$req.target_Gold" } } ],
       "json": { "donateGuildGold": { "retCode": 1 } } },
     // DistributionScreen / OLDGuild.Divide_Guild_Gold (legacy): "0" done, "3" the fund is short; guild_Gold is what the guild keeps,
-    // and every member is paid target_Gold.
+    // and every member is paid target_Gold; the notice keeps the total shared and the members (NewsSlot reads them so).
     { "path": "Guild/PublicGold/Divide_Guild_Gold.php",
       "vars": { "paid": "$mul:req.target_Gold,req.target_PlayerCount" },
       "cases": [ { "when": "$lt:guild.Guild_Gold,var.paid", "text": "3" } ],
       "do": [ { "each": "$store.accounts.*.chars.*", "do": [ { "when": "$eq:it.guild,char.guild", "add": { "it.gold": "$req.target_Gold" } } ] }, { "when": "$has:guild", "set": { "guild.Guild_Gold": "$req.guild_Gold", "guild.Divide_Gold": "$req.target_Gold" } },
-              { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 4, "Notice_Value1": "$req.target_Gold",
+              { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 4, "Notice_Value1": "$var.paid",
                 "Notice_Value2": "$req.target_PlayerCount" } } ], "text": "0" },
     // renewGuild.cs / ServerFunction.Guild.cs alliances
     // GuildNewsScreen.AllianceData: the alliance requests other guilds sent to this one.

@@ -1,11 +1,12 @@
-// Stand-in for the game's PHP back end: the per-run store of accounts, their two characters and the guilds, as JSON nodes.
+// Stand-in for the game's PHP back end: the store of accounts, their two characters and the guilds, as JSON nodes (kept in a file between runs).
 using System;
+using System.IO;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
 	/// <summary>
-	/// What the client saved during one run. An account is {uuid, id, emailid, encryptionKey, loginCount, slot,
+	/// What the client saved (during one run, or kept in a file between runs: Load, Save). An account is {uuid, id, emailid, encryptionKey, loginCount, slot,
 	/// chars:[male, female], ...}; a character is a JSON object of fields and lists named by the path table;
 	/// guilds are kept by name.
 	/// </summary>
@@ -37,6 +38,35 @@ namespace GameServerStandIn
 		public JsonObject Logins
 		{
 			get { return (JsonObject)Root["logins"]; }
+		}
+
+		/// <summary>Reads what Save wrote: the store and its running numbers.</summary>
+		public void Load(string path)
+		{
+			JsonObject file = (JsonObject)JsonNode.Parse(File.ReadAllText(path));
+			JsonObject root = (JsonObject)file["store"];
+			Root.Clear();
+			foreach (string key in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(root, p => p.Key)))
+			{
+				JsonNode value = root[key];
+				root.Remove(key);
+				Root[key] = value;
+			}
+			m_NextUuid = (long)file["nextUuid"];
+			m_NextAccountId = (int)file["nextAccountId"];
+			m_NextSerial = (int)file["nextSerial"];
+		}
+
+		/// <summary>The store and its running numbers as the file's text.</summary>
+		public string Saved()
+		{
+			return new JsonObject
+			{
+				["store"] = Root.DeepClone(),
+				["nextUuid"] = m_NextUuid,
+				["nextAccountId"] = m_NextAccountId,
+				["nextSerial"] = m_NextSerial,
+			}.ToJsonString();
 		}
 
 		/// <summary>A running number for ids the server hands out (mail, trades, guild notices...).</summary>

@@ -49,6 +49,12 @@ namespace GameServerStandIn
 		readonly Dictionary<string, RelayRoom> m_Rooms = new Dictionary<string, RelayRoom>();
 		readonly ChatServer m_Chat = new ChatServer();
 
+		// stored: the game server's stored characters, which the chat server's level ranking ranks.
+		internal Relay(System.Func<List<(string Name, int Level, List<string> Friends)>> stored)
+		{
+			m_Chat.Stored = stored;
+		}
+
 		internal string Answer(string body)
 		{
 			JsonObject request = JsonNode.Parse(body).AsObject();

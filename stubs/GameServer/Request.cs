@@ -17,7 +17,7 @@ namespace GameServerStandIn
 	/// template.
 	///
 	/// Template values: a string "$scope.path" reads a value (scopes req, acc, char, other, subject = other or
-	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "list[k=v&amp;k2&gt;v2]" the
+	/// char, guild, it, var, store, data; "*" in a path walks every element of a list, "^" goes up to what holds the value, "list[k=v&amp;k2&gt;v2]" the
 	/// elements whose fields match (equal, or greater numbers), "{expression}" in a path is put in first), "|x" gives a default, a trailing
 	/// "?" drops the key when the value is empty; "$count:...", "$has:...", "$eq:a,b", "$lt:a,b",
 	/// "$sum:a,b,..." and "$mul:a,b,..." count, test, compare, add or multiply values, "$rand:n" draws a whole number from 0 to n - 1 (an operand not starting with a scope is a literal);
@@ -337,6 +337,12 @@ namespace GameServerStandIn
 						}
 					}
 				}
+				return;
+			}
+			if (part == "^")
+			{
+				// The node that holds this one (a list's element: the list).
+				AddPath(result, node.Parent, parts, i + 1);
 				return;
 			}
 			if (part == "*")

@@ -1,5 +1,6 @@
-// Stand-in for the game's Socket.IO chat server: the users that connected (USER_CONNECT) and the events it hands between them.
-// A client alone has its own in process (nobody else online); the starts on one game server share the one the relay holds.
+// Stand-in for the game's Socket.IO chat server: the users that connected (USER_CONNECT) and the events it hands between them, and the
+// level ranking of the game server's stored characters. A client alone has its own in process (nobody else online); the starts on one
+// game server share the one the relay holds.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,6 +20,13 @@ namespace SocketIO
 
 		// The users by their connection, in the order they connected.
 		readonly Dictionary<object, User> m_Users = new Dictionary<object, User>();
+
+		// The game server's stored characters, which the level ranking ranks: each one's name, level and its friends' names (the game
+		// server sets it for the chat server the relay holds; null: the connected users are ranked by the level they sent).
+		internal Func<List<(string Name, int Level, List<string> Friends)>> Stored;
+
+		// For a chat server in process: the stored characters of the game server at an address, when it runs in this process.
+		internal static Func<string, List<(string Name, int Level, List<string> Friends)>> StoredAt;
 
 		// An event of the client on that connection; push hands that client the server's events.
 		internal void Receive(object connection, Action<string, JSONObject> push, string ev, JSONObject data)
@@ -79,7 +87,7 @@ namespace SocketIO
 				case "RANKING_LEVEL_V2":
 				case "RANKING_LEVEL_V2_OTHERPLAYER":
 				case "RANKING_LEVEL_V2_FRIENDS":
-					push("ranking", Ranking(me, Text(data, "initrank")));
+					push("ranking", Ranking(Text(data, "name") ?? me.Name, Text(data, "initrank"), ev));
 					break;
 			}
 			// The other events (friend and leaderboard requests...) are not answered.
@@ -92,27 +100,42 @@ namespace SocketIO
 					u.Push(ev, data);
 		}
 
-		// The level ranking of the connected users, highest level first.
-		JSONObject Ranking(User me, string initRank)
+		// The level ranking, highest level first, a page of 10 from the place after initrank: every stored character, or (the friends tab)
+		// the named player and its friends; another player's ranking starts at the page that holds that player. Online are the connected users.
+		JSONObject Ranking(string name, string initRank, string ev)
 		{
+			List<(string Name, int Level, List<string> Friends)> all = Stored?.Invoke()
+				?? m_Users.Values.Where(u => u.Name != null).Select(u => (u.Name, Level(u), new List<string>())).ToList();
+			List<(string Name, int Level, List<string> Friends)> ranked = all.OrderByDescending(c => c.Level).ToList();
+			if (ev == "RANKING_LEVEL_V2_FRIENDS")
+			{
+				List<string> friends = ranked.FirstOrDefault(c => c.Name == name).Friends ?? new List<string>();
+				ranked = ranked.Where(c => c.Name == name || friends.Contains(c.Name)).ToList();
+			}
+			int place = ranked.FindIndex(c => c.Name == name) + 1;
+			int start;
+			if (!int.TryParse(initRank, out start) || start < 0)
+				start = 0;
+			if (ev == "RANKING_LEVEL_V2_OTHERPLAYER" && start == 0 && place > 0)
+				start = (place - 1) / 10 * 10;
 			JSONObject answer = new JSONObject();
-			if (me.Name == null || (initRank != null && initRank != "0"))
+			if (start >= ranked.Count)
 			{
 				answer.AddField("bottomRank", initRank ?? "0");
 				return answer;
 			}
-			List<User> ranked = m_Users.Values.Where(u => u.Name != null).OrderByDescending(u => Level(u)).ToList();
 			JSONObject rows = new JSONObject(JSONObject.Type.ARRAY);
-			JSONObject online = new JSONObject(JSONObject.Type.ARRAY);
-			foreach (User u in ranked)
+			foreach ((string Name, int Level, List<string> Friends) c in ranked.Skip(start).Take(10))
 			{
-				rows.Add(JSONObject.CreateStringObject(u.Name));
-				rows.Add(JSONObject.CreateStringObject(u.Level));
-				online.Add(JSONObject.CreateStringObject(u.Name));
+				rows.Add(JSONObject.CreateStringObject(c.Name));
+				rows.Add(JSONObject.CreateStringObject(c.Level.ToString(CultureInfo.InvariantCulture)));
 			}
+			JSONObject online = new JSONObject(JSONObject.Type.ARRAY);
+			foreach (User u in m_Users.Values.Where(u => u.Name != null))
+				online.Add(JSONObject.CreateStringObject(u.Name));
 			answer.AddField("data", rows);
-			answer.AddField("startPos", "0");
-			answer.AddField("myrank", (ranked.IndexOf(me) + 1).ToString(CultureInfo.InvariantCulture));
+			answer.AddField("startPos", start.ToString(CultureInfo.InvariantCulture));
+			answer.AddField("myrank", place.ToString(CultureInfo.InvariantCulture));
 			answer.AddField("online", online);
 			return answer;
 		}

@@ -24,7 +24,7 @@ namespace SocketIO
 	{
 		readonly Dictionary<string, List<Action<SocketIOEvent>>> m_Handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
 		readonly Queue<SocketIOEvent> m_Received = new Queue<SocketIOEvent>();
-		readonly ChatServer m_Server = new ChatServer();
+		readonly ChatServer m_Server = new ChatServer { Stored = () => ChatServer.StoredAt?.Invoke(EngineHost.ServerBaseUrl) };
 
 		bool m_Connected;
 

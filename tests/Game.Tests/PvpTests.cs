@@ -67,7 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheClassRankingPlacesTheCharacterAmongItsClass()
 		{
-			// Among the game's Bronze players, two have more reputation.
+			// Among the game's Bronze players, three have more reputation (Arden 120, Brina 80 and the guild seed's Delia 80).
 			BattleWorld.Login();
 			BattleWorld.Character["classRank"] = "Bronze";
 			BattleWorld.Character["reputation"] = 70;
@@ -80,7 +80,7 @@ namespace Game.Tests
 			arena.OnAiVsAiButtonClick();
 
 			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null, 300), "the 1 vs 1 board did not open");
-			Assert.Equal("3", GameInformation.PlayerRank);
+			Assert.Equal("4", GameInformation.PlayerRank);
 		}
 
 		// Job 71: the 1 vs 1 board lists four other players with their stats and gear; challenging one shows them against the
@@ -111,12 +111,17 @@ namespace Game.Tests
 		}
 
 		// Job 71: the fight itself: both fighters come, the opponent's sword lands on the player's body (a contact, as the start types it)
-		// until the player falls; the loss is sent and stored, and the end panel shows.
+		// until the player falls; the loss is sent and stored: it takes 5 reputation, which brings a Bronze player at 52 down to the
+		// Normal class; the end panel shows it.
 		[Fact]
 		public void TheOneOnOneFightEndsWithItsResultStored()
 		{
 			BattleWorld.Login();
+			BattleWorld.Character["classRank"] = "Bronze";
+			BattleWorld.Character["reputation"] = 52;
 			BattleWorld.EnterLobby();
+			GameInformation.PlayerClassRank = "Bronze";
+			GameInformation.PlayerReputationPoints = "52";
 			(UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen).OnAiVsAiButtonClick();
 			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null
 				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the opponents did not load");
@@ -135,6 +140,11 @@ namespace Game.Tests
 
 			Assert.True(EngineHost.RunUntil(() => Screen<PVPEndScreen>("PVPEndPanel") != null, 300), "no end panel");
 			Assert.Equal(1, (int)BattleWorld.Character["pvp"]["SOLO"]["LOSE"]);
+			Assert.Equal(47, (int)BattleWorld.Character["reputation"]);
+			Assert.Equal("Normal", (string)BattleWorld.Character["classRank"]);
+			Assert.Equal("Normal", GameInformation.PlayerClassRank);
+			PVPEndScreen end = Screen<PVPEndScreen>("PVPEndPanel");
+			Assert.Equal("- 5", ((UnityEngine.UI.Text)typeof(PVPEndScreen).GetField("reputationPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(end)).text);
 		}
 
 		// Job 72: the arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -125,25 +127,43 @@ namespace Game.Tests
 			Assert.Single((JsonArray)me["mail"]);
 		}
 
+		// Job 52: the level ranking ranks the stored characters (the game's other players too) by their stored level, a page of 10 from the
+		// top; the friends tab lists only the player and its friends.
 		[Fact]
-		public void LevelRankingListsThePlayer()
+		public void LevelRankingRanksTheStoredCharacters()
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
 			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat server did not connect");
+			// Levels gained since the chat server heard of the player: the store has them.
+			me["level"] = 149;
+			me["friends"] = new JsonArray(new JsonObject { ["Player_Name"] = "Brina", ["Player_ID"] = 900002, ["Player_Chargen"] = 1 });
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnRankingButtonClick();
 			LeaderboardScreen board = ShopWorld.WaitFor<LeaderboardScreen>("LeaderboardPanel");
 			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count > 0, 300), "no ranking came");
 
-			LeaderboardScreen.RankingInfo first = board.RankingList[0];
-			Assert.Equal((string)me["name"], first.rankName);
-			Assert.Equal("1", first.rankPlace);
-			Assert.Equal(me["level"].ToString(), first.rankPoints);
-			Assert.Equal("Online", first.rankRewards);
+			Assert.Equal(10, board.RankingList.Count);
+			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
+			List<int> levels = board.RankingList.Select(r => int.Parse(r.rankPoints)).ToList();
+			Assert.Equal(levels.OrderByDescending(l => l), levels);
+			LeaderboardScreen.RankingInfo corvin = board.RankingList.First(r => r.rankName == "Corvin");
+			LeaderboardScreen.RankingInfo aldren = board.RankingList.First(r => r.rankName == "Aldren");
+			Assert.Equal(new[] { "31", "Offline", "24", "Offline" }, new[] { corvin.rankPoints, corvin.rankRewards, aldren.rankPoints, aldren.rankRewards });
+			Assert.True(int.Parse(corvin.rankPlace) < int.Parse(aldren.rankPlace));
+
+			board.OnFriendsButtonClick();
+			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count == 2, 300), "the friends' ranking did not come");
+			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
+			Assert.Equal(new[] { "Brina", "2", "6", "Offline" }, Row(board.RankingList[1]));
 
 			// The Event tab opens (it has no list of its own).
 			board.OnEventButtonClick();
 			Assert.Empty(board.RankingList);
+		}
+
+		static string[] Row(LeaderboardScreen.RankingInfo row)
+		{
+			return new[] { row.rankName, row.rankPlace, row.rankPoints, row.rankRewards };
 		}
 
 	}

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -28,7 +30,7 @@ namespace Game.Tests
 		}
 
 		// Jobs 49, 50, 52: the other player in the channel room is a second avatar that its updates name; tapping it opens its panel
-		// and the party invite reaches its client; the chat server's level ranking lists both players.
+		// and the party invite reaches its client; the chat server's level ranking places the other by its stored level.
 		[Fact]
 		public void TheOtherClientIsASecondPlayerInTheRoomAndOnTheChatServer()
 		{
@@ -37,6 +39,7 @@ namespace Game.Tests
 			{
 				RelayClient.Url = GameHarness.Server.BaseUrl;
 				other = BattleWorld.Rivals[0];
+				other["level"] = 45;
 				Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = (string)other["name"], ["max"] = 100,
 					["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = RelayClient.EncodeTable(new ExitGames.Client.Photon.Hashtable { { "PartyID", "" } }) },
 					new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
@@ -58,8 +61,15 @@ namespace Game.Tests
 			JsonNode invite = Assert.Single(events, e => (string)e["method"] == "PartyInvite");
 			Assert.Equal(GameInformation.FinalUsername, RelayClient.DecodeAll(invite["args"])[0]);
 			JsonNode ranking = Assert.Single(events, e => (string)e["ev"] == "ranking");
-			Assert.Equal(new JsonArray((string)other["name"], "99", GameInformation.FinalUsername, GameInformation.PlayerLevel.ToString()).ToJsonString(),
-				JsonNode.Parse((string)ranking["data"])["data"].ToJsonString());
+			// The other has its place among the stored characters by its stored level (not the 99 it sent); both players are online.
+			JsonNode answer = JsonNode.Parse((string)ranking["data"]);
+			List<string> rows = answer["data"].AsArray().Select(r => (string)r).ToList();
+			int at = rows.IndexOf((string)other["name"]);
+			Assert.Equal("45", rows[at + 1]);
+			Assert.Equal((at / 2 + 1).ToString(), (string)answer["myrank"]);
+			List<string> online = answer["online"].AsArray().Select(r => (string)r).ToList();
+			Assert.Contains((string)other["name"], online);
+			Assert.Contains(GameInformation.FinalUsername, online);
 		}
 	}
 }
