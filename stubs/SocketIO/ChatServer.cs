@@ -100,7 +100,8 @@ namespace SocketIO
 					u.Push(ev, data);
 		}
 
-		// The level ranking, highest level first, a page of 10 from the place after initrank: every stored character, or (the friends tab)
+		// The level ranking, highest level first, a page of 10 after the place initrank names (none past the last place, or when initrank
+		// names no place): every stored character, or (the friends tab)
 		// the named player and its friends; another player's ranking starts at the page that holds that player. Online are the connected users.
 		JSONObject Ranking(string name, string initRank, string ev)
 		{
@@ -114,12 +115,12 @@ namespace SocketIO
 			}
 			int place = ranked.FindIndex(c => c.Name == name) + 1;
 			int start;
-			if (!int.TryParse(initRank, out start) || start < 0)
-				start = 0;
+			if (!int.TryParse(initRank ?? "0", out start))
+				start = ranked.Count;
 			if (ev == "RANKING_LEVEL_V2_OTHERPLAYER" && start == 0 && place > 0)
 				start = (place - 1) / 10 * 10;
 			JSONObject answer = new JSONObject();
-			if (start >= ranked.Count)
+			if (start < 0 || start >= ranked.Count)
 			{
 				answer.AddField("bottomRank", initRank ?? "0");
 				return answer;
