@@ -187,7 +187,8 @@ namespace Game.Tests
 			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
 		}
 
-		// Job 4: the character select shows both characters as the server keeps them, with the equipped weapon.
+		// Job 4: the character select shows both characters as the server keeps them, with the equipped weapon in the attack (10 from
+		// the strength, and the weapon's).
 		[Fact]
 		public void CharacterSelectShowsTheStoredCharacters()
 		{
@@ -196,7 +197,7 @@ namespace Game.Tests
 				AccountFlow.Character(1)["level"] = 7;
 				AccountFlow.Character(0)["weapons"] = new JsonArray(new JsonObject
 				{
-					["InventoryID"] = 1, ["Character"] = 0, ["EquipmentType"] = "WEAPON", ["Equipment_Name"] = "Iron Sword",
+					["InventoryID"] = 1, ["EquipmentType"] = "WEAPON", ["Equipment_Name"] = "Iron Sword",
 					["Attack_Min"] = 10, ["Attack_Max"] = 20, ["Status"] = "EQUIPPED",
 				});
 			});
@@ -206,7 +207,52 @@ namespace Game.Tests
 			Assert.Equal(7, GameInformation.FemalePlayerLevel);
 			Assert.Equal("Iron Sword", AccountLogin.Instance.swordsmanMaleSword);
 			Assert.Equal("Training Sword", AccountLogin.Instance.swordsmanFemaleSword);
+			Assert.InRange(GameInformation.CharSelAtk[0], 20, 29);
+			Assert.InRange(GameInformation.CharSelAtk[1], 15, 17);
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
+		}
+
+		// Jobs 2 and 5 on a game server started again: its store is kept in its file, so the same login finds its character as it was
+		// left; a server on another file has no such account (the character has no name yet).
+		[Fact]
+		public void AGameServerStartedAgainKeepsTheCharacters()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+			string file = Path.Combine(folder, "store-" + Guid.NewGuid().ToString("N") + ".json");
+			string id = "restart-device-" + Guid.NewGuid().ToString("N");
+			AccountFlow.Title();
+			try
+			{
+				using (GameServerStandIn.GameServer first = GameServerStandIn.GameServer.Start(0, file))
+				{
+					EngineHost.ServerBaseUrl = first.BaseUrl;
+					GameHarness.Run(ServerFunction.Login.CheckLogin(id, "Guest", "Keeper", "Guest_Email"));
+					foreach (JsonNode account in (JsonArray)first.Store["accounts"])
+						if ((string)account["emailid"] == id)
+						{
+							account["chars"][0]["name"] = "Keeper";
+							account["chars"][0]["level"] = 3;
+						}
+					GameHarness.Run(AccountLogin.Instance.CharacterData());
+				}
+				foreach (string store in new[] { file, file + ".other" })
+				{
+					using (GameServerStandIn.GameServer again = GameServerStandIn.GameServer.Start(0, store))
+					{
+						EngineHost.ServerBaseUrl = again.BaseUrl;
+						GameInformation.MaleName = string.Empty;
+						GameInformation.MalePlayerLevel = 0;
+						GameHarness.Run(ServerFunction.Login.CheckLogin(id, "Guest", "Keeper", "Guest_Email"));
+						GameHarness.Run(AccountLogin.Instance.CharacterData());
+					}
+					Assert.Equal(store == file ? "Keeper" : string.Empty, GameInformation.MaleName);
+					Assert.Equal(store == file ? 3 : 0, GameInformation.MalePlayerLevel);
+				}
+			}
+			finally
+			{
+				EngineHost.ServerBaseUrl = GameHarness.Server.BaseUrl;
+			}
 		}
 
 		// Job 5: choosing the female character and starting: the server plays her, and her first game starts with the intro.

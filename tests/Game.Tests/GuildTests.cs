@@ -494,6 +494,13 @@ namespace Game.Tests
 			Assert.Equal(500, (int)other["gold"]);
 			Assert.Equal(500, (int)MyChar()["gold"]);
 			Assert.Equal(Localization.Localize("I have successfully distributed the guild funds."), Message());
+			// The notice board tells of the 1000 shared by the two members.
+			panel.OnTabButtonClick(1);
+			Settle();
+			panel.m_NewsScreen.OnButtonClick(0);
+			Settle();
+			NewsSlot news = Assert.Single(panel.m_NewsScreen.m_newsSlots, n => n.newsType == NewsSlot.NewsType.GuildGold);
+			Assert.Equal(new[] { 1000, 2 }, new[] { news.m_GuildGold, news.m_PlayerCount });
 		}
 
 		static string Message()
@@ -501,7 +508,7 @@ namespace Game.Tests
 			return ((DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel")).MessageLabel.text;
 		}
 
-		// Job 59: guild attendance.
+		// Job 59: guild attendance, and the buffs the guild's gold reaches (120000: four of the shipped five; 30000: two).
 		[Fact]
 		public void MemberChecksAttendanceOnceADay()
 		{
@@ -509,6 +516,8 @@ namespace Game.Tests
 			// A shipped guild two of whose members checked in yesterday; its place among the guilds by score.
 			string guild = "Silver Lions";
 			int score = (int)Guild(guild)["Guild_Score"];
+			int fund = (int)Guild(guild)["Guild_Gold"];
+			Guild(guild)["Guild_Gold"] = 120000;
 			GuildScreenController panel = JoinFromList(guild);
 			int gold = (int)MyChar()["gold"];
 			GameInformation.PlayerGold = gold;
@@ -527,6 +536,11 @@ namespace Game.Tests
 			Settle();
 			Assert.Equal(Localization.Localize("You already received attendance compensation."), Message());
 			Assert.Equal(score + 20, (int)Guild(guild)["Guild_Score"]);
+
+			Assert.Equal(4, panel.m_DataScreen.m_BuffID);
+			Guild(guild)["Guild_Gold"] = 30000;
+			Assert.Equal(2, ReopenGuildPanel(panel).m_DataScreen.m_BuffID);
+			Guild(guild)["Guild_Gold"] = fund;
 		}
 
 		// Job 60: guild ranking.

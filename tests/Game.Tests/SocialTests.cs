@@ -42,6 +42,8 @@ namespace Game.Tests
 			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
 		}
 
+		// Job 48: a request to another player (a second one is refused: already asked), accepted by the other, whose own request to the
+		// player then is refused (already friends).
 		[Fact]
 		public void FriendRequestIsAcceptedByTheOtherPlayer()
 		{
@@ -55,6 +57,8 @@ namespace Game.Tests
 			GameObject row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
 			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friendSent"] != null, 300), "the request was not sent");
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.Equal("I already made a request.", SocialWorld.Refusal());
 
 			// The other player accepts it.
 			ShopWorld.EnterLobby(-1, loginId: otherLogin);
@@ -66,6 +70,10 @@ namespace Game.Tests
 			Assert.NotNull(SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.FRIEND, me));
 			Assert.Equal((string)other["name"], (string)me["friends"][0]["Player_Name"]);
 			Assert.Empty((JsonArray)other["friendRequests"]);
+
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, me);
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.Equal("He's already friends.", SocialWorld.Refusal());
 		}
 
 		[Fact]
@@ -185,6 +193,16 @@ namespace Game.Tests
 				["mail_isRead"] = 0, ["mail_expiration"] = "2099-12-31 00:00:00", ["mail_reward1_Type"] = rewardType, ["mail_reward1_Item"] = item,
 				["mail_reward1_Count"] = count, ["mail_reward1_ItemGrade"] = "0", ["mail_reward1_ReqLevel"] = "0",
 			};
+		}
+
+		// The message of the error panel a refused request opens, closed.
+		public static string Refusal()
+		{
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300), "nothing was refused");
+			DynamicErrorScreen panel = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			string message = panel.MessageLabel.text;
+			panel.OnOkayButtonClick();
+			return message;
 		}
 
 		// The friend list, opened from the lobby HUD.
