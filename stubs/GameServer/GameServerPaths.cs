@@ -1139,15 +1139,18 @@ namespace GameServerStandIn
     { "path": "PVP_Opponent_Data/OneVsOne/Opponent_SkillsAndEquip.php", "text": "0,0" },
     // PVP_Generator.UpdatePlayerReputationPoints: the fight's result (WIN/LOSE) counted by its mode (SOLO, TEAMBATTLE, PETBATTLE), the
     // reputation it gives or takes (pvpReputation, not below 0) and the class the reputation reaches (pvpClasses), a win worth 10 PvP
-    // points: "reputation,class,points given or taken" (PVPEndScreen shows them as "+ n" or "- n").
-    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php", "vars": { "points": "$data.pvpReputation.{req.result}" },
+    // points: "reputation,class,reputation given or taken" (PVPEndScreen shows the last as "+ n" or "- n").
+    { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Reputation/SavePlayer_Reputation_and_Class.php",
+      "vars": { "points": "$data.pvpReputation.{req.result}", "before": "$char.reputation|0" },
       "do": [ { "when": "$eq:req.result,WIN", "add": { "char.reputation": "$var.points" } },
               { "when": "$eq:req.result,LOSE", "sub": { "char.reputation": "$var.points" } },
               { "when": "$lt:char.reputation,0", "set": { "char.reputation": 0 } },
+              { "when": "$eq:req.result,WIN", "set": { "var.change": "$sum:char.reputation,{mul:var.before,-1}" } },
+              { "when": "$eq:req.result,LOSE", "set": { "var.change": "$sum:var.before,{mul:char.reputation,-1}" } },
               { "each": "$data.pvpClasses", "do": [ { "unless": "$lt:char.reputation,it.reputation", "set": { "char.classRank": "$it.class" } } ] },
               { "add": { "char.pvp.{req.mode}.{req.result}": 1 } },
               { "when": "$eq:req.result,WIN", "add": { "char.pvpPoints": 10 } } ],
-      "text": "{char.reputation},{char.classRank},{var.points}" },
+      "text": "{char.reputation},{char.classRank},{var.change}" },
     // ArenaScreen.LoadRank_WithinClass: the character's place among the characters of its class (req.class), by reputation.
     { "path": "LeaderBoard/PlayerRank_ClassGroup.php",
       "text": "{sum:count:store.accounts.*.chars[classRank=req.class&reputation>char.reputation],1}" },
