@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 namespace GameServerStandIn
 {
 	/// <summary>
-	/// What the client saved (during one run, or kept in a file between runs: Load, Save). An account is {uuid, id, emailid, encryptionKey, loginCount, slot,
+	/// What the client saved (during one run, or kept in a file between runs: Saved, Load). An account is {uuid, id, emailid, encryptionKey, loginCount, slot,
 	/// chars:[male, female], ...}; a character is a JSON object of fields and lists named by the path table;
 	/// guilds are kept by name.
 	/// </summary>
@@ -40,7 +40,7 @@ namespace GameServerStandIn
 			get { return (JsonObject)Root["logins"]; }
 		}
 
-		/// <summary>Reads what Save wrote: the store and its running numbers.</summary>
+		/// <summary>Reads a file of Saved's text: the store and its running numbers.</summary>
 		public void Load(string path)
 		{
 			JsonObject file = (JsonObject)JsonNode.Parse(File.ReadAllText(path));

@@ -101,8 +101,8 @@ namespace SocketIO
 		}
 
 		// The level ranking, highest level first, a page of 10 after the place initrank names (none past the last place, or when initrank
-		// names no place): every stored character, or (the friends tab)
-		// the named player and its friends; another player's ranking starts at the page that holds that player. Online are the connected users.
+		// names no place): every stored character, or (the friends tab) the named player and its friends; another player's ranking starts
+		// at the page that holds that player. Online are the connected users.
 		JSONObject Ranking(string name, string initRank, string ev)
 		{
 			List<(string Name, int Level, List<string> Friends)> all = Stored?.Invoke()

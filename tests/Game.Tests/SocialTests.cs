@@ -57,6 +57,8 @@ namespace Game.Tests
 			GameObject row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
 			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friendSent"] != null, 300), "the request was not sent");
+			EngineHost.RunFrames(10);
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
 			Assert.Equal("I already made a request.", SocialWorld.Refusal());
 
