@@ -101,8 +101,8 @@ namespace SocketIO
 		}
 
 		// The level ranking, highest level first, a page of 10 after the place initrank names (none past the last place, or when initrank
-		// names no place): every stored character, or (the friends tab) the named player and its friends; another player's ranking starts
-		// at the page that holds that player. Online are the connected users.
+		// names no place): every stored character, or (the friends tab) the named player and its friends; another player's ranking is the
+		// page of 10 that holds that player (the screen reads 10 rows). Online are the connected users.
 		JSONObject Ranking(string name, string initRank, string ev)
 		{
 			List<(string Name, int Level, List<string> Friends)> all = Stored?.Invoke()
@@ -118,7 +118,7 @@ namespace SocketIO
 			if (!int.TryParse(initRank ?? "0", out start))
 				start = ranked.Count;
 			if (ev == "RANKING_LEVEL_V2_OTHERPLAYER" && start == 0 && place > 0)
-				start = (place - 1) / 10 * 10;
+				start = Math.Max(0, Math.Min((place - 1) / 10 * 10, ranked.Count - 10));
 			JSONObject answer = new JSONObject();
 			if (start < 0 || start >= ranked.Count)
 			{

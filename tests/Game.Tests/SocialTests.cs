@@ -169,6 +169,18 @@ namespace Game.Tests
 			// The Event tab opens (it has no list of its own).
 			board.OnEventButtonClick();
 			Assert.Empty(board.RankingList);
+
+			// Another player's ranking (its panel's rank button): the page of 10 that holds it.
+			board.OnBackButtonClick();
+			LobbyHUDScreen hud = (LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel");
+			hud.otherPlayerRankingClicked = true;
+			hud.otherPlayerRankingName = "Brina";
+			hud.OnRankingButtonClick();
+			board = ShopWorld.WaitFor<LeaderboardScreen>("LeaderboardPanel");
+			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count > 0, 300), "the other player's ranking did not come");
+			EngineHost.RunFrames(10);
+			Assert.Equal(10, board.RankingList.Count);
+			Assert.Contains(board.RankingList, r => r.rankName == "Brina" && r.rankPoints == "6");
 		}
 
 		static string[] Row(LeaderboardScreen.RankingInfo row)
