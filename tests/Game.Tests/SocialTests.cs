@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -40,6 +42,8 @@ namespace Game.Tests
 			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
 		}
 
+		// Job 48: a request to another player (a second one is refused: already asked), accepted by the other, whose own request to the
+		// player then is refused (already friends).
 		[Fact]
 		public void FriendRequestIsAcceptedByTheOtherPlayer()
 		{
@@ -53,6 +57,10 @@ namespace Game.Tests
 			GameObject row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
 			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friendSent"] != null, 300), "the request was not sent");
+			EngineHost.RunFrames(10);
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, other);
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.Equal("I already made a request.", SocialWorld.Refusal());
 
 			// The other player accepts it.
 			ShopWorld.EnterLobby(-1, loginId: otherLogin);
@@ -64,6 +72,10 @@ namespace Game.Tests
 			Assert.NotNull(SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.FRIEND, me));
 			Assert.Equal((string)other["name"], (string)me["friends"][0]["Player_Name"]);
 			Assert.Empty((JsonArray)other["friendRequests"]);
+
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, me);
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.Equal("He's already friends.", SocialWorld.Refusal());
 		}
 
 		[Fact]
@@ -125,25 +137,55 @@ namespace Game.Tests
 			Assert.Single((JsonArray)me["mail"]);
 		}
 
+		// Job 52: the level ranking ranks the stored characters (the game's other players too) by their stored level, a page of 10 from the
+		// top; the friends tab lists only the player and its friends.
 		[Fact]
-		public void LevelRankingListsThePlayer()
+		public void LevelRankingRanksTheStoredCharacters()
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
 			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat server did not connect");
+			// Levels gained since the chat server heard of the player: the store has them.
+			me["level"] = 149;
+			me["friends"] = new JsonArray(new JsonObject { ["Player_Name"] = "Brina", ["Player_ID"] = 900002, ["Player_Chargen"] = 1 });
 
 			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnRankingButtonClick();
 			LeaderboardScreen board = ShopWorld.WaitFor<LeaderboardScreen>("LeaderboardPanel");
 			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count > 0, 300), "no ranking came");
 
-			LeaderboardScreen.RankingInfo first = board.RankingList[0];
-			Assert.Equal((string)me["name"], first.rankName);
-			Assert.Equal("1", first.rankPlace);
-			Assert.Equal(me["level"].ToString(), first.rankPoints);
-			Assert.Equal("Online", first.rankRewards);
+			Assert.Equal(10, board.RankingList.Count);
+			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
+			List<int> levels = board.RankingList.Select(r => int.Parse(r.rankPoints)).ToList();
+			Assert.Equal(levels.OrderByDescending(l => l), levels);
+			LeaderboardScreen.RankingInfo corvin = board.RankingList.First(r => r.rankName == "Corvin");
+			LeaderboardScreen.RankingInfo aldren = board.RankingList.First(r => r.rankName == "Aldren");
+			Assert.Equal(new[] { "31", "Offline", "24", "Offline" }, new[] { corvin.rankPoints, corvin.rankRewards, aldren.rankPoints, aldren.rankRewards });
+			Assert.True(int.Parse(corvin.rankPlace) < int.Parse(aldren.rankPlace));
+
+			board.OnFriendsButtonClick();
+			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count == 2, 300), "the friends' ranking did not come");
+			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
+			Assert.Equal(new[] { "Brina", "2", "6", "Offline" }, Row(board.RankingList[1]));
 
 			// The Event tab opens (it has no list of its own).
 			board.OnEventButtonClick();
 			Assert.Empty(board.RankingList);
+
+			// Another player's ranking (its panel's rank button): the page of 10 that holds it.
+			board.OnBackButtonClick();
+			LobbyHUDScreen hud = (LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel");
+			hud.otherPlayerRankingClicked = true;
+			hud.otherPlayerRankingName = "Brina";
+			hud.OnRankingButtonClick();
+			board = ShopWorld.WaitFor<LeaderboardScreen>("LeaderboardPanel");
+			Assert.True(EngineHost.RunUntil(() => board.RankingList.Count > 0, 300), "the other player's ranking did not come");
+			EngineHost.RunFrames(10);
+			Assert.Equal(10, board.RankingList.Count);
+			Assert.Contains(board.RankingList, r => r.rankName == "Brina" && r.rankPoints == "6");
+		}
+
+		static string[] Row(LeaderboardScreen.RankingInfo row)
+		{
+			return new[] { row.rankName, row.rankPlace, row.rankPoints, row.rankRewards };
 		}
 
 	}
@@ -165,6 +207,16 @@ namespace Game.Tests
 				["mail_isRead"] = 0, ["mail_expiration"] = "2099-12-31 00:00:00", ["mail_reward1_Type"] = rewardType, ["mail_reward1_Item"] = item,
 				["mail_reward1_Count"] = count, ["mail_reward1_ItemGrade"] = "0", ["mail_reward1_ReqLevel"] = "0",
 			};
+		}
+
+		// The message of the error panel a refused request opens, closed.
+		public static string Refusal()
+		{
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300), "nothing was refused");
+			DynamicErrorScreen panel = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			string message = panel.MessageLabel.text;
+			panel.OnOkayButtonClick();
+			return message;
 		}
 
 		// The friend list, opened from the lobby HUD.
