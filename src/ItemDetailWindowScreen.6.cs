@@ -477,8 +477,8 @@ public partial class ItemDetailWindowScreen : ActiveScreen
     /// A weapon or armour piece gives back its gem bonuses and a character accessory its option
     /// bonuses; both are saved UNEQUIPPED first, and nothing changes when the save reports a full
     /// inventory. A potion only leaves its potion slot, as equipping it saves nothing either. The
-    /// equipment data slot is emptied (its item data stays, as the costume code does), the
-    /// screens are refreshed and the window closes.
+    /// equipment data slot is emptied (an emptied weapon slot's data is blank, as the stats read
+    /// it whatever the slot's status), the screens are refreshed and the window closes.
     /// </summary>
     private IEnumerator UnequipItem()
     {
@@ -502,6 +502,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                 weapon.itemStatus = WeaponItem.ItemStatus.UNEQUIPPED;
                 equipment.WeaponSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
                 equipment.WeaponSlot.SlotIndex = -1;
+                equipment.WeaponSlot.WeaponItemData = new WeaponItem();
                 InventoryDataHandler.Instance.FirstLoadWeapon = false;
                 yield return StartCoroutine(inventorySystemScreen.InitializeWeaponTab(false, false));
             }

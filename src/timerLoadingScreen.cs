@@ -108,8 +108,9 @@ public class timerLoadingScreen : MonoBehaviour
 		{
 			TutorialRewardScreen.ReadInfoAndStats(infoPost.text.Split('+'));
 		}
-		// What the character wears (AccountLogin.Char_Equipment: the equipment and costume slots).
+		// What the character wears (AccountLogin.Char_Equipment: the equipment and costume slots); the stats are worked out again with it.
 		yield return StartCoroutine(AccountLogin.Instance.Char_Equipment(GameInformation.CharacterPlayer));
+		new GameStatsInfo().UpdateStatsInfo(false);
 
 		if (!ReadOnlyValue.LocalServer)
 		{

@@ -241,6 +241,18 @@ namespace Game.Tests
 			Assert.Equal(24, GameInformation.Consumables_UnlockInventory_Count);
 		}
 
+		// Jobs 4 and 5: entering the game works the attack out with what the character wears (a new character's Training Sword, 5 - 8).
+		[Fact]
+		public void EnteringTheGameCountsTheWornWeapon()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+
+			Assert.Equal("Training Sword", EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemName);
+			Assert.Equal(GameFormulas.Instance.PlayerMinATK(GameInformation.PlayerLevel, GameInformation.Strength, 5), GameInformation.AttackMin);
+			Assert.Equal(GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, GameInformation.Strength, 8), GameInformation.AttackMax);
+		}
+
 		// Job 5, the other way: a character who has played before goes straight to the lobby.
 		[Fact]
 		public void ACharacterAboveLevelOneSkipsTheIntro()

@@ -155,6 +155,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
 			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 501)["Status"]);
 			Assert.Equal(EquipmentSlot.SlotStatus.EMPTY, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
+			// Its attack no longer counts (the stats read the slot's data whatever its status); the bag's sword keeps its own.
+			Assert.Equal(GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, GameInformation.Strength, 0), GameInformation.AttackMax);
+			Assert.Equal(20, screen.InventorySlotList[0].WeaponItemData.attackMaxValue);
 		}
 
 		// Job 14, a weapon above the player's level: the equip is refused and nothing is saved.
