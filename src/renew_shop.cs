@@ -79,6 +79,7 @@ public static partial class ServerFunction
                 BackScreen backScreen = UIScreenManager.Instance.GetActiveScreen("BackPanel") as BackScreen;
 
                 InventoryDataHandler.Instance.FirstLoadMaterial = false;
+                InventoryDataHandler.Instance.FirstLoadItem = false;
                 InventorySystemScreen inventorySystem = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
                 AccessoryUpgrade accessoryUpgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryUpgrade") as AccessoryUpgrade;
 

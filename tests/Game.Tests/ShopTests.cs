@@ -78,6 +78,8 @@ namespace Game.Tests
 		public void ItemMallSellsForDiamonds()
 		{
 			JsonObject me = ShopWorld.EnterLobby(0);
+			// The bag's items loaded before (its items tab opened), so the bag shows the purchase only if it loads them again.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			ItemMallScreen mall = MallSellingStaminaPotions(me, 300);
 			MallSlot(mall, 23).OnSlotButtonClick();
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
@@ -87,6 +89,15 @@ namespace Game.Tests
 			Assert.Equal(250, GameInformation.PlayerGem);
 			Assert.Equal("Blessed Potion(Gold)", (string)me["items"][0]["Item"]);
 			Assert.Equal(1, (int)me["items"][0]["Count"]);
+
+			// Jobs 13 and 19: the bag's items tab shows it.
+			mall.OnBackButtonClick();
+			EngineHost.RunFrames(10);
+			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnInventoryClick();
+			InventorySystemScreen bag = ShopWorld.WaitFor<InventorySystemScreen>("InventorySystemPanel");
+			EngineHost.RunFrames(30);
+			bag.OnItemTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[0].ItemData != null && bag.InventorySlotList[0].ItemData.itemName == "Blessed Potion(Gold)", 300));
 		}
 
 		[Fact]
