@@ -168,8 +168,9 @@ public class WorldMapInventorySlot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the potion out of its potion slot, or puts it into the first free one. Returns false
-	/// when nothing changed (potion not found, both potion slots taken).
+	/// Takes the potion out of its potion slot, or puts it into its own one when free (an HP potion
+	/// slot one, an MP potion slot two, as the bag's equip and the stage's buttons have them).
+	/// Returns false when nothing changed (potion not found, its slot taken or none).
 	/// </summary>
 	private bool TogglePotion()
 	{
@@ -201,9 +202,9 @@ public class WorldMapInventorySlot : MonoBehaviour
 			return true;
 		}
 
-		PotionSlot freeSlot = (potionSlotOne.PotionSlotStatus == PotionSlot.SlotStatus.EMPTY) ? potionSlotOne
-			: (potionSlotTwo.PotionSlotStatus == PotionSlot.SlotStatus.EMPTY) ? potionSlotTwo : null;
-		if (freeSlot == null)
+		PotionSlot freeSlot = (itemSlot.ItemData.effectType == Item.EffectType.HPREGEN) ? potionSlotOne
+			: (itemSlot.ItemData.effectType == Item.EffectType.MPREGEN) ? potionSlotTwo : null;
+		if (freeSlot == null || freeSlot.PotionSlotStatus != PotionSlot.SlotStatus.EMPTY)
 		{
 			return false;
 		}

@@ -231,7 +231,9 @@ namespace Game.Tests
 		public void APotionTakenToTheStageIsSaved()
 		{
 			EnterLobby();
-			Me()["items"] = new JsonArray { Potion(301, "Small HP Potion", 5) };
+			JsonObject mpPotion = Potion(302, "Small MP Potion", 3);
+			mpPotion["Effect_Type"] = "MPREGEN";
+			Me()["items"] = new JsonArray { mpPotion, Potion(301, "Small HP Potion", 5) };
 			// The world map's loading step loads the items.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			GameInformation.SceneName = "WorldMap";
@@ -243,13 +245,18 @@ namespace Game.Tests
 			start.OnSlotButtonClick("Equip");
 			EngineHost.RunFrames(10);
 			WorldMapInventoryScreen bag = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
+			// The MP potion picked first goes into the MP slot (two), the HP potion into the HP slot (one), as the stage's buttons read them.
 			WorldMapInventorySlot row = Program.Field<GameObject>(bag, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			Assert.Equal("302", row.Id);
+			row.OnButtonClick();
+			row = Program.Field<GameObject>(bag, "content").transform.GetChild(1).GetComponent<WorldMapInventorySlot>();
 			Assert.Equal("301", row.Id);
 			row.OnButtonClick();
 			bag.OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") == null, 300));
 
 			Assert.Equal(301, (int)Me()["pot1"]);
+			Assert.Equal(302, (int)Me()["pot2"]);
 			Assert.Equal("EQUIPPED", (string)Stored("items", "Item_ID", 301)["Status"]);
 		}
 
