@@ -224,7 +224,8 @@ public class BlessedPotionManager : MonoBehaviour
                 int VGoldMatID = data["BlessedPotionInfo"]["VGoldMatID"] != null ? data["BlessedPotionInfo"]["VGoldMatID"].AsInt : -1;
                 int VGoldTime = data["BlessedPotionInfo"]["VGoldTime"] != null ? data["BlessedPotionInfo"]["VGoldTime"].AsInt : -1;
                 // Index 0 of potionImageList and potionTimerList must be the gold slot and index 1
-                // the experience slot.
+                // the experience slot. A reload (after a potion is used) replaces the two entries.
+                m_listPotionData.Clear();
                 m_listPotionData.Add(new TPotionData(
                     EBitPotion.GOLD, 
                     new TPotion(potionImageList[0], potionTimerList[0]),
@@ -241,8 +242,12 @@ public class BlessedPotionManager : MonoBehaviour
                     VExpTime
                     ));
 
-                // Every load appends two more entries, so a reload after use leaves older entries
-                // in the list too.
+                // The one-second loop is started once; a reload's entries count down in it.
+                if (isCounting)
+                {
+                    return null;
+                }
+                isCounting = true;
                 StartCoroutine(Singleton<GameManager>.Instance.waitThenCallback(1, delegate()
                 {
                     if (m_listPotionData.Count() == 0)

@@ -283,6 +283,9 @@ namespace Game.Tests
 			Assert.Equal(401, (int)Me()["buff"]["VGoldMatID"]);
 			EngineHost.RunFrames(90);
 			Assert.Equal("59분", BlessedPotionManager.Instance.potionTimerList[0].text);
+			// One second a second, though the buffs were loaded twice (on entering, and again after the use): two minutes on, 57.
+			EngineHost.RunFrames(3600);
+			Assert.Equal("57분", BlessedPotionManager.Instance.potionTimerList[0].text);
 		}
 
 		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill, on the skill bar) and some
