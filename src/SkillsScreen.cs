@@ -1148,6 +1148,8 @@ public class SkillsScreen : ActiveScreen
 				UIScreenManager.Instance.Show("DynamicErrorPanel");
 				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
 				dynamicErrorScreen.InitializeMessage("The same skill can not equipped duplicated..");
+				Singleton<GameManager>.Instance.OffLoadingWindowScreen2();
+				yield break;
 			}
 			if (nSelectSlotIndex != -1)
 			{

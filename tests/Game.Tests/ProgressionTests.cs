@@ -79,6 +79,14 @@ namespace Game.Tests
 			screen.OnEquipButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
 			Assert.Equal(SkillsSlot.SlotState.FULL, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
+			// Equipped again: refused, and the bar holds it once.
+			Tap(screen, screen.AllSkillsSlotList[1]);
+			screen.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			DynamicErrorScreen error = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+			Assert.Equal("The same skill can not equipped duplicated..", Program.Field<UnityEngine.UI.Text>(error, "messageLabel").text);
+			error.OnBack();
+			Assert.Equal(SkillsSlot.SlotState.EMPTY, SkillsDataHandler.Instance.EquippedSkillsSlotList[1].SkillSlotState);
 			screen.OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the equipped skills were not saved");
 			Assert.Equal("Sword Impact", (string)BattleWorld.Character["skillSlots"][0]["name"]);
