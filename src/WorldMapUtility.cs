@@ -6,10 +6,11 @@ public class WorldMapUtility
     public WorldMapUtility() { }
 
     /// <summary>
-    /// Reads GameInformation.StageAvailable on every call; nothing is cached.
+    /// The furthest stage the character has reached (GameInformation.ChangeStageAvail, which a clear
+    /// raises and saves as stageAvail), read on every call; nothing is cached.
     /// </summary>
     public static int GetAvailStage()
     {
-        return GameInformation.StageAvailable;
+        return GameInformation.ChangeStageAvail;
     }
 }

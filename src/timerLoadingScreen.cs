@@ -85,7 +85,7 @@ public class timerLoadingScreen : MonoBehaviour
 	/// Loads the chosen character's status once on entering the game (after the character select
 	/// or the intro): its info and stats (level, stats, currencies, stamina, bag sizes...) read as
 	/// TutorialRewardScreen reads them, what it wears, then its guild, guild position and buff, the accessory and
-	/// costume bag sizes and the tutorial step it has reached.
+	/// costume bag sizes, the furthest stage and the tutorial step it has reached.
 	/// </summary>
 	public IEnumerator AccountCharacterStatus()
 	{
@@ -140,6 +140,8 @@ public class timerLoadingScreen : MonoBehaviour
 				}
 				GameInformation.Accessory_UnlockInventory_Count = N["loadCharacter"]["Accessory"].AsInt;
 				GameInformation.Costum_UnlockInventory_Count = N["loadCharacter"]["Costume"].AsInt;
+				// The furthest stage reached, as the stage clear saves it (stageAvail).
+				GameInformation.ChangeStageAvail = N["loadCharacter"]["stageAvail"].AsInt;
 				// The tutorial step the server keeps (ClaimTutorialReward, DoneTutorial): the steps
 				// before it are done; past the skill step the account tutorial is done too, as
 				// TutorialRewardScreen has it.

@@ -665,11 +665,11 @@ namespace GameServerStandIn
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
     // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 is a character that loads (the loading screen
     // goes on to the intro, which a level-1 character plays on each start); guild fields only when in a guild;
-    // the accessory and costume bag sizes and the tutorial step saved last.
+    // the accessory and costume bag sizes, the furthest stage reached (the stage clear's stageAvail) and the tutorial step saved last.
     { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php",
       "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
         "guildBuffID": "$char.guildBuff", "chNo": "$char.slot", "Accessory": "$char.unlock.accessory", "Costume": "$char.unlock.costume",
-        "tutorial": "$char.tutorial" } } },
+        "stageAvail": "$char.stageAvail|0", "tutorial": "$char.tutorial" } } },
     // LobbyHUDScreen_Normal/_Tutorial.GuildCheck: "status,reward,inGuild,guildName,position".
     { "path": "InsertNewData/LoadPlayerCharacterStatus.php", "text": "1,0,{has:char.guild},{char.guild},{char.guildPosition}" },
     // UserNamePanel.CreateCharacter: the slot's character takes the typed name and the hair and face chosen; a name that a character

@@ -253,6 +253,25 @@ namespace Game.Tests
 			Assert.Equal(GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, GameInformation.Strength, 8), GameInformation.AttackMax);
 		}
 
+		// Jobs 62, 65: entering the game loads the furthest stage the character has reached (which the stage clear saves), and the world
+		// map opens the stages up to it, not up to the stage played last.
+		[Fact]
+		public void TheWorldMapOpensTheStagesUpToTheFurthestReached()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["stageAvail"] = 2);
+			Assert.Equal(2, GameInformation.ChangeStageAvail);
+			GameInformation.StageAvailable = 0;
+
+			UnityEngine.Object.FindObjectOfType<Portal_Normal>().PartyCheckAndGoToWorld();
+			Assert.True(AccountFlow.RunUntilScene("WorldMap"), "the world map did not load");
+			EngineHost.RunFrames(30);
+
+			Transform stages = WorldMapStage.Instance.stagePanel.transform;
+			Assert.Equal("worldmap gold", stages.GetChild(2).GetComponent<Image>().sprite.name);
+			Assert.Equal("worldmap gray", stages.GetChild(3).GetComponent<Image>().sprite.name);
+		}
+
 		// Job 5, the other way: a character who has played before goes straight to the lobby.
 		[Fact]
 		public void ACharacterAboveLevelOneSkipsTheIntro()
