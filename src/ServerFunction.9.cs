@@ -211,7 +211,7 @@ public static partial class ServerFunction
                         return new Exception(utility.ErrorString(Error_Catch));
                     }
 
-                    // Stamina, description and stardust are read from the first preview entry
+                    // Stamina, description, stardust and exp are read from the first preview entry
                     // only, so an empty previewData array leaves them as whatever the null node
                     // yields.
                     GameInformation.PlayerRequiredStamina = JsonData["previewData"][0]["Required_Sta"].AsInt;
@@ -220,6 +220,8 @@ public static partial class ServerFunction
                     InitializeData.Instance.MapLootDescription = JsonData["previewData"][0]["MapDesc"].ToString();
                    
                     GameInformation.PlayerRequiredStardust = JsonData["previewData"][0]["Required_Stardust"].AsInt;
+                    // The stage's own exp, which its clear panel shows as the Stage EXP.
+                    GameInformation.ExperienceAdditional[stage - 1] = JsonData["previewData"][0]["Exp"].AsInt;
                     
                     for (int x = 0; x < JsonData["previewData"].Count; x++)
                     {

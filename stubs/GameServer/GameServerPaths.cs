@@ -850,11 +850,11 @@ namespace GameServerStandIn
         "AtParty": 0, "AtGuild": "$sum:var.noGuild,var.joined" } } },
 
     // ---------------- stage, drops, monsters, level ----------------
-    // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust and description (read
-    // from the first row).
+    // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust, description and exp
+    // (read from the first row).
     { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "vars": { "stage": "$data.stages[Stage=req.stage]" },
       "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage]",
-        "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|",
+        "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|", "Exp": "$var.stage.Exp|0",
           "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
     // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon a new row, a consumable
     // or material onto its stack) and is listed; the open slots are the unlocked ones.

@@ -328,6 +328,8 @@ namespace Game.Tests
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
 
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+			// The clear panel's Stage EXP is the stage's own (the shipped table's 25), which its start window's preview brought.
+			Assert.Equal("25", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "StageExpValue").text);
 			Assert.Equal(4, (int)BattleWorld.Character["level"]);
 			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
 			Assert.Equal(150, (int)BattleWorld.Character["gold"]);
