@@ -451,6 +451,20 @@ namespace Game.Tests
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
 		}
 
+		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
+		[Fact]
+		public void TheChaosGatesBackButtonLeadsBackToTheLobby()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			UnityEngine.Object.FindObjectOfType<ChaosGateEntrance>().OnClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "ChaosGate" && UIScreenManager.Instance.GetActiveScreen("ChaosGateStartPanel") != null, 300), "the chaos gate did not open");
+
+			UIScreenManager.Instance.GetActiveScreen("ChaosGateStartPanel").OnBack();
+			UnityEngine.Object.FindObjectOfType<TestBackbutton>().OnReturnUpdate();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load");
+		}
+
 		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
 		// loading screen (which loads the skills) into the mine, whose HUD shows the mine's channel.
 		[Fact]
