@@ -331,6 +331,8 @@ namespace Game.Tests
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
 
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+			// The clear panel's Stage EXP is the stage's own (the shipped table's 25), which its start window's preview brought.
+			Assert.Equal("25", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "StageExpValue").text);
 			Assert.Equal(4, (int)BattleWorld.Character["level"]);
 			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
 			Assert.Equal(200, (int)BattleWorld.Character["gold"]);
@@ -463,6 +465,20 @@ namespace Game.Tests
 			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
 			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
+		}
+
+		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
+		[Fact]
+		public void TheChaosGatesBackButtonLeadsBackToTheLobby()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			UnityEngine.Object.FindObjectOfType<ChaosGateEntrance>().OnClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "ChaosGate" && UIScreenManager.Instance.GetActiveScreen("ChaosGateStartPanel") != null, 300), "the chaos gate did not open");
+
+			UIScreenManager.Instance.GetActiveScreen("ChaosGateStartPanel").OnBack();
+			UnityEngine.Object.FindObjectOfType<TestBackbutton>().OnReturnUpdate();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load");
 		}
 
 		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the

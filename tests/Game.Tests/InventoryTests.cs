@@ -155,6 +155,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
 			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 501)["Status"]);
 			Assert.Equal(EquipmentSlot.SlotStatus.EMPTY, EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus);
+			// Its attack no longer counts (the stats read the slot's data whatever its status); the bag's sword keeps its own.
+			Assert.Equal(GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, GameInformation.Strength, 0), GameInformation.AttackMax);
+			Assert.Equal(20, screen.InventorySlotList[0].WeaponItemData.attackMaxValue);
 		}
 
 		// Job 14, a weapon above the player's level: the equip is refused and nothing is saved.
@@ -228,7 +231,9 @@ namespace Game.Tests
 		public void APotionTakenToTheStageIsSaved()
 		{
 			EnterLobby();
-			Me()["items"] = new JsonArray { Potion(301, "Small HP Potion", 5) };
+			JsonObject mpPotion = Potion(302, "Small MP Potion", 3);
+			mpPotion["Effect_Type"] = "MPREGEN";
+			Me()["items"] = new JsonArray { mpPotion, Potion(301, "Small HP Potion", 5) };
 			// The world map's loading step loads the items.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			GameInformation.SceneName = "WorldMap";
@@ -240,13 +245,18 @@ namespace Game.Tests
 			start.OnSlotButtonClick("Equip");
 			EngineHost.RunFrames(10);
 			WorldMapInventoryScreen bag = UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") as WorldMapInventoryScreen;
+			// The MP potion picked first goes into the MP slot (two), the HP potion into the HP slot (one), as the stage's buttons read them.
 			WorldMapInventorySlot row = Program.Field<GameObject>(bag, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			Assert.Equal("302", row.Id);
+			row.OnButtonClick();
+			row = Program.Field<GameObject>(bag, "content").transform.GetChild(1).GetComponent<WorldMapInventorySlot>();
 			Assert.Equal("301", row.Id);
 			row.OnButtonClick();
 			bag.OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapInventoryPanel") == null, 300));
 
 			Assert.Equal(301, (int)Me()["pot1"]);
+			Assert.Equal(302, (int)Me()["pot2"]);
 			Assert.Equal("EQUIPPED", (string)Stored("items", "Item_ID", 301)["Status"]);
 		}
 
@@ -273,6 +283,9 @@ namespace Game.Tests
 			Assert.Equal(401, (int)Me()["buff"]["VGoldMatID"]);
 			EngineHost.RunFrames(90);
 			Assert.Equal("59분", BlessedPotionManager.Instance.potionTimerList[0].text);
+			// One second a second, though the buffs were loaded twice (on entering, and again after the use): two minutes on, 57.
+			EngineHost.RunFrames(3600);
+			Assert.Equal("57분", BlessedPotionManager.Instance.potionTimerList[0].text);
 		}
 
 		// A player with 4 skill points spent on Sword Impact (level 2, the shipped skill table's second skill, on the skill bar) and some
