@@ -703,7 +703,8 @@ namespace GameServerStandIn
       "json": { "changecharacter": { "retCode": 1, "Intro": "$char.intro", "chNo": "$acc.slot" } } },
     // LoadingFirst_Intro.ToIntroScene, timerLoadingScreen.AccountCharacterStatus: charstat 1 is a character that loads (the loading screen
     // goes on to the intro, which a level-1 character plays on each start); guild fields only when in a guild;
-    // the accessory and costume bag sizes and the tutorial step saved last; the guild's buffs are those its gold reaches.
+    // the accessory and costume bag sizes, the furthest stage reached (the stage clear's stageAvail) and the tutorial step saved last;
+    // the guild's buffs are those its gold reaches.
     { "path": "InsertNewData/renew_LoadPlayerCharacterStatus.php",
       "vars": { "buff": { "$each": "$data.GuildBuff.*", "when": "$lt:it.NeedGuildGold,{sum:guild.Guild_Gold,1}", "count": true } },
       "json": { "loadCharacter": { "retCode": 1, "charstat": "$char.charstat", "guildName": "$char.guild?", "playerPosition": "$char.guildPosition",
