@@ -14,7 +14,8 @@ namespace GameServerStandIn
   "data": {
     // What the server gives a new account: the male (slot 0) and female (slot 1) characters, not yet named (the character select's
     // name panel names them), with a level-1 character's base stats (GameFormulas makes HP, MP, defence and the critical multiplier of them)
-    // and the Training Sword a new character is shown with (AccountLogin), equipped.
+    // and the Training Sword a new character is shown with (AccountLogin), equipped; and the first skill (Bash) on its skill bar's first slot,
+    // which the first stage's tutorial asks the player to use (TutorialScreen: its second line).
     "newCharacters": [
       { "name": "", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
@@ -24,6 +25,7 @@ namespace GameServerStandIn
         "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
+        "skillBase": { "Bash": { "Bash_Level": 1, "Bash_Status": "EQUIPPED" } }, "skillSlots": [ { "name": "Bash", "level": 1, "slot": 0 } ],
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 } ] },
       { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
@@ -34,6 +36,7 @@ namespace GameServerStandIn
         "unlock": { "weapon": 20, "armor": 20, "accessory": 20, "consumable": 20, "material": 20, "companion": 20, "costume": 20 },
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
+        "skillBase": { "Bash": { "Bash_Level": 1, "Bash_Status": "EQUIPPED" } }, "skillSlots": [ { "name": "Bash", "level": 1, "slot": 0 } ],
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 } ] }
     ],

@@ -39,6 +39,11 @@ namespace Game.Tests
 			WWWUtility.m_bUUIDChange = false;
 			typeof(WWWUtility).GetField("CoroutineCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 			GameInformation.channelToConnect = "Channel1";
+			// Nor a scene it was about to load: the loading screen goes where the first destination flag set says (LoadingFirstHandler),
+			// and a test that ends on a tap that sets one (CompanionPremiumInfo.OnGoButtonClick: ToWorldMap) would send the next one there.
+			GameInformation.ToIntro = GameInformation.ToLobby = GameInformation.ToWorldMap = GameInformation.ToForest = false;
+			GameInformation.ToBoss = GameInformation.ToProduction = GameInformation.ToGuildWar = false;
+			ArenaStaticData.ToArenaLobby = ArenaStaticData.ToArenaField = false;
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;

@@ -568,6 +568,10 @@ namespace Game.Tests
 			Assert.True(me.photonView.isMine);
 			Assert.Equal(-1650f, me.transform.position.x);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("GuildHUDPanel"));
+			// The fighter's controller ends the entrance: the attack tap swings the sword.
+			Assert.True(EngineHost.RunUntil(() => GuildGenerator.guildGenerator.entranceComplete, 30));
+			UnityEngine.Object.FindObjectOfType<GuildControlScreen>().OnAttackClick();
+			Assert.Equal("[Attack] Basic Combo 1", PlayerControlWars.playerController.player.AnimationName);
 
 			// The blue side shows only the right portal, which the body walks into: the war's centre channel.
 			GuildWarsPoratl portal = UnityEngine.Object.FindObjectOfType<GuildWarsPoratl>();

@@ -78,10 +78,10 @@ namespace Game.Tests
 
 			screen.OnEquipButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
-			Assert.Equal(SkillsSlot.SlotState.FULL, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
+			Assert.Equal(SkillsSlot.SlotState.FULL, SkillsDataHandler.Instance.EquippedSkillsSlotList[1].SkillSlotState);
 			screen.OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the equipped skills were not saved");
-			Assert.Equal("Sword Impact", (string)BattleWorld.Character["skillSlots"][0]["name"]);
+			Assert.Equal("Sword Impact", (string)BattleWorld.Character["skillSlots"][1]["name"]);
 			Assert.Equal("EQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
 		}
 
