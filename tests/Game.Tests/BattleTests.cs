@@ -347,6 +347,29 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
+		// Jobs 63, 78: a new character's skill bar holds the first skill (the first stage's tutorial asks for one): cast, its effect's
+		// trigger tagged "skill" hits a monster.
+		[Fact]
+		public void ANewCharactersSkillHitsAMonster()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
+			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
+
+			ControllerScreen controller = GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>();
+			controller.OnSkillSlot1Click();
+			Assert.Equal("Bash", controller.SkillNameUsed);
+			Collider hit = GameObject.Find("skill_last_damage_1").GetComponent<Collider>();
+			Assert.Equal("skill", hit.tag);
+			typeof(EnemyControlEvent).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slime.GetComponent<EnemyControlEvent>(), new object[] { hit });
+			EngineHost.RunFrames(5);
+			Assert.True(slime.tempEnemyHp < 20f, "the skill did no damage");
+		}
+
 		// Jobs 64, 65: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
 		// way back to the village leads there.
 		[Fact]
