@@ -44,6 +44,8 @@ namespace Game.Tests
 			GameInformation.ToIntro = GameInformation.ToLobby = GameInformation.ToWorldMap = GameInformation.ToForest = false;
 			GameInformation.ToBoss = GameInformation.ToProduction = GameInformation.ToGuildWar = false;
 			ArenaStaticData.ToArenaLobby = ArenaStaticData.ToArenaField = false;
+			// Nor the furthest stage its player reached (CompanionTests sets it; a stage clear counts it on only from the stage played).
+			GameInformation.ChangeStageAvail = 0;
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;
