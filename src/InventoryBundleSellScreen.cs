@@ -36,7 +36,7 @@ public class InventoryBundleSellScreen : ActiveScreen
 	private bool isOpen;
 
 	/// <summary>
-	/// Keys of the selected items ("W" weapon, "A" armor, "C" accessory plus the inventory id).
+	/// Keys of the selected items ("W" weapon, "A" armor, "C" accessory, "M" material plus the inventory id).
 	/// </summary>
 	private readonly List<string> selectedKeys = new List<string>();
 	private int totalPrice;
@@ -188,8 +188,8 @@ public class InventoryBundleSellScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// One request a selected item (inventoryType 1 weapon, 2 armor, 3 accessory, and its inventory
-	/// id); each success is handed to onItem. The selection is dropped afterwards.
+	/// One request a selected item (inventoryType 1 weapon, 2 armor, 3 accessory, 5 material (its
+	/// stack), and its inventory id); each success is handed to onItem. The selection is dropped afterwards.
 	/// </summary>
 	private IEnumerator Send(string page, string root, Action<JSONNode> onItem)
 	{
@@ -198,7 +198,7 @@ public class InventoryBundleSellScreen : ActiveScreen
 		{
 			WWWForm form = new WWWForm();
 			form.AddField("uuid", GameInformation.UserUniqueID);
-			form.AddField("inventoryType", key[0] == 'W' ? 1 : key[0] == 'A' ? 2 : 3);
+			form.AddField("inventoryType", key[0] == 'W' ? 1 : key[0] == 'A' ? 2 : key[0] == 'M' ? 5 : 3);
 			form.AddField("inventoryID", key.Substring(1));
 			WWWUtility utility = new WWWUtility();
 			yield return StartCoroutine(utility.CreateWWW("https://www.gameserver.example/DatabasePhp/UpdatePlayerData_SP/Player_Equipment/" + page, form, (EchoData) =>
@@ -236,6 +236,7 @@ public class InventoryBundleSellScreen : ActiveScreen
 		InventoryDataHandler.Instance.FirstLoadWeapon = false;
 		InventoryDataHandler.Instance.FirstLoadArmor = false;
 		InventoryDataHandler.Instance.FirstLoadAccessory = false;
+		InventoryDataHandler.Instance.FirstLoadMaterial = false;
 		if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsWeaponTabOpen)
 		{
 			yield return StartCoroutine(m_InventorySystemScreen.InitializeWeaponTab(false));
@@ -247,6 +248,10 @@ public class InventoryBundleSellScreen : ActiveScreen
 		else if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsAccessoryTabOpen)
 		{
 			yield return StartCoroutine(m_InventorySystemScreen.InitializeAccessoryTab());
+		}
+		else if (m_InventorySystemScreen != null && m_InventorySystemScreen.IsMaterialsTabOpen)
+		{
+			yield return StartCoroutine(m_InventorySystemScreen.InitializeMaterialsTab());
 		}
 		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
 		if (lobbyHUDScreen != null)
@@ -308,6 +313,10 @@ public class InventoryBundleSellScreen : ActiveScreen
 		{
 			return isSell && slot.AccessoryItemData.Status != AccessoryItem.ItemStatus.EQUIPPED;
 		}
+		if (slot.MaterialItemData != null)
+		{
+			return isSell;
+		}
 		return false;
 	}
 
@@ -329,6 +338,10 @@ public class InventoryBundleSellScreen : ActiveScreen
 		{
 			return "C" + slot.AccessoryItemData.InventoryID;
 		}
+		if (slot.MaterialItemData != null && !string.IsNullOrEmpty(slot.MaterialItemData.materialName))
+		{
+			return "M" + slot.MaterialItemData.itemID;
+		}
 		return null;
 	}
 
@@ -341,6 +354,10 @@ public class InventoryBundleSellScreen : ActiveScreen
 		if (slot.ArmorItemData != null)
 		{
 			return slot.ArmorItemData.itemPrice;
+		}
+		if (slot.MaterialItemData != null)
+		{
+			return slot.MaterialItemData.materialSellPrice * slot.MaterialItemData.materialCount;
 		}
 		return slot.AccessoryItemData.Sell_Price;
 	}

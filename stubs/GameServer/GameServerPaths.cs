@@ -174,8 +174,8 @@ namespace GameServerStandIn
       { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
       { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
       { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 } ],
-    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 4 consumable, 5 material, with
-    // the bag row's fields.
+    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 2 armour (for the character's
+    // gender), 4 consumable, 5 material, with the bag row's fields.
     "stageLoot": [
       { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       // The gem fragments and sands, at the stages the gem tables' StageDrop names (RequirementNavScreen's stage navigation).
@@ -187,19 +187,21 @@ namespace GameServerStandIn
       { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
       { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
+      { "Stage": 1, "Equipment_Name": "Leather Shoes", "StarGrade_ID": "1", "Inventory_Type_ID": "2", "Required_Level": "1", "EquipmentType": "SHOES", "Star_Grade": "ONESTAR", "Defense": 3, "Max_Upgrade_Level": 5, "Max_Gemstone_Slot": 1, "Sell_Price": 40 },
+      { "Stage": 2, "Equipment_Name": "Leather Shirt", "StarGrade_ID": "1", "Inventory_Type_ID": "2", "Required_Level": "1", "EquipmentType": "SHIRT", "Star_Grade": "ONESTAR", "Defense": 5, "Max_Upgrade_Level": 5, "Max_Gemstone_Slot": 1, "Sell_Price": 60 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       { "Stage": 4, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
-      { "Stage": 5, "Equipment_Name": "Iron Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "3", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 14, "Attack_Max": 20, "Sell_Price": 120 },
+      { "Stage": 5, "Equipment_Name": "Iron Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "3", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 14, "Attack_Max": 20, "Max_Upgrade_Level": 5, "Max_Gemstone_Slot": 1, "Sell_Price": 120 },
       { "Stage": 6, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
       { "Stage": 7, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 2 },
       { "Stage": 8, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 3 },
       { "Stage": 9, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
-      { "Stage": 10, "Equipment_Name": "Steel Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "6", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28, "Sell_Price": 200 },
+      { "Stage": 10, "Equipment_Name": "Steel Sword", "StarGrade_ID": "2", "Inventory_Type_ID": "1", "Required_Level": "6", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Attack_Min": 20, "Attack_Max": 28, "Max_Upgrade_Level": 7, "Max_Gemstone_Slot": 2, "Sell_Price": 200 },
       { "Stage": 11, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
       { "Stage": 12, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 3 },
       { "Stage": 13, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
       { "Stage": 14, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 4 },
-      { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Sell_Price": 400 } ],
+      { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Max_Gemstone_Slot": 2, "Sell_Price": 400 } ],
     // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
     "revivePrice": 10,
     // What a companion's level-up adds (Pet_Levelup.php).
@@ -352,7 +354,11 @@ namespace GameServerStandIn
       { "ItemMall_ID": 33, "ItemMall_TypeID": 7, "Title": "1#RingOptionScroll", "Client_Icon": "RingOptionScroll", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "RingOptionScroll", "Desc": "RingOptionScroll", "Material_EquipmentID": 564, "Material_TypeID": 30, "Sell_Price": 0 } },
       { "ItemMall_ID": 34, "ItemMall_TypeID": 7, "Title": "1#AmuletOptionScroll", "Client_Icon": "AmuletOptionScroll", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
-        "Material": { "Material": "AmuletOptionScroll", "Desc": "AmuletOptionScroll", "Material_EquipmentID": 565, "Material_TypeID": 30, "Sell_Price": 0 } } ],
+        "Material": { "Material": "AmuletOptionScroll", "Desc": "AmuletOptionScroll", "Material_EquipmentID": 565, "Material_TypeID": 30, "Sell_Price": 0 } },
+      { "ItemMall_ID": 35, "ItemMall_TypeID": 7, "Title": "1#Legendary Accessory Box", "Client_Icon": "Legendary Accessory Box", "Currency_ID": 2, "Amount": 300, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "Legendary Accessory Box", "Desc": "Legendary Accessory Box", "Material_EquipmentID": 331, "Material_TypeID": 21, "Sell_Price": 0 } },
+      { "ItemMall_ID": 36, "ItemMall_TypeID": 8, "Title": "1#ReinforeCharm", "Client_Icon": "ReinforeCharm", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
+        "Material": { "Material": "ReinforeCharm", "Desc": "ReinforeCharm", "Material_EquipmentID": 563, "Material_TypeID": 3, "Sell_Price": 0 } } ],
     // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
     // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list; a companion above two stars is evolved from
     // Evolve_From with Evolve_Stone_Count of Evolve_Stone, dropped at stage Evolve_Stage).
@@ -371,15 +377,17 @@ namespace GameServerStandIn
         "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
         "Evolve_From": "Bear", "Evolve_Stone": "Support Evolution Stone", "Evolve_Stone_Count": 10, "Evolve_Stage": "3" } ],
     // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items, materials and accessories (a
-    // character's ring, Accessory_Type 1, and a companion's ring and necklace, 3 and 4).
+    // character's ring, Accessory_Type 1, and a companion's ring and necklace, 3 and 4; box 331 a legendary ring, Rank 3, which the
+    // ultimate upgrade takes).
     "itemBoxes": {
       "330": { "Items": [ { "Item": "Large HP Potion", "Desc": "Large HP Potion", "Price": 600, "Count": 3, "Effect_Rate": 60, "Max_Cooldown": 5, "Item_ID": 5,
         "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } ],
         "Materials": [ { "Material": "Moon Stone", "Desc": "Moon Stone", "Count": 2, "Material_EquipmentID": 700, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0,
           "Bonus_Rate": 0, "Sell_Price": 10 } ],
-        "Accessories": [ { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
-          { "Equipment_ID": 11, "AccessoryName": "Companion Ring", "Accessory_Type": 3, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
-          { "Equipment_ID": 12, "AccessoryName": "Companion Necklace", "Accessory_Type": 4, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] } },
+        "Accessories": [ { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5, "Accessory_SellPrice": 500 },
+          { "Equipment_ID": 11, "AccessoryName": "Companion Ring", "Accessory_Type": 3, "Rank": 0, "Default_Type": 1, "Default_Amount": 5, "Accessory_SellPrice": 500 },
+          { "Equipment_ID": 12, "AccessoryName": "Companion Necklace", "Accessory_Type": 4, "Rank": 0, "Default_Type": 2, "Default_Amount": 5, "Accessory_SellPrice": 500 } ] },
+      "331": { "Accessories": [ { "Equipment_ID": 7, "AccessoryName": "Platinum Ring", "Accessory_Type": 1, "Rank": 3, "Default_Type": 1, "Default_Amount": 40, "Accessory_SellPrice": 5000 } ] } },
     // What a fragment box (Material_EquipmentID 317, 324 to 327) gives: life fragments (Frag), Sun Stones and Moon Stones.
     "fragmentBoxes": {
       "317": { "Frag": "Life Fragment", "FragCount": 5, "Sun": "Sun Stone", "SunCount": 1, "Moon": "Moon Stone", "MoonCount": 1 },
@@ -392,8 +400,6 @@ namespace GameServerStandIn
       "Moon Stone": { "Material": "Moon Stone", "Desc": "Moon Stone", "Material_EquipmentID": 700, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 10 } },
     // The blessed potions (by item name): which buff (BlessedPotionInfo's VGold* / VExp*) and for how many seconds.
     "blessedPotions": { "Blessed Potion(Gold)": { "kind": "Gold", "seconds": 3600 }, "Blessed Potion(Exp)": { "kind": "Exp", "seconds": 3600 } },
-    // What one upgrade level adds (Calculate_Upgraded_Equipment_Next_Stats): attack min and max, defence.
-    "upgradeGain": { "attackMin": 3, "attackMax": 4, "defense": 2 },
     // The production skills (names as the jsonbundle's ProductionSkillData names them) by the key renew_skills_MakeEquipped answers them under.
     "productionSkills": { "Portion_Rebate": "Production Skill 101", "Potion_manufacturing": "Production Skill 102", "Function_Potion": "Production Skill 103",
       "Enhancement_Mastery": "Production Skill 104", "Discount": "Production Skill 105", "Fusion_Mastery": "Production Skill 106", "Mine": "Production Skill 107",
@@ -418,14 +424,16 @@ namespace GameServerStandIn
       "3": { "list": "companions", "id": "CompanionID", "name": "Companion", "star": "Grade", "upgrade": "StrengthenLevel" },
       "4": { "list": "items", "id": "Item_ID", "name": "Item", "count": "Count" },
       "5": { "list": "materials", "id": "Inventory_ID", "name": "Material", "count": "Count" } },
-    // What the bag's sell and dismantle view (InventoryBundleSellScreen) sends, by inventoryType (1 weapon, 2 armour, 3 accessory): where it
-    // is kept, its id field, its gems, and the fragment (a material) a dismantle gives.
+    // What the bag's sell and dismantle view (InventoryBundleSellScreen) sends, by inventoryType (1 weapon, 2 armour, 3 accessory, 5 material):
+    // where it is kept, its id field, its price field (a material's is a piece's: its stack is sold), its gems, and the fragment (a material) a
+    // dismantle gives.
     "sellKinds": {
-      "1": { "list": "weapons", "id": "InventoryID", "gems": "weaponGems", "fragment": { "Material": "Weapon fragment", "Desc": "Weapon fragment",
+      "1": { "list": "weapons", "id": "InventoryID", "price": "Sell_Price", "gems": "weaponGems", "fragment": { "Material": "Weapon fragment", "Desc": "Weapon fragment",
         "Material_EquipmentID": 601, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
-      "2": { "list": "armors", "id": "InventoryID", "gems": "armorGems", "fragment": { "Material": "Armor fragment", "Desc": "Armor fragment",
+      "2": { "list": "armors", "id": "InventoryID", "price": "Sell_Price", "gems": "armorGems", "fragment": { "Material": "Armor fragment", "Desc": "Armor fragment",
         "Material_EquipmentID": 602, "Material_TypeID": 1, "EquipmentSlot": 0, "Bonus_ID": 0, "Bonus_Rate": 0, "Sell_Price": 5 } },
-      "3": { "list": "accessories", "id": "InventoryAccessoryID", "gems": "accessoryGems" } },
+      "3": { "list": "accessories", "id": "InventoryAccessoryID", "price": "Accessory_SellPrice", "gems": "accessoryGems" },
+      "5": { "list": "materials", "id": "Inventory_ID", "price": "Sell_Price" } },
     // The market tab (TradeScreen.LoadTradeType) of a listing: by kind, and for armour by its EquipmentType.
     "marketCategories": { "1": 1, "1WEAPON": 1, "2SHIRT": 2, "2GAUNTLET": 3, "2PANTS": 4, "2SHOES": 5, "3": 6, "4": 7, "5": 7 },
     // The star grade names as numbers (the market list's ITEM_STAR is read with int.Parse).
@@ -517,23 +525,24 @@ namespace GameServerStandIn
       "stat": [ 10, 10, 10, 10, 15, 15, 15, 15, 20, 30, 30, 40, 50, 60, 70, 80, 90, 100, 120, 150 ],
       "ultimateChance": [ 90, 90, 85, 85, 80, 80, 75, 75, 70, 70, 60, 55, 50, 45, 40, 35, 30, 25, 20, 15 ] },
     // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
-    "accessoryEvolutionGold": [ 5000, 10000, 20000 ],
+    "accessoryEvolutionGold": [ 50000, 1000000, 3000000 ],
     "accessoryOptionGold": [ 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000, 500000 ],
-    // The sub options an option scroll gives (AccessoryItem.ItemOptions): the amount from min, span values up.
-    "accessoryOptions": [ { "type": 5, "min": 1, "span": 5 }, { "type": 6, "min": 5, "span": 10 }, { "type": 8, "min": 1, "span": 5 },
-      { "type": 12, "min": 5, "span": 10 }, { "type": 13, "min": 5, "span": 10 }, { "type": 14, "min": 1, "span": 3 } ],
+    // The sub options an option scroll gives (AccessoryItem.CharSubOption ids: 2 critical, 3 critical damage, 1 hit rate, 8 gold and
+    // 9 experience bonus, 10 dodge): the amount from min, span values up.
+    "accessoryOptions": [ { "type": 2, "min": 1, "span": 5 }, { "type": 3, "min": 5, "span": 10 }, { "type": 1, "min": 1, "span": 5 },
+      { "type": 8, "min": 5, "span": 10 }, { "type": 9, "min": 5, "span": 10 }, { "type": 10, "min": 1, "span": 3 } ],
     // Accessory crafting by rank (AccessoryFabrication's 0 normal, 1 rare, 2 unique): the gold a craft (ReadOnlyValue.GoldSell), the
     // materials a craft of its four (the order of the panel's AccessoryFabricationData) and the accessories a craft makes one of.
     "accessoryCrafts": [
       { "gold": 3000, "need": [ 1, 1, 1, 0 ], "made": [
-        { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5 },
-        { "Equipment_ID": 2, "AccessoryName": "Copper Necklace", "Accessory_Type": 2, "Rank": 0, "Default_Type": 2, "Default_Amount": 5 } ] },
+        { "Equipment_ID": 1, "AccessoryName": "Copper Ring", "Accessory_Type": 1, "Rank": 0, "Default_Type": 1, "Default_Amount": 5, "Accessory_SellPrice": 500 },
+        { "Equipment_ID": 2, "AccessoryName": "Copper Necklace", "Accessory_Type": 2, "Rank": 0, "Default_Type": 2, "Default_Amount": 5, "Accessory_SellPrice": 500 } ] },
       { "gold": 5000, "need": [ 2, 2, 2, 1 ], "made": [
-        { "Equipment_ID": 3, "AccessoryName": "Silver Ring", "Accessory_Type": 1, "Rank": 1, "Default_Type": 1, "Default_Amount": 10 },
-        { "Equipment_ID": 4, "AccessoryName": "Silver Necklace", "Accessory_Type": 2, "Rank": 1, "Default_Type": 2, "Default_Amount": 10 } ] },
+        { "Equipment_ID": 3, "AccessoryName": "Silver Ring", "Accessory_Type": 1, "Rank": 1, "Default_Type": 1, "Default_Amount": 10, "Accessory_SellPrice": 1000 },
+        { "Equipment_ID": 4, "AccessoryName": "Silver Necklace", "Accessory_Type": 2, "Rank": 1, "Default_Type": 2, "Default_Amount": 10, "Accessory_SellPrice": 1000 } ] },
       { "gold": 8000, "need": [ 3, 3, 3, 2 ], "made": [
-        { "Equipment_ID": 5, "AccessoryName": "Gold Ring", "Accessory_Type": 1, "Rank": 2, "Default_Type": 1, "Default_Amount": 20 },
-        { "Equipment_ID": 6, "AccessoryName": "Gold Necklace", "Accessory_Type": 2, "Rank": 2, "Default_Type": 2, "Default_Amount": 20 } ] } ],
+        { "Equipment_ID": 5, "AccessoryName": "Gold Ring", "Accessory_Type": 1, "Rank": 2, "Default_Type": 1, "Default_Amount": 20, "Accessory_SellPrice": 2000 },
+        { "Equipment_ID": 6, "AccessoryName": "Gold Necklace", "Accessory_Type": 2, "Rank": 2, "Default_Type": 2, "Default_Amount": 20, "Accessory_SellPrice": 2000 } ] } ],
     // Material processing by the ore's Material_EquipmentID (MaterialProcessing's three buttons): the ore a processed one takes.
     "materialProcessing": { "357": { "need": 100, "made": 363 }, "358": { "need": 100, "made": 364 }, "359": { "need": 100, "made": 365 } },
     // The materials the blacksmith, the mine and crafting give, by Material_EquipmentID, as the client names them (ProductionBase's
@@ -726,14 +735,14 @@ namespace GameServerStandIn
                 "lists": { "Weapon": "weapons", "Armor": "armors", "Item": "items", "Amulet": "accessories", "Ring1": "accessories", "Ring2": "accessories" },
                 "idFields": { "weapons": "InventoryID", "armors": "InventoryID", "items": "Item_ID", "accessories": "InventoryAccessoryID" } } ],
       "json": { "SavePlayerEquipmentRealStatus": { "retCode": 1 }, "$include": "inventory" } },
-    // InventoryBundleSellScreen.Sell: the item (inventoryType, inventoryID; data.sellKinds) leaves the bag, with its gems, for its Sell_Price
-    // in gold; -65 when the bag holds no such item or it is worn.
+    // InventoryBundleSellScreen.Sell: the item (inventoryType, inventoryID; data.sellKinds) leaves the bag, with its gems, for its price
+    // in gold (times its count: a material's stack); -65 when the bag holds no such item or it is worn.
     { "path": "UpdatePlayerData_SP/Player_Equipment/renew_Sell_Item.php",
       "vars": { "kind": "$data.sellKinds.{req.inventoryType}", "item": "$char.{var.kind.list}[{var.kind.id}=req.inventoryID]" },
       "cases": [ { "unless": "$has:var.item", "json": { "sellItem": { "retCode": -65 } } },
                  { "when": "$eq:var.item.Status,EQUIPPED", "json": { "sellItem": { "retCode": -65 } } },
                  { "when": "$eq:var.item.Status,CEQUIPPED", "json": { "sellItem": { "retCode": -65 } } } ],
-      "do": [ { "add": { "char.gold": "$var.item.Sell_Price|0" } },
+      "do": [ { "add": { "char.gold": "$mul:var.item.{var.kind.price}|0,var.item.Count|1" } },
               { "remove": "char.{var.kind.list}", "match": { "{var.kind.id}": "$req.inventoryID" } },
               { "remove": "char.{var.kind.gems}", "match": { "InventoryID": "$req.inventoryID" } } ],
       "json": { "sellItem": { "retCode": 1, "Gold": "$char.gold" } } },
@@ -856,13 +865,17 @@ namespace GameServerStandIn
       "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage]",
         "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|",
           "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
-    // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon a new row, a consumable
+    // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon or armour a new row, a consumable
     // or material onto its stack) and is listed; the open slots are the unlocked ones.
     { "path": "Generate_Items/DropSystem/renew_DropZone.php",
       "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
                 { "when": "$eq:it.Inventory_Type_ID,1", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
                     "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Attack_Min": "$it.Attack_Min",
                     "Attack_Max": "$it.Attack_Max", "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Max_Upgrade_Level": "$it.Max_Upgrade_Level?", "Max_Gemstone_Slot": "$it.Max_Gemstone_Slot?", "Status": "UNEQUIPPED", "Character_ID": "$char.slot" } },
+                { "when": "$eq:it.Inventory_Type_ID,2", "push": "char.armors", "item": { "InventoryID": "$serial", "Equipment_Name": "$it.Equipment_Name",
+                    "EquipmentType": "$it.EquipmentType", "Star_Grade": "$it.Star_Grade", "Required_Level": "$it.Required_Level", "Defense": "$it.Defense",
+                    "Sell_Price": "$it.Sell_Price", "Upgrade_Level": 0, "Max_Upgrade_Level": "$it.Max_Upgrade_Level", "Max_Gemstone_Slot": "$it.Max_Gemstone_Slot", "Status": "UNEQUIPPED",
+                    "Character_ID": "$sum:char.gender,1" } },
                 { "when": "$has:char.items[Item=var.drop.Equipment_Name]", "unless": "$eq:it.Inventory_Type_ID,5", "update": "char.items",
                   "match": { "Item": "$var.drop.Equipment_Name" }, "with": { "Count": "$sum:it.Count,var.drop.Count" } },
                 { "unless": "$has:char.items[Item=var.drop.Equipment_Name]", "when": "$eq:it.Inventory_Type_ID,4", "push": "char.items",
@@ -1147,7 +1160,8 @@ namespace GameServerStandIn
     // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable)
     // and succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
     // level and the stats by the row's gains. A try is refused (disp_isOk 0) short of gold and (2) at the maximum level; the
-    // materials of the tries made are used up. disp_curGold and disp_price lead with the value before the first try; -16 when the
+    // materials of the tries made are used up. disp_curGold leads with the gold before the first try, disp_price with the first try's
+    // price, and each try adds the gold left and the price of the try after it (BlacksmithUpgradeEquipmentScreen shows it); -16 when the
     // first try's gold is not held, -18 when the main item is not.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
       "vars": { "list": "$data.marketKinds.{req.inventoryType}.list", "main": "$char.{var.list}[InventoryID=req.main]",
@@ -1156,7 +1170,7 @@ namespace GameServerStandIn
                 "atkMin": "$var.main.Attack_Min|0", "atkMax": "$var.main.Attack_Max|0", "def": "$var.main.Defense|0" },
       "cases": [ { "unless": "$has:var.main", "json": { "upgradEquipment": { "retCode": -18 } } },
                  { "when": "$lt:var.gold,data.upgradeTable.{var.level}.gold", "json": { "upgradEquipment": { "retCode": -16 } } } ],
-      "do": [ { "set": { "var.chance": [], "var.isOk": [], "var.succ": [], "var.curGold": [ "$var.gold" ], "var.price": [ 0 ], "var.baseMin": [], "var.upMin": [],
+      "do": [ { "set": { "var.chance": [], "var.isOk": [], "var.succ": [], "var.curGold": [ "$var.gold" ], "var.price": [ "$data.upgradeTable.{var.level}.gold|0" ], "var.baseMin": [], "var.upMin": [],
                 "var.baseMax": [], "var.upMax": [], "var.baseDef": [], "var.upDef": [] } },
               { "each": "$var.mats", "do": [
                 { "set": { "var.matId": "$it.InventoryID", "var.matStar": "$mul:data.starGrades.{it.Star_Grade},-1", "var.row": "$data.upgradeTable.{var.level}",
@@ -1171,7 +1185,7 @@ namespace GameServerStandIn
                   "remove": "char.{var.list}", "match": { "InventoryID": "$var.matId" } },
                 { "when": "$var.win", "add": { "var.level": 1, "var.atkMin": "$var.row.atk", "var.atkMax": "$var.row.atk", "var.def": "$var.row.def" } },
                 { "push": "var.chance", "item": "$mul:var.odds,0.01" }, { "push": "var.isOk", "item": "$var.ok" }, { "push": "var.succ", "item": "$eq:var.win,0" },
-                { "push": "var.curGold", "item": "$var.gold" }, { "push": "var.price", "item": "$var.row.gold|0" },
+                { "push": "var.curGold", "item": "$var.gold" }, { "push": "var.price", "item": "$data.upgradeTable.{var.level}.gold|0" },
                 { "push": "var.upMin", "item": "$var.atkMin" }, { "push": "var.upMax", "item": "$var.atkMax" }, { "push": "var.upDef", "item": "$var.def" } ] },
               { "set": { "char.gold": "$var.gold" } },
               { "when": "$eq:req.inventoryType,1", "update": "char.{var.list}", "match": { "InventoryID": "$req.main" },
@@ -1185,10 +1199,12 @@ namespace GameServerStandIn
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment.php", "open": true,
       "text": "{req.itemlevel},{req.curdef},{req.reqXP}",
       "cases": [ { "when": "$req.curatkmax", "text": "{req.itemlevel},{req.curatkmin},{req.curatkmax},{req.reqXP}" } ] },
-    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" one upgrade level on (data.upgradeGain).
+    // UpgradeSlot/InventorySlot.DisplayNextStat: "atkmin,atkmax" or "def" after a success at the item's upgrade level itemlevel (the
+    // upgradeTable row the upgrade adds).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Upgrades/Calculate_Upgraded_Equipment_Next_Stats.php", "open": true,
-      "text": "{sum:req.curdef,data.upgradeGain.defense}",
-      "cases": [ { "when": "$eq:req.EquipType,Weapon", "text": "{sum:req.curatkmin,data.upgradeGain.attackMin},{sum:req.curatkmax,data.upgradeGain.attackMax}" } ] },
+      "vars": { "row": "$data.upgradeTable.{req.itemlevel}" },
+      "text": "{sum:req.curdef,var.row.def|0}",
+      "cases": [ { "when": "$eq:req.EquipType,Weapon", "text": "{sum:req.curatkmin,var.row.atk|0},{sum:req.curatkmax,var.row.atk|0}" } ] },
     // AccessoryUpgrade.UltimateUpgradeAccessory: the legendary accessory targetid (-32 another rank, -25 at level 20) tries its next
     // level with one reinforce charm (the material ReinforceCharmID, -20 when not held) and a shield (ShieldID, 0 none) at
     // accessoryReinforce's ultimate chance; a success adds the level's stat gain, a failure (-33) from level 10 on destroys the
@@ -1236,7 +1252,7 @@ namespace GameServerStandIn
       "do": [ { "sub": { "char.gold": "$var.price" } },
               { "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" }, "with": { "Rank": "$sum:it.Rank,1", "UpgradeLevel": 0, "Current_EXP": 0 } },
               { "when": "$has:var.next", "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
-                "with": { "AccessoryName": "$var.next.AccessoryName", "Equipment_ID": "$var.next.Equipment_ID" } } ],
+                "with": { "AccessoryName": "$var.next.AccessoryName", "Equipment_ID": "$var.next.Equipment_ID", "Accessory_SellPrice": "$var.next.Accessory_SellPrice" } } ],
       "json": { "AdvancementAccessory": { "retCode": 1, "Gold": "$char.gold", "ItemName": "$char.accessories[InventoryAccessoryID=req.targetid].AccessoryName",
         "Accessory_Type": "$req.accessory_type", "ItemID": "$char.accessories[InventoryAccessoryID=req.targetid].Equipment_ID|0",
         "Rank": "$char.accessories[InventoryAccessoryID=req.targetid].Rank|0", "Option_Count": "$char.accessories[InventoryAccessoryID=req.targetid].Option_Count|0",
@@ -1415,9 +1431,9 @@ namespace GameServerStandIn
                 "cost": "$mul:data.gemRemoveCost,{sum:var.gem.OnEquipment_Slot,1}" },
       "cases": [ { "when": "$lt:char.gem,var.cost", "json": { "RemoveGemstone": { "retCode": -17 } } } ],
       "do": [ { "when": "$has:var.gem", "sub": { "char.gem": "$var.cost" } },
-              { "when": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "update": "char.materials",
-                "match": { "Inventory_ID": "$var.gem.material.Inventory_ID" }, "with": { "Count": "$sum:it.Count,1" } },
-              { "when": "$has:var.gem.material", "unless": "$has:char.materials[Inventory_ID=var.gem.material.Inventory_ID]", "push": "char.materials",
+              { "when": "$has:char.materials[Material_EquipmentID=var.gem.material.Material_EquipmentID]", "update": "char.materials",
+                "match": { "Material_EquipmentID": "$var.gem.material.Material_EquipmentID" }, "with": { "Count": "$sum:it.Count,1" } },
+              { "when": "$has:var.gem.material", "unless": "$has:char.materials[Material_EquipmentID=var.gem.material.Material_EquipmentID]", "push": "char.materials",
                 "item": "$var.gem.material" },
               { "remove": "char.{data.marketKinds.{req.inventType}.gems}", "match": { "Gemstone_InventoryID": "$req.gem_inventoryID" } } ],
       "json": { "RemoveGemstone": { "retCode": 1, "Gem": "$char.gem" } } },

@@ -388,7 +388,7 @@ namespace Game.Tests
 			JsonObject ring = Accessory(81, 0);
 			ring["UpgradeLevel"] = 5;
 			Me()["accessories"] = new JsonArray { ring };
-			Me()["gold"] = 6000;
+			Me()["gold"] = 51000;
 			BlacksmithScreen blacksmith = OpenBlacksmith();
 			blacksmith.OnClickAccessoryMenu();
 			blacksmith.OnEvolutionButtonClick();
@@ -408,6 +408,7 @@ namespace Game.Tests
 			Assert.Equal(1, (int)Me()["accessories"][0]["Rank"]);
 			Assert.Equal("Silver Ring", (string)Me()["accessories"][0]["AccessoryName"]);
 			Assert.Equal(0, AccessorySlot(81).ItemUpgradeLevel);
+			// A normal accessory's evolution costs 50000 gold, as the panel shows it.
 			Assert.Equal(1000, (int)Me()["gold"]);
 		}
 	
@@ -435,6 +436,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => (int?)Me()["materials"][0]["Count"] == 2 && !Program.Field<bool>(options, "Optioning"), 600));
 			Assert.Equal(1, (int)Me()["accessories"][0]["Option_Count"]);
 			Assert.Equal(1, AccessorySlot(91).UpgradeTryCount);
+			// Each option given is one the client names (its CharSubOption ids).
+			Assert.Equal(2, AccessorySlot(91).SubOptions.Length);
+			Assert.All(AccessorySlot(91).SubOptions, option => Assert.NotEqual(AccessoryItem.ItemOptions.None, option.OptionKinds));
 			// A first try costs 50000 gold, as the panel shows it.
 			Assert.Equal(10000, (int)Me()["gold"]);
 		}
@@ -537,7 +541,8 @@ namespace Game.Tests
 			JsonObject ruby = new JsonObject { ["Inventory_ID"] = 62, ["Material"] = "Ruby Gemstone", ["Count"] = 1, ["Bonus_ID"] = 1, ["Bonus_Rate"] = 5,
 				["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 };
 			Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 65, ["Material"] = "Ruby Fragment", ["Count"] = 100, ["Material_TypeID"] = 3,
-				["Material_EquipmentID"] = 611 } };
+				["Material_EquipmentID"] = 611 }, new JsonObject { ["Inventory_ID"] = 66, ["Material"] = "Ruby Gemstone", ["Count"] = 1, ["Bonus_ID"] = 1,
+				["Bonus_Rate"] = 5, ["Material_TypeID"] = 1, ["Material_EquipmentID"] = 7, ["Sell_Price"] = 10 } };
 			Me()["gem"] = 25;
 			Me()["weaponGems"] = new JsonArray { new JsonObject { ["InventoryID"] = 52, ["OnEquipment_Slot"] = 1, ["Gemstone_InventoryID"] = 62,
 				["Gemstone_Name"] = "Ruby Gemstone", ["Bonus_Name"] = 1, ["Bonus_Stat_Value"] = 5, ["Upgrade_Value"] = 0, ["material"] = ruby } };
@@ -548,7 +553,7 @@ namespace Game.Tests
 			detail.OnUpgradeGemstoneButtonClick(Program.Field<GemStoneSlot[]>(detail, "gemStoneSlots")[0]);
 			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => (int)Me()["weaponGems"][0]["Upgrade_Value"] == 1, 600));
-			Assert.Empty((JsonArray)Me()["materials"]);
+			Assert.Single((JsonArray)Me()["materials"]);
 			EngineHost.RunFrames(30);
 
 			// Then Remove, and Yes.
@@ -559,8 +564,11 @@ namespace Game.Tests
 
 			Assert.Empty((JsonArray)Me()["weaponGems"]);
 			Assert.Equal(5, (int)Me()["gem"]);
-			Assert.Equal("Ruby Gemstone", (string)Me()["materials"][0]["Material"]);
-			Assert.NotNull(InventoryDataHandler.Instance.MaterialInventorySlot.Find(m => m.MaterialItemData != null && m.MaterialItemData.itemID == 62));
+			// The gem goes onto the held stack of its kind, not into a second row.
+			Assert.Single((JsonArray)Me()["materials"]);
+			Assert.Equal(2, (int)Me()["materials"][0]["Count"]);
+			Assert.NotNull(InventoryDataHandler.Instance.MaterialInventorySlot.Find(m => m.MaterialItemData != null && m.MaterialItemData.itemID == 66
+				&& m.MaterialItemData.materialCount == 2));
 			Assert.NotEqual("Ruby Gemstone", WeaponSlot(52).WeaponItemData.gemstoneName_One);
 		}
 
