@@ -520,10 +520,11 @@ namespace GameServerStandIn
       "FOURSTAR": { "gold": 2000, "atk": 10, "def": 5 }, "FIVESTAR": { "gold": 4000, "atk": 12, "def": 6 } },
     // Accessory reinforcing by rank (0 normal to 3 legendary): the experience an accessory used up gives, the experience a level
     // takes and the maximum level (AccessoryUpgrade's ReadOnlyValue.AccessoryEXP, AccessoryMaxEXP over the levels, the grade caps);
-    // the main option's gain by the level reached from (ReadOnlyValue.AccessoryStat) and the ultimate upgrade's chance by level.
+    // the main option's gain by the level reached from (ReadOnlyValue.AccessoryStat) and the ultimate upgrade's chance in percent by level
+    // (ReadOnlyValue.AccessoryPercentage, the panel's).
     "accessoryReinforce": { "exp": [ 100, 300, 2000, 10000 ], "levelExp": [ 500, 3000, 10000, 10000 ], "maxLevel": [ 5, 10, 15, 20 ],
       "stat": [ 10, 10, 10, 10, 15, 15, 15, 15, 20, 30, 30, 40, 50, 60, 70, 80, 90, 100, 120, 150 ],
-      "ultimateChance": [ 90, 90, 85, 85, 80, 80, 75, 75, 70, 70, 60, 55, 50, 45, 40, 35, 30, 25, 20, 15 ] },
+      "ultimateChance": [ 60, 50, 45, 40, 35, 30, 25, 20, 15, 10, 8, 5, 3, 1, 0.6, 0.3, 0.2, 0.1, 0.05, 0.02 ] },
     // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
     "accessoryEvolutionGold": [ 50000, 1000000, 3000000 ],
     "accessoryOptionGold": [ 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000, 500000 ],
@@ -1218,7 +1219,7 @@ namespace GameServerStandIn
       "do": [ { "update": "char.materials", "match": { "Material_EquipmentID": "$req.ReinforceCharmID" }, "with": { "Count": "$sum:it.Count,-1" } },
               { "when": "$var.shield", "update": "char.materials", "match": { "Material_EquipmentID": "$req.ShieldID" }, "with": { "Count": "$sum:it.Count,-1" } },
               { "remove": "char.materials", "match": { "Count": 0 } },
-              { "when": "$lt:{rand:100},data.accessoryReinforce.ultimateChance.{var.level}", "set": { "var.code": 1 },
+              { "when": "$lt:{rand:10000},{mul:data.accessoryReinforce.ultimateChance.{var.level},100}", "set": { "var.code": 1 },
                 "update": "char.accessories", "match": { "InventoryAccessoryID": "$req.targetid" },
                 "with": { "UpgradeLevel": "$sum:var.level,1", "Default_Amount": "$sum:it.Default_Amount,data.accessoryReinforce.stat.{var.level}" } },
               { "when": "$eq:var.code,-33", "unless": "$sum:var.shield,{lt:var.level,10}", "set": { "var.code": -34 } },

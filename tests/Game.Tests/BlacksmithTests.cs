@@ -126,6 +126,8 @@ namespace Game.Tests
 			Assert.Equal(2, (int)sword["Upgrade_Level"]);
 			Assert.Equal(14, (int)sword["Attack_Min"]);
 			Assert.Equal(2000, (int)Me()["gold"]);
+			// The panel then shows the price of the next try, at +2.
+			Assert.True(EngineHost.RunUntil(() => upgrade.GoldValue.text == "3000", 900), upgrade.GoldValue.text);
 		}
 	
 		static string ErrorMessage()

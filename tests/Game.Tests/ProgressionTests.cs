@@ -182,6 +182,39 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DismantleObtainPanel") == null, 300));
 		}
 
+		// Job 16: a material's Sell takes its stack into the bundle view at its price a piece and sells it; its Dismantle takes nothing.
+		[Fact]
+		public void AMaterialsStackIsSoldAndNotDismantled()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["materials"] = JsonNode.Parse("[{\"Inventory_ID\":601,\"Material\":\"Weapon fragment\",\"Desc\":\"Weapon fragment\","
+				+ "\"Count\":3,\"Material_EquipmentID\":601,\"Material_TypeID\":1,\"EquipmentSlot\":0,\"Bonus_ID\":0,\"Bonus_Rate\":0,\"Sell_Price\":5}]");
+			BattleWorld.EnterLobby();
+			GameInformation.Weapon_UnlockInventory_Count = (int)BattleWorld.Character["unlock"]["weapon"];
+			GameInformation.Material_UnlockInventory_Count = (int)BattleWorld.Character["unlock"]["material"];
+			GameInformation.IsInventoryTutorialDone = true;
+			InventorySystemScreen bag = OpenBag();
+			bag.OnMaterialTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[0].MaterialItemData != null
+				&& bag.InventorySlotList[0].MaterialItemData.materialName == "Weapon fragment", 300), "the materials did not load");
+			InventoryBundleSellScreen bundle = bag.InventoryBundleSellScreen;
+
+			TapFirst(bag).OnDismantleButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Equal("0", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			bag.CloseBundleSellScreen();
+			EngineHost.RunFrames(10);
+
+			TapFirst(bag).OnSellButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Equal("1", Program.Field<UnityEngine.UI.Text>(bundle, "selectedCountLabel").text);
+			Assert.Equal("15", Program.Field<UnityEngine.UI.Text>(bundle, "totalPriceLabel").text);
+			bundle.OnConfirmButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 15, 300), "the stack was not sold");
+			Assert.Equal(15, (int)BattleWorld.Character["gold"]);
+			Assert.Empty((JsonArray)BattleWorld.Character["materials"]);
+		}
+
 		// Job 20's rules: a skill costing more points than the player has, or at its highest level, is not levelled up;
 		// the skill screen says why and nothing is saved.
 		[Fact]
