@@ -525,7 +525,8 @@ namespace GameServerStandIn
     "accessoryReinforce": { "exp": [ 100, 300, 2000, 10000 ], "levelExp": [ 500, 3000, 10000, 10000 ], "maxLevel": [ 5, 10, 15, 20 ],
       "stat": [ 10, 10, 10, 10, 15, 15, 15, 15, 20, 30, 30, 40, 50, 60, 70, 80, 90, 100, 120, 150 ],
       "ultimateChance": [ 60, 50, 45, 40, 35, 30, 25, 20, 15, 10, 8, 5, 3, 1, 0.6, 0.3, 0.2, 0.1, 0.05, 0.02 ] },
-    // The gold of evolving an accessory by its rank, and of giving options by the tries made before (AccessoryGivingOptions' price).
+    // The gold of evolving an accessory by its rank (AccessoryEvolution's panel), and of giving options by the tries made before
+    // (AccessoryGivingOptions' price).
     "accessoryEvolutionGold": [ 50000, 1000000, 3000000 ],
     "accessoryOptionGold": [ 50000, 100000, 150000, 200000, 250000, 300000, 350000, 400000, 450000, 500000 ],
     // The sub options an option scroll gives (AccessoryItem.CharSubOption ids: 2 critical, 3 critical damage, 1 hit rate, 8 gold and
