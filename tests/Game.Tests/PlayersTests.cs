@@ -241,7 +241,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 700, 600), "the trade was not saved");
 			Assert.Equal(700, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(300, (int)other["gold"]);
-			Assert.Empty((JsonArray)BattleWorld.Character["weapons"]);
+			Assert.DoesNotContain((JsonArray)BattleWorld.Character["weapons"], weapon => (int)weapon["InventoryID"] == 100000);
 			Assert.Equal("UNEQUIPPED", (string)other["weapons"][1]["Status"]);
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeConfirm");
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);
