@@ -95,15 +95,15 @@ public class BackScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// The topmost screen that the bar covers for: not the bar, a loading window or the bottom
-	/// screen of the history.
+	/// The topmost screen that the bar covers for: not the bar, a loading window, the tutorial's
+	/// hand (which points at the bar's button) or the bottom screen of the history.
 	/// </summary>
 	private ActiveScreen TopScreen()
 	{
 		ActiveScreen bottom = BottomScreen();
 		foreach (ActiveScreen screen in UIScreenManager.Instance.GetActiveScreenList())
 		{
-			if (screen == null || screen == this || screen == bottom || screen.IsRootScreen || screen.ScreenName.StartsWith("LoadingWindowPanel"))
+			if (screen == null || screen == this || screen == bottom || screen.IsRootScreen || screen.ScreenName.StartsWith("LoadingWindowPanel") || screen is HandTutorialScreen)
 			{
 				continue;
 			}

@@ -17,7 +17,8 @@ public class BlacksmithClickNPC_Base
     {
         UIScreenManager.Instance.Show("BlacksmithPanel");
         UIScreenManager.Instance.Show("InventorySystemPanel");
-        UIScreenManager.Instance.Show("BackPanel");
+        // One back closes both panels under the bar.
+        ((BackScreen)UIScreenManager.Instance.Show("BackPanel")).Count = 2;
     }
 
     public void InitInventory()
