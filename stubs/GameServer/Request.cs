@@ -1093,21 +1093,22 @@ namespace GameServerStandIn
 					continue;
 				}
 				string idField = idFields != null && idFields[listName] != null ? Text(idFields[listName]) : Text(op["idField"]);
+				// The value a field takes from this row: "=text", or its column's.
+				int row = i;
+				Func<string, JsonNode> rowValue = field =>
+				{
+					string source = Text(sets[field]);
+					string[] column;
+					if (source.StartsWith("=", StringComparison.Ordinal))
+					{
+						return Literal(source.Substring(1));
+					}
+					return columns.TryGetValue(source, out column) && row < column.Length ? Literal(column[row]) : null;
+				};
 				if (op["vacate"] is JsonObject vacate)
 				{
 					// "vacate" (with "place", the fields naming a place): another item that holds the place this row's item takes
 					// leaves it, taking the vacate fields.
-					int row = i;
-					Func<string, JsonNode> rowValue = field =>
-					{
-						string source = Text(sets[field]);
-						string[] column;
-						if (source.StartsWith("=", StringComparison.Ordinal))
-						{
-							return Literal(source.Substring(1));
-						}
-						return columns.TryGetValue(source, out column) && row < column.Length ? Literal(column[row]) : null;
-					};
 					string[] place = Text(op["place"]).Split(',');
 					foreach (JsonNode other in list)
 					{
@@ -1128,15 +1129,10 @@ namespace GameServerStandIn
 					}
 					foreach (KeyValuePair<string, JsonNode> set in sets)
 					{
-						string source = Text(set.Value);
-						string[] column;
-						if (source.StartsWith("=", StringComparison.Ordinal))
+						JsonNode value = rowValue(set.Key);
+						if (value != null)
 						{
-							item[set.Key] = Literal(source.Substring(1));
-						}
-						else if (columns.TryGetValue(source, out column) && i < column.Length)
-						{
-							item[set.Key] = Literal(column[i]);
+							item[set.Key] = value;
 						}
 					}
 				}

@@ -310,10 +310,7 @@ namespace Game.Tests
 				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
-			BattleWorld.OpenStage(0).OnStartButtonClick();
-			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
-				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
-			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
+			EnemyInfo slime = FirstStagesSlime();
 			Assert.Equal(20f, slime.tempEnemyHp);
 			// The PvE team's companion was summoned into the stage (its "Cave OrcForest" prefab).
 			Assert.Single(GeneratorParent.forestGenerator.petForestEquipped);
@@ -361,10 +358,7 @@ namespace Game.Tests
 			BattleWorld.Login();
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
-			BattleWorld.OpenStage(0).OnStartButtonClick();
-			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
-				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
-			EnemyInfo slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
+			EnemyInfo slime = FirstStagesSlime();
 
 			ControllerScreen controller = GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>();
 			controller.OnSkillSlot1Click();
@@ -422,6 +416,15 @@ namespace Game.Tests
 			GeneratorParent.forestGenerator.OnClickReturnVillageAction();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the village did not load");
 			Assert.False(GameInformation.ToWorldMap);
+		}
+
+		// The first stage started from the world map, and the first slime out once its monsters come.
+		static EnemyInfo FirstStagesSlime()
+		{
+			BattleWorld.OpenStage(0).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
+				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
+			return GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
 		}
 
 		// A slime of the wave out on the field (the gate sometimes sends a Lulu, and a fallen monster waits in the pool).

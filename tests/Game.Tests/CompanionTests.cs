@@ -22,6 +22,16 @@ namespace Game.Tests
 			GameHarness.Run(ServerFunction.ServerLoadCompanionEquipmentData(null, string.Empty, string.Empty, false, false));
 		}
 
+		// The lobby's companion button, then the Wolf (201) tapped: its detail.
+		static CompanionDetailScreen OpenWolfDetail()
+		{
+			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+			hud.OnCompanionButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
+			PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).OnPointerUp(null);
+			return UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+		}
+
 		static PetEquipmentSlot TeamSlotOf(int id)
 		{
 			return PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Find(s => s.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED
@@ -66,11 +76,7 @@ namespace Game.Tests
 			LoadCompanions();
 
 			// The lobby's companion button, the wolf tapped, its accessories organized.
-			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
-			hud.OnCompanionButtonClick();
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
-			PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).OnPointerUp(null);
-			CompanionDetailScreen detail = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			CompanionDetailScreen detail = OpenWolfDetail();
 			Assert.Equal(55, detail.PetRing1MaterialSlots.Ring1Data.InventoryID);
 			detail.OnEquipOrganizeButtonClick();
 			EngineHost.RunFrames(30);
@@ -101,11 +107,7 @@ namespace Game.Tests
 			BlacksmithTests.Me()["accessories"] = new JsonArray { Ring(55, "CEQUIPPED", 2), Ring(56, "CEQUIPPED", 3), bagRing };
 			LoadCompanions();
 
-			LobbyHUDScreen hud = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
-			hud.OnCompanionButtonClick();
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
-			PetInventoryDataHandler.Instance.PetInventorySlotList.Find(s => s.PetItemData != null && s.PetItemData.itemID == 201).OnPointerUp(null);
-			CompanionDetailScreen detail = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			CompanionDetailScreen detail = OpenWolfDetail();
 			detail.OnEquipOrganizeButtonClick();
 			EngineHost.RunFrames(30);
 			InventorySystemScreen bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
