@@ -1116,6 +1116,12 @@ public class SkillsScreen : ActiveScreen
 			CoroutineHandler.Instance.StartCoroutine(Skill.UnEquip_Skill());
 		}
 		ChatUI.chatUi.hideChatUI = false;
+		// The skill lesson's hand points at this button last (HandTutorialScreen.SkillTutorialBackButtonPosition): its lift comes off.
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen != null)
+		{
+			handTutorialScreen.RemoveCanvasSkillsBackButton();
+		}
 		OnBack();
 	}
 
