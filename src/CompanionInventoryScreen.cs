@@ -527,6 +527,25 @@ public class CompanionInventoryScreen : ActiveScreen
         {
             ChoiceAnimationPrefab.SetActive(false);
         }
+
+        // The companion lesson ends at the back its hand points at: its reward is claimed, the lesson is done (on the server
+        // too), and the screens close to the Lobby under the reward panel.
+        if (!GameInformation.IsCompanionEquipTutorialDone)
+        {
+            HandTutorialScreen tutScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+            if (tutScreen == null || !tutScreen.isHandPositionCompanionD)
+            {
+                return;
+            }
+            StartCoroutine(ServerFunction.ClaimTutorialReward(7));
+            StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(7));
+            GameInformation.IsCompanionEquipTutorialDone = true;
+            tutScreen.RemoveGraphicRaycasterComponent(backScreen.BackButton);
+            tutScreen.RemoveCanvasComponent(backScreen.BackButton);
+            tutScreen.OnBack();
+            backScreen.Close();
+            UIScreenManager.Instance.Show("TutorialRewardPanel");
+        }
     }
     #endregion
 

@@ -108,6 +108,16 @@ public class CompanionPVEEquipScreen : ActiveScreen
 		{
 			slot.PetItemData.petPositionIndex = 0;
 			SetPosition(slot.PetItemData, NextFreePosition(0));
+
+			// The companion lesson's hand moves on from the summon to the back button.
+			if (!GameInformation.IsCompanionEquipTutorialDone)
+			{
+				HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+				if (handTutorialScreen != null)
+				{
+					handTutorialScreen.CompanionBackButtonPosition();
+				}
+			}
 		}
 
 		StartCoroutine(SaveTeam());

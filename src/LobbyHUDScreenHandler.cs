@@ -60,6 +60,10 @@ public class LobbyHUDScreenHandler : MonoBehaviour {
 		this.lobbyHUDScreen.OnCompanionOrganizeButtonClick();
 	}
 
+	public void OnCompanionButtonClick() {
+		this.lobbyHUDScreen.OnCompanionButtonClick();
+	}
+
 	public void OnCollectionButtonClick() {
 		this.lobbyHUDScreen.OnCollectionButtonClick();
 	}

@@ -229,6 +229,20 @@ public class LobbyHUDScreen_Base : MonoBehaviour
 		HideHUDForScreen();
 	}
 
+	/// <summary>
+	/// The companion button: the player's companions and their PvE team (ShowCompanionInventory; the
+	/// tutorial's companion lesson leads on from it).
+	/// </summary>
+	public virtual void OnCompanionButtonClick()
+	{
+		if (FullChat())
+		{
+			return;
+		}
+		HideHUDForScreen();
+		StartCoroutine(ShowCompanionInventory());
+	}
+
 	public virtual void OnCollectionButtonClick()
 	{
 	}
@@ -259,7 +273,7 @@ public class LobbyHUDScreen_Base : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the companion organize screens on the player's own companions.
+	/// Opens the companion inventory and the PvE team on the player's own companions.
 	/// </summary>
 	protected virtual IEnumerator ShowCompanionInventory()
 	{
@@ -279,7 +293,7 @@ public class LobbyHUDScreen_Base : MonoBehaviour
 
 	/// <summary>
 	/// Loads the companion inventory (another player's while one is being viewed), then opens the
-	/// collection, the companion organize screens, or the PvP companion screens.
+	/// collection, the companion inventory with the PvE team, or the PvP companion screens.
 	/// </summary>
 	public IEnumerator LoadCompanionInventoryData(bool isFirstLoad = false, bool isOnPVPBattle = false)
 	{
@@ -306,9 +320,10 @@ public class LobbyHUDScreen_Base : MonoBehaviour
 		}
 		else if (!isOnPVPBattle)
 		{
-			UIScreenManager.Instance.Show("CompanionDetailPanel");
+			UIScreenManager.Instance.Show("CompanionPVEEquipPanel");
 			UIScreenManager.Instance.Show("CompanionInventoryPanel");
-			UIScreenManager.Instance.Show("BackPanel");
+			// One back closes both panels under the bar.
+			((BackScreen)UIScreenManager.Instance.Show("BackPanel")).Count = 2;
 		}
 		else if (toLoadCompanion)
 		{

@@ -338,5 +338,15 @@ public class PetInventorySlot : MonoBehaviour, IPointerUpHandler
 			detailScreen.PetDetailSlot = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(x => x.SlotIndex == slotIndex);
 			detailScreen.InitializeWindow();
 		}
+
+		// The companion lesson's hand moves on from the companion tapped to the team's summon.
+		if (!GameInformation.IsCompanionEquipTutorialDone)
+		{
+			HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+			if (handTutorialScreen != null)
+			{
+				handTutorialScreen.CompanionThirdPosition();
+			}
+		}
 	}
 }

@@ -1034,6 +1034,13 @@ namespace GameServerStandIn
                   "Desc": "", "Price": 0, "Count": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": "$serial", "Item_Type": "CONSUMEABLE",
                   "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } },
               { "when": "$eq:req.tutorialdone,3", "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,25" } },
+              // After the companion lesson (7): a Baby Troll strengthened to its last level ("Max") and 300 EXP.
+              { "when": "$eq:req.tutorialdone,7", "add": { "char.exp": 300 } },
+              { "when": "$eq:req.tutorialdone,7", "push": "char.companions", "item": { "CompanionID": "$serial", "Companion": "Baby Troll", "Grade": "ONESTAR",
+                  "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED", "Level": 1, "AttackMin": 7, "AttackMax": 11, "HP": 170,
+                  "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2, "StrengthenLevel": 5,
+                  "MaxStrengthenLevel": 5, "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1,
+                  "Companion_Kind": 0 } },
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
                   "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
