@@ -113,7 +113,7 @@ public class CompanionPVEEquipScreen : ActiveScreen
 			if (!GameInformation.IsCompanionEquipTutorialDone)
 			{
 				HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-				if (handTutorialScreen != null)
+				if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionC)
 				{
 					handTutorialScreen.CompanionBackButtonPosition();
 				}

@@ -343,7 +343,7 @@ public class PetInventorySlot : MonoBehaviour, IPointerUpHandler
 		if (!GameInformation.IsCompanionEquipTutorialDone)
 		{
 			HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-			if (handTutorialScreen != null)
+			if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionB)
 			{
 				handTutorialScreen.CompanionThirdPosition();
 			}
