@@ -188,6 +188,13 @@ public class CompanionDetailScreen : ActiveScreen
 		SoundManager.Instance.PlaySFX("ButtonTap");
 		PetSpawner.SetActive(false);
 		UIScreenManager.Instance.Show("CompanionStrengthenPanel");
+
+		// The tutorial's hand on this button (HandTutorialScreen.CompanionStrengthenThirdPosition) goes on to the material.
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionStrengthenC && !GameInformation.IsCompanionStrengthenTutorialDone)
+		{
+			handTutorialScreen.CompanionStrengthenAndEvolveSecondPosition();
+		}
 	}
 
 	public void OnEvolveButtonClick()
@@ -195,6 +202,13 @@ public class CompanionDetailScreen : ActiveScreen
 		SoundManager.Instance.PlaySFX("ButtonTap");
 		PetSpawner.SetActive(false);
 		UIScreenManager.Instance.Show("CompanionEvolvePanel");
+
+		// The tutorial's hand on this button (HandTutorialScreen.CompanionEvolveSecondPosition) goes on to the material.
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen != null && GameInformation.IsCompanionStrengthenTutorialDone && !GameInformation.isCompanionEvolveTutorialDone)
+		{
+			handTutorialScreen.CompanionStrengthenAndEvolveSecondPosition();
+		}
 	}
 
 	/// <summary>

@@ -87,6 +87,29 @@ public class CompanionEvolveScreen : ActiveScreen
 		companionAnimation.SetActive(false);
 	}
 
+	/// <summary>
+	/// The Evolve button. The game's code names no request that evolves a companion, so the tap evolves none; it ends the
+	/// tutorial's evolve lesson, whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it: the lesson is done
+	/// and its step kept on the server, the panel closes and the hand goes on to the back button
+	/// (HandTutorialScreen.CompanionBackButtonPosition).
+	/// </summary>
+	public void OnEvolveButtonClick()
+	{
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen == null || !GameInformation.IsCompanionStrengthenTutorialDone || GameInformation.isCompanionEvolveTutorialDone)
+		{
+			return;
+		}
+		GameInformation.isCompanionEvolveTutorialDone = true;
+		StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(9));
+		handTutorialScreen.RemoveGraphicRaycasterComponent(evolveButton);
+		handTutorialScreen.RemoveCanvasComponent(evolveButton);
+		handTutorialScreen.RemoveGraphicRaycasterComponent(petMatSlot.gameObject);
+		handTutorialScreen.RemoveCanvasComponent(petMatSlot.gameObject);
+		OnBackButtonClick();
+		handTutorialScreen.CompanionBackButtonPosition();
+	}
+
 	public void OnBackButtonClick()
 	{
 		SoundManager.Instance.PlaySFX("ButtonTap");

@@ -516,6 +516,17 @@ public class CompanionInventoryScreen : ActiveScreen
     public override void OnBackButtonRun()
     {
         base.OnBackButtonRun();
+        // The back button the tutorial's hand points at after the evolve lesson (HandTutorialScreen.CompanionBackButtonPosition):
+        // the hand and the companion screens close and the guide opens on the skill lesson, as the reward's close opens it
+        // (TutorialRewardScreen.Load_Info_and_Stats).
+        HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+        if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionD && GameInformation.isCompanionEvolveTutorialDone)
+        {
+            handTutorialScreen.OnBack();
+            UIScreenManager.Instance.AllBack();
+            UIScreenManager.Instance.Show("TutorialPanel");
+            return;
+        }
         CompanionAccessoryItemDetailScreen companionAccessoryItemDetailScreen = UIScreenManager.Instance.GetActiveScreen("CompanionAccessoryItemDetailPanel") as CompanionAccessoryItemDetailScreen;
         if (companionAccessoryItemDetailScreen == null)
         {

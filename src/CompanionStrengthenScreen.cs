@@ -129,6 +129,27 @@ public class CompanionStrengthenScreen : ActiveScreen
 		RefreshInventoryPage();
 	}
 
+	/// <summary>
+	/// The Strengthen button. The game's code names no request that strengthens a companion, so the tap strengthens none; it
+	/// ends the tutorial's strengthen lesson, whose last hand (HandTutorialScreen.CompanionStrengthenFifthPosition) points at
+	/// it: the lesson is done and its step kept on the server, the panel closes and the hand goes on to the evolve lesson's
+	/// first companion.
+	/// </summary>
+	public void OnStrengthenButtonClick()
+	{
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen == null || !handTutorialScreen.isHandPositionCompanionStrengthenE || GameInformation.IsCompanionStrengthenTutorialDone)
+		{
+			return;
+		}
+		GameInformation.IsCompanionStrengthenTutorialDone = true;
+		StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(8));
+		handTutorialScreen.RemoveGraphicRaycasterComponent(strengthenButton);
+		handTutorialScreen.RemoveCanvasComponent(strengthenButton);
+		OnBackButtonClick();
+		handTutorialScreen.CompanionOrganizeAndStrengthAndEvolvePosition();
+	}
+
 	public void OnBackButtonClick()
 	{
 		SoundManager.Instance.PlaySFX("ButtonTap");

@@ -320,6 +320,15 @@ public class PetInventorySlot : MonoBehaviour, IPointerUpHandler
 
 		SoundManager.Instance.PlaySFX("ButtonTap");
 
+		// While a companion is strengthened or evolved, the companion tapped is given up as its material.
+		CompanionStrengthenScreen companionStrengthenScreen = UIScreenManager.Instance.GetActiveScreen("CompanionStrengthenPanel") as CompanionStrengthenScreen;
+		CompanionEvolveScreen companionEvolveScreen = UIScreenManager.Instance.GetActiveScreen("CompanionEvolvePanel") as CompanionEvolveScreen;
+		if (companionStrengthenScreen != null || companionEvolveScreen != null)
+		{
+			SelectAsMaterial(companionInventoryScreen, companionStrengthenScreen, companionEvolveScreen);
+			return;
+		}
+
 		companionInventoryScreen.CurrentSlot = this;
 		companionInventoryScreen.SaveCurrentSlotID = slotIndex;
 		companionInventoryScreen.SavePageCounter = companionInventoryScreen.PageCounter;
@@ -337,6 +346,70 @@ public class PetInventorySlot : MonoBehaviour, IPointerUpHandler
 		{
 			detailScreen.PetDetailSlot = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(x => x.SlotIndex == slotIndex);
 			detailScreen.InitializeWindow();
+		}
+
+		// The tutorial's hand on the first companion (HandTutorialScreen.CompanionOrganizeAndStrengthAndEvolvePosition) goes on to
+		// the detail panel's Strengthen button, or in the evolve lesson to its Evolve button.
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionB && GameInformation.IsCompanionEquipTutorialDone)
+		{
+			if (!GameInformation.IsCompanionStrengthenTutorialDone)
+			{
+				handTutorialScreen.CompanionStrengthenThirdPosition();
+			}
+			else if (!GameInformation.isCompanionEvolveTutorialDone)
+			{
+				handTutorialScreen.CompanionEvolveSecondPosition();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Puts this companion into the strengthen panel's first empty material slot (one already given is not taken again) or
+	/// into the evolve panel's material slot; the companion strengthened or evolved itself is not taken. The inventory marks
+	/// it "Material".
+	/// </summary>
+	private void SelectAsMaterial(CompanionInventoryScreen companionInventoryScreen, CompanionStrengthenScreen companionStrengthenScreen, CompanionEvolveScreen companionEvolveScreen)
+	{
+		PetInventorySlot mainSlot = companionStrengthenScreen != null ? companionStrengthenScreen.PetStrengthenSlot : companionEvolveScreen.PetEvolveSlot;
+		if (isMaterial || (mainSlot.PetItemData != null && mainSlot.PetItemData.itemID == petItemData.itemID))
+		{
+			return;
+		}
+
+		if (companionStrengthenScreen != null)
+		{
+			int index = companionStrengthenScreen.PetMaterialSlotList.FindIndex(x => x.PetMaterialSlotState != PetMaterialSlot.MaterialSlotState.FULL);
+			if (index < 0)
+			{
+				return;
+			}
+			isMaterial = true;
+			companionStrengthenScreen.PetMaterialSlotList[index].SlotIndex = slotIndex;
+			companionStrengthenScreen.PetMaterialSlotList[index].PetItemData = petItemData;
+			companionStrengthenScreen.InitializeStrengtheningData(index);
+			companionStrengthenScreen.SetStrengthenProbailityText();
+			companionInventoryScreen.InitializePetInventory(false, false);
+		}
+		else
+		{
+			companionEvolveScreen.PetMatSlot.SlotIndex = slotIndex;
+			companionEvolveScreen.InitializePetMaterialSlotData(petItemData);
+		}
+
+		// The tutorial's hand on the material (HandTutorialScreen.CompanionStrengthenAndEvolveSecondPosition) goes on to the
+		// Strengthen button, or in the evolve lesson to the Evolve button.
+		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+		if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionStrengthenD)
+		{
+			if (!GameInformation.IsCompanionStrengthenTutorialDone)
+			{
+				handTutorialScreen.CompanionStrengthenFifthPosition();
+			}
+			else if (!GameInformation.isCompanionEvolveTutorialDone)
+			{
+				handTutorialScreen.CompanionEvolveFourthPosition();
+			}
 		}
 	}
 }
