@@ -89,14 +89,16 @@ public class CompanionEvolveScreen : ActiveScreen
 
 	/// <summary>
 	/// The Evolve button. The game's code names no request that evolves a companion, so the tap evolves none; it ends the
-	/// tutorial's evolve lesson, whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it: the lesson is done
+	/// tutorial's evolve lesson, whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it once a material is
+	/// in place (none in place: the tap does nothing): the lesson is done
 	/// and its step kept on the server, the panel closes and the hand goes on to the back button
 	/// (HandTutorialScreen.CompanionBackButtonPosition).
 	/// </summary>
 	public void OnEvolveButtonClick()
 	{
 		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-		if (handTutorialScreen == null || !GameInformation.IsCompanionStrengthenTutorialDone || GameInformation.isCompanionEvolveTutorialDone)
+		if (handTutorialScreen == null || petMatSlot.PetMaterialSlotState != PetMaterialSlot.MaterialSlotState.FULL ||
+			!GameInformation.IsCompanionStrengthenTutorialDone || GameInformation.isCompanionEvolveTutorialDone)
 		{
 			return;
 		}

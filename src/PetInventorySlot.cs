@@ -402,11 +402,11 @@ public class PetInventorySlot : MonoBehaviour, IPointerUpHandler
 		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
 		if (handTutorialScreen != null && handTutorialScreen.isHandPositionCompanionStrengthenD)
 		{
-			if (!GameInformation.IsCompanionStrengthenTutorialDone)
+			if (companionStrengthenScreen != null && !GameInformation.IsCompanionStrengthenTutorialDone)
 			{
 				handTutorialScreen.CompanionStrengthenFifthPosition();
 			}
-			else if (!GameInformation.isCompanionEvolveTutorialDone)
+			else if (companionEvolveScreen != null && GameInformation.IsCompanionStrengthenTutorialDone && !GameInformation.isCompanionEvolveTutorialDone)
 			{
 				handTutorialScreen.CompanionEvolveFourthPosition();
 			}
