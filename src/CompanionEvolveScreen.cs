@@ -90,9 +90,8 @@ public class CompanionEvolveScreen : ActiveScreen
 	/// <summary>
 	/// The Evolve button. The game's code names no request that evolves a companion, so the tap evolves none; it ends the
 	/// tutorial's evolve lesson, whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it once a material is
-	/// in place (none in place: the tap does nothing): the lesson is done
-	/// and its step kept on the server, the panel closes and the hand goes on to the back button
-	/// (HandTutorialScreen.CompanionBackButtonPosition).
+	/// in place (none in place: the tap does nothing): the lesson is done and its step kept on the server, the panel closes
+	/// and the hand goes on to the back button (HandTutorialScreen.CompanionBackButtonPosition).
 	/// </summary>
 	public void OnEvolveButtonClick()
 	{
