@@ -118,6 +118,13 @@ public class WorldMapInventorySlot : MonoBehaviour
 			{
 				worldMapInventoryScreen.potion_isEquip[index] = !worldMapInventoryScreen.potion_isEquip[index];
 				ShowButton(worldMapInventoryScreen.potion_isEquip[index], "Unequip", "Equip");
+
+				// The tutorial's hand moves on from this button to the window's back button.
+				HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+				if (handTutorialScreen != null)
+				{
+					handTutorialScreen.worldMapPoPotionCloseTutorial();
+				}
 			}
 		}
 	}

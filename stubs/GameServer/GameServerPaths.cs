@@ -17,7 +17,9 @@ namespace GameServerStandIn
     // and the Training Sword a new character is shown with (AccountLogin), equipped, with a second one in the bag, which the blacksmith
     // lesson of the tutorial takes as the upgrade's material (InventorySlot: the bag's second slot; the worn one's upgrade leaves it below
     // its last level, so the upgrade panel, which closes on a weapon at its last level, stays for the lesson's guide); and the first skill (Bash) on its
-    // skill bar's first slot, which the first stage's tutorial asks the player to use (TutorialScreen: its second line).
+    // skill bar's first slot, which the first stage's tutorial asks the player to use (TutorialScreen: its second line); and a Small MP Potion
+    // in the item bag, not yet taken to a stage, which the tutorial's first world map visit has the player equip from the stage start panel's
+    // potion list (HandTutorialScreen.WorldMapPosionTutorial: "Equip the MP Potion").
     "newCharacters": [
       { "name": "", "gender": 0, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
@@ -31,7 +33,9 @@ namespace GameServerStandIn
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 },
           { "InventoryID": 100001, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ] },
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ],
+        "items": [ { "Item_ID": 100002, "Item": "Small MP Potion", "Desc": "Small MP Potion", "Price": 100, "Count": 3, "Effect_Rate": 20, "Max_Cooldown": 5,
+          "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN", "Status": "UNEQUIPPED" } ] },
       { "name": "", "gender": 1, "level": 1, "exp": 0, "gold": 0, "gem": 0, "sp": 0,
         "str": 10, "int": 10, "vit": 10, "dex": 10, "agi": 10, "critDmg": 1.5, "hair": 0, "face": 0,
         "stamina": 20, "maxStamina": 20, "staminaTimer": 0, "maxStaminaTimer": 300,
@@ -44,7 +48,9 @@ namespace GameServerStandIn
         "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 },
           { "InventoryID": 100001, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ] }
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ],
+        "items": [ { "Item_ID": 100002, "Item": "Small MP Potion", "Desc": "Small MP Potion", "Price": 100, "Count": 3, "Effect_Rate": 20, "Max_Cooldown": 5,
+          "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN", "Status": "UNEQUIPPED" } ] }
     ],
     // The channels the client lists (ChannelSelectScreen asks for 1 to 50), with the player counts the client reports.
     "channels": [ { "no": 1 }, { "no": 2 }, { "no": 3 }, { "no": 4 }, { "no": 5 }, { "no": 6 }, { "no": 7 }, { "no": 8 }, { "no": 9 }, { "no": 10 }, { "no": 11 }, { "no": 12 }, { "no": 13 }, { "no": 14 }, { "no": 15 }, { "no": 16 }, { "no": 17 }, { "no": 18 }, { "no": 19 }, { "no": 20 }, { "no": 21 }, { "no": 22 }, { "no": 23 }, { "no": 24 }, { "no": 25 }, { "no": 26 }, { "no": 27 }, { "no": 28 }, { "no": 29 }, { "no": 30 }, { "no": 31 }, { "no": 32 }, { "no": 33 }, { "no": 34 }, { "no": 35 }, { "no": 36 }, { "no": 37 }, { "no": 38 }, { "no": 39 }, { "no": 40 }, { "no": 41 }, { "no": 42 }, { "no": 43 }, { "no": 44 }, { "no": 45 }, { "no": 46 }, { "no": 47 }, { "no": 48 }, { "no": 49 }, { "no": 50 } ],

@@ -335,7 +335,8 @@ namespace Game.Tests
 			Assert.Equal(200, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(200, GameInformation.PlayerGold);
 			Assert.Equal(4, GameInformation.PlayerLevel);
-			Assert.Equal(2, (int)BattleWorld.Character["items"][0]["Count"]);
+			// The drop's potions, after a new character's Small MP Potion.
+			Assert.Equal(2, (int)BattleWorld.Character["items"][1]["Count"]);
 			Assert.Equal(1, (int)BattleWorld.Character["stageAvail"]);
 			Assert.Equal(1, GameInformation.ChangeStageAvail);
 			// The companion's share: a level gained.

@@ -216,7 +216,8 @@ namespace Game.Tests
 			Assert.Equal(1, InventoryDataHandler.Instance.MaterialInventorySlot[0].MaterialItemData.materialCount);
 			Assert.Equal(2, (int)Stored("materials", "Material", "Moon Stone")["Count"]);
 			Assert.Equal(3, (int)Stored("items", "Item", "Large HP Potion")["Count"]);
-			Assert.Equal("Large HP Potion", InventoryDataHandler.Instance.ItemInventorySlot[0].ItemData.itemName);
+			// After a new character's Small MP Potion.
+			Assert.Equal("Large HP Potion", InventoryDataHandler.Instance.ItemInventorySlot[1].ItemData.itemName);
 			Assert.Equal("Companion Ring", InventoryDataHandler.Instance.AccessoryItemsSlot[1].ItemName);
 		}
 

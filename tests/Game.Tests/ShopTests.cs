@@ -31,7 +31,8 @@ namespace Game.Tests
 			Assert.Equal(800, GameInformation.PlayerGold);
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 			Assert.Equal(800, (int)me["gold"]);
-			JsonNode bought = ((JsonArray)me["items"])[0];
+			// After a new character's Small MP Potion.
+			JsonNode bought = ((JsonArray)me["items"])[1];
 			Assert.Equal("Small HP Potion", (string)bought["Item"]);
 			Assert.Equal(2, (int)bought["Count"]);
 		}
@@ -54,7 +55,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MerchantPurchasePanel") == null, 600));
 
 			Assert.Equal(50, GameInformation.PlayerGold);
-			Assert.Equal(1, (int)((JsonArray)me["items"])[0]["Count"]);
+			Assert.Equal(1, (int)((JsonArray)me["items"])[1]["Count"]);
 		}
 
 		// The item mall's consumables tab (its second offer a blessed gold potion for 50 diamonds), to a player holding the given diamonds.
@@ -87,8 +88,9 @@ namespace Game.Tests
 
 			Assert.Equal(250, (int)me["gem"]);
 			Assert.Equal(250, GameInformation.PlayerGem);
-			Assert.Equal("Blessed Potion(Gold)", (string)me["items"][0]["Item"]);
-			Assert.Equal(1, (int)me["items"][0]["Count"]);
+			// After a new character's Small MP Potion.
+			Assert.Equal("Blessed Potion(Gold)", (string)me["items"][1]["Item"]);
+			Assert.Equal(1, (int)me["items"][1]["Count"]);
 
 			// Two at once (the confirmation's add button), then one again: the next confirmation's count starts at one.
 			MallSlot(mall, 23).OnSlotButtonClick();
@@ -100,7 +102,7 @@ namespace Game.Tests
 			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
 			Assert.Equal(100, (int)me["gem"]);
-			Assert.Equal(4, (int)me["items"][0]["Count"]);
+			Assert.Equal(4, (int)me["items"][1]["Count"]);
 
 			// Jobs 13 and 19: the bag's items tab shows it.
 			mall.OnBackButtonClick();
@@ -109,7 +111,7 @@ namespace Game.Tests
 			InventorySystemScreen bag = ShopWorld.WaitFor<InventorySystemScreen>("InventorySystemPanel");
 			EngineHost.RunFrames(30);
 			bag.OnItemTabButtonClick();
-			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[0].ItemData != null && bag.InventorySlotList[0].ItemData.itemName == "Blessed Potion(Gold)", 300));
+			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[1].ItemData != null && bag.InventorySlotList[1].ItemData.itemName == "Blessed Potion(Gold)", 300));
 		}
 
 		[Fact]
@@ -124,7 +126,8 @@ namespace Game.Tests
 			// The diamonds stay, and the player is asked to buy more.
 			Assert.Equal(30, GameInformation.PlayerGem);
 			Assert.Equal(30, (int)me["gem"]);
-			Assert.Null(me["items"]);
+			// Only a new character's Small MP Potion.
+			Assert.Single((JsonArray)me["items"]);
 			DynamicYesNoConfirmationScreen prompt = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
 			Assert.True(prompt.IsOpenDiamond);
 		}
