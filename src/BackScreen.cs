@@ -1,10 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 /// <summary>
 /// The back bar shown over the lobby screens (BackPanel): the player's currency and a back button.
 /// The button first lets the top screen handle it (OnBackButtonRun); a screen that does not close
-/// itself there is closed here together with the screens under it, Count screens in all. Closing
+/// itself there is closed here together with the screens under it, Count screens in all, which
+/// handle it too. Closing
 /// the bar hands the HUD back to the screen at the bottom of the history (CloseRun).
 /// </summary>
 public class BackScreen : ActiveScreen
@@ -43,16 +45,27 @@ public class BackScreen : ActiveScreen
 
 	public void OnBackButtonClick()
 	{
-		ActiveScreen top = TopScreen();
-		if (top != null)
+		// The Count screens the bar covers for at the tap, the top first.
+		List<ActiveScreen> screens = TopScreens();
+		if (screens.Count > 0)
 		{
-			top.OnBackButtonRun();
+			screens[0].OnBackButtonRun();
 		}
 
-		// Still up: the top screen left the closing to the bar.
+		// Still up: the top screen left the closing to the bar. The screens it closes with the top handle the back too (the bag
+		// under its equipment view: InventorySystemScreen ends the tutorial's bag lesson there), and only they are closed (not
+		// a panel their back opened).
 		if (UIScreenManager.Instance.GetActiveScreen(ScreenName) == this)
 		{
-			Close();
+			for (int i = 1; i < screens.Count; i++)
+			{
+				screens[i].OnBackButtonRun();
+			}
+			foreach (ActiveScreen screen in screens)
+			{
+				UIScreenManager.Instance.ForceHide(screen.ScreenName);
+			}
+			RunBackButtonMine();
 		}
 	}
 
@@ -103,13 +116,34 @@ public class BackScreen : ActiveScreen
 		ActiveScreen bottom = BottomScreen();
 		foreach (ActiveScreen screen in UIScreenManager.Instance.GetActiveScreenList())
 		{
-			if (screen == null || screen == this || screen == bottom || screen.IsRootScreen || screen.ScreenName.StartsWith("LoadingWindowPanel") || screen is HandTutorialScreen)
+			if (Covers(screen, bottom))
 			{
-				continue;
+				return screen;
 			}
-			return screen;
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// The Count topmost screens that the bar covers for (as TopScreen finds them).
+	/// </summary>
+	private List<ActiveScreen> TopScreens()
+	{
+		ActiveScreen bottom = BottomScreen();
+		List<ActiveScreen> screens = new List<ActiveScreen>();
+		foreach (ActiveScreen screen in UIScreenManager.Instance.GetActiveScreenList())
+		{
+			if (screens.Count < Count && Covers(screen, bottom))
+			{
+				screens.Add(screen);
+			}
+		}
+		return screens;
+	}
+
+	private bool Covers(ActiveScreen screen, ActiveScreen bottom)
+	{
+		return !(screen == null || screen == this || screen == bottom || screen.IsRootScreen || screen.ScreenName.StartsWith("LoadingWindowPanel") || screen is HandTutorialScreen);
 	}
 
 	private ActiveScreen BottomScreen()

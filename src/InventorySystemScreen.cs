@@ -3385,6 +3385,8 @@ public class InventorySystemScreen : ActiveScreen
 
             backScreen.isChangeOrderLayer = true;
             tutScreen.OnBack();
+            // The lesson's reward (TutorialRewardScreen.Show: the bag's); its OK leads on to the companion lesson.
+            UIScreenManager.Instance.Show("TutorialRewardPanel");
         }
     }
 }

@@ -197,6 +197,16 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		{
 			SetUpWindow();
 		}
+		// The bag lesson: the tapped equipment's window is open, so the hand moves on to its equip button.
+		if (!GameInformation.IsInventoryTutorialDone)
+		{
+			HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+			if (handTutorialScreen != null)
+			{
+				handTutorialScreen.LobbySecondPosition();
+				handTutorialScreen.canEquip = true;
+			}
+		}
 	}
 
 	public void OnEnhancementButtonClick()

@@ -213,6 +213,9 @@ namespace GameServerStandIn
       { "Stage": 12, "Equipment_Name": "Illustrious Sand", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 5, "Material_EquipmentID": 623, "Material_TypeID": 3 },
       { "Stage": 2, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Sell_Price": 50 },
       { "Stage": 2, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 1 },
+      // The first stage's equipment, a sword and shoes: the bag lesson of the tutorial (TutorialScreen: "Spirits drop coins, equipment...")
+      // equips a weapon and an armour piece the bag holds unworn (ItemDetailWindowScreen: the equip button is an unworn one's).
+      { "Stage": 1, "Equipment_Name": "Training Sword", "StarGrade_ID": "1", "Inventory_Type_ID": "1", "Required_Level": "1", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Attack_Min": 8, "Attack_Max": 12, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Sell_Price": 50 },
       { "Stage": 1, "Equipment_Name": "Leather Shoes", "StarGrade_ID": "1", "Inventory_Type_ID": "2", "Required_Level": "1", "EquipmentType": "SHOES", "Star_Grade": "ONESTAR", "Defense": 3, "Max_Upgrade_Level": 5, "Max_Gemstone_Slot": 1, "Sell_Price": 40 },
       { "Stage": 2, "Equipment_Name": "Leather Shirt", "StarGrade_ID": "1", "Inventory_Type_ID": "2", "Required_Level": "1", "EquipmentType": "SHIRT", "Star_Grade": "ONESTAR", "Defense": 5, "Max_Upgrade_Level": 5, "Max_Gemstone_Slot": 1, "Sell_Price": 60 },
       { "Stage": 3, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
@@ -1025,8 +1028,9 @@ namespace GameServerStandIn
       "json": { "Check_Story": { "retCode": 1, "Check_Story": { "$each": "$data.storyLines", "where": { "Class": "$req.class" },
         "item": { "m_StageArea": "$it.m_StageArea", "m_StageNumber": "$it.m_StageNumber", "m_StageTiming": "$it.m_Timing" } } } } },
     // ServerFunction.renew_ClaimTutorialReward: the tutorial step, level and skill points the client sends, and the reward that
-    // TutorialRewardScreen.Show shows for the step: after the forest (3) 50000 gold and 25 Large HP Potions, at the end (10) a
-    // Broadsword of Lv.10 and 500 EXP.
+    // TutorialRewardScreen.Show shows for the step: after the forest (3) 50000 gold and 25 Large HP Potions, after the bag (6) two
+    // Baby Trolls, one strengthened to +2 (companion rows as the companion inventory reads them), at the end (10) a Broadsword of
+    // Lv.10 and 500 EXP.
     { "path": "Tutorial/renew_TutorialEnd_Reward_ver2.php",
       "do": [ { "set": { "char.tutorial": "$req.tutorialdone", "char.level": "$req.curlevel", "char.sp": "$req.cursp" } },
               { "when": "$eq:req.tutorialdone,3", "add": { "char.gold": 50000 } },
@@ -1034,6 +1038,16 @@ namespace GameServerStandIn
                   "Desc": "", "Price": 0, "Count": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": "$serial", "Item_Type": "CONSUMEABLE",
                   "Effect_Type": "HPREGEN", "Status": "UNEQUIPPED" } },
               { "when": "$eq:req.tutorialdone,3", "update": "char.items", "match": { "Item": "Large HP Potion" }, "with": { "Count": "$sum:it.Count,25" } },
+              { "when": "$eq:req.tutorialdone,6", "push": "char.companions", "item": { "CompanionID": "$serial", "Companion": "Baby Troll", "Grade": "ONESTAR",
+                  "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED", "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150,
+                  "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.2,
+                  "StrengthenLevel": 2, "MaxStrengthenLevel": 5, "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1,
+                  "ASPD_Timescale": 1, "Companion_Kind": 0 } },
+              { "when": "$eq:req.tutorialdone,6", "push": "char.companions", "item": { "CompanionID": "$serial", "Companion": "Baby Troll", "Grade": "ONESTAR",
+                  "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED", "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150,
+                  "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.2,
+                  "StrengthenLevel": 0, "MaxStrengthenLevel": 5, "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1,
+                  "ASPD_Timescale": 1, "Companion_Kind": 0 } },
               { "when": "$eq:req.tutorialdone,10", "add": { "char.exp": 500 } },
               { "when": "$eq:req.tutorialdone,10", "push": "char.weapons", "item": { "InventoryID": "$serial", "Equipment_Name": "Broadsword",
                   "EquipmentType": "WEAPON", "Character": "$char.slot", "Status": "UNEQUIPPED", "Required_Level": 10, "Upgrade_Level": 0,
