@@ -106,6 +106,48 @@ namespace Game.Tests
 			Assert.Equal(25, (int)AccountFlow.Character(0)["items"].AsArray().Single(i => (string)i["Item"] == "Large HP Potion")["Count"]);
 		}
 
+		// Job 78: the tutorial's bag lesson from the Lobby at its step (5), with what the first stage's clear drops (the client's drop
+		// request: a sword and shoes): the sword's item window (the hand on its equip button), the armour tab, the shoes' window, then the
+		// back bar, which ends the lesson: step 6's reward paid on the server (two Baby Trolls, one at +2), its panel, and its OK the
+		// companion lesson's first hand.
+		[Fact]
+		public void TheBagLessonEndsWithItsReward()
+		{
+			AccountFlow.TutorialDone(false);
+			GameInformation.IsLobbyFirstTutorialDone = true;
+			GameInformation.IsForestTutorialDones = true;
+			GameInformation.IsForestTutorialRewardsDone = true;
+			GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 5);
+			GameHarness.Run(ServerFunction.Forest.DropZone(1, 1, 0, 1, 1, 1, 60, drops => { }));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnInventoryClick();
+			EngineHost.RunFrames(60);
+			InventorySystemScreen bag = Screen<InventorySystemScreen>("InventorySystemPanel");
+			Assert.Equal(WeaponItem.ItemStatus.UNEQUIPPED, bag.InventorySlotList[2].WeaponItemData.itemStatus);
+			bag.InventorySlotList[2].OnPointerUp(null);
+			Assert.True(EngineHost.RunUntil(() => Screen<ItemDetailWindowScreen>("ItemDetailWindowPanel") != null, 300), "the sword's window did not open");
+			Assert.True(Screen<HandTutorialScreen>("HandTutorialPanel").isHandPostionLobbyB);
+			Screen<ItemDetailWindowScreen>("ItemDetailWindowPanel").OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.canPressArmor == true, 300), "the sword was not equipped");
+			bag.OnArmorTabButtonClick();
+			EngineHost.RunFrames(60);
+			bag.InventorySlotList[0].OnPointerUp(null);
+			Assert.True(EngineHost.RunUntil(() => Screen<ItemDetailWindowScreen>("ItemDetailWindowPanel") != null, 300), "the shoes' window did not open");
+			Screen<ItemDetailWindowScreen>("ItemDetailWindowPanel").OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.canBack == true, 300), "the shoes were not equipped");
+
+			Screen<BackScreen>("BackPanel").OnBackButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 6 && AccountFlow.Character(0)["companions"] != null, 300), "the reward was not claimed");
+			Assert.Equal(new[] { 2, 0 }, AccountFlow.Character(0)["companions"].AsArray().Where(c => (string)c["Companion"] == "Baby Troll").Select(c => (int)c["StrengthenLevel"]));
+			Assert.True(GameInformation.IsInventoryTutorialDone);
+			Assert.Null(Screen<InventorySystemScreen>("InventorySystemPanel"));
+			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionA == true, 300), "the companion lesson's hand did not show");
+		}
+
 		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
 		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
 		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
