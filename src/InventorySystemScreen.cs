@@ -3355,7 +3355,7 @@ public class InventorySystemScreen : ActiveScreen
 
     /// <summary>
     /// Ends the inventory tutorial when back is allowed. It claims tutorial reward 6, marks the
-    /// tutorial done and strips the tutorial's raycaster and canvas from the back button.
+    /// tutorial done, strips the tutorial's raycaster and canvas from the back button and shows the reward.
     /// </summary>
     public override void OnBackButtonRun()
     {
