@@ -191,7 +191,7 @@ namespace GameServerStandIn
     // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
     // and gold a clear gives (the exp is what the stage's monsters are worth, as the clear screen counts it).
     "stages": [
-      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 25, "Gold": 100 },
+      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 30, "Gold": 100 },
       { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41, "Gold": 120 },
       { "Stage": 3, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 47, "Gold": 140 },
       { "Stage": 4, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 56, "Gold": 160 },

@@ -305,7 +305,7 @@ namespace Game.Tests
 			// A character with a weapon (the way on needs one).
 			BattleWorld.Character["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\",\"EquipmentType\":\"WEAPON\","
 				+ "\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]");
-			// A companion in the PvE team, 25 exp short of its next level.
+			// A companion in the PvE team, 20 exp short of its next level.
 			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
 				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
 			BattleWorld.EnterLobby();
@@ -328,10 +328,10 @@ namespace Game.Tests
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
 
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
-			// The clear panel's Stage EXP is the stage's own (the shipped table's 25), which its start window's preview brought.
-			Assert.Equal("25", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "StageExpValue").text);
+			// The clear panel's Stage EXP is the stage's own (the shipped table's 30), which its start window's preview brought.
+			Assert.Equal("30", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "StageExpValue").text);
 			Assert.Equal(4, (int)BattleWorld.Character["level"]);
-			Assert.Equal(5, (int)BattleWorld.Character["exp"]);
+			Assert.Equal(10, (int)BattleWorld.Character["exp"]);
 			Assert.Equal(200, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(200, GameInformation.PlayerGold);
 			Assert.Equal(4, GameInformation.PlayerLevel);
@@ -341,7 +341,7 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.ChangeStageAvail);
 			// The companion's share: a level gained.
 			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["Level"] == 2, 300), "the companion gained no level");
-			Assert.Equal(5, (int)BattleWorld.Character["companions"][0]["CurExp"]);
+			Assert.Equal(10, (int)BattleWorld.Character["companions"][0]["CurExp"]);
 			Assert.True(EngineHost.RunUntil(() => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Exists(s => s.PetItemData.petAttackMin == 7), 60),
 				"the companion's new attack did not come back");
 
