@@ -198,5 +198,65 @@ namespace Game.Tests
 			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
 			EngineHost.RunFrames(30);
 		}
+
+		// Job 78: the tutorial's strengthen lesson from the Lobby at its step (7), with the Baby Trolls the bag and companion lessons' rewards
+		// give (the client's own claims, before entering): the guide's hand on the Companion Menu, the first companion (the hand on the
+		// detail panel's Strengthen), the strengthen panel (the hand on the material); its Strengthen before a material and the first
+		// companion as its own material are refused; the second is the material, and Strengthen ends the lesson (step 8 kept on the
+		// server) with the evolve lesson's first hand.
+		[Fact]
+		public void TheStrengthenLessonTakesTheSecondCompanionAsMaterial()
+		{
+			AccountFlow.TutorialDone(false);
+			GameInformation.IsLobbyFirstTutorialDone = true;
+			GameInformation.IsForestTutorialDones = true;
+			GameInformation.IsForestTutorialRewardsDone = true;
+			GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			GameInformation.IsInventoryTutorialDone = true;
+			GameInformation.IsCompanionEquipTutorialDone = true;
+			// A new session has not loaded the companions yet (the companion lesson's reward OK reloads them).
+			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 7, () =>
+			{
+				GameHarness.Run(ServerFunction.ClaimTutorialReward(6));
+				GameHarness.Run(ServerFunction.ClaimTutorialReward(7));
+			});
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionStrengthenA == true;
+			}, 600), "the lesson's first hand did not show");
+			Screen<LobbyHUDScreen>("LobbyHUDPanel").OnCompanionButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionB == true, 300), "the companions did not open");
+			HandTutorialScreen hand = Screen<HandTutorialScreen>("HandTutorialPanel");
+			PetInventorySlot[] slots = Screen<CompanionInventoryScreen>("CompanionInventoryPanel").PetInventorySlotList.ToArray();
+			Assert.Equal(new[] { 2, 0, 5 }, slots.Take(3).Select(s => s.PetItemData.petStrengthenLevel));
+			slots[0].OnPointerUp(null);
+			Assert.True(hand.isHandPositionCompanionStrengthenC);
+			Screen<CompanionDetailScreen>("CompanionDetailPanel").OnStrengthenButtonClick();
+			CompanionStrengthenScreen panel = Screen<CompanionStrengthenScreen>("CompanionStrengthenPanel");
+			Assert.True(hand.isHandPositionCompanionStrengthenD);
+
+			// Refused: Strengthen with no material, and the main companion as its own material.
+			panel.OnStrengthenButtonClick();
+			slots[0].OnPointerUp(null);
+			EngineHost.RunFrames(10);
+			Assert.False(GameInformation.IsCompanionStrengthenTutorialDone);
+			Assert.False(slots[0].IsMaterial);
+			Assert.Null(panel.PetMaterialSlotList[0].PetItemData);
+			Assert.False(hand.isHandPositionCompanionStrengthenE);
+
+			slots[1].OnPointerUp(null);
+			Assert.True(slots[1].IsMaterial);
+			Assert.Equal(slots[1].PetItemData.itemID, panel.PetMaterialSlotList[0].PetItemData.itemID);
+			Assert.True(hand.isHandPositionCompanionStrengthenE);
+			panel.OnStrengthenButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 8, 300), "the step was not kept");
+			Assert.True(GameInformation.IsCompanionStrengthenTutorialDone);
+			Assert.Null(Screen<CompanionStrengthenScreen>("CompanionStrengthenPanel"));
+			Assert.Equal("Tap Companion to see its properties 2", hand.handMessageText.text);
+		}
 	}
 }
