@@ -148,6 +148,62 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionA == true, 300), "the companion lesson's hand did not show");
 		}
 
+		// Job 78: the tutorial's skill lesson from the Lobby at its step (9), a level-2 character with one skill point: the guide's line, the
+		// HUD's skill button (the hand on the lesson's skill, Sword Impact), learning it (saved on the server) and equipping it, which ends
+		// the lesson; the guide's finished line, the skill screen's back (its lift off) and the guide's closing line, whose reward is step 10's.
+		[Fact]
+		public void TheSkillLessonEndsWithTheClosingReward()
+		{
+			AccountFlow.TutorialDone(false);
+			GameInformation.IsLobbyFirstTutorialDone = true;
+			GameInformation.IsForestTutorialDones = true;
+			GameInformation.IsForestTutorialRewardsDone = true;
+			GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			GameInformation.IsInventoryTutorialDone = true;
+			GameInformation.IsCompanionEquipTutorialDone = true;
+			GameInformation.IsCompanionStrengthenTutorialDone = true;
+			GameInformation.isCompanionEvolveTutorialDone = true;
+			AccountFlow.Lobby(() => { AccountFlow.Character(0)["tutorial"] = 9; AccountFlow.Character(0)["sp"] = 1; });
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<HandTutorialScreen>("HandTutorialPanel")?.handMessageText.text == "Tap on Skill to have a view of your skills";
+			}, 300), "the skill lesson's hand did not show");
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSkillsButtonClick();
+			SkillsScreen skills = null;
+			Assert.True(EngineHost.RunUntil(() => (skills = Screen<SkillsScreen>("SkillsPanel")) != null && skills.TutorialSkillSlot != null
+				&& skills.TutorialSkillSlot.GetComponents<Canvas>().Any(c => c.sortingOrder == 2), 300), "the hand did not lift the lesson's skill");
+			Assert.Equal("Tap on the skill icon to see its properties", Screen<HandTutorialScreen>("HandTutorialPanel").handMessageText.text);
+			SkillsSlot skill = skills.TutorialSkillSlot.GetComponent<SkillsSlot>();
+			Assert.Equal("Sword Impact", skill?.SkillItemData.skillName);
+			((UnityEngine.EventSystems.IPointerClickHandler)skill).OnPointerClick(null);
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.canLearn == true && skills.CurrentSlot?.SkillItemData.skillRequiredSP == 1, 300), "the skill's properties did not show");
+			skills.OnConfirmButtonClick();
+			Screen<SkillNoticeScreen>("SkillNoticePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.handMessageText.text == "Tap to Equip the skill", 300), "the skill was not learnt");
+			Assert.Equal(0, (int)AccountFlow.Character(0)["sp"]);
+			skills.OnEquipButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone && Screen<TutorialScreen>("TutorialPanel") != null, 300), "the skill was not equipped");
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<HandTutorialScreen>("HandTutorialPanel")?.canBack == true && skills.backButton.GetComponents<Canvas>().Any(c => c.sortingOrder == 2);
+			}, 300), "the hand did not lift the back button");
+
+			skills.OnBackButtonClick();
+
+			Assert.Empty(skills.backButton.GetComponents<Canvas>());
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<TutorialRewardScreen>("TutorialRewardPanel") != null;
+			}, 600), "the closing reward did not show");
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 10 && (int)AccountFlow.Character(0)["exp"] == 500, 300), "the reward was not paid");
+			Assert.Contains("Sword Impact", AccountFlow.Character(0)["skillSlots"].AsArray().Select(s => (string)s["name"]));
+		}
+
 		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
 		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
 		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
