@@ -148,6 +148,57 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionA == true, 300), "the companion lesson's hand did not show");
 		}
 
+		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
+		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
+		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
+		[Fact]
+		public void QuittingTheTutorialEndsItWithItsReward()
+		{
+			AccountFlow.TutorialDone(false);
+			AccountFlow.CharacterSelect();
+			ThroughTheIntro();
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
+
+			Screen<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("LoadingScreen", 10));
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load again");
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone && Screen<TutorialScreen>("TutorialPanel") != null, 600), "the tutorial was not cleared");
+			Assert.Equal(10, (int?)AccountFlow.Character(0)["tutorial"]);
+			Assert.Null(Screen<LoadingWindowScreen>("LoadingWindowPanel2"));
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<TutorialRewardScreen>("TutorialRewardPanel") != null;
+			}, 300), "the reward did not show");
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["exp"] == 500, 300), "the reward was not paid");
+			Assert.Equal(10, (int)AccountFlow.Character(0)["weapons"].AsArray().Single(w => (string)w["Equipment_Name"] == "Broadsword")["Required_Level"]);
+
+			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => GameInformation.IsAccountTutorialDone, 300), "the tutorial did not end");
+			Assert.Equal(500, GameInformation.Expirience);
+			Assert.True(Screen<LobbyHUDScreen>("LobbyHUDPanel").HudContainer.activeSelf);
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
+			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+			EngineHost.RunFrames(10);
+			Assert.False(PhotonNetwork.inRoom);
+
+			ThroughTheIntro();
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>());
+		}
+
+		// Start play with the shown level-1 character, the intro, its skip button (OnClick is private: the engine calls it) and the lobby.
+		static void ThroughTheIntro()
+		{
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
+			typeof(Intro_Skip).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UnityEngine.Object.FindObjectOfType<Intro_Skip>(), null);
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
+		}
+
 		// Job 78: the tutorial's skill lesson from the Lobby at its step (9), a level-2 character with one skill point: the guide's line, the
 		// HUD's skill button (the hand on the lesson's skill, Sword Impact), learning it (saved on the server) and equipping it, which ends
 		// the lesson; the guide's finished line, the skill screen's back (its lift off) and the guide's closing line, whose reward is step 10's.
@@ -204,55 +255,41 @@ namespace Game.Tests
 			Assert.Contains("Sword Impact", AccountFlow.Character(0)["skillSlots"].AsArray().Select(s => (string)s["name"]));
 		}
 
-		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
-		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
-		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
+		// Job 78: the tutorial's first world map visit (its lobby step done, through the tutorial portal): the first stage's start panel and
+		// the hand on its potion slot, the potion list, a new character's Small MP Potion equipped from its first row, which moves the hand to
+		// the list's back button, and the back, which takes the potion to the stage (saved on the server) and moves the hand to the start.
 		[Fact]
-		public void QuittingTheTutorialEndsItWithItsReward()
+		public void TheWorldMapPotionLessonLeadsToTheStart()
 		{
 			AccountFlow.TutorialDone(false);
-			AccountFlow.CharacterSelect();
-			ThroughTheIntro();
-			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
-
-			Screen<DynamicYesNoConfirmationScreen>("DynamicYesNoConfirmationPanel").OnYesButtonClick();
-
-			Assert.True(AccountFlow.RunUntilScene("LoadingScreen", 10));
-			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load again");
-			Assert.True(EngineHost.RunUntil(() => GameInformation.IsSkillTutorialDone && Screen<TutorialScreen>("TutorialPanel") != null, 600), "the tutorial was not cleared");
-			Assert.Equal(10, (int?)AccountFlow.Character(0)["tutorial"]);
-			Assert.Null(Screen<LoadingWindowScreen>("LoadingWindowPanel2"));
-			Assert.True(EngineHost.RunUntil(() =>
-			{
-				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
-				return Screen<TutorialRewardScreen>("TutorialRewardPanel") != null;
-			}, 300), "the reward did not show");
-			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["exp"] == 500, 300), "the reward was not paid");
-			Assert.Equal(10, (int)AccountFlow.Character(0)["weapons"].AsArray().Single(w => (string)w["Equipment_Name"] == "Broadsword")["Required_Level"]);
-
-			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
-
-			Assert.True(EngineHost.RunUntil(() => GameInformation.IsAccountTutorialDone, 300), "the tutorial did not end");
-			Assert.Equal(500, GameInformation.Expirience);
-			Assert.True(Screen<LobbyHUDScreen>("LobbyHUDPanel").HudContainer.activeSelf);
-			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Tutorial>().OnSettingsButtonClick();
-			Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
-			Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
-			EngineHost.RunFrames(10);
-			Assert.False(PhotonNetwork.inRoom);
-
-			ThroughTheIntro();
-			Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>());
-		}
-
-		// Start play with the shown level-1 character, the intro, its skip button (OnClick is private: the engine calls it) and the lobby.
-		static void ThroughTheIntro()
-		{
-			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
-			Assert.True(AccountFlow.RunUntilScene("Intro"), "the intro did not load");
-			typeof(Intro_Skip).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(UnityEngine.Object.FindObjectOfType<Intro_Skip>(), null);
-			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			GameInformation.IsLobbyFirstTutorialDone = true;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 1);
+			UnityEngine.Object.FindObjectOfType<Portal_Tutorial>().OnTriggerEnter(GameObject.FindWithTag("Player").GetComponent<Collider>());
+			Assert.True(AccountFlow.RunUntilScene("WorldMap", 1500), "the world map did not load");
 			EngineHost.RunFrames(30);
+			WorldMapStartScreen start = BattleWorld.OpenStage(0);
+			HandTutorialScreen hand = Screen<HandTutorialScreen>("HandTutorialPanel");
+			Assert.Equal("You forgot to equip a potion. Let's equip a potion", hand.handMessageText.text);
+			start.OnSlotButtonClick("Equip");
+			WorldMapInventoryScreen potions = null;
+			Assert.True(EngineHost.RunUntil(() => (potions = Screen<WorldMapInventoryScreen>("WorldMapInventoryPanel")) != null
+				&& potions.SlotButton.GetComponents<Canvas>().Any(c => c.sortingOrder == 2), 300), "the hand did not lift the list's first row");
+			hand = Screen<HandTutorialScreen>("HandTutorialPanel");
+			Assert.Equal("Equip the MP Potion", hand.handMessageText.text);
+			WorldMapInventorySlot row = Program.Field<GameObject>(potions, "content").transform.GetChild(0).GetComponent<WorldMapInventorySlot>();
+			Assert.Equal("100002", row.Id);
+
+			row.OnButtonClick();
+
+			Assert.True(potions.potion_isEquip[0]);
+			Assert.Equal("Tap to Close button", hand.handMessageText.text);
+			Assert.Empty(potions.SlotButton.GetComponents<Canvas>());
+			Assert.True(EngineHost.RunUntil(() => potions.BackButton.GetComponents<Canvas>().Any(c => c.sortingOrder == 2), 300), "the hand did not lift the back button");
+			potions.OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<WorldMapInventoryScreen>("WorldMapInventoryPanel") == null, 300), "the list did not close");
+			Assert.Equal("Tap to start button and playing the adventure", hand.handMessageText.text);
+			Assert.Empty(potions.BackButton.GetComponents<Canvas>());
+			Assert.Equal(100002, (int)AccountFlow.Character(0)["pot2"]);
 		}
 	}
 }
