@@ -46,6 +46,8 @@ namespace Game.Tests
 			ArenaStaticData.ToArenaLobby = ArenaStaticData.ToArenaField = false;
 			// Nor the furthest stage its player reached (CompanionTests sets it; a stage clear counts it on only from the stage played).
 			GameInformation.ChangeStageAvail = 0;
+			// Nor the PvE team it summoned into (a new run's is empty: the next account's companion load finds no such companion).
+			typeof(PetPVEEquipmentDataHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;

@@ -198,5 +198,50 @@ namespace Game.Tests
 			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
 			EngineHost.RunFrames(30);
 		}
+
+		// Job 78: the tutorial's companion lesson from the Lobby at its step (6), with the bag lesson's Baby Trolls (the client's own
+		// claim of step 6's reward): the HUD's companion button opens the companions with their PvE team (the hand on the first), the
+		// first Baby Troll tapped (the hand on the summon), the summon (the hand on the back button), then the back, which ends the
+		// lesson: step 7's reward paid on the server (a Baby Troll at its last strengthen level and 300 EXP), its panel, and its OK the
+		// strengthen lesson's guide, whose tap shows that lesson's first hand.
+		[Fact]
+		public void TheCompanionLessonEndsWithItsReward()
+		{
+			AccountFlow.TutorialDone(false);
+			GameInformation.IsLobbyFirstTutorialDone = true;
+			GameInformation.IsForestTutorialDones = true;
+			GameInformation.IsForestTutorialRewardsDone = true;
+			GameInformation.IsLobbySecondTutorialDone = true;
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			GameInformation.IsInventoryTutorialDone = true;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 6);
+			GameHarness.Run(ServerFunction.ClaimTutorialReward(6));
+			int exp = (int)AccountFlow.Character(0)["exp"];
+			Assert.True(Screen<HandTutorialScreen>("HandTutorialPanel").isHandPositionCompanionA);
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreenHandler>().OnCompanionButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel").isHandPositionCompanionB, 300), "the companions did not open");
+			CompanionInventoryScreen companions = Screen<CompanionInventoryScreen>("CompanionInventoryPanel");
+			Assert.Equal(2, companions.PetInventorySlotList[0].PetItemData.petStrengthenLevel);
+			companions.PetInventorySlotList[0].OnPointerUp(null);
+			Assert.True(Screen<HandTutorialScreen>("HandTutorialPanel").isHandPositionCompanionC);
+			Screen<CompanionPVEEquipScreen>("CompanionPVEEquipPanel").OnEquipButtonClick();
+			Assert.True(Screen<HandTutorialScreen>("HandTutorialPanel").isHandPositionCompanionD);
+
+			Screen<BackScreen>("BackPanel").OnBackButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => (int)AccountFlow.Character(0)["tutorial"] == 7 && AccountFlow.Character(0)["companions"].AsArray().Count == 3, 300), "the reward was not claimed");
+			Assert.Equal(new[] { 2, 0, 5 }, AccountFlow.Character(0)["companions"].AsArray().Select(c => (int)c["StrengthenLevel"]));
+			Assert.Equal(exp + 300, (int)AccountFlow.Character(0)["exp"]);
+			Assert.True(GameInformation.IsCompanionEquipTutorialDone);
+			Assert.Null(Screen<CompanionInventoryScreen>("CompanionInventoryPanel"));
+			Screen<TutorialRewardScreen>("TutorialRewardPanel").OnOkButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<TutorialScreen>("TutorialPanel") != null, 300), "the strengthen lesson's guide did not open");
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				Screen<TutorialScreen>("TutorialPanel")?.OnNextButtonClick();
+				return Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionStrengthenA == true;
+			}, 300), "the strengthen lesson's hand did not show");
+		}
 	}
 }
