@@ -48,6 +48,10 @@ namespace Game.Tests
 			GameInformation.ChangeStageAvail = 0;
 			// Nor the PvE team it summoned into (a new run's is empty: the next account's companion load finds no such companion).
 			typeof(PetPVEEquipmentDataHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			// Nor the potions it took to the stage (a new run's potion slots are empty: the world map's list fills them).
+			typeof(EquipmentDataHandlerVer2).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			// Nor the bag it loaded (a new run loads the next account's items, which the world map's potion list shows).
+			typeof(InventoryDataHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			PhotonNetwork.Disconnect();
 			EngineHost.Reset();
 			EngineHost.ServerBaseUrl = s_Server.BaseUrl;

@@ -114,11 +114,6 @@ namespace Game.Tests
 		public void TheBagLessonEndsWithItsReward()
 		{
 			AccountFlow.TutorialDone(false);
-			GameInformation.IsLobbyFirstTutorialDone = true;
-			GameInformation.IsForestTutorialDones = true;
-			GameInformation.IsForestTutorialRewardsDone = true;
-			GameInformation.IsLobbySecondTutorialDone = true;
-			GameInformation.IsUpgradeEquipmentTutorialDone = true;
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 5);
 			GameHarness.Run(ServerFunction.Forest.DropZone(1, 1, 0, 1, 1, 1, 60, drops => { }));
 
@@ -208,13 +203,6 @@ namespace Game.Tests
 		public void TheStrengthenLessonTakesTheSecondCompanionAsMaterial()
 		{
 			AccountFlow.TutorialDone(false);
-			GameInformation.IsLobbyFirstTutorialDone = true;
-			GameInformation.IsForestTutorialDones = true;
-			GameInformation.IsForestTutorialRewardsDone = true;
-			GameInformation.IsLobbySecondTutorialDone = true;
-			GameInformation.IsUpgradeEquipmentTutorialDone = true;
-			GameInformation.IsInventoryTutorialDone = true;
-			GameInformation.IsCompanionEquipTutorialDone = true;
 			// A new session has not loaded the companions yet (the companion lesson's reward OK reloads them).
 			PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 7, () =>
@@ -266,15 +254,6 @@ namespace Game.Tests
 		public void TheSkillLessonEndsWithTheClosingReward()
 		{
 			AccountFlow.TutorialDone(false);
-			GameInformation.IsLobbyFirstTutorialDone = true;
-			GameInformation.IsForestTutorialDones = true;
-			GameInformation.IsForestTutorialRewardsDone = true;
-			GameInformation.IsLobbySecondTutorialDone = true;
-			GameInformation.IsUpgradeEquipmentTutorialDone = true;
-			GameInformation.IsInventoryTutorialDone = true;
-			GameInformation.IsCompanionEquipTutorialDone = true;
-			GameInformation.IsCompanionStrengthenTutorialDone = true;
-			GameInformation.isCompanionEvolveTutorialDone = true;
 			AccountFlow.Lobby(() => { AccountFlow.Character(0)["tutorial"] = 9; AccountFlow.Character(0)["sp"] = 1; });
 			Assert.True(EngineHost.RunUntil(() =>
 			{
@@ -322,7 +301,6 @@ namespace Game.Tests
 		public void TheWorldMapPotionLessonLeadsToTheStart()
 		{
 			AccountFlow.TutorialDone(false);
-			GameInformation.IsLobbyFirstTutorialDone = true;
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 1);
 			UnityEngine.Object.FindObjectOfType<Portal_Tutorial>().OnTriggerEnter(GameObject.FindWithTag("Player").GetComponent<Collider>());
 			Assert.True(AccountFlow.RunUntilScene("WorldMap", 1500), "the world map did not load");
@@ -361,12 +339,6 @@ namespace Game.Tests
 		public void TheCompanionLessonEndsWithItsReward()
 		{
 			AccountFlow.TutorialDone(false);
-			GameInformation.IsLobbyFirstTutorialDone = true;
-			GameInformation.IsForestTutorialDones = true;
-			GameInformation.IsForestTutorialRewardsDone = true;
-			GameInformation.IsLobbySecondTutorialDone = true;
-			GameInformation.IsUpgradeEquipmentTutorialDone = true;
-			GameInformation.IsInventoryTutorialDone = true;
 			AccountFlow.Lobby(() => AccountFlow.Character(0)["tutorial"] = 6);
 			GameHarness.Run(ServerFunction.ClaimTutorialReward(6));
 			int exp = (int)AccountFlow.Character(0)["exp"];
