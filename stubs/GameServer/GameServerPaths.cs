@@ -206,14 +206,14 @@ namespace GameServerStandIn
       { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
       { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
       { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 } ],
-    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 2 armour (for the character's
-    // gender), 4 consumable, 5 material, with the bag row's fields.
     // The tutorial's companion (TutorialRewardScreen's Baby Troll), and the strengthen levels of those its rewards give by step.
     "tutorialCompanion": { "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED",
       "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150, "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10,
       "Companion_Skill_DamageMultiplier": 1.2, "MaxStrengthenLevel": 5, "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1,
       "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0 },
     "tutorialCompanions": { "6": [ 2, 0 ], "7": [ 5 ] },
+    // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 2 armour (for the character's
+    // gender), 4 consumable, 5 material, with the bag row's fields.
     "stageLoot": [
       { "Stage": 1, "Equipment_Name": "Small HP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 2 },
       // The gem fragments and sands, at the stages the gem tables' StageDrop names (RequirementNavScreen's stage navigation).
