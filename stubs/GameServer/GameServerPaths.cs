@@ -243,6 +243,11 @@ namespace GameServerStandIn
       { "Stage": 13, "Equipment_Name": "Small MP Potion", "StarGrade_ID": "1", "Inventory_Type_ID": "4", "Required_Level": "1", "Count": 4 },
       { "Stage": 14, "Equipment_Name": "Stardust", "StarGrade_ID": "1", "Inventory_Type_ID": "5", "Required_Level": "1", "Count": 4 },
       { "Stage": 15, "Equipment_Name": "Knight Sword", "StarGrade_ID": "3", "Inventory_Type_ID": "1", "Required_Level": "10", "EquipmentType": "WEAPON", "Star_Grade": "THREESTAR", "Attack_Min": 30, "Attack_Max": 42, "Max_Upgrade_Level": 10, "Max_Gemstone_Slot": 2, "Sell_Price": 400 } ],
+    // The later areas (WorldMapStage: nine areas of 15 stages; Portal_Normal keeps the stage reached below 135): area a's stage n has the
+    // first area's stage n's stage, spawn and loot rows (PathTable.Load), at Stage n + 15 (a - 1) with Area a, "times" multiplied by a
+    // and "plus" raised by a - 1. Its monsters are the first area's (the start registers those; the stage bosses EnemySpawn_Forest names
+    // have no prefab there), their level, attack, hit points, defence and exp a times the table's (the "monsters" answer).
+    "areas": { "count": 9, "stages": 15, "times": [ "Exp", "Gold" ], "plus": [ "Required_Sta" ] },
     // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
     "revivePrice": 10,
     // The Chaos Gate's run (renew_ChaosGateClear.php): the rewards by the wave reached (each row whose Wave, counted from 1, the run
@@ -676,15 +681,15 @@ namespace GameServerStandIn
       "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
     },
     // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
-    // game's spawn table in $var.spawn (empty when it has none), each kind's values from the monster table; Gold and Dia are the
-    // character's (InitializeData.InitMonsterInfo).
+    // game's spawn table in $var.spawn (empty when it has none), each kind's values from the monster table (its level, attack, hit
+    // points, defence and exp times the row's Area, 1 when it has none); Gold and Dia are the character's (InitializeData.InitMonsterInfo).
     "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]",
-      "Monster_Level": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Level" }, "Monster_AttackMIN": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMIN" }, "Monster_AttackMAX": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_AttackMAX" },
-      "Monster_HP": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_HP" }, "Monster_DEF": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_DEF" }, "Monster_CritRate": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritRate" },
+      "Monster_Level": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Monster_Level,var.spawn.Area|1" }, "Monster_AttackMIN": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Monster_AttackMIN,var.spawn.Area|1" }, "Monster_AttackMAX": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Monster_AttackMAX,var.spawn.Area|1" },
+      "Monster_HP": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Monster_HP,var.spawn.Area|1" }, "Monster_DEF": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Monster_DEF,var.spawn.Area|1" }, "Monster_CritRate": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritRate" },
       "Monster_CritDamage": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_CritDamage" }, "Monster_MovementSpeed": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_MovementSpeed" }, "Delay1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay1|1" },
       "Delay2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Delay2|1" }, "Wave_Info": "$var.spawn.Wave_Info|[]", "Etc": "$var.spawn.Etc|[]", "MS_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.MS_TimeScale|1" },
       "ASPD_TimeScale": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.ASPD_TimeScale|1" }, "Postion": "$var.spawn.Postion|[]", "Event_Points": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Event_Points" },
-      "Bonus_Exp": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Bonus_Exp" }, "Gold": "$char.gold", "Dia": "$char.gem", "Last_Wave": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Last_Wave|0" },
+      "Bonus_Exp": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Bonus_Exp,var.spawn.Area|1" }, "Gold": "$char.gold", "Dia": "$char.gem", "Last_Wave": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Last_Wave|0" },
       "Attack1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack1|1" }, "Attack2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack2|1" }, "Attack3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack3|1" },
       "Attack4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack4|1" }, "Monster_Skill": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Monster_Skill|1" }, "Attack_Frequency1": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency1|1" },
       "Attack_Frequency2": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency2|0" }, "Attack_Frequency3": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency3|0" }, "Attack_Frequency4": { "$each": "$var.spawn.Monster_Name", "item": "$data.monsters.{it}.Attack_Frequency4|0" },

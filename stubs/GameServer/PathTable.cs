@@ -55,6 +55,7 @@ namespace GameServerStandIn
 			JsonObject root = (JsonObject)JsonNode.Parse(GameServerPaths.Json, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
 			PathTable table = new PathTable();
 			table.Data = (JsonObject)root["data"];
+			table.AddAreas();
 			table.m_Fragments = (JsonObject)root["fragments"];
 			foreach (JsonNode node in (JsonArray)root["paths"])
 			{
@@ -117,6 +118,37 @@ namespace GameServerStandIn
 				table.m_Folded[entry.Path] = entry;
 			}
 			return table;
+		}
+
+		/// <summary>
+		/// The later areas' rows (data.areas): each stage, spawn and loot row of the first area again for each later area a, at its
+		/// Stage plus the first area's stages times a - 1, with Area a, its "times" fields multiplied by a and its "plus" fields raised by a - 1.
+		/// </summary>
+		void AddAreas()
+		{
+			JsonObject areas = (JsonObject)Data["areas"];
+			int stages = (int)areas["stages"];
+			foreach (string name in new[] { "stages", "monsterSpawn", "stageLoot" })
+			{
+				JsonArray list = (JsonArray)Data[name];
+				List<JsonNode> first = new List<JsonNode>(list).FindAll(row => (int)row["Stage"] <= stages);
+				for (int area = 2; area <= (int)areas["count"]; area++)
+				{
+					foreach (JsonNode row in first)
+					{
+						JsonObject copy = (JsonObject)row.DeepClone();
+						copy["Stage"] = (int)row["Stage"] + stages * (area - 1);
+						copy["Area"] = area;
+						foreach (JsonNode field in (JsonArray)areas["times"])
+							if (copy[(string)field] != null)
+								copy[(string)field] = (int)GameStore.Number(copy[(string)field]) * area;
+						foreach (JsonNode field in (JsonArray)areas["plus"])
+							if (copy[(string)field] != null)
+								copy[(string)field] = (int)GameStore.Number(copy[(string)field]) + area - 1;
+						list.Add(copy);
+					}
+				}
+			}
 		}
 
 		public PathEntry Find(string path)

@@ -351,6 +351,21 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
+		// Jobs 62, 63: a player who cleared the first area's 15 stages is on the second area's map; its first stage has its rows (the
+		// shipped rule over the first area's): its stamina spent and its slimes out, with the area's hit points.
+		[Fact]
+		public void TheSecondAreasFirstStageHasItsRows()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			GameInformation.ChangeStageAvail = 15;
+			BattleWorld.ToWorldMap();
+			EnemyInfo slime = FirstStagesSlime();
+			Assert.Equal(15, GameInformation.StageAvailable);
+			Assert.Equal(14, GameInformation.PlayerStamina);
+			Assert.Equal(40f, slime.tempEnemyHp);
+		}
+
 		// Jobs 63, 78: a new character's skill bar holds the first skill (the first stage's tutorial asks for one): cast, its effect's
 		// trigger tagged "skill" hits a monster.
 		[Fact]
