@@ -51,6 +51,9 @@ public class ForestGenerator_ChaosGate : ForestGenerator_Base
 
 			// Stops the spawn coroutine along with every other coroutine on the generator.
 			m_pForestGenerator.StopAllCoroutines();
+			// The run's points and wave go to the server, as at a game over: the clear panel shows their rewards and gives the run's
+			// exp to the companions.
+			m_pForestGenerator.StartCoroutine(Singleton<ChaosGateData>.Instance.Cor_LoadChaosGatePoint());
 
             if (PhotonNetwork.connected)
             {

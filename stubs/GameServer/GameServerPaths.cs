@@ -119,7 +119,7 @@ namespace GameServerStandIn
           { "CompanionID": 9000021, "Companion": "Snapper", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 8, "AttackMax": 12, "HP": 180, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000022, "Companion": "Nekobo", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 15, "HP": 120, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000023, "Companion": "Gremlin", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 9, "AttackMax": 14, "HP": 110, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 } ] } ] },
-      { "uuid": 800000003, "id": 900003, "emailid": "player3", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900003, "slot": 0, "name": "Corvin", "gender": 0, "level": 5, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 10, "int": 5, "vit": 10, "dex": 5, "agi": 5, "critDmg": 0,
+      { "uuid": 800000003, "id": 900003, "emailid": "player3", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900003, "slot": 0, "name": "Tamsin", "gender": 0, "level": 5, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 10, "int": 5, "vit": 10, "dex": 5, "agi": 5, "critDmg": 0,
         "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 60, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
         "costume": [ "0", "0", "0", "0" ], "chaosPoint": 12, "arena": { "score1": 15, "win1": 3, "lose1": 2 },
         "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 14, "Attack_Max": 20 } ],
@@ -247,8 +247,9 @@ namespace GameServerStandIn
     "revivePrice": 10,
     // The Chaos Gate's run (renew_ChaosGateClear.php): the rewards by the wave reached (each row whose Wave, counted from 1, the run
     // reached: Reward_No the clear panel's icon, ChaosGateData.ERewardType 1 life fragments, 2 gold, 8 diamonds; EquipmentName, Quantity and
-    // the character field it adds to), the exp each wave reached gives the PvE team, and the wave from which the Lulu may come.
-    "chaosGate": { "waveExp": 15, "luluWave": 2, "lulu": [ "false", "true" ], "rewards": [
+    // the character field it adds to), the exp each wave reached gives the PvE team, and the wave from which the Lulu may come; its stage
+    // (StageAvailable) and the stamina its start takes.
+    "chaosGate": { "stage": 3000, "stamina": 5, "waveExp": 15, "luluWave": 2, "lulu": [ "false", "true" ], "rewards": [
       { "Wave": 1, "Reward_No": 2, "EquipmentName": "Gold", "Quantity": 500, "field": "gold" },
       { "Wave": 2, "Reward_No": 8, "EquipmentName": "Dia", "Quantity": 10, "field": "gem" },
       { "Wave": 3, "Reward_No": 1, "EquipmentName": "Life Fragment", "Quantity": 5, "field": "lifeFragment" } ] },
@@ -878,10 +879,11 @@ namespace GameServerStandIn
                 "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" },
                 "place": "Status,CompanionID,InventoryAccessoryNum", "vacate": { "Status": "=UNEQUIPPED" } } ],
       "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
-    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (-45 when
-    // short); else the stamina left goes and "use" is the shortfall paid in Stardust (-46 when short).
+    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina, the Chaos
+    // Gate's stage (3000, which a gate start sends after an earlier run) its table's (-45 when short); else the stamina left goes and
+    // "use" is the shortfall paid in Stardust (-46 when short).
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php",
-      "vars": { "need": "$data.stages[Stage={sum:req.stage,1}].Required_Sta|0", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
+      "vars": { "need": "$sum:data.stages[Stage={sum:req.stage,1}].Required_Sta|0,{mul:{eq:req.stage,data.chaosGate.stage},data.chaosGate.stamina}", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
       "cases": [ { "when": "$eq:req.use,0", "unless": "$lt:char.stamina,var.need", "do": [ { "sub": { "char.stamina": "$var.need" } } ] },
                  { "when": "$eq:req.use,0", "json": { "CharacterUseStamina": { "retCode": -45 } } },
                  { "when": "$lt:var.dust,req.use", "json": { "CharacterUseStamina": { "retCode": -46 } } } ],
@@ -1063,8 +1065,9 @@ namespace GameServerStandIn
     // ServerFunction.renew_ClearALLTutorial: the ten tutorial steps done (the step the loading screen reads back).
     { "path": "Tutorial/renew_Clear_All_Tutorial.php", "do": [ { "set": { "char.tutorial": 10 } } ],
       "json": { "clearAllTutorial": { "retCode": 1 } } },
-    // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; the answer is not read.
-    { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
+    // AchievementNotification.DoneTutorial: the tutorial step done (tutid) is kept; a step once reached is not taken back (each
+    // upgrade sends step 5 again); the answer is not read.
+    { "path": "Tutorial/Update_TutorialDone.php", "open": true, "do": [ { "when": "$lt:char.tutorial,req.tutid", "set": { "char.tutorial": "$req.tutid" } } ], "text": "0" },
     // EventServerFunction.Load: the events (data.attendanceEvents) and the character's count of days and whether today is checked.
     { "path": "Event/EventList.php",
       "json": { "EventList": { "retCode": 1, "Info": { "$each": "$data.attendanceEvents" }, "User": { "$each": "$data.attendanceEvents", "item": { "Id": "$it.Id",

@@ -451,11 +451,15 @@ namespace Game.Tests
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			GameInformation.PlayerRequiredStamina = 0;
 
+			// A start after an earlier run (which left the stage at the gate's) takes the gate's 5 stamina.
+			GameInformation.StageAvailable = 3000;
+			int stamina = (int)BattleWorld.Character["stamina"];
 			ChaosGateStartScreen gate = (ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel");
 			gate.OnStart();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
 				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the chaos gate did not start");
 			Assert.Equal("ChaosGate", ForestGenerator.GetForestType(GameInformation.StageAvailable));
+			Assert.Equal(stamina - 5, (int)BattleWorld.Character["stamina"]);
 			Assert.True(EngineHost.RunUntil(() =>
 			{
 				GameObject slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
@@ -492,6 +496,44 @@ namespace Game.Tests
 			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
 			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
+		}
+
+		// Jobs 67, 37: a run whose last monster falls ends on the clear panel too: it reports its wave (the rewards) before the panel
+		// gives the companions the run's exp, not an earlier stage clear's.
+		[Fact]
+		public void AChaosGateRunClearedOfItsMonstersReportsItsWave()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
+				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":100,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
+			BattleWorld.Character["lastClearExp"] = 47;
+			BattleWorld.EnterLobby();
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the chaos gate did not start");
+
+			// Fifteen monsters felled, the last of the stage's: three waves.
+			Singleton<ChaosGateData>.Instance.m_nCurChaosKill = 15;
+			GameInformation.MonsterNeedToKill = 0;
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the run did not end");
+			EngineHost.RunFrames(10);
+			Assert.Equal(3, Singleton<ChaosGateData>.Instance.m_nReachWave);
+			Assert.Equal(3, Singleton<ChaosGateData>.Instance.m_listRewards.Count);
+			Assert.True(EngineHost.RunUntil(() => (int)BattleWorld.Character["companions"][0]["CurExp"] != 10, 300), "the companion got no exp");
+			Assert.Equal(55, (int)BattleWorld.Character["companions"][0]["CurExp"]);
+		}
+
+		// Job 67: a start with less stamina than the gate takes is refused: the start panel stays and the stamina too.
+		[Fact]
+		public void TheChaosGateRefusesAStartShortOfStamina()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["stamina"] = 3;
+			BattleWorld.EnterLobby();
+			GameInformation.StageAvailable = 3000;
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			EngineHost.RunFrames(60);
+			Assert.Equal("Lobby", BattleWorld.Scene);
+			Assert.Equal(3, (int)BattleWorld.Character["stamina"]);
 		}
 
 		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.

@@ -100,6 +100,7 @@ namespace Game.Tests
 		{
 			EnterLobby();
 			Me()["gold"] = 5000;
+			Me()["tutorial"] = 10;
 			Me()["weapons"] = new JsonArray { Weapon(11, "TWOSTAR", 0), Weapon(12, "TWOSTAR", 0), Weapon(13, "TWOSTAR", 0) };
 			GameInformation.PlayerGold = 5000;
 			BlacksmithScreen blacksmith = OpenBlacksmith();
@@ -128,6 +129,8 @@ namespace Game.Tests
 			Assert.Equal(2000, (int)Me()["gold"]);
 			// The panel then shows the price of the next try, at +2.
 			Assert.True(EngineHost.RunUntil(() => upgrade.GoldValue.text == "3000", 900), upgrade.GoldValue.text);
+			// Jobs 25, 13: the upgrade's "tutorial step 5 done" takes back no step of a finished tutorial.
+			Assert.Equal(10, (int)Me()["tutorial"]);
 		}
 	
 		static string ErrorMessage()

@@ -156,6 +156,8 @@ namespace Game.Tests
 			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
 			List<int> levels = board.RankingList.Select(r => int.Parse(r.rankPoints)).ToList();
 			Assert.Equal(levels.OrderByDescending(l => l), levels);
+			// Job 52: names are unique (the name check's -19): each player is one row.
+			Assert.Equal(10, board.RankingList.Select(r => r.rankName).Distinct().Count());
 			LeaderboardScreen.RankingInfo corvin = board.RankingList.First(r => r.rankName == "Corvin");
 			LeaderboardScreen.RankingInfo aldren = board.RankingList.First(r => r.rankName == "Aldren");
 			Assert.Equal(new[] { "31", "Offline", "24", "Offline" }, new[] { corvin.rankPoints, corvin.rankRewards, aldren.rankPoints, aldren.rankRewards });
