@@ -181,6 +181,11 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 			Assert.Equal(10, board.RankingList.Count);
 			Assert.Contains(board.RankingList, r => r.rankName == "Brina" && r.rankPoints == "6");
+			// Its back leaves no loading window up (the rows stand laid out, so the last one is not at the view's bottom): a later tap on a
+			// player is not ignored under it.
+			board.OnBackButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 		}
 
 		static string[] Row(LeaderboardScreen.RankingInfo row)
