@@ -88,27 +88,48 @@ public class CompanionEvolveScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// The Evolve button. The game's code names no request that evolves a companion, so the tap evolves none; it ends the
-	/// tutorial's evolve lesson, whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it once a material is
-	/// in place (none in place: the tap does nothing): the lesson is done and its step kept on the server, the panel closes
-	/// and the hand goes on to the back button (HandTutorialScreen.CompanionBackButtonPosition).
+	/// The Evolve button; none in the material place: the tap does nothing. In the tutorial's evolve lesson it only ends the lesson,
+	/// whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it: the lesson is done and its step kept on the
+	/// server, the panel closes and the hand goes on to the back button (HandTutorialScreen.CompanionBackButtonPosition). Otherwise
+	/// the companion, the material companion and the evolution stone held go to the server, whose evolution row says what the
+	/// companion becomes; the panel closes and the companions load again with the evolved one put in a free PvE place.
 	/// </summary>
 	public void OnEvolveButtonClick()
 	{
 		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-		if (handTutorialScreen == null || petMatSlot.PetMaterialSlotState != PetMaterialSlot.MaterialSlotState.FULL ||
-			!GameInformation.IsCompanionStrengthenTutorialDone || GameInformation.isCompanionEvolveTutorialDone)
+		if (petMatSlot.PetMaterialSlotState != PetMaterialSlot.MaterialSlotState.FULL || petEvolveSlot.PetItemData == null)
 		{
 			return;
 		}
-		GameInformation.isCompanionEvolveTutorialDone = true;
-		StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(9));
-		handTutorialScreen.RemoveGraphicRaycasterComponent(evolveButton);
-		handTutorialScreen.RemoveCanvasComponent(evolveButton);
-		handTutorialScreen.RemoveGraphicRaycasterComponent(petMatSlot.gameObject);
-		handTutorialScreen.RemoveCanvasComponent(petMatSlot.gameObject);
-		OnBackButtonClick();
-		handTutorialScreen.CompanionBackButtonPosition();
+		if (handTutorialScreen != null && !GameInformation.isCompanionEvolveTutorialDone)
+		{
+			if (!GameInformation.IsCompanionStrengthenTutorialDone)
+			{
+				return;
+			}
+			GameInformation.isCompanionEvolveTutorialDone = true;
+			StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(9));
+			handTutorialScreen.RemoveGraphicRaycasterComponent(evolveButton);
+			handTutorialScreen.RemoveCanvasComponent(evolveButton);
+			handTutorialScreen.RemoveGraphicRaycasterComponent(petMatSlot.gameObject);
+			handTutorialScreen.RemoveCanvasComponent(petMatSlot.gameObject);
+			OnBackButtonClick();
+			handTutorialScreen.CompanionBackButtonPosition();
+			return;
+		}
+
+		InventorySlot stone = InventoryDataHandler.Instance.MaterialInventorySlot.Find(x => x.InventorySlotState == InventorySlot.SlotState.FULL
+			&& x.MaterialItemData.materialName.EndsWith("Evolution Stone"));
+		StartCoroutine(ServerFunction.Save.EvolveCompanion(petEvolveSlot.PetItemData.itemID, petMatSlot.PetItemData.itemID,
+			stone != null ? stone.MaterialItemData.materialName : string.Empty, () =>
+		{
+			CompanionInventoryScreen companionInventoryScreen = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
+			OnBackButtonClick();
+			if (companionInventoryScreen != null)
+			{
+				companionInventoryScreen.StartCoroutine(companionInventoryScreen.LoadCompanionInventoryData(true));
+			}
+		}));
 	}
 
 	public void OnBackButtonClick()

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -130,24 +131,60 @@ public class CompanionStrengthenScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// The Strengthen button. The game's code names no request that strengthens a companion, so the tap strengthens none; it
-	/// ends the tutorial's strengthen lesson, whose last hand (HandTutorialScreen.CompanionStrengthenFifthPosition) points at
-	/// it: the lesson is done and its step kept on the server, the panel closes and the hand goes on to the evolve lesson's
-	/// first companion.
+	/// The Strengthen button. In the tutorial's strengthen lesson it only ends the lesson, whose last hand
+	/// (HandTutorialScreen.CompanionStrengthenFifthPosition) points at it: the lesson is done and its step kept on the server, the
+	/// panel closes and the hand goes on to the evolve lesson's first companion. Otherwise the main companion and the companions in
+	/// the material places go to the server, which strengthens the main one and uses the materials up; the panel then shows the
+	/// main one again, with its materials' places empty.
 	/// </summary>
 	public void OnStrengthenButtonClick()
 	{
 		HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-		if (handTutorialScreen == null || !handTutorialScreen.isHandPositionCompanionStrengthenE || GameInformation.IsCompanionStrengthenTutorialDone)
+		if (handTutorialScreen != null && !GameInformation.IsCompanionStrengthenTutorialDone)
+		{
+			if (!handTutorialScreen.isHandPositionCompanionStrengthenE)
+			{
+				return;
+			}
+			GameInformation.IsCompanionStrengthenTutorialDone = true;
+			StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(8));
+			handTutorialScreen.RemoveGraphicRaycasterComponent(strengthenButton);
+			handTutorialScreen.RemoveCanvasComponent(strengthenButton);
+			OnBackButtonClick();
+			handTutorialScreen.CompanionOrganizeAndStrengthAndEvolvePosition();
+			return;
+		}
+
+		List<string> materialIDs = new List<string>();
+		for (int i = 0; i < petMaterialSlotList.Count; i++)
+		{
+			if (petMaterialSlotList[i].PetMaterialSlotState == PetMaterialSlot.MaterialSlotState.FULL && petMaterialSlotList[i].PetItemData != null)
+			{
+				materialIDs.Add(petMaterialSlotList[i].PetItemData.itemID.ToString());
+			}
+		}
+		if (petStrengthenSlot.PetItemData == null || materialIDs.Count == 0)
 		{
 			return;
 		}
-		GameInformation.IsCompanionStrengthenTutorialDone = true;
-		StartCoroutine(AchievementNotification.achievementNotification.DoneTutorial(8));
-		handTutorialScreen.RemoveGraphicRaycasterComponent(strengthenButton);
-		handTutorialScreen.RemoveCanvasComponent(strengthenButton);
-		OnBackButtonClick();
-		handTutorialScreen.CompanionOrganizeAndStrengthAndEvolvePosition();
+		int mainID = petStrengthenSlot.PetItemData.itemID;
+		StartCoroutine(ServerFunction.Save.StrengthenCompanion(mainID, string.Join(",", materialIDs.ToArray()), () => StartCoroutine(ShowStrengthened(mainID))));
+	}
+
+	/// <summary>
+	/// After a strengthening: the companions are loaded again and the main one, as the server keeps it now, fills the panel.
+	/// </summary>
+	private IEnumerator ShowStrengthened(int mainID)
+	{
+		yield return StartCoroutine(PetInventoryDataHandler.Instance.LoadCompanionInventoryData());
+		PetInventorySlot main = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(x => x.PetSlotState == PetInventorySlot.SlotState.FULL && x.PetItemData.itemID == mainID);
+		if (main != null)
+		{
+			petStrengthenSlot.SlotIndex = main.SlotIndex;
+			petStrengthenSlot.PetItemData = main.PetItemData;
+			petStrengthenSlot.InitializeStrengthenLabel();
+		}
+		EndFunction();
 	}
 
 	public void OnBackButtonClick()

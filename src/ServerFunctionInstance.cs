@@ -377,6 +377,62 @@ public static partial class ServerFunction
         public abstract IEnumerator SaveCompanionAccessory(string CompanionData);
 
         public abstract IEnumerator SavingCompanionStatus(Action SucessAction, string CompanionData, bool isStart = false);
+
+        /// <summary>
+        /// Strengthens the companion mainID with the material companions (ids joined by ","), which the server uses up; SucessAction
+        /// runs once it is done (a refusal, such as a companion at its last strengthen level, shows its message).
+        /// </summary>
+        public IEnumerator StrengthenCompanion(int mainID, string materialIDs, Action SucessAction)
+        {
+            WWWForm form = new WWWForm();
+            form.AddField("main", mainID);
+            form.AddField("materials", materialIDs);
+            yield return M.StartCoroutine(CompanionWork("renew_Companion_Strengthen.php", "CompanionStrengthen", form, SucessAction));
+        }
+
+        /// <summary>
+        /// Evolves the companion mainID with the material companion and the evolution stone named; the server's evolution row says
+        /// what it becomes. SucessAction runs once it is done (without the stone the refusal shows its message).
+        /// </summary>
+        public IEnumerator EvolveCompanion(int mainID, int materialID, string stoneName, Action SucessAction)
+        {
+            WWWForm form = new WWWForm();
+            form.AddField("main", mainID);
+            form.AddField("material", materialID);
+            form.AddField("stone", stoneName);
+            yield return M.StartCoroutine(CompanionWork("renew_Companion_Evolve.php", "CompanionEvolve", form, SucessAction));
+        }
+
+        private IEnumerator CompanionWork(string page, string rootKey, WWWForm form, Action SucessAction)
+        {
+            string url = GameInformation.Host + GameInformation.customer + GameInformation.Version + "UpdatePlayerData_SP/" + GameInformation.Player_Companion + page;
+            form.AddField("uuid", GameInformation.UserUniqueID);
+
+            bool done = false;
+            WWWUtility web = new WWWUtility();
+            yield return M.StartCoroutine(web.CreateWWW(url, form, EchoData =>
+            {
+                try
+                {
+                    int retCode = JSON.Parse(EchoData)[rootKey]["retCode"].AsInt;
+                    if (retCode < (int)WWWUtility.eError.Success)
+                    {
+                        return new Exception(web.ErrorString(retCode));
+                    }
+                    done = true;
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+            }));
+
+            if (done && SucessAction != null)
+            {
+                SucessAction();
+            }
+        }
     }
 
     public partial class OLDSave : Save_Instance

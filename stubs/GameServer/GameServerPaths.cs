@@ -86,7 +86,8 @@ namespace GameServerStandIn
         { "Companion_ID": 803, "Companion_Grade_ID": 3, "Attack_Min_Min": 6, "Attack_Min_Max": 16, "HP_Min": 90, "HP_Max": 165, "DEF_Min": 2, "DEF_Max": 7,
           "CRIT_Rate_Min": 3, "CRIT_Rate_Max": 3, "MaxStrengthen_UpgradeLevel": 5, "Companion_Type_ID": 4 } ],
       "Companion_Detail": [ { "Companion_ID": 801, "Companion_Skill_ID": 1 }, { "Companion_ID": 802, "Companion_Skill_ID": 2 }, { "Companion_ID": 803, "Companion_Skill_ID": 3 } ],
-      "Companion_EvolveHighGrade": [], "Companion_NavigationData": [],
+      "Companion_EvolveHighGrade": [ { "Pet_Evolve_ID": 802, "Pet_Evolve_Grade": 2, "Pet_Evolve_ReqPetID": 801, "Pet_Evolve_ReqPet_Grade": 1 },
+        { "Pet_Evolve_ID": 803, "Pet_Evolve_Grade": 3, "Pet_Evolve_ReqPetID": 802, "Pet_Evolve_ReqPet_Grade": 2 } ], "Companion_NavigationData": [],
       "Companion_Skills": [ { "Skill_ID": 1, "Skill_Name": "Bite", "Skill_Desc": "Bite" }, { "Skill_ID": 2, "Skill_Name": "Roar", "Skill_Desc": "Roar" },
         { "Skill_ID": 3, "Skill_Name": "Blessing", "Skill_Desc": "Blessing" } ],
       "Companion_TypeData": [], "Stage_Drop": [],
@@ -210,7 +211,7 @@ namespace GameServerStandIn
     "tutorialCompanion": { "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED",
       "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150, "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10,
       "Companion_Skill_DamageMultiplier": 1.2, "MaxStrengthenLevel": 5, "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1,
-      "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0 },
+      "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0, "CurStrengthenExp": 0, "ReqStrengthenExp": 100, "StrengthenExpRate": 50 },
     "tutorialCompanions": { "6": [ 2, 0 ], "7": [ 5 ] },
     // A stage's loot (the preview lists it, a clear drops it into the bag): DropTypeItem 1 weapon, 2 armour (for the character's
     // gender), 4 consumable, 5 material, with the bag row's fields.
@@ -411,21 +412,23 @@ namespace GameServerStandIn
       { "ItemMall_ID": 36, "ItemMall_TypeID": 8, "Title": "1#ReinforeCharm", "Client_Icon": "ReinforeCharm", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "ReinforeCharm", "Desc": "ReinforeCharm", "Material_EquipmentID": 563, "Material_TypeID": 3, "Sell_Price": 0 } } ],
     // The companions (the inventory row a new one starts as, with the collection's Pet_Name, Pet_Grade (stars), Value (stage),
-    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list; a companion above two stars is evolved from
-    // Evolve_From with Evolve_Stone_Count of Evolve_Stone, dropped at stage Evolve_Stage).
+    // Navigation and Pet_type; Companion_Kind 1 is a premium one, CompanionPremium's list; one with Evolve_From is evolved from two of
+    // that one with Evolve_Stone_Count of Evolve_Stone, dropped at stage Evolve_Stage (the collection shows those above two stars);
+    // a material companion gives its StrengthenExpRate to the one it strengthens, which goes up a level at each ReqStrengthenExp).
     "companions": [
       { "Companion": "Wolf", "Grade": "ONESTAR", "CompanionType": "Fighter", "Level": 1, "AttackMin": 5, "AttackMax": 9, "HP": 100, "Defense": 3, "CritRate": 1,
         "Price": 100, "CompanionSkill": "Bite", "CompanionSkillCooldown": 10, "Companion_Skill_DamageMultiplier": 1.5, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
-        "Pet_Name": "Wolf", "Pet_Grade": 1, "Value": "1", "Navigation": "1", "Pet_type": "1" },
+        "CurStrengthenExp": 0, "ReqStrengthenExp": 100, "StrengthenExpRate": 60, "Pet_Name": "Wolf", "Pet_Grade": 1, "Value": "1", "Navigation": "1", "Pet_type": "1" },
       { "Companion": "Bear", "Grade": "TWOSTAR", "CompanionType": "Tank", "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 180, "Defense": 6, "CritRate": 1,
         "Price": 200, "CompanionSkill": "Roar", "CompanionSkillCooldown": 12, "Companion_Skill_DamageMultiplier": 1.2, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 0,
-        "Pet_Name": "Bear", "Pet_Grade": 2, "Value": "2", "Navigation": "1", "Pet_type": "2" },
+        "CurStrengthenExp": 0, "ReqStrengthenExp": 100, "StrengthenExpRate": 80, "Pet_Name": "Bear", "Pet_Grade": 2, "Value": "2", "Navigation": "1", "Pet_type": "2",
+        "Evolve_From": "Wolf", "Evolve_Stone": "Tank Evolution Stone", "Evolve_Stone_Count": 1, "Evolve_Stage": "2" },
       { "Companion": "Fairy", "Grade": "THREESTAR", "CompanionType": "Support", "Level": 1, "AttackMin": 6, "AttackMax": 10, "HP": 90, "Defense": 2, "CritRate": 3,
         "Price": 300, "CompanionSkill": "Blessing", "CompanionSkillCooldown": 15, "Companion_Skill_DamageMultiplier": 1.0, "StrengthenLevel": 0, "MaxStrengthenLevel": 5,
         "ReqExp": 100, "CurExp": 0, "Loyalty": 0, "CompanionMovementSpeed": 1, "MS_Timescale": 1, "ASPD_Timescale": 1, "Companion_Kind": 1,
-        "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
+        "CurStrengthenExp": 0, "ReqStrengthenExp": 100, "StrengthenExpRate": 100, "Pet_Name": "Fairy", "Pet_Grade": 3, "Value": "3", "Navigation": "1", "Pet_type": "3",
         "Evolve_From": "Bear", "Evolve_Stone": "Support Evolution Stone", "Evolve_Stone_Count": 10, "Evolve_Stage": "3" } ],
     // What a box (a material, by its Material_EquipmentID) gives when opened (OpenItemBox): bag items, materials and accessories (a
     // character's ring, Accessory_Type 1, and a companion's ring and necklace, 3 and 4; box 331 a legendary ring, Rank 3, which the
@@ -878,6 +881,28 @@ namespace GameServerStandIn
                 "fields": { "Status": "Ring2Status", "CompanionID": "Companion", "InventoryAccessoryNum": "=3" },
                 "place": "Status,CompanionID,InventoryAccessoryNum", "vacate": { "Status": "=UNEQUIPPED" } } ],
       "json": { "SavePlayerCompanionAccessoryStatus": { "retCode": 1 } } },
+    // Save_Instance.StrengthenCompanion (CompanionStrengthenScreen): the companion main takes the strengthen exp of the material
+    // companions (ids joined by ","), which leave; -28 ("Upgrade is already at its highest.") when it is at its last level.
+    { "path": "UpdatePlayerData_SP/Player_Companion/renew_Companion_Strengthen.php", "vars": { "main": "$char.companions[CompanionID=req.main]" },
+      "cases": [ { "unless": "$lt:var.main.StrengthenLevel,var.main.MaxStrengthenLevel", "json": { "CompanionStrengthen": { "retCode": -28 } } } ],
+      "do": [ { "op": "strengthenCompanion" } ],
+      "json": { "CompanionStrengthen": { "retCode": 1 } } },
+    // Save_Instance.EvolveCompanion (CompanionEvolveScreen): the companion main and the material, the same companion, become the one
+    // data.companions has evolve from it, for that row's Evolve_Stone_Count of its Evolve_Stone (stone, the one the player chose); -62
+    // ("Please choose Evolution Stone.") without it, -22 when no row evolves the companion or the material is another.
+    { "path": "UpdatePlayerData_SP/Player_Companion/renew_Companion_Evolve.php",
+      "vars": { "main": "$char.companions[CompanionID=req.main]", "mat": "$char.companions[CompanionID=req.material]",
+        "row": "$data.companions[Evolve_From={var.main.Companion}]", "held": "$char.materials[Material=req.stone].Count|0" },
+      "cases": [ { "unless": "$mul:{has:var.main},{has:var.row},{eq:var.mat.Companion,var.main.Companion}", "json": { "CompanionEvolve": { "retCode": -22 } } },
+                 { "unless": "$eq:req.stone,var.row.Evolve_Stone", "json": { "CompanionEvolve": { "retCode": -62 } } },
+                 { "when": "$lt:var.held,var.row.Evolve_Stone_Count", "json": { "CompanionEvolve": { "retCode": -62 } } } ],
+      "do": [ { "update": "char.materials", "match": { "Material": "$req.stone" }, "with": { "Count": "$sum:it.Count,{mul:var.row.Evolve_Stone_Count,-1}" } },
+              { "remove": "char.materials", "match": { "Material": "$req.stone", "Count": 0 } },
+              { "remove": "char.companions", "match": { "CompanionID": "$req.main" } },
+              { "remove": "char.companions", "match": { "CompanionID": "$req.material" } },
+              { "set": { "var.row.CompanionID": "$serial", "var.row.StatusPvM": "UNEQUIPPED", "var.row.StatusPvP": "UNEQUIPPED" } },
+              { "push": "char.companions", "item": "$var.row" } ],
+      "json": { "CompanionEvolve": { "retCode": 1 } } },
     // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (-45 when
     // short); else the stamina left goes and "use" is the shortfall paid in Stardust (-46 when short).
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php",
@@ -1667,14 +1692,14 @@ namespace GameServerStandIn
     { "path": "ItemData/renew_GetLevel.php", "cases": [ { "when": "$lt:req.playerlevel,10", "json": { "GetLevel": { "retCode": 0 } } } ],
       "json": { "GetLevel": { "retCode": 1 } } },
     // CollectionScreen.renew_Collection / CollectionPremiumScreen.Collection: the companion catalogue (data.companions, kept in the store
-    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type, and what those evolved from another take (Main, Required,
+    // as companionCatalog from the first list on), as comma lists of Pet_Name, Pet_Grade, Value, Navigation, Pet_type, and what those above two stars evolve from (Main, Required,
     // Gemstone, Required_EvoStone_Count, Stage).
     { "path": "Collectibles/renew_Companion.php",
       "do": [ { "unless": "$has:store.companionCatalog", "set": { "store.companionCatalog": "$data.companions" } } ],
       "json": { "companion": { "retCode": 1, "Pet_Name": "={store.companionCatalog.*.Pet_Name}", "Pet_Grade": "={store.companionCatalog.*.Pet_Grade}",
-        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "={store.companionCatalog[Evolve_Stone_Count>0].Pet_Name}",
-        "Required": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_From}", "Gemstone": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone}",
-        "Required_EvoStone_Count": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stone_Count}", "Stage": "={store.companionCatalog[Evolve_Stone_Count>0].Evolve_Stage}", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
+        "Value": "={store.companionCatalog.*.Value}", "Navigation": "={store.companionCatalog.*.Navigation}", "Main": "={store.companionCatalog[Pet_Grade>2].Pet_Name}",
+        "Required": "={store.companionCatalog[Pet_Grade>2].Evolve_From}", "Gemstone": "={store.companionCatalog[Pet_Grade>2].Evolve_Stone}",
+        "Required_EvoStone_Count": "={store.companionCatalog[Pet_Grade>2].Evolve_Stone_Count}", "Stage": "={store.companionCatalog[Pet_Grade>2].Evolve_Stage}", "Pet_type": "={store.companionCatalog.*.Pet_type}" } } },
     // "names+stars+stages" of the premium companions (Companion_Kind 1), a stage list each, "." between them.
     { "path": "Collectibles/CompanionPremium.php",
       "text": [ { "$each": "$data.companions[Companion_Kind=1]", "item": "{it.Pet_Name}", "sep": "," }, "+",

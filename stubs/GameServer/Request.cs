@@ -991,6 +991,9 @@ namespace GameServerStandIn
 				case "tradeItems":
 					TradeItems();
 					break;
+				case "strengthenCompanion":
+					StrengthenCompanion();
+					break;
 				default:
 					throw new FormatException("unknown op " + name);
 			}
@@ -1047,6 +1050,41 @@ namespace GameServerStandIn
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// A companion's strengthening (req.main, req.materials: companion ids joined by ","): the main one takes each material's
+		/// StrengthenExpRate into its CurStrengthenExp and goes up a StrengthenLevel each time that reaches its ReqStrengthenExp, up to
+		/// its MaxStrengthenLevel; the materials leave the companions.
+		/// </summary>
+		void StrengthenCompanion()
+		{
+			JsonArray companions = List("char.companions", false);
+			JsonNode main = companions?.FirstOrDefault(c => Text(c?["CompanionID"]) == Text(Req("main")));
+			if (main == null)
+			{
+				return;
+			}
+			double exp = GameStore.Number(main["CurStrengthenExp"]);
+			foreach (string id in Text(Req("materials")).Split(','))
+			{
+				JsonNode material = companions.FirstOrDefault(c => c != main && Text(c?["CompanionID"]) == id);
+				if (material != null)
+				{
+					exp += GameStore.Number(material["StrengthenExpRate"]);
+					companions.Remove(material);
+				}
+			}
+			int level = (int)GameStore.Number(main["StrengthenLevel"]);
+			int max = (int)GameStore.Number(main["MaxStrengthenLevel"]);
+			double required = GameStore.Number(main["ReqStrengthenExp"]);
+			while (required > 0 && exp >= required && level < max)
+			{
+				exp -= required;
+				level++;
+			}
+			main["StrengthenLevel"] = level;
+			main["CurStrengthenExp"] = level < max ? exp : 0;
 		}
 
 		/// <summary>
