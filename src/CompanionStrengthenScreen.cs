@@ -172,7 +172,8 @@ public class CompanionStrengthenScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// After a strengthening: the companions are loaded again and the main one, as the server keeps it now, fills the panel.
+	/// After a strengthening: the companions are loaded again and the main one, as the server keeps it now, fills the panel and
+	/// the detail panel under it.
 	/// </summary>
 	private IEnumerator ShowStrengthened(int mainID)
 	{
@@ -183,6 +184,12 @@ public class CompanionStrengthenScreen : ActiveScreen
 			petStrengthenSlot.SlotIndex = main.SlotIndex;
 			petStrengthenSlot.PetItemData = main.PetItemData;
 			petStrengthenSlot.InitializeStrengthenLabel();
+			CompanionDetailScreen companionDetailScreen = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			if (companionDetailScreen != null)
+			{
+				companionDetailScreen.PetDetailSlot = main;
+				companionDetailScreen.InitializeWindow();
+			}
 		}
 		EndFunction();
 	}

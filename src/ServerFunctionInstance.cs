@@ -414,12 +414,10 @@ public static partial class ServerFunction
             {
                 try
                 {
+                    // A refusal (as a companion at its last strengthen level) is an answer: its message shows, the work stops.
                     int retCode = JSON.Parse(EchoData)[rootKey]["retCode"].AsInt;
-                    if (retCode < (int)WWWUtility.eError.Success)
-                    {
-                        return new Exception(web.ErrorString(retCode));
-                    }
-                    done = true;
+                    web.ErrorString(retCode);
+                    done = retCode >= (int)WWWUtility.eError.Success;
                     return null;
                 }
                 catch (Exception e)

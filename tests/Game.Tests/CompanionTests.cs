@@ -131,6 +131,92 @@ namespace Game.Tests
 			Assert.Equal(56, wolf.Ring2Data.InventoryID);
 		}
 
+		// The companion of the given strengthen level (or id) tapped in the opened companions, then the detail panel's Strengthen or Evolve.
+		static T OpenWork<T>(System.Predicate<PetItem> main, bool evolve) where T : ActiveScreen
+		{
+			if (UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") == null)
+			{
+				(UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen).OnCompanionButtonClick();
+				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") != null, 300));
+			}
+			TapCompanion(main);
+			CompanionDetailScreen detail = UIScreenManager.Instance.GetActiveScreen("CompanionDetailPanel") as CompanionDetailScreen;
+			if (evolve) detail.OnEvolveButtonClick(); else detail.OnStrengthenButtonClick();
+			return UIScreenManager.Instance.GetActiveScreen(evolve ? "CompanionEvolvePanel" : "CompanionStrengthenPanel") as T;
+		}
+
+		// The page's slot of the companion tapped.
+		static void TapCompanion(System.Predicate<PetItem> companion)
+		{
+			CompanionInventoryScreen companions = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
+			companions.PetInventorySlotList.Find(s => s.PetSlotState == PetInventorySlot.SlotState.FULL && companion(s.PetItemData)).OnPointerUp(null);
+		}
+
+		static string ErrorShown()
+		{
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300));
+			DynamicErrorScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+			string message = Program.Field<Text>(error, "messageLabel").text;
+			error.OnOkayButtonClick();
+			return message;
+		}
+
+		// Job 79: the tutorial's Baby Trolls (+2, +0, Max; the shipped row: 50 strengthen exp each, 100 a level). The Max one with a
+		// material is refused with the game's message, and keeps its material; the +2 one with the other two goes to +3 and they are gone.
+		[Fact]
+		public void StrengthenRaisesTheCompanionWithItsMaterialsExpAndRefusesOneAtItsMax()
+		{
+			BlacksmithTests.EnterLobby();
+			GameHarness.Run(ServerFunction.ClaimTutorialReward(6));
+			GameHarness.Run(ServerFunction.ClaimTutorialReward(7));
+			LoadCompanions();
+
+			CompanionStrengthenScreen panel = OpenWork<CompanionStrengthenScreen>(p => p.petStrengthenLevel == 5, false);
+			TapCompanion(p => p.petStrengthenLevel == 0);
+			panel.OnStrengthenButtonClick();
+			Assert.Equal("Upgrade is already at its highest.", ErrorShown());
+			Assert.Null(panel.PetMaterialSlotList[0].PetItemData);
+			Assert.Equal(3, BlacksmithTests.Me()["companions"].AsArray().Count);
+			panel.OnBackButtonClick();
+
+			panel = OpenWork<CompanionStrengthenScreen>(p => p.petStrengthenLevel == 2, false);
+			TapCompanion(p => p.petStrengthenLevel == 0);
+			TapCompanion(p => p.petStrengthenLevel == 5);
+			panel.OnStrengthenButtonClick();
+			Assert.True(EngineHost.RunUntil(() => panel.PetStrengthenSlot.PetItemData.petStrengthenLevel == 3, 300));
+			JsonNode troll = Assert.Single(BlacksmithTests.Me()["companions"].AsArray());
+			Assert.Equal(3, (int)troll["StrengthenLevel"]);
+			Assert.Null(panel.PetMaterialSlotList[0].PetItemData);
+		}
+
+		// Job 79: a Wolf evolved with the other Wolf: without the Tank Evolution Stone the shipped Bear row asks for, refused with the
+		// game's message; with it, both Wolves and the stone are used up and the Bear joins the PvE team's free place.
+		[Fact]
+		public void EvolveTurnsTheWolvesAndTheStoneIntoTheBearAndRefusesWithoutTheStone()
+		{
+			BlacksmithTests.EnterLobby();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf"), Companion(202, "Wolf") };
+			LoadCompanions();
+
+			CompanionEvolveScreen panel = OpenWork<CompanionEvolveScreen>(p => p.itemID == 201, true);
+			TapCompanion(p => p.itemID == 202);
+			panel.OnEvolveButtonClick();
+			Assert.Equal("Please choose Evolution Stone.", ErrorShown());
+			Assert.Equal(2, BlacksmithTests.Me()["companions"].AsArray().Count);
+			panel.OnBackButtonClick();
+
+			BlacksmithTests.Me()["materials"] = new JsonArray { new JsonObject { ["Inventory_ID"] = 41, ["Material"] = "Tank Evolution Stone", ["Count"] = 1,
+				["Material_TypeID"] = 20, ["Material_EquipmentID"] = 502, ["Sell_Price"] = 10 } };
+			GameHarness.Run(ServerFunction.Inventory.LoadMaterialInventoryData());
+			panel = OpenWork<CompanionEvolveScreen>(p => p.itemID == 201, true);
+			TapCompanion(p => p.itemID == 202);
+			panel.OnEvolveButtonClick();
+			Assert.True(EngineHost.RunUntil(() => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.Exists(s => s.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED
+				&& s.PetItemData.petName == "Bear"), 300));
+			Assert.Equal("Bear", (string)Assert.Single(BlacksmithTests.Me()["companions"].AsArray())["Companion"]);
+			Assert.Empty(BlacksmithTests.Me()["materials"].AsArray());
+		}
+
 		[Fact]
 		public void CollectionMarksTheCatalogueCompanionsHeld()
 		{
