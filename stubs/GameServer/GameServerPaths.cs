@@ -887,8 +887,8 @@ namespace GameServerStandIn
       "cases": [ { "unless": "$lt:var.main.StrengthenLevel,var.main.MaxStrengthenLevel", "json": { "CompanionStrengthen": { "retCode": -28 } } } ],
       "do": [ { "op": "strengthenCompanion" } ],
       "json": { "CompanionStrengthen": { "retCode": 1 } } },
-    // Save_Instance.EvolveCompanion (CompanionEvolveScreen): the companion main and the material, the same companion, become the one
-    // data.companions has evolve from it, for that row's Evolve_Stone_Count of its Evolve_Stone (stone, the one the player chose); -62
+    // Save_Instance.EvolveCompanion (CompanionEvolveScreen): the companion main and the material, the same companion, become the
+    // data.companions row evolved from it, for that row's Evolve_Stone_Count of its Evolve_Stone (stone, the one the player chose); -62
     // ("Please choose Evolution Stone.") without it, -22 when no row evolves the companion or the material is another.
     { "path": "UpdatePlayerData_SP/Player_Companion/renew_Companion_Evolve.php",
       "vars": { "main": "$char.companions[CompanionID=req.main]", "mat": "$char.companions[CompanionID=req.material]",
