@@ -162,7 +162,7 @@ namespace Game.Tests
 		}
 
 		// Job 79: the tutorial's Baby Trolls (+2, +0, Max; the shipped row: 50 strengthen exp each, 100 a level). The Max one with a
-		// material is refused with the game's message, and keeps its material; the +2 one with the other two goes to +3 and they are gone.
+		// material is refused with the game's message (the material given back); the +2 one with the other two goes to +3 and they are gone.
 		[Fact]
 		public void StrengthenRaisesTheCompanionWithItsMaterialsExpAndRefusesOneAtItsMax()
 		{
