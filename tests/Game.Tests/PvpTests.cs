@@ -266,7 +266,7 @@ namespace Game.Tests
 
 		// Job 70, the fight, with the room matched (the master's, Blue): the other player's Red fighter comes into the field and its sword
 		// lands on the player's fighter until its HP is gone; both fighters were counted in their teams, the result screen shows and the
-		// loss is stored with its medal.
+		// loss is stored with its medal. The player's skill bar casts.
 		[Fact]
 		public void AnArenaFightEndsWithTheLossStored()
 		{
@@ -284,6 +284,10 @@ namespace Game.Tests
 			PhotonView_Arena.Get(foe).Team = eTeam.Red;
 			Assert.True(EngineHost.RunUntil(() => ArenaGenerator.arenaGenerator.myTeam.Count == 1 && ArenaGenerator.arenaGenerator.enemyTeam.Count == 1, 900),
 				"the teams were not made");
+			// The skill bar's first slot casts the new character's Bash.
+			ControllerScreenArena controller = ArenaGenerator.arenaGenerator.panelController.GetComponent<ControllerScreenArena>();
+			controller.OnSkillSlot1Click();
+			Assert.True(controller.IsUseSkill);
 
 			MethodInfo contact = typeof(PlayerControlEvent_Arena).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
 			for (int i = 0; i < 200 && Screen<ArenaClearScreen>(ArenaStaticData.Arena_Clear_Screen) == null; i++)
