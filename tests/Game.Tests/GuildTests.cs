@@ -560,7 +560,8 @@ namespace Game.Tests
 			Assert.True(noGuild.m_GuildRankingSlots.Count <= 10);
 		}
 
-		// Job 61: the guild war is real-time (Photon); with the offline stand-in, this one player enters the war scene's generator.
+		// Job 61: the guild war is real-time (Photon); with the offline stand-in, this one player enters the war scene's generator, and another
+		// player's fighter (the stand-in's hook) strikes it.
 		[Fact]
 		public void PlayerEntersTheGuildWarOnTheBlueTeam()
 		{
@@ -586,6 +587,18 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => GuildGenerator.guildGenerator.entranceComplete, 30));
 			UnityEngine.Object.FindObjectOfType<GuildControlScreen>().OnAttackClick();
 			Assert.Equal("[Attack] Basic Combo 1", PlayerControlWars.playerController.player.AnimationName);
+			// Another player's green fighter is its own: its sword on this one's body takes HP, this one's own sword none.
+			PhotonPlayer rival = PhotonNetwork.TestHookOtherPlayerJoins("Rival", new ExitGames.Client.Photon.Hashtable());
+			GameObject foe = PhotonNetwork.TestHookOtherInstantiate(rival, "PlayerMaleGuild", me.transform.position);
+			foe.GetComponent<PhotonNetworkMovement_Guild>().OnPhotonSerializeView(new PhotonStream(false, new object[] { me.transform.localPosition, false,
+				(int)TestStaticData.eTeam.Green, 105f, 1, 10, 12, 0, 0f }), default);
+			Assert.False(foe.GetComponent<PhotonView>().isMine);
+			MethodInfo contact = typeof(GuildWarsPlayerEvent).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
+			float hp = GameInformation.CurHp = 105;
+			contact.Invoke(me.GetComponentInChildren<GuildWarsPlayerEvent>(), new object[] { me.transform.Find("Body/Sword").GetComponent<Collider>() });
+			Assert.Equal(hp, GameInformation.CurHp);
+			contact.Invoke(me.GetComponentInChildren<GuildWarsPlayerEvent>(), new object[] { foe.transform.Find("Body/Sword").GetComponent<Collider>() });
+			Assert.True(GameInformation.CurHp < hp);
 
 			// The blue side shows only the right portal, which the body walks into: the war's centre channel.
 			GuildWarsPoratl portal = UnityEngine.Object.FindObjectOfType<GuildWarsPoratl>();
