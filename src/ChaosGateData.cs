@@ -117,7 +117,7 @@ public class ChaosGateData : Singleton<ChaosGateData>
 
     #region //보상관련
     /// <summary>
-    /// Not cleared by Init, so rewards keep adding up unless something else empties the list.
+    /// The rewards of the current run: Init, at each run's start, empties the list.
     /// </summary>
     public List<tagRewardsInfo> m_listRewards = new List<tagRewardsInfo>();
     #endregion
@@ -133,6 +133,7 @@ public class ChaosGateData : Singleton<ChaosGateData>
 
         m_nReachWave = 0;
         m_nCycleLevel = 1;
+        m_listRewards.Clear();
 
         m_nLuluSpawnCount = 0;
         m_bLuluSpawn = false;

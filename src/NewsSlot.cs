@@ -78,9 +78,9 @@ public class NewsSlot : MonoBehaviour
 			break;
 		case NewsType.GuildGold:
 			m_TitleLabel.text = $"<color=#FEA73BFF>{Localization.Localize("Distribution of funds")}!</color> ({m_Date})";
-			// Arguments are total gold {0}, member count {1} and gold per member {2}. Integer
+			// Arguments are total gold {0}, gold per member {1} and member count {2}. Integer
 			// division drops any remainder, for example 1000 / 3 gives 333.
-			m_ContentLabel.text = string.Format(Localization.Localize("Total: {0} Gold was shared by {2} guild members {1} Gold."), m_GuildGold.ToString("###,###"), m_PlayerCount, (m_GuildGold / m_PlayerCount).ToString("###,###"));
+			m_ContentLabel.text = string.Format(Localization.Localize("Total: {0} Gold was shared by {2} guild members {1} Gold."), m_GuildGold.ToString("###,###"), (m_GuildGold / m_PlayerCount).ToString("###,###"), m_PlayerCount);
 			break;
 		case NewsType.GuildExile:
 			m_TitleLabel.text = $"<color=#FEA73BFF>{Localization.Localize("Guild expulsion")}!</color> ({m_Date})";
