@@ -492,6 +492,14 @@ namespace Game.Tests
 			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
 			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
+
+			// A second run that reaches no wave: its clear panel lists its own rewards, none (not the first run's gold).
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the second run did not start");
+			PlayerController.playerController.GetComponent<PlayerControlEvent>().PlayerTakeDamage(10000, true);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the second run did not end");
+			EngineHost.RunFrames(10);
+			Assert.Empty(Singleton<ChaosGateData>.Instance.m_listRewards);
 		}
 
 		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.

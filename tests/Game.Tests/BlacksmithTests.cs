@@ -263,6 +263,11 @@ namespace Game.Tests
 				&& upgrade.UpgradeSlotItem.WeaponItemData != null, 300));
 			Assert.Equal(16, upgrade.UpgradeSlotItem.WeaponItemData.itemID);
 			Assert.Equal("4000", upgrade.GoldValue.text);
+			// The back bar's back closes the upgrade alone: the bag is as it was, its equipment view (which its taps need) under the bar.
+			((BackScreen)UIScreenManager.Instance.GetActiveScreen("BackPanel")).OnBackButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") == null, 300));
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("EquipmentPanel"));
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("BackPanel"));
 		}
 
 		[Fact]

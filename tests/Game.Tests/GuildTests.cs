@@ -501,6 +501,7 @@ namespace Game.Tests
 			Settle();
 			NewsSlot news = Assert.Single(panel.m_NewsScreen.m_newsSlots, n => n.newsType == NewsSlot.NewsType.GuildGold);
 			Assert.Equal(new[] { 1000, 2 }, new[] { news.m_GuildGold, news.m_PlayerCount });
+			Assert.Equal("Total: 1,000 Gold was shared by 2 guild members 500 Gold.", news.m_ContentLabel.text);
 		}
 
 		static string Message()
