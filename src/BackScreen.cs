@@ -47,10 +47,11 @@ public class BackScreen : ActiveScreen
 	{
 		// The Count screens the bar covers for at the tap, the top first.
 		List<ActiveScreen> screens = TopScreens();
-		// A screen shown over the bar (the bag's item window, an upgrade opened from it) takes the back alone and closes itself (in
-		// a coroutine or its exit animation): the bar stays with the screens it was shown with.
+		// The screens it covers lie on one side of the bar. A screen over the bar with the others under it was opened from them
+		// (the bag's item window, an upgrade opened from it): it takes the back alone and closes itself (in a coroutine or its exit
+		// animation), and the bar stays with its screens.
 		List<ActiveScreen> active = UIScreenManager.Instance.GetActiveScreenList();
-		bool over = screens.Count > 0 && active.IndexOf(screens[0]) < active.IndexOf(this);
+		int over = screens.FindAll(screen => active.IndexOf(screen) < active.IndexOf(this)).Count;
 		if (screens.Count > 0)
 		{
 			screens[0].OnBackButtonRun();
@@ -59,7 +60,7 @@ public class BackScreen : ActiveScreen
 		// Still up: the top screen left the closing to the bar. The screens it closes with the top handle the back too (the bag
 		// under its equipment view: InventorySystemScreen ends the tutorial's bag lesson there), and only they are closed (not
 		// a panel their back opened).
-		if (!over && UIScreenManager.Instance.GetActiveScreen(ScreenName) == this)
+		if ((over == 0 || over == screens.Count) && UIScreenManager.Instance.GetActiveScreen(ScreenName) == this)
 		{
 			for (int i = 1; i < screens.Count; i++)
 			{

@@ -263,7 +263,9 @@ namespace Game.Tests
 				&& upgrade.UpgradeSlotItem.WeaponItemData != null, 300));
 			Assert.Equal(16, upgrade.UpgradeSlotItem.WeaponItemData.itemID);
 			Assert.Equal("4000", upgrade.GoldValue.text);
-			// The back bar's back closes the upgrade alone: the bag is as it was, its equipment view (which its taps need) under the bar.
+			// Once the item's window has closed, the back bar's back closes the upgrade alone: the bag is as it was, its equipment view
+			// (which its taps need) under the bar.
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") == null, 300));
 			((BackScreen)UIScreenManager.Instance.GetActiveScreen("BackPanel")).OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") == null, 300));
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("EquipmentPanel"));
