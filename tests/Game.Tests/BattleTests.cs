@@ -511,6 +511,14 @@ namespace Game.Tests
 			Assert.Equal(points.ToString(), Singleton<ChaosGateData>.Instance.m_tPlayerData.strPoint);
 			Assert.Contains(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData,
 				p => p.strID == GameInformation.FinalUsername && p.strPoint == points.ToString());
+
+			// A second run that reaches no wave: its clear panel lists its own rewards, none (not the first run's gold).
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the second run did not start");
+			PlayerController.playerController.GetComponent<PlayerControlEvent>().PlayerTakeDamage(10000, true);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ChaosGateClearPanel") != null, 300), "the second run did not end");
+			EngineHost.RunFrames(10);
+			Assert.Empty(Singleton<ChaosGateData>.Instance.m_listRewards);
 		}
 
 		// Jobs 67, 37: a run whose last monster falls ends on the clear panel too: it reports its wave (the rewards) before the panel
