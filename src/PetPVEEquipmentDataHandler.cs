@@ -46,4 +46,12 @@ public class PetPVEEquipmentDataHandler
 	{
 		get { return petEquipSlotList; }
 	}
+
+	/// <summary>
+	/// Drops the team, as a scene's handler goes with its scene: the next Instance starts with every position empty.
+	/// </summary>
+	public static void Reset()
+	{
+		instance = null;
+	}
 }

@@ -492,6 +492,9 @@ public class SettingsScreen : ActiveScreen {
         InventoryDataHandler.Instance.FirstLoadAccessory = false;
         SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
         PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+        // So do the companion teams; the PvE team, which the companion inventory's load reads, starts empty as a new scene's would.
+        PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = false;
+        PetPVEEquipmentDataHandler.Reset();
         GameInformation.setUp_CharacterSelect = true;
 
         // Potions are saved in a separate coroutine. Nothing waits for it before the scene

@@ -46,6 +46,9 @@ public class TitleScreen_RenriRo : MonoBehaviour
         // Thresholds default to 0.5 when nothing is saved.
         GameInformation.AutoHPPotionValue = PlayerPrefs.GetFloat("GameInformation.AutoHPPotionValue", 0.5f);
         GameInformation.AutoMPPotionValue = PlayerPrefs.GetFloat("GameInformation.AutoMPPotionValue", 0.5f);
+
+        // The settings screen's saved account settings (shadow, push messages, auto play, the stories told).
+        PlayerSaveData.Load();
     }
 
     void Start()

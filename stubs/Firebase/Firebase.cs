@@ -1,6 +1,8 @@
-// Stand-in for Firebase (App, Messaging): the app is available, topic subscriptions are kept, and no token or message ever arrives.
+// Stand-in for Firebase (App, Messaging): the app is available, topic subscriptions are kept (across starts, as the service keeps a
+// device's, in the app's data folder), and no token or message ever arrives.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Firebase
@@ -51,8 +53,13 @@ namespace Firebase.Messaging
 
 	public static class FirebaseMessaging
 	{
-		// The topics this device is subscribed to.
-		static readonly HashSet<string> s_Topics = new HashSet<string>();
+		// The topics this device is subscribed to, as the last start left them.
+		static readonly HashSet<string> s_Topics = new HashSet<string>(File.Exists(TopicsFile) ? File.ReadAllLines(TopicsFile) : new string[0]);
+
+		static string TopicsFile
+		{
+			get { return Path.Combine(UnityEngine.Application.persistentDataPath, "FirebaseTopics.txt"); }
+		}
 
 		public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 		public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
@@ -60,12 +67,14 @@ namespace Firebase.Messaging
 		public static Task Subscribe(string topic)
 		{
 			s_Topics.Add(topic);
+			File.WriteAllLines(TopicsFile, s_Topics);
 			return Task.CompletedTask;
 		}
 
 		public static Task Unsubscribe(string topic)
 		{
 			s_Topics.Remove(topic);
+			File.WriteAllLines(TopicsFile, s_Topics);
 			return Task.CompletedTask;
 		}
 	}

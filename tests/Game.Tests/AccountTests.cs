@@ -483,6 +483,38 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
 		}
 
+		// Jobs 5 and 78: a character with a companion in its PvE team goes back to the character select; the account's other character
+		// enters the Lobby with its own (empty) team, and the first, entered again, has its companion back.
+		[Fact]
+		public void TheOtherCharacterEntersWithItsOwnCompanionTeam()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() =>
+			{
+				JsonObject wolf = CompanionTests.Companion(201, "Wolf");
+				wolf["StatusPvM"] = "EQUIPPED";
+				AccountFlow.Character(0)["companions"] = new JsonArray { wolf };
+				AccountFlow.Character(1)["level"] = 2;
+				AccountFlow.Character(1)["tutorial"] = 10;
+			});
+			Func<int> team = () => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.FindAll(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData.itemID == 201).Count;
+			Assert.Equal(1, team());
+
+			for (int character = 1; character >= 0; character--)
+			{
+				Hud.OnSettingsButtonClick();
+				Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+				Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+				EngineHost.RunFrames(10);
+				UnityEngine.Object.FindObjectOfType<Character_Arrow>().RightArrow();
+				UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+				Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+				EngineHost.RunFrames(30);
+				Assert.Equal(character, GameInformation.CharacterPlayer);
+				Assert.Equal(1 - character, team());
+			}
+		}
+
 		// Job 9 from the character select (its own scene, after the settings' return): the channel tapped is where the lobby is entered.
 		[Fact]
 		public void AChannelChosenAtTheCharacterSelectIsTheLobbysRoom()
@@ -541,7 +573,7 @@ namespace Game.Tests
 		}
 
 		// Jobs 1 and 10: the settings' account toggles, the character's shadow and the push messages, are saved as turned and shown so when
-		// the settings open again.
+		// the settings open again, and after the next start.
 		[Fact]
 		public void TheSettingsAccountTogglesKeepTheShadowAndThePushMessages()
 		{
@@ -564,6 +596,14 @@ namespace Game.Tests
 			Assert.True(PlayerSaveData.playerSaveData.PushMessage);
 			settings.OnBack();
 			EngineHost.RunFrames(10);
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+			toggles = Program.Field<List<AccountToggle>>(Screen<SettingsScreen>("SettingsPanel"), "AccountToggles");
+			Assert.True(toggles.TrueForAll(t => t.toggle.isOn));
+
+			// The next start of the game (nothing read yet) reads them back: its settings show them too.
+			PlayerSaveData.playerSaveData = new PlayerSaveData();
+			AccountFlow.Lobby();
 			Hud.OnSettingsButtonClick();
 			EngineHost.RunFrames(2);
 			toggles = Program.Field<List<AccountToggle>>(Screen<SettingsScreen>("SettingsPanel"), "AccountToggles");

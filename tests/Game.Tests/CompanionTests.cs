@@ -8,7 +8,7 @@ namespace Game.Tests
 	// D. Companions (jobs 36-39), in the lobby built as the blacksmith tests build it, against the game-server stand-in.
 	public class CompanionTests
 	{
-		static JsonObject Companion(int id, string name)
+		internal static JsonObject Companion(int id, string name)
 		{
 			return new JsonObject { ["CompanionID"] = id, ["Companion"] = name, ["Grade"] = "ONESTAR", ["StatusPvM"] = "UNEQUIPPED",
 				["StatusPvP"] = "UNEQUIPPED", ["CompanionType"] = "Fighter", ["Level"] = 1, ["AttackMin"] = 5, ["AttackMax"] = 9, ["HP"] = 100,

@@ -47,7 +47,9 @@ namespace Game.Tests
 			// Nor the furthest stage its player reached (CompanionTests sets it; a stage clear counts it on only from the stage played).
 			GameInformation.ChangeStageAvail = 0;
 			// Nor the PvE team it summoned into (a new run's is empty: the next account's companion load finds no such companion).
-			typeof(PetPVEEquipmentDataHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			PetPVEEquipmentDataHandler.Reset();
+			// Nor the companions it loaded (a new run loads the next account's, with their teams).
+			typeof(PetInventoryDataHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			// Nor the potions it took to the stage (a new run's potion slots are empty: the world map's list fills them).
 			typeof(EquipmentDataHandlerVer2).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			// Nor the bag it loaded (a new run loads the next account's items, which the world map's potion list shows).
