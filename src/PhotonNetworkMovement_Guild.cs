@@ -99,6 +99,65 @@ public class PhotonNetworkMovement_Guild : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// The owner's gear on the other clients' copy of its character (PlayerControlWars.Start): each part from its gender's
+	/// atlas bundle on the skeleton, and kept on the copy's controller.
+	/// </summary>
+	[PunRPC]
+	public void PlayerSetEquipment(string pants, string shirt, string gloves, string shoes, string sword, string hair, string face, int gender, int Id)
+	{
+		MeshPartsChanger changer = new MeshPartsChanger();
+		SlotNames slot = new SlotNames();
+		AttachmentNames attachment = new AttachmentNames();
+		RegionNames region = new RegionNames();
+		PlayerControlWars fighter = PhotonView.Find(Id).transform.GetChild(0).GetComponent<PlayerControlWars>();
+		string url = gender == 0 ? AssetBundleLoader.maleAtlasAssetBundleURL : AssetBundleLoader.femaleAtlasAssetBundleURL;
+		int version = gender == 0 ? GameInformation.maleAtlasAssetBundleVersion : GameInformation.femaleAtlasAssetBundleVersion;
+
+		fighter.ShortAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, pants));
+		fighter.ShirtAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, shirt));
+		fighter.GlovestAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, gloves));
+		fighter.BootsAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, shoes));
+		fighter.HairAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, hair));
+		fighter.FaceAtlas = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(url, version, face));
+		fighter.SwordAtlas = AssetBundleLoader.Instance.GetAssetBundleAtlasAsset(AssetBundleLoader.swordAtlasAssetBundleURL, GameInformation.swordAtlasAssetBundleVersion, sword);
+
+		SkeletonAnimation skeleton = fighter.GetComponent<SkeletonAnimation>();
+		if (gender == 0)
+		{
+			changer.ChangeEquipment(skeleton, slot.SHORTMALE, attachment.SHORTMALE, fighter.ShortAtlas, region.SHORTMALE, this);
+			changer.ChangeEquipment(skeleton, slot.SHIRTMALE, attachment.SHIRTMALE, fighter.ShirtAtlas, region.SHIRTMALE, this);
+			changer.ChangeEquipment(skeleton, slot.BOOTSMALE, attachment.BOOTSMALE, fighter.BootsAtlas, region.BOOTSMALE, this);
+			changer.ChangeEquipment(skeleton, slot.male_hair_slot, attachment.male_hair_attacgment, fighter.HairAtlas, region.male_hair_region, this);
+			changer.ChangeEquipment(skeleton, slot.male_Face_slot, attachment.male_Face_attachment, fighter.FaceAtlas, region.male_Face_region, this);
+		}
+		else
+		{
+			changer.ChangeEquipment(skeleton, slot.SHORTFEMALE, attachment.SHORTFEMALE, fighter.ShortAtlas, region.SHORTFEMALE, this);
+			changer.ChangeEquipment(skeleton, slot.SHIRTFEMALE, attachment.SHIRTFEMALE, fighter.ShirtAtlas, region.SHIRTFEMALE, this);
+			changer.ChangeEquipment(skeleton, slot.BOOTSFEMALE, attachment.BOOTSFEMALE, fighter.BootsAtlas, region.BOOTSFEMALE, this);
+			changer.ChangeEquipment(skeleton, slot.female_hair_slot, attachment.female_hair_attacgment, fighter.HairAtlas, region.female_hair_region, this);
+			changer.ChangeEquipment(skeleton, slot.female_Face_slot, attachment.female_Face_attachment, fighter.FaceAtlas, region.female_Face_region, this);
+		}
+		changer.ChangeEquipment(skeleton, slot.GLOVES, attachment.GLOVES, fighter.GlovestAtlas, region.GLOVES, this);
+		changer.ChangeEquipment(skeleton, slot.SWORD, attachment.SWORD, fighter.SwordAtlas, region.SWORD, this);
+	}
+
+	/// <summary>
+	/// The owner's animation on the other clients' copy of its character (PlayerControlWars's moves and combo,
+	/// GuildControlScreen's skills).
+	/// </summary>
+	[PunRPC]
+	public void PlayerAnim(bool loop, string anim, float timeScale, string skeletonDataAssetName, int character, int Id)
+	{
+		PlayerControlWars fighter = PhotonView.Find(Id).transform.GetChild(0).GetComponent<PlayerControlWars>();
+		if (fighter.player == null)
+			return;
+
+		fighter.player.state.SetAnimation(0, anim, loop);
+		fighter.player.state.TimeScale = timeScale;
+	}
+
+	/// <summary>
 	/// Applies a hit to the owner's character: 0 is a miss; otherwise HP drops (not below 0) and
 	/// the character is pushed away from the attacker, to the right when _bIsRight.
 	/// </summary>

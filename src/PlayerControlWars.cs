@@ -135,6 +135,10 @@ public class PlayerControlWars : PhotonControl
 
     void FixedUpdate()
     {
+        // Another player's copy is moved and animated from its owner (PhotonNetworkMovement_Guild), not by this d-pad.
+        if (PhotonNetwork.connected && !transform.parent.GetComponent<PhotonView>().isMine)
+            return;
+
         if (dpadController == null)
         {
             dpadController = VCDPadBase.GetInstance("dpad");

@@ -593,6 +593,16 @@ namespace Game.Tests
 			foe.GetComponent<PhotonNetworkMovement_Guild>().OnPhotonSerializeView(new PhotonStream(false, new object[] { me.transform.localPosition, false,
 				(int)TestStaticData.eTeam.Green, 105f, 1, 10, 12, 0, 0f }), default);
 			Assert.False(foe.GetComponent<PhotonView>().isMine);
+			// Its owner's RPCs (as this player's fighter sends them) dress it and swing its sword here, and no d-pad here takes that back.
+			PhotonView foeView = foe.GetComponent<PhotonView>();
+			EngineHost.Frame();
+			foeView.RPC("PlayerSetEquipment", PhotonTargets.All, GameInformation.ShortAtlas.name, GameInformation.ShirtAtlas.name, GameInformation.GlovestAtlas.name,
+				GameInformation.BootsAtlas.name, GameInformation.SwordAtlas.name, GameInformation.HairAtlas.name, GameInformation.FaceAtlas.name, 0, foeView.viewID);
+			foeView.RPC("PlayerAnim", PhotonTargets.All, false, "[Attack] Basic Combo 1", 1.5f, "MaleCharacterBasicCombo12", 0, foeView.viewID);
+			EngineHost.RunFrames(2);
+			PlayerControlWars foeController = foe.GetComponentInChildren<PlayerControlWars>();
+			Assert.Equal(GameInformation.ShirtAtlas.name + "(Clone)", foeController.ShirtAtlas.name);
+			Assert.Equal("[Attack] Basic Combo 1", foeController.player.AnimationName);
 			MethodInfo contact = typeof(GuildWarsPlayerEvent).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
 			float hp = GameInformation.CurHp = 105;
 			contact.Invoke(me.GetComponentInChildren<GuildWarsPlayerEvent>(), new object[] { me.transform.Find("Body/Sword").GetComponent<Collider>() });
