@@ -48,14 +48,21 @@ namespace Game.Tests
 			return EngineHost.RunUntil(() => Scene == name, maxFrames);
 		}
 
-		// The logged-in account's record on the game server.
+		// The logged-in account's record on the game server (none while a request in flight changes the accounts: a wait reads it
+		// again on the next frame).
 		public static JsonObject Account
 		{
 			get
 			{
-				foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
-					if (a["uuid"].ToString() == GameInformation.UserUniqueID)
-						return (JsonObject)a;
+				try
+				{
+					foreach (JsonNode a in (JsonArray)GameHarness.Server.Store["accounts"])
+						if (a["uuid"].ToString() == GameInformation.UserUniqueID)
+							return (JsonObject)a;
+				}
+				catch (InvalidOperationException)
+				{
+				}
 				return null;
 			}
 		}
