@@ -206,7 +206,9 @@ namespace GameServerStandIn
       { "Stage": 12, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 74, "Gold": 320 },
       { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
       { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
-      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 } ],
+      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 },
+      // The Chaos Gate's stage (3000 counted from 0, which a gate start sends after an earlier run): the stamina its start takes.
+      { "Stage": 3001, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Chaos Gate" } ],
     // The tutorial's companion (TutorialRewardScreen's Baby Troll), and the strengthen levels of those its rewards give by step.
     "tutorialCompanion": { "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED",
       "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150, "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10,
@@ -253,9 +255,8 @@ namespace GameServerStandIn
     "revivePrice": 10,
     // The Chaos Gate's run (renew_ChaosGateClear.php): the rewards by the wave reached (each row whose Wave, counted from 1, the run
     // reached: Reward_No the clear panel's icon, ChaosGateData.ERewardType 1 life fragments, 2 gold, 8 diamonds; EquipmentName, Quantity and
-    // the character field it adds to), the exp each wave reached gives the PvE team, and the wave from which the Lulu may come; its stage
-    // (StageAvailable) and the stamina its start takes.
-    "chaosGate": { "stage": 3000, "stamina": 5, "waveExp": 15, "luluWave": 2, "lulu": [ "false", "true" ], "rewards": [
+    // the character field it adds to), the exp each wave reached gives the PvE team, and the wave from which the Lulu may come.
+    "chaosGate": { "waveExp": 15, "luluWave": 2, "lulu": [ "false", "true" ], "rewards": [
       { "Wave": 1, "Reward_No": 2, "EquipmentName": "Gold", "Quantity": 500, "field": "gold" },
       { "Wave": 2, "Reward_No": 8, "EquipmentName": "Dia", "Quantity": 10, "field": "gem" },
       { "Wave": 3, "Reward_No": 1, "EquipmentName": "Life Fragment", "Quantity": 5, "field": "lifeFragment" } ] },
@@ -909,11 +910,11 @@ namespace GameServerStandIn
               { "set": { "var.row.CompanionID": "$serial", "var.row.StatusPvM": "UNEQUIPPED", "var.row.StatusPvP": "UNEQUIPPED" } },
               { "push": "char.companions", "item": "$var.row" } ],
       "json": { "CompanionEvolve": { "retCode": 1 } } },
-    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina, the Chaos
-    // Gate's stage (3000, which a gate start sends after an earlier run) its table's (-45 when short); else the stamina left goes and
+    // WorldMapStartScreen/ChaosGateStartScreen.renew_CheckStamina (stage counted from 0): use 0 takes the stage's stamina (the Chaos
+    // Gate's too, its row 3001) (-45 when short); else the stamina left goes and
     // "use" is the shortfall paid in Stardust (-46 when short).
     { "path": "UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php",
-      "vars": { "need": "$sum:data.stages[Stage={sum:req.stage,1}].Required_Sta|0,{mul:{eq:req.stage,data.chaosGate.stage},data.chaosGate.stamina}", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
+      "vars": { "need": "$data.stages[Stage={sum:req.stage,1}].Required_Sta|0", "dust": "$char.materials[Material=Stardust].Count|0", "dustLeft": "$sum:var.dust,-{req.use}" },
       "cases": [ { "when": "$eq:req.use,0", "unless": "$lt:char.stamina,var.need", "do": [ { "sub": { "char.stamina": "$var.need" } } ] },
                  { "when": "$eq:req.use,0", "json": { "CharacterUseStamina": { "retCode": -45 } } },
                  { "when": "$lt:var.dust,req.use", "json": { "CharacterUseStamina": { "retCode": -46 } } } ],
