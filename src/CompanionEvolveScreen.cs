@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -91,8 +92,10 @@ public class CompanionEvolveScreen : ActiveScreen
 	/// The Evolve button; none in the material place: the tap does nothing. In the tutorial's evolve lesson it only ends the lesson,
 	/// whose hand (HandTutorialScreen.CompanionEvolveFourthPosition) points at it: the lesson is done and its step kept on the
 	/// server, the panel closes and the hand goes on to the back button (HandTutorialScreen.CompanionBackButtonPosition). Otherwise
-	/// the companion, the material companion and the evolution stone held go to the server, whose evolution row says what the
-	/// companion becomes; the panel closes and the companions load again with the evolved one put in a free PvE place.
+	/// the companion, the material companion and the evolution stone its evolution row takes (Companion_EvolveHighGrade: the stone
+	/// of the evolved companion's type, as the collection's info panel names it) go to the server, whose evolution row says what the
+	/// companion becomes; the panel closes, the teams load again (the two used up leave them) and the companions load again with
+	/// the evolved one put in a free PvE place.
 	/// </summary>
 	public void OnEvolveButtonClick()
 	{
@@ -118,18 +121,25 @@ public class CompanionEvolveScreen : ActiveScreen
 			return;
 		}
 
-		InventorySlot stone = InventoryDataHandler.Instance.MaterialInventorySlot.Find(x => x.InventorySlotState == InventorySlot.SlotState.FULL
-			&& x.MaterialItemData.materialName.EndsWith("Evolution Stone"));
+		DictionaryCompanionInfo main = GameDictionary.Instance.companionInfoList.Find(x => x.Companion_Name == petEvolveSlot.PetItemData.petName);
+		DictionaryCompanionEvolveInfo row = GameDictionary.Instance.companionEvolveInfoList.Find(x => main != null && x.Pet_Evolve_ReqPetID == main.Companion_ID);
+		DictionaryCompanionInfo evolved = GameDictionary.Instance.companionInfoList.Find(x => row != null && x.Companion_ID == row.Pet_Evolve_ID);
 		StartCoroutine(ServerFunction.Save.EvolveCompanion(petEvolveSlot.PetItemData.itemID, petMatSlot.PetItemData.itemID,
-			stone != null ? stone.MaterialItemData.materialName : string.Empty, () =>
+			evolved != null ? GameDictionary.Instance.GetEvolutionStoneNameFromType(evolved.Companion_Type_ID) : string.Empty, () =>
 		{
 			CompanionInventoryScreen companionInventoryScreen = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
 			OnBackButtonClick();
 			if (companionInventoryScreen != null)
 			{
-				companionInventoryScreen.StartCoroutine(companionInventoryScreen.LoadCompanionInventoryData(true));
+				companionInventoryScreen.StartCoroutine(LoadEvolved(companionInventoryScreen));
 			}
 		}));
+	}
+
+	private IEnumerator LoadEvolved(CompanionInventoryScreen companionInventoryScreen)
+	{
+		yield return companionInventoryScreen.StartCoroutine(ServerFunction.ServerLoadCompanionEquipmentData(null, string.Empty, string.Empty, false, false));
+		yield return companionInventoryScreen.StartCoroutine(companionInventoryScreen.LoadCompanionInventoryData(true));
 	}
 
 	public void OnBackButtonClick()

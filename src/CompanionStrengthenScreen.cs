@@ -172,12 +172,15 @@ public class CompanionStrengthenScreen : ActiveScreen
 	}
 
 	/// <summary>
-	/// After a strengthening: the companions are loaded again and the main one, as the server keeps it now, fills the panel and
-	/// the detail panel under it.
+	/// After a strengthening: the companions are loaded again, then the teams (emptied first, as the character select's return
+	/// does, so none keeps a material that is gone), and the main one, as the server keeps it now, fills the panel and the
+	/// detail panel under it.
 	/// </summary>
 	private IEnumerator ShowStrengthened(int mainID)
 	{
+		PetPVEEquipmentDataHandler.Reset();
 		yield return StartCoroutine(PetInventoryDataHandler.Instance.LoadCompanionInventoryData());
+		yield return StartCoroutine(ServerFunction.ServerLoadCompanionEquipmentData(null, string.Empty, string.Empty, false, false));
 		PetInventorySlot main = PetInventoryDataHandler.Instance.PetInventorySlotList.Find(x => x.PetSlotState == PetInventorySlot.SlotState.FULL && x.PetItemData.itemID == mainID);
 		if (main != null)
 		{

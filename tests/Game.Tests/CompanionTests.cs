@@ -197,6 +197,8 @@ namespace Game.Tests
 			BlacksmithTests.EnterLobby();
 			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(201, "Wolf"), Companion(202, "Wolf") };
 			LoadCompanions();
+			// The game's tables (the evolution rows), as the character select's start reads them.
+			GameHarness.Run(GameDictionary.Instance.LoadAllData());
 
 			CompanionEvolveScreen panel = OpenWork<CompanionEvolveScreen>(p => p.itemID == 201, true);
 			TapCompanion(p => p.itemID == 202);
@@ -215,6 +217,46 @@ namespace Game.Tests
 				&& s.PetItemData.petName == "Bear"), 300));
 			Assert.Equal("Bear", (string)Assert.Single(BlacksmithTests.Me()["companions"].AsArray())["Companion"]);
 			Assert.Empty(BlacksmithTests.Me()["materials"].AsArray());
+		}
+
+		// Job 79: a used-up companion leaves the teams: the tutorial's +2 Baby Troll, in the PvE team, given to the +0 one as a strengthen
+		// material, and a Wolf in both teams evolved, with a Fighter stone before the Tank one its row takes in the bag.
+		[Fact]
+		public void UsedUpCompanionsLeaveTheTeamsAndTheEvolveTakesTheStoneOfItsRow()
+		{
+			BlacksmithTests.EnterLobby();
+			GameHarness.Run(ServerFunction.ClaimTutorialReward(6));
+			JsonArray companions = BlacksmithTests.Me()["companions"].AsArray();
+			companions[0]["StatusPvM"] = "EQUIPPED";
+			int troll = (int)companions[0]["CompanionID"];
+			JsonObject wolf = Companion(201, "Wolf");
+			wolf["StatusPvM"] = "EQUIPPED";
+			wolf["StatusPvP"] = "EQUIPPED";
+			companions.Add(wolf);
+			companions.Add(Companion(202, "Wolf"));
+			JsonObject Stone(int id, string name) => new JsonObject { ["Inventory_ID"] = id, ["Material"] = name, ["Count"] = 1, ["Material_TypeID"] = 20,
+				["Material_EquipmentID"] = id + 460, ["Sell_Price"] = 10 };
+			BlacksmithTests.Me()["materials"] = new JsonArray { Stone(40, "Fighter Evolution Stone"), Stone(42, "Tank Evolution Stone") };
+			LoadCompanions();
+			GameHarness.Run(ServerFunction.Inventory.LoadMaterialInventoryData());
+			GameHarness.Run(GameDictionary.Instance.LoadAllData());
+			Assert.NotNull(TeamSlotOf(troll));
+
+			CompanionStrengthenScreen strengthen = OpenWork<CompanionStrengthenScreen>(p => p.petStrengthenLevel == 0 && p.petName == "Baby Troll", false);
+			TapCompanion(p => p.itemID == troll);
+			strengthen.OnStrengthenButtonClick();
+			Assert.True(EngineHost.RunUntil(() => strengthen.PetStrengthenSlot.PetItemData.strengthenCurrentEXP == 50, 300));
+			Assert.Null(TeamSlotOf(troll));
+			Assert.NotNull(TeamSlotOf(201));
+			strengthen.OnBackButtonClick();
+
+			CompanionEvolveScreen evolve = OpenWork<CompanionEvolveScreen>(p => p.itemID == 201, true);
+			TapCompanion(p => p.itemID == 202);
+			evolve.OnEvolveButtonClick();
+			Assert.True(EngineHost.RunUntil(() => PetInventoryDataHandler.Instance.PetInventorySlotList.Exists(x => x.PetItemData.petName == "Bear"), 300), "no Bear");
+			Assert.Null(TeamSlotOf(201));
+			Assert.DoesNotContain(PetPVPEquipmentDataHandler.Instance.PetEquipSlotList, s => s.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED);
+			Assert.Equal("Fighter Evolution Stone", (string)Assert.Single(BlacksmithTests.Me()["materials"].AsArray())["Material"]);
 		}
 
 		[Fact]
