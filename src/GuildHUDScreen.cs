@@ -225,12 +225,11 @@ public class GuildHUDScreen : ActiveScreen
         }
         else 
         {
-            GeneratorParent.forestGenerator.IsPause = true;
-            GeneratorParent.forestGenerator.panelController.transform.GetChild(0).gameObject.SetActive(false);
-            GeneratorParent.forestGenerator.Controllerjoystick.SetActive(false);
+            GuildGenerator.guildGenerator.IsPause = true;
+            GuildGenerator.guildGenerator.panelController.transform.GetChild(0).gameObject.SetActive(false);
             ChatUI.chatUi.hideChatUI = true;
-            GeneratorParent.forestGenerator.AutoPlayButtonOff.GetComponent<Button>().enabled = false;
-            GeneratorParent.forestGenerator.AutoPlayButtonOn.GetComponent<Button>().enabled = false;
+            GuildGenerator.guildGenerator.AutoPlayButtonOff.GetComponent<Button>().enabled = false;
+            GuildGenerator.guildGenerator.AutoPlayButtonOn.GetComponent<Button>().enabled = false;
         }
 
         // Both pause branches end frozen; resuming must reset the time scale.

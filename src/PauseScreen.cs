@@ -148,6 +148,13 @@ public class PauseScreen : ActiveScreen
             ArenaGenerator.arenaGenerator.IsPause = false;
             ArenaGenerator.arenaGenerator.ResetObject();
         }
+        else if (GameInformation.SceneName.Equals(TestStaticData.GuildWar_SceneName))
+        {
+            // The war's exit goes back to the Lobby's channel (GuildGenerator.GameOver loads the loading screen itself).
+            Time.timeScale = 1;
+            GuildGenerator.guildGenerator.GameOver();
+            return;
+        }
         else
         {
             GameInformation.ToLobby = true;

@@ -586,6 +586,11 @@ namespace Game.Tests
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("GuildHUDPanel"));
 			// The fighter's controller ends the entrance: the attack tap swings the sword.
 			Assert.True(EngineHost.RunUntil(() => GuildGenerator.guildGenerator.entranceComplete, 30));
+			// The d-pad held right walks the fighter (its root, whose position its view sends).
+			PlayerControlWars.playerController.dpadController.Right = true;
+			EngineHost.RunFrames(30);
+			PlayerControlWars.playerController.dpadController.Right = false;
+			Assert.True(me.transform.position.x > -1600f);
 			UnityEngine.Object.FindObjectOfType<GuildControlScreen>().OnAttackClick();
 			Assert.Equal("[Attack] Basic Combo 1", PlayerControlWars.playerController.player.AnimationName);
 			// Another player's green fighter is its own: its sword on this one's body takes HP, this one's own sword none.
@@ -617,6 +622,14 @@ namespace Game.Tests
 			typeof(GuildWarsPoratl).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(portal, new object[] { me.transform.GetChild(0).GetComponent<Collider>() });
 			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.Name == TestStaticData.CenterChannel, 3000));
 			Assert.Equal(TestStaticData.Team1Channel, GameInformation.prevToChannel);
+			// The pause's village exit leaves the war for the Lobby's channel.
+			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			UnityEngine.Object.FindObjectOfType<GuildHUDScreen>().OnPauseButtonClick();
+			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
+			pause.OnBackToVillageClick();
+			pause.OnNoticeYesClick();
+			Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && PhotonNetwork.inRoom, 3000));
+			Assert.Equal("Channel1", PhotonNetwork.room.Name);
 			PhotonNetwork.Disconnect();
 		}
 	}
