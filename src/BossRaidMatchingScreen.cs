@@ -297,6 +297,11 @@ public class BossRaidMatchingScreen : ActiveScreen
 		int memberIndex = GameInformation.teamMembers.FindIndex((TeamMemberData x) => x.R_id.Equals(this.BossRaidInfoPlayer[index].RandID));
 		// FindIndex returns -1 when no member has that RandID, which would make RemoveAt throw.
 		GameInformation.teamMembers.RemoveAt(memberIndex);
+		if (GameInformation.BossTeamData != null)
+		{
+			GameInformation.SetBossString(GameInformation.BossTeamData.BossType);
+		}
+		GameInfoProperties.SetProperties(null);
 		this.PlayerAllInit();
 		this.SetPlayerView();
 		UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);

@@ -309,6 +309,22 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
+	/// The team master exiled a member (BossRaidMatchingScreen.OnExileButtonClick: its name): the exiled one leaves the team and its
+	/// panel as its own leave does (OnBackEvent), the others drop it.
+	/// </summary>
+	[PunRPC]
+	public void BossRaidExileMemeber(string _strName)
+	{
+		if (_strName == GameInformation.FinalUsername)
+		{
+			(UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel") as BossRaidMatchingScreen).OnBackEvent();
+			return;
+		}
+		GameInformation.teamMembers.RemoveAll(x => x.Name == _strName);
+		ShowBossTeam();
+	}
+
+	/// <summary>
 	/// The leaving team master hands this member the team (BossRaidMatchingScreen.MasterChange).
 	/// </summary>
 	[PunRPC]
