@@ -113,6 +113,7 @@ public class ChaosGateStartScreen : ActiveScreen
 
     public IEnumerator renew_CheckStamina()
     {
+        GameInformation.StageAvailable = 3000;
         GameInformation.OnReplayButtonClick = false;
 
         string VerifySta_Url = "https://www.gameserver.example/DatabasePhp/UpdatePlayerData_SP/Player_Stamina/renew_Character_UseStamina.php";
@@ -170,9 +171,6 @@ public class ChaosGateStartScreen : ActiveScreen
             PhotonNetwork.Disconnect();
             GameInformation.ToForest = true;
             GameInformation.englishMapName = "Chaos Gate";
-            // Stage 3000 is set right before the loading scene; the server request above was sent
-            // with the earlier stage value.
-            GameInformation.StageAvailable = 3000;
             Application.LoadLevel("LoadingScreen");
         }
 
