@@ -58,9 +58,6 @@ public class ArenaClearScreen : ActiveScreen
         StartCoroutine(ArenaHandler.ArenaWinResult());
         
         Debug.Log("Awake");
-        // Start is called directly here, and Unity also calls Start after Awake, so the setup may
-        // run twice.
-        Start();
     }
 
     private void Start()
