@@ -559,6 +559,19 @@ namespace Game.Tests
 			Assert.Equal(3, (int)BattleWorld.Character["stamina"]);
 		}
 
+		// Job 67: the first start after a world map stage (stage 13, 9 stamina, left as the stage) takes the gate's 5 stamina.
+		[Fact]
+		public void TheChaosGatesFirstStartAfterAStageTakesTheGatesStamina()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			GameInformation.StageAvailable = 12;
+			int stamina = (int)BattleWorld.Character["stamina"];
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "Lobby", 300), "the chaos gate did not start");
+			Assert.Equal(stamina - 5, (int)BattleWorld.Character["stamina"]);
+		}
+
 		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
 		[Fact]
 		public void TheChaosGatesBackButtonLeadsBackToTheLobby()

@@ -383,5 +383,38 @@ namespace Game.Tests
 			Assert.Equal("Lobby", BattleWorld.Scene);
 			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
 		}
+
+		// Job 68: the boss raid master's exile, by name through its view. To a member: another exiled member is dropped, and the member
+		// exiled leaves the team and its matching panel. The master (this player, then with a team of its own) publishes the count left.
+		[Fact]
+		public void ABossRaidExileReachesTheMembersAndTheTeamsCount()
+		{
+			PlayersWorld.EnterLobby(2);
+			JsonObject master = BattleWorld.Rivals[0], other = BattleWorld.Rivals[1];
+			PhotonView masterView = PlayersWorld.OtherJoins(master).photonView, otherView = PlayersWorld.OtherJoins(other).photonView;
+			foreach (PhotonPlayer player in PhotonNetwork.otherPlayers)
+				player.SetCustomProperties(new Hashtable { { "TeamState", player.NickName == (string)master["name"] ? 2 : 0 }, { "PlayerID", 7 }, { "ViewID", 0 }, { "Gender", 0 }, { "PlayerLevel", 1 } });
+			MethodInfo rpc = typeof(PhotonView).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic);
+			rpc.Invoke(masterView, new object[] { "BossRaidClickRPC", new object[] { (string)master["name"] + ",1,0,0,1/" + GameInformation.FinalUsername + ","
+				+ GameInformation.UserIDRandNumber + ",0,0,1/" + (string)other["name"] + ",2,0,0,1" } });
+			BossRaidMatchingScreen matching = (BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel");
+			rpc.Invoke(masterView, new object[] { "BossRaidExileMemeber", new object[] { (string)other["name"] } });
+			Assert.Equal(2, GameInformation.teamMembers.Count);
+			Assert.Equal("", matching.BossRaidInfoPlayer[2].NameText.text);
+			rpc.Invoke(masterView, new object[] { "BossRaidExileMemeber", new object[] { GameInformation.FinalUsername } });
+			Assert.Empty(GameInformation.teamMembers);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel"));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			((BossRaidInfoScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel")).CreateARoom();
+			((BossRaidCreateTeamView)UIScreenManager.Instance.GetActiveScreen("BossRaidCreateTeam")).OnCreateTeamButtonClick();
+			rpc.Invoke(otherView, new object[] { "BossPartyParticipation", new object[] { (string)other["name"] } });
+			Assert.Equal("2", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
+			PlayersWorld.Sent.Clear();
+			((BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel")).OnExileButtonClick(1);
+			Assert.Equal(new object[] { (string)other["name"], "BossRaidExileMemeber", (string)other["name"] }, Assert.Single(PlayersWorld.Sent));
+			Assert.Equal("1", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
+		}
 	}
 }

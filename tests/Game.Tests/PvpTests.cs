@@ -272,6 +272,9 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			OneOnOneArena();
+			// The rank before the fight (job 70: the clear panel shows its change once; a loss keeps it).
+			GameHarness.Run(ArenaRankHandler.GetArenaRankInfo());
+			int rank = ArenaStaticData.ArenaMyRank;
 			ArenaStaticData.m_eTeam = eTeam.Blue;
 			ArenaHandler.isMaster = true;
 			ArenaHandler.PlayerCountForWait = 2;
@@ -298,6 +301,10 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Character["arena"]?["glory"] != null, 300), "the result was not stored");
 			Assert.Equal(1, (int)BattleWorld.Character["arena"]["lose1"]);
 			Assert.Equal(0, ArenaHandler.judg);
+			ArenaClearScreen clear = Screen<ArenaClearScreen>(ArenaStaticData.Arena_Clear_Screen);
+			Assert.True(EngineHost.RunUntil(() => clear.medal.enabled, 300), "the clear panel's text did not show");
+			EngineHost.RunFrames(60);
+			Assert.Equal(rank + "(-)", clear.arenaRank.text);
 		}
 
 		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
