@@ -113,6 +113,15 @@ public class PauseScreen : ActiveScreen
             ArenaGenerator.arenaGenerator.ShowUI();
             ChatUI.chatUi.hideChatUI = false;
         }
+        else if (GameInformation.SceneName.Equals(TestStaticData.GuildWar_SceneName))
+        {
+            // The war's pause (GuildHUDScreen) is undone on the war's own generator.
+            GuildGenerator.guildGenerator.IsPause = false;
+            GuildGenerator.guildGenerator.panelController.transform.GetChild(0).gameObject.SetActive(true);
+            ChatUI.chatUi.hideChatUI = false;
+            GuildGenerator.guildGenerator.AutoPlayButtonOff.GetComponent<UnityEngine.UI.Button>().enabled = true;
+            GuildGenerator.guildGenerator.AutoPlayButtonOn.GetComponent<UnityEngine.UI.Button>().enabled = true;
+        }
         else
         {
             GeneratorParent.forestGenerator.IsPause = false;

@@ -622,8 +622,11 @@ namespace Game.Tests
 			typeof(GuildWarsPoratl).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(portal, new object[] { me.transform.GetChild(0).GetComponent<Collider>() });
 			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.Name == TestStaticData.CenterChannel, 3000));
 			Assert.Equal(TestStaticData.Team1Channel, GameInformation.prevToChannel);
-			// The pause's village exit leaves the war for the Lobby's channel.
+			// The pause's resume plays on; its village exit leaves the war for the Lobby's channel.
 			GameInformation.IsUpgradeEquipmentTutorialDone = true;
+			UnityEngine.Object.FindObjectOfType<GuildHUDScreen>().OnPauseButtonClick();
+			((PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel")).OnResumeClick();
+			Assert.False(GuildGenerator.guildGenerator.IsPause);
 			UnityEngine.Object.FindObjectOfType<GuildHUDScreen>().OnPauseButtonClick();
 			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
 			pause.OnBackToVillageClick();
