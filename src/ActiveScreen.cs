@@ -64,7 +64,7 @@ public abstract class ActiveScreen : MonoBehaviour {
             StartCoroutine(PlayExitAnim());
             isExiting = true;
         } else if (!isExiting) {
-            UIScreenManager.Instance.BackHidden();
+            UIScreenManager.Instance.BackHidden(ScreenName);
         }
     }
 
@@ -138,7 +138,7 @@ public abstract class ActiveScreen : MonoBehaviour {
         AttachClipIfNeeded(exitClip, CLIP_EXIT_NAME);
         GetComponent<Animation>().Play(CLIP_EXIT_NAME);
 
-        UIScreenManager.Instance.ExecuteHideCallback();
+        UIScreenManager.Instance.ExecuteHideCallback(ScreenName);
 
         while (GetComponent<Animation>().isPlaying)
             yield return null;

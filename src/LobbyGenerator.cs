@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Lobby scene set-up: the play-time start, the companions that walk with the player, the stamina
+/// Lobby scene set-up: the town's music, the play-time start, the companions that walk with the player, the stamina
 /// timer canvas, and the lobby side of leaving a party.
 /// </summary>
 public class LobbyGenerator : MonoBehaviour
@@ -63,6 +63,8 @@ public class LobbyGenerator : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
+		// The town's music, which the screens that go back to the town restart (GuildScreenController.OnBack, ArenaScreen).
+		SoundManager.Instance.PlayBGM(AudioNames.BGM_LOBBY, true);
 		if (isFromCharSelToLobby && GameInformation.isCompanionEvolveTutorialDone && GameInformation.IsEventImageShow)
 		{
 			UIScreenManager.Instance.Show("DailyRewardsPanel");

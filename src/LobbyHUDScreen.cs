@@ -365,7 +365,8 @@ public class LobbyHUDScreen : ActiveScreen
 		{
 			UIScreenManager.Instance.Show("EquipmentPanel");
 			UIScreenManager.Instance.Show("CompanionPVEEquipPanel");
-			UIScreenManager.Instance.Show("BackPanel");
+			// One back closes both panels under the bar.
+			((BackScreen)UIScreenManager.Instance.Show("BackPanel")).Count = 2;
 		}
 	}
 }

@@ -1123,6 +1123,21 @@ public class SkillsScreen : ActiveScreen
 			handTutorialScreen.RemoveCanvasSkillsBackButton();
 		}
 		OnBack();
+		// The back bar shown with this screen (LobbyHUDScreen_Base.ShowSkills) closes with it, and the HUD comes back.
+		BackScreen backPanel = UIScreenManager.Instance.GetActiveScreen("BackPanel") as BackScreen;
+		if (backPanel != null)
+		{
+			backPanel.RunBackButtonMine();
+		}
+	}
+
+	/// <summary>
+	/// The back bar's back is this screen's own back: the skill bar's changes are saved.
+	/// </summary>
+	public override void OnBackButtonRun()
+	{
+		base.OnBackButtonRun();
+		OnBackButtonClick();
 	}
 
 	public void OnMailButtonClick()

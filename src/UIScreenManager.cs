@@ -419,30 +419,52 @@ public class UIScreenManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pops the current screen off the history and shows the one below it; the bottom entry is
-	/// never popped.
+	/// Takes the screen that goes back (ActiveScreen's exit animation) off the history and, when it was the current one, shows the
+	/// one below it; the bottom entry is never popped.
 	/// </summary>
-	public void ExecuteHideCallback()
+	public void ExecuteHideCallback(string screenName = null)
 	{
 		if (screenStacks.Count > 1)
 		{
-			screenStacks.RemoveAt(0);
-			Show(screenStacks[0]);
+			int index = BackIndex(screenName);
+			screenStacks.RemoveAt(index);
+			if (index == 0)
+			{
+				Show(screenStacks[0]);
+			}
 		}
 	}
 
-	public void BackHidden()
+	/// <summary>
+	/// Takes the screen that goes back off the history and hides it; when it was the current one, the screen below it is shown.
+	/// </summary>
+	public void BackHidden(string screenName = null)
 	{
 		if (screenStacks.Count > 1)
 		{
+			int index = BackIndex(screenName);
+			string backName = screenStacks[index];
 			// Hide runs the callback at once, so the stack is popped and the previous screen
 			// shown before the current non-root panel is destroyed.
-			Hide(screenStacks[0], () =>
+			Hide(backName, () =>
 			{
-				screenStacks.RemoveAt(0);
-				Show(screenStacks[0]);
+				screenStacks.Remove(backName);
+				if (index == 0)
+				{
+					Show(screenStacks[0]);
+				}
 			});
 		}
+	}
+
+	/// <summary>
+	/// Where the screen that goes back stands in the history; a screen not above the bottom (the bottom one itself, as the tutorial
+	/// HUD's back over its loading window, LobbyHUDScreen_Tutorial.Tutorial_IF) backs the current one.
+	/// </summary>
+	private int BackIndex(string screenName)
+	{
+		int index = screenName == null ? 0 : screenStacks.IndexOf(screenName);
+		return index < 0 || index == screenStacks.Count - 1 ? 0 : index;
 	}
 
 	public void AllBackHidden()

@@ -126,6 +126,14 @@ namespace Game.Tests
 			Settle();
 		}
 
+		// Job 55: the lobby plays the town's music as it opens, the clip the guild screen reads (GuildScreenController.Show) and restarts on its back.
+		[Fact]
+		public void TheLobbyPlaysTheTownsMusic()
+		{
+			EnterLobby();
+			Assert.Equal(AudioNames.BGM_LOBBY, SoundManager.Instance.GetBgmObject().GetComponent<AudioSource>().clip.name);
+		}
+
 		// Job 53: browse the guilds and join one.
 		[Fact]
 		public void PlayerWithoutGuildJoinsAnOpenGuildFromTheList()

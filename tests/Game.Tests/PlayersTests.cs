@@ -123,6 +123,12 @@ namespace Game.Tests
 			EngineHost.RunFrames(5);
 			OtherPlayerDetailsScreen details = (OtherPlayerDetailsScreen)UIScreenManager.Instance.GetActiveScreen("OtherPlayerDetailsPanel");
 			Assert.Equal("(24 - 34)", Program.Field<Text>(details, "atkAddedValue").text);
+			// One back of the bar closes what the view opened: the equipment and the companion team.
+			details.OnBack();
+			((BackScreen)UIScreenManager.Instance.GetActiveScreen("BackPanel")).OnBackButtonClick();
+			EngineHost.RunFrames(30);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("EquipmentPanel"));
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("CompanionPVEEquipPanel"));
 		}
 
 		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's;

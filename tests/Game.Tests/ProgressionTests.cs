@@ -91,6 +91,8 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300), "the equipped skills were not saved");
 			Assert.Equal("Sword Impact", (string)BattleWorld.Character["skillSlots"][1]["name"]);
 			Assert.Equal("EQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
+			// The back bar shown with the screen closes with it.
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BackPanel"));
 		}
 
 		// Job 22: a production skill (the first of the game's production skill table) is learned from the skill screen's
@@ -254,7 +256,7 @@ namespace Game.Tests
 			Assert.Equal(0, (int)BattleWorld.Character["sp"]);
 		}
 
-		// Job 20: a skill tapped in its equipped slot comes off, and the arrangement saved on leaving has it off.
+		// Job 20: a skill tapped in its equipped slot comes off, and the arrangement saved on leaving by the back bar has it off.
 		[Fact]
 		public void AnEquippedSkillTappedInItsSlotIsUnequippedAndSaved()
 		{
@@ -269,11 +271,12 @@ namespace Game.Tests
 			((IPointerClickHandler)screen.EquippedSkillsSlot[0]).OnPointerClick(null);
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
 			Assert.Equal(SkillsSlot.SlotState.EMPTY, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
-			screen.OnBackButtonClick();
+			((BackScreen)UIScreenManager.Instance.GetActiveScreen("BackPanel")).OnBackButtonClick();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
 			EngineHost.RunFrames(5);
 			Assert.Equal(string.Empty, (string)BattleWorld.Character["skillSlots"][0]["name"]);
 			Assert.Equal("UNEQUIPPED", (string)SavedSkill("Sword Impact", "Status"));
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillsPanel"));
 		}
 
 		// Job 16's rule: a weapon the player wears is offered neither for sale nor for dismantling.

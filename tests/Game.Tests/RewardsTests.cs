@@ -43,6 +43,11 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 600, 300), "the gold was not paid");
 			Assert.Equal(600, (int)AccountFlow.Character(0)["gold"]);
 			Assert.Equal(2, (int)AccountFlow.Character(0)["achievements"][0]["AchievementState"]);
+			// The reward panel's OK (its list's reload shows a loading window over it) takes it out of the history: a later back
+			// doesn't bring it back.
+			Screen<ObtainScreen>("ObtainPanel").OnConfirmButtonClick();
+			EngineHost.RunFrames(30);
+			Assert.DoesNotContain("ObtainPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
 		// Job 76: the daily rewards check off the days the character has attended; the day's first look pays the day's reward.
@@ -87,6 +92,10 @@ namespace Game.Tests
 			Assert.Equal("1000", mail["mail_reward1_Count"].ToString());
 			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
 			Assert.Equal(1, (int)AccountFlow.Character(0)["eventAttendance"]["1"]["Count"]);
+			// The message's OK closes the event with it, out of the history (the message stood over it there).
+			Screen<DynamicErrorScreen>("DynamicErrorPanel").OnOkayButtonClick();
+			EngineHost.RunFrames(30);
+			Assert.DoesNotContain("OpenAttendenceEventPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
 		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
