@@ -49,6 +49,8 @@ public class ChannelContainer : ChannelParent
 	public void OpenChannel()
 	{
 		firetLoad = true;
+		// The channel kept from the last pick becomes the one to connect to; a first opening makes its file, which a pick then writes.
+		GetComponentInParent<CharSelChannelSelectScreen>().CheckForPreviousChannel();
 		// Resets to the closed position before showing, so every opening slides in from the same
 		// place.
 		ChannelContainerObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-483f, -750f);

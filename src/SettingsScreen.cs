@@ -676,6 +676,17 @@ public class SettingsScreen : ActiveScreen {
         GameInformation.isLogout = true;
         // The title's character select is opened again from the title screen (Character_FadeOut.OpenCharSelect).
         GameInformation.isFromTitleScreen = true;
+        // As the return to the character select does: the next character loads its own bag, skills and companions.
+        InventoryDataHandler.Instance.FirstLoadArmor = false;
+        InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
+        InventoryDataHandler.Instance.FirstLoadWeapon = false;
+        InventoryDataHandler.Instance.FirstLoadItem = false;
+        InventoryDataHandler.Instance.FirstLoadMaterial = false;
+        InventoryDataHandler.Instance.FirstLoadAccessory = false;
+        SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
+        PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+        PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = false;
+        PetPVEEquipmentDataHandler.Reset();
         if (PhotonNetwork.connected)
         {
             PhotonNetwork.Disconnect();

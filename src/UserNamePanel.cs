@@ -54,6 +54,8 @@ public class UserNamePanel : MonoBehaviour
 		{
 			GameInformation.FemaleName = name;
 		}
+		// A new character is level 1 (its intro plays), whatever level the slot shown before it had.
+		GameInformation.g_nPlayerLevel = 1;
 		Character_Button.charButton.CloseUserNamePanel();
 		CustomizingScreen.Get.gameObject.SetActive(false);
 		Character_Button.charButton.StartPlay();

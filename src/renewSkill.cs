@@ -549,7 +549,7 @@ public static partial class ServerFunction
         /// Loads the player's skills: skillList (Skill_ID, Skill_Name, Skill_Type, Skill_Max_Level,
         /// Skill_Required_Level, Skill_Desc, one row per skill slot), skillBaseData (status, level
         /// and SP of each skill by name, read by SetSkill), skillEquipped (the names in the eight
-        /// equip slots, "" for none) and Player_Skill_Point; then the production skills. The action
+        /// equip slots, "" for none) and Player_Skill_Point; then the equipped skills' stats (Skill_Data) and the production skills. The action
         /// gets the index of every skill slot that was filled.
         /// </summary>
         public override IEnumerator Load_Init_Player_Skills_Info(Action<int> action)
@@ -582,6 +582,11 @@ public static partial class ServerFunction
 
             if (loaded)
             {
+                // The equipped skills' cost, cooldown and multipliers at their level (the answer names them only).
+                foreach (SkillsSlot equipped in SkillsDataHandler.Instance.EquippedSkillsSlotList.FindAll(x => x.SkillSlotState == SkillsSlot.SlotState.FULL))
+                {
+                    yield return StartCoroutine(Skill_Data(equipped.SkillItemData.skillType, equipped.SkillItemData.skillID, equipped.SkillItemData.skillLevel));
+                }
                 yield return StartCoroutine(ProductionSkillData());
             }
         }

@@ -666,5 +666,80 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.Strength.ToString(), str.text);
 			Assert.Equal(2, GameInformation.PlayerLevel);
 		}
+
+		// Jobs 10 and 5: after a logout and a login again, the account's other character enters with its own (empty) PvE team, not the
+		// first one's companion.
+		[Fact]
+		public void AfterALogoutTheOtherCharacterEntersWithItsOwnCompanionTeam()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(() =>
+			{
+				JsonObject wolf = CompanionTests.Companion(201, "Wolf");
+				wolf["StatusPvM"] = "EQUIPPED";
+				AccountFlow.Character(0)["companions"] = new JsonArray { wolf };
+				AccountFlow.Character(1)["level"] = 2;
+				AccountFlow.Character(1)["tutorial"] = 10;
+			});
+			string device = AccountFlow.Account["emailid"].ToString();
+			Hud.OnSettingsButtonClick();
+			EngineHost.RunFrames(2);
+			Screen<SettingsScreen>("SettingsPanel").OnLogOutButtonClick();
+			Assert.True(AccountFlow.RunUntilScene("TitleScreenVersion2", 600), "the title did not load");
+
+			GameHarness.Run(ServerFunction.Login.CheckLogin(device, "Guest", "Again", "Guest_Email"));
+			GameHarness.Run(AccountLogin.Instance.CharacterData());
+			EngineHost.RunFrames(5);
+			UnityEngine.Object.FindObjectOfType<Character_Arrow>().RightArrow();
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+			EngineHost.RunFrames(30);
+
+			Assert.Equal(1, GameInformation.CharacterPlayer);
+			Assert.DoesNotContain(PetPVEEquipmentDataHandler.Instance.PetEquipSlotList, x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED);
+		}
+
+		// Job 6: a new character made on the empty slot plays its intro, though the slot shown before it was above level 1.
+		[Fact]
+		public void ANewCharacterPlaysItsIntroAfterAHigherOneWasShown()
+		{
+			AccountFlow.CharacterSelect(() =>
+			{
+				AccountFlow.Character(0)["level"] = 3;
+				AccountFlow.Character(1)["name"] = string.Empty;
+			});
+			UnityEngine.Object.FindObjectOfType<Character_Arrow>().RightArrow();
+			UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+			UserNamePanel panel = UnityEngine.Object.FindObjectOfType<UserNamePanel>();
+			panel.nameInputField.text = "Newcomer" + Environment.ProcessId + "F";
+			panel.OnOkButtonClick();
+
+			Assert.True(AccountFlow.RunUntilScene("Intro"), "the new character's intro did not load");
+		}
+
+		// Job 9: the channel picked at the character select is kept: at the next character select its list brings it back, and play
+		// enters it.
+		[Fact]
+		public void TheChannelPickedIsKeptForTheNextCharacterSelect()
+		{
+			File.Delete(Path.Combine(Application.persistentDataPath, "Channel.sv"));
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			for (int visit = 0; visit < 2; visit++)
+			{
+				Hud.OnSettingsButtonClick();
+				Screen<SettingsScreen>("SettingsPanel").OnReturnToCharSelectButtonClick();
+				Assert.True(AccountFlow.RunUntilScene("CharacterSelect", 600), "the character select did not load");
+				EngineHost.RunFrames(10);
+				UnityEngine.Object.FindObjectOfType<ChannelContainer>().OpenChannel();
+				if (visit == 0)
+					Array.Find(UnityEngine.Object.FindObjectsOfType<CharSelChannelSlot>(), x => x.ChannelNumber == 3).SetCurrentChannel();
+				UnityEngine.Object.FindObjectOfType<Character_Button>().StartPlay();
+
+				Assert.True(AccountFlow.RunUntilScene("Lobby"), "the lobby did not load");
+				Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom, 300), "no channel was joined");
+				Assert.Equal("Channel3", PhotonNetwork.room.Name);
+			}
+		}
 	}
 }

@@ -386,6 +386,30 @@ namespace Game.Tests
 			Assert.True(slime.tempEnemyHp < 20f, "the skill did no damage");
 		}
 
+		// Jobs 20, 63: an equipped skill costs its level's MP (Bash at level 1: 12 in the shipped rows) and waits its cooldown (8 s) before
+		// the next cast, with no skill screen opened.
+		[Fact]
+		public void AnEquippedSkillCostsItsLevelsMpAndWaitsItsCooldown()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			FirstStagesSlime();
+			ControllerScreen controller = GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>();
+
+			float mp = GameInformation.CurMp;
+			controller.OnSkillSlot1Click();
+			Assert.Equal(mp - 12, GameInformation.CurMp);
+			EngineHost.RunFrames(90);
+			mp = GameInformation.CurMp;
+			controller.OnSkillSlot1Click();
+			Assert.Equal(mp, GameInformation.CurMp);
+			EngineHost.RunFrames(210);
+			mp = GameInformation.CurMp;
+			controller.OnSkillSlot1Click();
+			Assert.Equal(mp - 12, GameInformation.CurMp);
+		}
+
 		// Jobs 64, 65: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
 		// way back to the village leads there.
 		[Fact]
