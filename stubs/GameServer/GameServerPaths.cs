@@ -30,9 +30,9 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "skillBase": { "Bash": { "Bash_Level": 1, "Bash_Status": "EQUIPPED" } }, "skillSlots": [ { "name": "Bash", "level": 1, "slot": 0 } ],
-        "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 },
-          { "InventoryID": 100001, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
+        "weapons": [ { "InventoryID": "$serial", "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 },
+          { "InventoryID": "$serial", "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ],
         "items": [ { "Item_ID": 100002, "Item": "Small MP Potion", "Desc": "Small MP Potion", "Price": 100, "Count": 3, "Effect_Rate": 20, "Max_Cooldown": 5,
           "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN", "Status": "UNEQUIPPED" } ] },
@@ -45,9 +45,9 @@ namespace GameServerStandIn
         "moveSpeed": 1, "moveTimescale": 1, "attackSpeed": 1, "chatCooldown": 0, "chatConstCooldown": 0,
         "costume": [ "0", "0", "0", "0" ], "bossTrials": 3,
         "skillBase": { "Bash": { "Bash_Level": 1, "Bash_Status": "EQUIPPED" } }, "skillSlots": [ { "name": "Bash", "level": 1, "slot": 0 } ],
-        "weapons": [ { "InventoryID": 100000, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
-          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8 },
-          { "InventoryID": 100001, "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
+        "weapons": [ { "InventoryID": "$serial", "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "EQUIPPED",
+          "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 2, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 },
+          { "InventoryID": "$serial", "Equipment_Name": "Training Sword", "EquipmentType": "WEAPON", "Star_Grade": "ONESTAR", "Status": "UNEQUIPPED",
           "Required_Level": 1, "Upgrade_Level": 0, "Max_Upgrade_Level": 1, "Max_Gemstone_Slot": 1, "Attack_Min": 5, "Attack_Max": 8, "Sell_Price": 50 } ],
         "items": [ { "Item_ID": 100002, "Item": "Small MP Potion", "Desc": "Small MP Potion", "Price": 100, "Count": 3, "Effect_Rate": 20, "Max_Cooldown": 5,
           "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN", "Status": "UNEQUIPPED" } ] }
@@ -106,7 +106,7 @@ namespace GameServerStandIn
       { "uuid": 800000001, "id": 900001, "emailid": "player1", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900001, "slot": 0, "name": "Arden", "gender": 0, "level": 8, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 16, "int": 8, "vit": 16, "dex": 8, "agi": 8, "critDmg": 0,
         "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 120, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
         "costume": [ "0", "0", "0", "0" ], "chaosPoint": 40, "arena": { "score1": 35, "win1": 7, "lose1": 2 },
-        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 24, "Attack_Max": 34 } ],
+        "weapons": [ { "InventoryID": 9000001, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 24, "Attack_Max": 34 } ],
         "companions": [ { "CompanionID": 9000010, "Companion": "Big Hooves", "Grade": "TWOSTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 12, "AttackMax": 18, "HP": 220, "Defense": 12, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000011, "Companion": "Cave Orc", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 14, "AttackMax": 22, "HP": 160, "Defense": 8, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000012, "Companion": "Sabretooth", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 5, "AttackMin": 16, "AttackMax": 24, "HP": 120, "Defense": 5, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
@@ -115,7 +115,7 @@ namespace GameServerStandIn
         { "id": 900002, "slot": 1, "name": "Brina", "gender": 1, "level": 6, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 12, "int": 6, "vit": 12, "dex": 6, "agi": 6, "critDmg": 0,
         "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 80, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
         "costume": [ "0", "0", "0", "0" ], "chaosPoint": 25, "arena": { "score1": 20, "win1": 4, "lose1": 2 },
-        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 18, "Attack_Max": 26 } ],
+        "weapons": [ { "InventoryID": 9000002, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 18, "Attack_Max": 26 } ],
         "companions": [ { "CompanionID": 9000020, "Companion": "Seeker", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 12, "AttackMax": 18, "HP": 100, "Defense": 4, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000021, "Companion": "Snapper", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 4, "AttackMin": 8, "AttackMax": 12, "HP": 180, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000022, "Companion": "Nekobo", "Grade": "ONESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 15, "HP": 120, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
@@ -123,7 +123,7 @@ namespace GameServerStandIn
       { "uuid": 800000003, "id": 900003, "emailid": "player3", "encryptionKey": "", "slot": 0, "chars": [ { "id": 900003, "slot": 0, "name": "Tamsin", "gender": 0, "level": 5, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 10, "int": 5, "vit": 10, "dex": 5, "agi": 5, "critDmg": 0,
         "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Bronze", "reputation": 60, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
         "costume": [ "0", "0", "0", "0" ], "chaosPoint": 12, "arena": { "score1": 15, "win1": 3, "lose1": 2 },
-        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 14, "Attack_Max": 20 } ],
+        "weapons": [ { "InventoryID": 9000003, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 14, "Attack_Max": 20 } ],
         "companions": [ { "CompanionID": 9000030, "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 7, "AttackMax": 11, "HP": 170, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000031, "Companion": "Arachmite", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 10, "AttackMax": 16, "HP": 90, "Defense": 3, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000032, "Companion": "Chunk", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 3, "AttackMin": 6, "AttackMax": 10, "HP": 190, "Defense": 11, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
@@ -132,7 +132,7 @@ namespace GameServerStandIn
         { "id": 900004, "slot": 1, "name": "Della", "gender": 1, "level": 10, "exp": 0, "gold": 5000, "gem": 50, "sp": 0, "str": 20, "int": 10, "vit": 20, "dex": 10, "agi": 10, "critDmg": 0,
         "hair": 0, "face": 0, "stamina": 20, "maxStamina": 20, "classRank": "Silver", "reputation": 160, "pvpPoints": 0, "charstat": 0, "intro": 1, "tutorial": 1, "guild": "",
         "costume": [ "0", "0", "0", "0" ], "chaosPoint": 60, "arena": { "score1": 50, "win1": 10, "lose1": 2 },
-        "weapons": [ { "InventoryID": 1, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 30, "Attack_Max": 42 } ],
+        "weapons": [ { "InventoryID": 9000004, "Equipment_Name": "Iron Sword", "EquipmentType": "WEAPON", "Star_Grade": "TWOSTAR", "Status": "EQUIPPED", "Attack_Min": 30, "Attack_Max": 42 } ],
         "companions": [ { "CompanionID": 9000040, "Companion": "Pyromancer", "Grade": "THREESTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 8, "AttackMin": 22, "AttackMax": 30, "HP": 200, "Defense": 9, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000041, "Companion": "Tribal Warrior", "Grade": "TWOSTAR", "CompanionType": "Fighter", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 7, "AttackMin": 18, "AttackMax": 26, "HP": 210, "Defense": 10, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
           { "CompanionID": 9000042, "Companion": "Beaked Spearman", "Grade": "ONESTAR", "CompanionType": "Assassin", "StatusPvM": "UNEQUIPPED", "StatusPvP": "EQUIPPED", "Level": 6, "AttackMin": 17, "AttackMax": 25, "HP": 140, "Defense": 6, "CritRate": 5, "CompanionSkillCooldown": 8, "Companion_Skill_DamageMultiplier": 2 },
@@ -190,7 +190,7 @@ namespace GameServerStandIn
       { "Stage": 3001, "Monster_Name": [ "Slime", "Boar" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
       { "Stage": 3002, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
     // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
-    // and gold a clear gives (the exp is what the stage's monsters are worth, as the clear screen counts it).
+    // and gold a clear gives (the exp is the clear screen's stage exp; its monsters' Bonus_Exp is added to it).
     "stages": [
       { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 30, "Gold": 100 },
       { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41, "Gold": 120 },
@@ -402,9 +402,9 @@ namespace GameServerStandIn
       { "ItemMall_ID": 24, "ItemMall_TypeID": 7, "Title": "1#Blessed Potion(Exp)", "Client_Icon": "Blessed Potion(Exp)", "Currency_ID": 2, "Amount": 50, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Item": { "Item": "Blessed Potion(Exp)", "Desc": "Blessed Potion(Exp)", "Price": 0, "Effect_Rate": 0, "Max_Cooldown": 0, "Item_ID": 17, "Item_Type": "CONSUMEABLE", "Effect_Type": "SPECIAL" } },
       { "ItemMall_ID": 25, "ItemMall_TypeID": 7, "Title": "1#Gold Fragment Box", "Client_Icon": "ItemMall Gold Fragment Box", "Currency_ID": 2, "Amount": 80, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
-        "Material": { "Material": "Gold Fragment Box", "Desc": "Gold Fragment Box", "Material_EquipmentID": 324, "Material_TypeID": 4, "Sell_Price": 0 } },
+        "Material": { "Material": "Gold Fragment Box", "Desc": "Gold Fragment Box", "Material_EquipmentID": 324, "Material_TypeID": 44, "Sell_Price": 0 } },
       { "ItemMall_ID": 26, "ItemMall_TypeID": 7, "Title": "1#TreasureBox", "Client_Icon": "TreasureBox", "Currency_ID": 2, "Amount": 60, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
-        "Material": { "Material": "TreasureBox", "Desc": "TreasureBox", "Material_EquipmentID": 330, "Material_TypeID": 4, "Sell_Price": 0 } },
+        "Material": { "Material": "TreasureBox", "Desc": "TreasureBox", "Material_EquipmentID": 330, "Material_TypeID": 44, "Sell_Price": 0 } },
       { "ItemMall_ID": 30, "ItemMall_TypeID": 7, "Title": "#Inventory Expansion", "Client_Icon": "Bag", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "" },
       { "ItemMall_ID": 31, "ItemMall_TypeID": 8, "Title": "1#Gold Level Up Token", "Client_Icon": "Gold Level Up Token", "Currency_ID": 2, "Amount": 100, "isBestValue": 0, "Description": "Description", "Icon_BG": "", "Count": 1,
         "Material": { "Material": "Gold Level Up Token", "Desc": "Gold Level Up Token", "Material_EquipmentID": 305, "Material_TypeID": 3, "Sell_Price": 0 } },
@@ -1006,13 +1006,16 @@ namespace GameServerStandIn
       "do": [ { "set": { "char.chaosRun": 1 } } ],
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
     // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added (each with the blessed potion's bonus
-    // while its buff runs), a level gained for each full step of
+    // while its buff runs; the exp with the stage's monsters' Bonus_Exp, each kind's count over its spawn row's waves, as StageClearScreen's
+    // total counts it), a level gained for each full step of
     // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
     // reached kept.
     { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]",
-        "exp": "$floor:{mul:var.stage.Exp|0,{sum:1,{mul:{lt:clock,char.buff.VExpEnd|0},data.blessedPotionBonus}}}",
+        "spawn": "$data.monsterSpawn[Stage=req.stagenum]", "bonus": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Bonus_Exp,var.spawn.Area|1" },
         "gold": "$floor:{mul:var.stage.Gold|0,{sum:1,{mul:{lt:clock,char.buff.VGoldEnd|0},data.blessedPotionBonus}}}" },
-      "do": [ { "add": { "char.exp": "$var.exp", "char.gold": "$var.gold" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
+      "do": [ { "op": "waveSum", "waves": "$var.spawn.Wave_Info", "values": "$var.bonus", "var": "monsterExp" },
+              { "set": { "var.exp": "$floor:{mul:{sum:var.stage.Exp|0,var.monsterExp},{sum:1,{mul:{lt:clock,char.buff.VExpEnd|0},data.blessedPotionBonus}}}" } },
+              { "add": { "char.exp": "$var.exp", "char.gold": "$var.gold" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
               { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
               { "each": "$data.gameData.ExpTable", "do": [
               { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },

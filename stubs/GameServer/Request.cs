@@ -994,6 +994,22 @@ namespace GameServerStandIn
 				case "strengthenCompanion":
 					StrengthenCompanion();
 					break;
+				case "waveSum":
+				{
+					// A spawn row's waves ("a,b+c,d": each wave's count of each kind) times each kind's value in "values", summed into "var".
+					JsonArray values = Evaluate(op["values"]) as JsonArray ?? new JsonArray();
+					double sum = 0;
+					foreach (string wave in Text(Evaluate(op["waves"])).Split('+'))
+					{
+						string[] counts = wave.Split(',');
+						for (int i = 0; i < counts.Length && i < values.Count; i++)
+						{
+							sum += GameStore.Number(Literal(counts[i])) * GameStore.Number(values[i]);
+						}
+					}
+					m_Vars[Text(op["var"])] = (int)sum;
+					break;
+				}
 				default:
 					throw new FormatException("unknown op " + name);
 			}

@@ -209,6 +209,7 @@ namespace Game.Tests
 		{
 			// A player past the bag's tutorial, its starting sword taken off, its bag's sizes and materials read.
 			PlayersWorld.EnterLobby(1, me => { me["weapons"][0]["Status"] = "UNEQUIPPED"; GameHarness.BagSizes(me); });
+			int sword = (int)BattleWorld.Character["weapons"][0]["InventoryID"];
 			GameInformation.PlayerGold = 1000;
 			GameInformation.IsUpgradeEquipmentTutorialDone = true;
 			InventoryDataHandler.Instance.FirstLoadMaterial = true;
@@ -241,7 +242,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => GameInformation.PlayerGold == 700, 600), "the trade was not saved");
 			Assert.Equal(700, (int)BattleWorld.Character["gold"]);
 			Assert.Equal(300, (int)other["gold"]);
-			Assert.DoesNotContain((JsonArray)BattleWorld.Character["weapons"], weapon => (int)weapon["InventoryID"] == 100000);
+			Assert.DoesNotContain((JsonArray)BattleWorld.Character["weapons"], weapon => (int)weapon["InventoryID"] == sword);
 			Assert.Equal("UNEQUIPPED", (string)other["weapons"][1]["Status"]);
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeConfirm");
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);

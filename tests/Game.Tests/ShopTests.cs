@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -214,6 +215,64 @@ namespace Game.Tests
 			Assert.Equal(5500, (int)seller["gold"]);
 			Assert.Equal("Moon Stone", (string)buyer["materials"][0]["Material"]);
 			Assert.Equal(listings - 1, ((JsonArray)GameHarness.Server.Store["market"]).Count);
+		}
+
+		// Jobs 45, 16: a new character's second Training Sword, listed and bought by another new character, keeps an id of its own beside
+		// the buyer's two (the sale and the equip find an item by its id).
+		[Fact]
+		public void BoughtSwordKeepsAnIdOfItsOwn()
+		{
+			JsonObject seller = ShopWorld.EnterLobby(30000);
+			GameHarness.BagSizes(seller);
+			GameHarness.Run(InventoryDataHandler.Instance.LoadWeaponInventoryData());
+			ShopWorld.OpenMarket().OnRegisterButtonClick();
+			TradeToScreen tradeTo = ShopWorld.WaitFor<TradeToScreen>("TradeToPanel");
+			tradeTo.TradeSlot.TradeSlotState = TradeSlot.SlotState.FULL;
+			tradeTo.TradeSlot.WeaponItemData = InventoryDataHandler.Instance.WeaponInventorySlot[1].WeaponItemData;
+			tradeTo.ItemPriceGold.text = "500";
+			tradeTo.OnStartTradeButtonClick();
+			ShopWorld.WaitFor<TradeConfirmationScreen>("TradeConfirmationPanel").OnYesButtonClick();
+			ShopWorld.WaitFor<TradeRegisterSuccessScreen>("TradeRegisterSuccessPanel");
+			Assert.Single((JsonArray)seller["weapons"]);
+
+			JsonObject buyer = ShopWorld.EnterLobby(1000);
+			TradeScreen market = ShopWorld.OpenMarket();
+			market.OnWeaponsButtonClick();
+			TradeSlot listing = null;
+			Assert.True(EngineHost.RunUntil(() => (listing = market.tradeSlots.Find(s => s.ItemPriceGold == 500)) != null, 300));
+			market.OnBuyButtonClick(listing);
+			ShopWorld.WaitFor<TradeConfirmPurchaseScreen>("TradeConfirmPurchasePanel").OnGoldButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeConfirmPurchasePanel") == null, 600));
+
+			Assert.Equal(500, (int)buyer["gold"]);
+			Assert.Equal(3, ((JsonArray)buyer["weapons"]).Select(w => (int)w["InventoryID"]).Distinct().Count());
+		}
+
+		// Job 17: the item mall's TreasureBox, bought, shows its Claim button in the bag's materials and opens from it.
+		[Fact]
+		public void ItemMallBoxOpensFromItsClaimButton()
+		{
+			JsonObject me = ShopWorld.EnterLobby(0);
+			ItemMallScreen mall = MallSellingStaminaPotions(me, 60);
+			MallSlot(mall, 26).OnSlotButtonClick();
+			ShopWorld.WaitFor<ItemMallConfirmPurchaseScreen>("ItemMallConfirmPurchasePanel").OnYesButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemMallConfirmPurchasePanel") == null, 600));
+			mall.OnBackButtonClick();
+			EngineHost.RunFrames(10);
+			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnInventoryClick();
+			InventorySystemScreen bag = ShopWorld.WaitFor<InventorySystemScreen>("InventorySystemPanel");
+			EngineHost.RunFrames(30);
+			bag.OnMaterialTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => bag.InventorySlotList[0].MaterialItemData != null && bag.InventorySlotList[0].MaterialItemData.materialName == "TreasureBox", 300));
+
+			bag.InventorySlotList[0].OnPointerUp(null);
+			ItemDetailWindowScreen detail = ShopWorld.WaitFor<ItemDetailWindowScreen>("ItemDetailWindowPanel");
+			EngineHost.RunFrames(5);
+			Assert.True(detail.claimButton.gameObject.activeSelf, "no Claim button");
+			detail.OnClaimButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 300), "the box was not opened");
+			Assert.Contains((JsonArray)me["items"], i => (string)i["Item"] == "Large HP Potion");
+			Assert.DoesNotContain((JsonArray)me["materials"], m => (string)m["Material"] == "TreasureBox");
 		}
 
 		[Fact]
