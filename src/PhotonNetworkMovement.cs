@@ -299,12 +299,16 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// A member left the team (BossRaidMatchingScreen.OnBackEvent: its R_id).
+	/// A member left the team (BossRaidMatchingScreen.OnBackEvent: its R_id); the master publishes the team without it.
 	/// </summary>
 	[PunRPC]
 	public void BossReleaseMemeber(int _nRandID)
 	{
 		GameInformation.teamMembers.RemoveAll(x => x.R_id == _nRandID);
+		if (GameInformation.BossteamState == GameInformation.TeamState.TeamMaster && GameInformation.BossTeamData != null)
+		{
+			GameInformation.SetBossString(GameInformation.BossTeamData.BossType);
+		}
 		ShowBossTeam();
 	}
 

@@ -207,7 +207,7 @@ namespace GameServerStandIn
       { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
       { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
       { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 },
-      // The Chaos Gate's stage (3000 counted from 0, which a gate start sends after an earlier run): the stamina its start takes.
+      // The Chaos Gate's stage (3000 counted from 0, which its start sends): the stamina its start takes.
       { "Stage": 3001, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Chaos Gate" } ],
     // The tutorial's companion (TutorialRewardScreen's Baby Troll), and the strengthen levels of those its rewards give by step.
     "tutorialCompanion": { "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED",

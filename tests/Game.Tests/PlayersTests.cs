@@ -392,7 +392,8 @@ namespace Game.Tests
 		}
 
 		// Job 68: the boss raid master's exile, by name through its view. To a member: another exiled member is dropped, and the member
-		// exiled leaves the team and its matching panel. The master (this player, then with a team of its own) publishes the count left.
+		// exiled leaves the team and its matching panel. The master (this player, then with a team of its own) publishes the count left, also after a
+		// member's own leave.
 		[Fact]
 		public void ABossRaidExileReachesTheMembersAndTheTeamsCount()
 		{
@@ -421,6 +422,10 @@ namespace Game.Tests
 			PlayersWorld.Sent.Clear();
 			((BossRaidMatchingScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidMatchingPanel")).OnExileButtonClick(1);
 			Assert.Equal(new object[] { (string)other["name"], "BossRaidExileMemeber", (string)other["name"] }, Assert.Single(PlayersWorld.Sent));
+			Assert.Equal("1", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
+			// A member's own leave (its R_id) counts the same.
+			rpc.Invoke(otherView, new object[] { "BossPartyParticipation", new object[] { (string)other["name"] } });
+			rpc.Invoke(otherView, new object[] { "BossReleaseMemeber", new object[] { 7 } });
 			Assert.Equal("1", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
 		}
 	}
