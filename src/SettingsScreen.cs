@@ -483,18 +483,7 @@ public class SettingsScreen : ActiveScreen {
 
         SoundManager.Instance.PlaySFX("ButtonTap", false, 0f, 1f, -1);
 
-        // Clearing these first-load flags makes each inventory load again for the next character.
-        InventoryDataHandler.Instance.FirstLoadArmor = false;
-        InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
-        InventoryDataHandler.Instance.FirstLoadWeapon = false;
-        InventoryDataHandler.Instance.FirstLoadItem = false;
-        InventoryDataHandler.Instance.FirstLoadMaterial = false;
-        InventoryDataHandler.Instance.FirstLoadAccessory = false;
-        SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
-        PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
-        // So do the companion teams; the PvE team, which the companion inventory's load reads, starts empty as a new scene's would.
-        PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = false;
-        PetPVEEquipmentDataHandler.Reset();
+        ResetFirstLoads();
         GameInformation.setUp_CharacterSelect = true;
 
         // Potions are saved in a separate coroutine. Nothing waits for it before the scene
@@ -677,16 +666,7 @@ public class SettingsScreen : ActiveScreen {
         // The title's character select is opened again from the title screen (Character_FadeOut.OpenCharSelect).
         GameInformation.isFromTitleScreen = true;
         // As the return to the character select does: the next character loads its own bag, skills and companions.
-        InventoryDataHandler.Instance.FirstLoadArmor = false;
-        InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
-        InventoryDataHandler.Instance.FirstLoadWeapon = false;
-        InventoryDataHandler.Instance.FirstLoadItem = false;
-        InventoryDataHandler.Instance.FirstLoadMaterial = false;
-        InventoryDataHandler.Instance.FirstLoadAccessory = false;
-        SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
-        PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
-        PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = false;
-        PetPVEEquipmentDataHandler.Reset();
+        ResetFirstLoads();
         if (PhotonNetwork.connected)
         {
             PhotonNetwork.Disconnect();
@@ -695,6 +675,23 @@ public class SettingsScreen : ActiveScreen {
         StartCoroutine(this.UpdatePlayerStatusOffline());
     }
 
+
+    // The next character (after the return to the character select or a logout) loads its own bag, skills and companions.
+    private void ResetFirstLoads()
+    {
+        // Clearing these first-load flags makes each inventory load again for the next character.
+        InventoryDataHandler.Instance.FirstLoadArmor = false;
+        InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
+        InventoryDataHandler.Instance.FirstLoadWeapon = false;
+        InventoryDataHandler.Instance.FirstLoadItem = false;
+        InventoryDataHandler.Instance.FirstLoadMaterial = false;
+        InventoryDataHandler.Instance.FirstLoadAccessory = false;
+        SkillsDataHandler.Instance.IsFirstLoadSkillsInventory = false;
+        PetInventoryDataHandler.Instance.IsFirstLoadPetInventory = false;
+        // So do the companion teams; the PvE team, which the companion inventory's load reads, starts empty as a new scene's would.
+        PetInventoryDataHandler.Instance.IsFirstEquipLoadPetInventory = false;
+        PetPVEEquipmentDataHandler.Reset();
+    }
 
     public void OnGoogleButtonClick()
     {

@@ -490,20 +490,23 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
 		}
 
+		// The account's first character has a Wolf in its PvE team; the second is past the tutorial.
+		static void AWolfInTheFirstsTeam()
+		{
+			JsonObject wolf = CompanionTests.Companion(201, "Wolf");
+			wolf["StatusPvM"] = "EQUIPPED";
+			AccountFlow.Character(0)["companions"] = new JsonArray { wolf };
+			AccountFlow.Character(1)["level"] = 2;
+			AccountFlow.Character(1)["tutorial"] = 10;
+		}
+
 		// Jobs 5 and 78: a character with a companion in its PvE team goes back to the character select; the account's other character
 		// enters the Lobby with its own (empty) team, and the first, entered again, has its companion back.
 		[Fact]
 		public void TheOtherCharacterEntersWithItsOwnCompanionTeam()
 		{
 			AccountFlow.TutorialDone(true);
-			AccountFlow.Lobby(() =>
-			{
-				JsonObject wolf = CompanionTests.Companion(201, "Wolf");
-				wolf["StatusPvM"] = "EQUIPPED";
-				AccountFlow.Character(0)["companions"] = new JsonArray { wolf };
-				AccountFlow.Character(1)["level"] = 2;
-				AccountFlow.Character(1)["tutorial"] = 10;
-			});
+			AccountFlow.Lobby(AWolfInTheFirstsTeam);
 			Func<int> team = () => PetPVEEquipmentDataHandler.Instance.PetEquipSlotList.FindAll(x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED && x.PetItemData.itemID == 201).Count;
 			Assert.Equal(1, team());
 
@@ -673,14 +676,7 @@ namespace Game.Tests
 		public void AfterALogoutTheOtherCharacterEntersWithItsOwnCompanionTeam()
 		{
 			AccountFlow.TutorialDone(true);
-			AccountFlow.Lobby(() =>
-			{
-				JsonObject wolf = CompanionTests.Companion(201, "Wolf");
-				wolf["StatusPvM"] = "EQUIPPED";
-				AccountFlow.Character(0)["companions"] = new JsonArray { wolf };
-				AccountFlow.Character(1)["level"] = 2;
-				AccountFlow.Character(1)["tutorial"] = 10;
-			});
+			AccountFlow.Lobby(AWolfInTheFirstsTeam);
 			string device = AccountFlow.Account["emailid"].ToString();
 			Hud.OnSettingsButtonClick();
 			EngineHost.RunFrames(2);
