@@ -18,6 +18,8 @@ namespace GameServerStandIn
 			public int Actor;
 			public string Nick = "";
 			public JsonObject Props = new JsonObject();
+			// When its last call came (Environment.TickCount64): a start calls once a frame while its program runs.
+			public long Seen;
 
 			public JsonObject Player()
 			{
@@ -45,6 +47,10 @@ namespace GameServerStandIn
 			}
 		}
 
+		// A client that has not called for this long is gone (its program ended) and leaves its room, as Photon drops a client that
+		// times out (its default disconnect timeout).
+		const long GoneAfterMs = 10000;
+
 		readonly Dictionary<string, Client> m_Clients = new Dictionary<string, Client>();
 		readonly Dictionary<string, RelayRoom> m_Rooms = new Dictionary<string, RelayRoom>();
 		readonly ChatServer m_Chat = new ChatServer();
@@ -65,6 +71,9 @@ namespace GameServerStandIn
 				client = new Client { Id = id };
 				m_Clients[id] = client;
 			}
+			client.Seen = System.Environment.TickCount64;
+			foreach (Client gone in m_Clients.Values.Where(c => c.Room != null && client.Seen - c.Seen > GoneAfterMs).ToList())
+				Leave(gone);
 			JsonArray results = new JsonArray();
 			foreach (JsonNode op in request["ops"].AsArray())
 				results.Add(Run(client, op.AsObject()));
