@@ -632,7 +632,8 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 
     /// <summary>
     /// Puts this slot's weapon or armour in the first empty material slot of the open upgrade panel, or in the advance panel's
-    /// recipe slot, when the panel's main item (of the same kind, another one) is in. False when there is no such slot.
+    /// recipe slot, when the panel's main item (of the same kind, another one) is in; a worn one is left out (the tap takes nothing, as
+    /// the bag's bundle sale does). False when there is no such slot.
     /// </summary>
     private bool TakeAsMaterial()
     {
@@ -644,7 +645,8 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         MaterialSlot material = upgradeScreen != null ? upgradeScreen.MaterialSlotList.Find(m => m.MaterialSlotState == MaterialSlot.SlotState.EMPTY) : advanceScreen.MaterialSlotItem;
         bool sameKind = weaponItemData != null ? main.WeaponItemData != null && main.WeaponItemData.itemID != weaponItemData.itemID
             : armorItemData != null && main.ArmorItemData != null && main.ArmorItemData.itemID != armorItemData.itemID;
-        if (upgradeScreen != null && upgradeScreen.MaterialSlotList.Exists(m => m.MaterialSlotState == MaterialSlot.SlotState.FULL && m.SlotIndex == SlotIndex))
+        bool worn = weaponItemData != null ? weaponItemData.itemStatus == WeaponItem.ItemStatus.EQUIPPED : armorItemData != null && armorItemData.itemStatus == ArmorItem.ItemStatus.EQUIPPED;
+        if ((upgradeScreen != null && upgradeScreen.MaterialSlotList.Exists(m => m.MaterialSlotState == MaterialSlot.SlotState.FULL && m.SlotIndex == SlotIndex)) || (sameKind && worn))
             return true;
         if (material == null || !sameKind)
             return false;

@@ -93,7 +93,7 @@ public partial class TradeItemInfoScreen : ActiveScreen
     /// <summary>
     /// Offers the bag's current item: into the first empty item slot of a direct trade, whose other trader is told of it, or into
     /// the market's register slot, where an item or material first takes its count (TradeItemCounterScreen). An equipped item is
-    /// refused.
+    /// refused; an item already offered (its bag slot, of its kind, in a trade slot) is not offered again.
     /// </summary>
     public void OnTradeButtonClick()
     {
@@ -118,7 +118,10 @@ public partial class TradeItemInfoScreen : ActiveScreen
             return;
         }
         TradeSlot slot = tradeToScreen != null ? tradeToScreen.TradeSlot : Array.Find(myPlayerTradeScreen.TradeSlots, s => s.TradeSlotState == TradeSlot.SlotState.EMPTY);
-        if (slot == null)
+        bool offered = tradeToScreen == null && Array.Exists(myPlayerTradeScreen.TradeSlots, s => s.TradeSlotState == TradeSlot.SlotState.FULL
+            && s.SlotIndex == current.SlotIndex && (s.WeaponItemData != null) == (current.WeaponItemData != null)
+            && (s.ArmorItemData != null) == (current.ArmorItemData != null) && (s.ItemData != null) == (current.ItemData != null));
+        if (slot == null || offered)
         {
             return;
         }

@@ -132,6 +132,27 @@ namespace Game.Tests
 			// Jobs 25, 13: the upgrade's "tutorial step 5 done" takes back no step of a finished tutorial.
 			Assert.Equal(10, (int)Me()["tutorial"]);
 		}
+
+		// Jobs 25, 26: the worn weapon tapped in the bag is no material: the tap takes nothing, the material slot stays empty.
+		[Fact]
+		public void TheWornWeaponIsNoMaterial()
+		{
+			EnterLobby();
+			JsonObject worn = Weapon(15, "TWOSTAR", 0);
+			worn["Status"] = "EQUIPPED";
+			Me()["weapons"] = new JsonArray { Weapon(14, "TWOSTAR", 0), worn };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnUpgradeEquipmentButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
+			SelectMain(14, "BlacksmithUpgradeInventoryItemDetailPanel");
+
+			TapBag(15);
+
+			Assert.Equal(MaterialSlot.SlotState.EMPTY, upgrade.MaterialSlotList[0].MaterialSlotState);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
+		}
 	
 		static string ErrorMessage()
 		{

@@ -208,8 +208,8 @@ namespace Game.Tests
 		}
 
 		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; a bag item
-		// offered from its item window is told to the other trader; both ready and both agreed, the trade is saved and the gold and
-		// the item offered go to the other trader.
+		// offered from its item window is told to the other trader (offered again, not twice); both ready and both agreed, the trade
+		// is saved and the gold and the item offered go to the other trader.
 		[Fact]
 		public void AnAcceptedTradeMovesTheGoldAndItemsOffered()
 		{
@@ -235,6 +235,12 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel") != null, 300), "no item window");
 			((TradeItemInfoScreen)UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel")).OnTradeButtonClick();
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeItem" && (int)rpc[2] == 0 && (int)rpc[3] == 1);
+			// Offered again, it is not offered twice.
+			GameManager.g_fClickCoolTime = 0;
+			bag.InventorySlotList[0].OnPointerUp(new PointerEventData(EventSystem.current));
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel") != null, 300), "no item window");
+			((TradeItemInfoScreen)UIScreenManager.Instance.GetActiveScreen("TradeItemInfoPanel")).OnTradeButtonClick();
+			Assert.Single(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeItem");
 
 			MyPlayerTradeScreen myTrade = (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
 			myTrade.GoldInputField.text = "300";
