@@ -190,25 +190,31 @@ namespace GameServerStandIn
       { "Stage": 3001, "Monster_Name": [ "Slime", "Boar" ], "Wave_Info": "3,2+2,3+5,0", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 },
       { "Stage": 3002, "Monster_Name": [ "Boar", "Goblin" ], "Wave_Info": "3,2+2,3+0,5", "Postion": [ "5/6/7", "8/9/10" ], "Etc": "1", "ToTal_Monster": 15 } ],
     // The stages by number counted from 1: the stamina (and stardust) a start takes, the loot preview's description, and the exp
-    // and gold a clear gives (the exp is the clear screen's stage exp; its monsters' Bonus_Exp is added to it).
+    // a clear gives (the clear screen's stage exp; its monsters' Bonus_Exp is added to it).
     "stages": [
-      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 30, "Gold": 100 },
-      { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41, "Gold": 120 },
-      { "Stage": 3, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 47, "Gold": 140 },
-      { "Stage": 4, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 56, "Gold": 160 },
-      { "Stage": 5, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 68, "Gold": 180 },
-      { "Stage": 6, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 70, "Gold": 200 },
-      { "Stage": 7, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 84, "Gold": 220 },
-      { "Stage": 8, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 78, "Gold": 240 },
-      { "Stage": 9, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 102, "Gold": 260 },
-      { "Stage": 10, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 96, "Gold": 280 },
-      { "Stage": 11, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 90, "Gold": 300 },
-      { "Stage": 12, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 74, "Gold": 320 },
-      { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108, "Gold": 340 },
-      { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112, "Gold": 360 },
-      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126, "Gold": 400 },
+      { "Stage": 1, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 30 },
+      { "Stage": 2, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 41 },
+      { "Stage": 3, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 47 },
+      { "Stage": 4, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 56 },
+      { "Stage": 5, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 68 },
+      { "Stage": 6, "Required_Sta": 6, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 70 },
+      { "Stage": 7, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 84 },
+      { "Stage": 8, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 78 },
+      { "Stage": 9, "Required_Sta": 7, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 102 },
+      { "Stage": 10, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 96 },
+      { "Stage": 11, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 90 },
+      { "Stage": 12, "Required_Sta": 8, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 74 },
+      { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108 },
+      { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112 },
+      { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126 },
       // The Chaos Gate's stage (3000 counted from 0, which its start sends): the stamina its start takes.
       { "Stage": 3001, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Chaos Gate" } ],
+    // The clear panel's rank gold (StageClearScreen.GoldGain): the first row a clear reaches, by its time (the request's clearTime) within
+    // the target time (Late 0; the client's GameInformation.TargetTime, which nothing sets, is 0) or over it (Late 1), and its hit points
+    // left (CurrentHP) above HP times the most (maxHP), or all of them (HP 1). None reached: 0.
+    "rankGold": { "targetTime": 0, "rows": [ { "Late": 0, "HP": 1, "Gold": 250 }, { "Late": 0, "HP": 0.94, "Gold": 100 }, { "Late": 0, "HP": 0.84, "Gold": 85 },
+      { "Late": 0, "HP": 0.69, "Gold": 70 }, { "Late": 0, "HP": 0.54, "Gold": 55 }, { "Late": 1, "HP": 0.94, "Gold": 85 }, { "Late": 1, "HP": 0.84, "Gold": 70 },
+      { "Late": 1, "HP": 0.69, "Gold": 55 } ] },
     // The tutorial's companion (TutorialRewardScreen's Baby Troll), and the strengthen levels of those its rewards give by step.
     "tutorialCompanion": { "Companion": "Baby Troll", "Grade": "ONESTAR", "CompanionType": "Tanker", "StatusPvM": "UNEQUIPPED", "StatusPvP": "UNEQUIPPED",
       "Level": 1, "AttackMin": 4, "AttackMax": 7, "HP": 150, "Defense": 6, "CritRate": 1, "Price": 100, "CompanionSkill": "Smash", "CompanionSkillCooldown": 10,
@@ -250,7 +256,7 @@ namespace GameServerStandIn
     // first area's stage n's stage, spawn and loot rows (PathTable.Load), at Stage n + 15 (a - 1) with Area a, "times" multiplied by a
     // and "plus" raised by a - 1. Its monsters are the first area's (the start registers those; the stage bosses EnemySpawn_Forest names
     // have no prefab there), their level, attack, hit points, defence and exp a times the table's (the "monsters" answer).
-    "areas": { "count": 9, "stages": 15, "times": [ "Exp", "Gold" ], "plus": [ "Required_Sta" ] },
+    "areas": { "count": 9, "stages": 15, "times": [ "Exp" ], "plus": [ "Required_Sta" ] },
     // The gems a revive in a stage costs (renew_Revive.php; the game over panel shows it).
     "revivePrice": 10,
     // The Chaos Gate's run (renew_ChaosGateClear.php): the rewards by the wave reached (each row whose Wave, counted from 1, the run
@@ -1005,17 +1011,20 @@ namespace GameServerStandIn
     { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "do": [ { "set": { "char.chaosRun": 1 } } ],
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
-    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp and gold added (each with the blessed potion's bonus
-    // while its buff runs; the exp with the stage's monsters' Bonus_Exp, each kind's count over its spawn row's waves, as StageClearScreen's
-    // total counts it), a level gained for each full step of
+    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp added with its monsters' Bonus_Exp (each kind's count over
+    // its spawn row's waves, as StageClearScreen's total counts it); the gold the client holds (pgold, the run's coins in it) and the clear
+    // panel's rank gold (data.rankGold) the character's gold; the exp and the rank gold each with the blessed potion's bonus while its buff
+    // runs; a level gained for each full step of
     // the exp table (the exp then counts from the new level, and the level-up's stats and skill points are added); the furthest stage
     // reached kept.
     { "path": "Achievement/Part2/renew_StageClear_Achievements.php", "vars": { "stage": "$data.stages[Stage=req.stagenum]",
         "spawn": "$data.monsterSpawn[Stage=req.stagenum]", "bonus": { "$each": "$var.spawn.Monster_Name", "item": "$mul:data.monsters.{it}.Bonus_Exp,var.spawn.Area|1" },
-        "gold": "$floor:{mul:var.stage.Gold|0,{sum:1,{mul:{lt:clock,char.buff.VGoldEnd|0},data.blessedPotionBonus}}}" },
+        "rank": { "$each": "$data.rankGold.rows", "when": "$mul:{eq:it.Late,{lt:data.rankGold.targetTime,req.clearTime}},{lt:{mul:req.maxHP,it.HP},{sum:req.CurrentHP,{eq:it.HP,1}}}",
+          "item": "$it.Gold", "limit": 1 },
+        "gold": "$floor:{mul:var.rank.0|0,{sum:1,{mul:{lt:clock,char.buff.VGoldEnd|0},data.blessedPotionBonus}}}" },
       "do": [ { "op": "waveSum", "waves": "$var.spawn.Wave_Info", "values": "$var.bonus", "var": "monsterExp" },
               { "set": { "var.exp": "$floor:{mul:{sum:var.stage.Exp|0,var.monsterExp},{sum:1,{mul:{lt:clock,char.buff.VExpEnd|0},data.blessedPotionBonus}}}" } },
-              { "add": { "char.exp": "$var.exp", "char.gold": "$var.gold" }, "set": { "char.lastClearExp": "$var.stage.Exp|0" } },
+              { "add": { "char.exp": "$var.exp" }, "set": { "char.gold": "$sum:req.pgold,var.gold", "char.lastClearExp": "$var.stage.Exp|0" } },
               { "unless": "$lt:req.stageAvail,char.stageAvail", "set": { "char.stageAvail": "$req.stageAvail" } },
               { "each": "$data.gameData.ExpTable", "do": [
               { "when": "$has:data.gameData.ExpTable.{char.level}", "unless": "$lt:char.exp,data.gameData.ExpTable.{char.level}", "set": { "var.up": 1 }, "sub": { "char.exp": "$data.gameData.ExpTable.{char.level}" } },

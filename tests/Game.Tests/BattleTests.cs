@@ -291,7 +291,7 @@ namespace Game.Tests
 
 		// Jobs 63, 65, 23, 37: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
 		// engine would call with the sword's collider; a player with no critical rate lands no critical hit). The clear is reported:
-		// the clear panel's exp (the stage's and its slimes') and the stage's gold are added and each full step of the exp table is a level
+		// the clear panel's exp (the stage's and its slimes') and its gold (the rank's) are added and each full step of the exp table is a level
 		// gained (the PvE team's companion's too), its loot goes into the bag, the stage reached is saved, and the next stage's start opens
 		// on the world map.
 		[Fact]
@@ -332,10 +332,12 @@ namespace Game.Tests
 			// The clear panel's Stage EXP is the stage's own (the shipped table's 30), which its start window's preview brought.
 			Assert.Equal("30", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "StageExpValue").text);
 			Assert.Equal("55", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "TotalExpValue").text);
+			Assert.Equal("85", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("StageClearPanel"), "goldLootValue").text);
 			Assert.Equal(4, (int)BattleWorld.Character["level"]);
 			Assert.Equal(35, (int)BattleWorld.Character["exp"]);
-			Assert.Equal(200, (int)BattleWorld.Character["gold"]);
-			Assert.Equal(200, GameInformation.PlayerGold);
+			// The 50 held and the panel's 85 with the potion's half again.
+			Assert.Equal(177, (int)BattleWorld.Character["gold"]);
+			Assert.Equal(177, GameInformation.PlayerGold);
 			Assert.Equal(4, GameInformation.PlayerLevel);
 			// The drop's potions, after a new character's Small MP Potion.
 			Assert.Equal(2, (int)BattleWorld.Character["items"][1]["Count"]);
