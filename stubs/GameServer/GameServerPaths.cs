@@ -2077,11 +2077,14 @@ namespace GameServerStandIn
       "cases": [ { "when": "$count:players", "text": [ "{count:players}-{players.name}-{players.level}-{players.slot}-",
         { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," }, "-", { "$each": "$players", "item": "0", "sep": "," } ] } ] },
 
-    // renewFriend.AcceptFriends (FriendMethod_Accept): the requester and the player become friends; -84 when they are already.
+    // renewFriend.AcceptFriends (FriendMethod_Accept): the requester and the player become friends, and neither's request to the other is
+    // left (the player's own too, when both had asked); -84 when they are already.
     { "path": "Friends/renew_AcceptFriends.php", "other": [ "friend_idnum", "friend_chargen" ],
       "cases": [ { "when": "$has:char.friends[Player_ID=req.friend_idnum&Player_Chargen=req.friend_chargen]", "json": { "acceptFriend": { "retCode": -84 } } } ],
       "do": [ { "remove": "char.friendRequests", "match": { "Player_ID": "$req.friend_idnum", "Player_Chargen": "$req.friend_chargen" } },
               { "remove": "other.friendSent", "match": { "Player_ID": "$char.id", "Player_Chargen": "$char.slot" } },
+              { "remove": "char.friendSent", "match": { "Player_ID": "$req.friend_idnum", "Player_Chargen": "$req.friend_chargen" } },
+              { "remove": "other.friendRequests", "match": { "Player_ID": "$char.id", "Player_Chargen": "$char.slot" } },
               { "push": "char.friends", "key": "Player_ID,Player_Chargen", "item": { "Player_Name": "$req.getfriend", "Player_Level": "$other.level|1",
                   "Player_ID": "$req.friend_idnum", "Player_Chargen": "$req.friend_chargen", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } },
               { "push": "other.friends", "key": "Player_ID,Player_Chargen", "item": { "Player_Name": "$char.name", "Player_Level": "$char.level",

@@ -42,8 +42,8 @@ namespace Game.Tests
 			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
 		}
 
-		// Job 48: a request to another player (a second one is refused: already asked), accepted by the other, whose own request to the
-		// player then is refused (already friends).
+		// Job 48: a request to another player (a second one is refused: already asked), accepted by the other, who had asked the player
+		// too (neither request is left), whose next request to the player is refused (already friends).
 		[Fact]
 		public void FriendRequestIsAcceptedByTheOtherPlayer()
 		{
@@ -62,9 +62,13 @@ namespace Game.Tests
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
 			Assert.Equal("I already made a request.", SocialWorld.Refusal());
 
-			// The other player accepts it.
+			// The other player asks the player too, then accepts the player's request.
 			ShopWorld.EnterLobby(-1, loginId: otherLogin);
 			friends = SocialWorld.OpenFriends();
+			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, me);
+			row.GetComponent<FriendObject_Recommend>().OnClick(1);
+			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friendSent"] != null, 300), "the other's request was not sent");
+			EngineHost.RunFrames(10);
 			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.REQUEST, me);
 			row.GetComponent<FriendObject_Request>().OnClick(1);
 			Assert.True(EngineHost.RunUntil(() => ShopWorld.Character()["friends"] != null, 300), "the request was not accepted");
@@ -72,6 +76,8 @@ namespace Game.Tests
 			Assert.NotNull(SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.FRIEND, me));
 			Assert.Equal((string)other["name"], (string)me["friends"][0]["Player_Name"]);
 			Assert.Empty((JsonArray)other["friendRequests"]);
+			Assert.Empty((JsonArray)other["friendSent"]);
+			Assert.Empty((JsonArray)me["friendRequests"]);
 
 			row = SocialWorld.ShowList(friends, FriendListScreen_Manager.EFriendListKinds.RECOMMEND, me);
 			row.GetComponent<FriendObject_Recommend>().OnClick(1);
