@@ -172,6 +172,14 @@ public class ChaosGateStartScreen : ActiveScreen
             GameInformation.ToForest = true;
             GameInformation.englishMapName = "Chaos Gate";
             Application.LoadLevel("LoadingScreen");
+            if (stamina == 0)
+                GameInformation.PlayerStamina -= GameInformation.PlayerRequiredStamina;
+            else
+            {
+                GameInformation.PlayerStardust -= GameInformation.PlayerRequiredStamina - GameInformation.PlayerStamina;
+                GameInformation.PlayerStamina = 0;
+                InventoryDataHandler.Instance.FirstLoadMaterial = false;
+            }
         }
 
        

@@ -94,8 +94,8 @@ public class CompanionEvolveScreen : ActiveScreen
 	/// server, the panel closes and the hand goes on to the back button (HandTutorialScreen.CompanionBackButtonPosition). Otherwise
 	/// the companion, the material companion and the evolution stone its evolution row takes (Companion_EvolveHighGrade: the stone
 	/// of the evolved companion's type, as the collection's info panel names it) go to the server, whose evolution row says what the
-	/// companion becomes; the panel closes, the teams load again (the two used up leave them) and the companions load again with
-	/// the evolved one put in a free PvE place.
+	/// companion becomes; the bag's materials are marked to load again (the stone used up), the panel closes, the teams load
+	/// again (the two used up leave them) and the companions load again with the evolved one put in a free PvE place.
 	/// </summary>
 	public void OnEvolveButtonClick()
 	{
@@ -127,6 +127,7 @@ public class CompanionEvolveScreen : ActiveScreen
 		StartCoroutine(ServerFunction.Save.EvolveCompanion(petEvolveSlot.PetItemData.itemID, petMatSlot.PetItemData.itemID,
 			evolved != null ? GameDictionary.Instance.GetEvolutionStoneNameFromType(evolved.Companion_Type_ID) : string.Empty, () =>
 		{
+			InventoryDataHandler.Instance.FirstLoadMaterial = false;
 			CompanionInventoryScreen companionInventoryScreen = UIScreenManager.Instance.GetActiveScreen("CompanionInventoryPanel") as CompanionInventoryScreen;
 			OnBackButtonClick();
 			if (companionInventoryScreen != null)

@@ -598,6 +598,22 @@ namespace Game.Tests
 			Assert.Equal(stamina - 5, (int)BattleWorld.Character["stamina"]);
 		}
 
+		// Job 67: a gate start takes its stamina on the client too (the first stage's 5, as its preview left it), so the stamina timer's
+		// next save sends the server's count.
+		[Fact]
+		public void TheChaosGatesStartTakesTheStaminaOnTheClientToo()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			// The stamina the item inventory brings.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
+			GameInformation.PlayerRequiredStamina = 5;
+			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "Lobby", 300), "the chaos gate did not start");
+			Assert.Equal(15, (int)BattleWorld.Character["stamina"]);
+			Assert.Equal(15, GameInformation.PlayerStamina);
+		}
+
 		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
 		[Fact]
 		public void TheChaosGatesBackButtonLeadsBackToTheLobby()

@@ -190,7 +190,7 @@ namespace Game.Tests
 		}
 
 		// Job 79: a Wolf evolved with the other Wolf: without the Tank Evolution Stone the shipped Bear row asks for, refused with the
-		// game's message; with it, both Wolves and the stone are used up and the Bear joins the PvE team's free place.
+		// game's message; with it, both Wolves and the stone are used up (the bag's materials too) and the Bear joins the PvE team's free place.
 		[Fact]
 		public void EvolveTurnsTheWolvesAndTheStoneIntoTheBearAndRefusesWithoutTheStone()
 		{
@@ -217,6 +217,14 @@ namespace Game.Tests
 				&& s.PetItemData.petName == "Bear"), 300));
 			Assert.Equal("Bear", (string)Assert.Single(BlacksmithTests.Me()["companions"].AsArray())["Companion"]);
 			Assert.Empty(BlacksmithTests.Me()["materials"].AsArray());
+			// The bag's materials tab then shows the stones the store holds: none.
+			UIScreenManager.Instance.AllBack();
+			(UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen).OnInventoryClick();
+			EngineHost.RunFrames(30);
+			InventorySystemScreen bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			bag.OnMaterialTabButtonClick();
+			EngineHost.RunFrames(60);
+			Assert.DoesNotContain(bag.InventorySlotList, s => s.MaterialItemData != null && s.MaterialItemData.materialName == "Tank Evolution Stone");
 		}
 
 		// Job 79: a used-up companion leaves the teams: the tutorial's +2 Baby Troll, in the PvE team, given to the +0 one as a strengthen
