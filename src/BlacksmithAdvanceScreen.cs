@@ -258,10 +258,10 @@ public class BlacksmithAdvanceScreen : ActiveScreen, IPointerClickHandler
 		}
 
 		startButton.GetComponent<Button>().interactable = false;
-		StartCoroutine(StartBlacksmithProcess());
+		StartCoroutine(StartBlacksmithProcess(gold));
 	}
 
-	private IEnumerator StartBlacksmithProcess()
+	private IEnumerator StartBlacksmithProcess(int gold)
 	{
 		int inventoryType = weapon != null ? 1 : 2;
 		int recipeID = 0;
@@ -285,12 +285,23 @@ public class BlacksmithAdvanceScreen : ActiveScreen, IPointerClickHandler
 			UIScreenManager.Instance.Show("BlacksmithAdvanceConfirmPanel");
 			ResetBlacksmithProcess();
 			goldValue.text = null;
+		}
 
-			BackScreen backScreen = UIScreenManager.Instance.GetActiveScreen("BackPanel") as BackScreen;
-			if (backScreen != null)
-			{
-				backScreen.InitializePlayerCurrency();
-			}
+		// Neither answer's gold is read: the price is taken here unless the request was refused (its error panel).
+		if (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") == null)
+		{
+			GameInformation.PlayerGold -= gold;
+		}
+
+		BackScreen backScreen = UIScreenManager.Instance.GetActiveScreen("BackPanel") as BackScreen;
+		if (backScreen != null)
+		{
+			backScreen.InitializePlayerCurrency();
+		}
+		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+		if (lobbyHUDScreen != null)
+		{
+			lobbyHUDScreen.InitializeHUDLabels();
 		}
 
 		advancingAnimation.gameObject.SetActive(false);

@@ -214,6 +214,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LimitBreakTakesItsGoldOnTheClientToo()
+		{
+			EnterLobby();
+			Me()["gold"] = 25000;
+			GameInformation.PlayerGold = 25000;
+			Me()["weapons"] = new JsonArray { Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnAdvanceButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+
+			SelectMain(24, "BlacksmithAdvanceInventoryItemDetailPanel");
+			Assert.True(advance.isLimitBreak);
+			TapBag(25);
+
+			advance.OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null
+				&& !advance.advancingAnimation.gameObject.activeSelf, 600));
+
+			// A break or a failed one (the row's chance) takes the four star row's 20000 on both sides.
+			Assert.Equal(5000, (int)Me()["gold"]);
+			Assert.Equal(5000, GameInformation.PlayerGold);
+		}
+
+		[Fact]
 		public void FusionSpendsTheRankUpTokenThePreviewWasMadeWith()
 		{
 			EnterLobby();
