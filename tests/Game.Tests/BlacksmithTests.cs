@@ -213,6 +213,7 @@ namespace Game.Tests
 			Assert.Equal(2000, (int)Me()["gold"]);
 		}
 
+		// Job 26: a limit break (the advance's start with a four star weapon) takes its price from the client's gold as the store does.
 		[Fact]
 		public void LimitBreakTakesItsGoldOnTheClientToo()
 		{
