@@ -732,6 +732,16 @@ public class ChaosGateStartScreen : ActiveScreen
     {
         SoundManager.Instance.PlaySFXDontDestroy("ButtonTap", false, 0f, 1f);
         GameInformation.ChangeToScene(GameInformation.EToScene.FOREST);
+        StartCoroutine(LoadStaminaAndStart());
+    }
+
+    // The stamina the start checks and takes is the gate stage's, which its preview gives (as the world map's stage click loads its
+    // stage's, WorldMapStage.LoadPossibleLootData), whatever stage was previewed before.
+    private IEnumerator LoadStaminaAndStart()
+    {
+        ShowWindow<LoadingWindowScreen>("LoadingWindowPanel2");
+        yield return StartCoroutine(InitializeData.Instance.InitializeWorldMapLootData(GameManager.CHAOSGATE, this));
+        Singleton<GameManager>.Instance.OffLoadingWindowScreen2();
         WorldMapStartFunction();
     }
 

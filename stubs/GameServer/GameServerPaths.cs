@@ -207,7 +207,7 @@ namespace GameServerStandIn
       { "Stage": 13, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 108 },
       { "Stage": 14, "Required_Sta": 9, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 112 },
       { "Stage": 15, "Required_Sta": 10, "Required_Stardust": 0, "MapDesc": "Forbidden Forest", "Exp": 126 },
-      // The Chaos Gate's stage (3000 counted from 0, which its start sends): the stamina its start takes.
+      // The Chaos Gate's stage (3000 counted from 0, which its start previews and sends): the stamina its start takes.
       { "Stage": 3001, "Required_Sta": 5, "Required_Stardust": 0, "MapDesc": "Chaos Gate" } ],
     // The clear panel's rank gold (StageClearScreen.GoldGain): the first row a clear reaches, by its time (the request's clearTime) within
     // the target time (Late 0; the client's GameInformation.TargetTime, which nothing sets, is 0) or over it (Late 1), and its hit points
@@ -974,9 +974,10 @@ namespace GameServerStandIn
 
     // ---------------- stage, drops, monsters, level ----------------
     // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust, description and exp
-    // (read from the first row).
+    // (read from the first row); a stage with no loot (the Chaos Gate's) answers its own row.
     { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "vars": { "stage": "$data.stages[Stage=req.stage]" },
-      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage]",
+      "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage],data.stages[Stage=req.stage]",
+        "when": "$eq:{has:it.Equipment_Name},{has:data.stageLoot[Stage=req.stage]}",
         "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|", "Exp": "$var.stage.Exp|0",
           "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
     // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon or armour a new row, a consumable

@@ -559,6 +559,8 @@ namespace Game.Tests
 				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":100,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
 			BattleWorld.Character["lastClearExp"] = 47;
 			BattleWorld.EnterLobby();
+			// The stamina the item inventory brings.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete, 1500), "the chaos gate did not start");
 
@@ -593,6 +595,8 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			BattleWorld.EnterLobby();
+			// The stamina the item inventory brings.
+			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
 			GameInformation.StageAvailable = 12;
 			int stamina = (int)BattleWorld.Character["stamina"];
 			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
@@ -600,8 +604,8 @@ namespace Game.Tests
 			Assert.Equal(stamina - 5, (int)BattleWorld.Character["stamina"]);
 		}
 
-		// Job 67: a gate start takes its stamina on the client too (the first stage's 5, as its preview left it), so the stamina timer's
-		// next save sends the server's count.
+		// Job 67 (issue 53): a gate start takes on the client too the gate's 5 stamina the server takes, whatever stage was previewed
+		// before (the first area's fourth, 6), so the stamina timer's next save sends the server's count.
 		[Fact]
 		public void TheChaosGatesStartTakesTheStaminaOnTheClientToo()
 		{
@@ -609,7 +613,8 @@ namespace Game.Tests
 			BattleWorld.EnterLobby();
 			// The stamina the item inventory brings.
 			GameHarness.Run(InventoryDataHandler.Instance.LoadItemInventoryData());
-			GameInformation.PlayerRequiredStamina = 5;
+			GameHarness.Run(InitializeData.Instance.InitializeWorldMapLootData(3));
+			Assert.Equal(6, GameInformation.PlayerRequiredStamina);
 			((ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel")).OnStart();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "Lobby", 300), "the chaos gate did not start");
 			Assert.Equal(15, (int)BattleWorld.Character["stamina"]);
