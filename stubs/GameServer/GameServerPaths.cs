@@ -1303,31 +1303,34 @@ namespace GameServerStandIn
     // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
     // ServerFunction.2.2.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
-    // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable)
-    // and succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
+    // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable),
+    // less 4 % a level of the character's Enhancement Mastery (production skill 104), rounded as the upgrade panel shows it, and
+    // succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
     // level and the stats by the row's gains. A try is refused (disp_isOk 0) short of gold and (2) at the maximum level; the
     // materials of the tries made are used up. disp_curGold leads with the gold before the first try, disp_price with the first try's
-    // price, and each try adds the gold left and the price of the try after it (BlacksmithUpgradeEquipmentScreen shows it); -16 when the
-    // first try's gold is not held, -18 when the main item is not.
+    // table price, and each try adds the gold left and the table price of the try after it (BlacksmithUpgradeEquipmentScreen takes the
+    // skill's share off to show it); -16 when the first try's gold is not held, -18 when the main item is not.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Upgrade_Equipment_V2/new_Process_UpgradingEquipment.php",
       "vars": { "list": "$data.marketKinds.{req.inventoryType}.list", "main": "$char.{var.list}[InventoryID=req.main]",
                 "mats": { "$each": "$char.{var.list}[InventoryID=req.mat1],char.{var.list}[InventoryID=req.mat2],char.{var.list}[InventoryID=req.mat3],char.{var.list}[InventoryID=req.mat4],char.{var.list}[InventoryID=req.mat5]" },
                 "level": "$var.main.Upgrade_Level|0", "star": "$data.starGrades.{var.main.Star_Grade}|0", "gold": "$char.gold|0",
+                "mastery": "$char.skillBase.{data.productionSkills.Enhancement_Mastery}.{data.productionSkills.Enhancement_Mastery}_Level|0",
+                "cost": "$floor:{sum:data.upgradeTable.{var.level}.gold|0,{mul:data.upgradeTable.{var.level}.gold|0,var.mastery,-0.04},0.5}",
                 "atkMin": "$var.main.Attack_Min|0", "atkMax": "$var.main.Attack_Max|0", "def": "$var.main.Defense|0" },
       "cases": [ { "unless": "$has:var.main", "json": { "upgradEquipment": { "retCode": -18 } } },
-                 { "when": "$lt:var.gold,data.upgradeTable.{var.level}.gold", "json": { "upgradEquipment": { "retCode": -16 } } } ],
+                 { "when": "$lt:var.gold,var.cost", "json": { "upgradEquipment": { "retCode": -16 } } } ],
       "do": [ { "set": { "var.chance": [], "var.isOk": [], "var.succ": [], "var.curGold": [ "$var.gold" ], "var.price": [ "$data.upgradeTable.{var.level}.gold|0" ], "var.baseMin": [], "var.upMin": [],
                 "var.baseMax": [], "var.upMax": [], "var.baseDef": [], "var.upDef": [] } },
               { "each": "$var.mats", "do": [
                 { "set": { "var.matId": "$it.InventoryID", "var.matStar": "$mul:data.starGrades.{it.Star_Grade},-1", "var.row": "$data.upgradeTable.{var.level}",
                     "var.ok": 1, "var.win": 0 } },
-                { "set": { "var.gap": "$sum:var.star,var.matStar" } },
+                { "set": { "var.gap": "$sum:var.star,var.matStar", "var.cost": "$floor:{sum:var.row.gold,{mul:var.row.gold,var.mastery,-0.04},0.5}" } },
                 { "when": "$lt:var.gap,0", "set": { "var.gap": 0 } },
                 { "set": { "var.odds": "$data.upgradeChance.{var.gap}|0" } },
-                { "when": "$lt:var.gold,var.row.gold", "set": { "var.ok": 0 } },
+                { "when": "$lt:var.gold,var.cost", "set": { "var.ok": 0 } },
                 { "unless": "$lt:var.level,var.main.Max_Upgrade_Level", "set": { "var.ok": 2 } },
                 { "push": "var.baseMin", "item": "$var.atkMin" }, { "push": "var.baseMax", "item": "$var.atkMax" }, { "push": "var.baseDef", "item": "$var.def" },
-                { "when": "$eq:var.ok,1", "set": { "var.win": "$lt:{rand:100},var.odds" }, "sub": { "var.gold": "$var.row.gold" },
+                { "when": "$eq:var.ok,1", "set": { "var.win": "$lt:{rand:100},var.odds" }, "sub": { "var.gold": "$var.cost" },
                   "remove": "char.{var.list}", "match": { "InventoryID": "$var.matId" } },
                 { "when": "$var.win", "add": { "var.level": 1, "var.atkMin": "$var.row.atk", "var.atkMax": "$var.row.atk", "var.def": "$var.row.def" } },
                 { "push": "var.chance", "item": "$mul:var.odds,0.01" }, { "push": "var.isOk", "item": "$var.ok" }, { "push": "var.succ", "item": "$eq:var.win,0" },
@@ -1485,14 +1488,17 @@ namespace GameServerStandIn
       "json": { "stat_preview": { "retCode": 1, "ID": "$req.invenID", "Equipment": "$var.item.Equipment_Name", "ReqLevel": "$var.reqLevel",
         "Star": "$data.starGrades.{var.grade}|0", "Stat1": "$var.stat1", "Stat2": "$var.stat2" } } },
     // renewBlackSmith.AdvanceEquipemnt / LimitBreakEquipmeint: item main_inventoryID of inventType (1 weapon, 2 armour), at its maximum
-    // upgrade level, goes to the next star grade of starTable for the row's gold (by inventType), using up the recipe
+    // upgrade level, goes to the next star grade of starTable for the row's gold (by inventType; a weapon's less 4 % a level of the
+    // character's Enhancement Mastery, production skill 104, as the advance panel shows it, an armour's flat), using up the recipe
     // (recipe_inventoryID: another item of the same kind, of the same grade or higher). Advancing (one to three stars) always takes; a
     // limit break (four and five stars) takes at the row's chance, else fails (-108): the item stays, the gold is spent and the recipe
     // too, unless a shield (isShield 1: a material named Shield, one used) keeps it. -102 short of a requirement, -16 of gold.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_Advancing_Equipment.php",
       "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
                 "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
-                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "gold": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "mastery": "$char.skillBase.{data.productionSkills.Enhancement_Mastery}.{data.productionSkills.Enhancement_Mastery}_Level|0",
+                "price": "$floor:{sum:var.gold,{mul:var.gold,var.mastery,{eq:req.inventType,1},-0.04},0.5}",
                 "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
       "cases": [ { "when": "$var.refused", "json": { "advancingEquipment": { "retCode": -102 } } },
                  { "when": "$lt:char.gold,var.price", "json": { "advancingEquipment": { "retCode": -16 } } } ],
@@ -1502,7 +1508,9 @@ namespace GameServerStandIn
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/renew_LimitBreaking_Equipment.php",
       "vars": { "list": "$data.marketKinds.{req.inventType}.list", "main": "$char.{var.list}[InventoryID=req.main_inventoryID]",
                 "recipe": "$char.{var.list}[InventoryID=req.recipe_inventoryID]", "row": "$data.starTable.{var.main.Star_Grade}",
-                "price": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "gold": "$data.starTable.{var.main.Star_Grade}.gold.{req.inventType}|0",
+                "mastery": "$char.skillBase.{data.productionSkills.Enhancement_Mastery}.{data.productionSkills.Enhancement_Mastery}_Level|0",
+                "price": "$floor:{sum:var.gold,{mul:var.gold,var.mastery,{eq:req.inventType,1},-0.04},0.5}",
                 "refused": "$sum:{lt:var.main.Upgrade_Level,var.main.Max_Upgrade_Level},{lt:data.starGrades.{var.recipe.Star_Grade},data.starGrades.{var.main.Star_Grade}},{eq:req.recipe_inventoryID,req.main_inventoryID},{eq:{has:var.row.next},0}" },
       "cases": [ { "when": "$var.refused", "json": { "limitBreakingEquipment": { "retCode": -102 } } },
                  { "when": "$eq:req.isShield,1", "unless": "$has:char.materials[Material=Shield]", "json": { "limitBreakingEquipment": { "retCode": -102 } } },

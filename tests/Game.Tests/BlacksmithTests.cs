@@ -133,6 +133,37 @@ namespace Game.Tests
 			Assert.Equal(10, (int)Me()["tutorial"]);
 		}
 
+		// Jobs 25, 26: Enhancement Mastery (production skill 104) at level 2 takes 8 % off each try, on the panel and in the store:
+		// two tries for 920 + 1840 with just that gold.
+		[Fact]
+		public void UpgradeTakesThePanelsPriceLessTheEnhancementMastery()
+		{
+			EnterLobby();
+			Me()["skillBase"] = new JsonObject { ["Production Skill 104"] = new JsonObject { ["Production Skill 104_Level"] = 2 } };
+			GameHarness.Run(ServerFunction.Skill.Load_Init_Player_Skills_Info(delegate (int slot) { }));
+			Me()["gold"] = 2760;
+			GameInformation.PlayerGold = 2760;
+			Me()["weapons"] = new JsonArray { Weapon(16, "TWOSTAR", 0), Weapon(17, "TWOSTAR", 0), Weapon(18, "TWOSTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnUpgradeEquipmentButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithUpgradeEquipmentScreen upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen;
+			SelectMain(16, "BlacksmithUpgradeInventoryItemDetailPanel");
+			Assert.Equal("920", upgrade.GoldValue.text);
+			TapBag(17);
+			TapBag(18);
+
+			upgrade.OnStartButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => WeaponSlot(18) == null, 600));
+			Assert.Equal(2, (int)Me()["weapons"][0]["Upgrade_Level"]);
+			Assert.Equal(0, (int)Me()["gold"]);
+			// The next try's price, +3's 3000 less 8 %.
+			Assert.True(EngineHost.RunUntil(() => upgrade.GoldValue.text == "2760", 900), upgrade.GoldValue.text);
+			Assert.Equal(0, GameInformation.PlayerGold);
+		}
+
 		// Jobs 25, 26: the worn weapon tapped in the bag is no material: the tap takes nothing, the material slot stays empty.
 		[Fact]
 		public void TheWornWeaponIsNoMaterial()
