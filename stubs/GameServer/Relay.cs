@@ -48,7 +48,7 @@ namespace GameServerStandIn
 		}
 
 		// A client that has not called for this long is gone (its program ended) and leaves its room, as Photon drops a client that
-		// times out (its default disconnect timeout).
+		// times out (its default disconnect timeout), and the chat server, as a Socket.IO server sees its connection close.
 		const long GoneAfterMs = 10000;
 
 		readonly Dictionary<string, Client> m_Clients = new Dictionary<string, Client>();
@@ -72,8 +72,11 @@ namespace GameServerStandIn
 				m_Clients[id] = client;
 			}
 			client.Seen = System.Environment.TickCount64;
-			foreach (Client gone in m_Clients.Values.Where(c => c.Room != null && client.Seen - c.Seen > GoneAfterMs).ToList())
+			foreach (Client gone in m_Clients.Values.Where(c => client.Seen - c.Seen > GoneAfterMs).ToList())
+			{
 				Leave(gone);
+				m_Chat.Closed(gone.Id);
+			}
 			JsonArray results = new JsonArray();
 			foreach (JsonNode op in request["ops"].AsArray())
 				results.Add(Run(client, op.AsObject()));

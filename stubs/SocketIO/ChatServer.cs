@@ -93,6 +93,22 @@ namespace SocketIO
 			// The other events (friend and leaderboard requests...) are not answered.
 		}
 
+		// The connection closed (its client is gone): the user leaves its party as with its own LEAVE_PARTY, and is no longer online.
+		internal void Closed(object connection)
+		{
+			User me;
+			if (!m_Users.TryGetValue(connection, out me))
+				return;
+			if (me.Name != null)
+			{
+				JSONObject leave = new JSONObject();
+				leave.AddField("partyid", me.Party ?? "");
+				leave.AddField("name", me.Name);
+				Receive(connection, me.Push, "LEAVE_PARTY", leave);
+			}
+			m_Users.Remove(connection);
+		}
+
 		void Send(Func<User, bool> to, string ev, JSONObject data)
 		{
 			foreach (User u in m_Users.Values.ToArray())

@@ -109,5 +109,40 @@ namespace Game.Tests
 			Assert.Equal("", GameInformation.PartyID);
 			Assert.Equal(name + " has refused to trade.", Program.Field<UnityEngine.UI.Text>(TopNotificationManager.Instance.TopNotificationPanel, "message").text);
 		}
+
+		// Issue 53, jobs 50 and 52: the other client gone (silent past the relay's 10 s, as a start that quit) leaves the chat server as on
+		// its own leave: this master's party drops it, and the ranking no longer lists it online.
+		[Fact]
+		public void TheOtherClientGoneLeavesThisOnesPartyAndTheOnlineList()
+		{
+			JsonObject other = null;
+			PlayersWorld.EnterLobby(1, me =>
+			{
+				RelayClient.Url = GameHarness.Server.BaseUrl;
+				other = BattleWorld.Rivals[0];
+				Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = (string)other["name"], ["max"] = 100,
+					["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = new JsonObject() },
+					new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
+					["owner"] = 1, ["views"] = new JsonArray(1001) },
+					new JsonObject { ["op"] = "chat", ["ev"] = "USER_CONNECT", ["data"] = "{\"name\":\"" + other["name"] + "\",\"level\":\"9\"}" });
+			});
+			string name = (string)other["name"];
+			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the player did not connect to the chat server");
+			Other(new JsonObject { ["op"] = "rpc", ["view"] = 1001, ["method"] = "PartyPushMember", ["to"] = PhotonNetwork.player.ID, ["buffered"] = false,
+				["args"] = RelayClient.EncodeAll(new object[] { name, 1001, 0, 9, 500, 100, (int)other["id"] }) });
+			EngineHost.RunFrames(5);
+			Assert.Equal(new List<string> { name }, GameInformation.partyMembersName);
+
+			System.Threading.Thread.Sleep(10500);
+			EngineHost.RunFrames(5);
+			JsonArray events = Other(new JsonObject { ["op"] = "chat", ["ev"] = "RANKING_LEVEL_V2", ["data"] = "{\"initrank\":\"0\"}" });
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NONE, GameInformation.ePartyMaster);
+			JsonNode ranking = Assert.Single(events, e => (string)e["ev"] == "ranking");
+			List<string> online = JsonNode.Parse((string)ranking["data"])["online"].AsArray().Select(r => (string)r).ToList();
+			Assert.DoesNotContain(name, online);
+			Assert.Contains(GameInformation.FinalUsername, online);
+		}
 	}
 }
