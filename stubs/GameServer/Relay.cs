@@ -76,6 +76,7 @@ namespace GameServerStandIn
 			{
 				Leave(gone);
 				m_Chat.Closed(gone.Id);
+				m_Clients.Remove(gone.Id);
 			}
 			JsonArray results = new JsonArray();
 			foreach (JsonNode op in request["ops"].AsArray())

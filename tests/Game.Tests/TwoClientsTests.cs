@@ -115,26 +115,26 @@ namespace Game.Tests
 		[Fact]
 		public void TheOtherClientGoneLeavesThisOnesPartyAndTheOnlineList()
 		{
-			JsonObject other = null;
 			PlayersWorld.EnterLobby(1, me =>
 			{
 				RelayClient.Url = GameHarness.Server.BaseUrl;
-				other = BattleWorld.Rivals[0];
-				Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = (string)other["name"], ["max"] = 100,
-					["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = new JsonObject() },
-					new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
-					["owner"] = 1, ["views"] = new JsonArray(1001) },
-					new JsonObject { ["op"] = "chat", ["ev"] = "USER_CONNECT", ["data"] = "{\"name\":\"" + other["name"] + "\",\"level\":\"9\"}" });
+				GameInformation.isConnectedToSocket = false;
 			});
+			JsonObject other = BattleWorld.Rivals[0];
 			string name = (string)other["name"];
 			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the player did not connect to the chat server");
+			Other(new JsonObject { ["op"] = "join", ["mode"] = "joinOrCreate", ["room"] = "Channel1", ["nick"] = name, ["max"] = 100,
+				["open"] = true, ["visible"] = true, ["props"] = new JsonObject(), ["playerProps"] = new JsonObject() },
+				new JsonObject { ["op"] = "inst", ["prefab"] = "PlayerMaleLobby", ["pos"] = RelayClient.Encode(Vector3.zero), ["rot"] = RelayClient.Encode(Quaternion.identity),
+				["owner"] = 1, ["views"] = new JsonArray(1001) },
+				new JsonObject { ["op"] = "chat", ["ev"] = "USER_CONNECT", ["data"] = "{\"name\":\"" + name + "\",\"level\":\"9\"}" });
 			Other(new JsonObject { ["op"] = "rpc", ["view"] = 1001, ["method"] = "PartyPushMember", ["to"] = PhotonNetwork.player.ID, ["buffered"] = false,
 				["args"] = RelayClient.EncodeAll(new object[] { name, 1001, 0, 9, 500, 100, (int)other["id"] }) });
 			EngineHost.RunFrames(5);
 			Assert.Equal(new List<string> { name }, GameInformation.partyMembersName);
 
 			System.Threading.Thread.Sleep(10500);
-			EngineHost.RunFrames(5);
+			EngineHost.RunUntil(() => GameInformation.partyMembersName.Count == 0, 300);
 			JsonArray events = Other(new JsonObject { ["op"] = "chat", ["ev"] = "RANKING_LEVEL_V2", ["data"] = "{\"initrank\":\"0\"}" });
 
 			Assert.Empty(GameInformation.partyMembersName);
