@@ -653,7 +653,7 @@ public class AIControlEvent_Arena : MonoBehaviour
             int totalPetDamage = GameFormulas.Instance.PetTotalDamage(attackPower, AIStatInfo.Defense, 0, 0);
             if (criticalRate > evasionRate)
             {
-                totalPetDamage = Mathf.RoundToInt(attackPower * (1 + isShooter.CriticalDamage * 0.01f));
+                totalPetDamage = Mathf.RoundToInt(totalPetDamage * (1 + isShooter.CriticalDamage * 0.01f));
             }
             float mReturnValue = AIStatInfo.ReturnDamage;
             if (mReturnValue > 0f)
@@ -999,7 +999,8 @@ public class AIControlEvent_Arena : MonoBehaviour
     public void AiTakeDamage(int totalEnemyDamage, bool isHitFront)
     {
         //alexia
-        if (AlexiaBuffCheck(totalEnemyDamage)) return;
+        int absorbedDamage = (int)(tempPetAdditionalAbsorbDamageToPlayer * totalEnemyDamage);
+        if (AlexiaBuffCheck(totalEnemyDamage)) totalEnemyDamage -= absorbedDamage;
 
         if (totalEnemyDamage <= 1)
         {

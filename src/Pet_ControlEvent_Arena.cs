@@ -424,9 +424,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
          // or more always does.
          float criticalRate = Random.Range(0.01f, 1);
          int damageDealt = GameFormulas.Instance.PetTotalDamage(temp, Mathf.RoundToInt(thisPetInfo.Defence), 0, 0);
-         // On a crit this branch scales temp, not the defence-reduced value. With temp 150 and
-         // CriticalDamage 50, that gives 225.
-         if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(temp * (1 + colliderPetInfo.CriticalDamage * 0.01f));
+         if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + colliderPetInfo.CriticalDamage * 0.01f));
 
 
          // DamageReflection is a percent. With reflection 10 and 25 damage dealt, (int)2.5 returns

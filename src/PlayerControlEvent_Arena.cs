@@ -690,7 +690,7 @@ public class PlayerControlEvent_Arena : MonoBehaviour {
 
             if (enemyCriticalRate > randomValue)
             {
-                petEnemyTotalDamage = Mathf.RoundToInt(petBaseDmg * (1f + petInfo.CriticalDamage * 0.01f));
+                petEnemyTotalDamage = Mathf.RoundToInt(petEnemyTotalDamage * (1f + petInfo.CriticalDamage * 0.01f));
             }
 
             float playerReturnDmg = GameInformation.ReturnDamage;
@@ -812,8 +812,9 @@ public class PlayerControlEvent_Arena : MonoBehaviour {
     public void PlayerTakeDamage(int totalEnemyDamage, bool isHitFront)
     {
         #region Alexia Ability Check
+        int absorbedDamage = (int)(GetComponent<PlayerController_Arena>().tempPetAdditionalAbsorbDamageToPlayer * totalEnemyDamage);
         if (AlexiaBuffCheck(totalEnemyDamage))
-            return;
+            totalEnemyDamage -= absorbedDamage;
         #endregion
 
         if (totalEnemyDamage <= 1)
