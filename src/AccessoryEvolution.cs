@@ -488,7 +488,7 @@ public class AccessoryEvolution : AccessoryParent
                 for (int i = 0; i < newOptionData.SubOptions.Length; i++)
                 {
                     string OpCountType = string.Format("Option{0}_Type", i + 1);
-                    string OpMulti = string.Format("Option{0}_Type", i + 1);
+                    string OpMulti = string.Format("Option{0}_Amount", i + 1);
                     newOptionData.SubOptions[i] = new AccessoryItem.AccessoryOption(itemoption[OpCountType].AsInt, itemoption[OpMulti].AsInt, itemoption["Accessory_Type"].AsInt, false);
                 }
 
