@@ -449,10 +449,11 @@ public class AccessoryFabrication : ActiveScreen
 			// Form fields are numbered 1 to 4 relative to the tier start. For example, tier 2
 			// entry 9 becomes materialID_2.
 			AccessoryFrom.AddField("materialID_" + (iCnt - iStart + 1).ToString(), material_data[iCnt].itemID);
-			// This expects every material in the tier to be in the material inventory. Find
-			// returns null otherwise, and the member access throws.
-			Debug.Log(InventoryDataHandler.Instance.MaterialInventorySlot.Find((InventorySlot x) => x.MaterialItemData.materialName == materialName).MaterialItemData.materialCount);
-			AccessoryFrom.AddField("materialcount_" + (iCnt - iStart + 1).ToString(), InventoryDataHandler.Instance.MaterialInventorySlot.Find((InventorySlot x) => x.MaterialItemData.materialName == materialName).MaterialItemData.materialCount);
+			// A material missing from the material inventory is sent with a count of 0.
+			InventorySlot materialSlot = InventoryDataHandler.Instance.MaterialInventorySlot.Find((InventorySlot x) => x.MaterialItemData.materialName == materialName);
+			int ownedCount = (materialSlot == null || materialSlot.MaterialItemData == null) ? 0 : materialSlot.MaterialItemData.materialCount;
+			Debug.Log(ownedCount);
+			AccessoryFrom.AddField("materialcount_" + (iCnt - iStart + 1).ToString(), ownedCount);
 		}
 		WWWUtility wWWUtility = new WWWUtility();
 		// The callback parses the SimpleJSON reply into locals that are read after the yield.
@@ -595,7 +596,9 @@ public class AccessoryFabrication : ActiveScreen
 		{
 			string materialName = material_data[iCnt].itemName;
 			AccessoryFrom.AddField("materialID_" + (iCnt - iStart + 1).ToString(), material_data[iCnt].itemID);
-			AccessoryFrom.AddField("materialcount_" + (iCnt - iStart + 1).ToString(), InventoryDataHandler.Instance.MaterialInventorySlot.Find((InventorySlot x) => x.MaterialItemData.materialName == materialName).MaterialItemData.materialCount);
+			InventorySlot materialSlot = InventoryDataHandler.Instance.MaterialInventorySlot.Find((InventorySlot x) => x.MaterialItemData.materialName == materialName);
+			int ownedCount = (materialSlot == null || materialSlot.MaterialItemData == null) ? 0 : materialSlot.MaterialItemData.materialCount;
+			AccessoryFrom.AddField("materialcount_" + (iCnt - iStart + 1).ToString(), ownedCount);
 		}
 		WWW www_accessory = new WWW(Accessory_url, AccessoryFrom);
 		yield return www_accessory;

@@ -445,6 +445,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NormalAccessoryCraftedWithoutItsMaterialsIsRefusedByTheServer()
+		{
+			EnterLobby();
+			Me()["materials"] = new JsonArray();
+			Me()["gold"] = 100000;
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().OnAccesoryProduction();
+			EngineHost.RunFrames(60);
+			AccessoryFabrication fabrication = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryFabricationPanel") as AccessoryFabrication;
+			Assert.NotNull(fabrication);
+
+			// A normal accessory (the panel's first tier, which the client does not check) with none of its materials in the bag.
+			fabrication.SoloMakingButtonClick();
+			EngineHost.RunFrames(10);
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") != null, 600));
+			Assert.Equal("Insufficient material.", (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen).MessageLabel.text);
+			Assert.Equal(100000, (int)Me()["gold"]);
+		}
+	
+		[Fact]
 		public void AccessoryUpgradeUsesUpTheMaterialAccessory()
 		{
 			EnterLobby();
