@@ -518,7 +518,7 @@ public class AccessoryGivingOptions : AccessoryParent
 
         if (ScrollID == 0)
         {
-            if (error == null)
+            if (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") == null)
             {
                 UIScreenManager.Instance.Show("DynamicErrorPanel");
             }
@@ -726,6 +726,7 @@ public class AccessoryGivingOptions : AccessoryParent
                 }
             }
 
+            Optioning = false;
             yield return StartCoroutine(OptionLoad());
             yield break;
         }
@@ -753,7 +754,7 @@ public class AccessoryGivingOptions : AccessoryParent
         {
             case "0":
                 {
-                    if (error == null)
+                    if (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") == null)
                     {
                         UIScreenManager.Instance.Show("DynamicErrorPanel");
                     }
@@ -778,7 +779,7 @@ public class AccessoryGivingOptions : AccessoryParent
                 }
             case "2":
                 {
-                    if (error == null)
+                    if (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") == null)
                     {
                         UIScreenManager.Instance.Show("DynamicErrorPanel");
                     }
@@ -1059,14 +1060,14 @@ public class AccessoryGivingOptions : AccessoryParent
                 }
                 else
                 {
-                    inventorypetSlot.AmuletData.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.PetItemData.AmuletData.AccessoryType, false);
-                    inventorypetSlot.AmuletData.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.PetItemData.AmuletData.AccessoryType, false);
-                    inventorypetSlot.AmuletData.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.PetItemData.AmuletData.AccessoryType, false);
+                    inventorypetSlot.AmuletData.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.AmuletData.AccessoryType, false);
+                    inventorypetSlot.AmuletData.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.AmuletData.AccessoryType, false);
+                    inventorypetSlot.AmuletData.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.AmuletData.AccessoryType, false);
 
                     inventorypetSlot.PetItemData.AmuletData = inventorypetSlot.AmuletData;
                 }
             }
-            else if ((inventorypetSlot.PetItemData.Ring1Data != null && inventorypetSlot.Ring1Data.ItemId == ItemData.ItemId) || (inventorypetSlot.PetItemData.Ring1Data != null && inventorypetSlot.PetItemData.Ring1Data.ItemId == ItemData.ItemId))
+            else if ((inventorypetSlot.Ring1Data != null && inventorypetSlot.Ring1Data.ItemId == ItemData.ItemId) || (inventorypetSlot.PetItemData.Ring1Data != null && inventorypetSlot.PetItemData.Ring1Data.ItemId == ItemData.ItemId))
             {
                 if (inventorypetSlot.PetItemData.Ring1Data != null && inventorypetSlot.PetItemData.Ring1Data.ItemId == ItemData.ItemId)
                 {
@@ -1078,9 +1079,9 @@ public class AccessoryGivingOptions : AccessoryParent
                 }
                 else
                 {
-                    inventorypetSlot.Ring1Data.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.PetItemData.Ring1Data.AccessoryType, false);
-                    inventorypetSlot.Ring1Data.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.PetItemData.Ring1Data.AccessoryType, false);
-                    inventorypetSlot.Ring1Data.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.PetItemData.Ring1Data.AccessoryType, false);
+                    inventorypetSlot.Ring1Data.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.Ring1Data.AccessoryType, false);
+                    inventorypetSlot.Ring1Data.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.Ring1Data.AccessoryType, false);
+                    inventorypetSlot.Ring1Data.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.Ring1Data.AccessoryType, false);
 
                     inventorypetSlot.PetItemData.Ring1Data = inventorypetSlot.Ring1Data;
                 }
@@ -1097,9 +1098,9 @@ public class AccessoryGivingOptions : AccessoryParent
                 }
                 else
                 {
-                    inventorypetSlot.Ring2Data.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.PetItemData.Ring2Data.AccessoryType, false);
-                    inventorypetSlot.Ring2Data.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.PetItemData.Ring2Data.AccessoryType, false);
-                    inventorypetSlot.Ring2Data.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.PetItemData.Ring2Data.AccessoryType, false);
+                    inventorypetSlot.Ring2Data.SubOptions[0] = new AccessoryItem.AccessoryOption(type1, amount1, inventorypetSlot.Ring2Data.AccessoryType, false);
+                    inventorypetSlot.Ring2Data.SubOptions[1] = new AccessoryItem.AccessoryOption(type2, amount2, inventorypetSlot.Ring2Data.AccessoryType, false);
+                    inventorypetSlot.Ring2Data.SubOptions[2] = new AccessoryItem.AccessoryOption(type3, amount3, inventorypetSlot.Ring2Data.AccessoryType, false);
 
                     inventorypetSlot.PetItemData.Ring2Data = inventorypetSlot.Ring2Data;
                 }
