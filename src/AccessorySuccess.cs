@@ -119,6 +119,8 @@ public class AccessorySuccess : MonoBehaviour
             accessorySlotList[i].Background.color = inColor;
             accessorySlotList[i].Background.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://assets.example/DatabasePhp/AssetBundles/NewVer3/iconbundle", GameInformation.iconBundleVersion, "Noraml_Rare");
             accessorySlotList[i].ItemImage.color = inColor;
+            accessorySlotList[i].Forground.color = new Color(0f, 0f, 0f, 0f);
+            accessorySlotList[i].Name.color = new Color(0f, 0f, 0f, 0f);
         }
         OpenButtonText.text = Localization.Localize("Open All");
         // Slots are populated after the 0.7 s delay, so ItemCount and accessoryDatas must already
