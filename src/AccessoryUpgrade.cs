@@ -1653,8 +1653,9 @@ public class AccessoryUpgrade : AccessoryParent
                 UIScreenManager.Instance.Show("LoadingWindowPanel2", string.Empty);
                 loadingWindowScreenCheck = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
             }
-            // On a network error the whole attempt is retried. UpgradePlay is still true, so
-            // UltimateUpgradeAccessory returns at once.
+            // On a network error the whole attempt is retried. UpgradePlay is cleared first, so
+            // UltimateUpgradeAccessory can run again.
+            UpgradePlay = false;
             yield return StartCoroutine(UltimateUpgradeAccessory());
             yield break;
         }
@@ -2079,8 +2080,9 @@ public class AccessoryUpgrade : AccessoryParent
                     UIScreenManager.Instance.Show("LoadingWindowPanel2", string.Empty);
                     loadingWindowScreenCheck = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
                 }
-                // On a network error the request is retried. UpgradeIng is still true, so the
-                // nested call returns at once.
+                // On a network error the request is retried. UpgradeIng is cleared first, so the
+                // nested call can send the request again.
+                UpgradeIng = false;
                 yield return StartCoroutine(UpgradeAccessory());
                 yield break;
             }
