@@ -167,8 +167,10 @@ public class AchievementNotification : MonoBehaviour
 
         if (DoneTutorial_post.error != null)
         {
-            // After a network error it retries straight away with no delay and no attempt limit.
-            yield return StartCoroutine(DoneTutorial(tutorialID, true));
+            // After a network error it waits until the network is reachable and the error interval has passed, then retries as a new coroutine.
+            yield return new WaitForSeconds(10f);
+            while (Application.internetReachability == NetworkReachability.NotReachable) { yield return new WaitForSeconds(10f); }
+            StartCoroutine(DoneTutorial(tutorialID, true));
             yield break;
         }
 
