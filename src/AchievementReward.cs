@@ -29,12 +29,13 @@ public class AchievementReward : MonoBehaviour
     [SerializeField] private string rewardCategory2;
 
     /// <summary>
-    /// Slot 3 has no required-level field of its own.
+    /// Slot 3 has its own required-level field, like the other slots.
     /// </summary>
     [SerializeField] private RewardType3 rewardTypeEnum3 = RewardType3.EMPTY;
     [SerializeField] private string rewardName3;
     [SerializeField] private string amount3;
     [SerializeField] private string rewardStar3;    
+    [SerializeField] private string rewardReqLevel3;
     [SerializeField] private string rewardCategory3;
 
     /// <summary>
@@ -131,11 +132,12 @@ public class AchievementReward : MonoBehaviour
         rewardReqLevel2               = string.Empty;
         rewardCategory2               = string.Empty;
         
-        // Slot 3 has no required-level field, so nothing is reset for it.
+        // Slot 3, including its required level.
         rewardTypeEnum3               = RewardType3.EMPTY;
         rewardName3				      = string.Empty ;
         amount3                       = string.Empty ;
         rewardStar3                   = string.Empty ;       
+        rewardReqLevel3               = string.Empty ;
         rewardCategory3               = string.Empty ;
 
     }
@@ -524,10 +526,10 @@ public class AchievementReward : MonoBehaviour
 	/// </summary>
 	public string RewardReqLevel3 {
 		get {
-			return rewardReqLevel2;
+			return rewardReqLevel3;
 		}
 		set {
-			rewardReqLevel2 = value;
+			rewardReqLevel3 = value;
 		}
 	}
 
