@@ -175,12 +175,15 @@ public class AchievementsData : MonoBehaviour
         Load_Reward_URL_Form.AddField("codec", code);
         WWW Load_Reward_post = new WWW(Load_Reward_URL, Load_Reward_URL_Form);
         yield return Load_Reward_post;
-        // On a network error it shows the loading window and calls itself again, with no retry
-        // limit, for as long as the error persists.
+        // On a network error it closes the loading window, if open, and stops; another click
+        // sends the request again.
         if (Load_Reward_post.error != null)
         {
-            UIScreenManager.Instance.Show("LoadingWindowPanel2");
-            yield return StartCoroutine(RewardItem());
+            LoadingWindowScreen failed = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (failed != null)
+            {
+                failed.OnBack();
+            }
             yield break;
         }
         // The earlier yield has already waited for the request, so this loop normally does not
@@ -190,7 +193,7 @@ public class AchievementsData : MonoBehaviour
             UIScreenManager.Instance.Show("LoadingWindowPanel2");
             yield return Load_Reward_post;
         }
-        // Closes the loading window opened on a retry, if it is still active.
+        // Closes the loading window, if it is still active.
         LoadingWindowScreen loading = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
         if (loading != null)
         {
