@@ -141,6 +141,9 @@ public class AchievementsManager: ActiveScreen  {
             //업적이 없으면 리턴
             if (Load_Achievements_post.text == "0")
             {
+                LoadingWindowScreen emptyLoadingScreen = UIScreenManager.Instance.GetActiveScreen ("LoadingWindowPanel2") as LoadingWindowScreen;
+                if (null != emptyLoadingScreen)
+                    emptyLoadingScreen.OnBack ();
                 yield break;
             }
 
