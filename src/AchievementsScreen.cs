@@ -247,9 +247,15 @@ public class AchievementsScreen : ActiveScreen {
 
                 // currentChunk is not reset here, so the page index from before the reload is
                 // reused. Callers reset it first through resetAchievementNavigation. ElementAt
-                // throws when the index is past the new page count, including when the list is
-                // empty.
-                SetAchievementInfo(achievementTab, achievementMasterList.ElementAt(currentChunk));
+                // throws when the index is past the new page count. An empty list renders no rows.
+                if (achievements.Count != 0)
+                {
+                    SetAchievementInfo(achievementTab, achievementMasterList.ElementAt(currentChunk));
+                }
+                else
+                {
+                    SetAchievementInfo(achievementTab, achievements);
+                }
 
                 // The loading window and any open obtain panel are closed only after the list has
                 // been rendered.
@@ -582,7 +588,14 @@ public class AchievementsScreen : ActiveScreen {
                 achievementMasterList = splitList(achievements);
                 maxChunk = achievementMasterList.Count;
 
-                SetAchievementInfo(achievementTab, achievementMasterList.ElementAt(currentChunk));
+                if (achievements.Count != 0)
+                {
+                    SetAchievementInfo(achievementTab, achievementMasterList.ElementAt(currentChunk));
+                }
+                else
+                {
+                    SetAchievementInfo(achievementTab, achievements);
+                }
 
                 LoadingWindowScreen windowLoader = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
                 if (windowLoader != null)
@@ -1853,6 +1866,8 @@ public class AchievementsScreen : ActiveScreen {
                 return ex;
             }
         })));
+
+        yield break;
 
         WWW Update_Achievement_State_post = new WWW(Update_Achievement_State_URL, Update_Achievement_State_URL_Form);
 
