@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,6 +43,13 @@ public class AddGemstoneSelectScreen : ActiveScreen
             addGemStoneSlot[i].GemStoneSprite.gameObject.SetActive(false);
             addGemStoneSlot[i].GemStoneCapLabel.gameObject.SetActive(false);
             addGemStoneSlot[i].GemstoneSelectButton.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneUpgradeButton.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneStat.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneStatVal.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneUpgradeVal.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneArrowSprite.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneDesc.gameObject.SetActive(false);
+            addGemStoneSlot[i].GemstoneAddButton.gameObject.SetActive(false);
 
             addGemStoneSlot[i].GemStoneOutput = string.Empty;
 		}
@@ -150,6 +158,8 @@ public class AddGemstoneSelectScreen : ActiveScreen
             // values, so this call must come before it.
             alreadyAdded = CheckForExistingGemstone(InventoryDataHandler.Instance.AvailableGemStones[index]);
 
+            addGemStoneSlot[j].GemStoneRequiredValue = gemstoneFragmentReqValue;
+
             //check for the list of gem stones
             if (alreadyAdded == true)
             {
@@ -222,7 +232,7 @@ public class AddGemstoneSelectScreen : ActiveScreen
 
                 // The stat value is parsed from string data, so malformed text throws a
                 // FormatException.
-                float newStatAddValue = float.Parse(InventoryDataHandler.Instance.AvailableGemStoneStatValue[index]);
+                float newStatAddValue = float.Parse(InventoryDataHandler.Instance.AvailableGemStoneStatValue[index], CultureInfo.InvariantCulture);
 
                 addGemStoneSlot[j].GemstoneDesc.text = Localization.Localize(InventoryDataHandler.Instance.AvailableGemstoneDesc[index] + " +") + " " + (newStatAddValue * 100).ToString("F2") + "%";
 
@@ -427,8 +437,8 @@ public class AddGemstoneSelectScreen : ActiveScreen
     }
 
     /// <summary>
-    /// This compares the slot's fragment count with gemstoneFragmentReqValue as last set by
-    /// CheckForExistingGemstone, not with a value stored in the slot itself.
+    /// This compares the slot's fragment count with the requirement recorded for that slot
+    /// when the screen was initialized.
     /// </summary>
     public void OnAddGemstoneButtonClick(AddGemStoneSlot addGemStoneSlot)
     {
@@ -446,7 +456,7 @@ public class AddGemstoneSelectScreen : ActiveScreen
 
                 // When there is not enough material, an error is shown and no confirmation is
                 // opened.
-                if (addGemStoneSlot.GemStoneCurrentValue < gemstoneFragmentReqValue)
+                if (addGemStoneSlot.GemStoneCurrentValue < addGemStoneSlot.GemStoneRequiredValue)
                 {
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
                     DynamicErrorScreen dynamicErr = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
@@ -479,7 +489,7 @@ public class AddGemstoneSelectScreen : ActiveScreen
 
                 // When there is not enough material, the screen navigates to where this fragment
                 // can be obtained instead of showing an error.
-                if (addGemStoneSlot.GemStoneCurrentValue < gemstoneFragmentReqValue)
+                if (addGemStoneSlot.GemStoneCurrentValue < addGemStoneSlot.GemStoneRequiredValue)
                 {
                     UIScreenManager.Instance.Show("RequirementNavPanel", string.Empty,-1);
                     RequirementNavScreen requirementPanel = UIScreenManager.Instance.GetActiveScreen("RequirementNavPanel") as RequirementNavScreen;
