@@ -43,15 +43,8 @@ public class Agreement : MonoBehaviour
 
             scrollView.content = koreanAgreement.GetComponent<RectTransform>();
             scrollBar.value = 1.0f;
-            // Starting offset that puts the top of the Korean text at the top of the viewport:
-            // minus half the content height plus half the viewport height.
-            maxScrollUp = -koreanAgreement.GetComponent<RectTransform>().rect.height / 2.0f + scrollView.gameObject.GetComponent<RectTransform>().rect.height / 2.0f;
             // Lower limit is a fixed number, so it does not follow the Korean text's real height.
             maxScrollDown = 4411.379f;
-            
-            // The position set here is overwritten by the anchoredPosition reset below, since both
-            // move the same transform.
-            koreanAgreement.transform.localPosition = new Vector2(0.0f, maxScrollUp);
 
             AgreementLabel.text = "게임 이용약관에 동의<color=#FF0000FF>(필수)</color>";
             PushLabel.text = "푸시 메시지 수신 동의 <color=#FF0000FF>(선택)</color>";
@@ -64,6 +57,11 @@ public class Agreement : MonoBehaviour
             // inside the scroll content.
             rectTransformLabel.sizeDelta	= new Vector2(rectTransformLabel.sizeDelta.x, contentLabel.preferredHeight);
             rectTransformLabel.anchoredPosition = Vector2.zero;
+
+            // Starting offset that puts the top of the Korean text at the top of the viewport:
+            // minus half the fitted content height plus half the viewport height.
+            maxScrollUp = -rectTransformLabel.rect.height / 2.0f + scrollView.gameObject.GetComponent<RectTransform>().rect.height / 2.0f;
+            koreanAgreement.transform.localPosition = new Vector2(0.0f, maxScrollUp);
 
         }
         else
@@ -170,10 +168,11 @@ public class Agreement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Subscribes every time the panel is enabled, whatever the push toggle currently shows.
+	/// Subscribes when the panel is enabled, if the push toggle is on.
 	/// </summary>
 	private void OnEnable()  
 	{  
-		FirebaseMessaging.Subscribe("AstraPush");
+		if (m_PushMsg_Toggle.isOn)
+			FirebaseMessaging.Subscribe("AstraPush");
     }  
 }
