@@ -159,7 +159,6 @@ public class AiVsAiScreen : ActiveScreen
 
         if (!isLoadingEnemyData)
         {
-            StartCoroutine(InitializeEnemies());
             yield break;
         }
 
@@ -506,7 +505,14 @@ public class AiVsAiScreen : ActiveScreen
 
         if (Invoke_OpponentInfo_post.error != null)
         {
-            yield return StartCoroutine(FindOpponents());
+            LoadingWindowScreen ActiveLoadingScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (ActiveLoadingScreen != null)
+            {
+                ActiveLoadingScreen.OnBack();
+            }
+            UIScreenManager.Instance.Show("DynamicErrorPanel");
+            DynamicErrorScreen ActiveDynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            ActiveDynamicErrorScreen.InitializeMessage(Invoke_OpponentInfo_post.error);
             yield break;
         }
         else

@@ -414,7 +414,12 @@ public class TeamBattleScreen : ActiveScreen {
 		WWW Invoke_OpponentInfo_post = new WWW(FindTeamBattle_url, FindTeamBattle_Form); 
 		yield return Invoke_OpponentInfo_post.Get;
 		if (Invoke_OpponentInfo_post.error != null) {
-			yield return StartCoroutine(FindTeamBattleOpponents());
+			LoadingWindowScreen errorLoading = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
+			if (errorLoading != null) {
+				errorLoading.OnBack ();
+			}
+			UIScreenManager.Instance.Show("DynamicErrorPanel");
+			(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen).InitializeMessage(Invoke_OpponentInfo_post.error);
 			yield break;
 		}
 		try {
