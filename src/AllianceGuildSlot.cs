@@ -30,9 +30,9 @@ public class AllianceGuildSlot : MonoBehaviour
         GuildTitle = title;
         GuildContent = content;
 
-        GuildIcon.sprite = sp;
-        GuildTitleLabel.text = title;
-        GuildContentLabel.text = content;
+        if (GuildIcon != null) GuildIcon.sprite = sp;
+        if (GuildTitleLabel != null) GuildTitleLabel.text = title;
+        if (GuildContentLabel != null) GuildContentLabel.text = content;
     }
 
     void Start()
