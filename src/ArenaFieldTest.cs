@@ -102,6 +102,7 @@ public class ArenaFieldTest : MonoBehaviour {
         aiPlayerData = aiControl.aiPlayerData;
         aiArenaData = aiPlayerData.aiArenaData;
         AIStatInfo = aiPlayerData.AIStatInfo;
+        SetBaseText();
 
     }
 
