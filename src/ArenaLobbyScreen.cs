@@ -73,6 +73,8 @@ public class ArenaLobbyScreen : ActiveScreen
     int TMin, TMax, FMin, FMax;
     bool Continue, FContinue;
     private bool isRankingLoad = false, isTopRankingLoad = false, isFriendRankingLoad = false;
+    // The tab whose request the last ranking reply answered.
+    private RankingState repliedState;
     private static float iTime;
 
     void Update()
@@ -81,11 +83,18 @@ public class ArenaLobbyScreen : ActiveScreen
         // redraw makes each server reply draw exactly once.
         if (ArenaStaticData.ArenaRankUpdate)
         { //서버로부터 Ranking 정보를 받아 갱신되면 화면에 뿌려주기 시작함
+            RankingState shown = current;
+            current = repliedState;
             ranking.text = ArenaStaticData.ArenaMyRank.ToString() + "위";
             RankingView();
             ArenaStaticData.ArenaRankUpdate = false;
-            // Only the panel of the tab that made the request is shown, because current is set
-            // when the request is sent.
+            if (current != shown)
+            {
+                current = shown;
+                return;
+            }
+            // Only the panel of the tab that made the request is shown, and only while that tab
+            // is still selected.
             if (current == RankingState.My)
             {
                 rankingSlot[0].transform.parent.gameObject.SetActive(true);
@@ -453,7 +462,7 @@ public class ArenaLobbyScreen : ActiveScreen
         {
             leftPanelText.gameObject.SetActive(true);
             leftPanelText.text = "아레나 랭킹을 로드하고 있습니다...";
-            StartCoroutine(ArenaRankHandler.GetArenaRankInfo());
+            StartCoroutine(RankingRequest(RankingState.My, ArenaRankHandler.GetArenaRankInfo()));
             isRankingLoad = true;
         }
     }
@@ -466,7 +475,7 @@ public class ArenaLobbyScreen : ActiveScreen
             TMax = Mathf.Min(TMax, 50);
             leftPanelText.gameObject.SetActive(true);
             leftPanelText.text = "아레나 랭킹을 로드하고 있습니다...";
-            StartCoroutine(ArenaRankHandler.GetArenaTopRankInfo(TMin, TMax, 0));
+            StartCoroutine(RankingRequest(RankingState.TOP, ArenaRankHandler.GetArenaTopRankInfo(TMin, TMax, 0)));
 
         }
         // Once TMax passes 50 no more requests are made, and clamping it at 55 stops further
@@ -487,11 +496,18 @@ public class ArenaLobbyScreen : ActiveScreen
             leftPanelText.text = "아레나 랭킹을 로드하고 있습니다...";
             // The third argument picks the list kind: 0 for the top list and 1 for friends,
             // through the same request.
-            StartCoroutine(ArenaRankHandler.GetArenaTopRankInfo(FMin, FMax, 1));
+            StartCoroutine(RankingRequest(RankingState.FRIEND, ArenaRankHandler.GetArenaTopRankInfo(FMin, FMax, 1)));
         }
         // The friend list stops at 30 in the same way; FMax is clamped at 35 so repeated scrolling
         // cannot move the window beyond that.
         FMax = Mathf.Min(FMax, 35);
+    }
+
+    // A request ends in the frame its reply raises ArenaRankUpdate, before the next Update reads it.
+    private IEnumerator RankingRequest(RankingState state, IEnumerator request)
+    {
+        yield return StartCoroutine(request);
+        repliedState = state;
     }
 
     /* For ranking slot load */

@@ -264,6 +264,29 @@ namespace Game.Tests
 			Assert.Equal("ArenaLobby", BattleWorld.Scene);
 		}
 
+		// Job 70: from level 30 the arena lobby opens on the player's own ranking; the top list's tab tapped before that reply is shown
+		// shows the top list, and the personal panel still gets the player's own place.
+		[Fact]
+		public void TheTopTabTappedBeforeThePersonalRankingCameKeepsBoth()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["level"] = 30;
+			ArenaLobbyScreen lobby = OneOnOneArena();
+			// The personal reply has come (the screen draws it on its next frame).
+			Assert.True(EngineHost.RunUntil(() => ArenaStaticData.ArenaRankUpdate, 300), "the personal ranking did not come");
+
+			lobby.OnClickRankingTab(1);
+
+			string first = (string)BattleWorld.OtherPlayers().OrderByDescending(c => (int?)c["arena"]?["score1"] ?? 0).First()["name"];
+			Assert.True(EngineHost.RunUntil(() => lobby.topRankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text == first, 300),
+				"the top list did not show");
+			EngineHost.RunFrames(10);
+			Assert.Equal(first, lobby.topRankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text);
+			Assert.Equal(GameInformation.FinalUsername, lobby.rankingSlot[0].transform.GetChild(2).GetComponentInChildren<Text>().text);
+			Assert.True(lobby.rankingScroll.activeSelf);
+			Assert.False(lobby.rankingSlot[0].transform.parent.gameObject.activeSelf);
+		}
+
 		// Job 70, the fight, with the room matched (the master's, Blue): the other player's Red fighter comes into the field and its sword
 		// lands on the player's fighter until its HP is gone; both fighters were counted in their teams, the result screen shows and the
 		// loss is stored with its medal. The player's skill bar casts.
