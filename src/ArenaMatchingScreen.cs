@@ -228,7 +228,7 @@ public class ArenaMatchingScreen : ActiveScreen
                 if (isMaster == true)
                 {
                     waitTime += 0.1f;
-                    if (waitTime > float.MaxValue)
+                    if (waitTime > limitWaitTime)
                     {
                         if (ArenaStaticData.is3VS3 == true)
                         {

@@ -239,8 +239,7 @@ namespace Game.Tests
 		}
 
 		// Job 70: the lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
-		// server keeps (by score) and starting the matching opens a room for two and waits there. The match needs a second real-time player (the
-		// code's fill-in with an AI opponent never comes: its wait is compared with float.MaxValue), so the job runs this far.
+		// server keeps (by score) and starting the matching opens a room for two and waits there.
 		[Fact]
 		public void TheArenaRanksThePlayersAndMatchingWaitsInARoomForTwo()
 		{
@@ -408,6 +407,20 @@ namespace Game.Tests
 
 			Assert.Equal("Lobby", BattleWorld.Scene);
 			Assert.Equal("You can't go to the arena with no weapon equipped!", Program.Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
+		}
+
+		// Job 70: a player left alone in the matching room gets an AI opponent once the wait runs out (4 s of 0.1 per 0.3 s pass),
+		// one of the other players the server offers, and goes on toward the field.
+		[Fact]
+		public void AMatchingLeftAloneGetsAnAiOpponent()
+		{
+			BattleWorld.Login();
+			OneOnOneArena().OnClickMatchingStart();
+			ArenaMatchingScreen matching = Screen<ArenaMatchingScreen>("MatchingPanel");
+			Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom && GameInformation.MyPhotonView != null, 300), "no room was made");
+
+			Assert.True(EngineHost.RunUntil(() => matching.isMatchingDone, 900), "no AI opponent came");
+			Assert.Contains(ArenaStaticData.arenaEnemyRandID, BattleWorld.OtherPlayers().Select(c => (int)c["id"]));
 		}
 
 		// Leaving the matching before it is done leaves the room and goes back to the arena lobby screen.
