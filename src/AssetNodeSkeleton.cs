@@ -29,8 +29,9 @@ public class AssetNodeSkeleton : AssetNode
             skeletonAnimation.loop = true;
 		
 		// With more than one skin, the skin at index 1 is used; with one, the default stays.
-		if (skeletonAnimation.Skeleton.data.Skins.Count > 1)
-			skeletonAnimation.initialSkinName = skeletonAnimation.Skeleton.data.Skins.Items[1].Name;
+		Spine.SkeletonData skeletonData = skeletonAnimation.skeletonDataAsset.GetSkeletonData(false);
+		if (skeletonData != null && skeletonData.Skins.Count > 1)
+			skeletonAnimation.initialSkinName = skeletonData.Skins.Items[1].Name;
 
         skeletonAnimation.Initialize (false);
 		// Materials from a bundle can lose their shader reference, so it is looked up again by
