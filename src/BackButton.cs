@@ -52,14 +52,12 @@ public class BackButton : MonoBehaviour {
 		}
 		else
 		{
-			// Do-while hides at least once, so _nCount of 0 goes negative and never reaches the
-			// exit test.
-			do 
+			// The test runs before each hide, so _nCount of 0 hides nothing.
+			while(_nCount > 0)
 			{
 				UIScreenManager.Instance.ForceHide (UIScreenManager.Instance.loadedScreenNames [_nCount]);
 				_nCount--;
 			}
-			while(_nCount != 0);
 		}
 	}
 }
