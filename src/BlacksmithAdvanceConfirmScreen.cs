@@ -122,6 +122,7 @@ public class BlacksmithAdvanceConfirmScreen : ActiveScreen
                 blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
                 // The upgrade slot takes ObjectCloner.Clone of the inventory slot's item. The same
                 // weaponItem instance is then handed to the equipment slot below.
+                WeaponItem oldWeaponItem = blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData;
                 WeaponItem weaponItem = ObjectCloner.Clone(blacksmithFusionScreen.InventorySlotItem.WeaponItemData);
                 blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData = weaponItem;
                 blacksmithFusionScreen.UpgradeSlotItem.InitializeUpgradeSlot();
@@ -138,8 +139,13 @@ public class BlacksmithAdvanceConfirmScreen : ActiveScreen
                     GameInformation.SwordAtlas = AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.swordAtlasAssetBundleVersion, weaponItem.itemName);
                     meshChanger.ChangeEquipment(newItem.GetComponent<Spine.Unity.SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, GameInformation.SwordAtlas, regionNames.SWORD, this);
 
-                    // All five bonus name/stat pairs are added. UpdateStatsInfo(false) then
-                    // applies them.
+                    // The old item's five bonus pairs are removed and the new item's five are
+                    // added. UpdateStatsInfo(false) then applies them.
+                    additionalStatsInfo.ReductionBonuses(oldWeaponItem.bonusOneName, oldWeaponItem.bonusOneStat);
+                    additionalStatsInfo.ReductionBonuses(oldWeaponItem.bonusTwoName, oldWeaponItem.bonusTwoStat);
+                    additionalStatsInfo.ReductionBonuses(oldWeaponItem.bonusThreeName, oldWeaponItem.bonusThreeStat);
+                    additionalStatsInfo.ReductionBonuses(oldWeaponItem.bonusFourName, oldWeaponItem.bonusFourStat);
+                    additionalStatsInfo.ReductionBonuses(oldWeaponItem.bonusFiveName, oldWeaponItem.bonusFiveStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusOneName, blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusOneStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusTwoName, blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusTwoStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusThreeName, blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusThreeStat);
@@ -153,6 +159,7 @@ public class BlacksmithAdvanceConfirmScreen : ActiveScreen
             {
                 InventoryDataHandler.Instance.FirstLoadArmor = false;
                 blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+                ArmorItem oldArmorItem = blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData;
                 ArmorItem armorItem = ObjectCloner.Clone(blacksmithFusionScreen.InventorySlotItem.ArmorItemData);
                 blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData = armorItem;
                 blacksmithFusionScreen.UpgradeSlotItem.InitializeUpgradeSlot();
@@ -229,8 +236,13 @@ public class BlacksmithAdvanceConfirmScreen : ActiveScreen
                         }
                     }
                     
-                    // These bonuses are added for the armor piece whatever its type, after the
-                    // look has been changed.
+                    // The old piece's bonuses are removed and the new piece's added whatever its
+                    // type, after the look has been changed.
+                    additionalStatsInfo.ReductionBonuses(oldArmorItem.bonusOneName, oldArmorItem.bonusOneStat);
+                    additionalStatsInfo.ReductionBonuses(oldArmorItem.bonusTwoName, oldArmorItem.bonusTwoStat);
+                    additionalStatsInfo.ReductionBonuses(oldArmorItem.bonusThreeName, oldArmorItem.bonusThreeStat);
+                    additionalStatsInfo.ReductionBonuses(oldArmorItem.bonusFourName, oldArmorItem.bonusFourStat);
+                    additionalStatsInfo.ReductionBonuses(oldArmorItem.bonusFiveName, oldArmorItem.bonusFiveStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusOneName, blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusOneStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusTwoName, blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusTwoStat);
                     additionalStatsInfo.AdditionalBonuses(blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusThreeName, blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusThreeStat);
