@@ -86,6 +86,7 @@ public class BlacksmithFusionConfirmScreen : ActiveScreen
 				blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
 				// The upgrade slot takes its weapon data from the inventory slot's item, through
 				// ObjectCloner, and then re-initialises its display.
+				WeaponItem oldWeaponItem = blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData;
 				WeaponItem weaponItem = ObjectCloner.Clone<WeaponItem> (blacksmithFusionScreen.InventorySlotItem.WeaponItemData);
 				blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData = weaponItem;
 				blacksmithFusionScreen.UpgradeSlotItem.InitializeUpgradeSlot ();
@@ -111,6 +112,13 @@ public class BlacksmithFusionConfirmScreen : ActiveScreen
 						regionNames.SWORD,
 						this);
 
+					// The previous item's five bonuses are taken off first.
+					gameStatsInfo.ReductionBonuses (oldWeaponItem.bonusOneName, oldWeaponItem.bonusOneStat);
+					gameStatsInfo.ReductionBonuses (oldWeaponItem.bonusTwoName, oldWeaponItem.bonusTwoStat);
+					gameStatsInfo.ReductionBonuses (oldWeaponItem.bonusThreeName, oldWeaponItem.bonusThreeStat);
+					gameStatsInfo.ReductionBonuses (oldWeaponItem.bonusFourName, oldWeaponItem.bonusFourStat);
+					gameStatsInfo.ReductionBonuses (oldWeaponItem.bonusFiveName, oldWeaponItem.bonusFiveStat);
+
 					// Each of the five bonus name and stat pairs is added on its own. Stats are
 					// recomputed once afterwards through UpdateStatsInfo(false).
 					gameStatsInfo.AdditionalBonuses (blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusOneName, blacksmithFusionScreen.UpgradeSlotItem.WeaponItemData.bonusOneStat);
@@ -123,6 +131,7 @@ public class BlacksmithFusionConfirmScreen : ActiveScreen
 			} else if (blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData != null) {
 				InventoryDataHandler.Instance.FirstLoadArmor = false;
 				blacksmithFusionScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.FULL;
+				ArmorItem oldArmorItem = blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData;
 				ArmorItem armorItemData = ObjectCloner.Clone<ArmorItem> (blacksmithFusionScreen.InventorySlotItem.ArmorItemData);
 				blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData = armorItemData;
 				blacksmithFusionScreen.UpgradeSlotItem.InitializeUpgradeSlot ();
@@ -194,6 +203,12 @@ public class BlacksmithFusionConfirmScreen : ActiveScreen
 							meshPartsChanger.ChangeEquipment (skeletonAnim, slotNames.BOOTSFEMALE, attachmentNames.BOOTSFEMALE, GameInformation.BootsAtlas, regionNames.BOOTSFEMALE, this);
 						}
 					}
+
+					gameStatsInfo.ReductionBonuses (oldArmorItem.bonusOneName, oldArmorItem.bonusOneStat);
+					gameStatsInfo.ReductionBonuses (oldArmorItem.bonusTwoName, oldArmorItem.bonusTwoStat);
+					gameStatsInfo.ReductionBonuses (oldArmorItem.bonusThreeName, oldArmorItem.bonusThreeStat);
+					gameStatsInfo.ReductionBonuses (oldArmorItem.bonusFourName, oldArmorItem.bonusFourStat);
+					gameStatsInfo.ReductionBonuses (oldArmorItem.bonusFiveName, oldArmorItem.bonusFiveStat);
 
 					gameStatsInfo.AdditionalBonuses (blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusOneName, blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusOneStat);
 					gameStatsInfo.AdditionalBonuses (blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusTwoName, blacksmithFusionScreen.UpgradeSlotItem.ArmorItemData.bonusTwoStat);
@@ -366,11 +381,11 @@ public class BlacksmithFusionConfirmScreen : ActiveScreen
 		blacksmithScreen.dimObject.SetActive (false);
 		blacksmithAdvance.ShowMessage ();
 		if (inventoryScreen.IsMaterialsTabOpen) {
-			inventoryScreen.InitializeMaterialsTab (false, true);
+			yield return StartCoroutine (inventoryScreen.InitializeMaterialsTab (false, true));
 		} else if (inventoryScreen.IsWeaponTabOpen) {
-			inventoryScreen.InitializeWeaponTab (false, false);
+			yield return StartCoroutine (inventoryScreen.InitializeWeaponTab (false, false));
 		} else if (inventoryScreen.IsArmorTabOpen) {
-			inventoryScreen.InitializeArmorTab (false, false);
+			yield return StartCoroutine (inventoryScreen.InitializeArmorTab (false, false));
 		}
 
 		OnBack();
