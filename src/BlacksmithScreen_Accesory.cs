@@ -66,8 +66,11 @@ public class BlacksmithScreen_Accesory : MonoBehaviour
 
         InventorySystemScreen invensystemscreen = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
 
-        invensystemscreen.OnChangeTab(false);
-        invensystemscreen.OnAccessoryTabButtonClick();
+        if (invensystemscreen != null)
+        {
+            invensystemscreen.OnChangeTab(false);
+            invensystemscreen.OnAccessoryTabButtonClick();
+        }
         CloseInventoryMessage();
     }
 
@@ -84,8 +87,11 @@ public class BlacksmithScreen_Accesory : MonoBehaviour
 
         InventorySystemScreen invensystemscreen = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
 
-        invensystemscreen.OnChangeTab(false);
-        invensystemscreen.OnAccessoryTabButtonClick();
+        if (invensystemscreen != null)
+        {
+            invensystemscreen.OnChangeTab(false);
+            invensystemscreen.OnAccessoryTabButtonClick();
+        }
         CloseInventoryMessage();
     }
 
@@ -108,8 +114,11 @@ public class BlacksmithScreen_Accesory : MonoBehaviour
 
         InventorySystemScreen invensystemscreen = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
 
-        invensystemscreen.OnChangeTab(false);
-        invensystemscreen.OnAccessoryTabButtonClick();
+        if (invensystemscreen != null)
+        {
+            invensystemscreen.OnChangeTab(false);
+            invensystemscreen.OnAccessoryTabButtonClick();
+        }
         CloseInventoryMessage();
     }
 
@@ -123,7 +132,10 @@ public class BlacksmithScreen_Accesory : MonoBehaviour
         BlacksmithScreenManager.m_ePrevScreen = BlacksmithScreenManager.EPrevScreen.ACCESSORY;
 
         InventorySystemScreen invensystemscreen = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
-        invensystemscreen.OnAccessoryTabButtonClick();
+        if (invensystemscreen != null)
+        {
+            invensystemscreen.OnAccessoryTabButtonClick();
+        }
         CloseInventoryMessage();
     }
 
@@ -139,8 +151,11 @@ public class BlacksmithScreen_Accesory : MonoBehaviour
 
         // Passes true here, while the other accessory actions pass false, before switching to the
         // materials tab.
-        invensystemscreen.OnChangeTab(true);
-        invensystemscreen.OnMaterialTabButtonClick();
+        if (invensystemscreen != null)
+        {
+            invensystemscreen.OnChangeTab(true);
+            invensystemscreen.OnMaterialTabButtonClick();
+        }
 
         CloseInventoryMessage();
     }
