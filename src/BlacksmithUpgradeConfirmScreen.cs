@@ -264,7 +264,8 @@ public class BlacksmithUpgradeConfirmScreen : ActiveScreen
 
         if (upgrade_equipment_level_calculation_post.error != null)
         {
-            StartCoroutine(Upgrade_Equipment_Level(curdef, atkmin, atkmax, reqXP, itemlevel, grade, EquipType));
+            yield return new WaitForSeconds(MAX_TIMER);
+            yield return StartCoroutine(Upgrade_Equipment_Level(curdef, atkmin, atkmax, reqXP, itemlevel, grade, EquipType));
         }
         else
         {

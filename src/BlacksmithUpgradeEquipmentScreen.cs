@@ -1033,6 +1033,7 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
 
         if (upgrade_equipment_level_calculation_post.error != null)
         {
+            yield return new WaitForSeconds(2f);
             StartCoroutine(Upgrade_Equipment_Level(curdef, atkmin, atkmax, reqXP, itemlevel, grade, EquipType));
             yield break;
         }
