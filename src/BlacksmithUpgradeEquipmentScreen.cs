@@ -977,7 +977,7 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
                 maxCurrentEXP = 0;
             }
             upgradeSlider.value = GameFormulas.Instance.EquipmentChanceUpgradePercentage(upgradeSlotItem.WeaponItemData.itemGrade.ToString(),
-                InventoryDataHandler.Instance.WeaponInventorySlot[upgradeSlotItem.SlotIndex].WeaponItemData.itemGrade.ToString());
+                (upgradeSlotItem.SlotIndex == -1 ? upgradeSlotItem.WeaponItemData : InventoryDataHandler.Instance.WeaponInventorySlot[upgradeSlotItem.SlotIndex].WeaponItemData).itemGrade.ToString());
             upgradeSliderPercentage.text = Mathf.RoundToInt(upgradeSlider.value * 100) + "%";
 
             if (maxCurrentEXP >= upgradeSlotItem.WeaponItemData.requiredExp)
@@ -998,7 +998,7 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
                 maxCurrentEXP = 0;
             }
             upgradeSlider.value = GameFormulas.Instance.EquipmentChanceUpgradePercentage(upgradeSlotItem.ArmorItemData.itemGrade.ToString(),
-                InventoryDataHandler.Instance.ArmorInventorySlot[upgradeSlotItem.SlotIndex].ArmorItemData.itemGrade.ToString());
+                (upgradeSlotItem.SlotIndex == -1 ? upgradeSlotItem.ArmorItemData : InventoryDataHandler.Instance.ArmorInventorySlot[upgradeSlotItem.SlotIndex].ArmorItemData).itemGrade.ToString());
             upgradeSliderPercentage.text = Mathf.RoundToInt(upgradeSlider.value * 100) + "%";
 
             if (maxCurrentEXP >= upgradeSlotItem.ArmorItemData.requiredExp)
