@@ -310,6 +310,7 @@ public class BlessedPotionManager : MonoBehaviour
                 int retCode = data["UsePotion"]["retCode"].AsInt;
                 if (retCode < 1)
                 {
+                    isError = true;
                     return new Exception(www.ErrorString(retCode));
                 }
 
