@@ -29,6 +29,7 @@ public class BossBattleReadyScreen : ActiveScreen
     private bool isStartComplete = false;
 
     private bool isTimeCheckDone = false;
+    private bool isRequeueAfterCancel = false;
     private int maxPlayer;
 
     private List<string> UserOrder = new List<string>();
@@ -105,6 +106,7 @@ public class BossBattleReadyScreen : ActiveScreen
                 if (!isTimeCheckDone)
                 {
                     isTimeCheckDone = true;
+                    StartCoroutine(TimeCheck());
                 }
             }
         }
@@ -156,6 +158,9 @@ public class BossBattleReadyScreen : ActiveScreen
 
     public void OnBackButtonClick()//몬스터 레이드에서 뒤로 돌아기기
     {
+        StopAllCoroutines();
+        isCancelProcessing = false;
+        isRequeueAfterCancel = false;
         CancelBossRaid();
         StartCoroutine(Back());
         if (UIScreenManager.Instance.ScreenStacks.Count <= 1)
@@ -201,10 +206,17 @@ public class BossBattleReadyScreen : ActiveScreen
         isCancelProcessing = false;
         timer.gameObject.SetActive(false);
         timerReady = 0;
+        if (isRequeueAfterCancel)
+        {
+            isRequeueAfterCancel = false;
+            OnReadyButtonClick();
+        }
     }
 
     public void OnReadyButtonClick()
     {
+        isReadyComplete = false;
+        isTimeCheckDone = false;
         timerIncreasing = true;
         timerReady = 0;
         timer.text = "00:00";
@@ -448,6 +460,7 @@ public class BossBattleReadyScreen : ActiveScreen
                     {
                         Reset();
                         Initialize();
+                        isRequeueAfterCancel = true;
                         OnReadyButtonClick();
                     }
                     else
