@@ -52,9 +52,9 @@ public class BossClearScreen : ActiveScreen {
 			// least as many entries as damageDealt, and a repeated name makes Add throw.
 			User_DataList.Add(GameInformation.currentBossRoom.Split('+').ToList()[i].Split(':')[0], BossGenerator.bossGenerator.damageDealt[i]);
 		}
-		// Ascending by damage, so the lowest damage fills the first row.
+		// Descending by damage, so the highest damage fills the first row.
 		var rank_desc = from pair in User_DataList
-			orderby pair.Value
+			orderby pair.Value descending
 			select pair;
 		for (int i = 0; i < rank_desc.Count(); i++) {
 			int percent;
