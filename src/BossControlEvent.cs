@@ -555,10 +555,10 @@ public class BossControlEvent : MonoBehaviour {
 		if (atkNumber != 5) {
 			animName = "Attack" + atkNumber.ToString ();
 			AttackAndCompleteAnim (animName);
-			// The bullet count comes from arTotalNumberAttack. The timing and count passed to
-			// SetAttack are always those of Attack1.
+			// The bullet count comes from arTotalNumberAttack. Attack2 uses its own frame timing,
+			// and the other attacks use the Attack1 timing.
 			if (arTotalNumberAttack [atkNumber - 1] > 0) {
-				StartCoroutine (SetAttack (animName, totalNumberAttack1, frameForAttack1, destination));
+				StartCoroutine (SetAttack (animName, arTotalNumberAttack [atkNumber - 1], atkNumber == SECOND_ATTACK ? frameForAttack2 : frameForAttack1, destination));
 			}
 			// Attack3 plays its sound from the FixedUpdate timer branch, so it is not played again
 			// here.
@@ -2087,10 +2087,10 @@ public class BossControlEvent : MonoBehaviour {
 			}
 			DistanceCalculate (ref closest, ref distance, position, go);
 		}
-		if (PhotonNetwork.connected) {
+		if (PhotonNetwork.connected || Player != null) {
 			for (int x1 = 0; x1 < gos1.Length; x1++) {
 				GameObject go = gos1 [x1];
-				if (go.GetComponent<PlayerControllerBoss> ().playerHp <= 0 || go.GetComponent<PlayerControllerBoss> ().nTargetCount == nTargetLimit) {
+				if ((PhotonNetwork.connected && go.GetComponent<PlayerControllerBoss> ().playerHp <= 0) || go.GetComponent<PlayerControllerBoss> ().nTargetCount == nTargetLimit) {
 					continue;
 				}
 				DistanceCalculate (ref closest, ref distance, position, go);
