@@ -708,6 +708,12 @@ public class BossGenerator : GeneratorParent
 
         yield return EndBattle_post[0];
 
+        if (EndBattle_post.error != null)
+        {
+            yield return StartCoroutine(BossRaidEndBattle(BattleResult));
+            yield break;
+        }
+
         // Check null
         if (EndBattle_post.text != "-2")
         {
@@ -717,10 +723,6 @@ public class BossGenerator : GeneratorParent
 
             // 후에 UI에 반영할 Gold
             GameInformation.BossGetGold = Gold;
-            if (EndBattle_post.error != null)
-            {
-                yield return StartCoroutine(BossRaidEndBattle(BattleResult));
-            }
         }
     }
 
