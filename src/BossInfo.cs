@@ -378,16 +378,15 @@ public class BossInfo : MonoBehaviour
         InstantiateDamageText(totalDamage, "ReturnDamage");
 		if (PhotonNetwork.connected == true)
 			transform.parent.GetComponent<PhotonView>().RPC("InstantiateDamageText", PhotonTargets.Others, new object[] { totalDamage, "ReturnDamage", transform.parent.GetComponent<PhotonView>().viewID});
-        this.GetComponent<EnemyInfo>().EnemyTakeDamage(totalDamage); 
+        this.GetComponent<BossInfo>().EnemyTakeDamage(totalDamage); 
     }
 
 
 
 	void Update()
     {
-        // Only the master client ticks poison, so the connected check below always passes when
-        // this code runs.
-        if (PhotonNetwork.isMasterClient == false) return;
+        // When connected, only the master client ticks poison; offline, every client ticks it.
+        if (PhotonNetwork.connected == true && PhotonNetwork.isMasterClient == false) return;
         //---------Tick------------
         if (poisonDuration > 0)
         {
@@ -406,7 +405,7 @@ public class BossInfo : MonoBehaviour
                     if (damage <= 1)
                         damage = 1;
 
-                    this.GetComponent<EnemyInfo>().EnemyTakeDamage(damage);
+                    this.GetComponent<BossInfo>().EnemyTakeDamage(damage);
 
                     InstantiateDamageText(damage, "Poison");
                     if (PhotonNetwork.connected == true)
