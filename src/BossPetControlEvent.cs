@@ -1329,7 +1329,7 @@ public class BossPetControlEvent : MonoBehaviour {
 				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempBaseEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyInfo>().tempBaseEnemyAttack);
 				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempMaxEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyInfo>().tempMaxEnemyAttack);
 				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractAttackToEnemy", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackToEnemy);
-				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractAttackToEnemy", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackToEnemyDuration);
+				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractAttackToEnemyDuration", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackToEnemyDuration);
 			}
 		}
 		
@@ -1375,7 +1375,7 @@ public class BossPetControlEvent : MonoBehaviour {
 		{
 			monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale -= (PetSubtractAttackSpeedToEnemy * monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale);
 			
-			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] -= PetSubtractAttackSpeedToEnemy;
+			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] = PetSubtractAttackSpeedToEnemy;
 			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemyDuration[petEquippedIndex] = PetSubtractAttackSpeedToEnemyDuration;
 			
 			if(PhotonNetwork.connected)

@@ -419,9 +419,7 @@ public partial class Pet_ControlEvent : MonoBehaviour {
 			// Always a fraction of the current attack time scale. Repeat debuffs compound, so 0.2
 			// twice gives 0.64 of the original.
 			monsterDebuffed.GetComponent<EnemyControlEvent> ().enemyAttackSpeedTimescale -= (PetSubtractAttackSpeedToEnemy * monsterDebuffed.GetComponent<EnemyControlEvent> ().enemyAttackSpeedTimescale);
-			// This slot is decremented rather than assigned, unlike every other slot. It
-			// accumulates negatively with each application.
-			monsterDebuffed.GetComponent<EnemyControlEvent> ().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] -= PetSubtractAttackSpeedToEnemy;
+			monsterDebuffed.GetComponent<EnemyControlEvent> ().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] = PetSubtractAttackSpeedToEnemy;
 			monsterDebuffed.GetComponent<EnemyControlEvent> ().tempPetSubtractAttackSpeedToEnemyDuration [petEquippedIndex] = PetSubtractAttackSpeedToEnemyDuration;
 			if (PhotonNetwork.connected) {
 				monsterDebuffed.transform.parent.GetComponent<PhotonView> ().RPC ("EnemyAttackSpeedTimescale", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent> ().enemyAttackSpeedTimescale);

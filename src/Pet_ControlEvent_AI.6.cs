@@ -88,7 +88,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             // Attack speed is likewise always a fraction of the current timescale. For example,
             // 0.5 on 1.0 leaves 0.5.
             monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale -= (PetSubtractAttackSpeedToEnemy * monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale);
-            monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] -= PetSubtractAttackSpeedToEnemy;
+            monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] = PetSubtractAttackSpeedToEnemy;
             monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemyDuration[petEquippedIndex] = PetSubtractAttackSpeedToEnemyDuration;
             if (PhotonNetwork.connected)
             {

@@ -257,7 +257,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
         if(PetSubtractAttackSpeedToEnemy != 0)
         {
             monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale -= PetSubtractAttackSpeedToEnemy * monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale;
-            monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] -= PetSubtractAttackSpeedToEnemy;
+            monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[petEquippedIndex] = PetSubtractAttackSpeedToEnemy;
             monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemyDuration[petEquippedIndex] = PetSubtractAttackSpeedToEnemyDuration;
             if (PhotonNetwork.connected)
             {

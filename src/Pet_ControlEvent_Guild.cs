@@ -1774,7 +1774,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 				{
 					monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackToEnemy
 				});
-				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractAttackToEnemy", PhotonTargets.OthersBuffered, new object[]
+				monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractAttackToEnemyDuration", PhotonTargets.OthersBuffered, new object[]
 				{
 					monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackToEnemyDuration
 				});
@@ -1837,7 +1837,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		if (this.PetSubtractAttackSpeedToEnemy != 0f)
 		{
 			monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale -= this.PetSubtractAttackSpeedToEnemy * monsterDebuffed.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale;
-			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[this.petEquippedIndex] -= this.PetSubtractAttackSpeedToEnemy;
+			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemy[this.petEquippedIndex] = this.PetSubtractAttackSpeedToEnemy;
 			monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractAttackSpeedToEnemyDuration[this.petEquippedIndex] = this.PetSubtractAttackSpeedToEnemyDuration;
 			if (PhotonNetwork.connected)
 			{
