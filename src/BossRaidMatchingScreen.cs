@@ -258,6 +258,10 @@ public class BossRaidMatchingScreen : ActiveScreen
 
 	public void OnReadyButtonClick()
 	{
+		if (!this.ButtonClikcEvent)
+		{
+			return;
+		}
 		GameInformation.StageAvailable = 3000;
 		GameInformation.ToForest = true;
 		Application.LoadLevel("LoadingScreen");
