@@ -53,6 +53,7 @@ public class BossTeamList : ActiveScreen
 		PhotonPlayer[] players = PhotonNetwork.otherPlayers.Clone() as PhotonPlayer[];
 		int max = players.Length;
 		int teampState = 0;
+		int slotIndex = 0;
 		this.LastText.gameObject.SetActive(true);
 		for (int iCnt = 0; iCnt < max; iCnt++)
 		{
@@ -85,17 +86,18 @@ public class BossTeamList : ActiveScreen
 					int.TryParse(teamdata[2], out count);
 					if (photon != null)
 					{
-						// Slots are reused by player position in the array, so a slot can keep a
-						// stale party if an earlier player stops being a leader.
-						if (this.bossTeamSlots.Count > iCnt)
+						// Slots are reused in order of the listed parties; unused ones are hidden
+						// after the scan.
+						if (this.bossTeamSlots.Count > slotIndex)
 						{
-							this.bossTeamSlots[iCnt].TeamTitle.text = teamdata[0];
-							this.bossTeamSlots[iCnt].TeamType.text = teamdata[1];
+							this.bossTeamSlots[slotIndex].gameObject.SetActive(true);
+							this.bossTeamSlots[slotIndex].TeamTitle.text = teamdata[0];
+							this.bossTeamSlots[slotIndex].TeamType.text = teamdata[1];
 							// Parties are shown against a fixed cap of 5 members.
-							this.bossTeamSlots[iCnt].TeamMemberCount.text = string.Format("{0} / 5", count);
-							this.bossTeamSlots[iCnt].ALLDATA = AllData[1];
-							this.bossTeamSlots[iCnt].UserData = teamdata[3];
-							this.bossTeamSlots[iCnt].MasterViewID = viewid;
+							this.bossTeamSlots[slotIndex].TeamMemberCount.text = string.Format("{0} / 5", count);
+							this.bossTeamSlots[slotIndex].ALLDATA = AllData[1];
+							this.bossTeamSlots[slotIndex].UserData = teamdata[3];
+							this.bossTeamSlots[slotIndex].MasterViewID = viewid;
 						}
 						else
 						{
@@ -110,6 +112,7 @@ public class BossTeamList : ActiveScreen
 							slot.MasterViewID = viewid;
 							this.bossTeamSlots.Add(slot);
 						}
+						slotIndex++;
 					}
 				}
 			}
@@ -132,6 +135,10 @@ public class BossTeamList : ActiveScreen
 				this.PointCount = 1;
 			}
 			yield return null;
+		}
+		for (int i = slotIndex; i < this.bossTeamSlots.Count; i++)
+		{
+			this.bossTeamSlots[i].gameObject.SetActive(false);
 		}
 		this.LastText.gameObject.SetActive(false);
 		yield break;

@@ -397,6 +397,32 @@ namespace Game.Tests
 			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
 		}
 
+		// Job 68: the raid's list of teams (other players' published teams) lists each team once; read again (its reset) after the
+		// first listed player's team is gone, it lists only the team left.
+		[Fact]
+		public void TheBossRaidTeamListListsTheTeamsLeft()
+		{
+			PlayersWorld.EnterLobby(2);
+			JsonObject first = BattleWorld.Rivals[0], second = BattleWorld.Rivals[1];
+			PhotonNetworkMovement firstAvatar = PlayersWorld.OtherJoins(first), secondAvatar = PlayersWorld.OtherJoins(second);
+			PhotonNetwork.otherPlayers[0].SetCustomProperties(new Hashtable { { "TeamState", 2 }, { "ViewID", firstAvatar.viewID },
+				{ "BossTeamString", "First team,Normal,1," + first["name"] + "/" + first["name"] + "+1+" } });
+			PhotonNetwork.otherPlayers[1].SetCustomProperties(new Hashtable { { "TeamState", 2 }, { "ViewID", secondAvatar.viewID },
+				{ "BossTeamString", "Second team,Normal,1," + second["name"] + "/" + second["name"] + "+1+" } });
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			((BossRaidInfoScreen)UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel")).OnFindBossTeam();
+			BossTeamList list = (BossTeamList)UIScreenManager.Instance.GetActiveScreen("BossRaidTeamView");
+			Assert.True(EngineHost.RunUntil(() => !list.LastText.gameObject.activeSelf, 60), "the list was not read");
+			Assert.Equal(new[] { "First team", "Second team" }, list.bossTeamSlots.FindAll(slot => slot.gameObject.activeSelf).ConvertAll(slot => slot.TeamTitle.text));
+
+			PhotonNetwork.otherPlayers[0].SetCustomProperties(new Hashtable { { "TeamState", 0 }, { "BossTeamString", "" } });
+			list.OnResetTeam();
+			Assert.True(EngineHost.RunUntil(() => !list.LastText.gameObject.activeSelf, 60), "the list was not read");
+
+			Assert.Equal(new[] { "Second team" }, list.bossTeamSlots.FindAll(slot => slot.gameObject.activeSelf).ConvertAll(slot => slot.TeamTitle.text));
+		}
+
 		// Job 68: the boss raid master's exile, by name through its view. To a member: another exiled member is dropped, and the member
 		// exiled leaves the team and its matching panel. The master (this player, then with a team of its own) publishes the count left, also after a
 		// member's own leave.
