@@ -57,10 +57,10 @@ public class CameraZoomInOut : MonoBehaviour {
 
 
 
-                    if (Input.GetTouch(0).phase == TouchPhase.Began)
+                    if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
                     {
 
-                        if (Input.GetTouch(0).phase == TouchPhase.Began)
+                        if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
                         {
                             // Subtracting deltaPosition gives each finger's position one frame
                             // earlier.
@@ -76,8 +76,13 @@ public class CameraZoomInOut : MonoBehaviour {
                         }
                     }
 
-                    // The zoom is chosen once, when the first finger lifts, by comparing the two
-                    // distances stored at Began. Equal distances change nothing.
+                    if (touchZero.phase == TouchPhase.Moved || touchOne.phase == TouchPhase.Moved)
+                    {
+                        touchesCurPosDifference = (touchZero.position - touchOne.position).magnitude;
+                    }
+
+                    // The zoom is chosen once, when the first finger lifts, by comparing the distance
+                    // stored at Began with the latest distance while moving. Equal distances change nothing.
                     if (Input.GetTouch(0).phase == TouchPhase.Ended)
                     {
                         if (Input.GetTouch(0).phase == TouchPhase.Ended)
