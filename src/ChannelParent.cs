@@ -80,8 +80,7 @@ public class ChannelParent : ActiveScreen
 	}
 
 	/// <summary>
-	/// Only the last character of a room name is parsed. "Channel12" counts as 2, so channels above
-	/// 9 never raise the count.
+	/// The trailing digits of a room name are parsed, so "Channel12" counts as 12.
 	/// </summary>
 	protected void BasicChannel()
 	{
@@ -93,7 +92,7 @@ public class ChannelParent : ActiveScreen
 			{
 				try
 				{
-					int tempChannel = int.Parse(roomInfo.Name[roomInfo.Name.Length - 1].ToString());
+					int tempChannel = int.Parse(new string(roomInfo.Name.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray()));
 					maxChannelCount = Mathf.Max(maxChannelCount, tempChannel);
 				}
 				catch
@@ -341,10 +340,10 @@ public class ChannelParent : ActiveScreen
 
 		while (PhotonNetwork.GetRoomList().Length == 0)
 		{
-			// In the Lobby scene this loop never yields, so an empty room list blocks the frame.
+			// In the Lobby scene this loop only waits a frame for the room list.
 			if (SceneManager.GetActiveScene().name.Equals("Lobby"))
 			{
-			
+				yield return null;
 			}
 			else
 			{

@@ -473,6 +473,19 @@ namespace Game.Tests
 			Assert.Equal("Channel3", PhotonNetwork.room.Name);
 		}
 
+		// Job 9: a lobby entered in a channel numbered past nine lists that channel among the others.
+		[Fact]
+		public void AChannelPastNineIsListed()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby(null, () => GameInformation.channelToConnect = "Channel12");
+			Assert.Equal("Channel12", PhotonNetwork.room.Name);
+			Hud.OnChannelSelectClick();
+			EngineHost.RunFrames(30);
+
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<CharSelChannelSlot>(), x => x.ChannelNumber == 12);
+		}
+
 		// Job 10: going back to the character select from the settings marks the player offline and shows the characters again.
 		[Fact]
 		public void ReturningToTheCharacterSelectSignsTheCharacterOut()
