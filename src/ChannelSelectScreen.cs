@@ -60,7 +60,7 @@ public class ChannelSelectScreen : ChannelParent
         }
 
         int myChnnel = 0;
-        if (int.TryParse(GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString(), out myChnnel))
+        if (int.TryParse(GameInformation.channelToConnect.Substring(GameInformation.channelToConnect.TrimEnd("0123456789".ToCharArray()).Length), out myChnnel))
         {
             maxChannel = Mathf.Max(maxChannel, myChnnel);
         }

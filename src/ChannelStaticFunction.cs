@@ -5,14 +5,14 @@ using UnityEngine.UI;
 
 public struct ChannelStaticFunction {
 	/// <summary>
-	/// The number is the last character only, so "Channel10" shows as channel 0. A non-digit last
+	/// The number is the trailing digits of the name, so "Channel10" shows as channel 10. A non-digit last
 	/// character throws FormatException.
 	/// </summary>
 	public static string TranslationChannelName(string channel)
 	{
 		if(channel.Contains("MineChannel") || channel.Contains("JungleChannel") || channel.Contains("Channel"))
 		{
-			string str = channel[channel.Length - 1].ToString();
+			string str = new string(channel.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
 
 			int channelNumber = int.Parse(str);
 

@@ -226,7 +226,7 @@ public class Character_Button : MonoBehaviour
         BlessedPotionManager.InitIsOn();    // 축복 포션 활성화 리스트 갱신.
 
         // 서버 번호 DB로부터 받아서
-        string temp = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
+        string temp = GameInformation.channelToConnect.Substring(GameInformation.channelToConnect.TrimEnd("0123456789".ToCharArray()).Length);
 
         int number = int.Parse(temp);
 
