@@ -314,18 +314,18 @@ public class ChaosGateClearScreen : ActiveScreen {
 		if(!PhotonNetwork.inRoom){
 				if(GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp == GameInformation.MaxHp ){
 			
+				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3;
 				   GameInformation.StageStarCtr[stageCount] = "3stars" ;
-				   GameInformation.StageStarAcount += 3;
 				   
 				}else if(GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && (GameInformation.CurHp > (0.94*GameInformation.MaxHp) )){
 			
+				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3;
 				   GameInformation.StageStarCtr[stageCount] = "3stars" ;
-				   GameInformation.StageStarAcount += 3;
 				   
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.84*GameInformation.MaxHp))
 									 ||(GameInformation.ClearTime[stageCount]>GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.94*GameInformation.MaxHp))){
 									 
-				   if(GameInformation.StageStarCtr[stageCount] != "3stars"){
+				   if(GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
 				       GameInformation.StageStarCtr[stageCount] = "2stars" ;
 					   GameInformation.StageStarAcount += 2;
 				   }else{ }
@@ -333,7 +333,7 @@ public class ChaosGateClearScreen : ActiveScreen {
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.69*GameInformation.MaxHp))
 									 ||(GameInformation.ClearTime[stageCount]>GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.84*GameInformation.MaxHp))){
 									 
-				   if(GameInformation.StageStarCtr[stageCount] != "3stars"){
+				   if(GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
 				       GameInformation.StageStarCtr[stageCount] = "2stars" ;
 					   GameInformation.StageStarAcount += 2;
 				   }else{ }
@@ -341,7 +341,7 @@ public class ChaosGateClearScreen : ActiveScreen {
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.54*GameInformation.MaxHp))
 									 ||(GameInformation.ClearTime[stageCount]>GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.69*GameInformation.MaxHp))){
 									 
-				   if(GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
+				   if(GameInformation.StageStarCtr[stageCount] != "1star" && GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
 					  GameInformation.StageStarCtr[stageCount] = "1star" ;
 					  GameInformation.StageStarAcount += 1;
 				   }else{ }

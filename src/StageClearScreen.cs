@@ -225,26 +225,26 @@ public class StageClearScreen : ActiveScreen {
 	{
 		if (!PhotonNetwork.inRoom) {
 			if (GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp == GameInformation.MaxHp) {
+				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3;
 				GameInformation.StageStarCtr [stageCount] = "3stars";
-				GameInformation.StageStarAcount += 3;
 			} else if (GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .94) {
+				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3;
 				GameInformation.StageStarCtr [stageCount] = "3stars";
-				GameInformation.StageStarAcount += 3;
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .84) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .94)) {
-				if (GameInformation.StageStarCtr [stageCount] != "3stars") {
+				if (GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
 					GameInformation.StageStarCtr [stageCount] = "2stars";
 					GameInformation.StageStarAcount += 2;
 				}
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .69) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .84)) {
-				if (GameInformation.StageStarCtr [stageCount] != "3stars") {
+				if (GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
 					GameInformation.StageStarCtr [stageCount] = "2stars";
 					GameInformation.StageStarAcount += 2;
 				}
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .54) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .69)) {
-				if (GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
+				if (GameInformation.StageStarCtr [stageCount] != "1star" && GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
 					GameInformation.StageStarCtr [stageCount] = "1star";
 					GameInformation.StageStarAcount ++;
 				}

@@ -355,6 +355,30 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
+		// Job 63: a stage that already holds two stars, cleared again with two (the player hit a little, past the target time), adds
+		// none to the star count (StageClearScreen.Star).
+		[Fact]
+		public void AStageClearedAgainWithItsTwoStarsAddsNoStars()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			GameInformation.StageStarCtr[0] = "2stars";
+			GameInformation.StageStarAcount = 2;
+			FirstStagesSlime();
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				GameObject next = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
+				if (next != null)
+					BattleWorld.Strike(next.transform.GetChild(0).GetComponent<EnemyControlEvent>());
+				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
+			}, 600), "the stage was not cleared");
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+
+			Assert.Equal("2stars", GameInformation.StageStarCtr[0]);
+			Assert.Equal(2, GameInformation.StageStarAcount);
+		}
+
 		// Jobs 62, 63: a player who cleared the first area's 15 stages is on the second area's map; its first stage has its rows (the
 		// shipped rule over the first area's): its stamina spent and its slimes out, with the area's hit points.
 		[Fact]
