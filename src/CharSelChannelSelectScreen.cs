@@ -60,7 +60,7 @@ public class CharSelChannelSelectScreen : ActiveScreen
 
 		for( int i = 0; i < channelSlots.Length; i++)
 		{	
-			channelSlots[i].SetChannelInfo("Channel" + (i + 1) , (i + 1));
+			channelSlots[i].SetChannelInfo("Channel" , (i + 1));
 			channelLists.Add(i+1);
 		}
 	}
