@@ -141,7 +141,7 @@ public class Character_Button : MonoBehaviour
         if (GameInformation.CharacterPlayer == 0)
         {
             maleSwordsman.GetComponent<Spine.Unity.SkeletonAnimation>().loop = false;
-            if (!string.IsNullOrEmpty(GameInformation.MaleName) || GameInformation.MaleName != string.Empty)
+            if (!string.IsNullOrEmpty(GameInformation.MaleName) && GameInformation.MaleName != string.Empty)
             {
                 SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[0].Split(' ')[0];
                 SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
@@ -166,7 +166,7 @@ public class Character_Button : MonoBehaviour
         else if (GameInformation.CharacterPlayer == 1)
         {
             femaleSwordsman.GetComponent<Spine.Unity.SkeletonAnimation>().loop = false;
-            if (!string.IsNullOrEmpty(GameInformation.FemaleName) || GameInformation.FemaleName != string.Empty)
+            if (!string.IsNullOrEmpty(GameInformation.FemaleName) && GameInformation.FemaleName != string.Empty)
             {
                 SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[4].Split(' ')[0];
                 SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[5].Split(' ')[0];
