@@ -24,14 +24,14 @@ public class Character_Arrow : MonoBehaviour
             // Only the first space-separated token of each entry is kept.
             GameInformation.SwordsmanCount = 1;
             // 장비
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[4].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[5].Split(' ')[0];
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[4].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[5].Split(' ')[0] : "Armor1";
         }
         else
         {
             GameInformation.SwordsmanCount = 0;
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[0].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[0].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[1].Split(' ')[0] : "Armor1";
         }
 
         // CharacterPlayer is what StartPlay and the server calls read, so it has to match
@@ -59,14 +59,14 @@ public class Character_Arrow : MonoBehaviour
         {
             GameInformation.SwordsmanCount = 0;
             // 장비
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[0].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[0].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[1].Split(' ')[0] : "Armor1";
         }
         else
         {
             GameInformation.SwordsmanCount = 1;
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[4].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[5].Split(' ')[0];
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[4].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[5].Split(' ')[0] : "Armor1";
         }
 
         GameInformation.CharacterPlayer = GameInformation.SwordsmanCount;

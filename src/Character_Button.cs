@@ -143,8 +143,8 @@ public class Character_Button : MonoBehaviour
             maleSwordsman.GetComponent<Spine.Unity.SkeletonAnimation>().loop = false;
             if (!string.IsNullOrEmpty(GameInformation.MaleName) && GameInformation.MaleName != string.Empty)
             {
-                SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[0].Split(' ')[0];
-                SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
+                SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[0].Split(' ')[0] : "Armor1";
+                SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[1].Split(' ')[0] : "Armor1";
                 Character_Generator.CharGen.BlockAllButton();
                 GameInformation.FinalUsername = GameInformation.MaleName;
                 StartCoroutine(startAnim());
@@ -168,8 +168,8 @@ public class Character_Button : MonoBehaviour
             femaleSwordsman.GetComponent<Spine.Unity.SkeletonAnimation>().loop = false;
             if (!string.IsNullOrEmpty(GameInformation.FemaleName) && GameInformation.FemaleName != string.Empty)
             {
-                SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[4].Split(' ')[0];
-                SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[5].Split(' ')[0];
+                SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[4].Split(' ')[0] : "Armor1";
+                SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[5].Split(' ')[0] : "Armor1";
                 Character_Generator.CharGen.BlockAllButton();
                 GameInformation.FinalUsername = GameInformation.FemaleName;
                 StartCoroutine(startAnim());

@@ -494,15 +494,15 @@ public class Character_Generator : MonoBehaviour {
         {
             // Costume entries 4 and 5 belong to the female and 0 and 1 to the male; only the text
             // before the first space is used as the part name.
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[4].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[5].Split(' ')[0];
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[4].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[5].Split(' ')[0] : "Armor1";
         }
         else
         {
-            // Unlike the instantiate methods, this path has no null check on CostumCharacterSelect
-            // and no "Armor1" fallback.
-            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect[0].Split(' ')[0];
-            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect[1].Split(' ')[0];
+            // Like the instantiate methods, both parts fall back to "Armor1" when no costume list
+            // has been loaded.
+            SkinMerge.CostumPart1 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[0].Split(' ')[0] : "Armor1";
+            SkinMerge.CostumPart2 = SkinMerge.CostumCharacterSelect != null ? SkinMerge.CostumCharacterSelect[1].Split(' ')[0] : "Armor1";
         }
 
         SkinMerge.SetSkin(Swordsman.transform.GetChild(GameInformation.SwordsmanCount).GetComponent<SkeletonAnimation>(), bData: true);
