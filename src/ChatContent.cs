@@ -388,7 +388,11 @@ public class ChatContent : MonoBehaviour
         }
 
 
-        // Still in WindowLine at this point, so the ChangeView below sets the window height again.
+        // Drops from WindowLine to BasicLine here so the ChangeView below sets the one-line height.
+        if (eChatingState == eChatState.WindowLine)
+        {
+            eChatingState = eChatState.BasicLine;
+        }
         ChatView.sizeDelta = new Vector2(ChatView.sizeDelta.x, LineBaseSize + LineSize);
         ChangeView();
     }
