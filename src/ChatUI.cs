@@ -812,7 +812,7 @@ public class ChatUI : MonoBehaviour {
                     // text.
                     for (int i = 0; i < GameInformation.partyMembersName.Count; i++)
                     {
-                        GameInformation.MyPhotonView.RPC("PartyMessage", PhotonPlayer.Find(GameInformation.partyViewID[i]), contents);
+                        GameInformation.MyPhotonView.RPC("PartyMessage", PhotonPlayer.Find(GameInformation.partyMembersActID[i]), contents);
 
                         TopNotificationManager.Instance.TopNotificationPanel.Initialize(contents);
                         TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
@@ -840,7 +840,7 @@ public class ChatUI : MonoBehaviour {
 
             string partyName_isDC = Json_MemberDC_name.ToString().Replace("\"", string.Empty);
 
-            if (GameInformation.partyMembersName.Equals(partyName_isDC))
+            if (GameInformation.partyMembersName.Contains(partyName_isDC))
             {
                 if (GameInformation.SceneName == "WorldMap" && GameInformation.partyWorldMapMembersCurrentStage[GameInformation.partyMembersName.IndexOf(partyName_isDC)] != "-1")
                 {
@@ -854,6 +854,7 @@ public class ChatUI : MonoBehaviour {
                 GameInformation.partyWorldMapMembersCurrentStage[GameInformation.partyMembersName.IndexOf(partyName_isDC)] = "-1";
 
                 //original party info REMOVE
+                GameInformation.partyMembersGender.RemoveAt(GameInformation.partyMembersName.IndexOf(partyName_isDC));
                 GameInformation.partyMembersHP.RemoveAt(GameInformation.partyMembersName.IndexOf(partyName_isDC));
                 GameInformation.partyMembersMP.RemoveAt(GameInformation.partyMembersName.IndexOf(partyName_isDC));
                 GameInformation.partyMembersLevel.RemoveAt(GameInformation.partyMembersName.IndexOf(partyName_isDC));
@@ -984,7 +985,7 @@ public class ChatUI : MonoBehaviour {
 
                     for (int i = 0; i < GameInformation.partyMembersName.Count; i++)
                     {
-                        GameInformation.MyPhotonView.RPC("PartyMessage", PhotonPlayer.Find(GameInformation.partyViewID[i]), contents);
+                        GameInformation.MyPhotonView.RPC("PartyMessage", PhotonPlayer.Find(GameInformation.partyMembersActID[i]), contents);
 
                         TopNotificationManager.Instance.TopNotificationPanel.Initialize(contents);
                         TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
