@@ -243,11 +243,16 @@ public class CollectionCompanionSkillPreview : ActiveScreen
     {
         GameObject companion = (GameObject)Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.animationPrefabBundleURL, GameInformation.animationPrefabBundleVersion, companionObjectName + "Collection"));
         companion.GetComponent<Transform>().SetParent(this.companion.transform, false);
+        ouputname1 = string.Empty;
 
-        // The attack button is only ever hidden here, never shown again in this class.
+        // The attack button is hidden for the companion without attacks and shown for all others.
         if(companionObjectName.Equals("Alexia"))
         {
             attackButton.gameObject.SetActive(false);
+        }
+        else
+        {
+            attackButton.gameObject.SetActive(true);
         }
     }
 
