@@ -172,6 +172,9 @@ public class CollectionPremiumScreen : ActiveScreen {
 
 		/* Initialization of hasCompanion*/
 		hasCompanion = new List<bool> ();
+		companionNameDescendingOrder.Clear ();
+		companionStarDescendingOrder.Clear ();
+		companionStageDescendingOrder.Clear ();
 		
 		/*Fills up the contents of companionNameDescendingOrder. Reversed loop is done purposely to maintain the 
 		 * Descending order in Star sorting*/
@@ -529,7 +532,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 		int IndexofElement = cpParent.CompanionIndex;
 		cpParent.CompanionIndex = IndexofElement;
 		
-		if(companionCountToDisplay + IndexofElement >= 0)
+		if(companionCountToDisplay + IndexofElement > 0)
 		{	
 			companionCountToDisplay--;
 			if (hasCompanion[companionCountToDisplay + IndexofElement]) {
