@@ -90,6 +90,7 @@ public class CollectionScreen : ActiveScreen
     private Vector3[] companionReqNormalPos = new Vector3[5];
     private Vector3[] companionReqMatPos = new Vector3[5];
     private Vector3[] companionReqOneStarPos = new Vector3[5];
+    private bool companionReqPosInitialized = false;
 
     [SerializeField]
     private GameObject starFilterLabel;
@@ -299,6 +300,9 @@ public class CollectionScreen : ActiveScreen
 
     private void InitCompanionReqPos()
     {
+        if (companionReqPosInitialized)
+            return;
+        companionReqPosInitialized = true;
         // Element 2 is the result slot. Its positions are read before any SetCompanionReqPos call
         // moves it, so they must be captured while the original layout is still in place.
         companionReqNormalPos[0] = companionRequirement[2].transform.localPosition;
@@ -410,6 +414,7 @@ public class CollectionScreen : ActiveScreen
 
                 hasCompanion = new List<bool>();
 
+                ClearCollectionLists();
                 // Builds the lists in reverse server order. companionOrderIndex holds the server
                 // index here until SortCollectionOrder replaces it.
                 for (int i = CompanionNameTemp.Count - 1; i >= 0; i--)
@@ -592,6 +597,7 @@ public class CollectionScreen : ActiveScreen
             {
 
                 // orig = original
+                ClearCollectionLists();
                 CompanionNameOrig = new string[load_collectibles_post.text.Split('+')[0].Length];
                 totalCompanionStarOrig = new int[load_collectibles_post.text.Split('+')[1].Length];
 
@@ -786,6 +792,21 @@ public class CollectionScreen : ActiveScreen
 
         }
     }
+    private void ClearCollectionLists()
+    {
+        companionOrderIndex.Clear();
+        companionIndexOrderMine.Clear();
+        companionNameDescendingOrder.Clear();
+        companionStarDescendingOrder.Clear();
+        companionStageDescendingOrder.Clear();
+        CompanionReqNameDescendingOrder.Clear();
+        CompanionMatNameDescendingOrder.Clear();
+        CompanionMatStageDescendingOrder.Clear();
+        CompanionMatAmtDescendingOrder.Clear();
+        CompanionNavigationDescendingOrder.Clear();
+        CompanionTypeDescendingOrder.Clear();
+    }
+
     /// <summary>
     /// Uses the *Temp lists as scratch space. Slot i receives the entry at descending index
     /// companionIndexOrderMine[i], and the result is then copied back into the *DescendingOrder
@@ -949,7 +970,7 @@ public class CollectionScreen : ActiveScreen
             int tempChildIterator = companionParent[containerIndex].transform.childCount;
             for (int tempIndex1 = 0; tempIndex1 < tempChildIterator; tempIndex1++)
             {
-                UnityEngine.Object.Destroy(companionParent[containerIndex].transform.GetChild(0).gameObject);
+                UnityEngine.Object.Destroy(companionParent[containerIndex].transform.GetChild(tempIndex1).gameObject);
             }
         }
         // Each grade row is expected to hold six star children.
