@@ -72,6 +72,8 @@ public class ComicStart : Comic {
                  m_nCurTextIndex = 0;
                 m_pImage.sprite = m_listImage[++m_nCurGroupIndex];
                 m_pText.text = m_listComicText[m_nCurGroupIndex].m_listStr[m_nCurTextIndex];
+                CheckFontChangeGroup();
+                SetFontSize();
             }
             else
             {
