@@ -143,10 +143,10 @@ public class CompanionBrawlConfirmScreen : ActiveScreen
         else if (PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[0].PetItemData.petGrade == PetItem.PetGrade.SIXSTAR)
             grade = 6;
 
-        // This loop only turns stars on. Stars left active from an earlier Show stay lit.
-        for (int i = 0; i < grade; ++i)
+        // This loop turns on the pet's stars and turns off any left lit from an earlier Show.
+        for (int i = 0; i < Mathf.Max(grade, playerPetOneGradeList.Count); ++i)
         {
-            playerPetOneGradeList[i].gameObject.SetActive(true);
+            playerPetOneGradeList[i].gameObject.SetActive(i < grade);
         }
 
         // Pet 2
@@ -165,9 +165,9 @@ public class CompanionBrawlConfirmScreen : ActiveScreen
         else if (PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[1].PetItemData.petGrade == PetItem.PetGrade.SIXSTAR)
             grade = 6;
 
-        for (int i = 0; i < grade; ++i)
+        for (int i = 0; i < Mathf.Max(grade, playerPetTwoGradeList.Count); ++i)
         {
-            playerPetTwoGradeList[i].gameObject.SetActive(true);
+            playerPetTwoGradeList[i].gameObject.SetActive(i < grade);
         }
 
         // Pet 3
@@ -186,9 +186,9 @@ public class CompanionBrawlConfirmScreen : ActiveScreen
         else if (PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[2].PetItemData.petGrade == PetItem.PetGrade.SIXSTAR)
             grade = 6;
 
-        for (int i = 0; i < grade; ++i)
+        for (int i = 0; i < Mathf.Max(grade, playerPetThreeGradeList.Count); ++i)
         {
-            playerPetThreeGradeList[i].gameObject.SetActive(true);
+            playerPetThreeGradeList[i].gameObject.SetActive(i < grade);
         }
 
         // Pet 4
@@ -207,9 +207,9 @@ public class CompanionBrawlConfirmScreen : ActiveScreen
         else if (PetPVPEquipmentDataHandler.Instance.PetEquipSlotList[3].PetItemData.petGrade == PetItem.PetGrade.SIXSTAR)
             grade = 6;
 
-        for (int i = 0; i < grade; ++i)
+        for (int i = 0; i < Mathf.Max(grade, playerPetFourGradeList.Count); ++i)
         {
-            playerPetFourGradeList[i].gameObject.SetActive(true);
+            playerPetFourGradeList[i].gameObject.SetActive(i < grade);
         }
     }
 
@@ -237,33 +237,33 @@ public class CompanionBrawlConfirmScreen : ActiveScreen
 
         // A grade count larger than the grade list throws. A count of zero or below shows no
         // stars.
-        for (int i = 0; i < screen.EnemyPetGradeCountList[0]; ++i)
+        for (int i = 0; i < Mathf.Max(screen.EnemyPetGradeCountList[0], enemyPetOneGradeList.Count); ++i)
         {
-            enemyPetOneGradeList[i].gameObject.SetActive(true);
+            enemyPetOneGradeList[i].gameObject.SetActive(i < screen.EnemyPetGradeCountList[0]);
         }
 
         // Pet 2
         enemyPetTwoIcon.sprite = screen.EnemyPetIcons[1];
 
-        for (int i = 0; i < screen.EnemyPetGradeCountList[1]; ++i)
+        for (int i = 0; i < Mathf.Max(screen.EnemyPetGradeCountList[1], enemyPetTwoGradeList.Count); ++i)
         {
-            enemyPetTwoGradeList[i].gameObject.SetActive(true);
+            enemyPetTwoGradeList[i].gameObject.SetActive(i < screen.EnemyPetGradeCountList[1]);
         }
 
         // Pet 3
         enemyPetThreeIcon.sprite = screen.EnemyPetIcons[2];
 
-        for (int i = 0; i < screen.EnemyPetGradeCountList[2]; ++i)
+        for (int i = 0; i < Mathf.Max(screen.EnemyPetGradeCountList[2], enemyPetThreeGradeList.Count); ++i)
         {
-            enemyPetThreeGradeList[i].gameObject.SetActive(true);
+            enemyPetThreeGradeList[i].gameObject.SetActive(i < screen.EnemyPetGradeCountList[2]);
         }
 
         // Pet 4
         enemyPetFourIcon.sprite = screen.EnemyPetIcons[3];
 
-        for (int i = 0; i < screen.EnemyPetGradeCountList[3]; ++i)
+        for (int i = 0; i < Mathf.Max(screen.EnemyPetGradeCountList[3], enemyPetFourGradeList.Count); ++i)
         {
-            enemyPetFourGradeList[i].gameObject.SetActive(true);
+            enemyPetFourGradeList[i].gameObject.SetActive(i < screen.EnemyPetGradeCountList[3]);
         }
     }
 
