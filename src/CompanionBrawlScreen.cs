@@ -929,7 +929,15 @@ public class CompanionBrawlScreen : ActiveScreen
 
         if (Invoke_OpponentInfo_post.error != null)
         {
-            yield return StartCoroutine(this.FindCompanionOpponents());
+            LoadingWindowScreen errorLoadingScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (errorLoadingScreen != null)
+            {
+                errorLoadingScreen.OnBack();
+            }
+            UIScreenManager.Instance.Show("DynamicErrorPanel");
+            DynamicErrorScreen errorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            errorScreen.InitializeMessage(Invoke_OpponentInfo_post.error);
+            yield break;
         }
         else
         {
@@ -1016,6 +1024,8 @@ public class CompanionBrawlScreen : ActiveScreen
                     dynamicErrorScreen.InitializeMessage("No Available PvP Battle. Player with companion equipped in pvp is 3 only or less.");
                     yield break;
                 }
+
+                this.ResetAllGradeIcons();
 
                 enemyOneNameLabel.text = OPPONENT_NAME[0];
                 enemyOneRankLabel.text = OPPONENT_REPOINTS[0];

@@ -238,6 +238,34 @@ namespace Game.Tests
 			Assert.Equal("PVPPetHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
 		}
 
+		// Job 73: the board's refresh shows the rivals' companions as they are now; a rival companion down from two stars to one shows
+		// one, not the two lit before.
+		[Fact]
+		public void TheCompanionBrawlRefreshShowsTheRivalsGradesNow()
+		{
+			BattleWorld.Login();
+			ArenaMenu().OnCompanionBrawlButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<CompanionBrawlScreen>("CompanionBrawlPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the companion brawl board did not open");
+			CompanionBrawlScreen board = Screen<CompanionBrawlScreen>("CompanionBrawlPanel");
+			JsonNode pet = ((JsonArray)Teams()[0]["companions"]).First(p => (string)p["StatusPvP"] == "EQUIPPED");
+			Assert.Equal("TWOSTAR", (string)pet["Grade"]);
+			try
+			{
+				pet["Grade"] = "ONESTAR";
+				board.OnRefreshButtonClick();
+				Assert.True(EngineHost.RunUntil(() => Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300));
+				EngineHost.RunFrames(10);
+
+				board.OnChallengeOneButtonClick();
+				Assert.Equal(new List<int> { 1, 1, 1, 1 }, board.EnemyPetGradeCountList);
+			}
+			finally
+			{
+				pet["Grade"] = "TWOSTAR";
+			}
+		}
+
 		// Job 70: the lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
 		// server keeps (by score) and starting the matching opens a room for two and waits there.
 		[Fact]
