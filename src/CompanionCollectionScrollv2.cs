@@ -74,7 +74,7 @@ public class CompanionCollectionScrollv2 : MonoBehaviour
                 // Assumes at least five children. Index 4 is the last item of the ring.
                 GameObject lastChild = _container.transform.GetChild(4).gameObject;
 
-                firstChild.transform.position = new Vector3(lastChild.transform.localPosition.x + 366.9f,
+                firstChild.transform.localPosition = new Vector3(lastChild.transform.localPosition.x + 366.9f,
                                             lastChild.transform.localPosition.y,
                                             lastChild.transform.localPosition.z);
 
