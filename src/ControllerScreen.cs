@@ -1226,7 +1226,7 @@ public class ControllerScreen : MonoBehaviour
                     GameInformation.MaxHp * 0.2f, true);
             }
         }
-            else if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName.Equals("Superlative Potion(HP)"))
+        else if (EquipmentDataHandlerVer2.Instance.PotionSlotOne.ItemData.itemName == "Superlative Potion(HP)")
         {
             if (GameInformation.SceneName == "ForestBoss")
             {
@@ -1557,6 +1557,7 @@ public class ControllerScreen : MonoBehaviour
                                 "PlayerAnim", PhotonTargets.Others, false,
                                 "[Skill] " + skillName + " Air", 1.0f,
                                 SkeletonNames.GetSkeletonString(SkeletonNames.AnimType.Skill),
+                                GameInformation.CharacterPlayer,
                                 PlayerController.playerController.transform.parent.GetComponent<PhotonView>()
                                     .viewID);
                         }
