@@ -263,7 +263,7 @@ public class CostumStore : MonoBehaviour
             pantsString = CostumType[index];
 
             SkinMerge.SetSkin(CostumList[(int)CharacterType][i + 1].GetComponent<SkeletonAnimation>(), shirtString, pantsString, false);
-            BaseEquipment(CostumList[(int)CharacterType][0].GetComponent<SkeletonAnimation>(), false, true);
+            BaseEquipment(CostumList[(int)CharacterType][i + 1].GetComponent<SkeletonAnimation>(), false, true);
         }
 
         StartCoroutine(CostumPHP());
@@ -690,7 +690,7 @@ public class CostumStore : MonoBehaviour
             {
                 AtlasAsset swordAtlas = AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemName);
                 if (swordAtlas == null)
-                    MonoBehaviour.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, "Training Sword"));
+                    swordAtlas = MonoBehaviour.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, "Training Sword"));
 
                 meshPartsChanger.ChangeEquipment(preview, slotNames.SWORD, attachmentNames.SWORD, swordAtlas, regionNames.SWORD, this);
             }
@@ -711,7 +711,7 @@ public class CostumStore : MonoBehaviour
             {
                 var swordAtlas = AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemName);
                 if(swordAtlas == null)
-                    MonoBehaviour.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, "Training Sword"));
+                    swordAtlas = MonoBehaviour.Instantiate(AssetBundleLoader.Instance.GetAssetBundleAtlasAsset("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/swordatlasassetbundle", GameInformation.bundleVersion.Swordatlasassetbundle, "Training Sword"));
 
                 meshPartsChanger.ChangeEquipment(preview, slotNames.SWORD, attachmentNames.SWORD, swordAtlas, regionNames.SWORD, this);
             }
