@@ -41,6 +41,7 @@ public class CustomAI
 		}
 		m_action = action;
 		m_func = func;
+		m_behaviorState = behaviorState;
 	}
 
 	public void Start()
@@ -54,6 +55,7 @@ public class CustomAI
 	{
 		// A condition that keeps failing restarts the previous node each time, one coroutine per
 		// start.
+		yield return m_WaitForEndOfFrame;
 		if (!m_func())
 		{
 			if (m_PrevNode != null)
