@@ -290,10 +290,13 @@ public class DailyRewardsScreen : ActiveScreen
         go.GetComponent<MeshRenderer>().sortingOrder = 1;
         SkeletonAnimation SmokeData = go.GetComponent<SkeletonAnimation>();
 
-        dailyRewardsSlot[nIndex].SpineObject.AddComponent<Canvas>();
+        if (dailyRewardsSlot[nIndex].SpineObject.GetComponent<Canvas>() == null)
+            dailyRewardsSlot[nIndex].SpineObject.AddComponent<Canvas>();
         dailyRewardsSlot[nIndex].SpineObject.GetComponent<Canvas>().overrideSorting = true;
         dailyRewardsSlot[nIndex].SpineObject.GetComponent<Canvas>().sortingOrder = 1;
-        Image StampEffect = dailyRewardsSlot[nIndex].SpineObject.AddComponent<Image>();
+        Image StampEffect = dailyRewardsSlot[nIndex].SpineObject.GetComponent<Image>();
+        if (StampEffect == null)
+            StampEffect = dailyRewardsSlot[nIndex].SpineObject.AddComponent<Image>();
         StampEffect.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite(AssetBundleURLAddress.iconBundleURL, GameInformation.iconBundleVersion, "Marking");
 
         for (int i = 0; i < 10; i++)
@@ -357,7 +360,7 @@ public class DailyRewardsScreen : ActiveScreen
                 }
 
                 int Accumulative_Day = (int)root["GetTotalAttendance"]["TotalAttendance"];
-                attendCheckNum = (Accumulative_Day % 28) - 1;
+                attendCheckNum = (Accumulative_Day - 1) % 28;
 
 
                 SetActiveCheckList();
@@ -404,7 +407,7 @@ public class DailyRewardsScreen : ActiveScreen
             int attendanceNum = 0;
             if (int.TryParse(www.text, out attendanceNum))
             {
-                attendCheckNum = (attendanceNum % 28) - 1;
+                attendCheckNum = (attendanceNum - 1) % 28;
                 Init();
             }
         }

@@ -71,6 +71,22 @@ namespace Game.Tests
 			Assert.False(slots[5].CheckObject.activeSelf);
 		}
 
+		// Job 76: the 28th day attended checks off the whole month, its last day too.
+		[Fact]
+		public void DailyRewardsCheckTheMonthsLastDay()
+		{
+			AccountFlow.TutorialDone(true);
+			DailyRewardsScreen.attendCheckNum = -1;
+			AccountFlow.Lobby(() => AccountFlow.Character(0)["attendance"] = 28);
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnDailyRewardsButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => DailyRewardsScreen.attendCheckNum != -1, 300));
+			Assert.Equal(27, DailyRewardsScreen.attendCheckNum);
+			DailyRewardsSlot[] slots = (DailyRewardsSlot[])Field(Screen<DailyRewardsScreen>("DailyRewardsPanel"), "dailyRewardsSlot");
+			Assert.All(slots, s => Assert.True(s.CheckObject.activeSelf));
+		}
+
 		// Job 77: entering the game opens the event picture (the event bundle's first) over the day's attendance; closing both opens the shipped attendance
 		// event, whose first day is checked once and mailed.
 		[Fact]
