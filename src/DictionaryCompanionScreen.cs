@@ -85,7 +85,7 @@ public class DictionaryCompanionScreen : MonoBehaviour
         }
         for (int i = 0; i < stageDropCompList.Count; i++)
         {
-            int index1 = 1 + (stageDropCompList[i].Stage_Number / 16);
+            int index1 = 1 + ((stageDropCompList[i].Stage_Number - 1) / 15);
             int index2 = 1 + ((stageDropCompList[i].Stage_Number - 1) % 15);
             dropedStages = dropedStages + index1 + "-" + index2;
             if (i < stageDropCompList.Count - 1)
