@@ -136,7 +136,11 @@ public void Renewal()
 
         if (www_guild_Fund.error != null)
         {
-            yield return StartCoroutine(GuildDistributionInputPHP());
+            LoadingWindowScreen failWindow = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (failWindow != null) failWindow.OnBack();
+            UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
+            DynamicErrorScreen failErr = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            failErr.InitializeMessage("Error");
             yield break;
         }
 
