@@ -283,7 +283,8 @@ public class DynamicErrorScreen : ActiveScreen
         if (UnlockConfirmationScreen != null)
         {
             // Calls ShowPlayer on the equipment screen whenever an unlock confirmation is open.
-            CompanionEquipmentScreen.ShowPlayer();
+            if (CompanionEquipmentScreen != null)
+                CompanionEquipmentScreen.ShowPlayer();
             UnlockConfirmationScreen.OnBack();
         }
 
