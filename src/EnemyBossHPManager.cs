@@ -174,11 +174,12 @@ public class EnemyBossHPManager : MonoBehaviour
         }
         else if (ratioValue <= secondThreshold)
         {
-            // Unlike the upper stages, this uses 0.67*cur / 0.33*max. For example, cur 20 of 100
-            // gives 13.4/33 = 0.41, so the fill exceeds 1 when cur is near a third of max.
-            hpInCurLowHpPhase = curHp - curHp * secondThreshold;
-            ratioValue = hpInCurLowHpPhase / curLowHpRange;
+            // This gives the fraction left within the bottom third, cur / (max / 3). For example,
+            // cur 20 of 100 gives 20/33.3 = 0.6.
+            hpInCurLowHpPhase = curHp;
+            ratioValue = hpInCurLowHpPhase / (maxHp / 3);
             thirdHpForeground.fillAmount = ratioValue;
+            firstHpForeground.gameObject.SetActive(false);
             secondHpForeground.gameObject.SetActive(false);
         }
     }
