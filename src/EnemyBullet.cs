@@ -145,10 +145,11 @@ public class EnemyBullet : MonoBehaviour
                 EnemySpawn.enemySpawn.petBulletPool.Add(base.gameObject);
             }
         }
-        // In Guild Wars2 this adds the object again on every physics step while HP stays at or
-        // below zero and does not deactivate it.
+        // In Guild Wars2 the bullet is deactivated and added to the guild pool once HP is at or
+        // below zero.
         if (GameInformation.SceneName == "Guild Wars2" && GameInformation.CurHp <= 0f)
         {
+            base.gameObject.SetActive(false);
             GuildGenerator.guildGenerator.monsterBulletPool.Add(base.gameObject);
         }
 
