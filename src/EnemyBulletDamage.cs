@@ -402,7 +402,7 @@ public class EnemyBulletDamage : MonoBehaviour
 				if(!col.name.Contains("Skill")){
 					// The int overload excludes 3, so this is hit effect 1 or 2.
 					int Animationhitnumber = UnityEngine.Random.Range(1, 3);
-					if (BossGenerator.bossGenerator != null)
+					if (BossGenerator.bossGenerator != null && col.GetComponent<BossControlEvent>() != null)
 					{
 						StartCoroutine(BossGenerator.bossGenerator.CompleteHitAnimation(bullet.enemy.gameObject, col.gameObject, "Hit Effect " + Animationhitnumber, col.GetComponent<BossControlEvent>().hitEffect.gameObject, false));
 					}
