@@ -294,7 +294,7 @@ public class EnemyControlEvent : MonoBehaviour
 		}
 
 		if(this.name.Equals("Titan")
-			&& this.name.Equals("Kutum")
+			|| this.name.Equals("Kutum")
 			)
 		{
 			Damage.GetComponent<CapsuleCollider>().enabled = false;
@@ -502,7 +502,7 @@ public class EnemyControlEvent : MonoBehaviour
 						if(GeneratorParent.forestGenerator.EnemyAttackDistanceList.Contains(destination.transform.position.x - distance - 0.4f))
 						{
 							if(enemy.AnimationName != "Walking")
-								EnemyFleeAnim(1);	//flee to left
+								EnemyFleeAnim(0);	//flee to left
 							enemyBehaviourEvent = EnemyBehaviourEvent.Flee;
 							return;
 						}
@@ -625,7 +625,7 @@ public class EnemyControlEvent : MonoBehaviour
 						if(GeneratorParent.forestGenerator.EnemyAttackDistanceList.Contains(destination.transform.position.x + distance + 0.4f))
 						{
 							if(enemy.AnimationName != "Walking")
-								EnemyFleeAnim(0);	//flee to right
+								EnemyFleeAnim(1);	//flee to right
 							enemyBehaviourEvent = EnemyBehaviourEvent.Flee;
 							return;
 						}
@@ -1485,7 +1485,7 @@ public class EnemyControlEvent : MonoBehaviour
 					continue;
 					
 				Vector3 diff = (targetObj.transform.parent.position - position);
-				float curDistance = diff.sqrMagnitude;
+				float curDistance = Mathf.Abs(diff.x);
 				
 				if (curDistance < distanceClosest)
 				{
@@ -2531,7 +2531,7 @@ public class EnemyControlEvent : MonoBehaviour
 		{
 			tempHitEffect = EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, (colName.Length - 5)) + "HitEffect"));
 			tempHitEffect.gameObject.SetActive(true);
-			EnemySpawn.enemySpawn.petHitEffectPool.Remove(EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, (colName.Length - 5)) + "HitEffect")));
+			EnemySpawn.enemySpawn.petBulletPool.Remove(tempHitEffect);
 		}
 		else
 		{

@@ -579,7 +579,7 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 			{
 				if (enemy.AnimationName != "Walking")
 				{
-					EnemyFleeAnim(1);
+					EnemyFleeAnim(0);
 				}
 				enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Flee;
 			}
@@ -715,7 +715,7 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 		{
 			if (enemy.AnimationName != "Walking")
 			{
-				EnemyFleeAnim(0);
+				EnemyFleeAnim(1);
 			}
 			enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Flee;
 		}

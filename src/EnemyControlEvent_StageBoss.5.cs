@@ -134,9 +134,9 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
                             // is not reset every frame.
                             if (enemy.AnimationName != "Walking")
                             {
-                                // All three slots are taken, so the boss backs off. Passing 1
-                                // fixes the sign of rangeToFlee as positive instead of random.
-                                EnemyFleeAnim(1);
+                                // All three slots are taken, so the boss backs off. Passing 0
+                                // fixes the sign of rangeToFlee as negative instead of random.
+                                EnemyFleeAnim(0);
                             }
                             enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Flee;
                             // Return here so the boss does not also walk toward a slot this frame.
@@ -319,8 +319,8 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
                         {
                             if (enemy.AnimationName != "Walking")
                             {
-                                // Passing 0 makes rangeToFlee negative.
-                                EnemyFleeAnim(0);
+                                // Passing 1 makes rangeToFlee positive.
+                                EnemyFleeAnim(1);
                             }
                             enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Flee;
                             return;
