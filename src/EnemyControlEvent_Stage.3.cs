@@ -259,8 +259,8 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
             }
         }
 
-        // Online, players with hp at or below 0 are skipped. Distance here is the squared length
-        // between parent positions, not an x-axis gap.
+        // Online, players with hp at or below 0 are skipped. Distance here is the x-axis gap
+        // between parent positions, as for pets.
         if (PhotonNetwork.connected)
         {
             foreach (var item_Player in arrPlayer)
@@ -269,7 +269,7 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
                     continue;
 
                 Vector3 v3TempPlayerDistance = item_Player.transform.parent.position - thisMonsterPos;
-                float tempPlayerDistance = v3TempPlayerDistance.sqrMagnitude;
+                float tempPlayerDistance = Mathf.Abs(v3TempPlayerDistance.x);
 
                 if (tempPlayerDistance < PlayerDistance)
                 {
