@@ -625,15 +625,15 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 
         // The pooled effect name is colName minus its last five characters plus "HitEffect"; a
         // colName shorter than five characters makes Substring throw.
-        if (EnemySpawn.enemySpawn.petBulletPool.Count > 0 && EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect")))
+        if (EnemySpawn.enemySpawn.petHitEffectPool.Count > 0 && EnemySpawn.enemySpawn.petHitEffectPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect")))
         {
             // The same lookup is repeated here, so the pool must not change between the check and
             // this call or the result may be null.
-            petHitEffect = EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect"));
+            petHitEffect = EnemySpawn.enemySpawn.petHitEffectPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect"));
             petHitEffect.gameObject.SetActive(true);
-            // The object found in petBulletPool is removed from petHitEffectPool, so the two lists
-            // stay in step only when they hold the same instances.
-            EnemySpawn.enemySpawn.petHitEffectPool.Remove(EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect")));
+            // The object found in petHitEffectPool is removed from it, so it is not handed out
+            // again while it is active.
+            EnemySpawn.enemySpawn.petHitEffectPool.Remove(petHitEffect);
         }
         else
         {
