@@ -403,10 +403,10 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
                 if (thisPlayerObj.GetComponent<PlayerController>().playerHp <= 0)
                     continue;
 
-                // Online players are compared by squared 3D distance while pets use absolute x
-                // distance, so the comparison at line 438 mixes the two scales when both exist.
+                // Online players are compared by absolute x distance, the same scale used for pets
+                // and for the offline player.
                 Vector3 diff1 = thisPlayerObj.transform.parent.position - tempVector;
-                var distance1 = diff1.sqrMagnitude;
+                var distance1 = Mathf.Abs(diff1.x);
 
                 if (distance1 < minimumDistance1)
                 {
