@@ -1918,7 +1918,7 @@ public class BossControlEvent : MonoBehaviour {
 		if (EnemySpawn.enemySpawn.petBulletPool.Count > 0 && EnemySpawn.enemySpawn.petBulletPool.Find (x => x.name.Equals (colName.Substring(0, colName.Length - 5) + "HitEffect"))) {
 			obj = EnemySpawn.enemySpawn.petBulletPool.Find (x => x.name.Equals (colName.Substring(0, colName.Length - 5) + "HitEffect"));
 			obj.gameObject.SetActive (true);
-			EnemySpawn.enemySpawn.petHitEffectPool.Remove (EnemySpawn.enemySpawn.petBulletPool.Find (x => x.name.Equals (colName.Substring(0, colName.Length - 5) + "HitEffect")));
+			EnemySpawn.enemySpawn.petBulletPool.Remove (obj);
 		} else {
 			obj = Instantiate (AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab (GameInformation.animationPrefabBundleUrl, GameInformation.animationPrefabBundleVersion, colName.Substring(0, colName.Length - 5) + "HitEffect"), gameObject.transform.position, Quaternion.identity) as GameObject;
 		}

@@ -830,9 +830,8 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {// En
 
             petHitEffect.gameObject.SetActive(true);
 
-            // This removes from petHitEffectPool, but the object was found in petBulletPool. It is
-            // removed only if it is also in petHitEffectPool, and it stays in petBulletPool.
-            EnemySpawn.enemySpawn.petHitEffectPool.Remove(EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Equals(colName.Substring(0, colName.Length - 5) + "HitEffect")));
+            // The object is removed from petBulletPool, the pool it was found in.
+            EnemySpawn.enemySpawn.petBulletPool.Remove(petHitEffect);
         }
         else
         {
