@@ -140,7 +140,10 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 
             // fromSkill is set only on newly created effects. Pooled effects keep whatever value
             // they already carry.
-            hitEffectObj.GetComponent<HitEffectsTimer>().fromSkill = true;
+            if (hitEffectObj != null)
+            {
+                hitEffectObj.GetComponent<HitEffectsTimer>().fromSkill = true;
+            }
         }
 
         if (hitEffectObj != null)
@@ -161,7 +164,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 
         // The completion coroutine runs when offline, or only on the master client when connected,
         // so in networked play it starts once, not once per client.
-        if (!PhotonNetwork.connected || PhotonNetwork.connected && PhotonNetwork.isMasterClient)
+        if (hitEffectObj != null && (!PhotonNetwork.connected || PhotonNetwork.connected && PhotonNetwork.isMasterClient))
         {
             base.StartCoroutine(GeneratorParent.forestGenerator.CompleteHitAnimation(hitter, base.gameObject, hitEffectObj.GetComponent<SkeletonAnimation>().AnimationName, hitEffectObj.gameObject, false));
         }
