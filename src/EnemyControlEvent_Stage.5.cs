@@ -571,10 +571,10 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
                         tempPetSubtractMovementSpeedToEnemy[i] = 0f;
                         if (PhotonNetwork.connected == true && PhotonNetwork.isMasterClient == true)
                         {
-                            // The value sent is read from the EnemyControlEvent component on this
-                            // object, not from the fields just changed on this class.
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeed", PhotonTargets.OthersBuffered, GetComponent<EnemyControlEvent>().enemyMoveSpeed);
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeedTimescale", PhotonTargets.OthersBuffered, GetComponent<EnemyControlEvent>().enemyMoveSpeedTimescale);
+                            // The values sent are the fields of this class that were just
+                            // restored.
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeed", PhotonTargets.OthersBuffered, enemyMoveSpeed);
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeedTimescale", PhotonTargets.OthersBuffered, enemyMoveSpeedTimescale);
                         }
                     }
                 }
@@ -588,7 +588,7 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
                         tempPetSubtractAttackSpeedToEnemy[i] = 0;
                         if (PhotonNetwork.connected == true && PhotonNetwork.isMasterClient == true)
                         {
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyAttackSpeedTimescale", PhotonTargets.OthersBuffered, GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale);
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyAttackSpeedTimescale", PhotonTargets.OthersBuffered, enemyAttackSpeedTimescale);
                         }
                     }
                 }

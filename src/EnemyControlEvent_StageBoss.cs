@@ -477,10 +477,10 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 
                         if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
                         {
-                            // The values sent here are read from the EnemyControlEvent component,
-                            // not from the fields of this class that were just restored.
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeed", PhotonTargets.OthersBuffered, this.GetComponent<EnemyControlEvent>().enemyMoveSpeed);
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeedTimescale", PhotonTargets.OthersBuffered, this.GetComponent<EnemyControlEvent>().enemyMoveSpeedTimescale);
+                            // The values sent here are the fields of this class that were just
+                            // restored.
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeed", PhotonTargets.OthersBuffered, enemyMoveSpeed);
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyMoveSpeedTimescale", PhotonTargets.OthersBuffered, enemyMoveSpeedTimescale);
                         }
                     }
                 }
@@ -494,7 +494,7 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
                         tempPetSubtractAttackSpeedToEnemy[i] = 0;
 
                         if (PhotonNetwork.connected && PhotonNetwork.isMasterClient)
-                            transform.parent.GetComponent<PhotonView>().RPC("EnemyAttackSpeedTimescale", PhotonTargets.OthersBuffered, this.GetComponent<EnemyControlEvent>().enemyAttackSpeedTimescale);
+                            transform.parent.GetComponent<PhotonView>().RPC("EnemyAttackSpeedTimescale", PhotonTargets.OthersBuffered, enemyAttackSpeedTimescale);
                     }
                 }
             }
