@@ -72,9 +72,8 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 	}
 
 	/// <summary>
-	/// Sets this object's tag to "EnemyLongMelee" or "EnemyMaxRange". Pets are measured by x
-	/// distance only, networked players by squared 3D distance, and an offline player by x
-	/// distance.
+	/// Sets this object's tag to "EnemyLongMelee" or "EnemyMaxRange". Pets, networked players and
+	/// an offline player are all measured by x distance.
 	/// </summary>
 	public override void StageBossRange()
 	{
@@ -113,7 +112,7 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 					continue;
 				}
 				Vector3 vector = array4[j].transform.parent.position - position;
-				float num4 = vector.sqrMagnitude;
+				float num4 = Mathf.Abs(vector.x);
 				if (num4 < num2)
 				{
 					gameObject3 = array4[j];
@@ -160,8 +159,7 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 		}
 		// Values 0 and 1 give about a two-in-three chance of melee when the target is in range.
 		int num7 = Random.Range(0, 3);
-		// A tie goes to the player. The two distances can differ in kind, because a networked
-		// player's value is squared.
+		// A tie goes to the player.
 		if (num2 <= num)
 		{
 			gameObject2 = gameObject3;
