@@ -394,8 +394,8 @@ public class BossInfo : MonoBehaviour
             if (PhotonNetwork.connected == false || (PhotonNetwork.connected == true && PhotonNetwork.isMasterClient))
             {
                 // Damage fires when the rounded-up seconds left change, so that is once per whole
-                // second. A 3.5 s poison ticks at 4, 3, 2, 1 and 0.
-                if (poisonDurationCounter != Mathf.CeilToInt(poisonDuration))
+                // second. A 3.5 s poison ticks at 4, 3, 2 and 1.
+                if (poisonDuration > 0 && poisonDurationCounter != Mathf.CeilToInt(poisonDuration))
                 {
                     poisonDurationCounter = Mathf.CeilToInt(poisonDuration);
 
@@ -415,6 +415,7 @@ public class BossInfo : MonoBehaviour
 
             if (poisonDuration <= 0)
             {
+                poisonDurationCounter = 0;
                 this.GetComponent<EnemyControlEvent>().isPoisonFragment = false;
                 this.GetComponent<EnemyControlEvent>().poisonEffect.SetActive(false);
             }

@@ -133,7 +133,7 @@ public class EnemyInfo : MonoBehaviour {
 
 			// Only offline play or the master client applies poison damage; the others just see
 			// the text through the RPC.
-			if(!PhotonNetwork.connected || PhotonNetwork.connected && PhotonNetwork.isMasterClient){if (poisonDurationCounter != Mathf.CeilToInt (poisonDuration)) {
+			if(!PhotonNetwork.connected || PhotonNetwork.connected && PhotonNetwork.isMasterClient){if (poisonDuration > 0 && poisonDurationCounter != Mathf.CeilToInt (poisonDuration)) {
 					poisonDurationCounter = Mathf.CeilToInt (poisonDuration);
 
 					// A tick is the original HP times PoisonEffectDamage, never below 1. For
@@ -154,6 +154,7 @@ public class EnemyInfo : MonoBehaviour {
 			// The poison flag and effect are cleared once the time runs out, even on clients that
 			// dealt no damage.
 			if (poisonDuration <= 0) {
+				poisonDurationCounter = 0;
 				GetComponent<EnemyControlEvent> ().isPoisonFragment = false;
 				GetComponent<EnemyControlEvent> ().poisonEffect.SetActive (false);
 			}
