@@ -68,7 +68,7 @@ public class EnemyInfo_StageBoss : EnemyInfo_Base
 	/// </summary>
 	private void LerpHp()
 	{
-		// A segment is used up: refill the counter to a full segment, hide the spent image and
+		// A segment is used up: refill the counter by a full segment, hide the spent image and
 		// move to the next one.
 		if (this.m_pEnemyInfo.tempBossHp <= 0f)
 		{
@@ -79,8 +79,9 @@ public class EnemyInfo_StageBoss : EnemyInfo_Base
 				this.m_pEnemyInfo.BossHPList[this.m_pEnemyInfo.ImageCount].gameObject.SetActive(false);
 				this.m_pEnemyInfo.damage = 0f;
 				this.m_pEnemyInfo.tempBossHp = -1f;
+				return;
 			}
-			this.m_pEnemyInfo.tempBossHp = this.m_pEnemyInfo.origEnemyHp * 0.2f;
+			this.m_pEnemyInfo.tempBossHp += this.m_pEnemyInfo.origEnemyHp * 0.2f;
 			this.m_pEnemyInfo.BossHPList[this.m_pEnemyInfo.ImageCount].gameObject.SetActive(false);
 			this.m_pEnemyInfo.ImageCount++;
 		}
