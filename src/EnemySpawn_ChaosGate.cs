@@ -99,6 +99,10 @@ public class EnemySpawn_ChaosGate : EnemySpawn_Base
             {
                 m_pEnemySpawn.obj = PhotonNetwork.InstantiateSceneObject(monsterName, new Vector3(0f, EnemySpawn_ChaosGate.LULU_GOLD_SPAWN, 0f), Quaternion.identity, 0, null);
             }
+            else
+            {
+                return;
+            }
         }
         else if (!IsLuLuSpawn())
         {
