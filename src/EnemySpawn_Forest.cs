@@ -24,6 +24,10 @@ public class EnemySpawn_Forest : EnemySpawn_Base
             {
                 m_pEnemySpawn.obj   = PhotonNetwork.InstantiateSceneObject(monsterName, new Vector3(0f, 100f, 0f), Quaternion.identity, 0, null);
             }
+            else
+            {
+                return;
+            }
         }
         else if (m_pEnemySpawn.monsterAnimPool.Count > 0 && m_pEnemySpawn.monsterAnimPool.Find(x => x.name.Substring(0, x.name.Length - 7).Equals(monsterName)) != null)
         {
