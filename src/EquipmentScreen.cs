@@ -1620,7 +1620,7 @@ public class EquipmentScreen : ActiveScreen
         {
             EquipmentDataHandlerVer2.Instance.ResetOtherPlayerEquipmentHandlers();
             StartCoroutine(ShowOtherPlayerDelay());
-            playerNameLevelLabel.text = lobbyHUDScreen.otherPlayerName;
+            playerNameLevelLabel.text = ((GameInformation.SceneName == "Mine") ? mineHUDScreen : lobbyHUDScreen).otherPlayerName;
         }
 
         else
@@ -2125,7 +2125,7 @@ public class EquipmentScreen : ActiveScreen
     private IEnumerator ShowOtherPlayerDelay()
     {
         yield return null;
-        LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+        LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen((GameInformation.SceneName == "Mine") ? "MinePanel" : "LobbyHUDPanel") as LobbyHUDScreen;
 
         // Get the values to be used as URL query.
         nSpawnerGender = int.Parse(lobbyHUDScreen.otherPlayerPetGender);
@@ -2147,7 +2147,7 @@ public class EquipmentScreen : ActiveScreen
             yield break;
         }
 
-        LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
+        LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen((GameInformation.SceneName == "Mine") ? "MinePanel" : "LobbyHUDPanel") as LobbyHUDScreen;
         if (ReadOnlyValue.LocalServer == true)
         {
             yield return StartCoroutine(ServerFunction.EquipmentItemRest(null, int.Parse(lobbyHUDScreen.otherPlayerPetName), int.Parse(lobbyHUDScreen.otherPlayerPetGender), false));
@@ -3000,7 +3000,7 @@ public class EquipmentScreen : ActiveScreen
                         AccessoryItem accessoryData = new AccessoryItem();
                         accessoryData.Status = AccessoryItem.ItemStatus.EQUIPPED;
                         accessoryData.ItemName = accessory["AccessoryName"].ToString();
-                        accessoryData.MainOption = new AccessoryItem.AccessoryOption(accessory["Default_Type"].AsInt, accessory["Default_Type"].AsFloat, 1, true);
+                        accessoryData.MainOption = new AccessoryItem.AccessoryOption(accessory["Default_Type"].AsInt, accessory["Default_Amount"].AsFloat, 1, true);
                         accessoryData.SubOptions = new AccessoryItem.AccessoryOption[accessory["SubOption_Count"].AsInt];
 
                         for (int y = 0; y < accessoryData.SubOptions.Length; y++)
