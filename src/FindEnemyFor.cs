@@ -538,7 +538,7 @@ public class FindEnemyFor
 
         // Find runs only when no valid target remains; a null result leaves the pet without a
         // target.
-        targetEnemy = targetEnemy ?? Find();
+        targetEnemy = targetEnemy != null ? targetEnemy : Find();
     }
 
     /// <summary>
