@@ -26,8 +26,8 @@ public class FindEnemyForArcherMage : FindEnemyFor
         float closestSqrDist = Mathf.Infinity;
         Vector3 A = m_pPet_ControlEvent.transform.position;
         float sqrDist;
-        // One list is shared across all enemies and never cleared, so reaches found for earlier
-        // enemies stay in it for later ones.
+        // One list is shared across all enemies and cleared before each enemy's reaches are
+        // collected, so it only holds reaches for the enemy being checked.
         List<int> listRandomAttack = new List<int>();
 
         foreach (GameObject enemy in enemyPool)
@@ -86,6 +86,8 @@ public class FindEnemyForArcherMage : FindEnemyFor
                             }
                             else
                             {
+                                listRandomAttack.Clear();
+
                                 if (totalNumberAttack1 > 0.0f)
                                 {
                                     if (m_pPet_ControlEvent.transform.position.x < enemy.transform.GetChild(0).position.x)
