@@ -25,12 +25,13 @@ public class FindEnemyForAssassin : FindEnemyFor
         Vector3 A = PlayerControllerParent.GetController().player.transform.parent.position;
         // Starts at infinity so the first qualifying enemy always becomes the current lowest.
         float closestEnemyHp = Mathf.Infinity;
-        // One list is shared across every enemy in the loop and never cleared, so earlier reaches
-        // carry over.
+        // One list is shared across every enemy in the loop and cleared for each enemy, so earlier
+        // reaches do not carry over.
         List<int> listRandomAttack = new List<int>();
 
         foreach (GameObject enemy in enemyPool)
         {
+            listRandomAttack.Clear();
             bool hpMoreThanZero = false;
             bool IsVisibleFrom = enemy.transform.GetChild(0).GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 
