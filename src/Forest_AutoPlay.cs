@@ -93,8 +93,8 @@ public class Forest_AutoPlay : MonoBehaviour
         if (PlayerControlEvent.playerBehaviourEvent == PlayerControlEvent.PlayerBehaviourEvent.Walk)
         {
             if (string.IsNullOrEmpty(PlayerController.playerController.player.AnimationName)
-                || !PlayerController.playerController.player.AnimationName.Substring(0, 8).Equals("[Attack]")
-                || !PlayerController.playerController.player.AnimationName.Substring(0, 7).Equals("[Skill]"))
+                || (!PlayerController.playerController.player.AnimationName.StartsWith("[Attack]", System.StringComparison.Ordinal)
+                && !PlayerController.playerController.player.AnimationName.StartsWith("[Skill]", System.StringComparison.Ordinal)))
             {
                 PlayerControlEvent.playerBehaviourEvent = PlayerControlEvent.PlayerBehaviourEvent.Idle;
             }
