@@ -140,7 +140,9 @@ public class GuildAllianceSlot : MonoBehaviour
                         DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
                         dynamicErrorScreen.InitializeMessage("We have removed the guild alliance.");
                         // Clearing the name turns this slot into the vacant "no alliance" state.
-                        guildScreen.m_DataScreen.m_GuildAllianceNames.Remove(m_GuildName);
+                        int allianceIndex = guildScreen.m_DataScreen.m_GuildAllianceNames.IndexOf(m_GuildName);
+                        if (allianceIndex >= 0)
+                            guildScreen.m_DataScreen.m_GuildAllianceNames[allianceIndex] = string.Empty;
                         m_GuildName = string.Empty;
                         InitText();
                         break;

@@ -335,6 +335,34 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, slot.m_GuildName);
 		}
 
+		// Releasing the first of two alliances empties its slot and leaves the second in its own, shown once.
+		[Fact]
+		public void ReleasingTheFirstOfTwoAlliancesKeepsTheSecondInItsSlot()
+		{
+			EnterLobby();
+			GuildScreenController panel = FoundGuild(1);
+			// The shipped Silver Lions' and Night Owls' masters ask, and this master says yes to each.
+			string first = "Silver Lions", second = "Night Owls";
+			As("600000001", first, ServerFunction.Guild.OtherGuildAlliance());
+			GameHarness.Run(ServerFunction.Guild.Guild_Alliance(1, first, _ => { }));
+			As("600000002", second, ServerFunction.Guild.OtherGuildAlliance());
+			GameHarness.Run(ServerFunction.Guild.Guild_Alliance(1, second, _ => { }));
+			panel = ReopenGuildPanel(panel);
+			panel.OnTabButtonClick(2);
+			Settle();
+			GuildAllianceSlot[] slots = panel.m_GuildContentsScreen.m_AllianceSlotList.Take(3).ToArray();
+			Assert.Equal(new[] { first, second, "" }, slots.Select(x => x.m_GuildName ?? ""));
+
+			slots[0].ReleaseTheAlliance();
+			EngineHost.Frame();
+			((DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel")).OnYesButtonClick();
+			Settle();
+
+			Assert.Equal(new[] { "", second, "" }, slots.Select(x => x.m_GuildName ?? ""));
+			Assert.Equal(second, slots[1].m_GuildNameLabel.text);
+			Assert.Equal(string.Empty, slots[2].m_GuildNameLabel.text);
+		}
+
 		[Fact]
 		public void CreatingAGuildUnderATakenNameSaysSo()
 		{
