@@ -431,13 +431,13 @@ public class GuildDataScreen : MonoBehaviour
         // The stored value is a day of the month, 1 to 31, saved per character. Missing means 0,
         // and 0 is always below today, so the button turns green.
         int AttendanceDay = PlayerPrefs.GetInt(GameInformation.CharacterPlayer.ToString() + "AttendanceButton");
-        // The check uses the day of the month only. On the 1st, a stored 31 is greater than today,
-        // so neither branch runs and the sprite does not change.
-        if (AttendanceDay < DateTime.Now.Day)
+        // The check uses the day of the month only. Any stored day other than today turns the
+        // button green, and today's day turns it gray.
+        if (AttendanceDay != DateTime.Now.Day)
         {
             GuildAttendanceButtonImage.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/buttonbundle", GameInformation.buttonBundleVersion, "companion position button green");
         }
-        else if (AttendanceDay == 0 || AttendanceDay != DateTime.Now.Day)
+        else
         {
             GuildAttendanceButtonImage.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://cdn.example/DatabasePhp/AssetBundles/NewVer3/buttonbundle", GameInformation.buttonBundleVersion, "companion position button gray");
         }

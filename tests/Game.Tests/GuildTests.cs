@@ -580,6 +580,22 @@ namespace Game.Tests
 			Guild(guild)["Guild_Gold"] = fund;
 		}
 
+		// Job 59: the guild reopened on the day of its attendance shows the attendance button grey.
+		[Fact]
+		public void TheAttendanceButtonIsGreyOnTheDayOfTheAttendance()
+		{
+			EnterLobby();
+			PlayerPrefs.SetInt(GameInformation.CharacterPlayer + "AttendanceButton", 0);
+			GuildScreenController panel = JoinFromList("Silver Lions");
+			Assert.Equal("companion position button green", panel.m_DataScreen.GuildAttendanceButtonImage.sprite.name);
+			// The attendance checked today (its day is what the attendance button keeps).
+			PlayerPrefs.SetInt(GameInformation.CharacterPlayer + "AttendanceButton", DateTime.Now.Day);
+
+			panel = ReopenGuildPanel(panel);
+
+			Assert.Equal("companion position button gray", panel.m_DataScreen.GuildAttendanceButtonImage.sprite.name);
+		}
+
 		// Job 60: guild ranking.
 		[Fact]
 		public void RankingListsGuildsByScore()
