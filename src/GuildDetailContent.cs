@@ -87,7 +87,7 @@ public class GuildDetailContent : MonoBehaviour {
 
 	public void OnEventButtonClick(int guildEvent) {
 		GuildScreenController GuildScreen = UIScreenManager.Instance.GetActiveScreen<GuildScreenController>();
-		bool ison = true;
+		bool ison = dataScreen.m_GuildStatus == GuildDataScreen.eGuildStatus.MyGuild && GameInformation.GuildPoition == 10;
 
 		// Exile mode needs your own guild and position 9 or higher; otherwise an error shows and
 		// nothing changes.
@@ -136,7 +136,7 @@ public class GuildDetailContent : MonoBehaviour {
 			SlotAnim.gameObject.SetActive(false);
 		}
 
-		// This enables the field for every event, including users that Init disabled.
+		// This enables the field for every event, only for the users that Init allows.
 		m_inputField.enabled = ison;
 		ResetUpdate();
 		// guildEvent is used both as the content index and the tab button index, so both lists

@@ -218,6 +218,19 @@ namespace Game.Tests
 			Assert.Contains(panel.m_NewsScreen.m_newsSlots, n => n.newsType == NewsSlot.NewsType.GuildApple && n.m_PlayerName == applicant["name"].ToString());
 		}
 
+		// Job 55: only the master edits the introduction; a member's tap on a detail tab leaves it locked.
+		[Fact]
+		public void AMembersDetailTabLeavesTheIntroductionLocked()
+		{
+			EnterLobby();
+			GuildScreenController panel = JoinFromList("Dawn Riders");
+			Assert.False(panel.m_DataScreen.detailContent.m_inputField.enabled);
+
+			panel.m_DataScreen.detailContent.OnEventButtonClick(0);
+
+			Assert.False(panel.m_DataScreen.detailContent.m_inputField.enabled);
+		}
+
 		// Job 56: member roles, kick, leave.
 		[Fact]
 		public void MemberLeavesTheGuild()
