@@ -655,9 +655,11 @@ public class GuildGenerator : GeneratorParent {
 		HpSliderChange();
 		MpSliderChange();
 
-        // This assumes the forest HUD is the active screen. It shows the gem count held locally at
+        // When the forest HUD is the active screen, it shows the gem count held locally at
         // this moment, which may be from before the server reply arrives.
-        forestHUD.GemValue.text = GameInformation.PlayerGem.ToString();
+        if (forestHUD != null) {
+            forestHUD.GemValue.text = GameInformation.PlayerGem.ToString();
+        }
 
 		UIScreenManager.Instance.ForceHide("GameOverPanel");
 	}
@@ -767,7 +769,7 @@ public class GuildGenerator : GeneratorParent {
             obj = PhotonNetwork.InstantiateSceneObject(monsterName + "Boss", new Vector3(0.00f, 100.00f, 0.00f), Quaternion.identity, 0, null);
 		} else if(monsterAnimPool.Count > 0 && monsterAnimPool.Find(x => x.name.Substring(0, x.name.Length - 7).Equals(monsterName)) != null) {
 			obj = monsterAnimPool.Find(x => x.name.Substring(0, x.name.Length - 7).Equals(monsterName));
-			monsterAnimPool.Remove(monsterAnimPool.Find(x => x.transform.GetChild(0).name.Equals(monsterName)));
+			monsterAnimPool.Remove(obj);
         } else {
 			obj = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.AnimationPrefabURL, GameInformation.animationPrefabBundleVersion, monsterName + "Boss"));
 		}
