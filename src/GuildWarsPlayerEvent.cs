@@ -43,6 +43,10 @@ public class GuildWarsPlayerEvent : MonoBehaviour
     // 플레이어가 대미지 받는 애니메이션에 쓰임
     private SkeletonAnimation anim;
 
+    // Number of running shakes and the position they all return to
+    private int shakeCount;
+    private Vector3 shakeOrigin;
+
     // 각 상태이상에 따른 스킬이 발생되는지를 알려주는 델리게이트
     private System.Action AbnormalCondition;
 
@@ -277,6 +281,12 @@ public class GuildWarsPlayerEvent : MonoBehaviour
 			if(col.GetComponent<MultiPlayerInfo>().player.transform.parent.GetComponent<PhotonView>().isMine) {
 				return;
 			}
+			if((int)(col.GetComponent<MultiPlayerInfo>().player.transform.parent.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam) == 0 || (int)(TestStaticData.m_eTeam) == 0) {
+				return;
+			}
+			if(!transform.parent.GetComponent<PhotonNetworkMovement_Guild>().photonView.isMine) {
+				return;
+			}
 			if(PhotonNetwork.connected && transform.parent.GetComponent<PhotonNetworkMovement_Guild>().m_HP <= 0)
 				return;
 			bool isRepeatedHit = false;
@@ -291,8 +301,14 @@ public class GuildWarsPlayerEvent : MonoBehaviour
 			}
 			// StopAllCoroutines also stops the OnOffCheck coroutines, and a text object that is
 			// stopped that way is never pushed back to the pool.
-			if(!isRepeatedHit)
+			if(!isRepeatedHit) {
 				StopAllCoroutines();
+				if(shakeCount > 0) {
+					transform.position = shakeOrigin;
+					anim.Skeleton.SetColor(Color.white);
+					shakeCount = 0;
+				}
+			}
             // 다른 상태이상 지속 시간 초기화
             if(isFreezeFragment)
             {
@@ -448,8 +464,8 @@ public class GuildWarsPlayerEvent : MonoBehaviour
     }
     public void instantiateHitEffect(string skillName)
     {        
-        // The shake runs alongside the Spine hit effect. Its positions are taken when it starts,
-        // so two overlapping shakes can leave the character off its place.
+        // The shake runs alongside the Spine hit effect. Overlapping shakes share the position
+        // taken by the first one.
         StartCoroutine(HitAnim(0.3f));
         // Clearing the name first makes assigning the same skill name again restart the animation.
         HitEffect.AnimationName = null;
@@ -462,9 +478,11 @@ public class GuildWarsPlayerEvent : MonoBehaviour
     {
         float timeValue = 0f;
         bool back = false;
-        Vector3 LocalPos = transform.position;
-        Vector3 BackPos = transform.position - new Vector3(1.5f, 0, 0);
-        Vector3 ForwardPos = transform.position + new Vector3(1.5f, 0, 0);
+        if(shakeCount++ == 0)
+            shakeOrigin = transform.position;
+        Vector3 LocalPos = shakeOrigin;
+        Vector3 BackPos = shakeOrigin - new Vector3(1.5f, 0, 0);
+        Vector3 ForwardPos = shakeOrigin + new Vector3(1.5f, 0, 0);
         while(timeValue < fTime)
         {
             // The extra 0.025 counts the WaitForSeconds pause. With fTime 0.3 and a small
@@ -486,6 +504,8 @@ public class GuildWarsPlayerEvent : MonoBehaviour
         }
         // The start position is restored at the end, so the shake never moves the character for
         // good.
+        if(shakeCount > 0)
+            shakeCount--;
         transform.position = LocalPos;
         anim.Skeleton.SetColor(Color.white);
     }
