@@ -336,8 +336,8 @@ public class HandTutorialScreen : ActiveScreen {
 		handObject.transform.GetChild(0).GetComponent<Animation>().enabled = false;
 
 		handObject.transform.SetParent(UGUIjoystick.Get.transform.parent);
-		// A Y scale of 0 flattens the hand vertically.
-		handObject.transform.localScale = new Vector3(-1f ,0 , 0);
+		// An X scale of -1 mirrors the hand horizontally.
+		handObject.transform.localScale = new Vector3(-1f ,1f , 0);
 		handObject.transform.localPosition = moveVector;
 		Quaternion rotation = new Quaternion();
 		rotation.eulerAngles = new Vector3(0, 0, 120);
