@@ -244,8 +244,8 @@ public class ImageAsset : MonoBehaviour
             {
                 skeletonAnimation.initialSkinName = skeletonAnimation.Skeleton.data.Skins.Items[1].Name;
             }
-            // Passing false keeps an existing skeleton instead of forcing it to rebuild.
-            skeletonAnimation.Initialize(false);
+            // Passing true rebuilds the skeleton so the skin chosen above is applied.
+            skeletonAnimation.Initialize(true);
             // Every material is switched to the Spine skeleton shader. These are shared materials,
             // so every renderer using them changes too. If the shader is not found, Find returns
             // null.
