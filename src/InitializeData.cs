@@ -283,7 +283,7 @@ public class InitializeData
 		});
 		if (moveSpeedParser == null)
 		{
-			moveSpeedParser = new System.Converter<string, float>(float.Parse);
+			moveSpeedParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		float[] moveSpeeds = Array.ConvertAll<string, float>(moveSpeedValues, moveSpeedParser);
 		string[] moveSpeedTimescaleValues = this.m_arrMonsterSpawnInfo[13].Split(new char[]
@@ -292,7 +292,7 @@ public class InitializeData
 		});
 		if (moveSpeedTimescaleParser == null)
 		{
-			moveSpeedTimescaleParser = new System.Converter<string, float>(float.Parse);
+			moveSpeedTimescaleParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		float[] moveSpeedTimescales = Array.ConvertAll<string, float>(moveSpeedTimescaleValues, moveSpeedTimescaleParser);
 		string[] attackSpeedTimescaleValues = this.m_arrMonsterSpawnInfo[14].Split(new char[]
@@ -301,7 +301,7 @@ public class InitializeData
 		});
 		if (attackSpeedTimescaleParser == null)
 		{
-			attackSpeedTimescaleParser = new System.Converter<string, float>(float.Parse);
+			attackSpeedTimescaleParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		float[] attackSpeedTimescales = Array.ConvertAll<string, float>(attackSpeedTimescaleValues, attackSpeedTimescaleParser);
 		GameInformation.Awake();
@@ -316,7 +316,7 @@ public class InitializeData
 		});
 		if (startDelayParser == null)
 		{
-			startDelayParser = new System.Converter<string, float>(float.Parse);
+			startDelayParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		float[] startDelays = Array.ConvertAll<string, float>(startDelayValues, startDelayParser);
 		string[] moveDelayValues = this.m_arrMonsterSpawnInfo[10].Split(new char[]
@@ -325,7 +325,7 @@ public class InitializeData
 		});
 		if (moveDelayParser == null)
 		{
-			moveDelayParser = new System.Converter<string, float>(float.Parse);
+			moveDelayParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		float[] moveDelays = Array.ConvertAll<string, float>(moveDelayValues, moveDelayParser);
 		GameInformation.Monster_StartDelay.AddRange(startDelays);
@@ -374,7 +374,7 @@ public class InitializeData
 		});
 		if (attack1CoeParser == null)
 		{
-			attack1CoeParser = new System.Converter<string, float>(float.Parse);
+			attack1CoeParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack1CoeList.AddRange(Array.ConvertAll<string, float>(attack1CoeValues, attack1CoeParser));
 		List<float> attack2CoeList = GameInformation.Monster_Attack2Coe;
@@ -384,7 +384,7 @@ public class InitializeData
 		});
 		if (attack2CoeParser == null)
 		{
-			attack2CoeParser = new System.Converter<string, float>(float.Parse);
+			attack2CoeParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack2CoeList.AddRange(Array.ConvertAll<string, float>(attack2CoeValues, attack2CoeParser));
 		List<float> attack3CoeList = GameInformation.Monster_Attack3Coe;
@@ -394,7 +394,7 @@ public class InitializeData
 		});
 		if (attack3CoeParser == null)
 		{
-			attack3CoeParser = new System.Converter<string, float>(float.Parse);
+			attack3CoeParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack3CoeList.AddRange(Array.ConvertAll<string, float>(attack3CoeValues, attack3CoeParser));
 		List<float> attack4CoeList = GameInformation.Monster_Attack4Coe;
@@ -404,7 +404,7 @@ public class InitializeData
 		});
 		if (attack4CoeParser == null)
 		{
-			attack4CoeParser = new System.Converter<string, float>(float.Parse);
+			attack4CoeParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack4CoeList.AddRange(Array.ConvertAll<string, float>(attack4CoeValues, attack4CoeParser));
 		List<float> skill1CoeList = GameInformation.Monster_Skill1Coe;
@@ -414,7 +414,7 @@ public class InitializeData
 		});
 		if (skill1CoeParser == null)
 		{
-			skill1CoeParser = new System.Converter<string, float>(float.Parse);
+			skill1CoeParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		skill1CoeList.AddRange(Array.ConvertAll<string, float>(skill1CoeValues, skill1CoeParser));
 		List<float> attack1FreqList = GameInformation.Monster_Attack1Freq;
@@ -424,7 +424,7 @@ public class InitializeData
 		});
 		if (attack1FreqParser == null)
 		{
-			attack1FreqParser = new System.Converter<string, float>(float.Parse);
+			attack1FreqParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack1FreqList.AddRange(Array.ConvertAll<string, float>(attack1FreqValues, attack1FreqParser));
 		List<float> attack2FreqList = GameInformation.Monster_Attack2Freq;
@@ -434,7 +434,7 @@ public class InitializeData
 		});
 		if (attack2FreqParser == null)
 		{
-			attack2FreqParser = new System.Converter<string, float>(float.Parse);
+			attack2FreqParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack2FreqList.AddRange(Array.ConvertAll<string, float>(attack2FreqValues, attack2FreqParser));
 		List<float> attack3FreqList = GameInformation.Monster_Attack3Freq;
@@ -444,7 +444,7 @@ public class InitializeData
 		});
 		if (attack3FreqParser == null)
 		{
-			attack3FreqParser = new System.Converter<string, float>(float.Parse);
+			attack3FreqParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack3FreqList.AddRange(Array.ConvertAll<string, float>(attack3FreqValues, attack3FreqParser));
 		List<float> attack4FreqList = GameInformation.Monster_Attack4Freq;
@@ -454,7 +454,7 @@ public class InitializeData
 		});
 		if (attack4FreqParser == null)
 		{
-			attack4FreqParser = new System.Converter<string, float>(float.Parse);
+			attack4FreqParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		attack4FreqList.AddRange(Array.ConvertAll<string, float>(attack4FreqValues, attack4FreqParser));
 		List<float> skill1FreqList = GameInformation.Monster_Skill1Freq;
@@ -464,7 +464,7 @@ public class InitializeData
 		});
 		if (skill1FreqParser == null)
 		{
-			skill1FreqParser = new System.Converter<string, float>(float.Parse);
+			skill1FreqParser = new System.Converter<string, float>((string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		skill1FreqList.AddRange(Array.ConvertAll<string, float>(skill1FreqValues, skill1FreqParser));
 		GameInformation.Stage_All_MonsterCount = int.Parse(this.m_arrMonsterSpawnInfo[31]);
