@@ -151,7 +151,7 @@ public static class InventoryDataSave
          {
             Debug.Log(Saving_Companionstatus_post.error);
             yield return mono.StartCoroutine (
-               InventorySave (mono, inventoryType, item_id, status, itemType, 0, Status.UNEQUIPPED, ItemType.Item));
+               InventorySave (mono, inventoryType, item_id, status, itemType, item_id2, status2, itemType2));
             yield break;
          }
          else
