@@ -46,9 +46,9 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 		if(armorItemData != null)	
 		{
 			// The gemstone slot count comes from the item held by the screen's UpgradeSlotItem,
-			// not from armorItemData. The armor branch therefore reads activeScreen whenever it
-			// runs.
-			int gemstoneSlotMaxCount = (int)activeScreen.UpgradeSlotItem.ArmorItemData.maxGemstoneSlot;
+			// not from armorItemData. The armor branch therefore reads activeScreen whenever that
+			// screen is active, and otherwise shows no bonus rows.
+			int gemstoneSlotMaxCount = activeScreen != null ? (int)activeScreen.UpgradeSlotItem.ArmorItemData.maxGemstoneSlot : 0;
 
 			// The first upgrade arrow shows for every armor piece, whether or not it has any bonus
 			// rows.
@@ -311,16 +311,19 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 			{
 				armorContainer.gameObject.SetActive(true);
 				armorDefValueLabel.text = armorItemData.defValue.ToString();
-				// All six stat labels are written, including rows that stay hidden, and empty
+				// With the advance screen active, all six stat labels are written, including rows that stay hidden, and empty
 				// sockets read their stored stat. The stored stat is scaled by 100, then addValue
 				// and the unscaled stat are added. For example, a stat of 0.05 with addValue 0.3
 				// gives 0.05 + (5 + 0.3) = 5.35, shown as "5.35%". F2 always prints two decimals.
-				armorBonusOneStatLabel.text = ( activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_One +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_One * 100f + addValue)).ToString("F2") + "%";
-				armorBonusTwoStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Two +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Two * 100f + addValue)).ToString("F2") + "%";
-				armorBonusThreeStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Three +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Three * 100f + addValue)).ToString("F2") + "%";
-				armorBonusFourStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Four +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Four * 100f + addValue)).ToString("F2") + "%";
-				armorBonusFiveStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Five +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Five * 100f + addValue)).ToString("F2") + "%";
-				armorBonusSixStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Six +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Six * 100f + addValue)).ToString("F2") + "%";
+				if(activeScreen != null)
+				{
+					armorBonusOneStatLabel.text = ( activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_One +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_One * 100f + addValue)).ToString("F2") + "%";
+					armorBonusTwoStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Two +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Two * 100f + addValue)).ToString("F2") + "%";
+					armorBonusThreeStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Three +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Three * 100f + addValue)).ToString("F2") + "%";
+					armorBonusFourStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Four +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Four * 100f + addValue)).ToString("F2") + "%";
+					armorBonusFiveStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Five +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Five * 100f + addValue)).ToString("F2") + "%";
+					armorBonusSixStatLabel.text = (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Six +  (activeScreen.UpgradeSlotItem.ArmorItemData.gemstoneAttrbStat_Six * 100f + addValue)).ToString("F2") + "%";
+				}
 			}
 			
 		} // weapon.
@@ -329,7 +332,7 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 		{
 			// As in the armor branch, the slot count is read through activeScreen.UpgradeSlotItem,
 			// not from weaponItemData.
-			int gemstoneSlotMaxCount = (int)activeScreen.UpgradeSlotItem.WeaponItemData.maxGemstoneSlot;
+			int gemstoneSlotMaxCount = activeScreen != null ? (int)activeScreen.UpgradeSlotItem.WeaponItemData.maxGemstoneSlot : 0;
 			
 			advanceArrowSpriteZero.gameObject.SetActive(true);
 			
@@ -586,12 +589,15 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 				// Uses the same formula as armor. A stat of 0.1 with addValue 0.13 gives 0.1 + (10
 				// + 0.13) = 10.23, shown as "10.23%". All six labels are written, whatever the
 				// slot count.
-				weaponBonusOneStatLabel.text = ( activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_One +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_One * 100f + addValue)).ToString("F2") + "%";
-				weaponBonusTwoStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Two +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Two * 100f + addValue)).ToString("F2") + "%";
-				weaponBonusThreeStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Three +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Three * 100f + addValue)).ToString("F2") + "%";
-				weaponBonusFourStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Four +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Four * 100f + addValue)).ToString("F2") + "%";
-				weaponBonusFiveStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Five +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Five * 100f + addValue)).ToString("F2") + "%";
-				weaponBonusSixStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Six +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Six * 100f + addValue)).ToString("F2") + "%";
+				if(activeScreen != null)
+				{
+					weaponBonusOneStatLabel.text = ( activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_One +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_One * 100f + addValue)).ToString("F2") + "%";
+					weaponBonusTwoStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Two +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Two * 100f + addValue)).ToString("F2") + "%";
+					weaponBonusThreeStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Three +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Three * 100f + addValue)).ToString("F2") + "%";
+					weaponBonusFourStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Four +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Four * 100f + addValue)).ToString("F2") + "%";
+					weaponBonusFiveStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Five +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Five * 100f + addValue)).ToString("F2") + "%";
+					weaponBonusSixStatLabel.text = (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Six +  (activeScreen.UpgradeSlotItem.WeaponItemData.gemstoneAttrbStat_Six * 100f + addValue)).ToString("F2") + "%";
+				}
 			}
 		}
 		else if(itemData != null)
