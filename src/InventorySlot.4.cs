@@ -577,12 +577,13 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
             }        
         }
         // This block runs whenever the tutorial is unfinished, even if the hand panel was absent
-        // above. A null handTutorialScreen would then throw at the next call.
+        // above. A null handTutorialScreen skips the next call.
         if (!GameInformation.IsUpgradeEquipmentTutorialDone)
         {
 
             HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-            handTutorialScreen.LobbyUpgradeBlacksmithFourthPosition();
+            if (handTutorialScreen != null)
+                handTutorialScreen.LobbyUpgradeBlacksmithFourthPosition();
         }      
 
         // An open loading window or advance-confirm panel blocks the tap. Both checks come after
