@@ -341,6 +341,8 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
         weaponItemData = null;
         armorItemData = null;
         jewelItemData = null;
+        accessoryData = null;
+        gemStoneItemData = new List<GemStoneItem>();
         itemData = null;
         materialItemData = null;
         // -1 marks a slot with no index; valid indices start at zero.
