@@ -140,8 +140,11 @@ public class InventorySlotConvenience : ActiveScreen
         Button2.transform.GetChild(0).GetComponent<Text>().text = Localization.Localize("LimitBreak");
         Button3.transform.GetChild(0).GetComponent<Text>().text = Localization.Localize("fusion");
 
-        // AddListener adds to the handlers already there. If Initiallize runs twice on the same
-        // panel, each click runs the action again for every call.
+        // AddListener adds to the handlers already there, so the handlers from an earlier
+        // Initiallize on the same panel are removed first.
+        Button1.onClick.RemoveAllListeners();
+        Button2.onClick.RemoveAllListeners();
+        Button3.onClick.RemoveAllListeners();
         Button1.onClick.AddListener(() =>
         {
             OnUpgradeButtonClickWeaponAndArmor();
@@ -164,6 +167,9 @@ public class InventorySlotConvenience : ActiveScreen
         Button2.transform.GetChild(0).GetComponent<Text>().text = Localization.Localize("Option");
         Button3.transform.GetChild(0).GetComponent<Text>().text = Localization.Localize("Evolution");
 
+        Button1.onClick.RemoveAllListeners();
+        Button2.onClick.RemoveAllListeners();
+        Button3.onClick.RemoveAllListeners();
         Button1.onClick.AddListener(() =>
         {
             OnUpgradeButtonClickAccessory();
