@@ -246,10 +246,10 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                 dynamicErrorScreen.InitializeMessage("Items can't be claimed.");
             }
 
-            // When the status is non-zero the dictionary is empty, so ElementAt(0) throws after
-            // the error panel has been shown.
-            KeyValuePair<string, string> valuePair = dictionary.ElementAt(0);
-            if (valuePair.Value != "0")
+            // When the status is non-zero the dictionary is empty, so the first slot is left unset
+            // after the error panel has been shown.
+            KeyValuePair<string, string> valuePair = dictionary.FirstOrDefault();
+            if (dictionary.Count > 0 && valuePair.Value != "0")
             {
                 reward.RewardName = dictionary.ElementAt(0).Key;
                 reward.Amount = dictionary.ElementAt(0).Value;
