@@ -159,6 +159,10 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 			}
 		}
 		// inventorySystemScreen is null on this path, since the non-null case returned above.
+		if (inventorySystemScreen == null)
+		{
+			return;
+		}
 		if (inventorySystemScreen.CurrentSlot.WeaponItemData != null)
 		{
 			inventoryMultipleSellScreen.ItemPriceValue = inventorySystemScreen.CurrentSlot.WeaponItemData.itemPrice;
