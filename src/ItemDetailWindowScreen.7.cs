@@ -55,12 +55,11 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                         if(inventorySystemScreen.CurrentSlot.ArmorItemData.itemName.Contains("Party") || inventorySystemScreen.CurrentSlot.ArmorItemData.itemName.Contains("Hanbok2"))
                         {
                             // Stat indexes follow GetStatAttribute: 15 is HP and 11 is MP. The
-                            // pants HP and MP bonuses are subtracted before the pants slot status
-                            // is checked.
-                            gameStatsInfo.SubtractGemstoneBonus(15, equipmentScreen.PantsSlot.PantsItemData.hPBonus);
-                            gameStatsInfo.SubtractGemstoneBonus(11, equipmentScreen.PantsSlot.PantsItemData.mPBonus);
+                            // pants HP and MP bonuses are subtracted only when pants are worn.
                             if (equipmentScreen.PantsSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED)
                             {
+                                gameStatsInfo.SubtractGemstoneBonus(15, equipmentScreen.PantsSlot.PantsItemData.hPBonus);
+                                gameStatsInfo.SubtractGemstoneBonus(11, equipmentScreen.PantsSlot.PantsItemData.mPBonus);
                                 equipmentScreen.PantsSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
                                 EquipmentDataHandlerVer2.Instance.PantsCostumeSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EMPTY;
                                 InventoryDataHandler.Instance.FirstLoadArmorCostume = false;
@@ -128,9 +127,9 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                         // For character 1, equipping pants while a linked "Party" or "Hanbok2"
                         // shirt is worn removes that shirt, because the outfit covers both slots.
                         // The shirt's HP and MP bonuses are subtracted before the slot is emptied.
-                        if (equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Party") || equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Hanbok2"))
+                        if (equipmentScreen.ShirtSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED && (equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Party") || equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Hanbok2")))
                         {
-                            gameStatsInfo.SubtractGemstoneBonus(11, equipmentScreen.ShirtSlot.ShirtItemData.DamageBonus);
+                            gameStatsInfo.SubtractGemstoneBonus(1, equipmentScreen.ShirtSlot.ShirtItemData.DamageBonus);
 
                             if (equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Party") || equipmentScreen.ShirtSlot.ShirtItemData.itemName.Contains("Hanbok2"))
                             {
