@@ -654,8 +654,7 @@ public class ItemMallScreen : ActiveScreen
                 OnCompanionButtonClick();
             }
 
-            // ShieldITab polls this flag. Only this parser sets it; the JSON parser below does
-            // not.
+            // ShieldITab polls this flag. Both parsers set it once the data is ready.
             isInitData = true;
         };
 
@@ -1189,6 +1188,8 @@ public class ItemMallScreen : ActiveScreen
             {
                 OnRecommendedButtonClick();
             }
+
+            isInitData = true;
         };
 
         #endregion New Action Method
@@ -1205,8 +1206,7 @@ public class ItemMallScreen : ActiveScreen
 
     /// <summary>
     /// Opens the consumables tab once the catalogue is loaded. It shows the loading window only if
-    /// data is still pending, then polls once per frame. Only the pipe-delimited parser sets
-    /// isInitData, so with the other parser this waits until the flag is set elsewhere.
+    /// data is still pending, then polls once per frame until a parser sets isInitData.
     /// </summary>
     public IEnumerator ShieldITab()
     {
@@ -1803,6 +1803,7 @@ public class ItemMallScreen : ActiveScreen
 
             //Register packageID
             itemSlot.IAP_ID = item.Value.m_ItemID;
+            itemSlot.bestValue.SetActive(false);
             itemSlot.slotIconImage.color = Color.white;
 
             //Apply slot background

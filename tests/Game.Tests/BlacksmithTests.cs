@@ -494,6 +494,25 @@ namespace Game.Tests
 			Assert.Equal(100, (int)Me()["accessories"][0]["Current_EXP"]);
 			Assert.Equal(0, (int)Me()["accessories"][0]["UpgradeLevel"]);
 		}
+
+		// The accessory upgrade's shield asked for with none held opens the item mall on its consumables.
+		[Fact]
+		public void AShieldNotHeldOpensTheMallsConsumables()
+		{
+			EnterLobby();
+			Me()["accessories"] = new JsonArray { Accessory(71, 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickAccessoryMenu();
+			blacksmith.GetComponent<BlacksmithScreen_Accesory>().OnAccesoryUpgared();
+			EngineHost.RunFrames(30);
+			AccessoryUpgrade upgrade = UIScreenManager.Instance.GetActiveScreen("BlacksmithAccessoryUpgrade") as AccessoryUpgrade;
+
+			upgrade.OnUpgradeShieldItemClick();
+			(UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen).OnYesButtonClick();
+
+			Assert.True(EngineHost.RunUntil(() => (UIScreenManager.Instance.GetActiveScreen("ItemMallPanel") as ItemMallScreen)?.slotHeaderText.text == Localization.Localize("Consumables"), 600), "the consumables did not open");
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
+		}
 	
 		[Fact]
 		public void EvolutionRaisesTheAccessoryOneGrade()
