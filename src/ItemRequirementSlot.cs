@@ -39,7 +39,7 @@ public class ItemRequirementSlot : MonoBehaviour {
 	}
 	/// <summary>
 	/// Each GetActiveScreen result is null unless that panel is open, and later branches
-	/// dereference lobbyHUDScreen and requirementNavScreen without a check.
+	/// dereference requirementNavScreen without a check.
 	/// </summary>
 	public IEnumerator NavigateAction()
 	{
@@ -168,25 +168,37 @@ public class ItemRequirementSlot : MonoBehaviour {
 		{
 			UIScreenManager.Instance.AllBack();
 			requirementNavScreen.OnBack();
-			lobbyHUDScreen.OnInventoryClick();
+			if(lobbyHUDScreen != null)
+			{
+				lobbyHUDScreen.OnInventoryClick();
+			}
 		}
 		else if(itemRequirementSlot.navigationType == (int)ItemNavigationType.NAV_SKILL)
 		{
 			UIScreenManager.Instance.AllBack();
 			requirementNavScreen.OnBack();
-			lobbyHUDScreen.OnSkillsButtonClick();
+			if(lobbyHUDScreen != null)
+			{
+				lobbyHUDScreen.OnSkillsButtonClick();
+			}
 		}
 		else if(itemRequirementSlot.navigationType == (int)ItemNavigationType.NAV_ARENA)
 		{
 			UIScreenManager.Instance.AllBack();
 			requirementNavScreen.OnBack();
-			lobbyHUDScreen.OnArenaButtonClick();		
+			if(lobbyHUDScreen != null)
+			{
+				lobbyHUDScreen.OnArenaButtonClick();
+			}
 		}
 		else if(itemRequirementSlot.navigationType == (int)ItemNavigationType.NAV_FRIENDS)
 		{
 			UIScreenManager.Instance.AllBack();
 			requirementNavScreen.OnBack();
-			lobbyHUDScreen.OnFriendButtonClick();			
+			if(lobbyHUDScreen != null)
+			{
+				lobbyHUDScreen.OnFriendButtonClick();
+			}
 		}
 		else if(itemRequirementSlot.navigationType == (int)ItemNavigationType.NAV_EVOLVING)
 		{
