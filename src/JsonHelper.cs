@@ -3,18 +3,20 @@ using UnityEngine;
 
 /// <summary>
 /// Array and list wrappers share one class, so each written JSON also carries the unused other
-/// field, and FromJson reads only "Items".
+/// field, and FromJson reads "Items", falling back to "listItems" when "Items" is empty.
 /// </summary>
 public class JsonHelper
 {
     #region jsonHelper
     /// <summary>
-    /// Expects the JSON to have a top-level "Items" array; a missing key gives null or an empty
-    /// array, not an exception.
+    /// Expects the JSON to have a top-level "Items" or "listItems" array; missing keys give null or
+    /// an empty array, not an exception.
     /// </summary>
     public static T[] FromJson<T>(string json)
     {
         Wrapper<T> wrapper = UnityEngine.JsonUtility.FromJson<Wrapper<T>>(json);
+        if ((wrapper.Items == null || wrapper.Items.Length == 0) && wrapper.listItems != null && wrapper.listItems.Count > 0)
+            return wrapper.listItems.ToArray();
         return wrapper.Items;
     }
 
@@ -26,8 +28,8 @@ public class JsonHelper
     }
 
     /// <summary>
-    /// Writes under "listItems", which FromJson does not read, so output from this overload cannot
-    /// be read back by it.
+    /// Writes under "listItems", which FromJson reads when "Items" is empty, so output from this
+    /// overload can be read back by it.
     /// </summary>
     public static string ToJson<T>(List<T> array, bool prettyPrint)
     {
