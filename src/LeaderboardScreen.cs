@@ -106,7 +106,7 @@ public class LeaderboardScreen : ActiveScreen
 		{
 			if (instance == null) 
 			{
-				instance = new LeaderboardScreen();
+				instance = FindObjectOfType<LeaderboardScreen>();
 			}
 			return instance;
 		}
@@ -119,6 +119,7 @@ public class LeaderboardScreen : ActiveScreen
 
 	void Awake()
 	{
+		instance = this;
 		isPassed = true;
 	}
 
@@ -193,7 +194,7 @@ public class LeaderboardScreen : ActiveScreen
 				}
 				else
 				{
-					DisplayLevel(int.Parse(scrollViewPanel.transform.GetChild(9).GetChild(0).GetChild(0).GetComponent<Text>().text), int.Parse(scrollViewPanel.transform.GetChild(9).GetChild(0).GetChild(0).GetComponent<Text>().text) + 10);
+					DisplayLevel(int.Parse(scrollViewPanel.transform.GetChild(9).GetChild(0).GetChild(0).GetComponent<Text>().text), Math.Min(int.Parse(scrollViewPanel.transform.GetChild(9).GetChild(0).GetChild(0).GetComponent<Text>().text) + 10, RankingList.Count));
 				}
 			}
             // maximumPageCount tracks the deepest page reached, so pages already fetched are
@@ -416,13 +417,13 @@ public class LeaderboardScreen : ActiveScreen
 				else
 				{
 					RankingList[looper].rankPoints = array_rankData[i];
+					// looper advances once per added entry, after the points half.
+					looper++;
 				}
-				// looper advances once per pair, after the points half.
-				looper++;
 			}
 		}
 
-		// After the loop rankStartPos is the last place read, so the newest 10 are shown. A start
+		// After the loop rankStartPos is the last place read, so the page holding the newest places is shown. A start
 		// of 20 with 10 pairs ends at 30 and shows 20 to 30. Fewer than 10 places shows from 0.
 		if (lobbyHUDScreen.otherPlayerRankingClicked)
 		{
@@ -436,7 +437,7 @@ public class LeaderboardScreen : ActiveScreen
 		}
 		else
 		{
-			DisplayLevel(rankStartPos - 10, rankStartPos);
+			DisplayLevel((rankStartPos - 1) / 10 * 10, rankStartPos);
 		}
 		UIScreenManager.Instance.ForceHide("LoadingWindowPanel2");
 		yield return null;
@@ -584,14 +585,26 @@ public class LeaderboardScreen : ActiveScreen
 
 	private void InitializeLevel(SocketIOEvent rankingEvt)
 	{
-		// A bottomRank key means there are no further rows. Only the loading window is closed and
-		// the current page is kept.
+		// A bottomRank key means there are no further rows. The loading window is closed, the
+		// current page is kept and scrolling resumes on it.
 		if (rankingEvt.data["bottomRank"] != null)
 		{
 			LoadingWindowScreen loadingWindowScreenLevel = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
 			if (loadingWindowScreenLevel != null)
 			{
 				loadingWindowScreenLevel.OnBack();
+			}
+			if (pageCOunter > 0)
+			{
+				counterDown--;
+				pageCOunter--;
+				maximumPageCount--;
+				Transform tr = scrollViewPanel.transform;
+				tr.localPosition = new Vector3(tr.localPosition.x, 179f, tr.localPosition.z);
+				tr.parent.GetComponent<ScrollRect>().enabled = true;
+				tr.parent.GetComponent<ScrollRect>().elasticity = 0.1f;
+				tr.parent.GetComponent<ScrollRect>().vertical = true;
+				isPassed = false;
 			}
 			return;
 		}

@@ -52,13 +52,12 @@ public class OtherPlayerLeaderboardScreen : ActiveScreen {
 	private int rankStartPos = 0;	
 
 	/// <summary>
-	/// Creates the LeaderboardScreen with new on first use; the object is never attached to any
-	/// GameObject.
+	/// Finds the live LeaderboardScreen on first use.
 	/// </summary>
 	public static LeaderboardScreen Instance {
 		get {
 			if (instance == null) {
-				instance = new LeaderboardScreen();
+				instance = FindObjectOfType<LeaderboardScreen>();
 			}
 			
 			return instance;
@@ -66,8 +65,8 @@ public class OtherPlayerLeaderboardScreen : ActiveScreen {
 	}
 
 	/// <summary>
-	/// Clearing the static here means the next Instance read after this screen is destroyed builds
-	/// a fresh object.
+	/// Clearing the static here means the next Instance read after this screen is destroyed looks
+	/// the screen up again.
 	/// </summary>
 	void OnDestroy() {
 		instance = null;
