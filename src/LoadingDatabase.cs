@@ -13,7 +13,11 @@ public class LoadingDatabase : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = new LoadingDatabase();
+                instance = FindObjectOfType<LoadingDatabase>();
+                if (instance == null)
+                {
+                    instance = new GameObject("LoadingDatabase").AddComponent<LoadingDatabase>();
+                }
             }
 
             return instance;
