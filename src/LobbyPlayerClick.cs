@@ -59,7 +59,7 @@ public class LobbyPlayerClick : Photon.MonoBehaviour, IPointerDownHandler
         if (!pv.isMine)
         {
             // This loading panel is what blocks further taps. Both branches of GetPlayerState hide
-            // it only once a reply has been handled.
+            // it once a reply has been handled or the request has failed.
             UIScreenManager.Instance.Show("LoadingWindowPanel2");
             StartCoroutine(GetPlayerState());
 		}
@@ -148,9 +148,9 @@ public class LobbyPlayerClick : Photon.MonoBehaviour, IPointerDownHandler
 			
 			if(Other_Player_Status_post.error != null)
 			{
-				// On any transport error the same request is sent again, and the loading panel
-				// stays up until a reply arrives.
-				yield return StartCoroutine (GetPlayerState());
+				// On any transport error the loading panel is hidden so that a later tap can
+				// send the request again.
+				UIScreenManager.Instance.ForceHide("LoadingWindowPanel2");
 			}
 			else
 			{
