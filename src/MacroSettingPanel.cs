@@ -20,7 +20,7 @@ public class MacroSettingPanel : ActiveScreen
     private int macroCount = 4;
 
     /// <summary>
-    /// Text longer than 50 characters shows the error popup, and the keyboard stays pending.
+    /// Text longer than 50 characters shows the error popup, and the keyboard input is discarded.
     /// </summary>
     private readonly int ChatMaxLength = 50;
     #region Color
@@ -87,6 +87,7 @@ public class MacroSettingPanel : ActiveScreen
         if (keyboard.text.Length > ChatMaxLength)
         {
             MacroErrorPopUp.SetActive(true);
+            keyboard = null;
             return;
         }
         if (macroCantents == null ||
