@@ -212,9 +212,9 @@ public class MapGenerator : MonoBehaviour
         rightPartyNumberText.transform.parent.gameObject.SetActive(false);
         rightPartyNumberText.gameObject.SetActive(false);
 
-        // Runs one past partyMembersName.Count, so the stage and gender lists must hold one more
-        // entry than the name list.
-        for (int i = 0; i < (GameInformation.partyMembersName.Count + 1); i++)
+        // Runs over partyMembersName.Count, so the stage and gender lists must hold at least as
+        // many entries as the name list.
+        for (int i = 0; i < GameInformation.partyMembersName.Count; i++)
         {
             // "-1" means that member is not on any stage.
             if (GameInformation.partyWorldMapMembersCurrentStage[i] != "-1")
@@ -331,10 +331,10 @@ public class MapGenerator : MonoBehaviour
 
     public void RemovePartyMembersOnStageViaPlayerName(string playerName)
     {
-        for (int i = 0; i < 15 - 1; i++)
+        for (int i = 0; i < 15; i++)
         {
-            // i is below 15 here, so mapNum is always 1.
-            int mapNum = (i / 15) + 1;
+            // Slots belong to the map currently shown.
+            int mapNum = GetMapNumber(GameInformation.mapName);
 
             string actualMapName = GetMapName(mapNum);
 
