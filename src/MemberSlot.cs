@@ -166,9 +166,9 @@ public class MemberSlot : MonoBehaviour
 		{
 			List<MemberSlot> list = guildScreen.m_DataScreen.memberSlots.FindAll((MemberSlot x) => x.m_Position == 9);
 			// Example: with 25 members, 25 × 0.1 truncates to 2, so this branch refuses while
-			// there are 2 or fewer sub-leaders (position 9). At 10 members or fewer this check is
+			// there are 2 or more sub-leaders (position 9). At 10 members or fewer this check is
 			// skipped.
-			if (guildScreen.m_DataScreen.m_PeopleCount > 10 && (int)((float)guildScreen.m_DataScreen.m_PeopleCount * 0.1f) >= list.Count)
+			if (guildScreen.m_DataScreen.m_PeopleCount > 10 && list.Count >= (int)((float)guildScreen.m_DataScreen.m_PeopleCount * 0.1f))
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
 				DynamicErrorScreen obj2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;

@@ -486,6 +486,34 @@ namespace Game.Tests
 			Assert.Equal(10, (int)MyChar()["guildPosition"]);
 		}
 
+		// With 11 members a guild has one sub-master's place: the first appointment takes it, a second is refused as full.
+		[Fact]
+		public void AGuildOfElevenHasOneSubMastersPlace()
+		{
+			JsonObject[] others = Enumerable.Range(0, 10).Select(_ => OtherPlayer()).ToArray();
+			EnterLobby();
+			GuildScreenController panel = FoundGuild(1);
+			string guild = GameInformation.GuildNames;
+			foreach (JsonObject other in others)
+				Join(other, guild);
+			panel = ReopenGuildPanel(panel);
+			Assert.Equal(11, panel.m_DataScreen.m_PeopleCount);
+			Func<int, MemberSlot> slot = i => panel.m_DataScreen.memberSlots.Find(m => m.m_PlayerName == others[i]["name"].ToString());
+
+			panel.m_DataScreen.OnAppointmentButtonClick();
+			slot(0).OnPlayerInfomationButtonClick();
+			EngineHost.Frame();
+			panel.OnConfirmationButtonClick(true);
+			Settle();
+			Assert.Equal(9, (int)others[0]["guildPosition"]);
+
+			panel.m_DataScreen.OnAppointmentButtonClick();
+			slot(1).OnPlayerInfomationButtonClick();
+			EngineHost.Frame();
+			Assert.Equal(Localization.Localize("The position of the sub-guild master is full."), Message());
+			Assert.Equal(8, (int)others[1]["guildPosition"]);
+		}
+
 		[Fact]
 		public void MasterAsksAnotherGuildForAnAllianceOnce()
 		{
