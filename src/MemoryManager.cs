@@ -27,7 +27,7 @@ public class MemoryManager : MonoBehaviour
         }
     }
 
-    bool canUnload = false;
+    bool canUnload = true;
     void Awake()
     {
         if (!instance)
