@@ -13,6 +13,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
     /// the entry back to null once the sound has finished.
     /// </summary>
     public GameObject[] m_arrCheckSFXObject;
+    private Coroutine[] m_arrSectionRepeat;
 
     void OnDestroy()
     {
@@ -43,6 +44,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
 
         m_arrSFXObject = new GameObject[_nCount];
         m_arrCheckSFXObject = new GameObject[_nCount];
+        m_arrSectionRepeat = new Coroutine[_nCount];
         m_arrTarget = new AudioSource[_nCount];
         pMemoryPoolGroup = new GameObject(_strPoolName + "_Group");
 
@@ -98,6 +100,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
 
                 try
                 {
+                    m_arrTarget[i].volume = 1f;
                     if (_strAudioName.Contains("StageBoss") == true)
                     {
                         m_arrTarget[i].clip = AssetBundleLoader.Instance.GetAssetBundleAudioClip(AssetBundleLoader.stageBossBundleLink, GameInformation.StageBossBundleVersion, _strAudioName);
@@ -184,6 +187,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
 
                     m_arrTarget[i].playOnAwake = false;
                     m_arrTarget[i].loop = false;
+                    m_arrTarget[i].volume = 1f;
                     m_arrTarget[i].PlayDelayed(delay);
                     m_arrTarget[i].pitch = pitch;
                 }
@@ -192,8 +196,8 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
                 }
 
                 // The coroutine runs on the pool, not on the item. It starts even when loading
-                // failed, and it keeps looping for as long as the pool is alive.
-                StartCoroutine(SectionRepeat(m_arrTarget[i], beginStart, repeatStart, repeatEnd));
+                // failed, and it keeps looping until the source is stopped, reclaimed or cleared.
+                m_arrSectionRepeat[i] = StartCoroutine(SectionRepeat(m_arrTarget[i], beginStart, repeatStart, repeatEnd));
                 return m_arrSFXObject[i];
             }
         }
@@ -217,6 +221,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
         {            
             if (m_arrSFXObject[i].activeSelf == true && (!m_arrTarget[i].isPlaying))
             {
+                StopSectionRepeat(i);
                 this.m_arrSFXObject[i].SetActive(false);
                 this.m_arrCheckSFXObject[i] = null;
             }
@@ -241,6 +246,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
                     // The catch covers sources whose clip is null.
                     if (m_arrTarget[i].clip.name.Equals(audioName) == true)
                     {                        
+                        StopSectionRepeat(i);
                         m_arrTarget[i].Stop();
                         m_arrSFXObject[i].SetActive(false);
                         break;
@@ -290,8 +296,17 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
         }
     }
 
+    private void StopSectionRepeat(int i)
+    {
+        if (m_arrSectionRepeat != null && i < m_arrSectionRepeat.Length && m_arrSectionRepeat[i] != null)
+        {
+            StopCoroutine(m_arrSectionRepeat[i]);
+            m_arrSectionRepeat[i] = null;
+        }
+    }
+
     /// <summary>
-    /// Hides every source without stopping coroutines or clearing the tracking array.
+    /// Hides every source and stops section repeats, without clearing the tracking array.
     /// </summary>
     public void ClearItem()
     {
@@ -305,6 +320,7 @@ public class MemoryPool_Sound : MemoryPool<MemoryPool_Sound, AudioSource>
         {
             GameObject obj;
 
+            StopSectionRepeat(i);
             obj = m_arrSFXObject[i];
             {
                 if (obj != null)
