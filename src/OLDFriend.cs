@@ -31,8 +31,8 @@ public static partial class ServerFunction {
 
 
             Dictionary<string, string[]> resData = null;
-            string[] strBuffer = m_pWWW.text.Split('+');
-            if (strBuffer[0].Equals(string.Empty)) { yield break; }
+            string[] strBuffer = m_pWWW.text.Split('@');
+            if (strBuffer.Length < 4 || strBuffer[0].Equals(string.Empty)) { yield break; }
 
 
             resData = new Dictionary<string, string[]>();
