@@ -76,11 +76,16 @@ public static partial class ServerFunction
             yield return Insert_Gemstone_post;
             if (Insert_Gemstone_post.error != null)
             {
-                // On a transport error the coroutine starts itself again with the same arguments
-                // and waits for that run to finish. There is no delay or retry count, so it keeps
-                // posting for as long as the request fails, and each attempt shows the loading
-                // panel again.
-                yield return StartCoroutine(Insert_Gemstone(addGemStoneSlot, action));
+                // On a transport error the loading panel is closed and the error is shown to the
+                // user instead of posting again.
+                LoadingWindowScreen loadingWindowScreen =
+                        UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+                if (loadingWindowScreen != null)
+                    loadingWindowScreen.OnBack();
+
+                UIScreenManager.Instance.Show("DynamicErrorPanel");
+                DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                dynamicErrorScreen.InitializeMessage(Insert_Gemstone_post.error);
             }
             else
             {
@@ -719,6 +724,10 @@ public static partial class ServerFunction
                         }
 
 
+                    }
+                    else
+                    {
+                        inventorySystemScreen.CurrentSlot = inventorySystemScreen.InventorySlotList[slotSelected];
                     }
 
                     itemDetailWindowScreen.ResetGemStoneSlots();
