@@ -42,9 +42,9 @@ public static partial class ServerFunction
             }
             if (wwwExit_User.error != null)
             {
-                // On a network error the whole coroutine starts again through M with the same
-                // arguments and this run stops. Only the run that gets a reply calls action.
-                M.StartCoroutine(SetDelegationAndAppointment(NextPosition, PlayerID, gender, action));
+                // On a network error the unstable-connection message is shown and this run stops.
+                // Only a run that gets a reply calls action.
+                ShowConnectionError();
                 yield break;
             }
             // Any reply other than "0", including an empty one, is reported as failure.
@@ -87,7 +87,7 @@ public static partial class ServerFunction
 
             if (wwwExit_User.error != null)
             {
-                M.StartCoroutine(ExitPlayer(PlayerID, Gender, action));
+                ShowConnectionError();
                 yield break;
             }
             // Only "0" and "-2" call action. An empty reply or any other reply leaves the caller
@@ -127,7 +127,7 @@ public static partial class ServerFunction
 
             if (Guild_Info_Post.error != null)
             {
-                M.StartCoroutine(GuildData(GuildName, action));
+                ShowConnectionError();
                 yield break;
             }
             // An empty reply is passed on as null, so callers must handle null.
@@ -145,8 +145,8 @@ public static partial class ServerFunction
         {
             string passcode = timerLoadingScreen.key_val;
             string code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode);
-            // The small loading window is hidden again on both the empty-reply path and the
-            // success path. A network error leaves it shown for the retry.
+            // The small loading window is hidden again on the network-error, empty-reply and
+            // success paths.
             guildNews.SmallLoadingWindow.gameObject.SetActive(true);
             string Guild_Data_URL = "https://www.belretor.example/DatabasePhp/Guild/Management/Get_Guild_Limit_PlayerList.php";
 
@@ -165,7 +165,8 @@ public static partial class ServerFunction
             }
             if (Guild_User_Post.error != null)
             {
-                M.StartCoroutine(SingUpData(guildNews));
+                guildNews.SmallLoadingWindow.gameObject.SetActive(false);
+                ShowConnectionError();
                 yield break;
             }
             if (string.IsNullOrEmpty(Guild_User_Post.text))
@@ -237,7 +238,7 @@ public static partial class ServerFunction
             }
             if (Guild_User_Post.error != null)
             {
-                M.StartCoroutine(LoadRankingData(m_GuildRankingSlots, ParentTransform));
+                ShowConnectionError();
                 yield break;
             }
             // An empty reply is shown as a missing guild. The loading window is closed before the
@@ -328,8 +329,8 @@ public static partial class ServerFunction
                 Slot.transform.SetParent(ParentTransform);
             }
 
-            // The loading window opened at the start is closed only here or on the empty-reply
-            // path. A network error leaves it open for the retry, which opens it again.
+            // The loading window opened at the start is closed here, on the empty-reply path or,
+            // after a network error, with the unstable-connection message.
             loadingWindow = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
             if (loadingWindow != null)
             {
@@ -355,9 +356,7 @@ public static partial class ServerFunction
             }
             if (www_Guild_Post.error != null)
             {
-                // Unlike the other calls, the retry is awaited, so a caller that yields on this
-                // coroutine resumes only after a retry succeeds.
-                yield return M.StartCoroutine(JoinGuild(action, GuildName));
+                ShowConnectionError();
                 yield break;
             }
             int result = 0;
@@ -403,7 +402,7 @@ public static partial class ServerFunction
 
             if (Guild_User_Post.error != null)
             {
-                M.StartCoroutine(Accept_And_Refuse(event_Type, PlayerID, playerGender, playerName));
+                ShowConnectionError();
                 yield break;
             }
             // An empty reply ends the coroutine without telling the user anything.
@@ -458,7 +457,8 @@ public static partial class ServerFunction
             }
             if (Guild_User_Post.error != null)
             {
-                M.StartCoroutine(NewsData(newsScreen));
+                newsScreen.SmallLoadingWindow.gameObject.SetActive(false);
+                ShowConnectionError();
                 yield break;
             }
 
@@ -622,7 +622,7 @@ public static partial class ServerFunction
 
             if (GuildPost.error != null)
             {
-                M.StartCoroutine(CreateGuildPHP(guildName, joinway, introduce, binaryString, width, height, format));
+                ShowConnectionError();
                 yield break;
             }
             switch (GuildPost.text)
@@ -673,7 +673,7 @@ public static partial class ServerFunction
             }
 
             // The loading window is closed after every reply. A network error returns earlier and
-            // leaves it to the retry.
+            // closes it with the unstable-connection message.
             loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
             if (loadingWindowScreen != null)
             {
@@ -717,7 +717,7 @@ public static partial class ServerFunction
             if (skill_Data_post.error != null)
             {
                 //Error
-                M.StartCoroutine(OnModifyData(guild_name, binaryData, width, height, format, join_way, guild_Introduce, modifyEven, action));
+                ShowConnectionError();
                 yield break;
             }
 

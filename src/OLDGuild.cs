@@ -10,6 +10,16 @@ public static partial class ServerFunction
 {
     public partial class OLDGuild : Guild_Instance
     {
+        private static void ShowConnectionError()
+        {
+            UIScreenManager.Instance.Show("DynamicErrorPanel");
+            DynamicErrorScreen DEPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            if (DEPanel != null)
+                DEPanel.InitializeMessage("The connection to the server is unstable. please try again.");
+            LoadingWindowScreen loading = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+            if (loading != null)
+                loading.OnBack();
+        }
         public override IEnumerator GuildLeave(string guildName)
         {
             // Captured before the request is sent. The leave handler uses it after the response
@@ -33,12 +43,11 @@ public static partial class ServerFunction
             {
                 yield return www_Guild_Post.Get;
             }
-            // On any transport error the same request is started again with no limit and no delay,
-            // so it keeps retrying for as long as the server cannot be reached. The loading panel
-            // stays open through the retries.
+            // On any transport error the unstable-connection message is shown and the loading
+            // panel is closed, so the player can try again.
             if (www_Guild_Post.error != null)
             {
-                yield return M.StartCoroutine(GuildLeave(guildName));
+                ShowConnectionError();
                 yield break;
             }
             if (string.IsNullOrEmpty(www_Guild_Post.text))
@@ -105,7 +114,7 @@ public static partial class ServerFunction
             }
             if (www_Guild_Post.error != null)
             {
-                M.StartCoroutine(GetGuildPlayerData(GuildName));
+                ShowConnectionError();
                 yield break;
             }
             if (string.IsNullOrEmpty(www_Guild_Post.text))
@@ -232,7 +241,7 @@ public static partial class ServerFunction
             }
             if (Guild_User_Post.error != null)
             {
-                M.StartCoroutine(RandomGuildData(action));
+                ShowConnectionError();
                 yield break;
             }
             // The raw response text is handed to the caller without being parsed. Empty text is
@@ -257,11 +266,10 @@ public static partial class ServerFunction
             }
             if (www_guild_Fund.error != null)
             {
-                yield return M.StartCoroutine(GuildCompensation(action));
+                ShowConnectionError();
                 yield break;
             }
-            // Retries on error by awaiting a fresh call, so the action runs exactly once when the
-            // request finally succeeds.
+            // The action runs once, only when the request succeeds.
             action(www_guild_Fund.text);
         }
         public override IEnumerator LoadFundData(System.Action action)
@@ -288,7 +296,7 @@ public static partial class ServerFunction
 
             if (www_guild_Fund.error != null)
             {
-                yield return StartCoroutine(LoadFundData(action));
+                ShowConnectionError();
                 yield break;
             }
             // An empty response leaves both gold values unchanged and skips the callback. Only the
@@ -336,9 +344,9 @@ public static partial class ServerFunction
             }
             if (www_guild_Fund.error != null)
             {
-                // The retry is started as a separate coroutine and is not awaited. This call ends
-                // right away, and the action is invoked only by the retry.
-                StartCoroutine(DonatePHP(action, guild_Gold, target_Gold));
+                // The unstable-connection message is shown and the action is invoked with false.
+                ShowConnectionError();
+                action(false);
                 yield break;
             }
             // Only the exact text "0" counts as success. Every other body, including an empty one,
@@ -371,7 +379,8 @@ public static partial class ServerFunction
             }
             if (www_guild_Fund.error != null)
             {
-                yield return StartCoroutine(Divide_Guild_Gold(action, guild_Gold, target_Gold, target_PlayerCount));
+                ShowConnectionError();
+                action(false);
                 yield break;
             }
             // The loading panel is closed here even though this method never opens it. It assumes
@@ -412,7 +421,7 @@ public static partial class ServerFunction
             }
             if (wwwUser_Info.error != null)
             {
-                StartCoroutine(OrherCompanionData(slot, idnum, chargen));
+                ShowConnectionError();
                 yield break;
             }
             try
@@ -583,7 +592,7 @@ public static partial class ServerFunction
             }
             if (wwwUser_Info.error != null)
             {
-                StartCoroutine(LoadInfomation(action));
+                ShowConnectionError();
                 yield break;
             }
             // The callback runs before the loading panel is closed, so any panel it opens still

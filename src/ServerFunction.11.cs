@@ -531,10 +531,9 @@ public static partial class ServerFunction {
                 yield return null;
 
             if (Guild_User_Post.error != null) {
-                // A transport error starts a fresh copy of this coroutine and ends this one. The
-                // copy shows the loading panel again and rebuilds the code. There is no retry
-                // count, so it repeats until a request gets through with no error.
-                M.StartCoroutine (Guild_Alliance (eventType, GuildName, action));
+                // A transport error shows the unstable-connection message, closes the loading
+                // panel and ends this run.
+                ShowConnectionError ();
                 yield break;
             }
             else if (string.IsNullOrEmpty (Guild_User_Post.text)) {
@@ -596,9 +595,8 @@ public static partial class ServerFunction {
                 yield return null;
 
             if (Guild_User_Post.error != null) {
-                // Same retry rule as the alliance accept: a new run replaces this one after any
-                // transport error.
-                M.StartCoroutine (OtherGuildAlliance ());
+                // Same rule as the alliance accept after any transport error.
+                ShowConnectionError ();
                 yield break;
             }
             else if (string.IsNullOrEmpty (Guild_User_Post.text)) {
@@ -685,9 +683,8 @@ public static partial class ServerFunction {
                 yield return null;
 
             if (Guild_User_Post.error != null) {
-                // Same retry rule: the whole release request is sent again after a transport
-                // error.
-                M.StartCoroutine (ReleaseAlliance (m_GuildName, action));
+                // Same rule after a transport error.
+                ShowConnectionError ();
                 yield break;
             }
             else if (string.IsNullOrEmpty (Guild_User_Post.text)) {
@@ -746,9 +743,9 @@ public static partial class ServerFunction {
                 yield return null;
 
             if (Guild_User_Post.error != null) {
-                // Same retry rule. The small loading window stays active across retries because it
-                // is only hidden once a reply arrives.
-                M.StartCoroutine (AllianceData (SmallLoadingWindow, SucessAction));
+                // Same rule, and the small loading window is hidden.
+                SmallLoadingWindow.gameObject.SetActive (false);
+                ShowConnectionError ();
                 yield break;
             }
             else if (string.IsNullOrEmpty (Guild_User_Post.text)) {
