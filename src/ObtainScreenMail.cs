@@ -122,7 +122,7 @@ public class ObtainScreenMail : ActiveScreen
 
 	public void InitializeMessage(int amount)
 	{
-        this.rewardAmtLabel2.text = amount.ToString();
+        this.rewardAmtLabel.text = amount.ToString();
 	}
 
     public void InitializeIcon2()
