@@ -80,7 +80,10 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 	public override void OnBack()
 	{
 		DynamicErrorScreen activeScreen = UIScreenManager.Instance.GetActiveScreen<DynamicErrorScreen>();
-		activeScreen.onOkayButtonClick = (UnityAction)Delegate.Remove(activeScreen.onOkayButtonClick, new UnityAction(this.OnBack));
+		if (activeScreen != null)
+		{
+			activeScreen.onOkayButtonClick = (UnityAction)Delegate.Remove(activeScreen.onOkayButtonClick, new UnityAction(this.OnBack));
+		}
 		base.OnBack();
 	}
 

@@ -114,6 +114,22 @@ namespace Game.Tests
 			Assert.DoesNotContain("OpenAttendenceEventPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
+		// Job 77: the attendance event's back button closes it before a day is checked (no message over it).
+		[Fact]
+		public void TheAttendanceEventClosesWithItsBackButton()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.Lobby();
+			Screen<EventScreen>("EventPanel").OnBackButtonClick();
+			Screen<DailyRewardsScreen>("DailyRewardsPanel").OnBack();
+			OpenAttendenceEventScreen panel = Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel");
+
+			panel.OnBack();
+
+			EngineHost.RunFrames(30);
+			Assert.Null(Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel"));
+		}
+
 		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
 		[Fact]
 		public void TheForestTutorialRewardIsClaimed()
