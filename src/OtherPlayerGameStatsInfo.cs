@@ -445,12 +445,12 @@ public class OtherPlayerGameStatsInfo : MonoBehaviour {
 		otherPlayerDefense += (int)otherPlayerSkillAdditionalDefense;
 
 		/* 팔시온레이크, 언리얼크라운을 위한 총 방어력 기입*/
-		GameInformation.ArmorPoints += GameInformation.ArmorPoints * (GameInformation.AccessoryDefenseBonus);
-		GameInformation.Defense = GameFormulas.Instance.PlayerTotalDefense(
+		otherPlayerArmorPoints += otherPlayerArmorPoints * (GameInformation.AccessoryDefenseBonus);
+		otherPlayerDefense = GameFormulas.Instance.PlayerTotalDefense(
 			Mathf.RoundToInt(tmpBaseDefense),
-			(int)GameInformation.ArmorPoints
+			(int)otherPlayerArmorPoints
 		); //총 합 방어력
-		GameInformation.Defense += (int)GameInformation.SkillAdditionalDefense;//기본방어력 + 방어구 방어력 보석 포함 + 스킬 추가 방어력
+		otherPlayerDefense += (int)otherPlayerSkillAdditionalDefense;//기본방어력 + 방어구 방어력 보석 포함 + 스킬 추가 방어력
 
 	}
 

@@ -131,6 +131,27 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("CompanionPVEEquipPanel"));
 		}
 
+		// Job 49: viewing another player's information leaves the player's own armour and defence as they were.
+		[Fact]
+		public void ViewingAnotherPlayersInformationLeavesThePlayersOwnDefence()
+		{
+			PlayersWorld.EnterLobby(0);
+			JsonObject arden = BattleWorld.OtherPlayers().Find(c => (string)c["name"] == "Arden");
+			LobbyPlayerScreen panel = PlayersWorld.Tap(PlayersWorld.OtherJoins(arden));
+			// The player's armour, 20 points with an accessory's 50% defence bonus.
+			GameInformation.AccessoryDefenseBonus = 0.5f;
+			GameInformation.ArmorPoints = 20;
+			GameInformation.Defense = 5;
+
+			panel.OnViewInfoButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") != null, 300), "the equipment did not open");
+			EngineHost.RunFrames(30);
+
+			Assert.Equal("Iron Sword", EquipmentDataHandlerVer2.Instance.OtherWeaponSlot.WeaponItemData.itemName);
+			Assert.Equal(20, GameInformation.ArmorPoints);
+			Assert.Equal(5, GameInformation.Defense);
+		}
+
 		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's;
 		// the panel closes.
 		[Fact]
