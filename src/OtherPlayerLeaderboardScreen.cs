@@ -88,13 +88,16 @@ public class OtherPlayerLeaderboardScreen : ActiveScreen {
 		InstantiateLeaderBoard();
 	}
 	/// <summary>
-	/// The prefab is fetched from the bundle only once and kept, but every call instantiates
-	/// another copy under the scroll view's first child.
+	/// The prefab is fetched from the bundle only once and kept; every call replaces the previous
+	/// copy under the scroll view's first child with a new one.
 	/// </summary>
 	void InstantiateLeaderBoard(){
 		if (reputationListPrefab == null) {
 			reputationListPrefab=AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle",GameInformation.uiPrefabBundleVersion,"ReputationList");
 		}		
+		if (reputationList != null) {
+			Destroy(reputationList);
+		}
 		GameObject repObj = Instantiate(reputationListPrefab);
 		// Passing false keeps the prefab's own layout values instead of keeping its world position
 		// under the new parent.
