@@ -39,12 +39,15 @@ public class OtherPlayerTradeEditScreen : ActiveScreen {
 
 	/// <summary>
 	/// Lists of three or fewer entries turn scrolling off; entries beyond the number of slots are
-	/// dropped. Slots are only ever turned on here, never off.
+	/// dropped. Slots beyond the number of entries are turned off.
 	/// </summary>
 	public void LoadExistingLists() {
 
 		if(tempListingPlayerName.Count <= 3) {
 			scrollRectObj.enabled = false;
+		}
+		else {
+			scrollRectObj.enabled = true;
 		}
 
 		for(int q=0;q<tempListingPlayerName.Count;q++) {
@@ -58,6 +61,10 @@ public class OtherPlayerTradeEditScreen : ActiveScreen {
 				tradeListingSlots[q].gameObject.SetActive(true);
 			}
 			 
+		}
+		
+		for(int q=tempListingPlayerName.Count;q<tradeListingSlots.Count;q++) {
+			tradeListingSlots[q].gameObject.SetActive(false);
 		}
 		
 		if(tempListingPlayerName.Count <= 0) {
