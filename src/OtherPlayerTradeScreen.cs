@@ -64,6 +64,13 @@ public class OtherPlayerTradeScreen : ActiveScreen {
 		if(tempListingPlayerName.Count <= 3) {
 			scrollRectObj.enabled = false;
 		}
+		else {
+			scrollRectObj.enabled = true;
+		}
+
+		for(int s=tempListingPlayerName.Count;s<tradeListingSlots.Count;s++) {
+			tradeListingSlots[s].gameObject.SetActive(false);
+		}
 
 		for(int q=0;q<tempListingPlayerName.Count;q++) {
 			if(q > tradeListingSlots.Count-1) {
