@@ -74,12 +74,11 @@ namespace PRODUCTION
 
         private void Start()
         {
-            // The color assignments here run before the null fallback below, so BackGroundImage
-            // must already be assigned in the inspector or this throws.
-            BackGroundImage.transform.parent.GetChild(0).GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.254901986f); // 뒷바탕.
-            BackGroundImage.color = new Color(1f, 0.423529416f, 0f, 1f); // 바.
+            // The null fallback runs first, so the color assignments below always have a gauge image.
             if (BackGroundImage == null)
                 BackGroundImage = transform.Find("foregroundGauge").GetComponent<Image>();
+            BackGroundImage.transform.parent.GetChild(0).GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.254901986f); // 뒷바탕.
+            BackGroundImage.color = new Color(1f, 0.423529416f, 0f, 1f); // 바.
             // Keeps a sprite set in the inspector and loads from the bundle only when none is set.
             BackGroundImage.sprite = BackGroundImage.sprite == null
                 ? AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/iconbundle",
@@ -356,6 +355,9 @@ namespace PRODUCTION
                     if (!MpConsumption())
                         if (GameInformation.CurMp<ProductionManager.Get.MpConsumption)
                         {
+                            UGUIjoystick.Get.m_bDisble = false;
+                            UGUIjoystick.Enable();
+                            GameInformation.isMining = false;
                             MpNotEnough();
                             bStopProceeding = true;
                             ProductionManager.m_bProducing = false;
@@ -487,7 +489,7 @@ namespace PRODUCTION
                                 }
                                 bool levelup = false;
                                 // Skill 107 holds the gathering progress. If the slot is missing,
-                                // the inner catch only logs it and RendomSuccess stays false.
+                                // the inner catch logs it and still ends the wait.
                                 var product_skills = SkillsDataHandler.Instance.ProductionSkillsSlotList.Find(x => x.SkillItemData.skillID == 107);
 
                                 try
@@ -528,6 +530,7 @@ namespace PRODUCTION
                                 catch (System.Exception e)
                                 {
                                     Debug.Log(e.Message);
+                                    RendomSuccess = true;
                                 }
 
 
