@@ -462,16 +462,16 @@ public class PVP_Controller : MonoBehaviour
 
     private void AttackAction()
     {
-        // Combo steps 1 to 3 pick one of the first three combos at random. Step 4 always plays
-        // combo 4. A value of 0 plays no animation.
-        if (normalAttackValue == 1 || normalAttackValue == 2 || normalAttackValue == 3)
+        // Combo steps 0 to 3 pick one of the first three combos at random. Step 4 always plays
+        // combo 4.
+        if (normalAttackValue == 0 || normalAttackValue == 1 || normalAttackValue == 2 || normalAttackValue == 3)
         {
             int randomNumber = UnityEngine.Random.Range(0, 3);
 
             //Attack
             if (randomNumber == 0)
             {
-                if (player.state.GetCurrent(0) == null || player.AnimationName != "[Attack] Basic Combo 1")
+                if (player.state.GetCurrent(0) == null || player.state.GetCurrent(0).IsComplete || player.AnimationName != "[Attack] Basic Combo 1")
                 {
                     // The playback speed of 1.5 and the divisor of 1.5 passed to CompleteAnimation
                     // must stay equal. For example, a 1.2 s animation plays in 0.8 s, and the
@@ -485,7 +485,7 @@ public class PVP_Controller : MonoBehaviour
             }
             else if (randomNumber == 1)
             {
-                if (player.state.GetCurrent(0) == null || player.AnimationName != "[Attack] Basic Combo 2")
+                if (player.state.GetCurrent(0) == null || player.state.GetCurrent(0).IsComplete || player.AnimationName != "[Attack] Basic Combo 2")
                 {
                     player.timeScale = 1.5f;
                     player.state.SetAnimation(0, "[Attack] Basic Combo 2", false);
@@ -496,7 +496,7 @@ public class PVP_Controller : MonoBehaviour
             }
             else if (randomNumber == 2)
             {
-                if (player.state.GetCurrent(0) == null || player.AnimationName != "[Attack] Basic Combo 3")
+                if (player.state.GetCurrent(0) == null || player.state.GetCurrent(0).IsComplete || player.AnimationName != "[Attack] Basic Combo 3")
                 {
                     player.timeScale = 1.5f;
                     player.state.SetAnimation(0, "[Attack] Basic Combo 3", false);
@@ -508,7 +508,7 @@ public class PVP_Controller : MonoBehaviour
         }
         else if (normalAttackValue == 4)
         {
-            if (player.state.GetCurrent(0) == null || player.AnimationName != "[Attack] Basic Combo 4")
+            if (player.state.GetCurrent(0) == null || player.state.GetCurrent(0).IsComplete || player.AnimationName != "[Attack] Basic Combo 4")
             {
                 player.timeScale = 1.5f;
                 player.state.SetAnimation(0, "[Attack] Basic Combo 4", false);

@@ -147,6 +147,34 @@ namespace Game.Tests
 			Assert.Equal("- 5", ((UnityEngine.UI.Text)typeof(PVPEndScreen).GetField("reputationPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(end)).text);
 		}
 
+		// Job 71: left to themselves, both fighters keep walking up and swinging: neither waits for good in the state an attack leaves
+		// it in (Clear) when the combo it rolls plays nothing.
+		[Fact]
+		public void TheOneOnOneFightersKeepAttacking()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			(UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen).OnAiVsAiButtonClick();
+			Assert.True(EngineHost.RunUntil(() => Screen<AiVsAiScreen>("AiVsAiPanel") != null
+				&& Screen<LoadingWindowScreen>("LoadingWindowPanel2") == null, 300), "the opponents did not load");
+			Screen<AiVsAiScreen>("AiVsAiPanel").OnChallengeOneButtonClick();
+			Screen<AiVsAiConfirmScreen>("AiVsAiConfirmPanel").OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("MalePlayer2(Clone)") != null, 1500), "the fighters did not come");
+			PVP_Controller[] fighters = { GameObject.Find("MalePlayer1(Clone)").GetComponent<PVP_Controller>(), GameObject.Find("MalePlayer2(Clone)").GetComponent<PVP_Controller>() };
+
+			// 40 s of the 60 s clock; no attack or skill keeps a fighter in Clear for 5 s.
+			int[] stuck = new int[2];
+			for (int frame = 0; frame < 1200; frame++)
+			{
+				EngineHost.RunFrames(1);
+				for (int i = 0; i < 2; i++)
+				{
+					stuck[i] = fighters[i].playerBehaviourEvent == PVP_Controller.PlayerBehaviourEvent.Clear ? stuck[i] + 1 : 0;
+					Assert.True(stuck[i] < 150, "fighter " + (i + 1) + " stopped at frame " + frame);
+				}
+			}
+		}
+
 		// Job 72: the arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four
 		// companions in the team) shows both teams, takes the opponent and its companions, and starting goes into the battle's scene (not
 		// back to the lobby the loading screen was last sent to).
