@@ -306,7 +306,7 @@ public class PVP_Info : MonoBehaviour
         
         // Summary:
         //     If this character has skill, then automatically count down each skill.
-        if (PVPDataHandler.Instance.OpponentHasSkills)
+        if (player.isCharacterPlayer1 || PVPDataHandler.Instance.OpponentHasSkills)
         {
             for (int i = 0; i < playerSkillTempManaCooldown.Length; i++)
             {
