@@ -1064,6 +1064,8 @@ public class PVP_PetController : MonoBehaviour {
 				}
 			}
 
+			characterEnemy = null;
+
 		}
 	}
 
@@ -1175,12 +1177,12 @@ public class PVP_PetController : MonoBehaviour {
         // An attack or skill ends the exchange. The foe goes back into the shared target pool if
         // it is still alive, this pet drops its target, and it either idles through the cooldown
         // (ranged, distance 0) or walks back to base.
-        if (DoneAnim.Contains("Attack") || DoneAnim.Contains("Skill"))
+        if ((DoneAnim.Contains("Attack") || DoneAnim.Contains("Skill")) && characterEnemy != null)
         {
 			if (isCharacterPlayer1 == true)
 			{
-				// characterEnemy is dereferenced without a null check, so it must still be set
-				// when the attack clip ends.
+				// characterEnemy is still set here; a pet that died during the clip has already
+				// released it.
 				if (characterEnemy.GetComponentInChildren<PVP_PetInfo>().CharacterTempHp > 0)
 				{
 					pvpGenerator.GetComponent<PVP_Generator>().character2Enemy.Add(characterEnemy);
