@@ -389,15 +389,15 @@ public class PVP_Info : MonoBehaviour
             DamageCounterStack(playerTextClone);
 
             int playerTotalDamage;
-            // Damage uses the attacker's attack range and level against this duelist's defense and
-            // level, while the crit rate uses this duelist's dexterity and crit bonus.
+            // Damage uses the attacker's attack range, level, dexterity and crit bonus against this
+            // duelist's defense and level.
             float runCount = UnityEngine.Random.Range(0f, 1f);
             // Unity's integer Random.Range excludes its upper bound, so with min 10 and max 15 the
             // roll is one of 10 to 14.
             int attackDamage = UnityEngine.Random.Range(player.playerEnemy.GetComponentInChildren<PVP_Info>().PlayerAttackMin, player.playerEnemy.GetComponentInChildren<PVP_Info>().PlayerAttackMax);
             // A roll at or below the crit rate counts as a critical, so a rate of 0.25 makes about
             // one sword hit in four critical.
-            if (runCount <= GameFormulas.Instance.PlayerCritRate(playerDexterity, playerCriticalRateBonus))
+            if (runCount <= GameFormulas.Instance.PlayerCritRate(player.playerEnemy.GetComponentInChildren<PVP_Info>().PlayerDexterity, player.playerEnemy.GetComponentInChildren<PVP_Info>().PlayerCriticalRateBonus))
             {
                 playerTotalDamage = GameFormulas.Instance.PlayerTotalDamage((int)attackDamage,
                                                                             playerDefense,

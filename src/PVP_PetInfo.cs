@@ -473,7 +473,7 @@ public class PVP_PetInfo : MonoBehaviour {
 			if(character.isTeamBattlePlayer) {
 				float random = Random.Range(0f, 1f);
 
-				if(random <= GameFormulas.Instance.PlayerCritRate(characterDexterity, characterCriticalRateBonus)) {
+				if(random <= GameFormulas.Instance.PlayerCritRate(hitter.GetComponentInChildren<PVP_PetInfo>().CharacterDexterity, hitter.GetComponentInChildren<PVP_PetInfo>().CharacterCriticalRateBonus)) {
 					totalDamage = GameFormulas.Instance.PlayerTotalDamage(tmpDmg, characterDef, hitter.GetComponentInChildren<PVP_PetInfo>().CharacterLevel, CharacterLevel, true);
 				}
 				else {
