@@ -154,6 +154,7 @@ public class PVP_SkillControlEvent : MonoBehaviour {
                             // Reassigning the list while the loop indexes it means later
                             // iterations read the re-sorted order.
                             skillTimer = skillTimer.OrderBy(i => i.skillCountdownTimer == 0).ThenBy(i => i.skillCountdownTimer).ToList();
+                            break;
                         }
                     }
                 }
