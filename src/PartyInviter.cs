@@ -32,6 +32,12 @@ public class PartyInviter : MonoBehaviour {
 
 	public void OnAcceptPartyInviteClick ()
 	{
+		// Array.Find returns null when no player in the room has that nickname.
+		PhotonPlayer targetPlayer = System.Array.Find (PhotonNetwork.playerList, x => x.NickName.Equals (inviterName));
+		if (targetPlayer == null) {
+			return;
+		}
+
 		// The children and the background are hidden rather than the object deactivated, so this
 		// component stays active.
 		for(int i = 0; i < this.transform.childCount; i++){
@@ -57,9 +63,6 @@ public class PartyInviter : MonoBehaviour {
 		GameInformation.partyViewID.Add(inviterID);
 		GameInformation.partyMembersGender.Add (inviterGender.ToString());
 		GameInformation.partyMembersLevel.Add (inviterLevel.ToString ());
-
-		// Array.Find returns null when no player in the room has that nickname.
-		PhotonPlayer targetPlayer = System.Array.Find (PhotonNetwork.playerList, x => x.NickName.Equals (inviterName));
 
 		// The argument order must match the receiver's PartyPushMember RPC parameters.
 		GameInformation.MyPhotonView.RPC("PartyPushMember",targetPlayer, new object[]{GameInformation.FinalUsername, GameInformation.MyPhotonView.viewID, GameInformation.CharacterPlayer,
@@ -158,8 +161,8 @@ public class PartyInviter : MonoBehaviour {
 
 		if(Accept_Party_post.error != null)
 		{
-			// On a transport error the request is resent with the same arguments.
-			yield return StartCoroutine(PartyAccept (inviterId, inviterGender, partyID));
+			// On a transport error the request is not resent; the error is logged.
+			Debug.Log(Accept_Party_post.error);
 		}
 		else
 		{

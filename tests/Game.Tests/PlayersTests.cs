@@ -312,6 +312,24 @@ namespace Game.Tests
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
 		}
 
+		// Job 50: an invite accepted after its inviter has left the channel joins no party: the player stays in none.
+		[Fact]
+		public void AnInviteAcceptedAfterTheInviterLeftJoinsNoParty()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			PartyInviter popup = PlayersWorld.InvitePopup();
+			PlayersWorld.Invited(other, avatar.viewID, 7);
+			((List<PhotonPlayer>)typeof(PhotonNetwork).GetField("s_Others", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Remove(avatar.photonView.owner);
+
+			popup.OnAcceptPartyInviteClick();
+
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NONE, GameInformation.ePartyMaster);
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.True(string.IsNullOrEmpty(GameInformation.PartyID));
+		}
+
 		// Job 50: the party's master, at the town's portal, asks its members (LoadLevelConfirm): the member's yes answers the master's
 		// avatar and takes the member to the world map.
 		[Fact]
@@ -405,9 +423,12 @@ namespace Game.Tests
 			PlayersWorld.EnterLobby(1, me => me["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\","
 				+ "\"EquipmentType\":\"WEAPON\",\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]"));
 			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement master = PlayersWorld.OtherJoins(other);
 			PartyInviter popup = PlayersWorld.InvitePopup();
-			PlayersWorld.Invited(other, 2001, 7);
+			PlayersWorld.Invited(other, master.viewID, 7);
 			popup.OnAcceptPartyInviteClick();
+			// The master then leaves the channel.
+			((List<PhotonPlayer>)typeof(PhotonNetwork).GetField("s_Others", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Remove(master.photonView.owner);
 
 			UnityEngine.Object.FindObjectOfType<Portal_Normal>().OnTriggerEnter(GameInformation.MyPhotonView.transform.GetChild(0).GetComponent<Collider>());
 			EngineHost.RunFrames(30);
