@@ -43,6 +43,8 @@ public class PartyListener : UnityEngine.MonoBehaviour
 
     public string Partydata;
 
+    Coroutine fadeRoutine;
+
     void OnDestroy()
     {
         // Clears the static so Get searches again after this object is destroyed.
@@ -80,7 +82,8 @@ public class PartyListener : UnityEngine.MonoBehaviour
 
         // The fade runs on its own coroutine, so this one returns after one frame while the popup
         // keeps fading.
-        StartCoroutine(DoFade(cg, PartyInvite));
+        if (fadeRoutine != null) StopCoroutine(fadeRoutine);
+        fadeRoutine = StartCoroutine(DoFade(cg, PartyInvite));
         yield return null;
     }
     /// <summary>
