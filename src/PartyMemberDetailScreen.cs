@@ -34,8 +34,8 @@ public class PartyMemberDetailScreen : ActiveScreen
     public void DisplayPartyMembers()
     {
         ClearMemberPanel();
-        // The title shows the list object itself, not a count of its items.
-        transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>().text = "파티 (" + GameInformation.partyMyNumberCheck + ")";
+        // The title shows the count of items in the list.
+        transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>().text = "파티 (" + GameInformation.partyMyNumberCheck.Count + ")";
 
         if (!string.IsNullOrEmpty(GameInformation.PartyID))
         {
@@ -95,8 +95,8 @@ public class PartyMemberDetailScreen : ActiveScreen
 
         if (Leave_Party_post.error != null)
         {
-            // Any network error retries at once, by recursion, with no limit and no delay.
-            yield return StartCoroutine(LeaveParty(partyID, playerName));
+            // A network error is only logged; the player can request to leave again.
+            Debug.Log("network error: " + Leave_Party_post.error);
         }
         else
         {
