@@ -32,6 +32,7 @@ public class PartyMemberScreen : ActiveScreen
 
     string passcode = string.Empty;
     string code = string.Empty;
+    bool leaveRetrying = false;
 
     private void Start()
     {
@@ -167,8 +168,13 @@ public class PartyMemberScreen : ActiveScreen
 
         if (Leave_Party_post.error != null)
         {
-            // Network errors retry without limit.
-            yield return StartCoroutine(LeaveParty(partyID, playerName));
+            // Network errors retry once.
+            if (!leaveRetrying)
+            {
+                leaveRetrying = true;
+                yield return StartCoroutine(LeaveParty(partyID, playerName));
+                leaveRetrying = false;
+            }
         }
         else
         {
