@@ -167,7 +167,7 @@ public class PartyOtherEquipmentTouchHold : MonoBehaviour, IPointerDownHandler, 
             if (equipmentScreen != null)
             {
                 // Gear types are tried in a fixed order: weapon, shirt, pants, gauntlet, shoes,
-                // then accessories. Only the first non-null one is shown. This order differs from
+                // helmet, then accessories. Only the first non-null one is shown. This order differs from
                 // the one Update uses to decide visibility.
                 if (equipmentSlot.WeaponItemData != null)
                 {
@@ -481,6 +481,23 @@ public class PartyOtherEquipmentTouchHold : MonoBehaviour, IPointerDownHandler, 
                         otherEquipmentGemFragSixValueLabel.text = Localization.Localize(GetStatAttribute(EquipmentDataHandlerVer2.Instance.OtherShoesSlot.ShoesItemData.gemstoneAttrbID_Six.ToString())) + "+" + (EquipmentDataHandlerVer2.Instance.OtherShoesSlot.ShoesItemData.gemstoneAttrbStat_Six * 100).ToString("F2") + "%";
                         otherEquipmentGemFragSixValueLabel.gameObject.SetActive(true);
                     }
+                }
+                else if (equipmentSlot.HelmItemData != null)
+                {
+                    ResetOtherEquipmentInfo();
+                    otherEquipmentNameValueLabel.text = InventoryDataHandler.Instance.TranslateItemName(equipmentSlot.HelmItemData.itemName);
+                    if (equipmentSlot.HelmItemData.itemUpgradeLevel != 0)
+                    {
+                        otherEquipmentNameValueLabel.text += " +" + equipmentSlot.HelmItemData.itemUpgradeLevel.ToString();
+                    }
+                    else if (equipmentSlot.HelmItemData.itemUpgradeLevel == equipmentSlot.HelmItemData.itemMaxUpgradeLevel)
+                    {
+                        otherEquipmentNameValueLabel.text += " " + Localization.Localize("MAX");
+                    }
+
+                    otherEquipmentArmorValueLabel.text = Localization.Localize("ARMOR POINTS") + " " + equipmentSlot.HelmItemData.defValue.ToString();
+                    otherEquipmentAtkValueLabel.gameObject.SetActive(false);
+                    otherEquipmentArmorValueLabel.gameObject.SetActive(true);
                 }
                 else if (equipmentSlot.NecklaceData != null && !string.IsNullOrEmpty(equipmentSlot.NecklaceData.ItemName))
                 {
