@@ -300,7 +300,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			FaceToDestination(x - petSkillDistance);
 			if (totalNumberSkill == 0f)
 			{
-				if (base.transform.position.x >= x - petSkillDistance - 0.15f && base.transform.position.x <= x - petSkillDistance + 0.15f && base.transform.position.x <= y - petSkillDistance + 0.15f && base.transform.position.x <= y - petSkillDistance + 0.15f)
+				if (base.transform.position.x >= x - petSkillDistance - 0.15f && base.transform.position.x <= x - petSkillDistance + 0.15f)
 				{
 					PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
 				}
@@ -505,6 +505,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 		List<int> list = new List<int>();
 		foreach (GameObject item in enemyPool)
 		{
+			list.Clear();
 			bool flag = false;
 			// Visibility is computed for every enemy but only used outside "Guild Wars2". There,
 			// any enemy with hp above zero counts, even off camera.

@@ -20,6 +20,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 
         foreach (GameObject gameObjectEnemy in enemyList)
         {
+            resultListAttack.Clear();
             bool isEnemyHealthy = false;
             bool isEnemyRendererVisible = gameObjectEnemy.transform.GetChild(0).GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 
@@ -573,6 +574,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 
         foreach (GameObject gameObjectEnemy in enemyList)
         {
+            resultListAttack.Clear();
             bool isEnemyHealthy = false;
             bool isEnemyRendererVisible = gameObjectEnemy.transform.GetChild(0).GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 

@@ -17,6 +17,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
         List<int> randomAttackList = new List<int>();
         foreach (GameObject creep in EnemyList)
         {
+            randomAttackList.Clear();
             bool check = false;
             // The renderer on the first child decides visibility. Every pooled creep is expected
             // to have that child and a Renderer on it.
@@ -320,6 +321,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
         List<int> randomAttackList = new List<int>();
         foreach (GameObject creep in EnemyList)
         {
+            randomAttackList.Clear();
             bool check = false;
             bool isCreepVisible = creep.transform.GetChild(0).GetComponent<Renderer>().IsVisibleFrom(Camera.main);
             if (GameInformation.SceneName == "Guild Wars2")

@@ -26,6 +26,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
         List<int> randomList = new List<int>();
         foreach (GameObject player in activePlayerList)
         {
+            randomList.Clear();
             bool isFocused = false;
             // Visibility is only used outside Guild Wars2, where targets must be on screen.
             bool visiblity = player.transform.GetChild(0).GetComponent<Renderer>().IsVisibleFrom(Camera.main);
