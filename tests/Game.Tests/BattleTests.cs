@@ -319,13 +319,7 @@ namespace Game.Tests
 			BattleWorld.Strike(slime.GetComponent<EnemyControlEvent>());
 			Assert.True(slime.tempEnemyHp < 20f, "the sword did no damage");
 			Assert.Equal(0, GeneratorParent.forestGenerator.CritX5Count);
-			Assert.True(EngineHost.RunUntil(() =>
-			{
-				GameObject next = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
-				if (next != null)
-					BattleWorld.Strike(next.transform.GetChild(0).GetComponent<EnemyControlEvent>());
-				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
-			}, 600), "the stage was not cleared");
+			StrikeUntilCleared();
 			Assert.Equal(0, GameInformation.MonsterNeedToKill);
 
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
@@ -366,13 +360,7 @@ namespace Game.Tests
 			GameInformation.StageStarCtr[0] = "2stars";
 			GameInformation.StageStarAcount = 2;
 			FirstStagesSlime();
-			Assert.True(EngineHost.RunUntil(() =>
-			{
-				GameObject next = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
-				if (next != null)
-					BattleWorld.Strike(next.transform.GetChild(0).GetComponent<EnemyControlEvent>());
-				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
-			}, 600), "the stage was not cleared");
+			StrikeUntilCleared();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
 
 			Assert.Equal("2stars", GameInformation.StageStarCtr[0]);
@@ -493,6 +481,18 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
 				&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(IsSlimeOut), 1500), "the monsters did not come out");
 			return GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut).transform.GetChild(0).GetComponent<EnemyInfo>();
+		}
+
+		// Strikes each slime that comes out until the stage's clear panel shows.
+		static void StrikeUntilCleared()
+		{
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				GameObject next = GeneratorParent.forestGenerator.AllEnemyPool.Find(IsSlimeOut);
+				if (next != null)
+					BattleWorld.Strike(next.transform.GetChild(0).GetComponent<EnemyControlEvent>());
+				return UIScreenManager.Instance.GetActiveScreen("StageClearPanel") != null;
+			}, 600), "the stage was not cleared");
 		}
 
 		// A slime of the wave out on the field (the gate sometimes sends a Lulu, and a fallen monster waits in the pool).

@@ -49,6 +49,12 @@ namespace Game.Tests
 			return movement;
 		}
 
+		// The other player's client leaves the room (the Photon stand-in has no hook for it: its player is taken off the room's others).
+		public static void OtherLeaves(PhotonNetworkMovement avatar)
+		{
+			((List<PhotonPlayer>)typeof(PhotonNetwork).GetField("s_Others", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Remove(avatar.photonView.owner);
+		}
+
 		// Taps the other player's avatar (the touch outside the chat box lets the tap through, ChatUI.Update) and gives the panel
 		// that opens.
 		public static LobbyPlayerScreen Tap(PhotonNetworkMovement avatar)
@@ -321,7 +327,7 @@ namespace Game.Tests
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
 			PartyInviter popup = PlayersWorld.InvitePopup();
 			PlayersWorld.Invited(other, avatar.viewID, 7);
-			((List<PhotonPlayer>)typeof(PhotonNetwork).GetField("s_Others", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Remove(avatar.photonView.owner);
+			PlayersWorld.OtherLeaves(avatar);
 
 			popup.OnAcceptPartyInviteClick();
 
@@ -428,7 +434,7 @@ namespace Game.Tests
 			PlayersWorld.Invited(other, master.viewID, 7);
 			popup.OnAcceptPartyInviteClick();
 			// The master then leaves the channel.
-			((List<PhotonPlayer>)typeof(PhotonNetwork).GetField("s_Others", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Remove(master.photonView.owner);
+			PlayersWorld.OtherLeaves(master);
 
 			UnityEngine.Object.FindObjectOfType<Portal_Normal>().OnTriggerEnter(GameInformation.MyPhotonView.transform.GetChild(0).GetComponent<Collider>());
 			EngineHost.RunFrames(30);
