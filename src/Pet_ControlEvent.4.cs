@@ -127,8 +127,8 @@ public partial class Pet_ControlEvent : MonoBehaviour
         // The pet is drawn at sorting order 2 while it performs the skill. It is set back to 0
         // after the cutscene delay, and CompleteAnim also resets it.
         gameObject.GetComponent<MeshRenderer>().sortingOrder = 2;
-        // The target choice matches the non-cutscene path in PetAttack. Here, though, a debuff or
-        // player buff both go to the destination passed in.
+        // The target choice matches the non-cutscene path in PetAttack. A debuff is skipped when
+        // the destination passed in is the player.
         if (totalNumberSkill > 0)
         {
             if (isBulletSkillFollowPosition)
@@ -151,7 +151,12 @@ public partial class Pet_ControlEvent : MonoBehaviour
                     }
                 }
 
-                if (skillBuffIncludePlayer || skillDebuff)
+                if (skillBuffIncludePlayer)
+                {
+                    StartCoroutine(SetAttack("Skill", totalNumberSkill, frameForSkill, PlayerControllerParent.GetController().player.transform.parent.gameObject, true));
+                }
+
+                if (skillDebuff && destination != PlayerControllerParent.GetController().player.transform.parent.gameObject)
                 {
                     StartCoroutine(SetAttack("Skill", totalNumberSkill, frameForSkill, destination, isParent));
                 }
@@ -476,15 +481,12 @@ public partial class Pet_ControlEvent : MonoBehaviour
                     // The cooldown starts as soon as the skill is committed, even in party
                     // auto-play where no cutscene runs.
                     StartCoroutine(SkillCooldownStart());
-                    if (GameInformation.isAutoPlay)
+                    if (GameInformation.isAutoPlay && string.IsNullOrEmpty(GameInformation.PartyID))
                     {
                         FindAllCharacter(0);
-                        // The cinematic runs only outside a party. In a party with auto-play, only
-                        // the cooldown and FindAllCharacter(0) take effect.
-                        if (string.IsNullOrEmpty(GameInformation.PartyID))
-                        {
-                            StartCoroutine(PetCutScene(targetEnemy, isParent));
-                        }
+                        // The cinematic runs only outside a party. In a party with auto-play, the
+                        // skill runs directly as in the branch below.
+                        StartCoroutine(PetCutScene(targetEnemy, isParent));
                     }
                     else
                     {
