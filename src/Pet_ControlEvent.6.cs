@@ -163,6 +163,7 @@ public partial class Pet_ControlEvent : MonoBehaviour {
         if ( hasSkill2 ) {
             if ( attackAnim.Contains( "Skill" ) ) {
                 stringSearch = Regex.Replace(base.name.Substring(2, base.name.Length - 9), "[\\d-]", string.Empty);
+                stringSearch = Regex.Replace(stringSearch, @"\s", string.Empty);
 
                 GameObject bullet;
                 if ( EnemySpawn.enemySpawn.petBulletPool.Count > 0
@@ -259,9 +260,13 @@ public partial class Pet_ControlEvent : MonoBehaviour {
                 bullet.GetComponent<EnemyBullet>().CheckDirectAttack();
 
                 if ( base.GetComponent<SkeletonAnimation>().skeleton.FlipX ) {
-                    bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = true;
+                    if ( bullet.GetComponent<SkeletonAnimation>().skeleton != null ) {
+                        bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = true;
+                    }
                 } else {
-                    bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = false;
+                    if ( bullet.GetComponent<SkeletonAnimation>().skeleton != null ) {
+                        bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = false;
+                    }
                 }
 
                 bullet.GetComponent<EnemyBullet>().origPosition = base.transform.position.x;
