@@ -758,7 +758,7 @@ public partial class Pet_ControlEvent : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider col) {
-        if (col.tag.Equals("DamagePet")) {
+        if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null) {
             if (col.GetComponent<EnemyBulletDamage>() != null) {
                 // An enemy bullet tagged DamagePet is traced back through its bullet object to the
                 // pet that owns the damage, and that pet decides which buff to pass on.
@@ -794,7 +794,7 @@ public partial class Pet_ControlEvent : MonoBehaviour {
     }
 
     void OnTriggerExit(Collider col) {
-        if (col.tag.Equals("DamagePet")) {
+        if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null) {
             if (col.GetComponent<EnemyBulletDamage>() != null) {
                 // Exit resolves the owning pet the same way as entry, so both paths must stay in
                 // step, or a buff would be armed and cleared for different pets.
