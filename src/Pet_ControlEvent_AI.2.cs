@@ -480,12 +480,13 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 			// and holds none while the skill cools down.
 			if(tempSkillCooldown == 0)
 			{
+	            GameObject previousTarget = targetEnemy;
 	            targetEnemy = FindEnemyForSupport();
 
-	            if (targetEnemy != null)
+	            if (targetEnemy != null && targetEnemy == previousTarget)
 	            {
 	                // These hp and visibility values belong to the target held before the search,
-	                // not to the newly found one.
+	                // so they are applied only when the search returns that same target.
 	                if (CurrentSlimHp <= 0 || !EnemyIsVisible)
 	                {
 	                    targetEnemy = null;
