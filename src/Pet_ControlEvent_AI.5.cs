@@ -25,9 +25,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             // hit count, the check below is one-sided, so passing the point still triggers.
             if (totalNumberSkill == 0.0f) 
             {
-                // The window test uses both playerTransformX and playerTransformY as the code
-                // stands; changing either side changes when the attack fires.
-                if (transform.position.x >= playerTransformX - petSkillDistance - 0.15f && transform.position.x <= playerTransformX - petSkillDistance + 0.15f && transform.position.x <= playerTransformY - petSkillDistance + 0.15f && transform.position.x <= playerTransformY - petSkillDistance + 0.15f)
+                if (transform.position.x >= playerTransformX - petSkillDistance - 0.15f && transform.position.x <= playerTransformX - petSkillDistance + 0.15f)
                 {
                     // Attack number 3 routes into the skill path of PetAttack. The player's parent
                     // object is passed with isPlayerTarget true, so enemy debuffs are skipped.
