@@ -65,15 +65,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
             {
                 if (GameInformation.SceneName == "Guild Wars2")
                 {
-                    // In Guild Wars2 the pet counts as in range only when it stands near a point
-                    // exactly one attack distance from the enemy, within a 0.15 band, on both x
-                    // and y. For example, with the enemy at x = 5 and a distance of 2, x must fall
-                    // in 2.85–3.15 or 6.85–7.15. A pet standing closer than that does not count as
-                    // in range.
-                    isRight = CheckBool(new bool[] { (transform.position.x >= _enemy - petAttack1Distance - 0.15f && transform.position.x <= _enemy - petAttack1Distance + 0.15f)
-                            || (transform.position.x <= _enemy + petAttack1Distance + 0.15f && transform.position.x >= _enemy + petAttack1Distance - 0.15f)
-                        , (transform.position.y >= enemy.position.y - petAttack1Distance - 0.15f && transform.position.y <= enemy.position.y - petAttack1Distance + 0.15f)
-                            || (transform.position.y <= enemy.position.y + petAttack1Distance + 0.15f && transform.position.y >= enemy.position.y + petAttack1Distance - 0.15f) });
+                    // In Guild Wars2 the pet is in range anywhere within the attack distance on
+                    // x, as long as its y is within 0.15 of the enemy's, so the spot 0.3 inside
+                    // the distance that the chase heads for counts as in range.
+                    isRight = CheckBool(new bool[] { Math.Abs(transform.position.x - _enemy) <= petAttack1Distance && Math.Abs(transform.position.y - _enemyY) <= 0.15f });
                 }
                 else
                 {
