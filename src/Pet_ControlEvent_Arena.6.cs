@@ -227,10 +227,12 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
                 }
 			}
 		}else{
-			// A SupportBuff pet does nothing on a normal attack, and petBehaviourEvent stays
-			// Attack.
+			// A SupportBuff pet does nothing on a normal attack, and petBehaviourEvent goes back
+			// to Clear.
 			if(!petTypeName.Equals("SupportBuff")){
 				AttackNormal(attackNumber, targetEnemy, isParent);
+			}else{
+				petBehaviourEvent = PetBehaviourEvent.Clear;
 			}
 		}
 	}
