@@ -182,9 +182,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
         // offset on baseOnDistance.
         if (hasSkill2 && attackAnim.Contains("Skill"))
         {
-            // This repeats the same name slicing as above but does not strip whitespace, so a name
-            // containing a space gives a different key here.
+            // This repeats the same name slicing and whitespace stripping as above, so both
+            // bullets use the same key.
             string StripPetName2 = Regex.Replace(gameObject.name.Substring(2, name.Length - 9), @"[\d-]", string.Empty);
+            StripPetName2 = Regex.Replace(StripPetName2, @"\s", string.Empty);
 
             GameObject BulletClone = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, StripPetName2 + "BulletForest"), gameObject.transform.position, Quaternion.identity);
             BulletClone.GetComponent<EnemyBullet>().PetDamageName = StripPetName2;
@@ -638,13 +639,12 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 
         foreach (GameObject go in tempEnemy)
         {
-            // One destroyed entry aborts the whole search and returns null, even if other enemies
-            // are valid.
-            if (go == null)
-                return null;
-
             if (EnemyCount < 3)
                 EnemyCount++;
+
+            // A destroyed entry is skipped and the search goes on with the other enemies.
+            if (go == null)
+                continue;
 
             bool isEnemyActive = false;
             bool isInArena = false;
