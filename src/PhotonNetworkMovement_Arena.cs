@@ -203,6 +203,12 @@ public class PhotonNetworkMovement_Arena : Photon.MonoBehaviour
                 remoteController.CostumPart1 = (string)stream.ReceiveNext();
                 remoteController.CostumPart2 = (string)stream.ReceiveNext();
             }
+            else
+            {
+                stream.ReceiveNext();
+                stream.ReceiveNext();
+                stream.ReceiveNext();
+            }
             if (GameInformation.SceneName.Equals(ArenaStaticData.Arena_Field_Scense))
             {
                 tempLayerName = (string)stream.ReceiveNext();
