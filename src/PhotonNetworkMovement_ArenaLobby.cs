@@ -204,11 +204,11 @@ public class PhotonNetworkMovement_ArenaLobby : Photon.MonoBehaviour
 
         foreach (string names in blueTeamNickname)
         {
-            ArenaHandler.roomBluePlayer.Add(System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(names)));
+            ArenaHandler.roomBluePlayer.Add(System.Array.Find(PhotonNetwork.playerList, x => x.NickName.Equals(names)));
         }
         foreach (string names in redTeamNickname)
         {
-            ArenaHandler.roomRedPlayer.Add(System.Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(names)));
+            ArenaHandler.roomRedPlayer.Add(System.Array.Find(PhotonNetwork.playerList, x => x.NickName.Equals(names)));
         }
     }
 
