@@ -145,7 +145,7 @@ public class PhotonNetworkPetController_Guild : Photon.MonoBehaviour
     {
         // Inside FixedUpdate, Time.deltaTime is the fixed step, so durations count down in
         // seconds.
-        AbnormalCondition();
+        if (AbnormalCondition != null) AbnormalCondition();
 
         if (PhotonNetwork.connected)
         {
