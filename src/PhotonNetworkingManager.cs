@@ -198,7 +198,7 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 				roomOptions.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable(){{"Type", "BossRaid"}};
 				// Tries a random room tagged Type=BossRaid with no player filter. A room is
 				// created only when the join request could not be sent.
-				while (!PhotonNetwork.JoinRandomRoom(roomOptions.CustomRoomProperties, 0))
+				if (!PhotonNetwork.JoinRandomRoom(roomOptions.CustomRoomProperties, 0))
 				{
 					PhotonNetwork.CreateRoom (GameInformation.currentBossRoom, roomOptions, TypedLobby.Default);
 				}
@@ -830,7 +830,7 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 			switch(GameInformation.SceneName)
 			{
 			case "Mine":
-				tempChannel = "Mine";
+				tempChannel = "MineChannel";
 				break;
 			case "Jungle":
 				tempChannel = "JungleChannel";
@@ -879,12 +879,12 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 			Application.LoadLevel("LoadingScreen");
 
 		} else {
-			CreateAvailableRoom();
+			Connect();
 		}
 	}
 
 	/// <summary>
-	/// First returns any listed channel that is not full. Otherwise it returns the lowest unused
+	/// First returns any listed channel with the given prefix that is not full. Otherwise it returns the lowest unused
 	/// number from 1 to maxChannel-1 with the given prefix, e.g. "Channel3" when rooms 1 and 2
 	/// exist. It returns empty when numbers 1 to 4 are all taken.
 	/// </summary>
@@ -895,27 +895,28 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 		foreach(RoomInfo ri in PhotonNetwork.GetRoomList())
 		{
 			// Room names must end in a number once the prefix is removed, e.g. "MineChannel2"
-			// gives 2. Any other suffix makes int.Parse throw.
-			if(ri.Name.Contains("Channel") && !ri.Name.Contains(m_Mine) && !ri.Name.Contains("Jungle"))
+			// gives 2. A name with any other suffix, such as a party room's, is skipped.
+			int channelNumber;
+			if(ri.Name.Contains("Channel") && !ri.Name.Contains(m_Mine) && !ri.Name.Contains("Jungle") && int.TryParse(ri.Name.Replace("Channel", string.Empty), out channelNumber))
 			{
 				ChannelNames.Add(ri.Name);
-				ChannelNumbers.Add(int.Parse(ri.Name.Replace("Channel", string.Empty)));
+				ChannelNumbers.Add(channelNumber);
 			}
-			else if(ri.Name.Contains(m_Mine))
+			else if(ri.Name.Contains(m_Mine) && int.TryParse(ri.Name.Replace("MineChannel", string.Empty), out channelNumber))
 			{
 				ChannelNames.Add(ri.Name);
-				ChannelNumbers.Add(int.Parse(ri.Name.Replace("MineChannel", string.Empty)));
+				ChannelNumbers.Add(channelNumber);
 			}
-			else if(ri.Name.Contains("Jungle"))
+			else if(ri.Name.Contains("Jungle") && int.TryParse(ri.Name.Replace("JungleChannel", string.Empty), out channelNumber))
 			{
 				ChannelNames.Add(ri.Name);
-				ChannelNumbers.Add(int.Parse(ri.Name.Replace("JungleChannel", string.Empty)));
+				ChannelNumbers.Add(channelNumber);
 			}
 		}
 		
 		foreach(RoomInfo ri in PhotonNetwork.GetRoomList())
 		{
-			if(ChannelNames.Contains(ri.Name) && ri.PlayerCount != ri.MaxPlayers)
+			if(ChannelNames.Contains(ri.Name) && ri.Name.StartsWith(names) && ri.PlayerCount != ri.MaxPlayers)
 			{
 				return ri.Name;
 			}
