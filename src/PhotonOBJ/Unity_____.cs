@@ -66,15 +66,15 @@ namespace PhotonOBJ {
         }
 
         /// <summary>
-        /// Returns a copy, so callers cannot alter the key list, and it throws if nothing has been
-        /// added to an existing key yet, because playerKey is created lazily.
+        /// Returns a copy, so callers cannot alter the key list, and an empty array before anything
+        /// has been added, because playerKey is created lazily.
         /// </summary>
-        public string[] PlayerKey { get { return playerKey.ToArray(); } }
+        public string[] PlayerKey { get { return playerKey == null ? new string[0] : playerKey.ToArray(); } }
 
 
         /// <summary>
-        /// The first view for a key only creates the list and is not recorded in playerKey; later
-        /// distinct views append the key again, so the key can appear more than once there.
+        /// The first view for a key creates the list and records the key in playerKey once; later
+        /// distinct views do not append the key again.
         /// </summary>
         public void Add(string key, PhotonUserData value) {
             if (this.ContainsKey(key)) {
@@ -86,7 +86,9 @@ namespace PhotonOBJ {
                     if (playerKey == null) {
                         playerKey = new List<string>();
                     }
-                    playerKey.Add(key);
+                    if (!playerKey.Contains(key)) {
+                        playerKey.Add(key);
+                    }
                     this[key].Add(value);
                 } else {
                     Debug.Log(string.Format("{0},{1} :: 이미 풀에 존재합니다.", value.m_PhotonPlayer.NickName, value.m_ViewID));
@@ -95,12 +97,18 @@ namespace PhotonOBJ {
                 // This resolves to the base Dictionary.Add because the argument is a list, not
                 // this overload, so it does not recurse.
                 this.Add(key, new List<PhotonUserData>(new PhotonUserData[] { value }));
+                if (playerKey == null) {
+                    playerKey = new List<string>();
+                }
+                if (!playerKey.Contains(key)) {
+                    playerKey.Add(key);
+                }
             }
         }
 
         /// <summary>
         /// Hides the base Remove so playerKey is kept in step, but only when called through the
-        /// PhotonOBJPool type; playerKey.Remove drops just one occurrence of the key.
+        /// PhotonOBJPool type.
         /// </summary>
         public new void Remove(string key) {
             if (this.ContainsKey(key) && this[key] != null) {
