@@ -401,9 +401,9 @@ public class PlayerController : PhotonControl
 					tempPetAdditionalFreezeToPlayer[i] = 0f;
 				}
 			}
-			// This sits inside the slot loop, so the single absorb timer is ticked four times per
-			// frame and runs out four times faster than the per-slot timers.
-			if (tempPetAdditionalAbsorbDamageToPlayerDuration > 0f)
+			// This sits inside the slot loop, but the single absorb timer is ticked only on the
+			// first slot, so it runs at the same rate as the per-slot timers.
+			if (i == 0 && tempPetAdditionalAbsorbDamageToPlayerDuration > 0f)
 			{
 				tempPetAdditionalAbsorbDamageToPlayerDuration -= Time.deltaTime;
 				if (tempPetAdditionalAbsorbDamageToPlayerDuration <= 0f)
@@ -1089,6 +1089,7 @@ public class PlayerController : PhotonControl
 	public IEnumerator UpPress(float delay, float upSpeed, int characterType)
 	{
 		yield return new WaitForSeconds(delay);
+		isPressJump = false;
 		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Jump");
 		if (characterType == 0)
 		{
@@ -1198,6 +1199,7 @@ public class PlayerController : PhotonControl
 	{
 		int viewID = GetComponentInParent<PhotonView>().viewID;
 		StopAllCoroutines();
+		isPressJump = false;
 		// Example: at 60 fps with combo step 1 on character 0, 60 × 0.5 × 0.019 = 0.57 s. A
 		// targetFrameRate of -1, meaning unlimited, gives a negative time.
 		float num = (float)Application.targetFrameRate * 0.5f * GetAttackComboFrame(groundAttackCount);
