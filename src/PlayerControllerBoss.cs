@@ -793,12 +793,12 @@ public class PlayerControllerBoss : PhotonControl
                 fKnockbackDirection = fDirection;
                 // Pushes the parent by fDirection every 0.01 s until CompleteAnimation calls
                 // CancelInvoke.
+                CancelInvoke("PlayerKnockback");
                 InvokeRepeating("PlayerKnockback", 0, 0.01f);
             }
 
             // Shake: moves right 0.15 first, then alternates -0.3 and +0.3 every 0.08 s. Reset at
-            // 0.3 s calls CancelInvoke, which also stops any knockback that is running, and puts
-            // the child back at the origin.
+            // 0.3 s stops the shake invokes and puts the child back at the origin.
             PlayerTakeDamageAnimReset();
             transform.localPosition += new Vector3(0.15f, 0, 0);
             InvokeRepeating("PlayerTakeDamageAnimRight", 0.04f, 0.08f);
@@ -988,7 +988,9 @@ public class PlayerControllerBoss : PhotonControl
 
     void PlayerTakeDamageAnimReset()
     {
-        CancelInvoke();
+        CancelInvoke("PlayerTakeDamageAnimRight");
+        CancelInvoke("PlayerTakeDamageAnimLeft");
+        CancelInvoke("PlayerTakeDamageAnimReset");
 
         transform.localPosition = Vector3.zero;
     }
