@@ -130,8 +130,9 @@ public class PlayerControllerLobby : MonoBehaviour {
                 return;
             }
         }
-        // Unlike MineMove, left walking has no Char_Min_X limit here.
-        if (UGUIjoystick.Get.Look(UGUIjoystick.EDirection.Left)) {
+        // Left stops walking at Char_Min_X; on reaching it, control falls through to the checks
+        // below.
+        if (UGUIjoystick.Get.Look(UGUIjoystick.EDirection.Left) && transform.parent.localPosition.x > Char_Min_X) {
                 PlayerFace();
                 PlayerAnim(true, "[Normal] Walking", 1.0f);
                 LeftPress(playerMoveSpeedInLobby);
