@@ -202,12 +202,12 @@ public class PlayerVersusPlayer : MonoBehaviour
 				PVPPetDataHandler.Instance.PetAtkMax.Add(int.Parse(petMaxAtkArr[x]));
 				PVPPetDataHandler.Instance.PetHp.Add(int.Parse(petHpArr[x]));
 				PVPPetDataHandler.Instance.PetDef.Add(int.Parse(petDefArr[x]));
-				// float.Parse uses the device's current culture. The server's decimal format
-				// therefore has to match it.
-				PVPPetDataHandler.Instance.PetCritRate.Add(float.Parse(petCriticalArr[x]));
+				// float.Parse uses the invariant culture, so the server's decimal format is read
+				// the same way on every device.
+				PVPPetDataHandler.Instance.PetCritRate.Add(float.Parse(petCriticalArr[x], System.Globalization.CultureInfo.InvariantCulture));
 				PVPPetDataHandler.Instance.PetLevel.Add(int.Parse(petLevelArr[x]));
 				PVPPetDataHandler.Instance.PetType.Add(petTypeArr[x]);
-				PVPPetDataHandler.Instance.PetSkillTime.Add(float.Parse(petSkillTimeArr[x]));
+				PVPPetDataHandler.Instance.PetSkillTime.Add(float.Parse(petSkillTimeArr[x], System.Globalization.CultureInfo.InvariantCulture));
 			}
 
             // The scene is loaded only after both handlers are filled, because the battle scene
@@ -305,6 +305,7 @@ public class PlayerVersusPlayer : MonoBehaviour
 			int opponentPlayerDefense = int.Parse(playerStatData2Arr[10]);
 
 			//DEFAULT VALUE
+			PVPDataHandler.Instance.OpponentWeaponName = "Training Sword";
 			PVPDataHandler.Instance.OpponentShirtName = "BasicShirt";
 			PVPDataHandler.Instance.OpponentShortName = "BasicShort";
 			PVPDataHandler.Instance.OpponentGlovesName = "BasicGloves";
@@ -528,6 +529,17 @@ public class PlayerVersusPlayer : MonoBehaviour
 		if (Invoke_Quickmatch_post.error != null) {
 			GameInformation.DC_Counter++;
 			yield return monoBeh.StartCoroutine(AIvsAI_Quickmatch(monoBeh));
+		}
+		//CHECK IF CB
+		else if (Invoke_Quickmatch_post.text == "err") {
+			LoadingWindowScreen LoadingWindow2Screen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+			if(LoadingWindow2Screen != null){
+				LoadingWindow2Screen.OnBack();
+			}
+
+			UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
+			DynamicErrorScreen errorShow = ((UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel")) as DynamicErrorScreen);
+			errorShow.InitializeMessage("Error Data Sync");
 		}
 		else 
 		{
