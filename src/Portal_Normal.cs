@@ -100,7 +100,7 @@ public class Portal_Normal : Portal_Base
                             x => x.NickName.Equals(GameInformation.partyMembersName[iCnt]));
 
                     // An absent member stops the loop. Only the master may remove them; the Yes
-                    // button runs DeportationMemeber, which calls GotoWorld again.
+                    // button runs DeportationMemeber, which calls PartyCheckAndGoToWorld again.
                     if (targetPlayer == null)
                     {
                         if (GameInformation.ePartyMaster == GameInformation.E_PARTYMASTER.E_MASTER)
@@ -199,7 +199,7 @@ public class Portal_Normal : Portal_Base
 
     /// <summary>
     /// Removes the member, rebuilds the party string as the local player then each member, joined
-    /// by "@", sends it to the remaining members, and retries GotoWorld.
+    /// by "@", sends it to the remaining members, and retries PartyCheckAndGoToWorld.
     /// </summary>
     public void DeportationMemeber(int iCnt, string Username)
     {
@@ -231,13 +231,13 @@ public class Portal_Normal : Portal_Base
                 });
             }
 
-            GotoWorld(string.Empty);
+            PartyCheckAndGoToWorld(GameInformation.EnterPartyWorldName);
         }
     }
 
     /// <summary>
     /// All party lists are kept index-aligned, so every one must lose the same entry.
-    /// partyStageAvail is zeroed, not shortened.
+    /// partyStageAvail is shifted down and its freed last slot zeroed, not shortened.
     /// </summary>
     public void RemoveParty(int index)
     {
@@ -248,7 +248,9 @@ public class Portal_Normal : Portal_Base
         GameInformation.partyMembersHP.RemoveAt(index);
         GameInformation.partyMembersMP.RemoveAt(index);
         GameInformation.partyMembersID.RemoveAt(index);
-        GameInformation.partyStageAvail[index] = 0;
+        for (int i = index; i < GameInformation.partyMembersName.Count; i++)
+            GameInformation.partyStageAvail[i] = GameInformation.partyStageAvail[i + 1];
+        GameInformation.partyStageAvail[GameInformation.partyMembersName.Count] = 0;
 
         // Removing the last member breaks up the party and hides the party UI.
         if (GameInformation.partyMembersName.Count < 1)

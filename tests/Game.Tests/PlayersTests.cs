@@ -445,6 +445,29 @@ namespace Game.Tests
 			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
 		}
 
+		// Job 50: the party's master at the town's portal while its only member has left the channel: the master's yes to leaving
+		// the member behind ends the party, and the master goes to the world map alone.
+		[Fact]
+		public void AMasterLeavingItsAbsentMemberBehindGoesToTheWorldMap()
+		{
+			PlayersWorld.EnterLobby(1, me => me["weapons"] = JsonNode.Parse("[{\"InventoryID\":1,\"Equipment_Name\":\"Training Sword\","
+				+ "\"EquipmentType\":\"WEAPON\",\"Status\":\"EQUIPPED\",\"Attack_Min\":5,\"Attack_Max\":8}]"));
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement member = PlayersWorld.OtherJoins(other);
+			member.PartyPushMember((string)other["name"], member.viewID, 0, 9, 500, 100, (int)other["id"]);
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_MASTER, GameInformation.ePartyMaster);
+			PlayersWorld.OtherLeaves(member);
+
+			UnityEngine.Object.FindObjectOfType<Portal_Normal>().OnTriggerEnter(GameInformation.MyPhotonView.transform.GetChild(0).GetComponent<Collider>());
+			DynamicYesNoConfirmationScreen prompt = (DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel");
+			Assert.Equal((string)other["name"] + " did not respond. Would you like to proceed after deportation?", prompt.MessageLabel.text);
+			prompt.transform.GetChild(0).GetChild(0).GetComponent<Button>().onClick.Invoke();
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Equal(GameInformation.E_PARTYMASTER.E_NONE, GameInformation.ePartyMaster);
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the master did not go to the world map");
+		}
+
 		// Job 68: the raid's list of teams (other players' published teams) lists each team once; read again (its reset) after the
 		// first listed player's team is gone, it lists only the team left.
 		[Fact]
