@@ -7,8 +7,8 @@ public class Portal_Tutorial : Portal_Base
 {
     public void OnTriggerEnter(Collider col)
     {
-        if (PhotonNetwork.connected && col.tag == "Player" &&
-            col.GetComponentInParent<PhotonView>() != null && !col.GetComponentInParent<PhotonView>().isMine)
+        if (col.tag != "Player" || (PhotonNetwork.connected &&
+            col.GetComponentInParent<PhotonView>() != null && !col.GetComponentInParent<PhotonView>().isMine))
             return;
 
         // Disconnects before loading, as the other scene exits do.
