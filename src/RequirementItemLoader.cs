@@ -334,9 +334,18 @@ public class RequirementItemLoader : MonoBehaviour
                 else if (this.isFull)
                 {
                     this.isFull = false;
-                    // This clears through the companion evolve screen, which need not be open
-                    // while the advance screen is active.
-                    companionEvolveScreen.ResetMaterialStone();
+                    // This clears through the companion evolve screen when it is open, and
+                    // otherwise through this entry and the advance screen.
+                    if (companionEvolveScreen != null)
+                    {
+                        companionEvolveScreen.ResetMaterialStone();
+                    }
+                    else
+                    {
+                        this.gameObject.GetComponent<ShieldSlot>().ResetShield();
+                        this.ResetShieldLoader();
+                        blacksmithAdvanceScreen.IsShieldAMaterial = false;
+                    }
                 }
             }
         }
@@ -557,19 +566,9 @@ public class RequirementItemLoader : MonoBehaviour
         BlacksmithFusionScreen blacksmithFusionScreen = UIScreenManager.Instance.GetActiveScreen("BlacksmithFusionSystemPanel") as BlacksmithFusionScreen;
         ShieldSlot shieldSlot = this.gameObject.GetComponent<ShieldSlot>();
 
-        // The material flag is set before the ownership check, so it stays true even when no
-        // shield is owned and the buy prompt opens.
+        // The material flag is set only once a shield is actually placed in the slot.
         if (blacksmithAdvanceScreen != null || blacksmithFusionScreen != null)
         {
-            if (blacksmithAdvanceScreen != null)
-            {
-                blacksmithAdvanceScreen.IsShieldAMaterial = true;
-            }
-            else if (blacksmithFusionScreen != null)
-            {
-                blacksmithFusionScreen.hasShield = true;
-            }
-
             if (shieldSlot.ShldStatus == ShieldSlot.ShieldStatus.EMPTY)
             {
                 int itemCount = 0;
@@ -608,6 +607,15 @@ public class RequirementItemLoader : MonoBehaviour
                     this.requirementCapLabel.color = Color.white;
                     // Mark the slot FULL so the next tap takes the clearing branch.
                     shieldSlot.ShldStatus = ShieldSlot.ShieldStatus.FULL;
+
+                    if (blacksmithAdvanceScreen != null)
+                    {
+                        blacksmithAdvanceScreen.IsShieldAMaterial = true;
+                    }
+                    else if (blacksmithFusionScreen != null)
+                    {
+                        blacksmithFusionScreen.hasShield = true;
+                    }
                 }
                 
 
