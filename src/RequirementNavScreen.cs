@@ -185,7 +185,7 @@ public class RequirementNavScreen : ActiveScreen
 
             // Navigation types are comma-joined here, but the single-companion branch below splits
             // them on '.'. The two sources use different separators.
-            List<string> navTypes = this.tempNavs.Split(',').Distinct().ToList();
+            List<string> navTypes = this.tempNavs.Split(',', '.').Distinct().ToList();
             int navTypes_Count = navTypes.Count;
             int temptStageCount = 0;
             // The loop bound is re-read on every pass, and navTypes_Count is raised after the
@@ -596,7 +596,7 @@ public class RequirementNavScreen : ActiveScreen
                 {
                     this.itemRequirementSlots[j].gameObject.SetActive(true);
                     // convert to integer from array
-                    this.itemRequirementSlots[j].navigationType = int.Parse(this.navigationTypes[j].ToString());
+                    this.itemRequirementSlots[j].navigationType = int.Parse(navTypes[j].ToString());
                     // init stage
                     this.itemRequirementSlots[j].navigationStage = 0;
 
@@ -819,8 +819,12 @@ public class RequirementNavScreen : ActiveScreen
                 int temptStageCount = 0;
 
                 // assign navigation types to slots
-                for (int j = materialsProcessed; j < (materialsProcessed + navTypes_Count); j++)
+                for (int j = 0; j < navTypes_Count; j++)
                 {
+                    if (j > 0)
+                    {
+                        materialsProcessed++;
+                    }
                     this.itemRequirementSlots[materialsProcessed].gameObject.SetActive(true);
                     // convert to integer from array
                     this.itemRequirementSlots[materialsProcessed].navigationType = 0;
@@ -849,7 +853,7 @@ public class RequirementNavScreen : ActiveScreen
                     }
                     else
                     {
-                        if (!int.TryParse(navTypes[j - materialsProcessed].ToString(),
+                        if (!int.TryParse(navTypes[j].ToString(),
                                           out this.itemRequirementSlots[materialsProcessed].navigationType))
                         {
                             continue;
@@ -964,11 +968,11 @@ public class RequirementNavScreen : ActiveScreen
 
                                     this.itemRequirementSlots[materialsProcessed + 1].navigationType = 1;
                                     this.itemRequirementSlots[materialsProcessed + 1].gameObject.SetActive(true);
-                                    // The insert position is taken from the running slot index,
-                                    // not from the position within this material's list. For a
-                                    // second material it may land past the one being read.
-                                    navTypes.Insert(materialsProcessed + 1, "1");
+                                    // The placeholder keeps navTypes lined up with j after an
+                                    // extra stage takes the next slot.
+                                    navTypes.Insert(j + 1, "1");
                                     materialsProcessed++;
+                                    j++;
                                     temptStageCount++;
                                 }
                             }
@@ -1113,6 +1117,7 @@ public class RequirementNavScreen : ActiveScreen
 
             this.inventoryRequirements[0].MaterialName = "Shield";
             this.inventoryRequirements[0].InitText();
+            this.inventoryRequirements[0].gameObject.SetActive(true);
 
             // Only entry 0 is used for shields. The rest are hidden so token entries from an
             // earlier gold view do not linger.
