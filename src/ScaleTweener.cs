@@ -87,6 +87,7 @@ public class ScaleTweener : MonoBehaviour
 		// in both directions.
 		if (s.x >= INITIAL_SCALE_VALUE)
 		{
+			textUI.transform.localScale = new Vector3(INITIAL_SCALE_VALUE, INITIAL_SCALE_VALUE, INITIAL_SCALE_VALUE);
 			isHide = true;
 		}
 	}
