@@ -171,7 +171,7 @@ public class ScreenNames
 	public const string BLACKSMITH_SOCKETING_INVENTORY_ITEM_DETAIL_SCREEN_STRING = "BlacksmithSocketingInventoryItemDetailPanel";
 	public const string BLACKSMITH_SOCKETING_CONFIRM_SCREEN_STRING = "BlacksmithSocketingConfirmPanel";
 	public const string BLACKSMITH_FUSION_SYSTEM_SCREEN_STRING = "BlacksmithFusionSystemPanel";
-    public const string BLACKSMITH_FUSION_CONFIRM_SYSTEM_SCREEN_STRING = "BlacksmithFusionSystemPanel";
+    public const string BLACKSMITH_FUSION_CONFIRM_SYSTEM_SCREEN_STRING = "BlacksmithFusionConfirmPanel";
     /// <summary>
     /// This is static, not const, so it can be reassigned at runtime to pick which PVP HUD panel is
     /// treated as current. It is not a compile-time constant and cannot be used where a constant is
