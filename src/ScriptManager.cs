@@ -60,12 +60,14 @@ public class ScriptManager
                     Type ty = y.m_ClassType;
 
                     // types배열 안에 스크립트가 있는지 돌면서 비교 해서있으면 그 idx값 return 없으면 -1
+                    int xIdx = Array.FindIndex(types, (Type k) => { return k == x.m_ClassType; });
                     int idx = Array.FindIndex(types, (Type k) => { return k == y.m_ClassType; });
 
-                    // -1일 경우 배열의 마지막 idx를 return 합니다.
-                    if (idx == -1) return types.Length - 1; // -1이 제일 뒤쪽으로 가도록 리턴
-                    // -1 이 아닐경우 순서에 맞게 idx 출력
-                    else return idx;
+                    // -1일 경우 배열의 마지막 idx로 둡니다.
+                    if (xIdx == -1) xIdx = types.Length - 1;
+                    if (idx == -1) idx = types.Length - 1; // -1이 제일 뒤쪽으로 가도록
+                    // 두 idx를 비교해 순서 결정
+                    return xIdx.CompareTo(idx);
                 }
                 catch
                 {
@@ -79,12 +81,14 @@ public class ScriptManager
                 try
                 {
                     // types배열 안에 스크립트가 있는지 돌면서 비교 해서있으면 그 idx값 return 없으면 -1
+                    int xIdx = Array.FindIndex(types, (Type k) => { return k == x.m_ClassType; });
                     int idx = Array.FindIndex(types, (Type k) => { return k == y.m_ClassType; });
 
-                    // -1일 경우 배열의 마지막 idx를 return 합니다.
-                    if (idx == -1) return types.Length - 1; // -1이 제일 뒤쪽으로 가도록 리턴
-                    // -1 이 아닐경우 순서에 맞게 idx 출력
-                    else return idx;
+                    // -1일 경우 배열의 마지막 idx로 둡니다.
+                    if (xIdx == -1) xIdx = types.Length - 1;
+                    if (idx == -1) idx = types.Length - 1; // -1이 제일 뒤쪽으로 가도록
+                    // 두 idx를 비교해 순서 결정
+                    return xIdx.CompareTo(idx);
                 }
                 catch
                 {
@@ -162,6 +166,7 @@ public class ScriptManager
 
     IEnumerator Tick<Temp>(List<CallBack<Temp>> temp, CallType StartType)
     {
+        if (temp == null) yield break;
         foreach (CallBack<Temp> info in temp)
         {
             if (info.m_CallType == StartType)
