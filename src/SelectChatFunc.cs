@@ -224,7 +224,7 @@ public class PlayerComboBox  {
 				listPlayerContent.SetValue(new GUIContent(toChatPayerList[i]), i);
 			}
 			GUILayout.BeginArea(new Rect(Screen.width / 4 - Screen.width / 25,Screen.height / 5 + Screen.height/2, Screen.width / 7 - Screen.width / 27
-			                             , Screen.height / 50), GUIContent.none, "box");
+			                             , (listPlayerContent.Length > 0 ? listStyle.CalcHeight(listPlayerContent[0], 1.0f) * listPlayerContent.Length : 0) + Screen.height / 50), GUIContent.none, "box");
 			int newSelectedItemIndex = GUILayout.SelectionGrid(SelectChatFunc.selectedPlayerIndex, listPlayerContent, 1, listStyle);
 			if(newSelectedItemIndex != SelectChatFunc.selectedPlayerIndex) {
 				SelectChatFunc.selectedPlayerIndex = newSelectedItemIndex;
@@ -232,9 +232,9 @@ public class PlayerComboBox  {
 			}
 			GUILayout.EndArea();
 		}
-		// With an empty list or no selection the label becomes blank. An index larger than the
-		// shrunken list is not guarded here.
-		if(toChatPayerList.Count > 0 && SelectChatFunc.selectedPlayerIndex > -1)
+		// With an empty list, no selection, or an index past the end of a shrunken list the label
+		// becomes blank.
+		if(toChatPayerList.Count > 0 && SelectChatFunc.selectedPlayerIndex > -1 && SelectChatFunc.selectedPlayerIndex < toChatPayerList.Count)
 		{
 			playerName = toChatPayerList[SelectChatFunc.selectedPlayerIndex];
 		}
