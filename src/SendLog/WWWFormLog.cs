@@ -49,9 +49,11 @@ namespace SendLog
         public WWW(string url, byte[] postData)
         {
             nowData = System.DateTime.Now;
-            // Unlike the url and form constructors, this one does not check testServerLog.Get for
-            // null.
-            testServerLog.Get.Push(string.Format("CreateURL : {0} From(byte[]) : {1}, Time(h,m,s) : {2}:{3}:{4}", url, postData, nowData.Hour, nowData.Minute, nowData.Second));
+            // Like the url and form constructors, this one checks testServerLog.Get for null.
+            if (testServerLog.Get != null)
+            {
+                testServerLog.Get.Push(string.Format("CreateURL : {0} From(byte[]) : {1}, Time(h,m,s) : {2}:{3}:{4}", url, postData, nowData.Hour, nowData.Minute, nowData.Second));
+            }
             m_WWW = new UnityEngine.WWW(url, postData);
         }
 
@@ -60,7 +62,10 @@ namespace SendLog
             nowData = System.DateTime.Now;
             // The byte array and header dictionary are formatted with their type names, not their
             // contents.
-            testServerLog.Get.Push(string.Format("CreateURL : {0} From(byte[]) : {1}, Header : {2}, Time(h,m,s) : {3}:{4}:{5}", url, postData, headers, nowData.Hour, nowData.Minute, nowData.Second));
+            if (testServerLog.Get != null)
+            {
+                testServerLog.Get.Push(string.Format("CreateURL : {0} From(byte[]) : {1}, Header : {2}, Time(h,m,s) : {3}:{4}:{5}", url, postData, headers, nowData.Hour, nowData.Minute, nowData.Second));
+            }
             m_WWW = new UnityEngine.WWW(url, postData, headers);
         }
 
