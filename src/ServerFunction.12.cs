@@ -75,9 +75,6 @@ public static partial class ServerFunction
                 });
                 // A non-numeric first field throws here and ends in the error panel below.
                 int Row = int.Parse(load_materialInvent_parse[0]);
-                // The Stardust total is zeroed before any slot is filled, so the sum is never
-                // added on top of a previous load.
-                GameInformation.PlayerStardust = 0;
 
                 // Only unlocked slots are marked EMPTY. Slots beyond
                 // Material_UnlockInventory_Count keep whatever state they had.
@@ -246,6 +243,9 @@ public static partial class ServerFunction
                     }
                     else
                     {
+                        // The Stardust total is zeroed before any slot is filled, so the sum is never
+                        // added on top of a previous load.
+                        GameInformation.PlayerStardust = 0;
 
                         // The list is cut to the number of unlocked slots. For example, with 30
                         // items and 25 unlocked slots, items 25 to 29 are not shown and their
@@ -286,6 +286,11 @@ public static partial class ServerFunction
                             }
                         }
                     }
+                }
+                else
+                {
+                    // No rows: the bag is empty, and so is the Stardust total.
+                    GameInformation.PlayerStardust = 0;
                 }
                 // Reached only when parsing finished without an exception. A failed parse leaves
                 // FirstLoadMaterial at its earlier value.
@@ -443,11 +448,11 @@ public static partial class ServerFunction
             // Slots that are null or have no name, such as empty, flagged or failed records, are
             // left out of the sorted list.
             InventorySystemScreen.accessoryItems.RemoveAll((AccessoryItem x) => x == null || string.IsNullOrEmpty(x.ItemName));
-            // Only the sign of the comparison matters. An equipped item as B always places A after
-            // it, which pushes equipped items toward the front. Otherwise items are ordered by
+            // Only the sign of the comparison matters. An equipped item is placed before an
+            // unequipped one, which pushes equipped items toward the front. Otherwise items are ordered by
             // ascending AccessoryType, and within one type higher grades come first. Type 0
             // ignores grade.
-            InventorySystemScreen.accessoryItems.Sort((AccessoryItem A, AccessoryItem B) => (B.Status == AccessoryItem.ItemStatus.EQUIPPED) ? 5 : ((A.AccessoryType > B.AccessoryType) ? ((A.AccessoryType == 0) ? 3 : ((A.Grade > B.Grade) ? 4 : ((A.Grade < B.Grade) ? 2 : 3))) : ((A.AccessoryType < B.AccessoryType) ? ((A.AccessoryType == 0) ? -3 : ((A.Grade > B.Grade) ? -4 : ((A.Grade < B.Grade) ? -2 : -3))) : ((A.AccessoryType == 0) ? 0 : ((A.Grade > B.Grade) ? -1 : ((A.Grade < B.Grade) ? 1 : 0))))));
+            InventorySystemScreen.accessoryItems.Sort((AccessoryItem A, AccessoryItem B) => ((A.Status == AccessoryItem.ItemStatus.EQUIPPED) != (B.Status == AccessoryItem.ItemStatus.EQUIPPED)) ? ((B.Status == AccessoryItem.ItemStatus.EQUIPPED) ? 1 : -1) : ((A.AccessoryType != B.AccessoryType) ? A.AccessoryType.CompareTo(B.AccessoryType) : ((A.AccessoryType == 0) ? 0 : ((int)B.Grade).CompareTo((int)A.Grade))));
             // The array is rebuilt empty so the sorted list can be copied in from index 0.
             // Positions past the list's count keep what InitializeAccessoryTab put there.
             InventoryDataHandler.Instance.accessoryItemSlot = null;
@@ -524,6 +529,11 @@ public static partial class ServerFunction
             }
             else
             {
+                LoadingWindowScreen loadingWindowScreen3 = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
+                if (loadingWindowScreen3 != null)
+                {
+                    loadingWindowScreen3.OnBack();
+                }
                 // The layout matches the material response: field 0 is the row flag and fields 2
                 // to 10 are comma-separated columns aligned by index.
                 string[] load_armorInvent_parse = www_load_armorInvent_InitData_post.text.Split(new char[]
