@@ -35,7 +35,11 @@ public static partial class ServerFunction
 			yield return Levelup_skill_post.Get;
 			if (Levelup_skill_post.error != null)
 			{
-				yield return StartCoroutine(YesProductionLevelUpSkill(skillName, skillCurrentLevel, skillStatus, skillPoints));
+				LoadingWindowScreen errorLoadingScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+				if (errorLoadingScreen != null)
+				{
+					errorLoadingScreen.OnBack();
+				}
 				yield break;
 			}
 			SkillNoticeScreen skillNoticeScreen = UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel") as SkillNoticeScreen;
@@ -118,7 +122,11 @@ public static partial class ServerFunction
 			yield return Levelup_skill_post.Get;
 			if (Levelup_skill_post.error != null)
 			{
-				yield return StartCoroutine(YesLevelUpSkill(skillName, skillCurrentLevel, skillStatus, skillPoints));
+				LoadingWindowScreen errorLoadingScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+				if (errorLoadingScreen != null)
+				{
+					errorLoadingScreen.OnBack();
+				}
 				yield break;
 			}
 			SkillNoticeScreen skillNoticeScreen = UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel") as SkillNoticeScreen;
