@@ -189,9 +189,26 @@ public static partial class ServerFunction
                                 gameStatsInfo.ReductionBonuses(prevArmorItem.bonusFourName, prevArmorItem.bonusFourStat);
                                 gameStatsInfo.ReductionBonuses(prevArmorItem.bonusFiveName, prevArmorItem.bonusFiveStat);
 
-                                // Unlike the weapon path, the new armour is not written into the
-                                // equipped slot here; only stats change.
+                                // As in the weapon path, the new armour is written into the
+                                // equipped slot before its bonuses are added.
                                 ArmorItem item = instance.Armor;
+
+                                if (instance.UpgradeSlotItem.ArmorItemData.itemType == ArmorItem.ItemType.SHIRT)
+                                {
+                                    EquipmentDataHandlerVer2.Instance.ShirtSlot.ShirtItemData = item;
+                                }
+                                else if (instance.UpgradeSlotItem.ArmorItemData.itemType == ArmorItem.ItemType.GAUNTLET)
+                                {
+                                    EquipmentDataHandlerVer2.Instance.GauntletSlot.GauntletItemData = item;
+                                }
+                                else if (instance.UpgradeSlotItem.ArmorItemData.itemType == ArmorItem.ItemType.PANTS)
+                                {
+                                    EquipmentDataHandlerVer2.Instance.PantsSlot.PantsItemData = item;
+                                }
+                                else if (instance.UpgradeSlotItem.ArmorItemData.itemType == ArmorItem.ItemType.SHOES)
+                                {
+                                    EquipmentDataHandlerVer2.Instance.ShoesSlot.ShoesItemData = item;
+                                }
 
                                 gameStatsInfo.AdditionalBonuses(item.bonusOneName, item.bonusOneStat);
                                 gameStatsInfo.AdditionalBonuses(item.bonusTwoName, item.bonusTwoStat);

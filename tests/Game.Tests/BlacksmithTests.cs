@@ -271,6 +271,56 @@ namespace Game.Tests
 			Assert.Equal(5000, GameInformation.PlayerGold);
 		}
 
+		// Job 26: the worn shirt advanced from its item window (at its last upgrade level its enhancement is the advance) is worn at its new
+		// grade: the character's shirt slot holds the advanced shirt.
+		[Fact]
+		public void AnAdvancedWornShirtIsWornAtItsNewGrade()
+		{
+			EnterLobby();
+			Me()["gold"] = 6000;
+			GameInformation.PlayerGold = 6000;
+			Me()["armors"] = new JsonArray { Shirt(51, "EQUIPPED"), Shirt(52, "UNEQUIPPED") };
+			GameHarness.Run(UnityEngine.Object.FindObjectOfType<AccountLogin>().Char_Equipment(0));
+			Assert.Equal(51, EquipmentDataHandlerVer2.Instance.ShirtSlot.ShirtItemData.itemID);
+
+			(UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen).OnInventoryClick();
+			EngineHost.RunFrames(30);
+			InventorySystemScreen bag = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+			bag.OnArmorTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => ArmorSlot(bag, 52) != null, 300));
+			GameManager.g_fClickCoolTime = 0;
+			ArmorSlot(bag, 51).OnPointerUp(null);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") != null, 300));
+			EngineHost.RunFrames(10);
+			(UIScreenManager.Instance.GetActiveScreen("ItemDetailWindowPanel") as ItemDetailWindowScreen).OnEnhancementButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			Assert.Equal(51, advance.UpgradeSlotItem.ArmorItemData.itemID);
+			// The other shirt tapped in the bag as the recipe.
+			GameManager.g_fClickCoolTime = 0;
+			ArmorSlot(bag, 52).OnPointerUp(null);
+			EngineHost.RunFrames(60);
+			Assert.Equal(52, advance.MaterialSlotItem.ArmorItemData.itemID);
+
+			advance.OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null, 600));
+
+			Assert.Equal("TWOSTAR", (string)Me()["armors"][0]["Star_Grade"]);
+			Assert.Equal(ArmorItem.ItemGrade.TWOSTAR, EquipmentDataHandlerVer2.Instance.ShirtSlot.ShirtItemData.itemGrade);
+		}
+
+		static JsonObject Shirt(int id, string status)
+		{
+			return new JsonObject { ["InventoryID"] = id, ["Equipment_Name"] = "Leather Shirt", ["Status"] = status, ["Star_Grade"] = "ONESTAR",
+				["Required_Level"] = 1, ["Upgrade_Level"] = 10, ["Max_Upgrade_Level"] = 10, ["Defense"] = 7, ["Sell_Price"] = 50,
+				["EquipmentType"] = "SHIRT", ["Character_ID"] = 1 };
+		}
+
+		static InventorySlot ArmorSlot(InventorySystemScreen bag, int id)
+		{
+			return bag.InventorySlotList.Find(s => s.ArmorItemData != null && s.ArmorItemData.itemID == id);
+		}
+
 		[Fact]
 		public void FusionSpendsTheRankUpTokenThePreviewWasMadeWith()
 		{
