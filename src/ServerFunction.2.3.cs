@@ -87,11 +87,11 @@ public static partial class ServerFunction{
                 {
                     var N = JSON.Parse(EchoData);
                     int retCode = N["login"]["retCode"].AsInt;
-                    // A negative code is only logged, and parsing goes on, so any missing fields
-                    // are read as they come back.
+                    // A negative code is logged and reported as an error, and nothing is stored.
                     if (retCode < 0)
                     {
                         Debug.LogError(string.Format("Error : {0}", retCode));
+                        return new Exception(string.Format("serverFunction :: Login :: CheckLogin :: {0}", retCode));
                     }
                     // The && binds tighter than ||, so Unity accounts save the address whatever
                     // Reset holds.
