@@ -265,8 +265,8 @@ public static partial class ServerFunction
 		}
 
         /// <summary>
-        /// Sends the achievement update and stores PlayerGold from the JSON reply. It then posts
-        /// the same form a second time through WWW and reads that reply as plain text.
+        /// Sends the achievement update and stores PlayerGold from the JSON reply. The plain-text
+        /// second post below the yield break is not sent.
         /// </summary>
         public override IEnumerator UpdateAchievementState(AchievementReward reward)
         {
@@ -302,6 +302,8 @@ public static partial class ServerFunction
 					}
 				)
 			);
+
+			yield break;
 
 			WWW Update_Achievement_State_post = new WWW(Update_Achievement_State_URL, Update_Achievement_State_URL_Form);
 
