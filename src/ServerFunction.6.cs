@@ -413,8 +413,22 @@ public static partial class ServerFunction
                         s.ReductionBonuses(tempData.bonusFourName, tempData.bonusFourStat);
                         s.ReductionBonuses(tempData.bonusFiveName, tempData.bonusFiveStat);
 
-                        // Only the local reference is reassigned here, so the equipped armor
-                        // slot's data is not replaced, unlike the weapon branch.
+                        // The equipped armor slot's data is replaced, as in the weapon branch.
+                        switch (tempScreen.UpgradeSlotItem.ArmorItemData.itemType)
+                        {
+                            case ArmorItem.ItemType.SHIRT:
+                                EquipmentDataHandlerVer2.Instance.ShirtSlot.ShirtItemData = tempScreen.Armor;
+                                break;
+                            case ArmorItem.ItemType.GAUNTLET:
+                                EquipmentDataHandlerVer2.Instance.GauntletSlot.GauntletItemData = tempScreen.Armor;
+                                break;
+                            case ArmorItem.ItemType.PANTS:
+                                EquipmentDataHandlerVer2.Instance.PantsSlot.PantsItemData = tempScreen.Armor;
+                                break;
+                            case ArmorItem.ItemType.SHOES:
+                                EquipmentDataHandlerVer2.Instance.ShoesSlot.ShoesItemData = tempScreen.Armor;
+                                break;
+                        }
                         tempData = tempScreen.Armor;
                         s.AdditionalBonuses(tempData.bonusOneName, tempData.bonusOneStat);
                         s.AdditionalBonuses(tempData.bonusTwoName, tempData.bonusTwoStat);
