@@ -458,6 +458,13 @@ public static partial class ServerFunction
             Spawn_Monsters_Data_Form.AddField("codec", code);
             WWW Load_Spawn_Data_post = new WWW(Load_Spawn_Data_Url, Spawn_Monsters_Data_Form);
             yield return Load_Spawn_Data_post.Get;
+            if (Load_Spawn_Data_post.error != null)
+            {
+                // A network error retries after a pause, so the spawn data still comes.
+                yield return new WaitForSeconds(3f);
+                yield return StartCoroutine(ChaosMonster(stage, action));
+                yield break;
+            }
 
 
             action(Load_Spawn_Data_post.text.Split(new char[] { '@' }));
