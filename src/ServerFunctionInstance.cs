@@ -455,7 +455,14 @@ public static partial class ServerFunction
 
             if (Saving_Companionstatus_post.error != null)
             {
-                yield return M.StartCoroutine(SavingCompanionStatus(SucessAction, CompanionData, isStart));
+                if (isStart == false)
+                {
+                    LoadingWindowScreen errorLoading = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+                    if (errorLoading != null)
+                    {
+                        errorLoading.OnBack();
+                    }
+                }
                 yield break;
             }
 
