@@ -41,19 +41,24 @@ public static partial class ServerFunction
             }
             // An empty or missing MaterialInventoryData has a Count of 0, so all slots stay empty
             // and only FirstLoadMaterial is set.
+            bool isFusionActive = InventoryDataHandler.Instance.IsFusionActive;
+            bool isAdvanceActive = InventoryDataHandler.Instance.IsAdvanceActive;
+            int __materialFusion_i_0 = 0;
             for (int i = 0; i < data["Material_Inventory"]["MaterialInventoryData"].Count; i++)
             {
                 JSONNode materialData = data["Material_Inventory"]["MaterialInventoryData"][i];
-                // Only the first record sees this flag set, because it is cleared on the next
-                // line, so later records in the same response go to the plain branch below.
-                if (InventoryDataHandler.Instance.IsFusionActive == true)
+                // The flag is read once before the loop, so every record in the same response
+                // goes through the same branch.
+                if (isFusionActive == true)
                 {
                     // The flag is cleared before the slots are filled, so the filtered view
                     // applies once per call and the next load without a fresh request shows the
                     // full inventory.
                     InventoryDataHandler.Instance.IsFusionActive = false;
-                    InventoryDataHandler.Instance.InitializeMaterialTab();
-                    int __materialFusion_i_0 = 0;
+                    if (i == 0)
+                    {
+                        InventoryDataHandler.Instance.InitializeMaterialTab();
+                    }
 
                     int MaterialTypeID = materialData["Material_TypeID"].AsInt;
                     switch (MaterialTypeID)
@@ -88,8 +93,8 @@ public static partial class ServerFunction
                             }
                             tempMaterialInventorySlotForFusion.MaterialItemData.bonus_rate = materialData["Bonus_Rate"].AsFloat;
 
-                            tempMaterialInventorySlotForFusion.MaterialItemData.itemID = materialData["Material_TypeID"].AsInt;
-                            tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID = materialData["Inventory_ID"].AsInt;
+                            tempMaterialInventorySlotForFusion.MaterialItemData.itemID = materialData["Inventory_ID"].AsInt;
+                            tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID = materialData["Material_TypeID"].AsInt;
 
                             if (tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID == 21)
                             {
@@ -102,11 +107,13 @@ public static partial class ServerFunction
                             break;
                     }
                 }
-                else if (InventoryDataHandler.Instance.IsAdvanceActive == true)
+                else if (isAdvanceActive == true)
                 {
                     InventoryDataHandler.Instance.IsAdvanceActive = false;
-                    InventoryDataHandler.Instance.InitializeMaterialTab();
-                    int __materialFusion_i_0 = 0;
+                    if (i == 0)
+                    {
+                        InventoryDataHandler.Instance.InitializeMaterialTab();
+                    }
 
                     int MaterialTypeID = materialData["Material_TypeID"].AsInt;
                     switch (MaterialTypeID)
@@ -132,8 +139,8 @@ public static partial class ServerFunction
                             }
                             tempMaterialInventorySlotForFusion.MaterialItemData.bonus_rate = materialData["Bonus_Rate"].AsFloat;
 
-                            tempMaterialInventorySlotForFusion.MaterialItemData.itemID = materialData["Material_TypeID"].AsInt;
-                            tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID = materialData["Inventory_ID"].AsInt;
+                            tempMaterialInventorySlotForFusion.MaterialItemData.itemID = materialData["Inventory_ID"].AsInt;
+                            tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID = materialData["Material_TypeID"].AsInt;
 
                             if (tempMaterialInventorySlotForFusion.MaterialItemData.materialType_ID == 21)
                             {
