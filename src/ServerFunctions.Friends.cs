@@ -225,6 +225,13 @@ public static partial class ServerFunction
 
 		
 
+		// Failed add-friend calls retried so far, and the cap and pause between them.
+		private int m_intAddFriendRetry = 0;
+
+		private const int m_intAddFriendMaxRetry = 3;
+
+		private const float m_fAddFriendRetryDelay = 2f;
+
 		// Connect to ServersDatabase through httpRequest to send Friends Request data
 
 		public override IEnumerator AddFriends(string[] m_arrData , Action action)
@@ -261,11 +268,21 @@ public static partial class ServerFunction
 
 			if(m_pWWW.error != null)
 			{	
-				// Errors start a fresh retry and end this run, so an unreachable server retries
-				// without limit.
-				StartCoroutine(AddFriends(m_arrData , action));
+				// Errors start a delayed retry, up to a fixed count, and end this run.
+				if(m_intAddFriendRetry < m_intAddFriendMaxRetry)
+				{
+					m_intAddFriendRetry++;
+					yield return new WaitForSeconds(m_fAddFriendRetryDelay * m_intAddFriendRetry);
+					StartCoroutine(AddFriends(m_arrData , action));
+				}
+				else
+				{
+					m_intAddFriendRetry = 0;
+				}
 				yield break;
 			}
+
+			m_intAddFriendRetry = 0;
 
 			// Only "0" calls the success callback; replies 3 to 6 open an error screen and any
 			// other reply is ignored.
