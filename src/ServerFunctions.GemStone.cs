@@ -65,9 +65,20 @@ public static partial class ServerFunction
 			
 			if (Create_Gemstone_post.error != null)
 			{
-				// A transport error retries with the same ids, and the loading window opened above
-				// is shown again on each attempt.
-				yield return StartCoroutine(Create_Gemstone(fragmentIDToSend , sandIDToSend));
+				// A transport error closes the loading window opened above and reports the error,
+				// so the player can try again.
+				LoadingWindowScreen errorLoadingWindowScreen = (LoadingWindowScreen)UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2");
+
+				if(errorLoadingWindowScreen != null)
+				{
+					errorLoadingWindowScreen.OnBack();
+				}
+
+				UIScreenManager.Instance.Show("DynamicErrorPanel", "", -1);
+
+				DynamicErrorScreen errorScreen = (DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
+
+				errorScreen.InitializeMessage(Create_Gemstone_post.error);
 			}
 			else
 			{
