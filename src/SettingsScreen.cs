@@ -110,12 +110,15 @@ public class SettingsScreen : ActiveScreen {
         if (lobbyHUDScreen != null)
             LobbyGenerator.Instance.staminaCanvas.transform.GetChild(0).GetComponent<Text>().enabled = false;
 
-        // Both sprites are taken from the buttons as they look right now. This assumes the
-        // gameplay button is showing its "on" look and the account button its "off" look.
+        // If either sprite is unset, both are taken from the buttons as they look right now. This
+        // assumes the gameplay button is showing its "on" look and the account button its "off" look.
         // ResetObject and the tab handlers rely on these two fields, so this must run before
         // OnGameplayButtonClick.
-        ButtonOffSprite = accountButton.sprite;
-        ButtonOnSprite = gameplayButton.sprite;
+        if (ButtonOffSprite == null || ButtonOnSprite == null)
+        {
+            ButtonOffSprite = accountButton.sprite;
+            ButtonOnSprite = gameplayButton.sprite;
+        }
 
         // This always opens on the gameplay tab, and it also plays the tap sound.
         this.OnGameplayButtonClick();
@@ -267,8 +270,8 @@ public class SettingsScreen : ActiveScreen {
     }
 
     /// <summary>
-    /// This fetches the wallet balance. The loading window stays up until a request succeeds,
-    /// because any error starts the whole request again.
+    /// This fetches the wallet balance. The loading window is closed when the request ends,
+    /// and an error is shown.
     /// </summary>
     private IEnumerator GetReward()
     {
@@ -290,8 +293,11 @@ public class SettingsScreen : ActiveScreen {
 
         if (Reward_post.error != null)
         {
-            // Each retry runs as a nested coroutine, and this one waits for it to finish.
-            yield return StartCoroutine(GetReward());
+            // The wallet text keeps its previous value, and the error is shown.
+            UIScreenManager.Instance.ForceHide("LoadingWindowPanel2");
+            UIScreenManager.Instance.Show("DynamicErrorPanel");
+            DynamicErrorScreen errorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            errorScreen.InitializeMessage(Reward_post.error);
         }
         else
         {
