@@ -221,6 +221,7 @@ public static class SkinMerge
         Skin PlayerSkin = new Skin("BaseSkin");
         PlayerSkin = GetSkin(skeleton, CostumPart2);
         if (PlayerSkin == null) return false;
+        if (SwordSkin == null) return false;
 
         foreach (KeyValuePair<Skin.AttachmentKeyTuple, Attachment> pair in SwordSkin.Attachments)
         {
@@ -251,6 +252,7 @@ public static class SkinMerge
         {
             Skin PlayerSkinUpperBody = new Skin("BaseSkin2");
             PlayerSkinUpperBody = GetSkin(skeleton, CostumPart1);
+            if (PlayerSkinUpperBody == null) return false;
 
             foreach (KeyValuePair<Skin.AttachmentKeyTuple, Attachment> pair in PlayerSkinUpperBody.Attachments)
             {
@@ -304,6 +306,7 @@ public static class SkinMerge
         Skin PlayerSkin = new Skin("BaseSkin");
         PlayerSkin = GetSkin(skeleton, CostumPart2);
         if (PlayerSkin == null) return false;
+        if (SwordSkin == null) return false;
 
         foreach (KeyValuePair<Skin.AttachmentKeyTuple, Attachment> pair in SwordSkin.Attachments)
         {
@@ -333,6 +336,7 @@ public static class SkinMerge
         {
             Skin PlayerSkinUpperBody = new Skin("BaseSkin2");
             PlayerSkinUpperBody = GetSkin(skeleton, CostumPart1);
+            if (PlayerSkinUpperBody == null) return false;
 
             foreach (KeyValuePair<Skin.AttachmentKeyTuple, Attachment> pair in PlayerSkinUpperBody.Attachments)
             {
