@@ -59,15 +59,17 @@ public class SpriteSheet : MonoBehaviour
     {
         transform.position = vStartPos;
         nowFrame = 0;
+        nowSpriteIndex = 0;
         RenderTarget.sortingOrder = sortingOrder;
+        // LocalInitialized runs first so that a sheet swapped by the pool loads its sprites before
+        // the step below and playback use them.
+        if (LocalInitialized != null) LocalInitialized();
         var distance = vEndPos.x - vStartPos.x;
         // The step per Update is the distance divided by the frame count; for example, 12 units
         // over 6 frames is 2 per tick.
-        moveSpeed = Mathf.Abs(distance/ spriteImages.Length);
+        moveSpeed = spriteImages == null ? 0f : Mathf.Abs(distance/ spriteImages.Length);
         
-        // LocalInitialized runs first so that a sheet swapped by the pool loads its sprites before
-        // playback.
-        if (LocalInitialized != null) LocalInitialized();
+        if (spriteImages != null && spriteImages.Length > 0) RenderTarget.sprite = spriteImages[0];
         isPlaying = true;
         if (Initialized != null) Initialized();
         else DefaultInitialized();
@@ -157,6 +159,7 @@ public class SpriteSheet : MonoBehaviour
                     Component.Destroy(GetComponent(x));
                 }
             });
+            LocalComponenet.RemoveAll(x => Array.FindIndex(Componenets, b => b == x) == -1);
             List<Type> pList = null;
             Array.ForEach(Componenets, (type) =>
             {
@@ -211,8 +214,8 @@ public static class SpriteSheetStaticPool
 
         if (components != null)
         {
-            // These components are added on every reuse, with no tracking and no removal.
-            Array.ForEach(components, x => spriteSheet.gameObject.AddComponent(x));
+            // The sheet tracks these components, adding missing ones and removing stale ones.
+            spriteSheet.AddComponent(components);
         }
 
         return spriteSheet.Show(sortingOrder);
@@ -243,25 +246,19 @@ public static class SpriteSheetStaticPool
         global::SpriteSheet spriteSheet = null;
         SpriteSheet.ForEach((sheet) =>
         {
-            // The first idle sheet found is activated and taken, but later idle sheets are also
-            // activated and the last one wins; return only leaves the lambda.
-            if (!sheet.gameObject.activeSelf || !sheet.IsPlaying)
+            // Only the first idle sheet found is activated and taken; return only leaves the lambda.
+            if (spriteSheet == null && (!sheet.gameObject.activeSelf || !sheet.IsPlaying))
             {
                 sheet.gameObject.SetActive(true);
                 spriteSheet = sheet;
+                sheet.LocalInitialized = null;
                 if(!spriteSheet.SpriteName.Equals(SpriteSheetName))
                 {
-                    // A reused sheet with a different name reloads its sprites at Show, but its
-                    // stored name stays unchanged.
-                    spriteSheet.LocalInitialized = () =>
+                    // A reused sheet with a different name reloads its sprites and stored name at Show.
+                    sheet.LocalInitialized = () =>
                     {
-                        var array = AssetBundleLoader.Instance.GetAssetBundleSpriteArray("https://assets.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/spritesheet",
-                            GameInformation.SpriteSheetBundleVersion, SpriteSheetName);
-                        if (array == null || array.Length < 1)
-                        {
-                            Debug.LogError("No Sprite Sheet");
-                        }
-                        spriteSheet.spriteImages = array;
+                        sheet.Init(SpriteSheetName);
+                        sheet.LocalInitialized = null;
                     };
                 }
                 return;
