@@ -39,8 +39,8 @@ public class SpriteSheetAnimator : MonoBehaviour
         int index = 0;
         while (gameObject.activeSelf)
         {
-            spriteRenderer.sprite = sprites[index++];
-            if (index >= sprites.Length)
+            spriteRenderer.sprite = sprites[index];
+            if (index + 1 >= sprites.Length)
             {
                 if (!end && spritesEnd != null)
                 {
@@ -53,7 +53,7 @@ public class SpriteSheetAnimator : MonoBehaviour
                 }
             }
             yield return waitForEndOfFrame;
-            // The index also goes up after each wait, so only every other frame is shown.
+            // The index goes up after each wait, so the next frame is shown.
             index++;
         }
     }
