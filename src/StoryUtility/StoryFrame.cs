@@ -256,10 +256,11 @@ namespace StoryUtility
                         {
                             while (origin.Contains("<color=#"))
                             {
-                                // The length argument is the position of the first '>' plus one,
-                                // so this only gives the tag when the tag starts at index 0.
-                                var hexColor = origin.Substring(origin.IndexOf("<color=#"), origin.IndexOf(">") + 1);
-                                var ContentString = origin.Substring(hexColor.Length, origin.IndexOf(colorEnd) - hexColor.Length);
+                                // The length argument runs from the tag start to the first '>'
+                                // after it, so the tag is found wherever it starts.
+                                var tagStart = origin.IndexOf("<color=#");
+                                var hexColor = origin.Substring(tagStart, origin.IndexOf(">", tagStart) - tagStart + 1);
+                                var ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd) - tagStart - hexColor.Length);
 
                                 var backArgument = origin.IndexOf(colorEnd) + colorEnd.Length;
 
@@ -272,8 +273,9 @@ namespace StoryUtility
 
                             while (origin.Contains("<color=#"))
                             {
-                                var hexColor = origin.Substring(origin.IndexOf("<color=#"), origin.IndexOf(">") + 1);
-                                string ContentString = origin.Substring(hexColor.Length, origin.IndexOf(colorEnd) - hexColor.Length);
+                                var tagStart = origin.IndexOf("<color=#");
+                                var hexColor = origin.Substring(tagStart, origin.IndexOf(">", tagStart) - tagStart + 1);
+                                string ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd) - tagStart - hexColor.Length);
 
                                 if (ContentString.Contains("<color=#")) {
                                     for (; ContentString.Contains("<color=#");) {
@@ -287,9 +289,9 @@ namespace StoryUtility
 
                                 origin = origin.Substring(backArgument, origin.Length - backArgument);
 
-                                // A content string is kept only for the last colour tag, yet the
+                                // A content string is kept for every colour tag, and the
                                 // loop below pairs every colour with contentStrings by index.
-                                if (origin.Contains("<color=#")) { continue; }
+                                if (origin.Contains("<color=#")) { contentStrings.Add(ContentString); continue; }
 
                                 contentStrings.Add(ContentString);
 
