@@ -32,6 +32,7 @@ namespace StoryUtility
         private static bool isError = false;
         private static bool isStory = false;
         private static bool isDone = false;
+        private static int storyRequest = 0;
 
         #region 에러 여부
         public static bool IsError { get { return isError; } }
@@ -65,10 +66,12 @@ namespace StoryUtility
             if (storyLines != null) { storyLines.Clear(); }
             else { storyLines = new List<StoryLine>(); }
 
-            // Stops any earlier load by name before starting a new one, so two replies do not both
-            // append to storyLines.
+            // Each load gets a new request number; a reply from an earlier load is ignored, so two
+            // replies do not both append to storyLines.
+            int request = ++storyRequest;
             CoroutineHandler.Instance.StopCoroutine("StoryGet");
             yield return CoroutineHandler.Instance.StartCoroutine(StoryGet());
+            if (request == storyRequest) { isDone = true; }
         }
 
 
@@ -87,6 +90,7 @@ namespace StoryUtility
 
         private static IEnumerator StoryGet()
         {
+            int request = storyRequest;
             #region ServerFunction
             yield return CoroutineHandler.Instance.StartCoroutine(ServerFunction.Story.GetStoryLine(
                 Area,
@@ -95,6 +99,7 @@ namespace StoryUtility
                 GameInformation.CharacterPlayer,
                 new Action<string>(
                     (string EchoData) => {
+                        if (request != storyRequest) { return; }
                         try
                         {
 
@@ -233,10 +238,9 @@ namespace StoryUtility
             {
                 int index = StoryData.StoryPlayings.FindIndex(
             (StoryPlaying x) => {
-                // Compares against the current Area, Number, Timing and Class rather than the
-                // incoming entry, so once the current story is recorded every later entry is
-                // dropped.
-                if (x.area == Area && x.number == Number && x.timing == Timing && x.classJob == Class)
+                // Compares against the incoming entry's area, number, timing and class, so only
+                // entries already recorded are dropped.
+                if (x.area == data.area && x.number == data.number && x.timing == data.timing && x.classJob == data.classJob)
                 {
                     return true;
                 }
