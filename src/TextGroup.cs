@@ -14,6 +14,7 @@ public class TextGroup : MonoBehaviour {
 	public Text SystemMessage;
 	private int Line = 1;
 	private bool isDone = false;
+	private bool isNoticeShown = false;
 	private RectTransform Rect;
 
 	/// <summary>
@@ -39,6 +40,7 @@ public class TextGroup : MonoBehaviour {
 	public void SetChatMessage(ChatMessage chat)
 	{
 		ChatData = chat;
+		isNoticeShown = false;
 	}
 	
 	public void SetFont(Font font)
@@ -131,9 +133,13 @@ public class TextGroup : MonoBehaviour {
 				{
 					SystemMessage.color = ChatContent.Get.SystemColor;
 					
-					TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize(ChatData.Sender) + ChatData.Message);
-					TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
-					TopNotificationManager.Instance.TopNotificationPanel.HideTopNotification(5f);
+					if(!isNoticeShown)
+					{
+						isNoticeShown = true;
+						TopNotificationManager.Instance.TopNotificationPanel.Initialize(Localization.Localize(ChatData.Sender) + ChatData.Message);
+						TopNotificationManager.Instance.TopNotificationPanel.ShowTopNotification();
+						TopNotificationManager.Instance.TopNotificationPanel.HideTopNotification(5f);
+					}
 				}
 				else
 				{
@@ -205,22 +211,27 @@ public class TextGroup : MonoBehaviour {
 
 	private void Send()
 	{
-		// The wrap runs only once per line, guarded by isDone. Each time 610 px times the line
-		// count is passed, a newline is added and both rects grow by 30 px. For example, text 1300
+		// The wrap runs only once per line, guarded by isDone. Each time the current line passes
+		// 610 px, a newline is added and both rects grow by 30 px. For example, text 1300
 		// px wide breaks at 610 and 1220, which makes three lines and adds 60 px.
 		if (SystemMessage.preferredWidth > 610f && !isDone) {
 			Line = 1;
 
 			Name.text = string.Empty;
 			string _messages = SystemMessage.text;
+			string _wrapped = string.Empty;
+			string _line = string.Empty;
 			for(int i = 0; i < _messages.Length; i++)
 			{
 				char c = _messages[i];
-				Name.text +=  c.ToString();
-				if( Name.preferredWidth >= 610f * Line )
+				_wrapped += c.ToString();
+				_line += c.ToString();
+				Name.text = _line;
+				if( Name.preferredWidth >= 610f )
 				{
 					Line++;
-					Name.text += "\n";
+					_wrapped += "\n";
+					_line = string.Empty;
 					RectTransform parent = GetComponent<RectTransform>();
 					parent.sizeDelta = new Vector2(parent.sizeDelta.x, parent.sizeDelta.y + 30f);
 					Rect.sizeDelta = new Vector2(Rect.sizeDelta.x, Rect.sizeDelta.y + 30f);
@@ -229,6 +240,7 @@ public class TextGroup : MonoBehaviour {
 					G.transform.SetParent(parent.transform.parent.GetComponent<RectTransform>());
 				}
 			}
+			Name.text = _wrapped;
 			// The wrapped text replaces the message, so on later passes it is shown without the
 			// "Sender: " prefix.
 			ChatData.Message = Name.text;

@@ -29,6 +29,25 @@ namespace Game.Tests
 			Assert.Equal("who sells moon stones?", GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().chatBubbleText.text);
 		}
 
+		// Job 47: a channel line wider than two lines of the chat box is broken wherever a line reaches its width, not only the first.
+		[Fact]
+		public void LongChatLineIsBrokenAtEveryLinesEnd()
+		{
+			ShopWorld.EnterLobby(0);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat did not connect");
+
+			ChatContent chat = ChatContent.Get;
+			chat.inputField.text = new string('a', 200);
+			SelectChatFunc.selectedItemIndex = 0;
+			chat.OnChatClick();
+			EngineHost.RunFrames(10);
+
+			Text line = chat.ChatData.Select(g => g.SystemMessage).First(t => t.text.Contains("aaaa"));
+			Assert.Contains(new string('a', 200), line.text.Replace("\n", string.Empty));
+			Assert.True(line.text.Split('\n').Length > 2, line.text);
+			Assert.True(line.preferredWidth <= 610f, line.text);
+		}
+
 		// Job 47: a chat phrase edited in the macro editor is saved once its on-screen keyboard is done.
 		[Fact]
 		public void ChatPhraseTypedOnTheKeyboardIsSaved()
