@@ -10,7 +10,7 @@ public class TopNotificationManager : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = new TopNotificationManager();
+                instance = FindObjectOfType<TopNotificationManager>();
             }
             return instance;
         }
