@@ -12,12 +12,13 @@ public class TradeItemCounterScreen : ActiveScreen {
 	private int maxItemCanSell;
 	private int quantityValue = 1;
 
-	[SerializeField] GameObject ItemCounterInputPanel = new GameObject();
+	[SerializeField] GameObject ItemCounterInputPanel;
 
 	public override void Show ()
 	{
 		base.Show ();
 		quantityValue = 1;
+		DisplaySellInfo ();
 
 		InventorySystemScreen currentScreen = UIScreenManager.Instance.GetActiveScreen ("InventorySystemPanel") as InventorySystemScreen;
 
