@@ -280,8 +280,11 @@ public class TradeToScreen : ActiveScreen
             // The state is set to EMPTY before the slot data is reset, so the slot index is still
             // read from the current selection.
             tradeSlot.TradeSlotState = TradeSlot.SlotState.EMPTY;
-            (inventorySystemScreen.InventorySlotList[this.TradeSlot.SlotIndex]).CancelLabel.gameObject.SetActive(false);
-            (inventorySystemScreen.InventorySlotList[this.TradeSlot.SlotIndex]).BlackOverlaySprite.gameObject.SetActive(false);
+            if (inventorySystemScreen != null)
+            {
+                (inventorySystemScreen.InventorySlotList[this.TradeSlot.SlotIndex]).CancelLabel.gameObject.SetActive(false);
+                (inventorySystemScreen.InventorySlotList[this.TradeSlot.SlotIndex]).BlackOverlaySprite.gameObject.SetActive(false);
+            }
             tradeSlot.InitializeDefaultTradeSlot();
             tradeSlot.ResetData();
 
