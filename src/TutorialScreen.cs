@@ -129,6 +129,7 @@ public class TutorialScreen : ActiveScreen {
         }
 
         panel.SetActive(true);
+        NextClicked = false;
 
         if (blacksmithUpgradeEquipmentScreen != null)
         {
@@ -797,6 +798,19 @@ public class TutorialScreen : ActiveScreen {
                 handTutorialScreen.EnhanceFirstPosition();
             }
         }
+        else if (blacksmithAdvanceScreen != null)
+        {
+            UIScreenManager.Instance.ForceHide("TutorialPanel");
+            HandTutorialScreen handTutorialScreen1 = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+            if (handTutorialScreen1 != null)
+            {
+                handTutorialScreen1.OnBack();
+            }
+            UIScreenManager.Instance.Show("HandTutorialPanel");
+            HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+            handTutorialScreen.canStart = true;
+            handTutorialScreen.EnhanceFirstPosition();
+        }
         else if (inventorySystemScreen != null)
         {
             UIScreenManager.Instance.ForceHide("TutorialPanel");
@@ -1001,7 +1015,7 @@ public class TutorialScreen : ActiveScreen {
                 {
                     StartCoroutine(LobbyFinishMessage());
                 }
-                else if (!GameInformation.IsUpgradeEquipmentTutorialDone && GameInformation.IsForestTutorialDones)
+                else if (!GameInformation.IsUpgradeEquipmentTutorialDone && !GameInformation.IsLobbySecondTutorialDone)
                 {
                     StartCoroutine(LobbyAfterBattleFinishMessage());
                 }
