@@ -454,6 +454,7 @@ public class UIScreenManager_StartScreen : MonoBehaviour
                 ActiveScreen screen = loadedScreens[loadedScreenNames[i]];
 
                 loadedScreens.Remove(screen.ScreenName);
+                activeScreens.Remove(screen);
                 Destroy(screen.gameObject);
 
                 loadedScreenNames.RemoveAt(i);
@@ -636,6 +637,7 @@ public class UIScreenManager_StartScreen : MonoBehaviour
             }
 
             UIScreenManager_StartScreen.instance.Hide(ScreenName);
+            isExiting = false;
         }
 
         private void VerifyAnimationComponent()
