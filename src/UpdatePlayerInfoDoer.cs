@@ -17,7 +17,7 @@ public class UpdatePlayerInfoDoer : MonoBehaviour
 		{
 			if (UpdatePlayerInfoDoer.instance == null)
 			{
-				UpdatePlayerInfoDoer.instance = new UpdatePlayerInfoDoer();
+				UpdatePlayerInfoDoer.instance = new GameObject("UpdatePlayerInfoDoer").AddComponent<UpdatePlayerInfoDoer>();
 			}
 			return UpdatePlayerInfoDoer.instance;
 		}
