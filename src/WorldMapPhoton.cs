@@ -492,7 +492,11 @@ public class WorldMapPhoton : Photon.PunBehaviour
         GameInformation.partyMembersHP.RemoveAt(idx);
         GameInformation.partyMembersMP.RemoveAt(idx);
         GameInformation.partyMembersID.RemoveAt(idx);
-        GameInformation.partyStageAvail[idx] = 0;
+        for (int i = idx; i < GameInformation.partyStageAvail.Length - 1; i++)
+        {
+            GameInformation.partyStageAvail[i] = GameInformation.partyStageAvail[i + 1];
+        }
+        GameInformation.partyStageAvail[GameInformation.partyStageAvail.Length - 1] = 0;
 
         if(GameInformation.partyMembersName.Count < 1)
         {
