@@ -451,9 +451,9 @@ public class WorldMapStage : MonoBehaviour
 
     public void WorldMapLeftMove()
     {
-        isMapLoaded = false;
         if (mapNumber > 1)
         {
+            isMapLoaded = false;
             mapNumber--;
             if (!string.IsNullOrEmpty(GameInformation.PartyID)) GameInformation.WorldMapNumber = mapNumber;
             
@@ -466,12 +466,11 @@ public class WorldMapStage : MonoBehaviour
 
     public void WorldMapRightMove()
     {
-        isMapLoaded = false;
         // Paging right stops at map 9 and paging left stops at map 1. isMapLoaded is cleared
-        // before the bounds check, so at either end it stays false, and later arrow clicks return
-        // early because SpeedCheckStage, which sets it back, is not run.
+        // only when a reload runs, and SpeedCheckStage sets it back.
         if (mapNumber < 9)
         {
+            isMapLoaded = false;
             mapNumber++;
             if (!string.IsNullOrEmpty(GameInformation.PartyID)) GameInformation.WorldMapNumber = mapNumber;
             
@@ -655,15 +654,14 @@ public class WorldMapStage : MonoBehaviour
     private void SettingMapName()
     {
         int mapNumber = this.mapNumber;
-        // st has no empty first entry, unlike m_arrMapName, so the same mapNumber selects the next
-        // area's name here. Map 11 falls outside st because ChangeMapName has already turned it
-        // into 0.
-        GameInformation.englishMapName = st[mapNumber];
+        // Uses the same one-based table as ChangeMapName. Map 11 and above have already been
+        // turned into 0, the empty-name slot.
+        GameInformation.englishMapName = m_arrMapName[mapNumber];
 
         // Uses the localized name only after LocalizationLoad has filled mapnames. Otherwise the
         // text set by ChangeMapName stays.
         if (mapnames.ContainsKey(GameInformation.englishMapName))
-            mapName.text = mapnames[st[mapNumber]];
+            mapName.text = mapnames[m_arrMapName[mapNumber]];
 
         GameInformation.mapName = mapName.text;
         GameInformation.map = "Map" + mapNumber;

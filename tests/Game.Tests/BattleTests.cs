@@ -382,6 +382,20 @@ namespace Game.Tests
 			Assert.Equal(40f, slime.tempEnemyHp);
 		}
 
+		// Job 62: the world map names the area it shows, on its label and in the English name the party's map counters compare
+		// (MapGenerator.ShowPartyMembersOnStage): the second area is the Mountain Path.
+		[Fact]
+		public void TheWorldMapNamesTheAreaItShows()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			GameInformation.ChangeStageAvail = 15;
+			BattleWorld.ToWorldMap();
+
+			Assert.Equal("Mountain Path", GameInformation.mapName);
+			Assert.Equal("Mountain Path", GameInformation.englishMapName);
+		}
+
 		// Jobs 63, 78: a new character's skill bar holds the first skill (the first stage's tutorial asks for one): cast, its effect's
 		// trigger tagged "skill" hits a monster.
 		[Fact]
