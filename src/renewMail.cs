@@ -28,7 +28,7 @@ public static partial class ServerFunction
     {
         /// <summary>
         /// Claims one mail's reward via the JSON endpoint. A negative retCode for a full inventory
-        /// or an already-claimed mail shows its own popup and then still falls through to the
+        /// or an already-claimed mail shows its own popup and then returns without the
         /// currency update; any other negative code is returned as an exception to CreateWWW.
         /// </summary>
         public override IEnumerator MailReceive(int mail_id, int mailType, MailReward reward)
@@ -100,9 +100,10 @@ public static partial class ServerFunction
                         {
                             return new Exception(wwwUtil.ErrorString(ret));
                         }
+                        return null;
                     }
-                    // Reached on OK and on the handled negative codes alike, so Gold, Gem and Sta
-                    // are read from res even when the claim was refused.
+                    // Reached only on OK, so Gold, Gem and Sta are read from res after a
+                    // successful claim.
                     success = true;
                     GameInformation.PlayerGold = res["Gold"].AsInt;
                     GameInformation.PlayerGem = res["Gem"].AsInt;

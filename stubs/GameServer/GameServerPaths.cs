@@ -1869,7 +1869,7 @@ namespace GameServerStandIn
     { "path": "Mail/renew_Character_RemoveMail.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
       "json": { "": { "retCode": 1 } } },
     // renewMail.cs MailReceive: the claimed mail goes, its gold (reward type 1), diamonds (2) and stamina (10) to the character; -63 when
-    // the mail is gone (already claimed). The client reads the currencies from every answer.
+    // the mail is gone (already claimed). The client reads the currencies only from an answer of 1.
     { "path": "Mail/renew_Claim_Mail_Reward.php", "vars": { "mail": "$char.mail[mail_ID=req.mail_id]" },
       "cases": [ { "unless": "$has:var.mail", "json": { "mailReward": { "retCode": -63, "Gold": "$char.gold", "Gem": "$char.gem", "Sta": "$char.stamina" } } } ],
       "do": [ { "each": "$char.mail[mail_ID=req.mail_id]", "do": [

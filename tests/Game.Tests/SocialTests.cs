@@ -138,6 +138,30 @@ namespace Game.Tests
 			Assert.Equal(5100, (int)me["gold"]);
 		}
 
+		// Job 51: a mail claimed already is refused, and its reward panel does not open as if it had been claimed again.
+		[Fact]
+		public void ClaimedMailIsRefusedWithoutItsRewardPanel()
+		{
+			JsonObject me = ShopWorld.EnterLobby(100);
+			me["mail"] = new JsonArray(SocialWorld.Mail(601, 0, "1", "Gold", "300"));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnMailButtonClick();
+			MailScreen mail = ShopWorld.WaitFor<MailScreen>("MailPanel");
+			EngineHost.RunFrames(10);
+			mail.OnGoldButtonClick();
+			MailReward row = mail.mailRewards[0];
+			mail.OnOpenButtonClick(row);
+			ShopWorld.WaitFor<MailClaimScreen>("MailClaimPanel");
+			UIScreenManager.Instance.ForceHide("MailClaimPanel");
+			Assert.Equal(400, GameInformation.PlayerGold);
+
+			mail.OnOpenButtonClick(row);
+			SocialWorld.Refusal();
+			EngineHost.RunFrames(30);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("MailClaimPanel"));
+			Assert.Equal(400, GameInformation.PlayerGold);
+		}
+
 		[Fact]
 		public void ClaimAllTakesEveryRewardAndKeepsNotices()
 		{
