@@ -42,10 +42,12 @@ public static partial class ServerFunction
                             if (retCode == -16)
                             {
                                 Error.GoldErrorPopup();
+                                return null;
                             }
                             else if (retCode == -17)
                             {
                                 Error.DiamondErrorPopup();
+                                return null;
                             }
                             else if (retCode != -41 && retCode != -42)
                             {

@@ -1902,7 +1902,7 @@ namespace GameServerStandIn
       "json": { "itemMallDateList": { "retCode": 1, "dataList": { "$each": "$store.itemMall" } } } },
     // renew_shop.cs Buy: the catalogue row prodid, count times, for its Amount in its currency (Currency_ID 1 gold, 2 diamonds); -16 / -17
     // when short, -24 for another currency. What the row gives goes to the character (see data.itemMall). The client reads the
-    // currencies from every answer.
+    // currencies only from an answer it takes as bought (1, -41, -42).
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy.php",
       "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodid]", "wallet": "$data.currencyWallet.{var.row.Currency_ID}", "price": "$mul:var.row.Amount,req.count",
                 "gives": "$mul:var.row.Count,req.count" },
