@@ -169,14 +169,13 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
                     // The cooldown is started on both the auto-play and manual paths.
                     StartCoroutine(SkillCooldownStart());
 
-                    // Under auto-play no animation or damage is started here. The cutscene runs
-                    // only when PartyID is null or empty, that is, outside a party.
-                    if (GameInformation.isAutoPlay)
+                    // Under auto-play outside a party (PartyID null or empty) no animation or
+                    // damage is started here: the cutscene runs them. In a party, auto-play runs
+                    // the skill directly as in the branch below.
+                    if (GameInformation.isAutoPlay && string.IsNullOrEmpty(GameInformation.PartyID))
                     {
                         FindAllCharacter(0);
-
-                        if (string.IsNullOrEmpty(GameInformation.PartyID))
-                            StartCoroutine(PetCutScene(targetEnemy, isParent));
+                        StartCoroutine(PetCutScene(targetEnemy, isParent));
                     }
                     else
                     {                        
