@@ -182,8 +182,9 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
         GetComponent<MeshRenderer>().sortingOrder = 2;
         if (totalNumberSkill > 0)
         {
-            // In follow mode, buffs can go to the pet itself, to every other living equipped pet,
-            // and to the player or debuff target, each with its own hit sequence.
+            // In follow mode, buffs can go to the pet itself, to every other living equipped pet
+            // and to the player, and a debuff to the target unless it is the player, each with its
+            // own hit sequence, as in the non-cutscene path in PetAttack.
             if (isBulletSkillFollowPosition)
             {
                 if (skillBuffIncludeItself)
@@ -202,7 +203,11 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
                             StartCoroutine(SetAttack("Skill", totalNumberSkill, frameForSkill, GeneratorParent.forestGenerator.petForestEquipped[i], true));
                     }
                 }
-                if (skillBuffIncludePlayer || skillDebuff)
+                if (skillBuffIncludePlayer)
+                {
+                    StartCoroutine(SetAttack("Skill", totalNumberSkill, frameForSkill, PlayerControllerParent.GetController().player.transform.parent.gameObject, true));
+                }
+                if (skillDebuff && destination != PlayerControllerParent.GetController().player.transform.parent.gameObject)
                 {
                     StartCoroutine(SetAttack("Skill", totalNumberSkill, frameForSkill, destination, isParent));
                 }
