@@ -240,7 +240,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 
 		// Buff tables are sized 4, one slot per equipped pet index; petEquippedIndex must stay in
 		// 0..3 or the trigger handlers index out of range. Remote copies never allocate them, so
-		// trigger code touching isPetWillBuffCompanion on a remote pet finds null.
+		// the trigger handlers skip a pet whose isPetWillBuffCompanion is null.
 		if(PhotonNetwork.connected == false || (PhotonNetwork.connected == true && isMyCompanion == true)) {
 			tempPetAdditionalAttackToCompanion = new float[4];
 			tempPetAdditionalDefToCompanion = new float[4];
@@ -373,7 +373,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 		// Skill areas carry the DamagePet tag. An enemy-bullet collider reaches the owning pet
 		// through its bullet; any other collider must carry PetDamage itself, or the lookup
 		// throws.
-		if (col.tag.Equals("DamagePet")) {
+		if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null) {
 			if (col.GetComponent<EnemyBulletDamage>() != null) {
 				Pet_ControlEvent owner = col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_ControlEvent>();
 				// An ally's skill counts only if it may buff other companions, and this pet's own
@@ -399,7 +399,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider col) {
-		if (col.tag.Equals("DamagePet")) {
+		if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null) {
 			if (col.GetComponent<EnemyBulletDamage>() != null) {
 				Pet_ControlEvent owner = col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_ControlEvent>();
 				if ((owner.skillBuffIncludeCompanion && owner.petEquippedIndex != petEquippedIndex) || (owner.skillBuffIncludeItself && owner.petEquippedIndex == petEquippedIndex)) {
