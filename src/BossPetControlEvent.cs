@@ -327,7 +327,7 @@ public class BossPetControlEvent : MonoBehaviour {
 		// Trigger-driven companion buffs only apply in the "ForestBoss" scene. The collider is
 		// either an enemy bullet wrapper, whose inner bullet carries PetDamage, or a PetDamage
 		// object itself.
-		if(col.tag.Equals("DamagePet") && GameInformation.SceneName == "ForestBoss") {
+		if(col.tag.Equals("DamagePet") && GameInformation.SceneName == "ForestBoss" && isPetWillBuffCompanion != null) {
 			if(col.GetComponent<EnemyBulletDamage>() != null)
 			{
 				if(col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_ControlEvent>().skillBuffIncludeCompanion && col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_ControlEvent>().petEquippedIndex != petEquippedIndex && isPetWillBuffCompanion[col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_ControlEvent>().petEquippedIndex])
@@ -363,7 +363,7 @@ public class BossPetControlEvent : MonoBehaviour {
 	}
 	
 	private void OnTriggerExit(Collider col){
-		if(col.tag.Equals("DamagePet") && GameInformation.SceneName == "ForestBoss") {
+		if(col.tag.Equals("DamagePet") && GameInformation.SceneName == "ForestBoss" && isPetWillBuffCompanion != null) {
 			if(col.GetComponent<EnemyBulletDamage>() != null)
 			{
 				// On exit the latch is re-armed only for skills whose area switches on and off, so
