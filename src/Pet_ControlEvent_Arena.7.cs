@@ -220,12 +220,20 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 
             monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractDefToEnemy[petEquippedIndex] = (int)PetSubtractDefToEnemy;
             monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractDefToEnemyDuration[petEquippedIndex] = PetSubtractDefToEnemyDuration;
-            // The reduced defence is read from aiArenaData whatever isUser is. The per-slot arrays
-            // are sent whole so remote copies match every slot.
+            // The reduced defence is read from tempPlayerData with isUser 0 and from aiArenaData
+            // with isUser 1. The per-slot arrays are sent whole so remote copies match every slot.
             if (PhotonNetwork.connected)
             {
-                //only on ai
-                monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempEnemyDEF", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<AIControlEvent_Arena>().aiArenaData.Def);
+                if (ArenaHandler.isUser == 0)
+                {
+                    if (monsterDebuffed.GetComponent<PlayerControlEvent_Arena>() != null)
+                        monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempEnemyDEF", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Def);
+                }
+                else
+                {
+                    //only on ai
+                    monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempEnemyDEF", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<AIControlEvent_Arena>().aiArenaData.Def);
+                }
                 monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractDefToEnemy", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractDefToEnemy);
                 monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempPetSubtractDefToEnemyDuration", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<EnemyControlEvent>().tempPetSubtractDefToEnemyDuration);
             }
