@@ -582,10 +582,9 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 					this.tempPetAdditionalMovementSpeedToCompanionDuration[i] -= Time.deltaTime;
 					if (this.tempPetAdditionalMovementSpeedToCompanionDuration[i] <= 0f)
 					{
-						// Restores speed by dividing out the multiplier. The result is cast to a
-						// whole number.
-						this.petMovementSpeed = (int)((float)this.petMovementSpeed / (this.tempPetAdditionalMovementSpeedToCompanion[i] + 1f));
-						this.petMovementSpeedTimeScale = (int)((float)this.petMovementSpeedTimeScale / (this.tempPetAdditionalMovementSpeedToCompanion[i] + 1f));
+						// Restores speed by dividing out the multiplier.
+						this.petMovementSpeed = this.petMovementSpeed / (this.tempPetAdditionalMovementSpeedToCompanion[i] + 1f);
+						this.petMovementSpeedTimeScale = this.petMovementSpeedTimeScale / (this.tempPetAdditionalMovementSpeedToCompanion[i] + 1f);
 						this.tempPetAdditionalMovementSpeedToCompanion[i] = 0f;
 					}
 				}
@@ -2410,9 +2409,10 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		}
 		this.isRandomStandby = false;
 		this.randomStandby = 0;
-		// Any "Ski..." animation releases the shared petUseSkill lock taken in ChooseAttackNumber,
+		// Any "Ski..." animation, or any other end while the skill is still chosen (a hit on the
+		// way to the target), releases the shared petUseSkill lock taken in ChooseAttackNumber,
 		// letting another companion cast.
-		if (DoneAnim.Substring(0, 3).Equals("Ski"))
+		if (DoneAnim.Substring(0, 3).Equals("Ski") || this.randomAttack == 3)
 		{
 			TestGeneratorParent.GetClass().petUseSkill = false;
 		}
