@@ -2250,9 +2250,10 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		if (this.hasSkill2 && attackAnim.Contains("Skill"))
 		{
 			string rawName2 = this.name.Substring(2, this.name.Length - 9);
-			// Unlike the first bullet, whitespace is not stripped here, so the name must already
-			// match a "<name>BulletForest" prefab exactly.
+			// Digits, hyphens and whitespace are stripped as for the first bullet, so both use the
+			// same "<name>BulletForest" prefab.
 			string bulletName2 = Regex.Replace(rawName2, "[\\d-]", string.Empty);
+			bulletName2 = Regex.Replace(bulletName2, "\\s", string.Empty);
 			GameObject bullet2;
 			if (GuildGenerator.guildGenerator.monsterBulletPool.Count > 0 && GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName2 + "BulletForest")) != null)
 			{
