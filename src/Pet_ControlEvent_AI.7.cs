@@ -174,11 +174,12 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             fromPetBullet.GetComponent<EnemyBullet>().canMove = true;
         }
 
-        // A second skill bullet fires only for pets with skill 2. Unlike the first bullet, its
-        // name key does not have whitespace removed.
+        // A second skill bullet fires only for pets with skill 2. As for the first bullet, its
+        // name key has whitespace removed.
         if (hasSkill2 && attackAnim.Contains("Skill"))
         {
             string outputName2 = Regex.Replace(name.Substring(2, name.Length - 9),"[\\d-]",string.Empty);
+            outputName2 = Regex.Replace(outputName2, @"\s", string.Empty);
             GameObject secondBullet;
             if ((EnemySpawn.enemySpawn.petBulletPool.Count > 0) && EnemySpawn.enemySpawn.petBulletPool.Find(x => x.name.Substring(0,x.name.Length - 7).Equals(outputName2 + "BulletForest")))
             {
