@@ -30,12 +30,12 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			{
 				if (GameInformation.SceneName == "Guild Wars2")
 				{
-					// In "Guild Wars2", the y distance must also match the attack distance within
-					// 0.15, so being in range horizontally is not enough.
+					// In "Guild Wars2", the y must also be within 0.15 of the enemy's, the y the
+					// chase below heads for, so being in range horizontally is not enough.
 					flag = CheckBool(new bool[2]
 					{
 						(base.transform.position.x >= x - petAttack1Distance - 0.15f && base.transform.position.x <= x - petAttack1Distance + 0.15f) ? true : ((base.transform.position.x <= x + petAttack1Distance + 0.15f && base.transform.position.x >= x + petAttack1Distance - 0.15f) ? true : false),
-						(base.transform.position.y >= child.position.y - petAttack1Distance - 0.15f && base.transform.position.y <= child.position.y - petAttack1Distance + 0.15f) ? true : ((base.transform.position.y <= child.position.y + petAttack1Distance + 0.15f && base.transform.position.y >= child.position.y + petAttack1Distance - 0.15f) ? true : false)
+						base.transform.position.y >= child.position.y - 0.15f && base.transform.position.y <= child.position.y + 0.15f
 					});
 				}
 				else
