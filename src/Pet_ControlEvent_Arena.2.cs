@@ -137,7 +137,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
     /// </summary>
     private void BuffCheck(Collider col)
     {
-        if (col.tag.Equals("DamagePet"))
+        if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null)
         {
             if (col.GetComponent<EnemyBulletDamage>() != null)
             {
@@ -185,7 +185,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
     /// </summary>
     private void BuffCheckEND(Collider col)
     {
-        if (col.tag.Equals("DamagePet"))
+        if (col.tag.Equals("DamagePet") && isPetWillBuffCompanion != null)
         {
             if (col.GetComponent<EnemyBulletDamage>() != null)
             {
