@@ -431,7 +431,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider col)
 	{
-		if (col.tag.Equals("DamagePet"))
+		if (col.tag.Equals("DamagePet") && this.isPetWillBuffCompanion != null)
 		{
 			// Some colliders are sub-objects carrying EnemyBulletDamage. Their PetDamage lives on
 			// the linked bullet, not on the collider.
@@ -469,7 +469,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 	/// </summary>
 	private void OnTriggerExit(Collider col)
 	{
-		if (col.tag.Equals("DamagePet"))
+		if (col.tag.Equals("DamagePet") && this.isPetWillBuffCompanion != null)
 		{
 			if (col.GetComponent<EnemyBulletDamage>() != null)
 			{
