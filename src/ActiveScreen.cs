@@ -58,8 +58,7 @@ public abstract class ActiveScreen : MonoBehaviour {
     }
 
     public virtual void OnBack() {
-        // isExiting is set here and never cleared, so once an exit animation has started, later
-        // back calls on this screen do nothing.
+        // isExiting blocks a second exit while the exit clip is still playing.
         if (exitClip != null && !isExiting) {
             StartCoroutine(PlayExitAnim());
             isExiting = true;
@@ -144,5 +143,6 @@ public abstract class ActiveScreen : MonoBehaviour {
             yield return null;
 
         UIScreenManager.Instance.Hide(ScreenName, null);
+        isExiting = false;
     }
 }
