@@ -320,6 +320,13 @@ public static partial class ServerFunction {
 
             WWW Load_Spawn_Data_post = new WWW(Load_Spawn_Data_Url, Spawn_Monsters_Data_Form);
             yield return Load_Spawn_Data_post;
+            if (Load_Spawn_Data_post.error != null)
+            {
+                // A network error retries after a pause, so the spawn data still comes.
+                yield return new WaitForSeconds(3f);
+                yield return ServerFunction.StartCoroutine(MonsterSpawn(stage, action));
+                yield break;
+            }
             action(Load_Spawn_Data_post.text.Split(new char[] { '@' }));
         }
 
