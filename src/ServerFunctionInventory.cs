@@ -513,7 +513,7 @@ public static partial class ServerFunction
 
 			InventorySystemScreen.accessoryItems.Clear();
 			InventorySystemScreen.accessoryItems.AddRange(accessories);
-			InventorySystemScreen.accessoryItems.Sort((AccessoryItem A, AccessoryItem B) => (B.Status == AccessoryItem.ItemStatus.EQUIPPED) ? 5 : ((A.AccessoryType > B.AccessoryType) ? ((A.AccessoryType == 0) ? 3 : ((A.Grade > B.Grade) ? 4 : ((A.Grade < B.Grade) ? 2 : 3))) : ((A.AccessoryType < B.AccessoryType) ? ((A.AccessoryType == 0) ? -3 : ((A.Grade > B.Grade) ? -4 : ((A.Grade < B.Grade) ? -2 : -3))) : ((A.AccessoryType == 0) ? 0 : ((A.Grade > B.Grade) ? -1 : ((A.Grade < B.Grade) ? 1 : 0))))));
+			InventorySystemScreen.accessoryItems.Sort((AccessoryItem A, AccessoryItem B) => ((A.Status == AccessoryItem.ItemStatus.EQUIPPED) != (B.Status == AccessoryItem.ItemStatus.EQUIPPED)) ? ((B.Status == AccessoryItem.ItemStatus.EQUIPPED) ? 1 : -1) : ((A.AccessoryType != B.AccessoryType) ? A.AccessoryType.CompareTo(B.AccessoryType) : ((A.AccessoryType == 0) ? 0 : ((int)B.Grade).CompareTo((int)A.Grade))));
 
 			for (int i = 0; i < InventorySystemScreen.accessoryItems.Count && i < InventoryDataHandler.Instance.accessoryItemSlot.Length; i++)
 			{

@@ -221,6 +221,27 @@ namespace Game.Tests
 			Assert.Equal("Companion Ring", InventoryDataHandler.Instance.AccessoryItemsSlot[1].ItemName);
 		}
 
+		// Job 13: the bag's accessory tab lists a worn accessory before the others, here three of a lower type listed before it.
+		[Fact]
+		public void TheAccessoryTabListsAWornAccessoryFirst()
+		{
+			EnterLobby();
+			Me()["accessories"] = new JsonArray { Accessory(71, 1, "UNEQUIPPED"), Accessory(73, 1, "UNEQUIPPED"), Accessory(74, 1, "UNEQUIPPED"),
+				Accessory(72, 2, "EQUIPPED") };
+			InventorySystemScreen screen = OpenInventory();
+
+			screen.OnAccessoryTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => InventoryDataHandler.Instance.FirstLoadAccessory, 300));
+			Assert.Equal(72, InventoryDataHandler.Instance.AccessoryItemsSlot[0].InventoryID);
+		}
+
+		static JsonObject Accessory(int id, int type, string status)
+		{
+			return new JsonObject { ["InventoryAccessoryID"] = id, ["Equipment_ID"] = 1, ["AccessoryName"] = "Copper Ring", ["Status"] = status,
+				["Accessory_Type"] = type, ["Rank"] = 0, ["UpgradeLevel"] = 0, ["Current_EXP"] = 0, ["Default_Type"] = 1, ["Default_Amount"] = 5,
+				["Required_Accessory_Level"] = 1, ["Accessory_SellPrice"] = 10 };
+		}
+
 		static JsonObject Potion(int id, string name, int count)
 		{
 			return new JsonObject { ["Item_ID"] = id, ["Item"] = name, ["Desc"] = "", ["Count"] = count, ["Price"] = 10, ["Item_Type"] = "CONSUMABLES",
