@@ -272,7 +272,7 @@ public class ComboBox
                 Screen.width / 4 - (Screen.width / 25),
                 (Screen.height / 5) + (Screen.height / 2),
                 (Screen.width / 7) - (Screen.width / 27),
-                Screen.height / 50), GUIContent.none, "box");
+                (listPlayerContent.Length > 0 ? listStyle.CalcHeight(listPlayerContent[0], 1.0f) * listPlayerContent.Length : 0) + (Screen.height / 50)), GUIContent.none, "box");
 
             int newSelectedPlayerIndex = GUILayout.SelectionGrid(SelectChatFunc.selectedPlayerIndex, listPlayerContent, 1, listStyle);
             if (newSelectedPlayerIndex != SelectChatFunc.selectedPlayerIndex)
@@ -283,9 +283,9 @@ public class ComboBox
             GUILayout.EndArea();
         }
 
-        // An empty list or a negative index clears the shown name. An index past the end of the
-        // list throws.
-        if (toChatPayerList.Count > 0 && SelectChatFunc.selectedPlayerIndex > -1)
+        // An empty list, a negative index or an index past the end of a shrunken list clears the
+        // shown name.
+        if (toChatPayerList.Count > 0 && SelectChatFunc.selectedPlayerIndex > -1 && SelectChatFunc.selectedPlayerIndex < toChatPayerList.Count)
         {
             playerName = toChatPayerList[SelectChatFunc.selectedPlayerIndex];
         }
