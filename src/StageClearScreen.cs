@@ -225,22 +225,22 @@ public class StageClearScreen : ActiveScreen {
 	{
 		if (!PhotonNetwork.inRoom) {
 			if (GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp == GameInformation.MaxHp) {
-				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3;
+				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3 - StarsOf (GameInformation.StageStarCtr [stageCount]);
 				GameInformation.StageStarCtr [stageCount] = "3stars";
 			} else if (GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .94) {
-				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3;
+				if (GameInformation.StageStarCtr [stageCount] != "3stars") GameInformation.StageStarAcount += 3 - StarsOf (GameInformation.StageStarCtr [stageCount]);
 				GameInformation.StageStarCtr [stageCount] = "3stars";
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .84) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .94)) {
 				if (GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
+					GameInformation.StageStarAcount += 2 - StarsOf (GameInformation.StageStarCtr [stageCount]);
 					GameInformation.StageStarCtr [stageCount] = "2stars";
-					GameInformation.StageStarAcount += 2;
 				}
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .69) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .84)) {
 				if (GameInformation.StageStarCtr [stageCount] != "2stars" && GameInformation.StageStarCtr [stageCount] != "3stars") {
+					GameInformation.StageStarAcount += 2 - StarsOf (GameInformation.StageStarCtr [stageCount]);
 					GameInformation.StageStarCtr [stageCount] = "2stars";
-					GameInformation.StageStarAcount += 2;
 				}
 			} else if ((GameInformation.ClearTime [stageCount] <= GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .54) ||
 				(GameInformation.ClearTime [stageCount] > GameInformation.TargetTime [stageCount] && GameInformation.CurHp > GameInformation.MaxHp * .69)) {
@@ -257,6 +257,14 @@ public class StageClearScreen : ActiveScreen {
 				GameInformation.StageStarCtr [stageCount] = "0star";
 		}
 		StartCoroutine (Rank());
+	}
+
+	private int StarsOf(string starCtr)
+	{
+		if (starCtr == "3stars") return 3;
+		if (starCtr == "2stars") return 2;
+		if (starCtr == "1star") return 1;
+		return 0;
 	}
 
 	IEnumerator Rank()
@@ -504,9 +512,13 @@ public class StageClearScreen : ActiveScreen {
 					for (int a=0;a<GameInformation.MonsterOfficialSpawnCount.GetLength(0);a++) {
 						dead += GameInformation.MonsterOfficialSpawnCount [a, i];
 					}
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image> ().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle",GameInformation.petIconBundleVersion,GameInformation.MonsterNameSpawn[i]);
+					string monsterName = Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]",string.Empty);
+					bool isBoss = StageBossName.Contains(monsterName);
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image> ().sprite = (isBoss == false) ?
+						AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle",GameInformation.petIconBundleVersion,monsterName) :
+						AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/stagebossbundle",GameInformation.StageBossBundleVersion,monsterName);
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(1).GetComponent<Text>().text = dead.ToString();
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = GameInformation.MonsterNameSpawn[i];
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = Localization.Localize(monsterName);
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(3).GetComponent<Text>().text = "+"+(dead*GameInformation.MonsterEventPoints[i])+" Pts";
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(4).GetComponent<Text>().text = "" + (dead*GameInformation.MonsterExperienceBonus[i])+ " EXP";
 				}
@@ -524,9 +536,13 @@ public class StageClearScreen : ActiveScreen {
 					for (int a=0;a<GameInformation.MonsterOfficialSpawnCount.GetLength(0);a++) {
 						dead+=GameInformation.MonsterOfficialSpawnCount[a,i];
 					}
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image> ().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle",GameInformation.petIconBundleVersion,GameInformation.MonsterNameSpawn[i]);
+					string monsterName = Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]",string.Empty);
+					bool isBoss = StageBossName.Contains(monsterName);
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image> ().sprite = (isBoss == false) ?
+						AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle",GameInformation.petIconBundleVersion,monsterName) :
+						AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/stagebossbundle",GameInformation.StageBossBundleVersion,monsterName);
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(1).GetComponent<Text>().text = dead.ToString();
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = GameInformation.MonsterNameSpawn[i];
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = Localization.Localize(monsterName);
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(3).GetComponent<Text>().text = "+"+(dead*GameInformation.MonsterEventPoints[i])+" Pts";
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(4).GetComponent<Text>().text = "" + (dead*GameInformation.MonsterExperienceBonus[i])+ " EXP";
 				}

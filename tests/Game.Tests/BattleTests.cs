@@ -367,6 +367,23 @@ namespace Game.Tests
 			Assert.Equal(2, GameInformation.StageStarAcount);
 		}
 
+		// Job 63: a stage that holds one star, cleared again with two, adds the one star more: the stage counts its two, not three.
+		[Fact]
+		public void AStageClearedAgainWithMoreStarsAddsOnlyTheStarsGained()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			GameInformation.StageStarCtr[0] = "1star";
+			GameInformation.StageStarAcount = 1;
+			FirstStagesSlime();
+			StrikeUntilCleared();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
+
+			Assert.Equal("2stars", GameInformation.StageStarCtr[0]);
+			Assert.Equal(2, GameInformation.StageStarAcount);
+		}
+
 		// Jobs 62, 63: a player who cleared the first area's 15 stages is on the second area's map; its first stage has its rows (the
 		// shipped rule over the first area's): its stamina spent and its slimes out, with the area's hit points.
 		[Fact]
