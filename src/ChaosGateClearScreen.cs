@@ -314,28 +314,28 @@ public class ChaosGateClearScreen : ActiveScreen {
 		if(!PhotonNetwork.inRoom){
 				if(GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp == GameInformation.MaxHp ){
 			
-				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3;
+				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3 - StarsOf(GameInformation.StageStarCtr[stageCount]);
 				   GameInformation.StageStarCtr[stageCount] = "3stars" ;
 				   
 				}else if(GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && (GameInformation.CurHp > (0.94*GameInformation.MaxHp) )){
 			
-				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3;
+				   if(GameInformation.StageStarCtr[stageCount] != "3stars") GameInformation.StageStarAcount += 3 - StarsOf(GameInformation.StageStarCtr[stageCount]);
 				   GameInformation.StageStarCtr[stageCount] = "3stars" ;
 				   
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.84*GameInformation.MaxHp))
 									 ||(GameInformation.ClearTime[stageCount]>GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.94*GameInformation.MaxHp))){
 									 
 				   if(GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
+					   GameInformation.StageStarAcount += 2 - StarsOf(GameInformation.StageStarCtr[stageCount]);
 				       GameInformation.StageStarCtr[stageCount] = "2stars" ;
-					   GameInformation.StageStarAcount += 2;
 				   }else{ }
 				   
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.69*GameInformation.MaxHp))
 									 ||(GameInformation.ClearTime[stageCount]>GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.84*GameInformation.MaxHp))){
 									 
 				   if(GameInformation.StageStarCtr[stageCount] != "2stars" && GameInformation.StageStarCtr[stageCount] != "3stars"){
+					   GameInformation.StageStarAcount += 2 - StarsOf(GameInformation.StageStarCtr[stageCount]);
 				       GameInformation.StageStarCtr[stageCount] = "2stars" ;
-					   GameInformation.StageStarAcount += 2;
 				   }else{ }
 				   
 				}else if((GameInformation.ClearTime[stageCount]<=GameInformation.TargetTime[stageCount] && GameInformation.CurHp > (0.54*GameInformation.MaxHp))
@@ -356,6 +356,14 @@ public class ChaosGateClearScreen : ActiveScreen {
 			}
 				 
 		
+	}
+
+	private int StarsOf(string starCtr)
+	{
+		if (starCtr == "3stars") return 3;
+		if (starCtr == "2stars") return 2;
+		if (starCtr == "1star") return 1;
+		return 0;
 	}
 	
 	IEnumerator GoldGain(){
@@ -502,9 +510,9 @@ public class ChaosGateClearScreen : ActiveScreen {
 					{
 						temporarySpawnCount = temporarySpawnCount + GameInformation.MonsterOfficialSpawnCount[j,i];
 					}
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.game-server.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle", GameInformation.petIconBundleVersion, GameInformation.MonsterNameSpawn[i]);
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.game-server.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle", GameInformation.petIconBundleVersion, Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]", string.Empty));
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(1).GetComponent<Text>().text = temporarySpawnCount.ToString();
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = GameInformation.MonsterNameSpawn[i];
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = Localization.Localize(Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]", string.Empty));
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(3).GetComponent<Text>().text = "+" + (temporarySpawnCount * GameInformation.MonsterEventPoints[i]) + " Pts";
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(4).GetComponent<Text>().text = "" + (temporarySpawnCount * GameInformation.MonsterExperienceBonus[i]) + " EXP";
 				}
@@ -526,9 +534,9 @@ public class ChaosGateClearScreen : ActiveScreen {
 					{
 						temporarySpawnCount = temporarySpawnCount + GameInformation.MonsterOfficialSpawnCount[j,i];
 					}
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.game-server.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle", GameInformation.petIconBundleVersion, GameInformation.MonsterNameSpawn[i]);
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(0).GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.game-server.example/DatabasePhp/AssetBundles/NewVer3/peticonbundle", GameInformation.petIconBundleVersion, Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]", string.Empty));
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(1).GetComponent<Text>().text = temporarySpawnCount.ToString();
-					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = GameInformation.MonsterNameSpawn[i];
+					monsterDetail.transform.GetChild(i-slotCounter).GetChild(2).GetComponent<Text>().text = Localization.Localize(Regex.Replace(GameInformation.MonsterNameSpawn[i], "[\\d-]", string.Empty));
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(3).GetComponent<Text>().text = "+" + (temporarySpawnCount * GameInformation.MonsterEventPoints[i]) + " Pts";
 					monsterDetail.transform.GetChild(i-slotCounter).GetChild(4).GetComponent<Text>().text = "" + (temporarySpawnCount * GameInformation.MonsterExperienceBonus[i]) + " EXP";
 				}
