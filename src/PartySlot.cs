@@ -80,7 +80,7 @@ public class PartySlot : MonoBehaviour
 
     /// <summary>
     /// The seven member lists are parallel and must all lose the same index to stay aligned.
-    /// partyStageAvail is zeroed instead, so its length and later indices do not shift.
+    /// partyStageAvail keeps its length: later entries shift down and its freed last slot is zeroed.
     /// </summary>
     public void RemoveParty(int index)
     {
@@ -92,7 +92,9 @@ public class PartySlot : MonoBehaviour
         GameInformation.partyMembersMP.RemoveAt(index);
         GameInformation.partyMembersID.RemoveAt(index);
 
-        GameInformation.partyStageAvail[index] = 0;        // 파티원 탈퇴시
+        for (int i = index; i < GameInformation.partyStageAvail.Length - 1; i++)
+            GameInformation.partyStageAvail[i] = GameInformation.partyStageAvail[i + 1];
+        GameInformation.partyStageAvail[GameInformation.partyStageAvail.Length - 1] = 0;        // 파티원 탈퇴시
 
         // The last member is gone: close the management screen, hide the party UI and clear
         // PartyID and master state.
