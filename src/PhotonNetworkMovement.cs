@@ -404,7 +404,9 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 			if (index < list.Count)
 				list.RemoveAt(index);
 		GameInformation.partyMyNumberCheck.Remove(name);
-		GameInformation.partyStageAvail[index] = 0;
+		for (int i = index; i < GameInformation.partyStageAvail.Length - 1; i++)
+			GameInformation.partyStageAvail[i] = GameInformation.partyStageAvail[i + 1];
+		GameInformation.partyStageAvail[GameInformation.partyStageAvail.Length - 1] = 0;
 		LobbyHUDScreen lobbyHUDScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
 		if (GameInformation.partyMembersName.Count < 1)
 		{
