@@ -941,7 +941,9 @@ public class PhotonNetworkMovement_Forest : Photon.MonoBehaviour {
             GameInformation.partyMembersHP.RemoveAt(tempIndex);
             GameInformation.partyMembersMP.RemoveAt(tempIndex);
             GameInformation.partyMembersID.RemoveAt(tempIndex);
-            GameInformation.partyStageAvail[tempIndex] = 0;
+            for (int i = tempIndex; i < GameInformation.partyStageAvail.Length - 1; i++)
+                GameInformation.partyStageAvail[i] = GameInformation.partyStageAvail[i + 1];
+            GameInformation.partyStageAvail[GameInformation.partyStageAvail.Length - 1] = 0;
 
             if (GameInformation.partyMembersName.Count < 1)
             {
