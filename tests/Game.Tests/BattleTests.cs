@@ -349,33 +349,18 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
-		// Job 63: a stage that already holds two stars, cleared again with two (the player hit a little, past the target time), adds
-		// none to the star count (StageClearScreen.Star).
-		[Fact]
-		public void AStageClearedAgainWithItsTwoStarsAddsNoStars()
+		// Job 63: a stage cleared again with two stars (the player hit a little, past the target time) adds to the star count only the
+		// stars gained (StageClearScreen.Star): none to a stage that holds two, one to a stage that holds one; the stage counts its two.
+		[Theory]
+		[InlineData("2stars", 2)]
+		[InlineData("1star", 1)]
+		public void AStageClearedAgainAddsOnlyTheStarsGained(string held, int count)
 		{
 			BattleWorld.Login();
 			BattleWorld.EnterLobby();
 			BattleWorld.ToWorldMap();
-			GameInformation.StageStarCtr[0] = "2stars";
-			GameInformation.StageStarAcount = 2;
-			FirstStagesSlime();
-			StrikeUntilCleared();
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
-
-			Assert.Equal("2stars", GameInformation.StageStarCtr[0]);
-			Assert.Equal(2, GameInformation.StageStarAcount);
-		}
-
-		// Job 63: a stage that holds one star, cleared again with two, adds the one star more: the stage counts its two, not three.
-		[Fact]
-		public void AStageClearedAgainWithMoreStarsAddsOnlyTheStarsGained()
-		{
-			BattleWorld.Login();
-			BattleWorld.EnterLobby();
-			BattleWorld.ToWorldMap();
-			GameInformation.StageStarCtr[0] = "1star";
-			GameInformation.StageStarAcount = 1;
+			GameInformation.StageStarCtr[0] = held;
+			GameInformation.StageStarAcount = count;
 			FirstStagesSlime();
 			StrikeUntilCleared();
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") != null, 1500), "the drops did not show");
