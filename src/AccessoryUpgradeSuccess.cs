@@ -1,94 +1,126 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using System;
+using Spine.Unity;
 
 /// <summary>
-/// Result popup after an upgrade attempt. The caller sets all its static fields before showing it.
+/// Result popup for an upgrade attempt. The static fields must be set before Show runs, because
+/// Show reads them all.
 /// </summary>
-public class AccessoryUpgradeSuccess : AccessoryParent
+public class AccessoryUpgradeSuccess : ActiveScreen, IPointerClickHandler
 {
-    public Text SuccessText;
-    public GameObject Image;
-    public Sprite Background;
-    public Text NameText;
-    public Text UpgradeText;
-    public Text OptionText;
-    public Text OptionText2;
-    public GameObject optionGameObject;
-    public GameObject optionGameObject2;
-    public SimpleTransition ModalTransition;
-    public static string ItemName;
-    public static bool SUCCESS;
+    public static string ItemName = string.Empty;
+    public static AccessoryItem.AccessoryGrade Rank = AccessoryItem.AccessoryGrade.Legendary;
     public static string UpgradeNumberText;
 
     public static string m_Contents;
-    public static AccessoryItem.AccessoryGrade Rank;
 
-    /// <summary>
-    /// Reads the static fields set by the caller. Option rows show only on success.
-    /// </summary>
-    void OnEnable()
+    public Image ItemImage;
+    public Text ItemUpgradeNumberText;
+    public Image ItemBackgrounImage;
+
+    public Text Contents;
+
+    public SkeletonAnimation SkeletonAnim;
+
+    public static bool SUCCESS;
+    private void Awake()
     {
-        NameText.text = ItemName;
-        Color color = new Color();
+    }
+    public override void Show()
+    {
+        // Falls back to the third child when nothing is assigned in the inspector, so the popup
+        // relies on that child order.
+        if (SkeletonAnim == null)
+        {
+            this.SkeletonAnim = transform.GetChild(2).GetComponent<SkeletonAnimation>();
+        }
+        base.Show();
+        if (SUCCESS)
+        {
+            this.SkeletonAnim.AnimationName = "success";
+            SoundManager.Instance.PlaySFX("SuccessTing");
+        }
+        else
+        {
+            this.SkeletonAnim.AnimationName = "failed";
+            SoundManager.Instance.PlaySFX("FailTing");
+        }
+
+
+        // Only the first matching word is coloured: a message holding both words gets only the
+        // success colour. The replacement adds spaces around the word, and m_Contents is
+        // overwritten, so a later Show sees the tags already in place.
+        if (m_Contents.Contains("성공")) m_Contents = m_Contents.Replace("성공", "<color=#00FF00FF> 성공 </color>");
+        else if (m_Contents.Contains("실패")) m_Contents = m_Contents.Replace("실패", "<color=#FF0000FF> 실패 </color>");
+
+        Contents.supportRichText = true;
+        Contents.text = string.Format("{0}", m_Contents);
+
+        // With no item name the icon, frame and level text are hidden and the grade frame is not
+        // loaded.
+        if (string.IsNullOrEmpty(ItemName))
+        {
+            ItemImage.color = Color.clear;
+            ItemBackgrounImage.color = Color.clear;
+            ItemUpgradeNumberText.color = Color.clear;
+            return;
+        }
+
+        ItemImage.sprite =
+        AssetBundleLoader.Instance.GetAssetBundleSprite("https://assets.example/DatabasePhp/AssetBundles/NewVer3/itemitembundle",
+            GameInformation.itemItemBundleVersion, ItemName);
+
+        ItemImage.color = Color.white;
+        ItemBackgrounImage.color = Color.white;
+        ItemUpgradeNumberText.color = Color.white;
+
+        // An empty level string blanks the label rather than showing a bare "+ ".
+        if (string.IsNullOrEmpty(UpgradeNumberText))
+        {
+            ItemUpgradeNumberText.text = string.Empty;
+            
+        }
+        else
+        {
+            ItemUpgradeNumberText.text = string.Format("+ {0}", UpgradeNumberText);
+        }
+
+        string IConString = string.Empty;
+
         switch (Rank)
         {
             case AccessoryItem.AccessoryGrade.Normal:
-                color = Color.green;
+                IConString = "Normal";
                 break;
             case AccessoryItem.AccessoryGrade.Rare:
-                color = Color.blue;
+                IConString = "Rare";
                 break;
             case AccessoryItem.AccessoryGrade.Unique:
-                color = Color.red;
+                IConString = "Unique";
                 break;
             case AccessoryItem.AccessoryGrade.Legendary:
-                color = Color.magenta;
+                IConString = "Legendary";
+                break;
+            // An unlisted grade requests a sprite named by an empty string.
+            default:
+                IConString = string.Empty;
                 break;
         }
-        NameText.color = color;
-        if (SUCCESS)
-        {
-            SuccessText.text = Localization.Localize("*Upgrade Succeed*");
-            SuccessText.color = Color.green;
-            optionGameObject.SetActive(true);
-            optionGameObject2.SetActive(true);
-        }
-        else
-        {
-            SuccessText.text = Localization.Localize("*Upgrade Failed*");
-            SuccessText.color = Color.red;
-            optionGameObject.SetActive(false);
-            optionGameObject2.SetActive(false);
-        }
-        UpgradeText.text = UpgradeNumberText;        
+
+
+        ItemBackgrounImage.sprite =
+            AssetBundleLoader.Instance.GetAssetBundleSprite("https://assets.example/DatabasePhp/AssetBundles/NewVer3/iconbundle",
+                GameInformation.iconBundleVersion, IConString);
+
     }
 
-    public override void OnBack()
+    public void OnPointerClick(PointerEventData eventData)
     {
-        base.OnBack();
-        // After closing, the player is asked to put the item on again so the enhanced option takes
-        // effect.
-        if (InventorySystemScreen.m_AccesoryBackLevel[1] == false)
-        {
-            UIScreenManager.Instance.Show("DynamicYesNoConfirmationPanel", "Close", -1);
-            DynamicYesNoConfirmationScreen panel = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
-            InventoryDataHandler.Instance.FirstLoadAccessory = false;
-            panel.IsUpgradeEquipmentSuccess = true;
-            panel.InitializeMessage("To use the enhanced signature option,\n please put on the ornament again.", string.Empty);
-        }
-    }
-
-    public override void OnBackButtonRun()
-    {
-        base.OnBackButtonRun();
-        // Flag 0 set means the popup only hides, without the re-equip prompt.
-        if (InventorySystemScreen.m_AccesoryBackLevel[0])
-        {
-            gameObject.SetActive(false);
-        }
-        else
-        {
-            OnBack();
-        }
+        OnBack();
+        // Clears the icon after closing so the old item does not flash on the next Show before its
+        // sprite loads.
+        ItemImage.color = new Color(0, 0, 0, 0);
     }
 }
