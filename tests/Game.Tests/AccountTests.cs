@@ -142,7 +142,7 @@ namespace Game.Tests
 			return title.agreement.GetComponent<Agreement>();
 		}
 
-		// Job 1: the terms show on the first start; accepting them is saved, so the next start doesn't ask.
+		// The terms show on the first start; accepting them is saved, so the next start doesn't ask.
 		[Fact]
 		public void AcceptedTermsAreNotAskedAgain()
 		{
@@ -179,7 +179,7 @@ namespace Game.Tests
 			Assert.False(File.Exists(SavedTerms));
 		}
 
-		// Job 3: the session id rotates every 100 s, and the requests after it go out with the new one.
+		// The session id rotates every 100 s, and the requests after it go out with the new one.
 		[Fact]
 		public void SessionIdRotatesAndLaterRequestsUseTheNewOne()
 		{
@@ -195,7 +195,7 @@ namespace Game.Tests
 			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
 		}
 
-		// Jobs 29, 33-35, 69: a request built while the uuid changes (its form holds the old one; WWWUtility holds it until the change
+		// A request built while the uuid changes (its form holds the old one; WWWUtility holds it until the change
 		// is done) is answered after the change, not refused.
 		[Fact]
 		public void ARequestHeldByTheUuidChangeIsAnswered()
@@ -211,7 +211,7 @@ namespace Game.Tests
 			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
 		}
 
-		// Job 4: the character select shows both characters as the server keeps them, with the equipped weapon in the attack (10 from
+		// The character select shows both characters as the server keeps them, with the equipped weapon in the attack (10 from
 		// the strength, and the weapon's).
 		[Fact]
 		public void CharacterSelectShowsTheStoredCharacters()
@@ -236,7 +236,7 @@ namespace Game.Tests
 			Assert.Equal(GameInformation.MaleName, Character_Generator.CharGen.characterName.GetComponent<Text>().text);
 		}
 
-		// Jobs 2 and 5 on a game server started again: its store is kept in its file, so the same login finds its character as it was
+		// On a game server started again: its store is kept in its file, so the same login finds its character as it was
 		// left; a server on another file has no such account (the character has no name yet).
 		[Fact]
 		public void AGameServerStartedAgainKeepsTheCharacters()
@@ -279,7 +279,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 5: choosing the female character and starting: the server plays her, and her first game starts with the intro.
+		// Choosing the female character and starting: the server plays her, and her first game starts with the intro.
 		[Fact]
 		public void StartPlayEntersTheGameWithTheChosenCharacter()
 		{
@@ -311,7 +311,7 @@ namespace Game.Tests
 			Assert.Equal(24, GameInformation.Consumables_UnlockInventory_Count);
 		}
 
-		// Jobs 4 and 5: entering the game works the attack out with what the character wears (a new character's Training Sword, 5 - 8).
+		// Entering the game works the attack out with what the character wears (a new character's Training Sword, 5 - 8).
 		[Fact]
 		public void EnteringTheGameCountsTheWornWeapon()
 		{
@@ -323,7 +323,7 @@ namespace Game.Tests
 			Assert.Equal(GameFormulas.Instance.PlayerMaxATK(GameInformation.PlayerLevel, GameInformation.Strength, 8), GameInformation.AttackMax);
 		}
 
-		// Jobs 62, 65: entering the game loads the furthest stage the character has reached (which the stage clear saves), and the world
+		// Entering the game loads the furthest stage the character has reached (which the stage clear saves), and the world
 		// map opens the stages up to it, not up to the stage played last.
 		[Fact]
 		public void TheWorldMapOpensTheStagesUpToTheFurthestReached()
@@ -342,7 +342,7 @@ namespace Game.Tests
 			Assert.Equal("worldmap gray", stages.GetChild(3).GetComponent<Image>().sprite.name);
 		}
 
-		// Job 5, the other way: a character who has played before goes straight to the lobby.
+		// Entering the game the other way: a character who has played before goes straight to the lobby.
 		[Fact]
 		public void ACharacterAboveLevelOneSkipsTheIntro()
 		{
@@ -356,7 +356,7 @@ namespace Game.Tests
 			Assert.Equal(0, (int)AccountFlow.Account["slot"]);
 		}
 
-		// Jobs 6 and 7: start play with a character not yet made opens the name panel over the customizing screen, whose arrows pick the
+		// Start play with a character not yet made opens the name panel over the customizing screen, whose arrows pick the
 		// hair and face (0 to 2, wrapping); a name another character holds is refused, a new one is saved with the look and play starts.
 		[Fact]
 		public void NamingANewCharacterSavesItsNameAndLook()
@@ -406,7 +406,7 @@ namespace Game.Tests
 			return (GameObject)typeof(Character_Delete).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(delete);
 		}
 
-		// Job 8: deleting the shown character (its name typed, then confirmed again) empties its slot on the server.
+		// Deleting the shown character (its name typed, then confirmed again) empties its slot on the server.
 		[Fact]
 		public void DeletingACharacterEmptiesItsSlot()
 		{
@@ -424,7 +424,7 @@ namespace Game.Tests
 			Assert.False(string.IsNullOrEmpty(AccountFlow.Character(1)["name"].ToString()));
 		}
 
-		// Job 8: a name that isn't the shown character's goes to the "wrong name" panel, not to the second confirmation.
+		// A name that isn't the shown character's goes to the "wrong name" panel, not to the second confirmation.
 		[Fact]
 		public void AWrongNameDeletesNothing()
 		{
@@ -451,7 +451,7 @@ namespace Game.Tests
 			get { return UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>(); }
 		}
 
-		// Job 9: picking another channel in the lobby and confirming moves the player into that channel's room.
+		// Picking another channel in the lobby and confirming moves the player into that channel's room.
 		[Fact]
 		public void ChangingTheChannelMovesThePlayerThere()
 		{
@@ -473,7 +473,7 @@ namespace Game.Tests
 			Assert.Equal("Channel3", PhotonNetwork.room.Name);
 		}
 
-		// Job 9: a lobby entered in a channel numbered past nine lists that channel among the others.
+		// A lobby entered in a channel numbered past nine lists that channel among the others.
 		[Fact]
 		public void AChannelPastNineIsListed()
 		{
@@ -486,7 +486,7 @@ namespace Game.Tests
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<CharSelChannelSlot>(), x => x.ChannelNumber == 12);
 		}
 
-		// Job 10: going back to the character select from the settings marks the player offline and shows the characters again.
+		// Going back to the character select from the settings marks the player offline and shows the characters again.
 		[Fact]
 		public void ReturningToTheCharacterSelectSignsTheCharacterOut()
 		{
@@ -513,7 +513,7 @@ namespace Game.Tests
 			AccountFlow.Character(1)["tutorial"] = 10;
 		}
 
-		// Jobs 5 and 78: a character with a companion in its PvE team goes back to the character select; the account's other character
+		// A character with a companion in its PvE team goes back to the character select; the account's other character
 		// enters the Lobby with its own (empty) team, and the first, entered again, has its companion back.
 		[Fact]
 		public void TheOtherCharacterEntersWithItsOwnCompanionTeam()
@@ -538,7 +538,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 9 from the character select (its own scene, after the settings' return): the channel tapped is where the lobby is entered.
+		// Choosing the channel from the character select (its own scene, after the settings' return): the channel tapped is where the lobby is entered.
 		[Fact]
 		public void AChannelChosenAtTheCharacterSelectIsTheLobbysRoom()
 		{
@@ -558,7 +558,7 @@ namespace Game.Tests
 			Assert.Equal("Channel3", PhotonNetwork.room.Name);
 		}
 
-		// Job 10 from the world map: the settings' disconnect is not a lost connection, so the world map joins no room again and the
+		// Back to the character select from the world map: the settings' disconnect is not a lost connection, so the world map joins no room again and the
 		// character select is reached out of every room.
 		[Fact]
 		public void ReturningToTheCharacterSelectFromTheWorldMapLeavesTheRoom()
@@ -577,7 +577,7 @@ namespace Game.Tests
 			Assert.False(PhotonNetwork.inRoom);
 		}
 
-		// Job 10, logging out: the title comes back and asks for a login again.
+		// Logging out: the title comes back and asks for a login again.
 		[Fact]
 		public void LoggingOutGoesBackToTheTitle()
 		{
@@ -595,7 +595,7 @@ namespace Game.Tests
 			Assert.True(GameInformation.isFromTitleScreen);
 		}
 
-		// Jobs 1 and 10: the settings' account toggles, the character's shadow and the push messages, are saved as turned and shown so when
+		// The settings' account toggles, the character's shadow and the push messages, are saved as turned and shown so when
 		// the settings open again, and after the next start.
 		[Fact]
 		public void TheSettingsAccountTogglesKeepTheShadowAndThePushMessages()
@@ -645,7 +645,7 @@ namespace Game.Tests
 			return text;
 		}
 
-		// Job 11: a coupon typed in the settings is taken once; its reward goes to the mailbox.
+		// A coupon typed in the settings is taken once; its reward goes to the mailbox.
 		[Fact]
 		public void ACouponIsRedeemedOnce()
 		{
@@ -663,7 +663,7 @@ namespace Game.Tests
 			Assert.Single((JsonArray)AccountFlow.Character(0)["mail"]);
 		}
 
-		// Job 12: the equipment panel's details show the character's stats as the server keeps them. Nothing in the game loads
+		// The equipment panel's details show the character's stats as the server keeps them. Nothing in the game loads
 		// the character's own stats on entering (reported), so the character select's own loader reads them first.
 		[Fact]
 		public void DetailsShowTheCharacterStats()
@@ -683,7 +683,7 @@ namespace Game.Tests
 			Assert.Equal(2, GameInformation.PlayerLevel);
 		}
 
-		// Jobs 10 and 5: after a logout and a login again, the account's other character enters with its own (empty) PvE team, not the
+		// After a logout and a login again, the account's other character enters with its own (empty) PvE team, not the
 		// first one's companion.
 		[Fact]
 		public void AfterALogoutTheOtherCharacterEntersWithItsOwnCompanionTeam()
@@ -708,7 +708,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(PetPVEEquipmentDataHandler.Instance.PetEquipSlotList, x => x.PetEquipmentSlotStatus == PetEquipmentSlot.SlotStatus.EQUIPPED);
 		}
 
-		// Job 6: a new character made on the empty slot plays its intro, though the slot shown before it was above level 1.
+		// A new character made on the empty slot plays its intro, though the slot shown before it was above level 1.
 		[Fact]
 		public void ANewCharacterPlaysItsIntroAfterAHigherOneWasShown()
 		{
@@ -726,7 +726,7 @@ namespace Game.Tests
 			Assert.True(AccountFlow.RunUntilScene("Intro"), "the new character's intro did not load");
 		}
 
-		// Job 9: the channel picked at the character select is kept: at the next character select its list brings it back, and play
+		// The channel picked at the character select is kept: at the next character select its list brings it back, and play
 		// enters it.
 		[Fact]
 		public void TheChannelPickedIsKeptForTheNextCharacterSelect()

@@ -185,7 +185,7 @@ namespace Game.Tests
 			BattleWorld.Leave();
 		}
 
-		// Job 62: the world map's stage, its loot preview (with the stage's stamina cost), start, the stamina spent and the
+		// The world map's stage, its loot preview (with the stage's stamina cost), start, the stamina spent and the
 		// stage loaded through the loading screen.
 		[Fact]
 		public void StartingAStageSpendsItsStaminaAndLoadsTheForest()
@@ -204,7 +204,7 @@ namespace Game.Tests
 			Assert.Equal(15, GameInformation.PlayerStamina);
 		}
 
-		// Job 62: short of stamina, stardust pays the rest: the stamina left and only the shortfall in stardust are spent.
+		// Short of stamina, stardust pays the rest: the stamina left and only the shortfall in stardust are spent.
 		[Fact]
 		public void StardustPaysOnlyTheStaminaShortfall()
 		{
@@ -228,7 +228,7 @@ namespace Game.Tests
 			Assert.Equal(8, (int)BattleWorld.Character["materials"][0]["Count"]);
 		}
 
-		// Job 66: the second stage has a story before it: the story scene tells its lines (the player taps through them), the stage
+		// The second stage has a story before it: the story scene tells its lines (the player taps through them), the stage
 		// loads after it, and a story once told is not told again.
 		[Fact]
 		public void AStoryIsToldBeforeItsStageOnce()
@@ -259,7 +259,7 @@ namespace Game.Tests
 			Assert.Equal("LoadingScreen", BattleWorld.Scene);
 		}
 
-		// Job 68: the lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
+		// The lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
 		// and a created team waits for others on the matching screen.
 		[Fact]
 		public void TheBossRaidShowsItsBossAndMatchesACreatedTeam()
@@ -289,7 +289,7 @@ namespace Game.Tests
 			Assert.Equal(3000, GameInformation.StageAvailable);
 		}
 
-		// Jobs 63, 65, 23, 37: the first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
+		// The first stage's slimes come out of the shipped spawn table and fall to the player's sword (the trigger the
 		// engine would call with the sword's collider; a player with no critical rate lands no critical hit). The clear is reported:
 		// the clear panel's exp (the stage's and its slimes') and its gold (the rank's) are added and each full step of the exp table is a level
 		// gained (the PvE team's companion's too), its loot goes into the bag, the stage reached is saved, and the next stage's start opens
@@ -300,7 +300,7 @@ namespace Game.Tests
 			BattleWorld.Login();
 			BattleWorld.Character["exp"] = 170;
 			BattleWorld.Character["gold"] = 50;
-			// Job 19: a blessed gold potion's buff running (half the clear's gold more), the exp one's run out.
+			// A blessed gold potion's buff running (half the clear's gold more), the exp one's run out.
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			BattleWorld.Character["buff"] = new JsonObject { ["VGoldEnd"] = now + 3600, ["VGoldMatID"] = 16, ["VExpEnd"] = now - 60, ["VExpMatID"] = 17 };
 			// A character with a weapon (the way on needs one).
@@ -349,7 +349,7 @@ namespace Game.Tests
 			Assert.Equal(1, GameInformation.StageAvailable);
 		}
 
-		// Job 63: a stage cleared again with two stars (the player hit a little, past the target time) adds to the star count only the
+		// A stage cleared again with two stars (the player hit a little, past the target time) adds to the star count only the
 		// stars gained (StageClearScreen.Star): none to a stage that holds two, one to a stage that holds one; the stage counts its two.
 		[Theory]
 		[InlineData("2stars", 2)]
@@ -369,7 +369,7 @@ namespace Game.Tests
 			Assert.Equal(2, GameInformation.StageStarAcount);
 		}
 
-		// Jobs 62, 63: a player who cleared the first area's 15 stages is on the second area's map; its first stage has its rows (the
+		// A player who cleared the first area's 15 stages is on the second area's map; its first stage has its rows (the
 		// shipped rule over the first area's): its stamina spent and its slimes out, with the area's hit points.
 		[Fact]
 		public void TheSecondAreasFirstStageHasItsRows()
@@ -384,7 +384,7 @@ namespace Game.Tests
 			Assert.Equal(40f, slime.tempEnemyHp);
 		}
 
-		// Job 62: the world map names the area it shows, on its label and in the English name the party's map counters compare
+		// The world map names the area it shows, on its label and in the English name the party's map counters compare
 		// (MapGenerator.ShowPartyMembersOnStage): the second area is the Mountain Path.
 		[Fact]
 		public void TheWorldMapNamesTheAreaItShows()
@@ -398,7 +398,7 @@ namespace Game.Tests
 			Assert.Equal("Mountain Path", GameInformation.englishMapName);
 		}
 
-		// Jobs 63, 78: a new character's skill bar holds the first skill (the first stage's tutorial asks for one): cast, its effect's
+		// A new character's skill bar holds the first skill (the first stage's tutorial asks for one): cast, its effect's
 		// trigger tagged "skill" hits a monster.
 		[Fact]
 		public void ANewCharactersSkillHitsAMonster()
@@ -418,7 +418,7 @@ namespace Game.Tests
 			Assert.True(slime.tempEnemyHp < 20f, "the skill did no damage");
 		}
 
-		// Jobs 20, 63: an equipped skill costs its level's MP (Bash at level 1: 12 in the shipped rows) and waits its cooldown (8 s) before
+		// An equipped skill costs its level's MP (Bash at level 1: 12 in the shipped rows) and waits its cooldown (8 s) before
 		// the next cast, with no skill screen opened.
 		[Fact]
 		public void AnEquippedSkillCostsItsLevelsMpAndWaitsItsCooldown()
@@ -442,7 +442,7 @@ namespace Game.Tests
 			Assert.Equal(mp - 12, GameInformation.CurMp);
 		}
 
-		// Jobs 64, 65: a player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
+		// A player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
 		// way back to the village leads there.
 		[Fact]
 		public void ABeatenPlayerRevivesForGems()
@@ -472,7 +472,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load: " + BattleWorld.Scene);
 		}
 
-		// Jobs 65, 67: the stage clear's buttons (ForestStageClear) land where chosen: the replay in the Forest, the village in the Lobby.
+		// The stage clear's buttons (ForestStageClear) land where chosen: the replay in the Forest, the village in the Lobby.
 		[Fact]
 		public void TheStageClearsButtonsLandWhereChosen()
 		{
@@ -517,14 +517,14 @@ namespace Game.Tests
 			return monster.name.Contains("Slime") && monster.transform.GetChild(0).gameObject.activeInHierarchy;
 		}
 
-		// Job 67: the chaos gate starts from the lobby, its monsters give points, the run ends when the player is beaten, the
+		// The chaos gate starts from the lobby, its monsters give points, the run ends when the player is beaten, the
 		// points are reported and kept as the character's best, and the ranking lists them.
 		[Fact]
 		public void TheChaosGateKeepsTheBestPointsOfARun()
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["chaosPoint"] = 0;
-			// Job 37: a companion in the PvE team gets the run's exp (the waves reached, not an earlier stage clear's) when the clear
+			// A companion in the PvE team gets the run's exp (the waves reached, not an earlier stage clear's) when the clear
 			// panel's count ends.
 			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
 				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
@@ -552,7 +552,7 @@ namespace Game.Tests
 			}, 60), "the monster did not fall");
 			int points = Singleton<ChaosGateData>.Instance.m_nChaosGatePoint;
 			Assert.True(points > 0);
-			// Job 67: a run that reached the first wave (five kills) gets the first wave's row of the shipped table, its gold.
+			// A run that reached the first wave (five kills) gets the first wave's row of the shipped table, its gold.
 			Singleton<ChaosGateData>.Instance.m_nCurChaosKill = 5;
 			int gold = (int)BattleWorld.Character["gold"];
 
@@ -589,7 +589,7 @@ namespace Game.Tests
 			Assert.Empty(Singleton<ChaosGateData>.Instance.m_listRewards);
 		}
 
-		// Jobs 67, 37: a run whose last monster falls ends on the clear panel too: it reports its wave (the rewards) before the panel
+		// A run whose last monster falls ends on the clear panel too: it reports its wave (the rewards) before the panel
 		// gives the companions the run's exp, not an earlier stage clear's.
 		[Fact]
 		public void AChaosGateRunClearedOfItsMonstersReportsItsWave()
@@ -615,7 +615,7 @@ namespace Game.Tests
 			Assert.Equal(55, (int)BattleWorld.Character["companions"][0]["CurExp"]);
 		}
 
-		// Job 67: a start with less stamina than the gate takes is refused: the start panel stays and the stamina too.
+		// A start with less stamina than the gate takes is refused: the start panel stays and the stamina too.
 		[Fact]
 		public void TheChaosGateRefusesAStartShortOfStamina()
 		{
@@ -629,7 +629,7 @@ namespace Game.Tests
 			Assert.Equal(3, (int)BattleWorld.Character["stamina"]);
 		}
 
-		// Job 67: the first start after a world map stage (stage 13, 9 stamina, left as the stage) takes the gate's 5 stamina.
+		// The first start after a world map stage (stage 13, 9 stamina, left as the stage) takes the gate's 5 stamina.
 		[Fact]
 		public void TheChaosGatesFirstStartAfterAStageTakesTheGatesStamina()
 		{
@@ -644,7 +644,7 @@ namespace Game.Tests
 			Assert.Equal(stamina - 5, (int)BattleWorld.Character["stamina"]);
 		}
 
-		// Job 67 (issue 53): a gate start takes on the client too the gate's 5 stamina the server takes, whatever stage was previewed
+		// A gate start takes on the client too the gate's 5 stamina the server takes, whatever stage was previewed
 		// before (the first area's fourth, 6), so the stamina timer's next save sends the server's count.
 		[Fact]
 		public void TheChaosGatesStartTakesTheStaminaOnTheClientToo()
@@ -661,7 +661,7 @@ namespace Game.Tests
 			Assert.Equal(15, GameInformation.PlayerStamina);
 		}
 
-		// Job 67: the Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
+		// The Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
 		[Fact]
 		public void TheChaosGatesBackButtonLeadsBackToTheLobby()
 		{
@@ -675,7 +675,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Lobby", 1500), "the lobby did not load");
 		}
 
-		// Job 69: the town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
+		// The town's production portal (the player walks into it) offers the mine; a character of level 10 goes through the
 		// loading screen (which loads the skills) into the mine, whose HUD shows the mine's channel.
 		[Fact]
 		public void TheProductionPortalTakesTheCharacterIntoTheMine()

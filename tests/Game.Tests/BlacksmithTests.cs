@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// C. Blacksmith and crafting (jobs 25-35), from the blacksmith NPC in the lobby against the game-server stand-in.
+	// Blacksmith and crafting, from the blacksmith NPC in the lobby against the game-server stand-in.
 	public class BlacksmithTests
 	{
 		// The logged-in character in the server's store (slot 0, the male swordsman).
@@ -129,11 +129,11 @@ namespace Game.Tests
 			Assert.Equal(2000, (int)Me()["gold"]);
 			// The panel then shows the price of the next try, at +2.
 			Assert.True(EngineHost.RunUntil(() => upgrade.GoldValue.text == "3000", 900), upgrade.GoldValue.text);
-			// Jobs 25, 13: the upgrade's "tutorial step 5 done" takes back no step of a finished tutorial.
+			// The upgrade's "tutorial step 5 done" takes back no step of a finished tutorial.
 			Assert.Equal(10, (int)Me()["tutorial"]);
 		}
 
-		// Jobs 25, 26: Enhancement Mastery (production skill 104) at level 2 takes 8 % off each try, on the panel and in the store:
+		// Enhancement Mastery (production skill 104) at level 2 takes 8 % off each try, on the panel and in the store:
 		// two tries for 920 + 1840 with just that gold.
 		[Fact]
 		public void UpgradeTakesThePanelsPriceLessTheEnhancementMastery()
@@ -164,7 +164,7 @@ namespace Game.Tests
 			Assert.Equal(0, GameInformation.PlayerGold);
 		}
 
-		// Jobs 25, 26: the worn weapon tapped in the bag is no material: the tap takes nothing, the material slot stays empty.
+		// The worn weapon tapped in the bag is no material: the tap takes nothing, the material slot stays empty.
 		[Fact]
 		public void TheWornWeaponIsNoMaterial()
 		{
@@ -244,7 +244,7 @@ namespace Game.Tests
 			Assert.Equal(2000, (int)Me()["gold"]);
 		}
 
-		// Job 26: a limit break (the advance's start with a four star weapon) takes its price from the client's gold as the store does.
+		// A limit break (the advance's start with a four star weapon) takes its price from the client's gold as the store does.
 		[Fact]
 		public void LimitBreakTakesItsGoldOnTheClientToo()
 		{
@@ -271,7 +271,7 @@ namespace Game.Tests
 			Assert.Equal(5000, GameInformation.PlayerGold);
 		}
 
-		// Job 26: the worn shirt advanced from its item window (at its last upgrade level its enhancement is the advance) is worn at its new
+		// The worn shirt advanced from its item window (at its last upgrade level its enhancement is the advance) is worn at its new
 		// grade: the character's shirt slot holds the advanced shirt.
 		[Fact]
 		public void AnAdvancedWornShirtIsWornAtItsNewGrade()

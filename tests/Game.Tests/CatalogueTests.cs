@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// C. 29 Craft accessories: from the blacksmith NPC in the lobby the start builds, against the game-server stand-in.
+	// Craft accessories: from the blacksmith NPC in the lobby the start builds, against the game-server stand-in.
 	public class AccessoryCraftTests : System.IDisposable
 	{
 		public void Dispose()
@@ -111,7 +111,7 @@ namespace Game.Tests
 		}
 	}
 
-	// E. 42 Costume shop: the item mall's costume tab in the lobby the start builds; a costume is an in-app purchase.
+	// Costume shop: the item mall's costume tab in the lobby the start builds; a costume is an in-app purchase.
 	public class CostumeShopTests : System.IDisposable
 	{
 		public void Dispose()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// D. Companions (jobs 36-39), in the lobby built as the blacksmith tests build it, against the game-server stand-in.
+	// Companions, in the lobby built as the blacksmith tests build it, against the game-server stand-in.
 	public class CompanionTests
 	{
 		internal static JsonObject Companion(int id, string name)
@@ -91,7 +91,7 @@ namespace Game.Tests
 			Assert.NotNull(InventoryDataHandler.Instance.AccessoryItemsSlot.Find(a => a != null && a.InventoryID == 55));
 		}
 
-		// Job 38: a third ring put on a companion whose two ring places are full takes the first place; the ring that was there comes off.
+		// A third ring put on a companion whose two ring places are full takes the first place; the ring that was there comes off.
 		[Fact]
 		public void RingPutOnAFullRingPlaceTakesTheWornOneOff()
 		{
@@ -161,7 +161,7 @@ namespace Game.Tests
 			return message;
 		}
 
-		// Job 79: the tutorial's Baby Trolls (+2, +0, Max; the shipped row: 50 strengthen exp each, 100 a level). The Max one with a
+		// The tutorial's Baby Trolls (+2, +0, Max; the shipped row: 50 strengthen exp each, 100 a level). The Max one with a
 		// material is refused with the game's message (the material given back); the +2 one with the other two goes to +3 and they are gone.
 		[Fact]
 		public void StrengthenRaisesTheCompanionWithItsMaterialsExpAndRefusesOneAtItsMax()
@@ -189,7 +189,7 @@ namespace Game.Tests
 			Assert.Null(panel.PetMaterialSlotList[0].PetItemData);
 		}
 
-		// Job 79: a Wolf evolved with the other Wolf: without the Tank Evolution Stone the shipped Bear row asks for, refused with the
+		// A Wolf evolved with the other Wolf: without the Tank Evolution Stone the shipped Bear row asks for, refused with the
 		// game's message; with it, both Wolves and the stone are used up (the bag's materials too) and the Bear joins the PvE team's free place.
 		[Fact]
 		public void EvolveTurnsTheWolvesAndTheStoneIntoTheBearAndRefusesWithoutTheStone()
@@ -227,7 +227,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(bag.InventorySlotList, s => s.MaterialItemData != null && s.MaterialItemData.materialName == "Tank Evolution Stone");
 		}
 
-		// Job 79: a used-up companion leaves the teams: the tutorial's +2 Baby Troll, in the PvE team, given to the +0 one as a strengthen
+		// A used-up companion leaves the teams: the tutorial's +2 Baby Troll, in the PvE team, given to the +0 one as a strengthen
 		// material, and a Wolf in both teams evolved, with a Fighter stone before the Tank one its row takes in the bag.
 		[Fact]
 		public void UsedUpCompanionsLeaveTheTeamsAndTheEvolveTakesTheStoneOfItsRow()
@@ -289,7 +289,7 @@ namespace Game.Tests
 			// Its evolution takes ten of its stone.
 			Assert.Equal("10", Program.Field<GameObject[]>(collection, "companionAmtRequirement")[1].GetComponent<Text>().text);
 
-			// Job 39: its info panel shows the shipped game data's row of it (the static data the character's start reads).
+			// Its info panel shows the shipped game data's row of it (the static data the character's start reads).
 			GameHarness.Run(GameDictionary.Instance.LoadAllData());
 			collection.OnShowCompanionInfoScreen(false);
 			Assert.True(collection.dictionaryCompanionScreen.gameObject.activeSelf);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The guild jobs (53-61): the guild screens opened in the lobby as the game opens them, against the game-server stand-in.
+	// The guild jobs: the guild screens opened in the lobby as the game opens them, against the game-server stand-in.
 	public class GuildTests
 	{
 		static int s_Guilds;
@@ -126,7 +126,7 @@ namespace Game.Tests
 			Settle();
 		}
 
-		// Job 55: the lobby plays the town's music as it opens, the clip the guild screen reads (GuildScreenController.Show) and restarts on its back.
+		// The lobby plays the town's music as it opens, the clip the guild screen reads (GuildScreenController.Show) and restarts on its back.
 		[Fact]
 		public void TheLobbyPlaysTheTownsMusic()
 		{
@@ -134,7 +134,7 @@ namespace Game.Tests
 			Assert.Equal(AudioNames.BGM_LOBBY, SoundManager.Instance.GetBgmObject().GetComponent<AudioSource>().clip.name);
 		}
 
-		// Job 53: browse the guilds and join one.
+		// Browse the guilds and join one.
 		[Fact]
 		public void PlayerWithoutGuildJoinsAnOpenGuildFromTheList()
 		{
@@ -157,7 +157,7 @@ namespace Game.Tests
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("GuildPanel") as GuildScreenController);
 		}
 
-		// Job 54: create a guild.
+		// Create a guild.
 		[Fact]
 		public void PlayerCreatesAGuildAndBecomesItsMaster()
 		{
@@ -184,7 +184,7 @@ namespace Game.Tests
 			Assert.Equal(10, GameInformation.GuildPoition);
 		}
 
-		// Job 55: guild info, edit, notice board, applicants.
+		// Guild info, edit, notice board, applicants.
 		[Fact]
 		public void MasterEditsTheIntroductionAndAcceptsAnApplicant()
 		{
@@ -218,7 +218,7 @@ namespace Game.Tests
 			Assert.Contains(panel.m_NewsScreen.m_newsSlots, n => n.newsType == NewsSlot.NewsType.GuildApple && n.m_PlayerName == applicant["name"].ToString());
 		}
 
-		// Job 55: only the master edits the introduction; a member's tap on a detail tab leaves it locked.
+		// Only the master edits the introduction; a member's tap on a detail tab leaves it locked.
 		[Fact]
 		public void AMembersDetailTabLeavesTheIntroductionLocked()
 		{
@@ -231,7 +231,7 @@ namespace Game.Tests
 			Assert.False(panel.m_DataScreen.detailContent.m_inputField.enabled);
 		}
 
-		// Job 56: member roles, kick, leave.
+		// Member roles, kick, leave.
 		[Fact]
 		public void MemberLeavesTheGuild()
 		{
@@ -265,7 +265,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 57: guild funds.
+		// Guild funds.
 		[Fact]
 		public void MemberDonatesGoldToTheGuildFund()
 		{
@@ -290,7 +290,7 @@ namespace Game.Tests
 			Assert.Equal(1200, panel.m_DataScreen.m_MyAllDonatedGold);
 		}
 
-		// Job 58: guild alliances.
+		// Guild alliances.
 		[Fact]
 		public void MasterAcceptsAnAllianceRequest()
 		{
@@ -586,7 +586,7 @@ namespace Game.Tests
 			return ((DynamicErrorScreen)UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel")).MessageLabel.text;
 		}
 
-		// Job 59: guild attendance, and the buffs the guild's gold reaches (120000: four of the shipped five; 30000: two).
+		// Guild attendance, and the buffs the guild's gold reaches (120000: four of the shipped five; 30000: two).
 		[Fact]
 		public void MemberChecksAttendanceOnceADay()
 		{
@@ -621,7 +621,7 @@ namespace Game.Tests
 			Guild(guild)["Guild_Gold"] = fund;
 		}
 
-		// Job 59: the guild reopened on the day of its attendance shows the attendance button grey.
+		// The guild reopened on the day of its attendance shows the attendance button grey.
 		[Fact]
 		public void TheAttendanceButtonIsGreyOnTheDayOfTheAttendance()
 		{
@@ -637,7 +637,7 @@ namespace Game.Tests
 			Assert.Equal("companion position button gray", panel.m_DataScreen.GuildAttendanceButtonImage.sprite.name);
 		}
 
-		// Job 60: guild ranking.
+		// Guild ranking.
 		[Fact]
 		public void RankingListsGuildsByScore()
 		{
@@ -654,7 +654,7 @@ namespace Game.Tests
 			Assert.True(noGuild.m_GuildRankingSlots.Count <= 10);
 		}
 
-		// Job 61: the guild war is real-time (Photon); with the offline stand-in, this one player enters the war scene's generator, and another
+		// The guild war is real-time (Photon); with the offline stand-in, this one player enters the war scene's generator, and another
 		// player's fighter (the stand-in's hook) strikes it.
 		[Fact]
 		public void PlayerEntersTheGuildWarOnTheBlueTeam()

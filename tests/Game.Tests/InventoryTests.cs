@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// B. Inventory and progression (jobs 13-24 of the survey).
+	// Inventory and progression.
 	public class InventoryTests
 	{
 		static JsonObject Me()
@@ -111,7 +111,7 @@ namespace Game.Tests
 				["Required_Level"] = 1, ["Upgrade_Level"] = 0, ["Defense"] = 7, ["Sell_Price"] = 50, ["EquipmentType"] = type, ["Character_ID"] = 1 };
 		}
 
-		// Job 13: the bag shows the weapons and, on its armour tab, the armour the server holds.
+		// The bag shows the weapons and, on its armour tab, the armour the server holds.
 		[Fact]
 		public void BrowseShowsTheWeaponsAndArmourTheServerHolds()
 		{
@@ -135,7 +135,7 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel"));
 		}
 
-		// Job 14: a weapon from the bag is worn (and saved so), then taken off again.
+		// A weapon from the bag is worn (and saved so), then taken off again.
 		[Fact]
 		public void EquipAndUnequipAWeaponSavesItsStatus()
 		{
@@ -160,7 +160,7 @@ namespace Game.Tests
 			Assert.Equal(20, screen.InventorySlotList[0].WeaponItemData.attackMaxValue);
 		}
 
-		// Job 14, a weapon above the player's level: the equip is refused and nothing is saved.
+		// A weapon above the player's level: the equip is refused and nothing is saved.
 		[Fact]
 		public void AWeaponAboveThePlayersLevelIsNotEquipped()
 		{
@@ -177,7 +177,7 @@ namespace Game.Tests
 			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 502)["Status"]);
 		}
 
-		// Job 15: touching a weapon fetches its current stats (here upgraded since the bag was loaded) for its detail window.
+		// Touching a weapon fetches its current stats (here upgraded since the bag was loaded) for its detail window.
 		[Fact]
 		public void TouchingAWeaponShowsTheStatsTheServerHoldsNow()
 		{
@@ -197,7 +197,7 @@ namespace Game.Tests
 			Assert.Equal("15~25", Program.Field<Text>(detail, "weaponBaseDmgValueLabel").text);
 		}
 
-		// Job 17: a box from the bag's materials is opened; one box of the stack is used up.
+		// A box from the bag's materials is opened; one box of the stack is used up.
 		[Fact]
 		public void OpeningAnItemBoxUsesOneBoxUp()
 		{
@@ -221,7 +221,7 @@ namespace Game.Tests
 			Assert.Equal("Companion Ring", InventoryDataHandler.Instance.AccessoryItemsSlot[1].ItemName);
 		}
 
-		// Job 13: the bag's accessory tab lists a worn accessory before the others, here three of a lower type listed before it.
+		// The bag's accessory tab lists a worn accessory before the others, here three of a lower type listed before it.
 		[Fact]
 		public void TheAccessoryTabListsAWornAccessoryFirst()
 		{
@@ -248,7 +248,7 @@ namespace Game.Tests
 				["Effect_Type"] = "HPREGEN", ["Effect_Rate"] = 0.3, ["Max_Cooldown"] = 5, ["Status"] = "UNEQUIPPED" };
 		}
 
-		// Job 18: on the world map the player takes a potion to the stage; the potion slot is saved.
+		// On the world map the player takes a potion to the stage; the potion slot is saved.
 		[Fact]
 		public void APotionTakenToTheStageIsSaved()
 		{
@@ -282,7 +282,7 @@ namespace Game.Tests
 			Assert.Equal("EQUIPPED", (string)Stored("items", "Item_ID", 301)["Status"]);
 		}
 
-		// Job 19: a blessed potion is used from the bag; one of the stack is gone and its buff runs.
+		// A blessed potion is used from the bag; one of the stack is gone and its buff runs.
 		[Fact]
 		public void UsingABlessedPotionUsesOneUp()
 		{
@@ -324,7 +324,7 @@ namespace Game.Tests
 			Assert.Equal(2, SkillsDataHandler.Instance.AllSkillsSlotList[1].SkillItemData.skillLevel);
 		}
 
-		// Job 21: the skills are reset for diamonds; the points spent come back and the skills (and the skill bar) start over.
+		// The skills are reset for diamonds; the points spent come back and the skills (and the skill bar) start over.
 		[Fact]
 		public void ResettingSkillsGivesThePointsBackForDiamonds()
 		{
@@ -343,7 +343,7 @@ namespace Game.Tests
 			Assert.Equal(SkillsSlot.SlotState.EMPTY, SkillsDataHandler.Instance.EquippedSkillsSlotList[0].SkillSlotState);
 		}
 
-		// Job 21, too few diamonds: the reset is refused and nothing changes.
+		// Too few diamonds: the reset is refused and nothing changes.
 		[Fact]
 		public void ResettingSkillsWithTooFewDiamondsChangesNothing()
 		{
@@ -373,7 +373,7 @@ namespace Game.Tests
 			new GameObject("StaminaTimer").AddComponent<StaminaTimer>().tag = "StaminaTimer";
 		}
 
-		// Job 24: stamina comes back while away (a point per 300 s) and while playing, and each gain is saved.
+		// Stamina comes back while away (a point per 300 s) and while playing, and each gain is saved.
 		[Fact]
 		public void StaminaRegeneratesAndIsSaved()
 		{
@@ -387,7 +387,7 @@ namespace Game.Tests
 			Assert.Equal(8, GameInformation.PlayerStamina);
 		}
 
-		// Job 24: what comes back while away stops at the maximum.
+		// What comes back while away stops at the maximum.
 		[Fact]
 		public void StaminaGainedWhileAwayStopsAtTheMaximum()
 		{

@@ -95,7 +95,7 @@ namespace Game.Tests
 			BattleWorld.Leave();
 		}
 
-		// Job 49: tapping another player in the lobby asks the server about them and opens their panel (a friend already, so no
+		// Tapping another player in the lobby asks the server about them and opens their panel (a friend already, so no
 		// friend request; not in a party, so an invite; neither in a guild; a block offered); viewing their information opens their equipment as the server has it and,
 		// from it, their details.
 		[Fact]
@@ -137,7 +137,7 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("CompanionPVEEquipPanel"));
 		}
 
-		// Job 49: viewing another player's information leaves the player's own armour and defence as they were.
+		// Viewing another player's information leaves the player's own armour and defence as they were.
 		[Fact]
 		public void ViewingAnotherPlayersInformationLeavesThePlayersOwnDefence()
 		{
@@ -158,7 +158,7 @@ namespace Game.Tests
 			Assert.Equal(5, GameInformation.Defense);
 		}
 
-		// Job 48: blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's;
+		// Blocking another player from its panel stores the block, removes its avatar here and tells its client to remove this one's;
 		// the panel closes.
 		[Fact]
 		public void BlockingAnotherPlayerRemovesEachFromTheOthersTown()
@@ -179,7 +179,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("LobbyPlayerPanel", Program.Field<List<string>>(UIScreenManager.Instance, "screenStacks"));
 		}
 
-		// Job 46: another player's trade listing shows on the trade board, whose request to trade reaches it; its trade begun, the
+		// Another player's trade listing shows on the trade board, whose request to trade reaches it; its trade begun, the
 		// listing closes.
 		[Fact]
 		public void AnotherPlayersTradeListingIsOnTheBoardUntilItsTradeBegins()
@@ -198,7 +198,7 @@ namespace Game.Tests
 			Assert.Empty(GameInformation.otherPlayerListingName);
 		}
 
-		// Job 46: asking another player to trade opens a trade with them on the server, and sends them the request; once they
+		// Asking another player to trade opens a trade with them on the server, and sends them the request; once they
 		// accepted and both agreed, the asker saves its own offer only after the accepter's save (its success) hands it its gold.
 		[Fact]
 		public void AskingAnotherPlayerToTradeSendsThemTheRequest()
@@ -234,7 +234,7 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel"));
 		}
 
-		// Job 46: another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; a bag item
+		// Another player's trade request (its popup) accepted: the trade screens open and the asker hears of it; a bag item
 		// offered from its item window is told to the other trader (offered again, not twice); both ready and both agreed, the trade
 		// is saved and the gold and the item offered go to the other trader.
 		[Fact]
@@ -287,7 +287,7 @@ namespace Game.Tests
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);
 		}
 
-		// Job 50: another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
+		// Another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
 		// new member; leaving the party (its management screen, confirmed) ends it and tells the inviter.
 		[Fact]
 		public void AnAcceptedPartyInviteJoinsTheInviterUntilThePlayerLeaves()
@@ -318,7 +318,7 @@ namespace Game.Tests
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
 		}
 
-		// Job 50: an invite accepted after its inviter has left the channel joins no party: the player stays in none.
+		// An invite accepted after its inviter has left the channel joins no party: the player stays in none.
 		[Fact]
 		public void AnInviteAcceptedAfterTheInviterLeftJoinsNoParty()
 		{
@@ -336,7 +336,7 @@ namespace Game.Tests
 			Assert.True(string.IsNullOrEmpty(GameInformation.PartyID));
 		}
 
-		// Job 50: the party's master, at the town's portal, asks its members (LoadLevelConfirm): the member's yes answers the master's
+		// The party's master, at the town's portal, asks its members (LoadLevelConfirm): the member's yes answers the master's
 		// avatar and takes the member to the world map.
 		[Fact]
 		public void AMemberSayingYesToTheMasterGoesToTheWorldMap()
@@ -358,7 +358,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
 		}
 
-		// Job 68: another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
+		// Another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
 		// master on the applicant's avatar: the master's matching screen lists both, and the team is handed to the member.
 		[Fact]
 		public void ABossRaidTeamTakesInAnotherPlayer()
@@ -383,7 +383,7 @@ namespace Game.Tests
 			Assert.EndsWith("/" + other["name"] + "," + other["id"] + "," + applicant.viewID + ",0,3", (string)team[2]);
 		}
 
-		// Job 50: a player in no party invites another (the invite goes to them); once a member of someone else's party, only
+		// A player in no party invites another (the invite goes to them); once a member of someone else's party, only
 		// its master may invite, and nothing is sent.
 		[Fact]
 		public void OnlyThePartyMasterInvites()
@@ -408,7 +408,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PartyInvite");
 		}
 
-		// Job 49: another player who is in a party (the party id their client publishes) can't be invited to the player's.
+		// Another player who is in a party (the party id their client publishes) can't be invited to the player's.
 		[Fact]
 		public void APlayerInAPartyCannotBeInvited()
 		{
@@ -421,7 +421,7 @@ namespace Game.Tests
 			Assert.Equal("in a party", Program.Field<Text>(panel, "partyTextLabel").text);
 		}
 
-		// Job 50: a party member (not its master) walking into the town's portal while the master is not in the channel can't take
+		// A party member (not its master) walking into the town's portal while the master is not in the channel can't take
 		// the party to the world map: only the master may leave a member behind; the player stays in the lobby.
 		[Fact]
 		public void AMemberCannotGoToTheWorldMapWithoutTheMaster()
@@ -445,7 +445,7 @@ namespace Game.Tests
 			Assert.Equal((string)other["name"], GameInformation.partyMasterName);
 		}
 
-		// Job 50: the party's master at the town's portal while its only member has left the channel: the master's yes to leaving
+		// The party's master at the town's portal while its only member has left the channel: the master's yes to leaving
 		// the member behind ends the party, and the master goes to the world map alone.
 		[Fact]
 		public void AMasterLeavingItsAbsentMemberBehindGoesToTheWorldMap()
@@ -468,7 +468,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the master did not go to the world map");
 		}
 
-		// Job 68: the raid's list of teams (other players' published teams) lists each team once; read again (its reset) after the
+		// The raid's list of teams (other players' published teams) lists each team once; read again (its reset) after the
 		// first listed player's team is gone, it lists only the team left.
 		[Fact]
 		public void TheBossRaidTeamListListsTheTeamsLeft()
@@ -494,7 +494,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Second team" }, list.bossTeamSlots.FindAll(slot => slot.gameObject.activeSelf).ConvertAll(slot => slot.TeamTitle.text));
 		}
 
-		// Job 68: the boss raid master's exile, by name through its view. To a member: another exiled member is dropped, and the member
+		// The boss raid master's exile, by name through its view. To a member: another exiled member is dropped, and the member
 		// exiled leaves the team and its matching panel. The master (this player, then with a team of its own) publishes the count left, also after a
 		// member's own leave.
 		[Fact]

@@ -8,9 +8,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// B/D. Progression (jobs 16, 20 and 22 of the survey): skills and production skills from the lobby's skill button, the bag's
-	// sell and dismantle, in the lobby built with the start's own registrations. Jobs 23 (player level-up) and 37 (companion exp
-	// after battle) have no test: the level and the exp are the back end's, and the client code that would ask for them is
+	// Progression: skills and production skills from the lobby's skill button, the bag's
+	// sell and dismantle, in the lobby built with the start's own registrations. The player level-up and the companion exp
+	// after battle have no test: the level and the exp are the back end's, and the client code that would ask for them is
 	// never started.
 	public class ProgressionTests : IDisposable
 	{
@@ -51,7 +51,7 @@ namespace Game.Tests
 			return BattleWorld.Character["skillBase"]?[name]?[name + "_" + field];
 		}
 
-		// Job 20: a skill is learned from the skill screen (the level and the points left are saved), equipped, and the
+		// A skill is learned from the skill screen (the level and the points left are saved), equipped, and the
 		// arrangement is saved when the screen is left.
 		[Fact]
 		public void ASkillIsLearnedEquippedAndSaved()
@@ -95,7 +95,7 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("BackPanel"));
 		}
 
-		// Job 22: a production skill (the first of the game's production skill table) is learned from the skill screen's
+		// A production skill (the first of the game's production skill table) is learned from the skill screen's
 		// production tab; its level and the points left are saved.
 		[Fact]
 		public void AProductionSkillIsLearnedAndSaved()
@@ -143,7 +143,7 @@ namespace Game.Tests
 			return detail;
 		}
 
-		// Job 16: the detail window's Sell puts the weapon, with its price, in the bag's bundle sell view; the view's button sells it
+		// The detail window's Sell puts the weapon, with its price, in the bag's bundle sell view; the view's button sells it
 		// for its price. The next weapon's Dismantle starts a selection in dismantle mode; confirmed, it becomes a weapon fragment.
 		[Fact]
 		public void AWeaponIsSoldAndAnotherDismantled()
@@ -192,7 +192,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("DismantleObtainPanel") == null, 300));
 		}
 
-		// Job 16: a material's Sell takes its stack into the bundle view at its price a piece and sells it; its Dismantle takes nothing.
+		// A material's Sell takes its stack into the bundle view at its price a piece and sells it; its Dismantle takes nothing.
 		[Fact]
 		public void AMaterialsStackIsSoldAndNotDismantled()
 		{
@@ -225,7 +225,7 @@ namespace Game.Tests
 			Assert.Empty((JsonArray)BattleWorld.Character["materials"]);
 		}
 
-		// Job 20's rules: a skill costing more points than the player has, or at its highest level, is not levelled up;
+		// The skills' rules: a skill costing more points than the player has, or at its highest level, is not levelled up;
 		// the skill screen says why and nothing is saved.
 		[Fact]
 		public void ASkillIsNotLevelledUpWithoutThePointsOrPastItsMaximum()
@@ -256,7 +256,7 @@ namespace Game.Tests
 			Assert.Equal(0, (int)BattleWorld.Character["sp"]);
 		}
 
-		// Job 20: a skill tapped in its equipped slot comes off, and the arrangement saved on leaving by the back bar has it off.
+		// A skill tapped in its equipped slot comes off, and the arrangement saved on leaving by the back bar has it off.
 		[Fact]
 		public void AnEquippedSkillTappedInItsSlotIsUnequippedAndSaved()
 		{
@@ -279,7 +279,7 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("SkillsPanel"));
 		}
 
-		// Job 16's rule: a weapon the player wears is offered neither for sale nor for dismantling.
+		// A weapon the player wears is offered neither for sale nor for dismantling.
 		[Fact]
 		public void AWornWeaponCannotBeSoldOrDismantled()
 		{

@@ -63,7 +63,7 @@ namespace Game.Tests
 			return UIScreenManager.Instance.Show("ArenaPanel") as ArenaScreen;
 		}
 
-		// Job 74: the arena menu's 1 vs 1 asks for the character's place in its class (by reputation) and opens the 1 vs 1 board.
+		// The arena menu's 1 vs 1 asks for the character's place in its class (by reputation) and opens the 1 vs 1 board.
 		[Fact]
 		public void TheClassRankingPlacesTheCharacterAmongItsClass()
 		{
@@ -83,7 +83,7 @@ namespace Game.Tests
 			Assert.Equal("4", GameInformation.PlayerRank);
 		}
 
-		// Job 71: the 1 vs 1 board lists four other players with their stats and gear; challenging one shows them against the
+		// The 1 vs 1 board lists four other players with their stats and gear; challenging one shows them against the
 		// player and takes them as the opponent.
 		[Fact]
 		public void TheOneOnOneBoardChallengesAnotherPlayer()
@@ -110,7 +110,7 @@ namespace Game.Tests
 			Assert.Equal(board.EnemyName, (string)rival["name"]);
 		}
 
-		// Job 71: the fight itself: both fighters come, the opponent's sword lands on the player's body (a contact, as the start types it)
+		// The fight itself: both fighters come, the opponent's sword lands on the player's body (a contact, as the start types it)
 		// until the player falls; the loss is sent and stored: it takes 5 reputation, which brings a Bronze player at 52 down to the
 		// Normal class; the end panel shows it.
 		[Fact]
@@ -147,7 +147,7 @@ namespace Game.Tests
 			Assert.Equal("- 5", ((UnityEngine.UI.Text)typeof(PVPEndScreen).GetField("reputationPoints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(end)).text);
 		}
 
-		// Job 71: left to themselves, both fighters keep walking up and swinging: neither waits for good in the state an attack leaves
+		// Left to themselves, both fighters keep walking up and swinging: neither waits for good in the state an attack leaves
 		// it in (Clear) when the combo it rolls plays nothing.
 		[Fact]
 		public void TheOneOnOneFightersKeepAttacking()
@@ -175,7 +175,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 72: the arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four
+		// The arena menu's team battle lists four other players with their PvP companions; challenging one (the player's own four
 		// companions in the team) shows both teams, takes the opponent and its companions, and starting goes into the battle's scene (not
 		// back to the lobby the loading screen was last sent to).
 		[Fact]
@@ -206,7 +206,7 @@ namespace Game.Tests
 			Assert.Equal("PVPGroupHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
 		}
 
-		// Job 36's PvP side: the team battle's team setting shows the PvP team beside the companions; each companion tapped and equipped
+		// The line-up's PvP side: the team battle's team setting shows the PvP team beside the companions; each companion tapped and equipped
 		// goes into the PvP team, saved on the server, and with four the challenge opens the confirmation.
 		[Fact]
 		public void TheTeamSettingPutsCompanionsInThePvpTeam()
@@ -239,7 +239,7 @@ namespace Game.Tests
 			Assert.NotNull(Screen<TeamBattleConfirmScreen>("TeamBattleConfirmPanel"));
 		}
 
-		// Job 73: the arena menu's companion brawl lists four other players' PvP companions; challenging the first takes its four companions
+		// The arena menu's companion brawl lists four other players' PvP companions; challenging the first takes its four companions
 		// and starting goes into the battle's scene.
 		[Fact]
 		public void TheCompanionBrawlChallengesAnotherPlayersCompanions()
@@ -266,7 +266,7 @@ namespace Game.Tests
 			Assert.Equal("PVPPetHUDPanel", ScreenNames.DYNAMIC_PVP_HUD_SCREEN_STRING);
 		}
 
-		// Job 73: the board's refresh shows the rivals' companions as they are now; a rival companion down from two stars to one shows
+		// The board's refresh shows the rivals' companions as they are now; a rival companion down from two stars to one shows
 		// one, not the two lit before.
 		[Fact]
 		public void TheCompanionBrawlRefreshShowsTheRivalsGradesNow()
@@ -294,7 +294,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 70: the lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
+		// The lobby's arena button (with a weapon equipped) opens the arena lobby scene; the 1 vs 1 arena shows the ranking the
 		// server keeps (by score) and starting the matching opens a room for two and waits there.
 		[Fact]
 		public void TheArenaRanksThePlayersAndMatchingWaitsInARoomForTwo()
@@ -319,7 +319,7 @@ namespace Game.Tests
 			Assert.Equal("ArenaLobby", BattleWorld.Scene);
 		}
 
-		// Job 70: from level 30 the arena lobby opens on the player's own ranking; the top list's tab tapped before that reply is shown
+		// From level 30 the arena lobby opens on the player's own ranking; the top list's tab tapped before that reply is shown
 		// shows the top list, and the personal panel still gets the player's own place.
 		[Fact]
 		public void TheTopTabTappedBeforeThePersonalRankingCameKeepsBoth()
@@ -342,7 +342,7 @@ namespace Game.Tests
 			Assert.False(lobby.rankingSlot[0].transform.parent.gameObject.activeSelf);
 		}
 
-		// Job 70, the fight, with the room matched (the master's, Blue): the other player's Red fighter comes into the field and its sword
+		// The arena fight, with the room matched (the master's, Blue): the other player's Red fighter comes into the field and its sword
 		// lands on the player's fighter until its HP is gone; both fighters were counted in their teams, the result screen shows and the
 		// loss is stored with its medal. The player's skill bar casts.
 		[Fact]
@@ -350,7 +350,7 @@ namespace Game.Tests
 		{
 			BattleWorld.Login();
 			OneOnOneArena();
-			// The rank before the fight (job 70: the clear panel shows its change once; a loss keeps it).
+			// The rank before the fight (the clear panel shows its change once; a loss keeps it).
 			GameHarness.Run(ArenaRankHandler.GetArenaRankInfo());
 			int rank = ArenaStaticData.ArenaMyRank;
 			ArenaStaticData.m_eTeam = eTeam.Blue;
@@ -385,7 +385,7 @@ namespace Game.Tests
 			Assert.Equal(rank + "(-)", clear.arenaRank.text);
 		}
 
-		// Job 72, the team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
+		// The team battle itself: the player's fighter fights beside its companions; the foes' swords land on the player's side
 		// until all fall; the loss is stored and the end panel shows.
 		[Fact]
 		public void TheTeamBattleEndsWithItsResultStored()
@@ -415,7 +415,7 @@ namespace Game.Tests
 			Assert.NotNull(Screen<PVPEndScreen>("PVPEndPanel"));
 		}
 
-		// Job 73, the brawl itself: both sides' companions come and pick their foes; each foe's sword lands (a contact, as the start types
+		// The brawl itself: both sides' companions come and pick their foes; each foe's sword lands (a contact, as the start types
 		// it) on the player's companions until all fall; the loss is stored and the end panel shows.
 		[Fact]
 		public void TheCompanionBrawlEndsWithItsResultStored()
@@ -465,7 +465,7 @@ namespace Game.Tests
 			Assert.Equal("You can't go to the arena with no weapon equipped!", Program.Field<Text>(Screen<DynamicErrorScreen>("DynamicErrorPanel"), "messageLabel").text);
 		}
 
-		// Job 70: a player left alone in the matching room gets an AI opponent once the wait runs out (4 s of 0.1 per 0.3 s pass),
+		// A player left alone in the matching room gets an AI opponent once the wait runs out (4 s of 0.1 per 0.3 s pass),
 		// one of the other players the server offers, and goes on toward the field.
 		[Fact]
 		public void AMatchingLeftAloneGetsAnAiOpponent()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J. Rewards, events, tutorial (jobs 75-78 of the survey). The scenes and the way into the lobby are AccountFlow's.
+	// Rewards, events, tutorial. The scenes and the way into the lobby are AccountFlow's.
 	public class RewardsTests
 	{
 		static T Screen<T>(string name) where T : ActiveScreen
@@ -20,7 +20,7 @@ namespace Game.Tests
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 
-		// Job 75: the game's achievements are listed with the character's progress; claiming a reached one pays its reward and clears it.
+		// The game's achievements are listed with the character's progress; claiming a reached one pays its reward and clears it.
 		[Fact]
 		public void ClaimingAnAchievementPaysItsReward()
 		{
@@ -50,7 +50,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("ObtainPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
-		// Job 76: the daily rewards check off the days the character has attended; the day's first look pays the day's reward.
+		// The daily rewards check off the days the character has attended; the day's first look pays the day's reward.
 		[Fact]
 		public void DailyRewardsCheckTheAttendedDays()
 		{
@@ -71,7 +71,7 @@ namespace Game.Tests
 			Assert.False(slots[5].CheckObject.activeSelf);
 		}
 
-		// Job 76: the 28th day attended checks off the whole month, its last day too.
+		// The 28th day attended checks off the whole month, its last day too.
 		[Fact]
 		public void DailyRewardsCheckTheMonthsLastDay()
 		{
@@ -87,7 +87,7 @@ namespace Game.Tests
 			Assert.All(slots, s => Assert.True(s.CheckObject.activeSelf));
 		}
 
-		// Job 77: entering the game opens the event picture (the event bundle's first) over the day's attendance; closing both opens the shipped attendance
+		// Entering the game opens the event picture (the event bundle's first) over the day's attendance; closing both opens the shipped attendance
 		// event, whose first day is checked once and mailed.
 		[Fact]
 		public void AttendanceEventMailsTheDaysReward()
@@ -114,7 +114,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("OpenAttendenceEventPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
-		// Job 77: the attendance event's back button closes it before a day is checked (no message over it).
+		// The attendance event's back button closes it before a day is checked (no message over it).
 		[Fact]
 		public void TheAttendanceEventClosesWithItsBackButton()
 		{
@@ -130,7 +130,7 @@ namespace Game.Tests
 			Assert.Null(Screen<OpenAttendenceEventScreen>("OpenAttendenceEventPanel"));
 		}
 
-		// Job 78: back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
+		// Back in the lobby after the forest tutorial, the tutorial reward is claimed and paid on the server.
 		[Fact]
 		public void TheForestTutorialRewardIsClaimed()
 		{
@@ -147,7 +147,7 @@ namespace Game.Tests
 			Assert.Equal(25, (int)AccountFlow.Character(0)["items"].AsArray().Single(i => (string)i["Item"] == "Large HP Potion")["Count"]);
 		}
 
-		// Job 78: the tutorial's bag lesson from the Lobby at its step (5), with what the first stage's clear drops (the client's drop
+		// The tutorial's bag lesson from the Lobby at its step (5), with what the first stage's clear drops (the client's drop
 		// request: a sword and shoes): the sword's item window (the hand on its equip button), the armour tab, the shoes' window, then the
 		// back bar, which ends the lesson: step 6's reward paid on the server (two Baby Trolls, one at +2), its panel, and its OK the
 		// companion lesson's first hand.
@@ -184,7 +184,7 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => Screen<HandTutorialScreen>("HandTutorialPanel")?.isHandPositionCompanionA == true, 300), "the companion lesson's hand did not show");
 		}
 
-		// Job 78: a new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
+		// A new character quits the tutorial from the lobby's settings button, which clears every tutorial on the server; the
 		// guide's closing line gives the last reward, paid on the server, and its OK ends the tutorial with the HUD up. Started again from
 		// the character select (a level-1 character sees the intro again), the lobby has the normal HUD.
 		[Fact]
@@ -235,7 +235,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(30);
 		}
 
-		// Job 78: the tutorial's strengthen lesson from the Lobby at its step (7), with the Baby Trolls the bag and companion lessons' rewards
+		// The tutorial's strengthen lesson from the Lobby at its step (7), with the Baby Trolls the bag and companion lessons' rewards
 		// give (the client's own claims, before entering): the guide's hand on the Companion Menu, the first companion (the hand on the
 		// detail panel's Strengthen), the strengthen panel (the hand on the material); its Strengthen before a material and the first
 		// companion as its own material are refused; the second is the material, and Strengthen ends the lesson (step 8 kept on the
@@ -288,7 +288,7 @@ namespace Game.Tests
 			Assert.Equal("Tap Companion to see its properties 2", hand.handMessageText.text);
 		}
 
-		// Job 78: the tutorial's skill lesson from the Lobby at its step (9), a level-2 character with one skill point: the guide's line, the
+		// The tutorial's skill lesson from the Lobby at its step (9), a level-2 character with one skill point: the guide's line, the
 		// HUD's skill button (the hand on the lesson's skill, Sword Impact), learning it (saved on the server) and equipping it, which ends
 		// the lesson; the guide's finished line, the skill screen's back (its lift off) and the guide's closing line, whose reward is step 10's.
 		[Fact]
@@ -335,7 +335,7 @@ namespace Game.Tests
 			Assert.Contains("Sword Impact", AccountFlow.Character(0)["skillSlots"].AsArray().Select(s => (string)s["name"]));
 		}
 
-		// Job 78: the tutorial's first world map visit (its lobby step done, through the tutorial portal): the first stage's start panel and
+		// The tutorial's first world map visit (its lobby step done, through the tutorial portal): the first stage's start panel and
 		// the hand on its potion slot, the potion list, a new character's Small MP Potion equipped from its first row, which moves the hand to
 		// the list's back button, and the back, which takes the potion to the stage (saved on the server) and moves the hand to the start.
 		[Fact]
@@ -371,7 +371,7 @@ namespace Game.Tests
 			Assert.Equal(100002, (int)AccountFlow.Character(0)["pot2"]);
 		}
 
-		// Job 78: the tutorial's companion lesson from the Lobby at its step (6), with the bag lesson's Baby Trolls (the client's own
+		// The tutorial's companion lesson from the Lobby at its step (6), with the bag lesson's Baby Trolls (the client's own
 		// claim of step 6's reward): the HUD's companion button opens the companions with their PvE team (the hand on the first), the
 		// first Baby Troll tapped (the hand on the summon), the summon (the hand on the back button), then the back, which ends the
 		// lesson: step 7's reward paid on the server (a Baby Troll at its last strengthen level and 300 EXP), its panel, and its OK the

@@ -105,7 +105,7 @@ namespace Game.Tests
 			Assert.Equal(100, (int)me["gem"]);
 			Assert.Equal(4, (int)me["items"][1]["Count"]);
 
-			// Jobs 13 and 19: the bag's items tab shows it.
+			// The bag's items tab shows it.
 			mall.OnBackButtonClick();
 			EngineHost.RunFrames(10);
 			((LobbyHUDScreen)UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel")).OnInventoryClick();
@@ -133,7 +133,7 @@ namespace Game.Tests
 			Assert.True(prompt.IsOpenDiamond);
 		}
 
-		// Job 41: the companions tab's first draw (the shipped catalogue's wolf, 100 diamonds) joins the player's companions.
+		// The companions tab's first draw (the shipped catalogue's wolf, 100 diamonds) joins the player's companions.
 		[Fact]
 		public void ItemMallCompanionJoinsTheCompanions()
 		{
@@ -217,7 +217,7 @@ namespace Game.Tests
 			Assert.Equal(listings - 1, ((JsonArray)GameHarness.Server.Store["market"]).Count);
 		}
 
-		// Jobs 45, 16: a new character's second Training Sword, listed and bought by another new character, keeps an id of its own beside
+		// A new character's second Training Sword, listed and bought by another new character, keeps an id of its own beside
 		// the buyer's two (the sale and the equip find an item by its id).
 		[Fact]
 		public void BoughtSwordKeepsAnIdOfItsOwn()
@@ -248,7 +248,7 @@ namespace Game.Tests
 			Assert.Equal(3, ((JsonArray)buyer["weapons"]).Select(w => (int)w["InventoryID"]).Distinct().Count());
 		}
 
-		// Job 17: the item mall's TreasureBox, bought, shows its Claim button in the bag's materials and opens from it.
+		// The item mall's TreasureBox, bought, shows its Claim button in the bag's materials and opens from it.
 		[Fact]
 		public void ItemMallBoxOpensFromItsClaimButton()
 		{
@@ -305,7 +305,7 @@ namespace Game.Tests
 			JsonObject me = ShopWorld.EnterLobby(0, true);
 			ShopWorld.SetGems(me, 10);
 			ItemMallScreen mall = ShopWorld.OpenItemMall();
-			// Job 43: the Diamonds tab lists the products the client files under diamonds.
+			// The Diamonds tab lists the products the client files under diamonds.
 			mall.OnDiamondButtonClick();
 			Transform slots = Program.Field<GameObject>(mall, "ScrollPanel").transform;
 			Assert.True(EngineHost.RunUntil(() => slots.GetChild(0).GetComponent<ItemMallSlot>().IAP_ID == "legendsofastra.gem.100", 300));

@@ -29,7 +29,7 @@ namespace Game.Tests
 			Assert.Equal("who sells moon stones?", GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().chatBubbleText.text);
 		}
 
-		// Job 47: a channel line wider than two lines of the chat box is broken wherever a line reaches its width, not only the first.
+		// A channel line wider than two lines of the chat box is broken wherever a line reaches its width, not only the first.
 		[Fact]
 		public void LongChatLineIsBrokenAtEveryLinesEnd()
 		{
@@ -48,7 +48,7 @@ namespace Game.Tests
 			Assert.True(line.preferredWidth <= 610f, line.text);
 		}
 
-		// Job 47: a chat phrase edited in the macro editor is saved once its on-screen keyboard is done.
+		// A chat phrase edited in the macro editor is saved once its on-screen keyboard is done.
 		[Fact]
 		public void ChatPhraseTypedOnTheKeyboardIsSaved()
 		{
@@ -61,7 +61,7 @@ namespace Game.Tests
 			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
 		}
 
-		// Job 48: a request to another player (a second one is refused: already asked), accepted by the other, who had asked the player
+		// A request to another player (a second one is refused: already asked), accepted by the other, who had asked the player
 		// too (neither request is left), whose next request to the player is refused (already friends).
 		[Fact]
 		public void FriendRequestIsAcceptedByTheOtherPlayer()
@@ -138,7 +138,7 @@ namespace Game.Tests
 			Assert.Equal(5100, (int)me["gold"]);
 		}
 
-		// Job 51: a mail claimed already is refused, and its reward panel does not open as if it had been claimed again.
+		// A mail claimed already is refused, and its reward panel does not open as if it had been claimed again.
 		[Fact]
 		public void ClaimedMailIsRefusedWithoutItsRewardPanel()
 		{
@@ -186,7 +186,7 @@ namespace Game.Tests
 			Assert.Single((JsonArray)me["mail"]);
 		}
 
-		// Job 52: the level ranking ranks the stored characters (the game's other players too) by their stored level, a page of 10 from the
+		// The level ranking ranks the stored characters (the game's other players too) by their stored level, a page of 10 from the
 		// top; the friends tab lists only the player and its friends.
 		[Fact]
 		public void LevelRankingRanksTheStoredCharacters()
@@ -205,7 +205,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { (string)me["name"], "1", "149", "Online" }, Row(board.RankingList[0]));
 			List<int> levels = board.RankingList.Select(r => int.Parse(r.rankPoints)).ToList();
 			Assert.Equal(levels.OrderByDescending(l => l), levels);
-			// Job 52: names are unique (the name check's -19): each player is one row.
+			// Names are unique (the name check's -19): each player is one row.
 			Assert.Equal(10, board.RankingList.Select(r => r.rankName).Distinct().Count());
 			LeaderboardScreen.RankingInfo corvin = board.RankingList.First(r => r.rankName == "Corvin");
 			LeaderboardScreen.RankingInfo aldren = board.RankingList.First(r => r.rankName == "Aldren");

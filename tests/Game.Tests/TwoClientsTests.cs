@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Two clients on one game server (issue 22): this one, and another whose stand-ins speak to the server's relay as its own would.
+	// Two clients on one game server: this one, and another whose stand-ins speak to the server's relay as its own would.
 	public class TwoClientsTests : IDisposable
 	{
 		static readonly HttpClient s_Http = new HttpClient();
@@ -29,7 +29,7 @@ namespace Game.Tests
 			return JsonNode.Parse(answer)["events"].AsArray();
 		}
 
-		// Jobs 49, 50, 52: the other player in the channel room is a second avatar that its updates name; tapping it opens its panel
+		// The other player in the channel room is a second avatar that its updates name; tapping it opens its panel
 		// and the party invite reaches its client; the chat server's level ranking places the other by its stored level.
 		[Fact]
 		public void TheOtherClientIsASecondPlayerInTheRoomAndOnTheChatServer()
@@ -72,7 +72,7 @@ namespace Game.Tests
 			Assert.Contains(GameInformation.FinalUsername, online);
 		}
 
-		// Issue 30's names, jobs 50 and 46: the other client's name set after it joined reaches this one; its party's member leaving
+		// The other client's name set after it joined reaches this one; its party's member leaving
 		// (ReleaseParty on its avatar) leaves this master in no party; its refused trade (PartyMessage) shows its notice here.
 		[Fact]
 		public void TheOtherClientsNamePartyLeaveAndTradeRefusalReachThisOne()
@@ -110,7 +110,7 @@ namespace Game.Tests
 			Assert.Equal(name + " has refused to trade.", Program.Field<UnityEngine.UI.Text>(TopNotificationManager.Instance.TopNotificationPanel, "message").text);
 		}
 
-		// Issue 53, jobs 50 and 52: the other client gone (silent past the relay's 10 s, as a start that quit) leaves the chat server as on
+		// The other client gone (silent past the relay's 10 s, as a start that quit) leaves the chat server as on
 		// its own leave: this master's party drops it, and the ranking no longer lists it online.
 		[Fact]
 		public void TheOtherClientGoneLeavesThisOnesPartyAndTheOnlineList()
