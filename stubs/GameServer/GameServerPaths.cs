@@ -1156,7 +1156,7 @@ namespace GameServerStandIn
     { "path": "Achievement/renew_Claim_Achievement.php", "json": { "ClaimAchievement": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem" } } },
     { "path": "Achievement/Update_Character_Achievement/renew_Update_Character_Achievement.php",
       "json": { "UpdateCharacterAchievement": { "retCode": 1, "PlayerGold": "$char.gold" } } },
-    // ItemDetailWindowScreen.2.cs renew_ClaimMaterial: the fragment box (material matinventid) is used up, one of its stack, and gives what
+    // ItemDetailWindowScreen.ClaimAndEquip.cs renew_ClaimMaterial: the fragment box (material matinventid) is used up, one of its stack, and gives what
     // data.fragmentBoxes lists for it: life fragments and Sun and Moon Stones (-10 when the box is not held or is no fragment box).
     { "path": "Achievement/Version3/renew_Character_Claim_RandomFragReward.php",
       "vars": { "box": "$char.materials[Inventory_ID=req.matinventid]", "gives": "$data.fragmentBoxes.{var.box.Material_EquipmentID}" },
@@ -1635,7 +1635,7 @@ namespace GameServerStandIn
               { "unless": "$var.held", "push": "char.materials", "item": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID", "Inventory_ID": "$serial",
                   "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
       "json": { "CreateGemstone": { "retCode": 1 } } },
-    // ItemDetailWindowScreen.2.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
+    // ItemDetailWindowScreen.ClaimAndEquip.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
     // for it goes to the bag (-10 when the box is not held or holds nothing); the item and accessory inventories (types 4, 6) and the
     // materials as left.
     { "path": "Generate_Items/ItemBox/OpenItemBox.php",
