@@ -278,7 +278,7 @@ namespace GameServerStandIn
       { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 0, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" },
       { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 0, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Stay close, [플레이어 이름]. The forest is awake.", "m_BGMSound": "", "m_SFXSound": "" },
       { "m_StageArea": 1, "m_StageNumber": 2, "m_Timing": 0, "Class": 1, "StoryIndex": 1, "L_SpriteName": "No Image", "R_SpriteName": "No Image", "m_FoucsName": "Guide", "m_Focus": 0, "m_StoryString": "Mushrooms now. Strike before they reach you.", "m_BGMSound": "", "m_SFXSound": "" } ],
-    // The merchant's goods and prices (ServerFunction.15.cs InitializeMerchantData / token list): potions (bag items) and tokens (materials).
+    // The merchant's goods and prices (ServerFunction.RenewShop.cs InitializeMerchantData / token list): potions (bag items) and tokens (materials).
     "merchantPotions": [
       {"Item_User": "Player", "Equipment_Name": "Small HP Potion", "Description": "Small HP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 1, "Item_Type": "CONSUMEABLE", "Effect_Type": "HPREGEN"},
       {"Item_User": "Player", "Equipment_Name": "Small MP Potion", "Description": "Small MP Potion", "Effect_Rate": 20, "Cooldown": 5, "Price": 100, "Primary_key": 2, "Item_Type": "CONSUMEABLE", "Effect_Type": "MPREGEN"},
@@ -646,7 +646,7 @@ namespace GameServerStandIn
     // find gives.
     "miningDrops": { "mine": [ 357, 357, 357, 358, 358, 359, 360, 0, 0, 0 ], "jungle": [ 361, 361, 361, 362, 362, 0 ], "lifeFragment": 5 },
     // Potion making (PotionManufactureScreen's counts and gold): Borage and Thyme a brew, and what a brew gives, each entry as likely
-    // (the potions by item id as ServerFunction.6.cs names them; an empty one is a failure).
+    // (the potions by item id as ServerFunction.BlackSmithPotionsAndUpgrade.cs names them; an empty one is a failure).
     "potionRecipe": { "Borage": 20, "Thyme": 5, "gold": 20000, "results": [
       { "Item_ID": 14, "Item": "Superlative Potion(HP)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 15, "Item": "Superlative Potion(MP)", "Count": 1, "Status": "UNEQUIPPED" },
       { "Item_ID": 16, "Item": "Blessed Potion(Gold)", "Count": 1, "Status": "UNEQUIPPED" }, { "Item_ID": 17, "Item": "Blessed Potion(Exp)", "Count": 1, "Status": "UNEQUIPPED" }, {} ] },
@@ -691,7 +691,7 @@ namespace GameServerStandIn
       "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } },
       "ArmorCostumeInventory": { "retCode": 1, "CostumeInventoryData": { "$each": "$char.costumes" }, "CostumeInventoryBonusData": [] }
     },
-    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
+    // ServerFunction.ErrorsAndForest.cs MonsterSpawn / ServerFunction.BlackSmithPotionsChaosGateAndErrors.cs ChaosMonster: the 32 keys GetString flattens, from the stage's row of the
     // game's spawn table in $var.spawn (empty when it has none), each kind's values from the monster table (its level, attack, hit
     // points, defence and exp times the row's Area, 1 when it has none); Gold and Dia are the character's (InitializeData.InitMonsterInfo).
     "monsters": { "Monster_Name": "$var.spawn.Monster_Name|[]",
@@ -724,10 +724,10 @@ namespace GameServerStandIn
 
   "paths": [
     // ---------------- login and account ----------------
-    // ServerFunction.2.3.cs renewLogin.IncreaseDualLoginCount
+    // ServerFunction.Login.cs renewLogin.IncreaseDualLoginCount
     { "path": "Login/renew_IncreaseDualLoginCount.php", "open": true, "do": [ { "op": "loginCount" } ],
       "json": { "IncreaseDualLoginCount": { "retCode": 1, "loginTemp": "$var.loginCount" } } },
-    // ServerFunction.2.3.cs renewLogin.CheckLogin: uuID, GrandSword_Account_ID and encryptionKey read with ToString()/AsInt.
+    // ServerFunction.Login.cs renewLogin.CheckLogin: uuID, GrandSword_Account_ID and encryptionKey read with ToString()/AsInt.
     { "path": "Login/renew_PlayerLogin.php", "open": true,
       "do": [ { "op": "login" },
               { "set": { "acc.emailusername": "$req.emailusername", "acc.acctype": "$req.acctype" } },
@@ -805,7 +805,7 @@ namespace GameServerStandIn
     // AccountLogin/TutorialRewardScreen/LobbyPlayerScreen.Load_Info_and_Stats: 33 '+' fields.
     { "path": "LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php",
       "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+{has:data.attendanceEvents}++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
-    // ServerFunction.2.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
+    // ServerFunction.EquippedItems.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
     { "path": "LoadPlayerData_SP/Player_Equipment/renew_Equipped_Items.php", "other": [ "idnum", "chargen" ],
       "json": { "Equipped_Items": { "retCode": 1,
         "EquippedItems": { "$each": "$subject.weapons,subject.armors", "where": { "Status": "EQUIPPED" } },
@@ -973,14 +973,14 @@ namespace GameServerStandIn
         "AtParty": 0, "AtGuild": "$sum:var.noGuild,var.joined" } } },
 
     // ---------------- stage, drops, monsters, level ----------------
-    // ServerFunction.9.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust, description and exp
+    // ServerFunction.ErrorsAndForest.cs DropPreview (the stage counted from 1): the stage's loot rows with its stamina, stardust, description and exp
     // (read from the first row); a stage with no loot (the Chaos Gate's) answers its own row.
     { "path": "Generate_Items/DropSystem/renew_DropPreview.php", "vars": { "stage": "$data.stages[Stage=req.stage]" },
       "json": { "dropPreview": { "retCode": 1, "previewData": { "$each": "$data.stageLoot[Stage=req.stage],data.stages[Stage=req.stage]",
         "when": "$eq:{has:it.Equipment_Name},{has:data.stageLoot[Stage=req.stage]}",
         "item": { "Stage": "$req.stage", "Required_Sta": "$var.stage.Required_Sta|0", "Required_Stardust": "$var.stage.Required_Stardust|0", "MapDesc": "$var.stage.MapDesc|", "Exp": "$var.stage.Exp|0",
           "Equipment_Name": "$it.Equipment_Name?", "StarGrade_ID": "$it.StarGrade_ID?", "Inventory_Type_ID": "$it.Inventory_Type_ID?", "Required_Level": "$it.Required_Level?" } } } } },
-    // ServerFunction.9.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon or armour a new row, a consumable
+    // ServerFunction.ErrorsAndForest.cs DropZone (the stage counted from 1): the stage's loot goes into the bag (a weapon or armour a new row, a consumable
     // or material onto its stack) and is listed; the open slots are the unlocked ones.
     { "path": "Generate_Items/DropSystem/renew_DropZone.php",
       "do": [ { "each": "$data.stageLoot[Stage=req.stage]", "do": [ { "set": { "var.drop": "$it" } },
@@ -1004,7 +1004,7 @@ namespace GameServerStandIn
         "StringClientDisplay": { "$each": "$data.stageLoot[Stage=req.stage]", "item": { "ItemName": "$it.Equipment_Name", "DropTypeItem": "$it.Inventory_Type_ID",
           "ItemStarGradeID": "$it.StarGrade_ID", "ItemRequiredLevel": "$it.Required_Level", "ItemCount": "$it.Count|1" } },
         "ArmorOpenSlot": "$char.unlock.armor", "WeaponOpenSlot": "$char.unlock.weapon", "CompanionOpenSlot": "$char.unlock.companion", "ItemOpenSlot": "$char.unlock.consumable" } } },
-    // ServerFunction.9.cs MonsterSpawn / ServerFunction.8.cs ChaosMonster: 32 keys the client flattens, from the stage's row (Stage, the
+    // ServerFunction.ErrorsAndForest.cs MonsterSpawn / ServerFunction.BlackSmithPotionsChaosGateAndErrors.cs ChaosMonster: 32 keys the client flattens, from the stage's row (Stage, the
     // stage counted from 1, as asked) of the game's spawn table.
     { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "json": { "monsterlist": { "retCode": 1, "$include": "monsters" } } },
@@ -1012,7 +1012,7 @@ namespace GameServerStandIn
     { "path": "MonsterSpawn/SpawnMonsterPerStage/renew_midSpawn_ChaosGate_Monster.php", "vars": { "spawn": "$data.monsterSpawn[Stage=req.stage]" },
       "do": [ { "set": { "char.chaosRun": 1 } } ],
       "json": { "chaosgate_monster": { "retCode": 1, "$include": "monsters" } } },
-    // ServerFunction.9.cs StageClear (stagenum counted from 1): the stage's exp added with its monsters' Bonus_Exp (each kind's count over
+    // ServerFunction.ErrorsAndForest.cs StageClear (stagenum counted from 1): the stage's exp added with its monsters' Bonus_Exp (each kind's count over
     // its spawn row's waves, as StageClearScreen's total counts it); the gold the client holds (pgold, the run's coins in it) and the clear
     // panel's rank gold (data.rankGold) the character's gold; the exp and the rank gold each with the blessed potion's bonus while its buff
     // runs; a level gained for each full step of
@@ -1034,18 +1034,18 @@ namespace GameServerStandIn
       "json": { "StageClear": { "retCode": 1, "Player_Level": "$char.level", "Player_Exp": "$char.exp", "Result_Gold": "$char.gold",
         "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex", "LevelUp_AGI": "$char.agi",
         "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp", "Player_Skill_Point": "$char.sp" } } },
-    // ServerFunction.9.cs PlayerLevelUP: the level and skill points the client sends; the stats stay as stored.
+    // ServerFunction.ErrorsAndForest.cs PlayerLevelUP: the level and skill points the client sends; the stats stay as stored.
     { "path": "UpdatePlayerData_SP/Player_BasicInfo/renew_Player_Levelup.php",
       "do": [ { "set": { "char.level": "$req.curlevel", "char.sp": "$req.cursp" } } ],
       "json": { "Levelup_Stats": { "retCode": 1, "LevelUp_STR": "$char.str", "LevelUp_INT": "$char.int", "LevelUp_VIT": "$char.vit", "LevelUp_DEX": "$char.dex",
         "LevelUp_AGI": "$char.agi", "LevelUp_CRITDMG": "$char.critDmg", "LevelUp_SKILLPOINTS": "$char.sp" } } },
-    // ServerFunction.9.cs Revive: the revive's price taken, the gems left; -17 (gems short) when the character has fewer.
+    // ServerFunction.ErrorsAndForest.cs Revive: the revive's price taken, the gems left; -17 (gems short) when the character has fewer.
     { "path": "Revive/renew_Revive.php", "cases": [ { "when": "$lt:char.gem,data.revivePrice", "json": { "Revive": { "retCode": -17 } } } ],
       "do": [ { "sub": { "char.gem": "$data.revivePrice" } } ],
       "json": { "Revive": { "retCode": 1, "Dia": "$char.gem" } } },
     // GuildGenerator.ReviveChar (GameInformation.ReviveURL + "Revive.php"): the gem count.
     { "path": "Revive/Revive.php", "text": "{char.gem}" },
-    // ServerFunction.8.cs ChaosGateClear (also sent on each lobby visit, LobbyHUDScreen_Normal, with the last run's points and wave): the
+    // ServerFunction.BlackSmithPotionsChaosGateAndErrors.cs ChaosGateClear (also sent on each lobby visit, LobbyHUDScreen_Normal, with the last run's points and wave): the
     // character's best points. The clear of an open run (chaosRun) gives the rewards of data.chaosGate for the wave reached (each row
     // whose Wave it reached) and the PvE team's exp of the waves (lastClearExp, which Pet_Levelup gives); LuLu from the Lulu's wave on.
     { "path": "ChaosGate/renew_ChaosGateClear.php", "vars": { "run": "$char.chaosRun|0", "next": "$sum:req.wave|0,1" },
@@ -1055,7 +1055,7 @@ namespace GameServerStandIn
       "json": { "chaos_clear": { "retCode": 1, "LuLu": "$data.chaosGate.lulu.{lt:data.chaosGate.luluWave,var.next}",
         "reward_info": { "$each": "$data.chaosGate.rewards", "when": "$mul:var.run,{lt:it.Wave,var.next}",
           "item": { "Reward_No": "$it.Reward_No", "EquipmentName": "$it.EquipmentName", "Quantity": "$it.Quantity" } } } } },
-    // ServerFunction.8.cs ChaosMyRanking / ChaosRanking: the places by best points, from 1.
+    // ServerFunction.BlackSmithPotionsChaosGateAndErrors.cs ChaosMyRanking / ChaosRanking: the places by best points, from 1.
     { "path": "ChaosGate/renew_ChaosGateMyRanking.php",
       "json": { "chaos_my_ranking": { "retCode": 1, "myRank": { "Player_Name": "$char.name", "Rank": "$sum:count:store.accounts.*.chars[chaosPoint>char.chaosPoint],1", "Point": "$char.chaosPoint|0", "Player_Level": "$char.level" } } } },
     { "path": "ChaosGate/renew_ChaosGateRanking.php",
@@ -1130,7 +1130,7 @@ namespace GameServerStandIn
       "json": { "$include": "inventory", "Count": "$char.eventAttendance.{req.EventID}.Count" } },
 
     // ---------------- achievements ----------------
-    // AchievementsScreen / ServerFunction.3.cs: the character's achievements of the asked category (char.achievements, rows as
+    // AchievementsScreen / ServerFunction.AtlasAndAchievement.cs: the character's achievements of the asked category (char.achievements, rows as
     // the list reader reads them plus "cat"): the game's achievements the character has not had yet are added, and each one's count
     // is read again from the character field its "counter" names.
     { "path": "Achievement/Version3/renew_Character_AchievementList.php",
@@ -1303,7 +1303,7 @@ namespace GameServerStandIn
     // ---------------- inventory, blacksmith, crafting ----------------
     // BlacksmithUpgradeEquipmentScreen.Confirm_Upgrade_Equipment: "0err" reloads the tabs.
     { "path": "Generate_Items/Blacksmith/Generate_Equipment/Confirm_Upgrading_Equipment.php", "text": "0err" },
-    // ServerFunction.2.2.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
+    // ServerFunction.RenewBlackSmithUpgrade.cs ProcessStrengthen (BlacksmithUpgradeEquipmentScreen.ProcessUpgrade): the main item of inventoryType
     // (1 weapon, 2 armour) and up to five materials (0 none), one try each in order: the try costs its level's gold (upgradeTable),
     // less 4 % a level of the character's Enhancement Mastery (production skill 104), rounded as the upgrade panel shows it, and
     // succeeds at the chance upgradeChance gives for the star grades the main item is above the material; a success raises the
@@ -1474,7 +1474,7 @@ namespace GameServerStandIn
                   "var.made.Count": "$req.count", "var.made.Inventory_ID": "$serial" } },
               { "when": "$has:var.made", "push": "char.materials", "item": "$var.made" } ],
       "json": { "MakingMaterial": { "retCode": 1, "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
-    // ServerFunction.5.cs GenerateEndProductV2: what fusing item invenID of invenType (1 weapon, 2 armour) with a rank up token (star 1)
+    // ServerFunction.RenewBlackSmithLimitBreakAndFusion.cs GenerateEndProductV2: what fusing item invenID of invenType (1 weapon, 2 armour) with a rank up token (star 1)
     // and a level up token (level 1) makes, by fusionTable's row of its star grade: the next grade (starTable) and 10 more required
     // levels, each token adding the row's gains to the stats (attack min and max, or defence). -18 for an item not held.
     { "path": "Generate_Items/Blacksmith/StarGradeUpgrading/Fusion/renew_Stat_Preivew.php",
@@ -1657,7 +1657,7 @@ namespace GameServerStandIn
                   { "push": "char.accessories", "item": "$var.give" } ] } ],
       "json": { "openItemBox": { "retCode": 1, "InventoryType": [ 4, 6 ], "ItemData": { "$include": "inventory" },
         "Material_Inventory": { "retCode": 1, "MaterialInventoryData": { "$each": "$char.materials" } } } } },
-    // ServerFunction.6.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
+    // ServerFunction.BlackSmithPotionsAndUpgrade.cs GetMaterialCount / ManuFacturingPotion: the held counts of what PotionManufactureScreen lists (Borage and
     // Thyme, the large HP and MP potions). A brew takes potionRecipe's materials and potions (-52 short) and, when it takes (one of
     // potionRecipe's results at random, 0 a failure: -53), its gold (-16 short) and gives the potion (Potion: its item id).
     { "path": "PotionManufacturing/renew_PotionManufacture_GetMatCount.php",
@@ -1780,7 +1780,7 @@ namespace GameServerStandIn
     // renewSkill.PassiveSkillLevelUp: the passive skill's effect at its level (data.skillStats).
     { "path": "SavePlayerData_V2/SavePlayer_V2.1/Player_Skills/PassiveSkills/renew_PassiveStatInfo.php",
       "json": { "PassiveStat": { "retCode": 1, "Skill_Passive_Effect_Value": "$data.skillStats[Skill_ID=req.skill_ID&Skill_Level=req.skill_level].Skill_Passive_Effect_Value|0" } } },
-    // ServerFunction.18.cs / SkillsDiscardScreen ProductionSkill (legacy): empty is no production skills.
+    // ServerFunction.OLDSkillLevelUpsAndStory.cs / SkillsDiscardScreen ProductionSkill (legacy): empty is no production skills.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_MakeEquipped.php", "text": "" },
     // SkillsSlot.Skill_Data (legacy): "0data" is no data.
     { "path": "LoadPlayerData_SP/Player_Skills/Skills_Stats.php", "text": "0data" },
@@ -1859,13 +1859,13 @@ namespace GameServerStandIn
       "json": { "skillUnEquip": { "retCode": 1 } } },
 
     // ---------------- mail ----------------
-    // MailScreen.renew_loadMail / ServerFunction.3.2.cs LoadMail
+    // MailScreen.renew_loadMail / ServerFunction.RenewMailLoadAndDelete.cs LoadMail
     { "path": "Mail/renew_Mail_with_MartketItem.php", "json": { "withMarketItem": { "retCode": 1, "mailData": { "$each": "$char.mail" } } } },
     // renewMail.cs OpenMail
     { "path": "Mail/renew_Character_OpenMail.php",
       "do": [ { "update": "char.mail", "match": { "mail_ID": "$req.mail_id" }, "with": { "mail_isRead": 1 } } ],
       "json": { "openMail": { "retCode": 1 } } },
-    // ServerFunction.3.2.cs DeleteMail reads the root "" (JSON.Parse(text, string.Empty, ...)).
+    // ServerFunction.RenewMailLoadAndDelete.cs DeleteMail reads the root "" (JSON.Parse(text, string.Empty, ...)).
     { "path": "Mail/renew_Character_RemoveMail.php", "do": [ { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
       "json": { "": { "retCode": 1 } } },
     // renewMail.cs MailReceive: the claimed mail goes, its gold (reward type 1), diamonds (2) and stamina (10) to the character; -63 when
@@ -1878,7 +1878,7 @@ namespace GameServerStandIn
                 { "when": "$eq:it.mail_reward3_Type,1", "add": { "char.gold": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,2", "add": { "char.gem": "$it.mail_reward3_Count" } }, { "when": "$eq:it.mail_reward3_Type,10", "add": { "char.stamina": "$it.mail_reward3_Count" } } ] },
               { "remove": "char.mail", "match": { "mail_ID": "$req.mail_id" } } ],
       "json": { "mailReward": { "retCode": 1, "Gold": "$char.gold", "Gem": "$char.gem", "Sta": "$char.stamina" } } },
-    // ServerFunction.3.2.cs AllMailReceive: the rewards of every mail at once; the mails with rewards go (the notices, mail_type 1, stay).
+    // ServerFunction.RenewMailLoadAndDelete.cs AllMailReceive: the rewards of every mail at once; the mails with rewards go (the notices, mail_type 1, stay).
     { "path": "Mail/renew_Claim_Get_AllReward.php",
       "do": [ { "each": "$char.mail", "do": [
                 { "when": "$eq:it.mail_reward1_Type,1", "add": { "char.gold": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,2", "add": { "char.gem": "$it.mail_reward1_Count" } }, { "when": "$eq:it.mail_reward1_Type,10", "add": { "char.stamina": "$it.mail_reward1_Count" } },
@@ -1924,7 +1924,7 @@ namespace GameServerStandIn
               { "when": "$has:var.row.Material", "update": "char.materials", "match": { "Material_EquipmentID": "$var.row.Material.Material_EquipmentID" },
                 "with": { "Count": "$sum:it.Count,var.gives" } } ],
       "json": { "buyItem": { "retCode": 1, "gold": "$char.gold", "diamond": "$char.gem", "stamina": "$char.stamina" } } },
-    // ServerFunction.15.cs BuyCompanion: the catalogue row prodID's companion (data.companions) joins the companions, for the row's diamonds;
+    // ServerFunction.RenewShop.cs BuyCompanion: the catalogue row prodID's companion (data.companions) joins the companions, for the row's diamonds;
     // -10 no such row, -17 short of diamonds, -40 the companion slots are full.
     { "path": "ItemMall_SP/Shop/renew_ItemMall_Buy_Companion.php",
       "vars": { "row": "$store.itemMall[ItemMall_ID=req.prodID]", "pet": "$data.companions[Companion={var.row.Companion}]" },
@@ -1964,7 +1964,7 @@ namespace GameServerStandIn
     { "path": "ItemMall_SP/Shop/renew_ItemMall_IAP_Pack_Pay.php",
       "do": [ { "push": "acc.iapPayRequests", "item": { "itemID": "$req.itemID", "productID": "$req.productID", "transactionID": "$req.transactionID" } } ],
       "json": { "ItemMall_IAP_Pack_PossibleBuy": { "retCode": 0 } } },
-    // ServerFunction.15.cs InitializeMerchantData / token list: the merchant's goods (data.merchant*, kept in the store from the first list on).
+    // ServerFunction.RenewShop.cs InitializeMerchantData / token list: the merchant's goods (data.merchant*, kept in the store from the first list on).
     { "path": "Merchant/renew_Merchant_ItemList_Consumables.php",
       "do": [ { "unless": "$has:store.merchantPotions", "set": { "store.merchantPotions": "$data.merchantPotions" } } ],
       "json": { "potions": { "retCode": 1, "potions": { "$each": "$store.merchantPotions" } } } },
@@ -2072,7 +2072,7 @@ namespace GameServerStandIn
               { "push": "other.friendRequests", "key": "Player_ID", "item": { "Player_Name": "$char.name", "Player_Level": "$char.level", "Player_ID": "$char.id",
                   "Player_Chargen": "$char.slot", "Player_Active_Date": "$now", "PlayerStatus": "Online", "Channel": 1 } } ],
       "json": { "addFriend": { "retCode": 1 } } },
-    // ServerFunction.10.cs FriendBlockList
+    // ServerFunction.OLDForestAndFriendBlocking.cs FriendBlockList
     { "path": "LoadPlayerData_SP/Blocked_List/renew_BlockList_canUnblock.php",
       "json": { "blockListCanUnblock": { "retCode": 1, "blockInfo": { "$each": "$char.blocked" } } } },
     // InitializeData.InitializeFriendsData (legacy): "0" is none, else "count-names-levels-genders-days-hours-minutes" (time since last seen: 0).
@@ -2162,7 +2162,7 @@ namespace GameServerStandIn
     { "path": "Guild/Management/renew_Get_Guild_Limit_PlayerList.php",
       "json": { "getGuildLimit": { "retCode": 1, "Limit_PlayerLists": { "$each": "$guild.applicants" } } } },
     // ServerFunction.Guild.cs LoadRankingData: the guilds by score, highest first (the client asks for places 1 to 10).
-    // ServerFunction.11.cs RandomGuildData (NoGuildScreen): every guild of this run, with its place by score.
+    // ServerFunction.GuildManagementAndAlliance.cs RandomGuildData (NoGuildScreen): every guild of this run, with its place by score.
     { "path": "Guild/Management/renew_Get_Ranking_Guild.php",
       "json": { "getRankingGuild": { "retCode": 1, "Rank": { "$each": "$guilds", "sort": "-Guild_Score", "limit": 10, "item": { "Guild_Name": "$it.Guild_Name", "Guild_Rank": "$var.index",
         "Guild_Master_Name": "$it.Guild_Master_Name", "Guild_Player": "$count:it.members", "Guild_Introduce": "$it.Guild_Introduce",
@@ -2210,13 +2210,13 @@ namespace GameServerStandIn
               { "set": { "other.guild": "", "other.guildPosition": 0, "other.guildDonated": 0 } },
               { "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 5, "Notice_Value1": "$other.name", "Notice_Value2": "" } } ],
       "json": { "forcedWithdrawalGuild": { "retCode": 1 } } },
-    // ServerFunction.11.cs GuildLeave
+    // ServerFunction.GuildManagementAndAlliance.cs GuildLeave
     { "path": "Guild/Management/renew_Out_Player_Guild.php",
       "do": [ { "remove": "guild.members", "match": { "Guild_Player_CharID": "$char.id", "Guild_Player_CharGen": "$char.slot" } },
               { "set": { "char.guild": "", "char.guildPosition": 0, "char.guildDonated": 0 } },
               { "when": "$has:guild", "push": "guild.notices", "item": { "Notice_Date": "$now", "Notice_Subject": 1, "Notice_Value1": "$char.name", "Notice_Value2": "" } } ],
       "json": { "outPlayerGuild": { "retCode": 1 } } },
-    // ServerFunction.11.cs OnModifyData (success is 1 on the renew server).
+    // ServerFunction.GuildManagementAndAlliance.cs OnModifyData (success is 1 on the renew server).
     { "path": "Guild/Management/Modify_Guild_Information.php",
       "do": [ { "when": "$has:guild", "set": { "guild.Guild_Binary_Data": "$req.binaryData", "guild.Guild_Image_Width": "$req.width", "guild.Guild_Image_Height": "$req.height",
                 "guild.Guild_Image_Format": "$req.format", "guild.Join_Way": "$req.join_way", "guild.Guild_Introduce": "$req.Guild_Introduce" } } ],
@@ -2224,7 +2224,7 @@ namespace GameServerStandIn
     // ServerFunction.Guild.cs NewsData
     { "path": "Guild/Management/renew_Load_New_Guild_Notice.php",
       "json": { "guildNotice": { "retCode": 1, "arrGuildNoticeLists": { "$each": "$guild.notices" } } } },
-    // ServerFunction.11.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the reward
+    // ServerFunction.GuildManagementAndAlliance.cs GuildCompensation: the member's attendance is checked once (-99 when already checked); the reward
     // (data guildAttendanceReward, for each member who checked in yesterday) raises the guild's score and the member's stamina and gold.
     { "path": "Guild/Management/renew_Reward_Attendance_Guild.php",
       "vars": { "score": "$mul:data.guildAttendanceReward.Guild_Score,guild.Yesterday_Attendance_Player",
@@ -2238,7 +2238,7 @@ namespace GameServerStandIn
     // EquipmentScreen.LoadInfomation: the other player's equipped accessories.
     { "path": "Guild/PlayerInformation/renew_Search_Guild_Player.php", "other": [ "guild_playerIdnum", "guild_playerChargen" ],
       "json": { "searchGuildPlayer": { "retCode": 1, "inventoryAccessoryInfo": { "$each": "$other.accessories", "where": { "Status": "EQUIPPED" } } } } },
-    // ServerFunction.11.cs LoadFundData / DonatePHP (guild_Gold is the guild's gold before, target_Gold the gift); Donate_Gold is what
+    // ServerFunction.GuildManagementAndAlliance.cs LoadFundData / DonatePHP (guild_Gold is the guild's gold before, target_Gold the gift); Donate_Gold is what
     // the character gave its present guild (leaving or an exile clears it).
     { "path": "Guild/PublicGold/renew_Get_Guild_Have_Gold.php",
       "json": { "getGuildHaveGold": { "retCode": 1, "Donate_Gold": "$char.guildDonated|0", "Divide_Gold": "$guild.Divide_Gold|0" } } },
