@@ -1139,7 +1139,7 @@ namespace GameServerStandIn
                 { "update": "char.achievements", "match": { "AchievementID": "$var.a.AchievementID" },
                   "with": { "Achievement_COUNTING_CURRENT": "$char.{var.a.counter}|0" } } ] } ],
       "json": { "CharacterAchievementList": { "retCode": 1, "AchievementList": { "$each": "$char.achievements", "where": { "cat": "$req.cat" } } } } },
-    // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunctions2.cs (legacy): "0" is no achievements.
+    // AchievementsManager/AchievementsScreen/AchievementsData/ServerFunction.AchievementAndArena.cs (legacy): "0" is no achievements.
     { "path": "Achievement/Version3/Character_AchievementList.php", "text": "0" },
     // A reached, unclaimed achievement pays its first reward when it is a currency (1 gold, 2 gems, 7 exp, 10 stamina) and is
     // cleared (state 2); -144 (not achieved) otherwise.
@@ -1177,7 +1177,7 @@ namespace GameServerStandIn
       "json": { "OpenSelectFragReward": { "retCode": 1, "Frag": "$req.selstoneid", "FragCount": "$req.selstoncount" } } },
 
     // ---------------- arena and pvp ----------------
-    // ServerFunctions2.cs ArenaPlayerInfo / ArenaPlayerClear / ArenaRanking / ArenaMyRanking / ArenaRandomAI
+    // ServerFunction.AchievementAndArena.cs ArenaPlayerInfo / ArenaPlayerClear / ArenaRanking / ArenaMyRanking / ArenaRandomAI
     { "path": "Arena/renew_ArenaPlayerInfo.php",
       "json": { "arena_playerInfo": { "retCode": 1, "Glory": "$char.arena.glory|0",
         "PersonBattle_Score": "$char.arena.score1|0", "PersonBattle_Victory": "$char.arena.win1|0", "PersonBattle_Defeat": "$char.arena.lose1|0",
