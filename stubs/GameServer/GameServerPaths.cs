@@ -805,7 +805,7 @@ namespace GameServerStandIn
     // AccountLogin/TutorialRewardScreen/LobbyPlayerScreen.Load_Info_and_Stats: 33 '+' fields.
     { "path": "LoadPlayerData_SP/Player_Equipment/Character_InfoAndStats.php",
       "text": "{char.str}+{char.int}+{char.vit}+{char.dex}+{char.agi}+{char.critDmg}+{char.level}+{char.classRank}+{char.gold}+{char.gem}+{char.sp}+{char.reputation}+{char.name}+{char.slot}+{char.exp}+{char.stamina}+{char.maxStamina}+{char.staminaTimer}+{char.maxStaminaTimer}+{char.unlock.weapon}+{char.unlock.armor}+{char.unlock.consumable}+{char.unlock.material}+{char.unlock.companion}+{has:data.attendanceEvents}++{char.moveSpeed}+{char.moveTimescale}+{char.attackSpeed}+{char.chatCooldown}+{char.chatConstCooldown}+{char.reputation}+0" },
-    // ServerFunction.EquippedItems.cs renew_EquipmentItemRest: idnum/chargen name another player, -1 the requester.
+    // ServerFunction.EquippedItems.cs EquipmentItemRest: idnum/chargen name another player, -1 the requester.
     { "path": "LoadPlayerData_SP/Player_Equipment/renew_Equipped_Items.php", "other": [ "idnum", "chargen" ],
       "json": { "Equipped_Items": { "retCode": 1,
         "EquippedItems": { "$each": "$subject.weapons,subject.armors", "where": { "Status": "EQUIPPED" } },
@@ -1635,7 +1635,7 @@ namespace GameServerStandIn
               { "unless": "$var.held", "push": "char.materials", "item": { "Material": "$var.gem.Gemstone", "Material_EquipmentID": "$var.gem.ID", "Inventory_ID": "$serial",
                   "Count": 1, "Material_TypeID": 3, "Desc": "$var.gem.Desc", "EquipmentSlot": 0, "Bonus_ID": "$var.gem.Type", "Bonus_Rate": "$var.gem.Stat", "Sell_Price": 10 } } ],
       "json": { "CreateGemstone": { "retCode": 1 } } },
-    // ItemDetailWindowScreen.ClaimAndEquip.cs OpenItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
+    // ItemDetailWindowScreen.ClaimAndEquip.cs OpenClaimItemBox: the box (material materialId) is used up, one of its stack, and what data.itemBoxes lists
     // for it goes to the bag (-10 when the box is not held or holds nothing); the item and accessory inventories (types 4, 6) and the
     // materials as left.
     { "path": "Generate_Items/ItemBox/OpenItemBox.php",
