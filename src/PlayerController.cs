@@ -448,7 +448,7 @@ public class PlayerController : PhotonControl
 	private void FixedUpdate()
 	{
 		// Used below as the FlipX value meaning facing right.
-		bool flag = true;
+		bool isFacingRight = true;
 		// Keeps the icon on z 0 for every copy, including remote ones, before the ownership check.
 		playerIcon.transform.localPosition = new Vector3(playerIcon.transform.localPosition.x, playerIcon.transform.localPosition.y, 0f);
 		if (PhotonNetwork.connected && !base.transform.parent.GetComponent<PhotonView>().isMine)
@@ -821,12 +821,12 @@ public class PlayerController : PhotonControl
 							{
 								// Attack reach in world units along x. It is 3.3 normally and 6.3
 								// for targets whose name contains "Salvathor".
-								float num3 = 3.3f;
+								float attackReach = 3.3f;
 								if (closestEnemyToPlayer.name.Contains("Salvathor"))
 								{
-									num3 = 6.3f;
+									attackReach = 6.3f;
 								}
-								if (Mathf.Abs(base.transform.parent.position.x - closestEnemyToPlayer.transform.position.x) <= num3)
+								if (Mathf.Abs(base.transform.parent.position.x - closestEnemyToPlayer.transform.position.x) <= attackReach)
 								{
 									if (!controllerScreen.IsUseCombo)
 									{
@@ -844,12 +844,12 @@ public class PlayerController : PhotonControl
 										// Index 4 means the basic ground combo. Any other value
 										// picks a skill slot. Before the tutorial is done only the
 										// basic combo is used.
-										int num4 = PlayerControlEvent.playerControlEvent.AutoPlayRandomAttack();
+										int attackIndex = PlayerControlEvent.playerControlEvent.AutoPlayRandomAttack();
 										if (!GameInformation.IsForestTutorialDones)
 										{
-											num4 = 4;
+											attackIndex = 4;
 										}
-										if (num4 == 4)
+										if (attackIndex == 4)
 										{
 											if (closestEnemyToPlayer.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
 											{
@@ -867,28 +867,28 @@ public class PlayerController : PhotonControl
 											// Collects the equipped skills, then matches the slot
 											// icon name against each skill name. With no match,
 											// nothing happens this frame.
-											List<SkillsItem> list2 = new List<SkillsItem>();
+											List<SkillsItem> equippedSkills = new List<SkillsItem>();
 											for (int k = 0; k < SkillsDataHandler.Instance.EquippedSkillsSlotList.Count; k++)
 											{
 												if (SkillsDataHandler.Instance.EquippedSkillsSlotList[k].SkillSlotState == SkillsSlot.SlotState.FULL)
 												{
-													list2.Add(SkillsDataHandler.Instance.EquippedSkillsSlotList[k].SkillItemData);
+													equippedSkills.Add(SkillsDataHandler.Instance.EquippedSkillsSlotList[k].SkillItemData);
 												}
 											}
-											for (int l = 0; l < list2.Count; l++)
+											for (int l = 0; l < equippedSkills.Count; l++)
 											{
-												if (!(GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().SkillAnim[num4].GetComponent<UnityEngine.UI.Image>().sprite.name == list2[l].skillName))
+												if (!(GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().SkillAnim[attackIndex].GetComponent<UnityEngine.UI.Image>().sprite.name == equippedSkills[l].skillName))
 												{
 													continue;
 												}
 												if (closestEnemyToPlayer.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
 												{
-													int currentSkillMPCost2 = list2[l].currentSkillMPCost;
+													int skillMPCost = equippedSkills[l].currentSkillMPCost;
 													// Falls back to the basic combo when MP is short of
 													// the skill cost.
-													if (GameInformation.CurMp >= currentSkillMPCost2)
+													if (GameInformation.CurMp >= skillMPCost)
 													{
-														GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().DoSkill(GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().SkillAnim[num4].GetComponent<UnityEngine.UI.Image>().sprite.name, num4);
+														GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().DoSkill(GeneratorParent.forestGenerator.panelController.GetComponent<ControllerScreen>().SkillAnim[attackIndex].GetComponent<UnityEngine.UI.Image>().sprite.name, attackIndex);
 													}
 													else
 													{
@@ -925,7 +925,7 @@ public class PlayerController : PhotonControl
 									}
 									// Walks toward the current facing, which PlayerFaceToEnemy set
 									// above.
-									if (player.skeleton.FlipX == flag)
+									if (player.skeleton.FlipX == isFacingRight)
 									{
 										RightPress(10f * GameInformation.PlayerMovementSpeed);
 									}
@@ -940,11 +940,11 @@ public class PlayerController : PhotonControl
 						{
 							isHitPassed = true;
 							controllerScreen.IsUseSkill = false;
-							foreach (GameObject item2 in enemySetTimeScaleForSkill)
+							foreach (GameObject frozenEnemy in enemySetTimeScaleForSkill)
 							{
-								item2.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 1f;
-								item2.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = false;
-								controllerScreen.SetAnimationSpeed(item2, 1f);
+								frozenEnemy.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 1f;
+								frozenEnemy.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = false;
+								controllerScreen.SetAnimationSpeed(frozenEnemy, 1f);
 							}
 							enemySetTimeScaleForSkill.Clear();
 						}
@@ -1093,8 +1093,8 @@ public class PlayerController : PhotonControl
 		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Jump");
 		if (characterType == 0)
 		{
-			bool flag = !PhotonNetwork.connected || (PhotonNetwork.connected && PhotonNetwork.isMasterClient);
-			if (!flag)
+			bool isMasterOrOffline = !PhotonNetwork.connected || (PhotonNetwork.connected && PhotonNetwork.isMasterClient);
+			if (!isMasterOrOffline)
 			{
 				velocity = controller.velocity;
 				velocity.y = 19f;
@@ -1113,8 +1113,7 @@ public class PlayerController : PhotonControl
 			}
 			yield break;
 		}
-		bool flag2 = PlayerControlEvent.playerBehaviourEvent != PlayerControlEvent.PlayerBehaviourEvent.Hit;
-		if (flag2)
+		if (PlayerControlEvent.playerBehaviourEvent != PlayerControlEvent.PlayerBehaviourEvent.Hit)
 		{
 			velocity = controller.velocity;
 			velocity.y = 19f;
@@ -1202,7 +1201,7 @@ public class PlayerController : PhotonControl
 		isPressJump = false;
 		// Example: at 60 fps with combo step 1 on character 0, 60 × 0.5 × 0.019 = 0.57 s. A
 		// targetFrameRate of -1, meaning unlimited, gives a negative time.
-		float num = (float)Application.targetFrameRate * 0.5f * GetAttackComboFrame(groundAttackCount);
+		float comboStepTime = (float)Application.targetFrameRate * 0.5f * GetAttackComboFrame(groundAttackCount);
 		if (groundAttackCount == 1)
 		{
 			SetPlayerAttackSFX(groundAttackCount);
@@ -1210,16 +1209,16 @@ public class PlayerController : PhotonControl
 			playerAttackCombo = PlayerAttackCombo.FirstAttack;
 			if (GameInformation.isAutoPlay)
 			{
-				StartCoroutine(ComboTimer(num));
+				StartCoroutine(ComboTimer(comboStepTime));
 			}
 			else
 			{
-				StartCoroutine(ComboTimer(num, 0.175f));
+				StartCoroutine(ComboTimer(comboStepTime, 0.175f));
 			}
 			SkeletonChange(SkeletonNames.AnimType.Attack, "[Attack] Basic Combo 1", false, 1f, 0f);
-			// Reset window = animation duration × num × 1.5. If no further input arrives before it
+			// Reset window = animation duration × comboStepTime × 1.5. If no further input arrives before it
 			// expires, ComboResetTimer sets the count back to 1.
-			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 1").duration * num * 1.5f;
+			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 1").duration * comboStepTime * 1.5f;
 			StartCoroutine(CompleteAttackAnim("[Attack] Basic Combo 1"));
 			if (PhotonNetwork.connected)
 			{
@@ -1237,14 +1236,14 @@ public class PlayerController : PhotonControl
 			playerAttackCombo = PlayerAttackCombo.SecondAttack;
 			if (GameInformation.isAutoPlay)
 			{
-				StartCoroutine(ComboTimer(num));
+				StartCoroutine(ComboTimer(comboStepTime));
 			}
 			else
 			{
-				StartCoroutine(ComboTimer(num, 0.475f));
+				StartCoroutine(ComboTimer(comboStepTime, 0.475f));
 			}
 			SkeletonChange(SkeletonNames.AnimType.Attack, "[Attack] Basic Combo 2", false, 1f, 0f);
-			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 2").duration * num * 1.5f;
+			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 2").duration * comboStepTime * 1.5f;
 			if (PhotonNetwork.connected)
 			{
 				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerAnim", PhotonTargets.Others, false, "[Attack] Basic Combo 2", 1.5f, SkeletonNames.GetSkeletonString(SkeletonNames.AnimType.Attack), GameInformation.CharacterPlayer, base.transform.parent.GetComponent<PhotonView>().viewID);
@@ -1258,14 +1257,14 @@ public class PlayerController : PhotonControl
 			playerAttackCombo = PlayerAttackCombo.ThirdAttack;
 			if (GameInformation.isAutoPlay)
 			{
-				StartCoroutine(ComboTimer(num));
+				StartCoroutine(ComboTimer(comboStepTime));
 			}
 			else
 			{
-				StartCoroutine(ComboTimer(num, 0f));
+				StartCoroutine(ComboTimer(comboStepTime, 0f));
 			}
 			SkeletonChange(SkeletonNames.AnimType.Attack, "[Attack] Basic Combo 3", false, 1f, 0f);
-			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 3").duration * num * 1.5f;
+			groundAttactResetTimer = player.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("[Attack] Basic Combo 3").duration * comboStepTime * 1.5f;
 			if (PhotonNetwork.connected)
 			{
 				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerAnim", PhotonTargets.Others, false, "[Attack] Basic Combo 3", 1.5f, SkeletonNames.GetSkeletonString(SkeletonNames.AnimType.Attack), GameInformation.CharacterPlayer, base.transform.parent.GetComponent<PhotonView>().viewID);
@@ -1350,12 +1349,12 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public override void FindAllEnemySeenInCameraWhenAttack()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("EnemyParent");
-		foreach (GameObject gameObject in array)
+		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject enemyParent in enemyParents)
 		{
-			if (gameObject.activeInHierarchy && gameObject.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(gameObject.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+			if (enemyParent.activeInHierarchy && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 			{
-				gameObject.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSwordWillDamage = true;
+				enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSwordWillDamage = true;
 			}
 		}
 	}
@@ -1366,19 +1365,18 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public override void FindAllEnemySeenInCameraForSkill()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("EnemyParent");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject enemyParent in enemyParents)
 		{
-			if (RendererExtensions.IsVisibleFrom(gameObject.transform.GetChild(0).GetComponent<Renderer>(), Camera.main) && gameObject.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
+			if (RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main) && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
 			{
-				gameObject.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 0f;
-				gameObject.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = true;
-				if (gameObject.transform.GetChild(0).GetComponent<EnemyControlEvent>().enemyBounceGround.isPlaying)
+				enemyParent.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 0f;
+				enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = true;
+				if (enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().enemyBounceGround.isPlaying)
 				{
-					controllerScreen.SetAnimationSpeed(gameObject, 0f);
+					controllerScreen.SetAnimationSpeed(enemyParent, 0f);
 				}
-				enemySetTimeScaleForSkill.Add(gameObject);
+				enemySetTimeScaleForSkill.Add(enemyParent);
 			}
 		}
 	}
@@ -1474,8 +1472,8 @@ public class PlayerController : PhotonControl
 
 	private void TestCamera()
 	{
-		bool flag = true;
-		if (player.skeleton.FlipX == flag)
+		bool isFacingRight = true;
+		if (player.skeleton.FlipX == isFacingRight)
 		{
 			cameraParent.transform.position = Vector3.Lerp(cameraParent.transform.position, new Vector3(base.transform.position.x + 5f, cameraParent.transform.position.y, cameraParent.transform.position.z), Time.deltaTime * 2f);
 		}
@@ -1575,17 +1573,17 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	private void SetPlayerAttackSFX(int nGroundAttackCount, string strName = "")
 	{
-		int num = 1;
+		int soundIndex = 1;
 		switch (nGroundAttackCount)
 		{
 		case 3:
-			num = UnityEngine.Random.Range(7, 10);
+			soundIndex = UnityEngine.Random.Range(7, 10);
 			break;
 		case 4:
-			num = UnityEngine.Random.Range(10, 13);
+			soundIndex = UnityEngine.Random.Range(10, 13);
 			break;
 		default:
-			num = UnityEngine.Random.Range(1, 7);
+			soundIndex = UnityEngine.Random.Range(1, 7);
 			break;
 		}
 		if (nGroundAttackCount == 2)
@@ -1594,13 +1592,13 @@ public class PlayerController : PhotonControl
 		}
 		if (nGroundAttackCount != 4)
 		{
-			for (int num2 = 1; num2 < 10; num2++)
+			for (int clipIndex = 1; clipIndex < 10; clipIndex++)
 			{
-				SoundManager.Instance.StopSFX(GameInformation.CharacterPlayer + "_Attack_" + num2);
+				SoundManager.Instance.StopSFX(GameInformation.CharacterPlayer + "_Attack_" + clipIndex);
 			}
 		}
-		audioName = GameInformation.CharacterPlayer + "_Attack_" + num + strName;
-		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Attack_" + num + strName);
+		audioName = GameInformation.CharacterPlayer + "_Attack_" + soundIndex + strName;
+		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Attack_" + soundIndex + strName);
 	}
 
 	public void PlaySFX(string audioName)
@@ -1641,18 +1639,18 @@ public class PlayerController : PhotonControl
 	{
 		if (playerAttackCombo != PlayerAttackCombo.FourthdAttack)
 		{
-			int num = 2;
+			int lungeMultiplier = 2;
 			if (groundAttackCount == 4)
 			{
-				num = 2;
+				lungeMultiplier = 2;
 			}
 			if (player.skeleton.FlipX)
 			{
-				RightPress(10f * GameInformation.PlayerMovementSpeed * (float)num);
+				RightPress(10f * GameInformation.PlayerMovementSpeed * (float)lungeMultiplier);
 			}
 			else
 			{
-				LeftPress(10f * GameInformation.PlayerMovementSpeed * (float)num);
+				LeftPress(10f * GameInformation.PlayerMovementSpeed * (float)lungeMultiplier);
 			}
 		}
 		yield return new WaitForSeconds(firstTime * 0.75f);
@@ -1721,23 +1719,22 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public bool FindClosestEnemyHitSlashEffect()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("EnemyParent");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject enemyParent in enemyParents)
 		{
-			if (gameObject.transform.childCount <= 0)
+			if (enemyParent.transform.childCount <= 0)
 			{
 				continue;
 			}
 			if (player.skeleton.FlipX)
 			{
-				if (Mathf.Abs(base.transform.parent.position.x - gameObject.transform.GetChild(0).position.x) > 5.9f || !(base.transform.parent.position.x < gameObject.transform.GetChild(0).position.x) || !(gameObject.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || !RendererExtensions.IsVisibleFrom(gameObject.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+				if (Mathf.Abs(base.transform.parent.position.x - enemyParent.transform.GetChild(0).position.x) > 5.9f || !(base.transform.parent.position.x < enemyParent.transform.GetChild(0).position.x) || !(enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || !RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 				{
 					continue;
 				}
 				return true;
 			}
-			else if (!(Mathf.Abs(base.transform.parent.position.x - gameObject.transform.GetChild(0).position.x) > 5.9f) && base.transform.parent.position.x > gameObject.transform.GetChild(0).position.x && gameObject.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(gameObject.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+			else if (!(Mathf.Abs(base.transform.parent.position.x - enemyParent.transform.GetChild(0).position.x) > 5.9f) && base.transform.parent.position.x > enemyParent.transform.GetChild(0).position.x && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 			{
 				return true;
 			}
@@ -1751,21 +1748,20 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public GameObject FindClosestEnemy()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("EnemyParent");
+		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
 		GameObject result = null;
-		float num = float.PositiveInfinity;
+		float closestSqrDistance = float.PositiveInfinity;
 		Vector3 position = base.transform.parent.position;
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject enemyParent in enemyParents)
 		{
-			if (!(gameObject.transform.childCount <= 0))
+			if (!(enemyParent.transform.childCount <= 0))
 			{
-				Vector3 vector = gameObject.transform.GetChild(0).position - position;
-				float sqrMagnitude = vector.sqrMagnitude;
-				if (sqrMagnitude < num)
+				Vector3 offset = enemyParent.transform.GetChild(0).position - position;
+				float sqrMagnitude = offset.sqrMagnitude;
+				if (sqrMagnitude < closestSqrDistance)
 				{
-					result = gameObject.transform.GetChild(0).gameObject;
-					num = sqrMagnitude;
+					result = enemyParent.transform.GetChild(0).gameObject;
+					closestSqrDistance = sqrMagnitude;
 				}
 			}
 		}
@@ -1785,24 +1781,24 @@ public class PlayerController : PhotonControl
 	{
 		GameObject result = null;
 		Vector3 position = base.transform.parent.position;
-		float num = float.PositiveInfinity;
+		float closestSqrDistance = float.PositiveInfinity;
 		for (int i = 0; i < allEnemyInField.Count; i++)
 		{
 			if (!(allEnemyInField[i] != null) || !allEnemyInField[i].GetActive())
 			{
 				continue;
 			}
-			Vector3 vector = Camera.main.WorldToViewportPoint(allEnemyInField[i].transform.position);
+			Vector3 viewportPoint = Camera.main.WorldToViewportPoint(allEnemyInField[i].transform.position);
 			if (!allEnemyInField[i].activeInHierarchy || !(allEnemyInField[i].transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f))
 			{
 				continue;
 			}
-			Vector3 vector2 = allEnemyInField[i].transform.position - position;
-			float sqrMagnitude = vector2.sqrMagnitude;
-			if (!(sqrMagnitude >= num) && !(1f - vector.x <= 0f))
+			Vector3 offset = allEnemyInField[i].transform.position - position;
+			float sqrMagnitude = offset.sqrMagnitude;
+			if (!(sqrMagnitude >= closestSqrDistance) && !(1f - viewportPoint.x <= 0f))
 			{
 				result = allEnemyInField[i];
-				num = sqrMagnitude;
+				closestSqrDistance = sqrMagnitude;
 			}
 		}
 		if ((result != null && result.transform.GetChild(0).GetComponent<EnemyInfo>() != null && result.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || (result != null && result.transform.GetChild(0).gameObject.name == "GdIndicator"))
