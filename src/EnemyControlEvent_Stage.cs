@@ -390,18 +390,18 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 	/// </summary>
 	private void InitDelForestType()
 	{
-		ForestGenerator.DelForestTypeFunc[] array = new ForestGenerator.DelForestTypeFunc[4];
-		array[0] = delegate
+		ForestGenerator.DelForestTypeFunc[] arrDelForestType = new ForestGenerator.DelForestTypeFunc[4];
+		arrDelForestType[0] = delegate
 		{
 		};
-		array[1] = delegate
+		arrDelForestType[1] = delegate
 		{
 		};
-		array[2] = delegate
+		arrDelForestType[2] = delegate
 		{
 		};
-		array[3] = SetChaosGateCastle;
-		GeneratorParent.forestGenerator.SelectForestTypeFunc(array);
+		arrDelForestType[3] = SetChaosGateCastle;
+		GeneratorParent.forestGenerator.SelectForestTypeFunc(arrDelForestType);
 	}
 
 	/// <summary>
@@ -487,30 +487,30 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 		// 0 picks a normal attack and 1 a skill; the checks below force 0 for bosses without
 		// skills, for bosses whose skills are all spent, for Ignorance-type monsters and for
 		// popoco.
-		int num = Random.Range(0, 2);
+		int rand = Random.Range(0, 2);
 		if (NotSkillBoss.Contains(base.name) || ForestMonsterType == eMonsterType.Ignorance)
 		{
-			num = 0;
+			rand = 0;
 		}
 		if (OneSkillBoss.Contains(base.name) && !UseSkill_One)
 		{
-			num = 0;
+			rand = 0;
 		}
 		if (TwoSkillBoss.Contains(base.name) && !UseSkill_One && !UseSkill_Two)
 		{
-			num = 0;
+			rand = 0;
 		}
 		if (ThreeSkillBoss.Contains(base.name) && !UseSkill_One && !UseSkill_Two && !UseSkill_Three)
 		{
-			num = 0;
+			rand = 0;
 		}
 		if (ForestMonsterType == eMonsterType.Ignorance)
 		{
-			num = 0;
+			rand = 0;
 		}
 		if (base.name.Equals("popoco"))
 		{
-			num = 0;
+			rand = 0;
 		}
 		// Tag check skips the first five characters, so the tag must be at least five characters
 		// long or Substring throws; only tags whose remainder is "MinRange" or "MaxRange" use the
@@ -549,12 +549,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 						{
 							tempPosition = destination.transform.position.x - base.transform.parent.position.x;
 						}
-						else if (num == 0)
+						else if (rand == 0)
 						{
 							enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 							StartCoroutine(EnemyAttackAnim(destination));
 						}
-						else if (num == 1)
+						else if (rand == 1)
 						{
 							enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 							StartCoroutine(EnemySkillAnim(destination));
@@ -562,12 +562,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 					}
 					else if (Mathf.Round(base.transform.parent.position.x * 100f) / 100f == Mathf.Round((destination.transform.position.x - distanceToPlayer) * 100f) / 100f)
 					{
-						if (num == 0)
+						if (rand == 0)
 						{
 							enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 							StartCoroutine(EnemyAttackAnim(destination));
 						}
-						else if (num == 1)
+						else if (rand == 1)
 						{
 							enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 							StartCoroutine(EnemySkillAnim(destination));
@@ -595,12 +595,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 					// lookups.
 					GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x - distance);
 					distanceToPlayer = destination.transform.position.x - distance;
-					if (num == 0)
+					if (rand == 0)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 						StartCoroutine(EnemyAttackAnim(destination));
 					}
-					else if (num == 1)
+					else if (rand == 1)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 						StartCoroutine(EnemySkillAnim(destination));
@@ -618,12 +618,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 				{
 					GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x - distance - 0.2f);
 					distanceToPlayer = destination.transform.position.x - distance - 0.2f;
-					if (num == 0)
+					if (rand == 0)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 						StartCoroutine(EnemyAttackAnim(destination));
 					}
-					else if (num == 1)
+					else if (rand == 1)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 						StartCoroutine(EnemySkillAnim(destination));
@@ -641,12 +641,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 				{
 					GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x - distance - 0.4f);
 					distanceToPlayer = destination.transform.position.x - distance - 0.4f;
-					if (num == 0)
+					if (rand == 0)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 						StartCoroutine(EnemyAttackAnim(destination));
 					}
-					else if (num == 1)
+					else if (rand == 1)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 						StartCoroutine(EnemySkillAnim(destination));
@@ -685,12 +685,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 					{
 						tempPosition = base.transform.parent.position.x - destination.transform.position.x;
 					}
-					else if (num == 0)
+					else if (rand == 0)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 						StartCoroutine(EnemyAttackAnim(destination));
 					}
-					else if (num == 1)
+					else if (rand == 1)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 						StartCoroutine(EnemySkillAnim(destination));
@@ -698,12 +698,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 				}
 				else if (Mathf.Round(base.transform.parent.position.x * 100f) / 100f == Mathf.Round((destination.transform.position.x + distanceToPlayer) * 100f) / 100f)
 				{
-					if (num == 0)
+					if (rand == 0)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 						StartCoroutine(EnemyAttackAnim(destination));
 					}
-					else if (num == 1)
+					else if (rand == 1)
 					{
 						enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 						StartCoroutine(EnemySkillAnim(destination));
@@ -728,12 +728,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 			{
 				GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x + distance);
 				distanceToPlayer = destination.transform.position.x + distance;
-				if (num == 0)
+				if (rand == 0)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 					StartCoroutine(EnemyAttackAnim(destination));
 				}
-				else if (num == 1)
+				else if (rand == 1)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 					StartCoroutine(EnemySkillAnim(destination));
@@ -751,12 +751,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 			{
 				GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x + distance + 0.2f);
 				distanceToPlayer = destination.transform.position.x + distance + 0.2f;
-				if (num == 0)
+				if (rand == 0)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 					StartCoroutine(EnemyAttackAnim(destination));
 				}
-				else if (num == 1)
+				else if (rand == 1)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 					StartCoroutine(EnemySkillAnim(destination));
@@ -774,12 +774,12 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base
 			{
 				GeneratorParent.forestGenerator.EnemyAttackDistanceList.Add(destination.transform.position.x + distance + 0.4f);
 				distanceToPlayer = destination.transform.position.x + distance + 0.4f;
-				if (num == 0)
+				if (rand == 0)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Attack;
 					StartCoroutine(EnemyAttackAnim(destination));
 				}
-				else if (num == 1)
+				else if (rand == 1)
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Skill;
 					StartCoroutine(EnemySkillAnim(destination));
