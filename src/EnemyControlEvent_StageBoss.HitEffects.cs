@@ -285,17 +285,17 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
             }
             else
             {
-                // num is clamped at zero so Substring(num) does not throw for names shorter than
+                // sub is clamped at zero so Substring(sub) does not throw for names shorter than
                 // four characters. A short name is then compared whole against "Boss".
-                int num = base.name.Length - 4;
-                if (num < 0)
+                int sub = base.name.Length - 4;
+                if (sub < 0)
                 {
-                    num = 0;
+                    sub = 0;
                 }
 
                 // Skill hits react here only on names ending in "Boss". Sword hits and Nerissa
                 // react only on names not ending in "Boss".
-                if (tagOfObject == "skill" && base.name.Substring(num).Equals("Boss") || (tagOfObject == "sword" || colName == "Nerissa") && !base.name.Substring(num).Equals("Boss"))
+                if (tagOfObject == "skill" && base.name.Substring(sub).Equals("Boss") || (tagOfObject == "sword" || colName == "Nerissa") && !base.name.Substring(sub).Equals("Boss"))
 				{
 					enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.Hit;
 					// A knock-up Hit3 is skipped, and Hit1/Hit2 or a resumed Hit3 is used instead,
