@@ -77,46 +77,44 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 	/// </summary>
 	public override void StageBossRange()
 	{
-		GameObject gameObject = null;
-		GameObject gameObject2 = null;
-		GameObject gameObject3 = null;
-		GameObject[] array = null;
-		GameObject[] array2 = null;
-		float num = float.PositiveInfinity;
-		float num2 = float.PositiveInfinity;
-		array = GameObject.FindGameObjectsWithTag("PetObject");
+		GameObject closestPet = null;
+		GameObject closest = null;
+		GameObject closestTarget = null;
+		GameObject[] arrPetObject = null;
+		GameObject[] arrTarget = null;
+		float distanceClosestPet = float.PositiveInfinity;
+		float distanceClosest = float.PositiveInfinity;
+		arrPetObject = GameObject.FindGameObjectsWithTag("PetObject");
 		Vector3 position = base.transform.parent.position;
 		if (PhotonNetwork.connected)
 		{
-			array2 = GameObject.FindGameObjectsWithTag("Player");
+			arrTarget = GameObject.FindGameObjectsWithTag("Player");
 		}
-		GameObject[] array3 = array;
-		foreach (GameObject gameObject4 in array3)
+		foreach (GameObject petobj in arrPetObject)
 		{
-			float num3 = Mathf.Abs(gameObject4.transform.position.x - base.transform.parent.position.x);
-			if (!(num3 < num))
+			float curDistance = Mathf.Abs(petobj.transform.position.x - base.transform.parent.position.x);
+			if (!(curDistance < distanceClosestPet))
 			{
 				continue;
 			}
-			gameObject = gameObject4;
-			num = num3;
+			closestPet = petobj;
+			distanceClosestPet = curDistance;
 		}
 		if (PhotonNetwork.connected)
 		{
-			GameObject[] array4 = array2;
-			for (int j = 0; j < array4.Length; j++)
+			for (int j = 0; j < arrTarget.Length; j++)
 			{
 				// Dead players are skipped so the boss does not aim at them.
-				if (array4[j].GetComponent<PlayerController>().playerHp <= 0f)
+				if (arrTarget[j].GetComponent<PlayerController>().playerHp <= 0f)
 				{
 					continue;
 				}
-				Vector3 vector = array4[j].transform.parent.position - position;
-				float num4 = Mathf.Abs(vector.x);
-				if (num4 < num2)
+				Vector3 diff = arrTarget[j].transform.parent.position - position;
+				float curDistance = Mathf.Abs(diff.x);
+				if (curDistance < distanceClosest)
 				{
-					gameObject3 = array4[j];
-					num2 = num4;
+					closestTarget = arrTarget[j];
+					distanceClosest = curDistance;
 				}
 			}
 		}
@@ -125,24 +123,24 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 			// Offline play assumes an object tagged "Player" exists; its parent's position is
 			// used.
 			m_pStageBoss.Player = GameObject.FindWithTag("Player");
-			float num5 = Mathf.Abs(m_pStageBoss.Player.transform.parent.position.x - base.transform.parent.position.x);
-			if (num5 < num2)
+			float curDistance = Mathf.Abs(m_pStageBoss.Player.transform.parent.position.x - base.transform.parent.position.x);
+			if (curDistance < distanceClosest)
 			{
-				gameObject3 = m_pStageBoss.Player;
-				num2 = num5;
+				closestTarget = m_pStageBoss.Player;
+				distanceClosest = curDistance;
 			}
 		}
 		// No pets were found, so only the player distance decides.
-		if (num == float.PositiveInfinity)
+		if (distanceClosestPet == float.PositiveInfinity)
 		{
-			int num6 = Random.Range(0, 3);
+			int rand = Random.Range(0, 3);
 			// With no pets, a close player always forces melee, even when a tag switch has already
 			// happened this round.
-			if (num2 < m_pStageBoss.rangeDistance2)
+			if (distanceClosest < m_pStageBoss.rangeDistance2)
 			{
 				base.gameObject.tag = "EnemyLongMelee";
 			}
-			else if (num6 == 0 || num6 == 1)
+			else if (rand == 0 || rand == 1)
 			{
 				if (!m_pStageBoss.IsTagSwitch)
 				{
@@ -158,19 +156,19 @@ public class EnemyControlEvent_StageBoss_Titan : EnemyControlEvent_StageBoss_Bas
 			return;
 		}
 		// Values 0 and 1 give about a two-in-three chance of melee when the target is in range.
-		int num7 = Random.Range(0, 3);
+		int randWithPet = Random.Range(0, 3);
 		// A tie goes to the player.
-		if (num2 <= num)
+		if (distanceClosest <= distanceClosestPet)
 		{
-			gameObject2 = gameObject3;
+			closest = closestTarget;
 		}
 		else
 		{
-			gameObject2 = gameObject;
+			closest = closestPet;
 		}
-		if (Mathf.Abs(gameObject2.transform.position.x - position.x) <= m_pStageBoss.rangeDistance2)
+		if (Mathf.Abs(closest.transform.position.x - position.x) <= m_pStageBoss.rangeDistance2)
 		{
-			if (num7 == 0 || num7 == 1)
+			if (randWithPet == 0 || randWithPet == 1)
 			{
 				if (!m_pStageBoss.IsTagSwitch)
 				{
