@@ -138,13 +138,13 @@ public class PlayerController : PhotonControl
 				// OthersBuffered keeps this call in the room buffer, so players who join later
 				// still see this player's equipment. The atlas names are sent instead of the
 				// assets, and the receiving side has to look them up by name.
-				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerSetEquipment", PhotonTargets.OthersBuffered, ((UnityEngine.Object)GameInformation.ShortAtlas).name, ((UnityEngine.Object)GameInformation.ShirtAtlas).name, ((UnityEngine.Object)GameInformation.GlovestAtlas).name, ((UnityEngine.Object)GameInformation.BootsAtlas).name, ((UnityEngine.Object)GameInformation.SwordAtlas).name, ((UnityEngine.Object)GameInformation.HairAtlas).name, ((UnityEngine.Object)GameInformation.FaceAtlas).name, 0, base.transform.parent.GetComponent<PhotonView>().viewID);
+				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerSetEquipment", PhotonTargets.OthersBuffered, GameInformation.ShortAtlas.name, GameInformation.ShirtAtlas.name, GameInformation.GlovestAtlas.name, GameInformation.BootsAtlas.name, GameInformation.SwordAtlas.name, GameInformation.HairAtlas.name, GameInformation.FaceAtlas.name, 0, base.transform.parent.GetComponent<PhotonView>().viewID);
 			}
 			else
 			{
 				// This is the same call as the branch above. Only the character index differs: 0
 				// here and 1 above.
-				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerSetEquipment", PhotonTargets.OthersBuffered, ((UnityEngine.Object)GameInformation.ShortAtlas).name, ((UnityEngine.Object)GameInformation.ShirtAtlas).name, ((UnityEngine.Object)GameInformation.GlovestAtlas).name, ((UnityEngine.Object)GameInformation.BootsAtlas).name, ((UnityEngine.Object)GameInformation.SwordAtlas).name, ((UnityEngine.Object)GameInformation.HairAtlas).name, ((UnityEngine.Object)GameInformation.FaceAtlas).name, 1, base.transform.parent.GetComponent<PhotonView>().viewID);
+				base.transform.parent.GetComponent<PhotonView>().RPC("PlayerSetEquipment", PhotonTargets.OthersBuffered, GameInformation.ShortAtlas.name, GameInformation.ShirtAtlas.name, GameInformation.GlovestAtlas.name, GameInformation.BootsAtlas.name, GameInformation.SwordAtlas.name, GameInformation.HairAtlas.name, GameInformation.FaceAtlas.name, 1, base.transform.parent.GetComponent<PhotonView>().viewID);
 			}
 		}
 		player = GetComponent<SkeletonAnimation>();
