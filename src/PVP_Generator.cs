@@ -245,7 +245,7 @@ public class PVP_Generator : MonoBehaviour
         
     }
 
-    IEnumerator ChangeEquipmentPlayer1(GameObject obj)
+    IEnumerator ChangeEquipmentPlayer1(GameObject player)
     {
         MeshPartsChanger meshPartsChanger = new MeshPartsChanger();
         SlotNames slotNames = new SlotNames();
@@ -255,21 +255,21 @@ public class PVP_Generator : MonoBehaviour
         yield return new WaitForSeconds(0.0001f);
         if (GameInformation.CharacterPlayer == 0)
         {
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SHIRTMALE, attachmentNames.SHIRTMALE, GameInformation.ShirtAtlas, regionNames.SHIRTMALE, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SHORTMALE, attachmentNames.SHORTMALE, GameInformation.ShortAtlas, regionNames.SHORTMALE, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, GameInformation.GlovestAtlas, regionNames.GLOVES, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.BOOTSMALE, attachmentNames.BOOTSMALE, GameInformation.BootsAtlas, regionNames.BOOTSMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHIRTMALE, attachmentNames.SHIRTMALE, GameInformation.ShirtAtlas, regionNames.SHIRTMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHORTMALE, attachmentNames.SHORTMALE, GameInformation.ShortAtlas, regionNames.SHORTMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, GameInformation.GlovestAtlas, regionNames.GLOVES, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.BOOTSMALE, attachmentNames.BOOTSMALE, GameInformation.BootsAtlas, regionNames.BOOTSMALE, this);
         }
         else if (GameInformation.CharacterPlayer == 1)
         {
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SHIRTFEMALE, attachmentNames.SHIRTFEMALE, GameInformation.ShirtAtlas, regionNames.SHIRTFEMALE, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SHORTFEMALE, attachmentNames.SHORTFEMALE, GameInformation.ShortAtlas, regionNames.SHORTFEMALE, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, GameInformation.GlovestAtlas, regionNames.GLOVES, this);
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.BOOTSFEMALE, attachmentNames.BOOTSFEMALE, GameInformation.BootsAtlas, regionNames.BOOTSFEMALE, this);            
-            meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, swordAtlasMale, regionNames.SWORD, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHIRTFEMALE, attachmentNames.SHIRTFEMALE, GameInformation.ShirtAtlas, regionNames.SHIRTFEMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHORTFEMALE, attachmentNames.SHORTFEMALE, GameInformation.ShortAtlas, regionNames.SHORTFEMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, GameInformation.GlovestAtlas, regionNames.GLOVES, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.BOOTSFEMALE, attachmentNames.BOOTSFEMALE, GameInformation.BootsAtlas, regionNames.BOOTSFEMALE, this);            
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, swordAtlasMale, regionNames.SWORD, this);
         }
 
-        meshPartsChanger.ChangeEquipment(obj.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, GameInformation.SwordAtlas, regionNames.SWORD, this);
+        meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, GameInformation.SwordAtlas, regionNames.SWORD, this);
     }
 
 	void InstantiatePlayer2()
@@ -319,7 +319,7 @@ public class PVP_Generator : MonoBehaviour
         tempPlayer2 = instantiated;
     }
 
-    IEnumerator ChangeEquipmentPlayer2(GameObject obj1)
+    IEnumerator ChangeEquipmentPlayer2(GameObject player)
     {
         MeshPartsChanger meshPartsChanger = new MeshPartsChanger();
         SlotNames slotNames = new SlotNames();
@@ -341,10 +341,10 @@ public class PVP_Generator : MonoBehaviour
             setUpCharacterGloves(true, "male" + PVPDataHandler.Instance.OpponentGlovesName);
             setUpCharacterBoots(true, "male" + PVPDataHandler.Instance.OpponentBootsName);
 
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.SHIRTMALE, attachmentNames.SHIRTMALE, shirtAtlasMale, regionNames.SHIRTMALE, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.SHORTMALE, attachmentNames.SHORTMALE, shortAtlasMale, regionNames.SHORTMALE, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, glovesAtlasMale, regionNames.GLOVES, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.BOOTSMALE, attachmentNames.BOOTSMALE, bootsAtlasMale, regionNames.BOOTSMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHIRTMALE, attachmentNames.SHIRTMALE, shirtAtlasMale, regionNames.SHIRTMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHORTMALE, attachmentNames.SHORTMALE, shortAtlasMale, regionNames.SHORTMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, glovesAtlasMale, regionNames.GLOVES, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.BOOTSMALE, attachmentNames.BOOTSMALE, bootsAtlasMale, regionNames.BOOTSMALE, this);
         }
         else
         {
@@ -353,17 +353,17 @@ public class PVP_Generator : MonoBehaviour
             setUpCharacterGloves(false, "female" + PVPDataHandler.Instance.OpponentGlovesName);
             setUpCharacterBoots(false, "female" + PVPDataHandler.Instance.OpponentBootsName);
 
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.SHIRTFEMALE, attachmentNames.SHIRTFEMALE, shirtAtlasFemale, regionNames.SHIRTFEMALE, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.SHORTFEMALE, attachmentNames.SHORTFEMALE, shortAtlasFemale, regionNames.SHORTFEMALE, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, glovesAtlasFemale, regionNames.GLOVES, this);
-            meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.BOOTSFEMALE, attachmentNames.BOOTSFEMALE, bootsAtlasFemale, regionNames.BOOTSFEMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHIRTFEMALE, attachmentNames.SHIRTFEMALE, shirtAtlasFemale, regionNames.SHIRTFEMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SHORTFEMALE, attachmentNames.SHORTFEMALE, shortAtlasFemale, regionNames.SHORTFEMALE, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.GLOVES, attachmentNames.GLOVES, glovesAtlasFemale, regionNames.GLOVES, this);
+            meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.BOOTSFEMALE, attachmentNames.BOOTSFEMALE, bootsAtlasFemale, regionNames.BOOTSFEMALE, this);
         }
 
         setUpCharacterWeapon(true, PVPDataHandler.Instance.OpponentWeaponName);
-        meshPartsChanger.ChangeEquipment(obj1.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, swordAtlasMale, regionNames.SWORD, this);
+        meshPartsChanger.ChangeEquipment(player.GetComponent<SkeletonAnimation>(), slotNames.SWORD, attachmentNames.SWORD, swordAtlasMale, regionNames.SWORD, this);
 
         yield return new WaitForSeconds(0.0001f);
-        obj1.SetActive(true);
+        player.SetActive(true);
     }
 
     //-------------------------INSTANTIATE COMPANIONS------------------------------
