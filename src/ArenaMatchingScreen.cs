@@ -491,7 +491,7 @@ public class ArenaMatchingScreen : ActiveScreen
     /// <summary>
     /// roomInfo may be empty. In that case isJoin stays false and null is returned.
     /// </summary>
-    private RoomInfo SearchRoom(RoomInfo[] roomInfo, int num)
+    private RoomInfo SearchRoom(RoomInfo[] roomInfo, int slotIndex)
     {
         // 검색한 방중에 타겟팅된 방
         RoomInfo target = null;
@@ -511,8 +511,8 @@ public class ArenaMatchingScreen : ActiveScreen
                 bool VersusCheck = info.CustomProperties["ArenaType"].ToString().Equals(ArenaHandler.GetRoomString());
                 bool enable = info.CustomProperties["RoomEnable"].ToString().Equals(true.ToString());
                 // 검색된 방의 시간들 집어넣음
-                roomCreateTime[num] = DateTime.Parse((string)info.CustomProperties["CreateTime"]);
-                if (DateTime.Compare(minTime, roomCreateTime[num]) > 0)
+                roomCreateTime[slotIndex] = DateTime.Parse((string)info.CustomProperties["CreateTime"]);
+                if (DateTime.Compare(minTime, roomCreateTime[slotIndex]) > 0)
                 {
                     if (info.PlayerCount < setMaxPlayer && info.PlayerCount > 0)
                     {
@@ -521,9 +521,9 @@ public class ArenaMatchingScreen : ActiveScreen
                             if(enable == true)
                             {
                                 isJoin = true;
-                                // num advances only when a room is accepted, so the next accepted
+                                // slotIndex advances only when a room is accepted, so the next accepted
                                 // room writes the next slot of roomCreateTime.
-                                minTime = roomCreateTime[num++];
+                                minTime = roomCreateTime[slotIndex++];
                                 target = info;
                             }
                         }
