@@ -178,7 +178,7 @@ public class PhotonNetworkingManager : Photon.MonoBehaviour {
 				StartCoroutine (CreateJoinRoom ());
 			}
 			else if (GameInformation.SceneName == m_Mine) {
-				roomOptions.MaxPlayers = (byte)100;
+				roomOptions.MaxPlayers = 100;
 				if (!string.IsNullOrEmpty (GameInformation.channelToConnect)) {
 					PhotonNetwork.JoinOrCreateRoom (GameInformation.channelToConnect, roomOptions, TypedLobby.Default);
 				} else {
