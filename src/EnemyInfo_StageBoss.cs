@@ -154,11 +154,11 @@ public class EnemyInfo_StageBoss : EnemyInfo_Base
 					}
 				};
 			}
-			int num;
+			int soundIndex;
 			// Fields a case does not set keep whatever value they had before.
-			if (EnemyInfo_StageBoss.bossSoundIndex.TryGetValue(BossName, out num))
+			if (EnemyInfo_StageBoss.bossSoundIndex.TryGetValue(BossName, out soundIndex))
 			{
-				switch (num)
+				switch (soundIndex)
 				{
 				case 0:
 					this.m_pEnemyInfo.Sound_Attack1Delay = 1f;
