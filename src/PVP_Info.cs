@@ -613,11 +613,11 @@ public class PVP_Info : MonoBehaviour
         }
         if (damageCounterList.Count > 0)
         {
-            Vector3 vector3 = damageCounterList[(damageCounterList.Count - 1)].transform.localPosition;
+            Vector3 newestPosition = damageCounterList[(damageCounterList.Count - 1)].transform.localPosition;
             // Only when the newest counter sits less than 0.05 above the new one does the stack
             // move. Example: newest at y 0.02, new one at 0.0, so 0.02 < 0.05 and every counter
             // moves up 0.1, the newest to 0.12.
-            if (vector3.y < obj.transform.localPosition.y + 0.05f)
+            if (newestPosition.y < obj.transform.localPosition.y + 0.05f)
             {
                 for (int i = 0; i < damageCounterList.Count; i++)
                 {
