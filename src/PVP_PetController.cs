@@ -782,9 +782,9 @@ public class PVP_PetController : MonoBehaviour {
         else
 		{
 			// Range(0, 2) on ints gives 0 or 1, so each attack clip is picked half the time.
-			var array = UnityEngine.Random.Range(0, 2);
+			var rand = UnityEngine.Random.Range(0, 2);
 
-			if (array == 0)
+			if (rand == 0)
 			{
 				if (character.state.GetCurrent(0) == null || character.AnimationName != "Attack1")
 				{
@@ -800,7 +800,7 @@ public class PVP_PetController : MonoBehaviour {
 			}
 			else
 			{
-				if (array == 1)
+				if (rand == 1)
 				{
 					if (character.state.GetCurrent(0) == null || character.AnimationName != "Attack2")
 					{
@@ -833,8 +833,8 @@ public class PVP_PetController : MonoBehaviour {
 		}
 		else
 		{
-			var array = UnityEngine.Random.Range(0, 2);
-			if (array == 0)
+			var rand = UnityEngine.Random.Range(0, 2);
+			if (rand == 0)
 			{
 				if (character.state.GetCurrent(0) == null || character.AnimationName != "Attack1")
 				{
@@ -847,7 +847,7 @@ public class PVP_PetController : MonoBehaviour {
 			}
 			else
 			{
-				if (array == 1)
+				if (rand == 1)
 				{
 					if (character.state.GetCurrent(0) == null || character.AnimationName != "Attack2")
 					{
