@@ -179,9 +179,9 @@ public class EnemyTakeDamage_StageBoss : EnemyTakeDamage
 					{
 						while (enumerator.MoveNext())
 						{
-							GameObject gameObject = enumerator.Current;
-							gameObject.transform.GetChild(0).GetComponent<EnemyControlEvent_StageBoss>().enemy.AnimationName = "Dying";
-							gameObject.gameObject.SetActive(false);
+							GameObject summon = enumerator.Current;
+							summon.transform.GetChild(0).GetComponent<EnemyControlEvent_StageBoss>().enemy.AnimationName = "Dying";
+							summon.gameObject.SetActive(false);
 						}
 					}
 				}
