@@ -213,10 +213,9 @@ public class EnemyBullet : MonoBehaviour
             }
             else
             {
-                Vector3 vector = base.transform.position;
                 // Negative distance mirrors the check above: travel is leftward and arrival counts
                 // 0.3 units before the target x.
-                if (vector.x <= (this.origPosition + this.distance) + 0.3f)
+                if (base.transform.position.x <= (this.origPosition + this.distance) + 0.3f)
                 {
                     this.canMove = false;
                     if (this.PetDamageName.Equals("Hilera") && this.attackName.Contains("Skill"))
@@ -573,7 +572,7 @@ public class EnemyBullet : MonoBehaviour
     /// </summary>
     public void PetSummon(string petSummonName)
     {
-        GameObject gameObject;
+        GameObject summon;
         if (GameInformation.SceneName == "Guild Wars2")
         {
             // Pool names are matched after dropping the first 2 characters and the last 7, so "Gd"
@@ -581,13 +580,13 @@ public class EnemyBullet : MonoBehaviour
             // throw.
             if (GuildGenerator.guildGenerator.monsterBulletPool.Count > 0 && GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName)))
             {
-                gameObject = GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName));
-                gameObject.gameObject.SetActive(true);
+                summon = GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName));
+                summon.gameObject.SetActive(true);
                 GuildGenerator.guildGenerator.monsterBulletPool.Remove(GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName)));
             }
             else
             {
-                gameObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), base.GetComponent<PetDamage>().ParentCompanion.transform.position, Quaternion.identity);
+                summon = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), base.GetComponent<PetDamage>().ParentCompanion.transform.position, Quaternion.identity);
             }
         }
         else if (GameInformation.SceneName == "ArenaField")
@@ -599,111 +598,111 @@ public class EnemyBullet : MonoBehaviour
             }
             if (petSummonName != "Huay Chivo")
             {
-                gameObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), PlayerControlEvent_Arena.playerControlEventArena.transform.position, Quaternion.identity);
+                summon = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), PlayerControlEvent_Arena.playerControlEventArena.transform.position, Quaternion.identity);
             }
             else
             {
                 // Only this creature is created over the network in the arena; others are local
                 // instances.
-                gameObject = PhotonNetwork.Instantiate("Huay ChivoArena", PlayerControlEvent_Arena.playerControlEventArena.transform.position, Quaternion.identity, 0);
+                summon = PhotonNetwork.Instantiate("Huay ChivoArena", PlayerControlEvent_Arena.playerControlEventArena.transform.position, Quaternion.identity, 0);
             }
         }
         else if (EnemySpawn.enemySpawn.PetAnimPool.Count > 0 && EnemySpawn.enemySpawn.PetAnimPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName)))
         {
-            gameObject = EnemySpawn.enemySpawn.PetAnimPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName));
-            gameObject.gameObject.SetActive(true);
+            summon = EnemySpawn.enemySpawn.PetAnimPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName));
+            summon.gameObject.SetActive(true);
             EnemySpawn.enemySpawn.PetAnimPool.Remove(EnemySpawn.enemySpawn.PetAnimPool.Find((GameObject x) => x.name.Substring(2, x.name.Length - 9).Equals(petSummonName)));
         }
         else
         {
-            gameObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), PlayerControlEvent.playerControlEvent.transform.position, Quaternion.identity);
+            summon = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, petSummonName + "Forest"), PlayerControlEvent.playerControlEvent.transform.position, Quaternion.identity);
         }
         // Non-arena scenes configure Pet_ControlEvent; the arena branch below configures
         // Pet_ControlEvent_Arena instead.
         if (GameInformation.SceneName != "ArenaField")
         {
-            gameObject.GetComponent<Pet_Info>().isSummon = true;
-            gameObject.GetComponent<Pet_ControlEvent>().isSummon = true;
+            summon.GetComponent<Pet_Info>().isSummon = true;
+            summon.GetComponent<Pet_ControlEvent>().isSummon = true;
             // Summon time reuses the owner's defense bonus duration value.
-            gameObject.GetComponent<Pet_ControlEvent>().summonTime = this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalDefToCompanionDuration;
+            summon.GetComponent<Pet_ControlEvent>().summonTime = this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalDefToCompanionDuration;
             if (this.distance > 0f)
             {
                 // The summon appears 3 units beyond the landing x in the direction of travel; with
                 // baseOnDistanceValue 10 and positive distance it stands at x 13.
-                gameObject.transform.position = new Vector3(this.baseOnDistanceValue + 3f, base.transform.position.y, base.transform.position.z + 0.01f);
+                summon.transform.position = new Vector3(this.baseOnDistanceValue + 3f, base.transform.position.y, base.transform.position.z + 0.01f);
             }
             else
             {
-                gameObject.transform.position = new Vector3(this.baseOnDistanceValue - 3f, base.transform.position.y, base.transform.position.z + 0.01f);
+                summon.transform.position = new Vector3(this.baseOnDistanceValue - 3f, base.transform.position.y, base.transform.position.z + 0.01f);
             }
-            string resultString = gameObject.name;
+            string resultString = summon.name;
             resultString = Regex.Replace(resultString, @"[\d-]", string.Empty);
             resultString = Regex.Replace(resultString, @"\s+", string.Empty);
-            gameObject.GetComponent<Pet_ControlEvent>().OriginalName = petSummonName;
-            gameObject.GetComponent<Pet_ControlEvent>().petEquippedIndex = this.enemy.GetComponent<Pet_ControlEvent>().petEquippedIndex;
-            gameObject.GetComponent<Pet_ControlEvent>().petTypeName = this.enemy.GetComponent<Pet_ControlEvent>().petTypeName;
-            gameObject.GetComponent<Pet_ControlEvent>().petPositionIndex = this.enemy.GetComponent<Pet_ControlEvent>().petPositionIndex;
-            gameObject.GetComponent<Pet_ControlEvent>().petMovementDistance = this.enemy.GetComponent<Pet_ControlEvent>().petMovementDistance;
-            gameObject.GetComponent<Pet_ControlEvent>().petAttack1Distance = this.enemy.GetComponent<Pet_ControlEvent>().petAttack1Distance;
-            gameObject.GetComponent<Pet_ControlEvent>().petAttack2Distance = this.enemy.GetComponent<Pet_ControlEvent>().petAttack2Distance;
-            gameObject.GetComponent<Pet_ControlEvent>().petSkillDistance = this.enemy.GetComponent<Pet_ControlEvent>().petSkillDistance;
-            gameObject.GetComponent<Pet_ControlEvent>().petMovementSpeed = this.enemy.GetComponent<Pet_ControlEvent>().petMovementSpeed;
-            gameObject.GetComponent<Pet_ControlEvent>().petMovementSpeedTimeScale = this.enemy.GetComponent<Pet_ControlEvent>().petMovementSpeedTimeScale;
-            gameObject.GetComponent<Pet_ControlEvent>().petAttackSpeedTimeScale = 1f;
-            gameObject.GetComponent<Pet_ControlEvent>().petDistanceToPlayer = this.enemy.GetComponent<Pet_ControlEvent>().petDistanceToPlayer;
+            summon.GetComponent<Pet_ControlEvent>().OriginalName = petSummonName;
+            summon.GetComponent<Pet_ControlEvent>().petEquippedIndex = this.enemy.GetComponent<Pet_ControlEvent>().petEquippedIndex;
+            summon.GetComponent<Pet_ControlEvent>().petTypeName = this.enemy.GetComponent<Pet_ControlEvent>().petTypeName;
+            summon.GetComponent<Pet_ControlEvent>().petPositionIndex = this.enemy.GetComponent<Pet_ControlEvent>().petPositionIndex;
+            summon.GetComponent<Pet_ControlEvent>().petMovementDistance = this.enemy.GetComponent<Pet_ControlEvent>().petMovementDistance;
+            summon.GetComponent<Pet_ControlEvent>().petAttack1Distance = this.enemy.GetComponent<Pet_ControlEvent>().petAttack1Distance;
+            summon.GetComponent<Pet_ControlEvent>().petAttack2Distance = this.enemy.GetComponent<Pet_ControlEvent>().petAttack2Distance;
+            summon.GetComponent<Pet_ControlEvent>().petSkillDistance = this.enemy.GetComponent<Pet_ControlEvent>().petSkillDistance;
+            summon.GetComponent<Pet_ControlEvent>().petMovementSpeed = this.enemy.GetComponent<Pet_ControlEvent>().petMovementSpeed;
+            summon.GetComponent<Pet_ControlEvent>().petMovementSpeedTimeScale = this.enemy.GetComponent<Pet_ControlEvent>().petMovementSpeedTimeScale;
+            summon.GetComponent<Pet_ControlEvent>().petAttackSpeedTimeScale = 1f;
+            summon.GetComponent<Pet_ControlEvent>().petDistanceToPlayer = this.enemy.GetComponent<Pet_ControlEvent>().petDistanceToPlayer;
             // Renaming to "Gd" + name + "(Clone)" keeps the pool name match above working when
             // this object is pooled again.
-            gameObject.name = "Gd" + petSummonName + "(Clone)";
+            summon.name = "Gd" + petSummonName + "(Clone)";
             // The cast applies only to origPetHp, before multiplying; 100 HP times 1.5 gives 150
             // with no truncation of the factor.
-            gameObject.GetComponent<Pet_Info>().origPetHp = (int)this.enemy.GetComponent<Pet_Info>().origPetHp * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalHpToCompanion;
-            gameObject.GetComponent<Pet_Info>().tempPetHp = gameObject.GetComponent<Pet_Info>().origPetHp;
+            summon.GetComponent<Pet_Info>().origPetHp = (int)this.enemy.GetComponent<Pet_Info>().origPetHp * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalHpToCompanion;
+            summon.GetComponent<Pet_Info>().tempPetHp = summon.GetComponent<Pet_Info>().origPetHp;
             // Defense and attack truncate the product; 33 defense times 1.5 gives 49.
-            gameObject.GetComponent<Pet_Info>().petDef = (int)(this.enemy.GetComponent<Pet_Info>().petDef * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalDefToCompanion);
-            gameObject.GetComponent<Pet_Info>().petLevel = this.enemy.GetComponent<Pet_Info>().petLevel;
-            gameObject.GetComponent<Pet_Info>().petStar = this.enemy.GetComponent<Pet_Info>().petStar;
-            gameObject.GetComponent<Pet_Info>().petAtkMin = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMin * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalAttackToCompanion);
-            gameObject.GetComponent<Pet_Info>().petAtkMax = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMax * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalAttackToCompanion);
+            summon.GetComponent<Pet_Info>().petDef = (int)(this.enemy.GetComponent<Pet_Info>().petDef * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalDefToCompanion);
+            summon.GetComponent<Pet_Info>().petLevel = this.enemy.GetComponent<Pet_Info>().petLevel;
+            summon.GetComponent<Pet_Info>().petStar = this.enemy.GetComponent<Pet_Info>().petStar;
+            summon.GetComponent<Pet_Info>().petAtkMin = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMin * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalAttackToCompanion);
+            summon.GetComponent<Pet_Info>().petAtkMax = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMax * this.enemy.GetComponent<Pet_ControlEvent>().PetAdditionalAttackToCompanion);
             GameObject petTypeObject = null;
             if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "Archer")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "ArcherType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "Assassin")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "AssassinType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "Fighter")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "FighterType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "Tanker")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "TankerType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "Mage")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "MageType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "SupportBuff" || this.enemy.GetComponent<Pet_ControlEvent>().petTypeName == "SupportDeBuff")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "SupportType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
@@ -715,105 +714,105 @@ public class EnemyBullet : MonoBehaviour
                 {
                     petTypeObject.GetComponent<Canvas>().sortingOrder = 1;
                 }
-                GuildGenerator.guildGenerator.petForestEquipped.Add(gameObject);
+                GuildGenerator.guildGenerator.petForestEquipped.Add(summon);
             }
             else if (GameInformation.SceneName == "ArenaField")
             {
-                ArenaGenerator.arenaGenerator.petArenaEquipped.Add(gameObject);
+                ArenaGenerator.arenaGenerator.petArenaEquipped.Add(summon);
             }
             else
             {
-                GeneratorParent.forestGenerator.petForestEquipped.Add(gameObject);
+                GeneratorParent.forestGenerator.petForestEquipped.Add(summon);
             }
         }
         else if (GameInformation.SceneName == "ArenaField")
         {
             if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().IsAi)
             {
-                gameObject.GetComponent<Pet_ControlEvent_Arena>().IsAi = true;
+                summon.GetComponent<Pet_ControlEvent_Arena>().IsAi = true;
             }
-            gameObject.tag = this.enemy.tag;
-            gameObject.GetComponent<Pet_Info>().isSummon = true;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().isSummon = true;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().summonTime = this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalDefToCompanionDuration;
+            summon.tag = this.enemy.tag;
+            summon.GetComponent<Pet_Info>().isSummon = true;
+            summon.GetComponent<Pet_ControlEvent_Arena>().isSummon = true;
+            summon.GetComponent<Pet_ControlEvent_Arena>().summonTime = this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalDefToCompanionDuration;
             if (this.distance > 0f)
             {
-                gameObject.transform.position = new Vector3(this.baseOnDistanceValue + 3f, base.transform.position.y, base.transform.position.z + 0.01f);
+                summon.transform.position = new Vector3(this.baseOnDistanceValue + 3f, base.transform.position.y, base.transform.position.z + 0.01f);
             }
             else
             {
-                gameObject.transform.position = new Vector3(this.baseOnDistanceValue - 3f, base.transform.position.y, base.transform.position.z + 0.01f);
+                summon.transform.position = new Vector3(this.baseOnDistanceValue - 3f, base.transform.position.y, base.transform.position.z + 0.01f);
             }
-            string resultString = gameObject.name;
+            string resultString = summon.name;
             // Added before Initializing below, which reads this component through
             // PhotonView_Arena.Get.
-            gameObject.AddComponent<PhotonView_Arena>();
+            summon.AddComponent<PhotonView_Arena>();
             resultString = Regex.Replace(resultString, @"[\d-]", string.Empty);
             resultString = Regex.Replace(resultString, @"\s+", string.Empty);
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().OriginalName = petSummonName;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().PetSubtractHpToEnemy = 2f;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petEquippedIndex = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petEquippedIndex;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petTypeName = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petPositionIndex = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petPositionIndex;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petMovementDistance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementDistance;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petAttack1Distance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petAttack1Distance;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petAttack2Distance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petAttack2Distance;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petSkillDistance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petSkillDistance;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeed = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeed;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeedTimeScale = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeedTimeScale;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petAttackSpeedTimeScale = 1f;
-            gameObject.GetComponent<Pet_ControlEvent_Arena>().petDistanceToPlayer = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petDistanceToPlayer;
-            gameObject.name = "Gd" + petSummonName + "(Clone)";
-            gameObject.GetComponent<Pet_Info>().origPetHp = (int)this.enemy.GetComponent<Pet_Info>().origPetHp * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalHpToCompanion;
-            gameObject.GetComponent<Pet_Info>().tempPetHp = gameObject.GetComponent<Pet_Info>().origPetHp;
-            gameObject.GetComponent<Pet_Info>().petDef = (int)(this.enemy.GetComponent<Pet_Info>().petDef * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalDefToCompanion);
-            gameObject.GetComponent<Pet_Info>().petLevel = this.enemy.GetComponent<Pet_Info>().petLevel;
-            gameObject.GetComponent<Pet_Info>().petStar = this.enemy.GetComponent<Pet_Info>().petStar;
-            gameObject.GetComponent<Pet_Info>().petAtkMin = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMin * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalAttackToCompanion);
-            gameObject.GetComponent<Pet_Info>().petAtkMax = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMax * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalAttackToCompanion);
+            summon.GetComponent<Pet_ControlEvent_Arena>().OriginalName = petSummonName;
+            summon.GetComponent<Pet_ControlEvent_Arena>().PetSubtractHpToEnemy = 2f;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petEquippedIndex = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petEquippedIndex;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petTypeName = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petPositionIndex = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petPositionIndex;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petMovementDistance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementDistance;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petAttack1Distance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petAttack1Distance;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petAttack2Distance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petAttack2Distance;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petSkillDistance = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petSkillDistance;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeed = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeed;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeedTimeScale = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petMovementSpeedTimeScale;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petAttackSpeedTimeScale = 1f;
+            summon.GetComponent<Pet_ControlEvent_Arena>().petDistanceToPlayer = this.enemy.GetComponent<Pet_ControlEvent_Arena>().petDistanceToPlayer;
+            summon.name = "Gd" + petSummonName + "(Clone)";
+            summon.GetComponent<Pet_Info>().origPetHp = (int)this.enemy.GetComponent<Pet_Info>().origPetHp * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalHpToCompanion;
+            summon.GetComponent<Pet_Info>().tempPetHp = summon.GetComponent<Pet_Info>().origPetHp;
+            summon.GetComponent<Pet_Info>().petDef = (int)(this.enemy.GetComponent<Pet_Info>().petDef * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalDefToCompanion);
+            summon.GetComponent<Pet_Info>().petLevel = this.enemy.GetComponent<Pet_Info>().petLevel;
+            summon.GetComponent<Pet_Info>().petStar = this.enemy.GetComponent<Pet_Info>().petStar;
+            summon.GetComponent<Pet_Info>().petAtkMin = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMin * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalAttackToCompanion);
+            summon.GetComponent<Pet_Info>().petAtkMax = (int)(this.enemy.GetComponent<Pet_Info>().petAtkMax * this.enemy.GetComponent<Pet_ControlEvent_Arena>().PetAdditionalAttackToCompanion);
             // The summon joins the owner's team as a living pet.
             eTeam team = this.enemy.GetComponent<PhotonView_Arena>().Team;
-            PhotonView_Arena.Get(gameObject).Initializing(team, ePlayerMod.Pet, eState.Alive);
+            PhotonView_Arena.Get(summon).Initializing(team, ePlayerMod.Pet, eState.Alive);
             GameObject petTypeObject = null;
             if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "Archer")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "ArcherType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "Assassin")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "AssassinType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "Fighter")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "FighterType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "Tanker")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "TankerType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "Mage")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "MageType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
             else if (this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "SupportBuff" || this.enemy.GetComponent<Pet_ControlEvent_Arena>().petTypeName == "SupportDeBuff")
             {
                 petTypeObject = Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, "SupportType"));
-                petTypeObject.transform.parent = gameObject.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
+                petTypeObject.transform.parent = summon.GetComponent<Pet_ControlEvent_Arena>().petType.transform;
                 petTypeObject.transform.localPosition = Vector3.zero;
                 petTypeObject.transform.localScale = Vector3.one;
             }
@@ -824,15 +823,15 @@ public class EnemyBullet : MonoBehaviour
                 {
                     petTypeObject.GetComponent<Canvas>().sortingOrder = 1;
                 }
-                GuildGenerator.guildGenerator.petForestEquipped.Add(gameObject);
+                GuildGenerator.guildGenerator.petForestEquipped.Add(summon);
             }
             else if (GameInformation.SceneName == "ArenaField")
             {
-                ArenaGenerator.arenaGenerator.petArenaEquipped.Add(gameObject);
+                ArenaGenerator.arenaGenerator.petArenaEquipped.Add(summon);
             }
             else
             {
-                GeneratorParent.forestGenerator.petForestEquipped.Add(gameObject);
+                GeneratorParent.forestGenerator.petForestEquipped.Add(summon);
             }
         }
     }
