@@ -123,8 +123,8 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	[PunRPC]
 	public void PartyInvite(string _strName, int _nViewID, int _nGender, int _nLevel)
 	{
-		string text = _strName + "(" + Localization.Localize("Lvl.") + _nLevel + ") " + Localization.Localize("has invited you to a party");
-		PartyListener.Get.StartCoroutine(PartyListener.Get.SetPartyInvite(text, _nViewID, _nGender, 0, _strName, _nLevel));
+		string inviteText = _strName + "(" + Localization.Localize("Lvl.") + _nLevel + ") " + Localization.Localize("has invited you to a party");
+		PartyListener.Get.StartCoroutine(PartyListener.Get.SetPartyInvite(inviteText, _nViewID, _nGender, 0, _strName, _nLevel));
 	}
 
 	/// <summary>
@@ -488,8 +488,8 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 	[PunRPC]
 	public void InitiateTradeWithPlayer(int _nGender, int _nUserID, int _nViewID, string _strName)
 	{
-		string text = string.Format(Localization.Localize("{0} wants to trade with you."), _strName);
-		TradeListener.Get.StartCoroutine(TradeListener.Get.SetTradeInvite(text, _nUserID, _nGender, _nViewID, _strName));
+		string inviteText = string.Format(Localization.Localize("{0} wants to trade with you."), _strName);
+		TradeListener.Get.StartCoroutine(TradeListener.Get.SetTradeInvite(inviteText, _nUserID, _nGender, _nViewID, _strName));
 	}
 
 	/// <summary>
