@@ -43,14 +43,14 @@ public class PhotonNetworkPetLobbyController : Photon.MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = base.transform.localPosition;
-		if (vector.x < realPosition.x + 0.4f && vector.x > realPosition.x - 0.4f)
+		Vector3 localPosition = base.transform.localPosition;
+		if (localPosition.x < realPosition.x + 0.4f && localPosition.x > realPosition.x - 0.4f)
 		{
-			if (vector.x < realPosition.x + 0.1f && vector.x > realPosition.x - 0.1f)
+			if (localPosition.x < realPosition.x + 0.1f && localPosition.x > realPosition.x - 0.1f)
 			{
 				return;
 			}
-			if (vector.x > realPosition.x)
+			if (localPosition.x > realPosition.x)
 			{
 				base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, new Vector3(base.transform.localPosition.x - 0.1f, realPosition.y, realPosition.z), movementspeed / 2f);
 			}
@@ -61,7 +61,7 @@ public class PhotonNetworkPetLobbyController : Photon.MonoBehaviour
 		}
 		else
 		{
-			if (vector.x > realPosition.x)
+			if (localPosition.x > realPosition.x)
 			{
 				base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, new Vector3(base.transform.localPosition.x - 1f, realPosition.y, realPosition.z), movementspeed);
 			}
