@@ -341,8 +341,8 @@ public class ArenaGenerator : GeneratorParent {
         
         // Rebuilt from the whole scene each call; only Player and AI views count, so pets never
         // decide a win or a loss.
-        PhotonView_Arena[] array = FindObjectsOfType<PhotonView_Arena>();
-        foreach (PhotonView_Arena view in array) {
+        PhotonView_Arena[] arenaViews = FindObjectsOfType<PhotonView_Arena>();
+        foreach (PhotonView_Arena view in arenaViews) {
             if (view.PlayMode == ePlayerMod.Player || view.PlayMode == ePlayerMod.AI) {
                 allPlayer.Add(view);
             }

@@ -1087,13 +1087,13 @@ public class SkillsScreen : ActiveScreen
 			allSkillsSlotList[i].InitializeSlotDetails();
 		}
 		Sprite[] assetBundleSpriteArray = AssetBundleLoader.Instance.GetAssetBundleSpriteArray("https://www.game-server.example/DatabasePhp/AssetBundles/NewVer3/skillsbundle", GameInformation.skillsBundleVersion, "ProductionSKillsIcon");
-		int[] array = new int[8] { 7, 3, 4, 6, 0, 1, 5, 2 };
+		int[] productionIconIndex = new int[8] { 7, 3, 4, 6, 0, 1, 5, 2 };
 		for (int j = 0; j < SkillsDataHandler.Instance.ProductionSkillsSlotList.Count; j++)
 		{
 			productionSkillsSlotList[j].SlotIndex = SkillsDataHandler.Instance.ProductionSkillsSlotList[j].SlotIndex;
 			productionSkillsSlotList[j].SkillSlotState = SkillsDataHandler.Instance.ProductionSkillsSlotList[j].SkillSlotState;
 			productionSkillsSlotList[j].InitializeSkillItemData(SkillsDataHandler.Instance.ProductionSkillsSlotList[j].SkillItemData);
-			productionSkillsSlotList[j].skillIconSprite.sprite = assetBundleSpriteArray[array[j]];
+			productionSkillsSlotList[j].skillIconSprite.sprite = assetBundleSpriteArray[productionIconIndex[j]];
 			productionSkillsSlotList[j].InitializeSkillLevel();
 			productionSkillsSlotList[j].InitializeRequriedSP();
 			productionSkillsSlotList[j].InitializeSkillColor();
