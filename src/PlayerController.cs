@@ -1349,12 +1349,12 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public override void FindAllEnemySeenInCameraWhenAttack()
 	{
-		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
-		foreach (GameObject enemyParent in enemyParents)
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject go in gos)
 		{
-			if (enemyParent.activeInHierarchy && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+			if (go.activeInHierarchy && go.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(go.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 			{
-				enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSwordWillDamage = true;
+				go.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSwordWillDamage = true;
 			}
 		}
 	}
@@ -1365,18 +1365,18 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public override void FindAllEnemySeenInCameraForSkill()
 	{
-		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
-		foreach (GameObject enemyParent in enemyParents)
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject go in gos)
 		{
-			if (RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main) && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
+			if (RendererExtensions.IsVisibleFrom(go.transform.GetChild(0).GetComponent<Renderer>(), Camera.main) && go.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
 			{
-				enemyParent.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 0f;
-				enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = true;
-				if (enemyParent.transform.GetChild(0).GetComponent<EnemyControlEvent>().enemyBounceGround.isPlaying)
+				go.transform.GetChild(0).GetComponent<SkeletonAnimation>().timeScale = 0f;
+				go.transform.GetChild(0).GetComponent<EnemyControlEvent>().isSkillUsed = true;
+				if (go.transform.GetChild(0).GetComponent<EnemyControlEvent>().enemyBounceGround.isPlaying)
 				{
-					controllerScreen.SetAnimationSpeed(enemyParent, 0f);
+					controllerScreen.SetAnimationSpeed(go, 0f);
 				}
-				enemySetTimeScaleForSkill.Add(enemyParent);
+				enemySetTimeScaleForSkill.Add(go);
 			}
 		}
 	}
@@ -1573,17 +1573,17 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	private void SetPlayerAttackSFX(int nGroundAttackCount, string strName = "")
 	{
-		int soundIndex = 1;
+		int random = 1;
 		switch (nGroundAttackCount)
 		{
 		case 3:
-			soundIndex = UnityEngine.Random.Range(7, 10);
+			random = UnityEngine.Random.Range(7, 10);
 			break;
 		case 4:
-			soundIndex = UnityEngine.Random.Range(10, 13);
+			random = UnityEngine.Random.Range(10, 13);
 			break;
 		default:
-			soundIndex = UnityEngine.Random.Range(1, 7);
+			random = UnityEngine.Random.Range(1, 7);
 			break;
 		}
 		if (nGroundAttackCount == 2)
@@ -1592,13 +1592,13 @@ public class PlayerController : PhotonControl
 		}
 		if (nGroundAttackCount != 4)
 		{
-			for (int clipIndex = 1; clipIndex < 10; clipIndex++)
+			for (int i = 1; i < 10; i++)
 			{
-				SoundManager.Instance.StopSFX(GameInformation.CharacterPlayer + "_Attack_" + clipIndex);
+				SoundManager.Instance.StopSFX(GameInformation.CharacterPlayer + "_Attack_" + i);
 			}
 		}
-		audioName = GameInformation.CharacterPlayer + "_Attack_" + soundIndex + strName;
-		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Attack_" + soundIndex + strName);
+		audioName = GameInformation.CharacterPlayer + "_Attack_" + random + strName;
+		MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer + "_Attack_" + random + strName);
 	}
 
 	public void PlaySFX(string audioName)
@@ -1719,22 +1719,22 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public bool FindClosestEnemyHitSlashEffect()
 	{
-		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
-		foreach (GameObject enemyParent in enemyParents)
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("EnemyParent");
+		foreach (GameObject go in gos)
 		{
-			if (enemyParent.transform.childCount <= 0)
+			if (go.transform.childCount <= 0)
 			{
 				continue;
 			}
 			if (player.skeleton.FlipX)
 			{
-				if (Mathf.Abs(base.transform.parent.position.x - enemyParent.transform.GetChild(0).position.x) > 5.9f || !(base.transform.parent.position.x < enemyParent.transform.GetChild(0).position.x) || !(enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || !RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+				if (Mathf.Abs(base.transform.parent.position.x - go.transform.GetChild(0).position.x) > 5.9f || !(base.transform.parent.position.x < go.transform.GetChild(0).position.x) || !(go.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || !RendererExtensions.IsVisibleFrom(go.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 				{
 					continue;
 				}
 				return true;
 			}
-			else if (!(Mathf.Abs(base.transform.parent.position.x - enemyParent.transform.GetChild(0).position.x) > 5.9f) && base.transform.parent.position.x > enemyParent.transform.GetChild(0).position.x && enemyParent.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(enemyParent.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
+			else if (!(Mathf.Abs(base.transform.parent.position.x - go.transform.GetChild(0).position.x) > 5.9f) && base.transform.parent.position.x > go.transform.GetChild(0).position.x && go.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(go.transform.GetChild(0).GetComponent<Renderer>(), Camera.main))
 			{
 				return true;
 			}
@@ -1748,26 +1748,26 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	public GameObject FindClosestEnemy()
 	{
-		GameObject[] enemyParents = GameObject.FindGameObjectsWithTag("EnemyParent");
-		GameObject result = null;
-		float closestSqrDistance = float.PositiveInfinity;
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("EnemyParent");
+		GameObject closestEnemy = null;
+		float distance = float.PositiveInfinity;
 		Vector3 position = base.transform.parent.position;
-		foreach (GameObject enemyParent in enemyParents)
+		foreach (GameObject go in gos)
 		{
-			if (!(enemyParent.transform.childCount <= 0))
+			if (!(go.transform.childCount <= 0))
 			{
-				Vector3 offset = enemyParent.transform.GetChild(0).position - position;
-				float sqrMagnitude = offset.sqrMagnitude;
-				if (sqrMagnitude < closestSqrDistance)
+				Vector3 diff = go.transform.GetChild(0).position - position;
+				float curDistance = diff.sqrMagnitude;
+				if (curDistance < distance)
 				{
-					result = enemyParent.transform.GetChild(0).gameObject;
-					closestSqrDistance = sqrMagnitude;
+					closestEnemy = go.transform.GetChild(0).gameObject;
+					distance = curDistance;
 				}
 			}
 		}
-		if (result && result.activeInHierarchy && result.GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(result.GetComponent<Renderer>(), Camera.main))
+		if (closestEnemy && closestEnemy.activeInHierarchy && closestEnemy.GetComponent<EnemyInfo>().tempEnemyHp > 0f && RendererExtensions.IsVisibleFrom(closestEnemy.GetComponent<Renderer>(), Camera.main))
 		{
-			return result;
+			return closestEnemy;
 		}
 		return null;
 	}
@@ -1779,9 +1779,9 @@ public class PlayerController : PhotonControl
 	/// </summary>
 	private GameObject AutoPlayClosestEnemy()
 	{
-		GameObject result = null;
+		GameObject closest = null;
 		Vector3 position = base.transform.parent.position;
-		float closestSqrDistance = float.PositiveInfinity;
+		float minDistance = float.PositiveInfinity;
 		for (int i = 0; i < allEnemyInField.Count; i++)
 		{
 			if (!(allEnemyInField[i] != null) || !allEnemyInField[i].GetActive())
@@ -1793,17 +1793,17 @@ public class PlayerController : PhotonControl
 			{
 				continue;
 			}
-			Vector3 offset = allEnemyInField[i].transform.position - position;
-			float sqrMagnitude = offset.sqrMagnitude;
-			if (!(sqrMagnitude >= closestSqrDistance) && !(1f - viewportPoint.x <= 0f))
+			Vector3 diff = allEnemyInField[i].transform.position - position;
+			float curDistance = diff.sqrMagnitude;
+			if (!(curDistance >= minDistance) && !(1f - viewportPoint.x <= 0f))
 			{
-				result = allEnemyInField[i];
-				closestSqrDistance = sqrMagnitude;
+				closest = allEnemyInField[i];
+				minDistance = curDistance;
 			}
 		}
-		if ((result != null && result.transform.GetChild(0).GetComponent<EnemyInfo>() != null && result.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || (result != null && result.transform.GetChild(0).gameObject.name == "GdIndicator"))
+		if ((closest != null && closest.transform.GetChild(0).GetComponent<EnemyInfo>() != null && closest.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f) || (closest != null && closest.transform.GetChild(0).gameObject.name == "GdIndicator"))
 		{
-			return result;
+			return closest;
 		}
 		return null;
 	}
