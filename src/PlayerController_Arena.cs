@@ -1172,11 +1172,11 @@ public class PlayerController_Arena : PhotonControl
         // finisher does not move it.
         if (playerAttackCombo != PlayerAttackCombo.FourthdAttack)
         {
-            int random = 2;
+            int lungeMultiplier = 2;
 
             if (groundAttackCount == 4)
             {
-                random = 2;
+                lungeMultiplier = 2;
             }
 
             if (player.skeleton.FlipX)
@@ -1383,7 +1383,7 @@ public class PlayerController_Arena : PhotonControl
             if (allEnemyInField[i].GetActive() == false)
                 continue;
 
-            Vector3 diff2 = Camera.main.WorldToViewportPoint(allEnemyInField[i].transform.position);
+            Vector3 viewportPoint = Camera.main.WorldToViewportPoint(allEnemyInField[i].transform.position);
 
             if (allEnemyInField[i].activeInHierarchy == true &&
                 allEnemyInField[i].transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f)
@@ -1393,7 +1393,7 @@ public class PlayerController_Arena : PhotonControl
 
                 // An enemy is a candidate only when its viewport x is below 1, that is, left of
                 // the camera's right edge.
-                if (curDistance < minDistance && 1 - diff2.x > 0f)
+                if (curDistance < minDistance && 1 - viewportPoint.x > 0f)
                 {
                     closest = allEnemyInField[i];
                     minDistance = curDistance;
