@@ -1305,8 +1305,8 @@ public class SkillsScreen : ActiveScreen
 		else if (CurrentSlot.SkillItemData.skillRequiredSP > SkillsDataHandler.Instance.PlayerAvailableSP)
 		{
 			UIScreenManager.Instance.Show("DynamicErrorPanel");
-			DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-			dynamicErrorScreen2.InitializeMessage("Not enough SP.");
+			DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+			dynamicErrorScreen.InitializeMessage("Not enough SP.");
 		}
 		else
 		{
