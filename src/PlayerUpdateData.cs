@@ -66,7 +66,7 @@ public class PlayerUpdateData : MonoBehaviour
 				GameInformation.CharacterPlayer.ToString(),
 				PlayerUpdateData.passcode
 			}));
-			string url2 = string.Concat(new object[]
+			string url = string.Concat(new object[]
 			{
 				PlayerUpdateData.updatePlayerInfo_url,
 				"idnum=",
@@ -80,7 +80,7 @@ public class PlayerUpdateData : MonoBehaviour
 				"&codec=",
 				WWW.EscapeURL(PlayerUpdateData.code)
 			});
-			WWW updatePlayerInfo_post = new WWW(url2);
+			WWW updatePlayerInfo_post = new WWW(url);
 			yield return updatePlayerInfo_post.Get;
 			if (updatePlayerInfo_post.error != null)
 			{
