@@ -465,29 +465,29 @@ public class PhotonNetworkMovement_Arena : Photon.MonoBehaviour
     [PunRPC]
     public void StageReStartRPC()
     {
-        DropSystemScreen screen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
-        screen.StageRestart();
+        DropSystemScreen dropScreen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
+        dropScreen.StageRestart();
     }
 
     [PunRPC]
     public void ReturnToLobbyRPC()
     {
-        DropSystemScreen screen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
-        screen.ReturnToLobby();
+        DropSystemScreen dropScreen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
+        dropScreen.ReturnToLobby();
     }
 
     [PunRPC]
     public void NextToStageRPC()
     {
-        DropSystemScreen screen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
-        screen.NextToStage();
+        DropSystemScreen dropScreen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
+        dropScreen.NextToStage();
     }
 
     [PunRPC]
     public void PartyCountDownTextRPC(int nCount)
     {
-        DropSystemScreen screen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
-        screen.PartyCountDownNumber(nCount);
+        DropSystemScreen dropScreen = UIScreenManager.Instance.GetActiveScreen("DropSystemPanel") as DropSystemScreen;
+        dropScreen.PartyCountDownNumber(nCount);
     }
 
     [PunRPC]
