@@ -365,8 +365,8 @@ public partial class EnemyControlEvent_Stage : EnemyControlEvent_Base {
                                 // played with a speed factor of duration / (0.3 * duration), about
                                 // 3.33 whatever the clip length. For example, a 1.2 s clip resumes
                                 // at 0.84 s and CompleteAnim gets 1.2 / 0.36 = 3.33.
-                                float duration = enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration / (enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration - (enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration * 0.7f));
-                                StartCoroutine(CompleteAnim("Hit3", false, duration));
+                                float mult = enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration / (enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration - (enemy.skeletonDataAsset.GetSkeletonData(true).FindAnimation("Hit3").duration * 0.7f));
+                                StartCoroutine(CompleteAnim("Hit3", false, mult));
                             }
                         }
                         else

@@ -325,8 +325,8 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 							// ≈ 3.33 for any duration. For example, with d = 1.2 s the track
 							// starts at 0.84 s and the factor is still 3.33.
 							enemy.state.SetAnimation (0, "Hit3", false).TrackTime = enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration * 0.7f;
-							float num2Test = enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration / (enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration - (enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration * 0.7f));
-							StartCoroutine (CompleteAnim ("Hit3", false, num2Test, -1, string.Empty));
+							float mult = enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration / (enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration - (enemy.skeletonDataAsset.GetSkeletonData (true).FindAnimation ("Hit3").duration * 0.7f));
+							StartCoroutine (CompleteAnim ("Hit3", false, mult, -1, string.Empty));
 						}
 					}
 					else
