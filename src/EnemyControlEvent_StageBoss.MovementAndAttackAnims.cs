@@ -490,24 +490,24 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base {
             transform.parent.GetComponent<PhotonView>().RPC("EnemyAnim", PhotonTargets.Others, true, "Walking", enemyMoveSpeedTimescale, transform.parent.GetComponent<PhotonView>().viewID);
 
         // Random distance to run
-        int rand1 = Random.Range(0, 4);
+        int rand = Random.Range(0, 4);
         // The outer draw picks a band and the inner draw picks inside it (upper bound excluded):
         // 5–6, 4–5, 3–4 or 2–3. The flee distance is always 2 to 6 units, and 3, 4 and 5 come up
         // more often.
-        if (rand1 == 0) { rand1 = Random.Range(5, 7); }
-        else if (rand1 == 1) { rand1 = Random.Range(4, 6); }
-        else if (rand1 == 2) { rand1 = Random.Range(3, 5); }
-        else if (rand1 == 3) { rand1 = Random.Range(2, 4); }
+        if (rand == 0) { rand = Random.Range(5, 7); }
+        else if (rand == 1) { rand = Random.Range(4, 6); }
+        else if (rand == 2) { rand = Random.Range(3, 5); }
+        else if (rand == 3) { rand = Random.Range(2, 4); }
 
         if (rand2 == -1)
             rand2 = Random.Range(0, 2);
         if (rand2 == 0)
         {
-            rangeToFlee = rand1 * -1;
+            rangeToFlee = rand * -1;
         }
         else
         {
-            rangeToFlee = rand1;
+            rangeToFlee = rand;
         }
         // tempPos is the x target of the flee, relative to where the boss stands now.
         tempPos = this.transform.parent.position.x + rangeToFlee;
