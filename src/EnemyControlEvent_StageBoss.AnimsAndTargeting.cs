@@ -155,9 +155,9 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
 
             // Range(0, 40) returns 0..39, so exactly 25 gives a 1 in 40 chance to flee instead of
             // walking back to the player.
-            var rand1 = UnityEngine.Random.Range(0, 40);
+            var rand = UnityEngine.Random.Range(0, 40);
 
-            if (rand1 != 25)
+            if (rand != 25)
                 enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.WalkToPlayer;
             else
             {
@@ -195,9 +195,9 @@ public partial class EnemyControlEvent_StageBoss : EnemyControlEvent_Base
             {
                 enemy.timeScale = 1;
 
-                var rand1 = UnityEngine.Random.Range(0, 40);
+                var rand = UnityEngine.Random.Range(0, 40);
 
-                if (rand1 != 25)
+                if (rand != 25)
                     enemyBehaviourEvent = EnemyControlEvent.EnemyBehaviourEvent.WalkToPlayer;
                 else
                 {
