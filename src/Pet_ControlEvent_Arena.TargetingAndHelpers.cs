@@ -14,7 +14,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	{
 		List<GameObject> enemyPool = this.EnemyPool;
 		GameObject result = null;
-		float num = float.PositiveInfinity;
+		float lowestHp = float.PositiveInfinity;
 		// EnemyCount starts at -1 so the first enemy maps to petItem index 0; it stops rising at
 		// 3, so enemies past the fourth all reuse index 3.
 		this.EnemyCount = -1;
@@ -22,10 +22,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject gameObject = enumerator.Current;
+				GameObject gameObjectEnemy = enumerator.Current;
 				// A null entry ends the whole search with null, even if a valid target was already
 				// found earlier in the pool.
-				if (gameObject == null)
+				if (gameObjectEnemy == null)
 				{
 					return null;
 				}
@@ -33,133 +33,133 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				{
 					this.EnemyCount++;
 				}
-				bool flag = false;
-				bool flag2 = false;
-				Transform transform = null;
+				bool isEnemyHealthy = false;
+				bool isEnemyRendererVisible = false;
+				Transform enemyTransform = null;
 				// Player-type entries keep their renderer and components on child 0; pet-tagged
 				// entries carry them on the root.
-				if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+				if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 				{
-					transform = gameObject.transform.GetChild(0);
+					enemyTransform = gameObjectEnemy.transform.GetChild(0);
 				}
 				else
 				{
-					transform = gameObject.transform;
+					enemyTransform = gameObjectEnemy.transform;
 				}
 				// An AI pet tests its own renderer's visibility, not the enemy's, so for AI pets
 				// every enemy passes or fails together.
 				if (this.IsAi)
 				{
-					flag2 = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				else
 				{
-					flag2 = transform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = enemyTransform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				// In the "Guild Wars2" scene only the Pet_Info HP counts; visibility is ignored
 				// there.
 				if (GameInformation.SceneName == "Guild Wars2")
 				{
-					if (transform.GetComponent<Pet_Info>().tempPetHp > 0f)
+					if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 0)
 				{
-					if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+					if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 					{
-						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && flag2)
+						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && flag2)
+					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 1)
 				{
 					if (!this.IsAi)
 					{
-						if (gameObject.tag != "AIPet")
+						if (gameObjectEnemy.tag != "AIPet")
 						{
-							if (transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && flag2)
+							if (enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && isEnemyRendererVisible)
 							{
-								flag = true;
+								isEnemyHealthy = true;
 							}
 						}
-						else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+						else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (gameObject.tag != "Pet")
+					else if (gameObjectEnemy.tag != "Pet")
 					{
-						if (transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && flag2)
+						if (enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+					else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
-				if (gameObject.activeInHierarchy)
+				if (gameObjectEnemy.activeInHierarchy)
 				{
-					if (flag)
+					if (isEnemyHealthy)
 					{
 						// Lowest-HP comparison repeats the liveness branches; in "Guild Wars2"
 						// with isUser outside 0 and 1 a live enemy passes but never becomes
 						// result.
 						if (ArenaHandler.isUser == 0)
 						{
-							if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+							if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 							{
-								if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp < num)
+								if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp < lowestHp)
 								{
-									result = gameObject;
-									num = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp;
+									result = gameObjectEnemy;
+									lowestHp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp;
 								}
 							}
-							else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP < num)
+							else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP < lowestHp)
 							{
-								result = gameObject;
-								num = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP;
+								result = gameObjectEnemy;
+								lowestHp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP;
 							}
 						}
 						else if (ArenaHandler.isUser == 1)
 						{
 							if (!this.IsAi)
 							{
-								if (gameObject.tag != "AIPet")
+								if (gameObjectEnemy.tag != "AIPet")
 								{
-									if (transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp < num)
+									if (enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp < lowestHp)
 									{
-										result = gameObject;
-										num = transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
+										result = gameObjectEnemy;
+										lowestHp = enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
 									}
 								}
-								else if (transform.GetComponent<Pet_Info>().tempPetHp < num)
+								else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp < lowestHp)
 								{
-									result = gameObject;
-									num = transform.GetComponent<Pet_Info>().tempPetHp;
+									result = gameObjectEnemy;
+									lowestHp = enemyTransform.GetComponent<Pet_Info>().tempPetHp;
 								}
 							}
-							else if (gameObject.tag != "Pet")
+							else if (gameObjectEnemy.tag != "Pet")
 							{
-								if (transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp < num)
+								if (enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp < lowestHp)
 								{
-									result = gameObject;
-									num = transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp;
+									result = gameObjectEnemy;
+									lowestHp = enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp;
 								}
 							}
-							else if (transform.GetComponent<Pet_Info>().tempPetHp < num)
+							else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp < lowestHp)
 							{
-								result = gameObject;
-								num = transform.GetComponent<Pet_Info>().tempPetHp;
+								result = gameObjectEnemy;
+								lowestHp = enemyTransform.GetComponent<Pet_Info>().tempPetHp;
 							}
 						}
 					}
@@ -182,65 +182,65 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	private GameObject FindEnemyForTanker()
 	{
 		GameObject result = null;
-		float num = float.PositiveInfinity;
-		List<GameObject> list2 = null;
+		float lowestAllyHp = float.PositiveInfinity;
+		List<GameObject> allyPets = null;
 		if (!this.IsAi)
 		{
-			list2 = ArenaGenerator.arenaGenerator.petArenaEquipped;
+			allyPets = ArenaGenerator.arenaGenerator.petArenaEquipped;
 		}
 		else
 		{
-			list2 = ArenaGenerator.arenaGenerator.AIpetArenaEquipped;
+			allyPets = ArenaGenerator.arenaGenerator.AIpetArenaEquipped;
 		}
-		foreach (GameObject gameObject in list2)
+		foreach (GameObject gameObjectPet in allyPets)
 		{
 			// Skips itself so a tanker never copies its own target.
-			if (gameObject != base.gameObject)
+			if (gameObjectPet != base.gameObject)
 			{
-				Transform transform = null;
-				if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+				Transform petTransform = null;
+				if (gameObjectPet.tag != "AIPet" && gameObjectPet.tag != "Pet" && gameObjectPet.tag != "EnemyPet")
 				{
-					transform = gameObject.transform.GetChild(0);
+					petTransform = gameObjectPet.transform.GetChild(0);
 				}
 				else
 				{
-					transform = gameObject.transform;
+					petTransform = gameObjectPet.transform;
 				}
 				// A missing Renderer counts as not visible instead of throwing.
-				bool flag = (!(transform.GetComponent<Renderer>() == null)) ? transform.GetComponent<Renderer>().IsVisibleFrom(Camera.main) : false;
-				Pet_Info component = gameObject.GetComponent<Pet_Info>();
-				if (component.tempPetHp > 0f)
+				bool isPetRendererVisible = (!(petTransform.GetComponent<Renderer>() == null)) ? petTransform.GetComponent<Renderer>().IsVisibleFrom(Camera.main) : false;
+				Pet_Info gameObjectPetInfo = gameObjectPet.GetComponent<Pet_Info>();
+				if (gameObjectPetInfo.tempPetHp > 0f)
 				{
-					// Ally pets without a target are skipped, so num keeps the lower HP of those
+					// Ally pets without a target are skipped, so lowestAllyHp keeps the lower HP of those
 					// that have one.
-					if (flag && component.tempPetHp < num)
+					if (isPetRendererVisible && gameObjectPetInfo.tempPetHp < lowestAllyHp)
 					{
-						if (gameObject.GetComponent<Pet_ControlEvent_Arena>().targetEnemy != null)
+						if (gameObjectPet.GetComponent<Pet_ControlEvent_Arena>().targetEnemy != null)
 						{
-							result = gameObject.GetComponent<Pet_ControlEvent_Arena>().targetEnemy;
-							num = component.tempPetHp;
+							result = gameObjectPet.GetComponent<Pet_ControlEvent_Arena>().targetEnemy;
+							lowestAllyHp = gameObjectPetInfo.tempPetHp;
 						}
 					}
 				}
 			}
 		}
-		float num2 = 0f;
+		float masterHp = 0f;
 		if (!this.IsAi)
 		{
-			num2 = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp;
+			masterHp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp;
 		}
 		else
 		{
-			num2 = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
+			masterHp = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
 		}
 		// While the master lives, the nearest enemy overrides any ally's target, so the ally scan
 		// above only matters once the master is down or no enemy qualifies.
-		if (num2 > 0f)
+		if (masterHp > 0f)
 		{
-			GameObject gameObject2 = this.FindClosestEnemy();
-			if (gameObject2 != null)
+			GameObject nearestEnemy = this.FindClosestEnemy();
+			if (nearestEnemy != null)
 			{
-				result = gameObject2;
+				result = nearestEnemy;
 			}
 		}
 		if (result == null && this.targetEnemy != null)
@@ -262,17 +262,17 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	{
 		List<GameObject> enemyPool = this.EnemyPool;
 		GameObject result = null;
-		float num = float.PositiveInfinity;
+		float closestDistanceSquare = float.PositiveInfinity;
 		// Distance is measured from the parent of the master's SkeletonAnimation, not from this
 		// pet.
-		Vector3 position = this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position;
+		Vector3 masterPosition = this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position;
 		this.EnemyCount = -1;
 		using (List<GameObject>.Enumerator enumerator = enemyPool.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject gameObject = enumerator.Current;
-				if (gameObject == null)
+				GameObject gameObjectEnemy = enumerator.Current;
+				if (gameObjectEnemy == null)
 				{
 					return null;
 				}
@@ -280,84 +280,84 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				{
 					this.EnemyCount++;
 				}
-				bool flag = false;
-				bool flag2 = false;
-				Transform transform = null;
-				if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+				bool isEnemyHealthy = false;
+				bool isEnemyRendererVisible = false;
+				Transform enemyTransform = null;
+				if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 				{
-					transform = gameObject.transform.GetChild(0);
+					enemyTransform = gameObjectEnemy.transform.GetChild(0);
 				}
 				else
 				{
-					transform = gameObject.transform;
+					enemyTransform = gameObjectEnemy.transform;
 				}
 				if (this.IsAi)
 				{
-					flag2 = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				else
 				{
-					flag2 = transform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = enemyTransform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				if (GameInformation.SceneName == "Guild Wars2")
 				{
-					if (transform.GetComponent<Pet_Info>().tempPetHp > 0f)
+					if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 0)
 				{
-					if (gameObject.tag != "Pet" && gameObject.tag != "AIPet" && gameObject.tag != "EnemyPet")
+					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
-						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && flag2)
+						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && flag2)
+					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 1)
 				{
 					if (!this.IsAi)
 					{
-						if (gameObject.tag != "AIPet")
+						if (gameObjectEnemy.tag != "AIPet")
 						{
-							if (transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && flag2)
+							if (enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && isEnemyRendererVisible)
 							{
-								flag = true;
+								isEnemyHealthy = true;
 							}
 						}
-						else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+						else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (gameObject.tag != "Pet")
+					else if (gameObjectEnemy.tag != "Pet")
 					{
-						if (transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && flag2)
+						if (enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+					else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
-				if (gameObject.activeInHierarchy)
+				if (gameObjectEnemy.activeInHierarchy)
 				{
-					if (flag)
+					if (isEnemyHealthy)
 					{
-						Vector3 rhs = transform.position - position;
-						float sqrMagnitude = rhs.sqrMagnitude;
-						if (sqrMagnitude < num)
+						Vector3 offsetPosition = enemyTransform.position - masterPosition;
+						float distanceSquare = offsetPosition.sqrMagnitude;
+						if (distanceSquare < closestDistanceSquare)
 						{
-							result = gameObject;
-							num = sqrMagnitude;
+							result = gameObjectEnemy;
+							closestDistanceSquare = distanceSquare;
 						}
 					}
 				}
@@ -365,103 +365,103 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		}
 		if (result != null && result.transform.GetChild(0).gameObject.activeInHierarchy)
 		{
-			// num2 counts applicable buffs; its value beyond zero is never used.
-			int num2 = 0;
-			float num3 = 0f;
-			float num4 = 0f;
-			float num5 = 0f;
-			float num6 = 0f;
+			// applicableBuffCount counts applicable buffs; its value beyond zero is never used.
+			int applicableBuffCount = 0;
+			float masterMaxHp = 0f;
+			float masterHp = 0f;
+			float masterMaxMp = 0f;
+			float masterMp = 0f;
 			if (!this.IsAi)
 			{
-				num3 = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.MaxHp;
-				num4 = GameInformation.CurHp;
-				num5 = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.MaxMp;
-				num6 = GameInformation.CurMp;
+				masterMaxHp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.MaxHp;
+				masterHp = GameInformation.CurHp;
+				masterMaxMp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().PlayerData.MaxMp;
+				masterMp = GameInformation.CurMp;
 			}
 			else
 			{
-				num3 = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.MaxHp;
-				num4 = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
-				num5 = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.MaxMp;
-				num6 = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Mp;
+				masterMaxHp = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.MaxHp;
+				masterHp = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp;
+				masterMaxMp = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.MaxMp;
+				masterMp = this.MyMaster.GetComponent<AIControlEvent_Arena>().aiArenaData.Mp;
 			}
 			// The HP buff only counts once current HP has fallen to the threshold fraction; e.g.
 			// required 0.5 with MaxHp 200 applies at HP 100 or less.
-			if (this.PetAdditionalHpToPlayer != 0f && this.PetHpRequiredToPlayer * num3 >= num4)
+			if (this.PetAdditionalHpToPlayer != 0f && this.PetHpRequiredToPlayer * masterMaxHp >= masterHp)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
-			if (this.PetAdditionalHpRegenToPlayer != 0f && this.PetHpRegenRequiredToPlayer * num3 >= num4)
+			if (this.PetAdditionalHpRegenToPlayer != 0f && this.PetHpRegenRequiredToPlayer * masterMaxHp >= masterHp)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
-			if (this.PetAdditionalMpToPlayer != 0f && this.PetMpRequiredToPlayer * num5 >= num6)
+			if (this.PetAdditionalMpToPlayer != 0f && this.PetMpRequiredToPlayer * masterMaxMp >= masterMp)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
-			if (this.PetAdditionalMpRegenToPlayer != 0f && this.PetMpRegenRequiredToPlayer * num5 >= num6)
+			if (this.PetAdditionalMpRegenToPlayer != 0f && this.PetMpRegenRequiredToPlayer * masterMaxMp >= masterMp)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			// The remaining buffs count whenever they are non-zero, with no HP or MP condition, so
 			// any of them keeps a target selected.
 			if (this.PetAdditionalAttackDamageToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalAttackSpeedToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalCritDamageToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalCritRateToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalSkillBonusDamageToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalHitRateToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalDefToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalDodgeRateToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalArmorPointsToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalReturnDamageToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalPoisonToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalStunToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalFreezeToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
 			if (this.PetAdditionalAbsorbDamageToPlayer != 0f)
 			{
-				num2++;
+				applicableBuffCount++;
 			}
-			if (num2 > 0)
+			if (applicableBuffCount > 0)
 			{
 				return result;
 			}
@@ -478,16 +478,16 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	{
 		List<GameObject> enemyPool = this.EnemyPool;
 		GameObject result = null;
-		float num = float.PositiveInfinity;
+		float closestDistanceSquare = float.PositiveInfinity;
 		// Unlike the support search, distance is measured from this pet, not the master.
-		Vector3 position = base.transform.position;
+		Vector3 petPosition = base.transform.position;
 		this.EnemyCount = -1;
 		using (List<GameObject>.Enumerator enumerator = enemyPool.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject gameObject = enumerator.Current;
-				if (gameObject == null)
+				GameObject gameObjectEnemy = enumerator.Current;
+				if (gameObjectEnemy == null)
 				{
 					return null;
 				}
@@ -495,90 +495,89 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				{
 					this.EnemyCount++;
 				}
-				bool flag = false;
-				bool flag2 = false;
-				Transform transform = null;
-				if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+				bool isEnemyHealthy = false;
+				bool isEnemyRendererVisible = false;
+				Transform enemyTransform = null;
+				if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 				{
-					transform = gameObject.transform.GetChild(0);
+					enemyTransform = gameObjectEnemy.transform.GetChild(0);
 				}
 				else
 				{
-					transform = gameObject.transform;
+					enemyTransform = gameObjectEnemy.transform;
 				}
 				if (this.IsAi)
 				{
-					flag2 = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = base.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				else
 				{
-					flag2 = transform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+					isEnemyRendererVisible = enemyTransform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				}
 				if (GameInformation.SceneName == "Guild Wars2")
 				{
-					if (transform.GetComponent<Pet_Info>().tempPetHp > 0f)
+					if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 0)
 				{
-					if (gameObject.tag != "Pet" && gameObject.tag != "AIPet" && gameObject.tag != "EnemyPet")
+					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
-						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && flag2)
+						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && flag2)
+					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 1)
 				{
 					if (!this.IsAi)
 					{
-						if (gameObject.tag != "AIPet")
+						if (gameObjectEnemy.tag != "AIPet")
 						{
-							if (transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && flag2)
+							if (enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && isEnemyRendererVisible)
 							{
-								flag = true;
+								isEnemyHealthy = true;
 							}
 						}
-						else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+						else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (gameObject.tag != "Pet")
+					else if (gameObjectEnemy.tag != "Pet")
 					{
-						if (transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && flag2)
+						if (enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+					else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
-				if (gameObject.activeInHierarchy)
+				if (gameObjectEnemy.activeInHierarchy)
 				{
-					if (flag)
+					if (isEnemyHealthy)
 					{
-						Vector3 v = transform.position - position;
-						Vector3 position2 = base.transform.position;
+						Vector3 offsetPosition = enemyTransform.position - petPosition;
 						// Only the right side is bounded; an enemy any distance to the left
 						// passes, e.g. pet at x 2 with distance 5 accepts every enemy at x 7 or
 						// less.
-						if (position2.x + this.petAttack1Distance >= gameObject.transform.GetChild(0).position.x)
+						if (base.transform.position.x + this.petAttack1Distance >= gameObjectEnemy.transform.GetChild(0).position.x)
 						{
-							float sqrMagnitude = v.sqrMagnitude;
-							if (sqrMagnitude < num)
+							float distanceSquare = offsetPosition.sqrMagnitude;
+							if (distanceSquare < closestDistanceSquare)
 							{
-								result = gameObject;
-								num = sqrMagnitude;
+								result = gameObjectEnemy;
+								closestDistanceSquare = distanceSquare;
 							}
 						}
 					}
@@ -600,15 +599,15 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	{
 		List<GameObject> enemyPool = this.EnemyPool;
 		GameObject result = null;
-		float num = float.PositiveInfinity;
-		Vector3 position = this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position;
+		float closestDistanceSquare = float.PositiveInfinity;
+		Vector3 masterPosition = this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position;
 		this.EnemyCount = -1;
 		using (List<GameObject>.Enumerator enumerator = enemyPool.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject gameObject = enumerator.Current;
-				if (gameObject == null)
+				GameObject gameObjectEnemy = enumerator.Current;
+				if (gameObjectEnemy == null)
 				{
 					return null;
 				}
@@ -616,77 +615,77 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				{
 					this.EnemyCount++;
 				}
-				bool flag = false;
-				bool flag2 = false;
-				Transform transform = null;
-				if (gameObject.tag != "AIPet" && gameObject.tag != "Pet" && gameObject.tag != "EnemyPet")
+				bool isEnemyHealthy = false;
+				bool isEnemyRendererVisible = false;
+				Transform enemyTransform = null;
+				if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 				{
-					transform = gameObject.transform.GetChild(0);
+					enemyTransform = gameObjectEnemy.transform.GetChild(0);
 				}
 				else
 				{
-					transform = gameObject.transform;
+					enemyTransform = gameObjectEnemy.transform;
 				}
-				flag2 = transform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
+				isEnemyRendererVisible = enemyTransform.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 				if (GameInformation.SceneName == "Guild Wars2")
 				{
-					if (transform.GetComponent<Pet_Info>().tempPetHp > 0f)
+					if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 0)
 				{
-					if (gameObject.tag != "Pet" && gameObject.tag != "AIPet" && gameObject.tag != "EnemyPet")
+					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
-						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && flag2)
+						if (this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && flag2)
+					else if (ArenaHandler.EnemyDataLoad && this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP > 0 && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
 				else if (ArenaHandler.isUser == 1)
 				{
 					if (!this.IsAi)
 					{
-						if (gameObject.tag != "AIPet")
+						if (gameObjectEnemy.tag != "AIPet")
 						{
-							if (transform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && flag2)
+							if (enemyTransform.GetComponent<AIControlEvent_Arena>().aiArenaData.Hp > 0f && isEnemyRendererVisible)
 							{
-								flag = true;
+								isEnemyHealthy = true;
 							}
 						}
-						else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+						else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (gameObject.tag != "Pet")
+					else if (gameObjectEnemy.tag != "Pet")
 					{
-						if (transform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && flag2)
+						if (enemyTransform.GetComponent<PlayerControlEvent_Arena>().PlayerData.Hp > 0f && isEnemyRendererVisible)
 						{
-							flag = true;
+							isEnemyHealthy = true;
 						}
 					}
-					else if (transform.GetComponent<Pet_Info>().tempPetHp > 0f && flag2)
+					else if (enemyTransform.GetComponent<Pet_Info>().tempPetHp > 0f && isEnemyRendererVisible)
 					{
-						flag = true;
+						isEnemyHealthy = true;
 					}
 				}
-				if (gameObject.activeInHierarchy)
+				if (gameObjectEnemy.activeInHierarchy)
 				{
-					if (flag)
+					if (isEnemyHealthy)
 					{
-						Vector3 vector = transform.position - position;
-						float sqrMagnitude = vector.sqrMagnitude;
-						if (sqrMagnitude < num)
+						Vector3 offsetPosition = enemyTransform.position - masterPosition;
+						float distanceSquare = offsetPosition.sqrMagnitude;
+						if (distanceSquare < closestDistanceSquare)
 						{
-							result = gameObject;
-							num = sqrMagnitude;
+							result = gameObjectEnemy;
+							closestDistanceSquare = distanceSquare;
 						}
 					}
 				}
@@ -734,8 +733,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	/// </summary>
 	private void FaceToDestination(float destination)
 	{
-		Vector3 position = base.transform.position;
-		if (position.x > destination)
+		if (base.transform.position.x > destination)
 		{
 			this.pet.skeleton.FlipX = false;
 			if (this.thisPetInfo.foregroundHp != null && this.thisPetInfo.foregroundHp.activeInHierarchy)
@@ -883,25 +881,24 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	/// </summary>
 	private float PositionToDistance()
 	{
-		float num = 0f;
+		float movementDistance = 0f;
 		if (this.petPositionIndex == 1 || this.petPositionIndex == 2)
 		{
-			num = 8 / this.petPositionIndex;
+			movementDistance = 8 / this.petPositionIndex;
 			if (!this.MyMaster.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 			{
-				num = -6 / this.petPositionIndex;
+				movementDistance = -6 / this.petPositionIndex;
 			}
-			Vector3 position = this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position;
-			return position.x + num;
+			return this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position.x + movementDistance;
 		}
 		// Index 3 and up step 3 or 4 units per slot, e.g. index 4 gives -6 or +8 depending on the
 		// master's FlipX.
-		num = -3 * (this.petPositionIndex - 2);
+		movementDistance = -3 * (this.petPositionIndex - 2);
 		if (!this.MyMaster.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 		{
-			num = 4 * (this.petPositionIndex - 2);
+			movementDistance = 4 * (this.petPositionIndex - 2);
 		}
-		return this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position.x + num;
+		return this.MyMaster.GetComponent<SkeletonAnimation>().transform.parent.position.x + movementDistance;
 	}
 
 	/// <summary>
@@ -937,24 +934,21 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		{
 			if (col.transform.root.GetChild(0).tag.Equals("EnemyParent"))
 			{
-				Vector3 position = base.transform.position;
-				if (Math.Abs(position.y - col.transform.root.position.y) <= 1f)
+				if (Math.Abs(base.transform.position.y - col.transform.root.position.y) <= 1f)
 				{
 					return true;
 				}
 			}
 			else if (col.transform.root.tag.Equals("AIPet") || col.transform.root.tag.Equals("AIPetSkill"))
 			{
-				Vector3 position2 = base.transform.position;
-				if (Math.Abs(position2.y - col.transform.root.position.y) <= 1f)
+				if (Math.Abs(base.transform.position.y - col.transform.root.position.y) <= 1f)
 				{
 					return true;
 				}
 			}
 			else if (col.transform.root.tag.Equals("EnemyPet") || col.transform.root.tag.Equals("EnemyPetSkill"))
 			{
-				Vector3 position3 = base.transform.position;
-				if (Math.Abs(position3.y - col.transform.root.position.y) <= 1f)
+				if (Math.Abs(base.transform.position.y - col.transform.root.position.y) <= 1f)
 				{
 					return true;
 				}
@@ -964,16 +958,14 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		{
 			if (col.transform.root.GetChild(0).tag.Equals("Player"))
 			{
-				Vector3 position4 = base.transform.position;
-				if (Math.Abs(position4.y - col.transform.root.position.y) <= 1f)
+				if (Math.Abs(base.transform.position.y - col.transform.root.position.y) <= 1f)
 				{
 					return true;
 				}
 			}
 			else if (col.transform.root.tag.Equals("Pet") || col.transform.root.tag.Equals("PetSkill"))
 			{
-				Vector3 position5 = base.transform.position;
-				if (Math.Abs(position5.y - col.transform.root.position.y) <= 1f)
+				if (Math.Abs(base.transform.position.y - col.transform.root.position.y) <= 1f)
 				{
 					return true;
 				}
