@@ -13,17 +13,17 @@ public partial class Pet_ControlEvent : MonoBehaviour
 	/// </summary>
 	private void ForestChaseEnemy(int attackNumber, GameObject targetEnemy)
 	{
-		Transform child = targetEnemy.transform.GetChild(0);
-		float x = child.position.x;
-		float x2 = PlayerControllerParent.GetController().transform.parent.position.x;
+		Transform enemy = targetEnemy.transform.GetChild(0);
+		float enemyX = enemy.position.x;
+		float playerX = PlayerControllerParent.GetController().transform.parent.position.x;
 		bool flipX = PlayerControllerParent.GetController().player.skeleton.FlipX;
 		// Only "Guild Wars2" lets the pet move vertically toward the enemy. Other scenes keep the
 		// pet's current y.
-		float y = (GameInformation.SceneName != "Guild Wars2") ? base.transform.position.y : child.position.y;
-		bool flag = false;
+		float targetY = (GameInformation.SceneName != "Guild Wars2") ? base.transform.position.y : enemy.position.y;
+		bool isInAttackRange = false;
 		// Slots 1 and 2 are the front slots. While the player is not flipped, they may stand
 		// further out, up to the far edge of the movement band.
-		bool flag2 = petPositionIndex == 1 || petPositionIndex == 2;
+		bool isLeftPetPosition = petPositionIndex == 1 || petPositionIndex == 2;
 		if (attackNumber == 1)
 		{
 			if (totalNumberAttack1 == 0f)
@@ -32,22 +32,22 @@ public partial class Pet_ControlEvent : MonoBehaviour
 				{
 					// In "Guild Wars2", the y must also be within 0.15 of the enemy's, the y the
 					// chase below heads for, so being in range horizontally is not enough.
-					flag = CheckBool(new bool[2]
+					isInAttackRange = CheckBool(new bool[2]
 					{
-						(base.transform.position.x >= x - petAttack1Distance - 0.15f && base.transform.position.x <= x - petAttack1Distance + 0.15f) ? true : ((base.transform.position.x <= x + petAttack1Distance + 0.15f && base.transform.position.x >= x + petAttack1Distance - 0.15f) ? true : false),
-						base.transform.position.y >= child.position.y - 0.15f && base.transform.position.y <= child.position.y + 0.15f
+						(base.transform.position.x >= enemyX - petAttack1Distance - 0.15f && base.transform.position.x <= enemyX - petAttack1Distance + 0.15f) ? true : ((base.transform.position.x <= enemyX + petAttack1Distance + 0.15f && base.transform.position.x >= enemyX + petAttack1Distance - 0.15f) ? true : false),
+						base.transform.position.y >= enemy.position.y - 0.15f && base.transform.position.y <= enemy.position.y + 0.15f
 					});
 				}
 				else
 				{
-					flag = CheckBool(new bool[1]
+					isInAttackRange = CheckBool(new bool[1]
 					{
-						(base.transform.position.x >= x - petAttack1Distance - 0.15f && base.transform.position.x <= x - petAttack1Distance + 0.15f) ? true : ((base.transform.position.x <= x + petAttack1Distance + 0.15f && base.transform.position.x >= x + petAttack1Distance - 0.15f) ? true : false)
+						(base.transform.position.x >= enemyX - petAttack1Distance - 0.15f && base.transform.position.x <= enemyX - petAttack1Distance + 0.15f) ? true : ((base.transform.position.x <= enemyX + petAttack1Distance + 0.15f && base.transform.position.x >= enemyX + petAttack1Distance - 0.15f) ? true : false)
 					});
 				}
-				if (flag)
+				if (isInAttackRange)
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 				else
 				{
@@ -67,32 +67,32 @@ public partial class Pet_ControlEvent : MonoBehaviour
 						// back to 1.
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					bool flag3 = false;
+					bool isNegative = false;
 					// The left-side spot is preferred while it stays inside the player's movement
 					// area. Otherwise the pet goes to the right-side spot.
-					flag3 = ((GameInformation.SceneName != "Guild Wars2") ? CheckBool(new bool[1]
+					isNegative = ((GameInformation.SceneName != "Guild Wars2") ? CheckBool(new bool[1]
 					{
-						x - petAttack1Distance >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - petAttack1Distance >= x2 + petMinusMovementDistance - petMovementDistance)
+						enemyX - petAttack1Distance >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - petAttack1Distance >= playerX + petMinusMovementDistance - petMovementDistance)
 					}) : CheckBool(new bool[2]
 					{
-						x - petAttack1Distance >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - petAttack1Distance >= x2 + petMinusMovementDistance - petMovementDistance),
-						child.position.y - petAttack1Distance >= PlayerControllerParent.GetController().transform.parent.position.y - petMinusMovementDistance || (!flipX && flag2 != false && child.position.y - petAttack1Distance >= PlayerControllerParent.GetController().transform.parent.position.y + petMinusMovementDistance - petMovementDistance)
+						enemyX - petAttack1Distance >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - petAttack1Distance >= playerX + petMinusMovementDistance - petMovementDistance),
+						enemy.position.y - petAttack1Distance >= PlayerControllerParent.GetController().transform.parent.position.y - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemy.position.y - petAttack1Distance >= PlayerControllerParent.GetController().transform.parent.position.y + petMinusMovementDistance - petMovementDistance)
 					}));
-					if (flag3)
+					if (isNegative)
 					{
-						FaceToDestination(x - petAttack1Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petAttack1Distance, y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX - petAttack1Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petAttack1Distance, targetY, zAxis), petMovementSpeed);
 					}
 					else
 					{
-						FaceToDestination(x + petAttack1Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petAttack1Distance, y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX + petAttack1Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petAttack1Distance, targetY, zAxis), petMovementSpeed);
 					}
 				}
 			}
-			else if (base.transform.position.x < x - petAttack1Distance - 0.15f || base.transform.position.x > x - 4f + 0.15f)
+			else if (base.transform.position.x < enemyX - petAttack1Distance - 0.15f || base.transform.position.x > enemyX - 4f + 0.15f)
 			{
-				if (base.transform.position.x > x + petAttack1Distance + 0.15f || base.transform.position.x < x + 4f - 0.15f)
+				if (base.transform.position.x > enemyX + petAttack1Distance + 0.15f || base.transform.position.x < enemyX + 4f - 0.15f)
 				{
 					if (pet.state.GetCurrent(0) == null || pet.AnimationName != "Running")
 					{
@@ -106,34 +106,34 @@ public partial class Pet_ControlEvent : MonoBehaviour
 					{
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					if (x - 4f >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - 4f >= x2 + petMinusMovementDistance - petMovementDistance))
+					if (enemyX - 4f >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - 4f >= playerX + petMinusMovementDistance - petMovementDistance))
 					{
-						FaceToDestination(x - petAttack1Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petAttack1Distance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX - petAttack1Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petAttack1Distance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 					else
 					{
-						FaceToDestination(x + petAttack1Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petAttack1Distance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX + petAttack1Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petAttack1Distance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 				}
 				else
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 			}
 			else
 			{
-				PetAttack(attackNumber, child.gameObject, false, false);
+				PetAttack(attackNumber, enemy.gameObject, false, false);
 			}
 		}
 		else if (attackNumber == 2)
 		{
 			if (totalNumberAttack2 == 0f)
 			{
-				if (base.transform.position.x < x - petAttack2Distance - 0.15f || base.transform.position.x > x - petAttack2Distance + 0.15f)
+				if (base.transform.position.x < enemyX - petAttack2Distance - 0.15f || base.transform.position.x > enemyX - petAttack2Distance + 0.15f)
 				{
-					if (base.transform.position.x > x + petAttack2Distance + 0.15f || base.transform.position.x < x + petAttack2Distance - 0.15f)
+					if (base.transform.position.x > enemyX + petAttack2Distance + 0.15f || base.transform.position.x < enemyX + petAttack2Distance - 0.15f)
 					{
 						if (pet.state.GetCurrent(0) == null || pet.AnimationName != "Running")
 						{
@@ -147,30 +147,30 @@ public partial class Pet_ControlEvent : MonoBehaviour
 						{
 							pet.state.TimeScale = petMovementSpeedTimeScale;
 						}
-						if (x - petAttack2Distance >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - petAttack2Distance >= x2 + petMinusMovementDistance - petMovementDistance))
+						if (enemyX - petAttack2Distance >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - petAttack2Distance >= playerX + petMinusMovementDistance - petMovementDistance))
 						{
-							FaceToDestination(x - petAttack2Distance);
-							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
+							FaceToDestination(enemyX - petAttack2Distance);
+							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
 						}
 						else
 						{
-							FaceToDestination(x + petAttack2Distance);
-							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
+							FaceToDestination(enemyX + petAttack2Distance);
+							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
 						}
 					}
 					else
 					{
-						PetAttack(attackNumber, child.gameObject, false, false);
+						PetAttack(attackNumber, enemy.gameObject, false, false);
 					}
 				}
 				else
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 			}
-			else if (base.transform.position.x < x - petAttack2Distance - 0.15f || base.transform.position.x > x - 4f + 0.15f)
+			else if (base.transform.position.x < enemyX - petAttack2Distance - 0.15f || base.transform.position.x > enemyX - 4f + 0.15f)
 			{
-				if (base.transform.position.x > x + petAttack2Distance + 0.15f || base.transform.position.x < x + 4f - 0.15f)
+				if (base.transform.position.x > enemyX + petAttack2Distance + 0.15f || base.transform.position.x < enemyX + 4f - 0.15f)
 				{
 					if (pet.state.GetCurrent(0) == null || pet.AnimationName != "Running")
 					{
@@ -184,25 +184,25 @@ public partial class Pet_ControlEvent : MonoBehaviour
 					{
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					if (x - 4f >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - 4f >= x2 + petMinusMovementDistance - petMovementDistance))
+					if (enemyX - 4f >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - 4f >= playerX + petMinusMovementDistance - petMovementDistance))
 					{
-						FaceToDestination(x - petAttack2Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX - petAttack2Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 					else
 					{
-						FaceToDestination(x + petAttack2Distance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX + petAttack2Distance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petAttack2Distance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 				}
 				else
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 			}
 			else
 			{
-				PetAttack(attackNumber, child.gameObject, false, false);
+				PetAttack(attackNumber, enemy.gameObject, false, false);
 			}
 		}
 		else if (attackNumber == 3)
@@ -211,9 +211,9 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			// positioning as an uncounted attack, even if totalNumberSkill is above zero.
 			if (totalNumberSkill == 0f || isSkillBaseOnDistance)
 			{
-				if (base.transform.position.x < x - petSkillDistance - 0.15f || base.transform.position.x > x - petSkillDistance + 0.15f)
+				if (base.transform.position.x < enemyX - petSkillDistance - 0.15f || base.transform.position.x > enemyX - petSkillDistance + 0.15f)
 				{
-					if (base.transform.position.x > x + petSkillDistance + 0.15f || base.transform.position.x < x + petSkillDistance - 0.15f)
+					if (base.transform.position.x > enemyX + petSkillDistance + 0.15f || base.transform.position.x < enemyX + petSkillDistance - 0.15f)
 					{
 						if (pet.state.GetCurrent(0) == null || pet.AnimationName != "Running")
 						{
@@ -227,30 +227,30 @@ public partial class Pet_ControlEvent : MonoBehaviour
 						{
 							pet.state.TimeScale = petMovementSpeedTimeScale;
 						}
-						if (x - petSkillDistance >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - petSkillDistance >= x2 + petMinusMovementDistance - petMovementDistance))
+						if (enemyX - petSkillDistance >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - petSkillDistance >= playerX + petMinusMovementDistance - petMovementDistance))
 						{
-							FaceToDestination(x - petSkillDistance);
-							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+							FaceToDestination(enemyX - petSkillDistance);
+							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 						}
 						else
 						{
-							FaceToDestination(x + petSkillDistance);
-							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+							FaceToDestination(enemyX + petSkillDistance);
+							base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 						}
 					}
 					else
 					{
-						PetAttack(attackNumber, child.gameObject, false, false);
+						PetAttack(attackNumber, enemy.gameObject, false, false);
 					}
 				}
 				else
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 			}
-			else if (base.transform.position.x < x - petSkillDistance - 0.15f || base.transform.position.x > x - 4f + 0.15f)
+			else if (base.transform.position.x < enemyX - petSkillDistance - 0.15f || base.transform.position.x > enemyX - 4f + 0.15f)
 			{
-				if (base.transform.position.x > x + petSkillDistance + 0.15f || base.transform.position.x < x + 4f - 0.15f)
+				if (base.transform.position.x > enemyX + petSkillDistance + 0.15f || base.transform.position.x < enemyX + 4f - 0.15f)
 				{
 					if (pet.state.GetCurrent(0) == null || pet.AnimationName != "Running")
 					{
@@ -264,25 +264,25 @@ public partial class Pet_ControlEvent : MonoBehaviour
 					{
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					if (x - 4f >= x2 - petMinusMovementDistance || (!flipX && flag2 != false && x - 4f >= x2 + petMinusMovementDistance - petMovementDistance))
+					if (enemyX - 4f >= playerX - petMinusMovementDistance || (!flipX && isLeftPetPosition != false && enemyX - 4f >= playerX + petMinusMovementDistance - petMovementDistance))
 					{
-						FaceToDestination(x - petSkillDistance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX - petSkillDistance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 					else
 					{
-						FaceToDestination(x + petSkillDistance);
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+						FaceToDestination(enemyX + petSkillDistance);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(enemyX + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 					}
 				}
 				else
 				{
-					PetAttack(attackNumber, child.gameObject, false, false);
+					PetAttack(attackNumber, enemy.gameObject, false, false);
 				}
 			}
 			else
 			{
-				PetAttack(attackNumber, child.gameObject, false, false);
+				PetAttack(attackNumber, enemy.gameObject, false, false);
 			}
 		}
 	}
@@ -293,14 +293,14 @@ public partial class Pet_ControlEvent : MonoBehaviour
 	/// </summary>
 	private void ChaseTarget()
 	{
-		float x = PlayerControllerParent.GetController().player.transform.parent.position.x;
-		float y = PlayerControllerParent.GetController().player.transform.parent.position.y;
-		if (base.transform.position.x < x)
+		float playerTransformX = PlayerControllerParent.GetController().player.transform.parent.position.x;
+		float playerTransformY = PlayerControllerParent.GetController().player.transform.parent.position.y;
+		if (base.transform.position.x < playerTransformX)
 		{
-			FaceToDestination(x - petSkillDistance);
+			FaceToDestination(playerTransformX - petSkillDistance);
 			if (totalNumberSkill == 0f)
 			{
-				if (base.transform.position.x >= x - petSkillDistance - 0.15f && base.transform.position.x <= x - petSkillDistance + 0.15f)
+				if (base.transform.position.x >= playerTransformX - petSkillDistance - 0.15f && base.transform.position.x <= playerTransformX - petSkillDistance + 0.15f)
 				{
 					PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
 				}
@@ -318,10 +318,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
 					{
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(playerTransformX - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 				}
 			}
-			else if (base.transform.position.x >= x - petSkillDistance - 0.15f)
+			else if (base.transform.position.x >= playerTransformX - petSkillDistance - 0.15f)
 			{
 				PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
 			}
@@ -339,15 +339,15 @@ public partial class Pet_ControlEvent : MonoBehaviour
 				{
 					pet.state.TimeScale = petMovementSpeedTimeScale;
 				}
-				base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+				base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(playerTransformX - petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 			}
 		}
 		else
 		{
-			FaceToDestination(x + petSkillDistance);
+			FaceToDestination(playerTransformX + petSkillDistance);
 			if (totalNumberSkill == 0f)
 			{
-				if (base.transform.position.x >= x + petSkillDistance - 0.15f && base.transform.position.x <= x + petSkillDistance + 0.15f)
+				if (base.transform.position.x >= playerTransformX + petSkillDistance - 0.15f && base.transform.position.x <= playerTransformX + petSkillDistance + 0.15f)
 				{
 					PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
 				}
@@ -365,10 +365,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
 					{
 						pet.state.TimeScale = petMovementSpeedTimeScale;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(playerTransformX + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 				}
 			}
-			else if (base.transform.position.x <= x + petSkillDistance + 0.15f)
+			else if (base.transform.position.x <= playerTransformX + petSkillDistance + 0.15f)
 			{
 				PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
 			}
@@ -386,7 +386,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 				{
 					pet.state.TimeScale = petMovementSpeedTimeScale;
 				}
-				base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(x + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
+				base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(playerTransformX + petSkillDistance, base.transform.position.y, zAxis), petMovementSpeed);
 			}
 		}
 	}
@@ -447,24 +447,24 @@ public partial class Pet_ControlEvent : MonoBehaviour
 	/// </summary>
 	private float PositionToDistance()
 	{
-		float num = 0f;
+		float movementDistance = 0f;
 		if (petPositionIndex == 1 || petPositionIndex == 2)
 		{
-			num = 8 / petPositionIndex;
+			movementDistance = 8 / petPositionIndex;
 			if (!PlayerControllerParent.GetController().player.skeleton.FlipX)
 			{
-				num = -6 / petPositionIndex;
+				movementDistance = -6 / petPositionIndex;
 			}
-			return PlayerControllerParent.GetController().player.transform.parent.position.x + num;
+			return PlayerControllerParent.GetController().player.transform.parent.position.x + movementDistance;
 		}
 		// Slots 3 and 4 grow outward from the player. Slot 3 gets -3 or +4, and slot 4 gets -6 or
 		// +8. Any other index gives offsets built from index minus 2.
-		num = -3 * (petPositionIndex - 2);
+		movementDistance = -3 * (petPositionIndex - 2);
 		if (!PlayerControllerParent.GetController().player.skeleton.FlipX)
 		{
-			num = 4 * (petPositionIndex - 2);
+			movementDistance = 4 * (petPositionIndex - 2);
 		}
-		return PlayerControllerParent.GetController().player.transform.parent.position.x + num;
+		return PlayerControllerParent.GetController().player.transform.parent.position.x + movementDistance;
 	}
 
 	/// <summary>
@@ -499,35 +499,35 @@ public partial class Pet_ControlEvent : MonoBehaviour
 	private GameObject FindEnemyForFighter()
 	{
 		List<GameObject> enemyPool = EnemyPool;
-		GameObject gameObject = null;
-		float num = float.PositiveInfinity;
-		Vector3 position = base.transform.position;
-		List<int> list = new List<int>();
-		foreach (GameObject item in enemyPool)
+		GameObject result = null;
+		float closestDistanceSquare = float.PositiveInfinity;
+		Vector3 petPosition = base.transform.position;
+		List<int> resultListAttack = new List<int>();
+		foreach (GameObject gameObjectEnemy in enemyPool)
 		{
-			list.Clear();
-			bool flag = false;
+			resultListAttack.Clear();
+			bool isEnemyHealthy = false;
 			// Visibility is computed for every enemy but only used outside "Guild Wars2". There,
 			// any enemy with hp above zero counts, even off camera.
-			bool flag2 = RendererExtensions.IsVisibleFrom(item.transform.GetChild(0).GetComponent<Renderer>(), Camera.main);
+			bool isEnemyRendererVisible = RendererExtensions.IsVisibleFrom(gameObjectEnemy.transform.GetChild(0).GetComponent<Renderer>(), Camera.main);
 			if (GameInformation.SceneName == "Guild Wars2")
 			{
-				if (item.transform.GetComponent<Pet_Info>().tempPetHp > 0f)
+				if (gameObjectEnemy.transform.GetComponent<Pet_Info>().tempPetHp > 0f)
 				{
-					flag = true;
+					isEnemyHealthy = true;
 				}
 			}
-			else if (item.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && flag2)
+			else if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp > 0f && isEnemyRendererVisible)
 			{
-				flag = true;
+				isEnemyHealthy = true;
 			}
-			if (!item.activeInHierarchy || !flag)
+			if (!gameObjectEnemy.activeInHierarchy || !isEnemyHealthy)
 			{
 				continue;
 			}
-			float enemyX = item.transform.GetChild(0).position.x;
+			float enemyX = gameObjectEnemy.transform.GetChild(0).position.x;
 			float petX = base.transform.position.x;
-			Vector3 vector = item.transform.GetChild(0).position - position;
+			Vector3 offsetPosition = gameObjectEnemy.transform.GetChild(0).position - petPosition;
 			bool flipX = PlayerControllerParent.GetController().player.skeleton.FlipX;
 			bool petInArea;
 			bool enemyInArea;
@@ -538,15 +538,15 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			// and width 6, the band is x 9 to 15.
 			if ((flipX && (petPositionIndex == 1 || petPositionIndex == 2)) || (!flipX && (petPositionIndex == 3 || petPositionIndex == 4)))
 			{
-				float num2 = PlayerControllerParent.GetController().player.transform.parent.position.x - petMinusMovementDistance;
-				petInArea = num2 + petMovementDistance > petX && num2 < petX;
-				enemyInArea = num2 + petMovementDistance > enemyX && num2 < enemyX;
+				float petLeftPosition = PlayerControllerParent.GetController().player.transform.parent.position.x - petMinusMovementDistance;
+				petInArea = petLeftPosition + petMovementDistance > petX && petLeftPosition < petX;
+				enemyInArea = petLeftPosition + petMovementDistance > enemyX && petLeftPosition < enemyX;
 			}
 			else
 			{
-				float num2 = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
-				petInArea = num2 - petMovementDistance < petX && num2 > petX;
-				enemyInArea = num2 - petMovementDistance < enemyX && num2 > enemyX;
+				float petLeftPosition = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
+				petInArea = petLeftPosition - petMovementDistance < petX && petLeftPosition > petX;
+				enemyInArea = petLeftPosition - petMovementDistance < enemyX && petLeftPosition > enemyX;
 			}
 			// A pet outside its own band ignores this enemy completely, even if the enemy is in
 			// reach.
@@ -558,11 +558,11 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			// is kept, but randomAttack is left unchanged for them.
 			if (enemyInArea)
 			{
-				float sqrMagnitude = vector.sqrMagnitude;
-				if (sqrMagnitude < num)
+				float distanceSquare = offsetPosition.sqrMagnitude;
+				if (distanceSquare < closestDistanceSquare)
 				{
-					gameObject = item;
-					num = sqrMagnitude;
+					result = gameObjectEnemy;
+					closestDistanceSquare = distanceSquare;
 				}
 				continue;
 			}
@@ -570,11 +570,11 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			// with pet x 5 and petAttack1Distance 3, an enemy between 2 and 8 is in reach.
 			if (totalNumberAttack1 > 0f && ((petX < enemyX) ? (petX + petAttack1Distance >= enemyX) : (petX - petAttack1Distance <= enemyX)))
 			{
-				list.Add(1);
+				resultListAttack.Add(1);
 			}
 			if (totalNumberAttack2 > 0f && ((petX < enemyX) ? (petX + petAttack2Distance >= enemyX) : (petX - petAttack2Distance <= enemyX)))
 			{
-				list.Add(2);
+				resultListAttack.Add(2);
 			}
 			// The skill needs its own cooldown at zero, a non-summoned pet, an expired start delay
 			// and the group-wide petUseSkill flag still clear. The flag is set as soon as one
@@ -583,31 +583,31 @@ public partial class Pet_ControlEvent : MonoBehaviour
 			if (totalNumberSkill > 0f && tempSkillCooldown == 0f && !isSummon && randomCooldownFromStart <= 0f && !GeneratorParent.forestGenerator.petUseSkill && ((petX < enemyX) ? (petX + petSkillDistance >= enemyX) : (petX - petSkillDistance <= enemyX)))
 			{
 				GeneratorParent.forestGenerator.petUseSkill = true;
-				list.Add(3);
+				resultListAttack.Add(3);
 			}
-			if (list.Count > 0)
+			if (resultListAttack.Count > 0)
 			{
-				float sqrMagnitude = vector.sqrMagnitude;
-				if (sqrMagnitude < num)
+				float distanceSquare = offsetPosition.sqrMagnitude;
+				if (distanceSquare < closestDistanceSquare)
 				{
 					// When the skill is among the options it always wins. Otherwise one of the
 					// reachable normal attacks is picked at random. For example, a list of {1, 2}
 					// gives each a 50% chance.
-					randomAttack = list[UnityEngine.Random.Range(0, list.Count)];
-					if (list.Contains(3))
+					randomAttack = resultListAttack[UnityEngine.Random.Range(0, resultListAttack.Count)];
+					if (resultListAttack.Contains(3))
 					{
 						randomAttack = 3;
 					}
-					gameObject = item;
-					num = sqrMagnitude;
+					result = gameObjectEnemy;
+					closestDistanceSquare = distanceSquare;
 				}
 			}
 		}
 		// The enemy's first child must still be active when the scan ends. Otherwise null is
 		// returned, even if a target was chosen.
-		if (gameObject != null && gameObject.transform.GetChild(0).gameObject.activeInHierarchy)
+		if (result != null && result.transform.GetChild(0).gameObject.activeInHierarchy)
 		{
-			return gameObject;
+			return result;
 		}
 		return null;
 	}
