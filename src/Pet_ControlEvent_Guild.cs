@@ -2249,129 +2249,129 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		// "Skill" + counter like the first bullet. It keeps no per-hit distance offset.
 		if (this.hasSkill2 && attackAnim.Contains("Skill"))
 		{
-			string rawName2 = this.name.Substring(2, this.name.Length - 9);
+			string rawName = this.name.Substring(2, this.name.Length - 9);
 			// Digits, hyphens and whitespace are stripped as for the first bullet, so both use the
 			// same "<name>BulletForest" prefab.
-			string bulletName2 = Regex.Replace(rawName2, "[\\d-]", string.Empty);
-			bulletName2 = Regex.Replace(bulletName2, "\\s", string.Empty);
-			GameObject bullet2;
-			if (GuildGenerator.guildGenerator.monsterBulletPool.Count > 0 && GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName2 + "BulletForest")) != null)
+			string bulletName = Regex.Replace(rawName, "[\\d-]", string.Empty);
+			bulletName = Regex.Replace(bulletName, "\\s", string.Empty);
+			GameObject bullet;
+			if (GuildGenerator.guildGenerator.monsterBulletPool.Count > 0 && GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName + "BulletForest")) != null)
 			{
-				bullet2 = GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName2 + "BulletForest"));
-				bullet2.gameObject.SetActive(true);
-				GuildGenerator.guildGenerator.monsterBulletPool.Remove(GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName2 + "BulletForest")));
+				bullet = GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName + "BulletForest"));
+				bullet.gameObject.SetActive(true);
+				GuildGenerator.guildGenerator.monsterBulletPool.Remove(GuildGenerator.guildGenerator.monsterBulletPool.Find((GameObject x) => x.name.Substring(0, x.name.Length - 7).Equals(bulletName + "BulletForest")));
 			}
 			else
 			{
-				bullet2 = UnityEngine.Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, bulletName2 + "BulletForest"), base.gameObject.transform.position, Quaternion.identity);
+				bullet = UnityEngine.Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, bulletName + "BulletForest"), base.gameObject.transform.position, Quaternion.identity);
 			}
-			bullet2.GetComponent<MeshRenderer>().sortingOrder = 2;
-			bullet2.GetComponent<EnemyBullet>().PetDamageName = bulletName2;
-			bullet2.tag = base.tag;
-			bullet2.GetComponent<PetDamage>().ParentCompanion = base.gameObject;
-			bullet2.GetComponent<EnemyBullet>().isFromPet = true;
-			bullet2.transform.parent = base.transform;
-			bullet2.transform.localScale = Vector3.one;
-			bullet2.transform.localPosition = new Vector3(0f, 0f, -0.1f);
-			bullet2.GetComponent<EnemyBullet>().hasSkill1 = false;
-			bullet2.GetComponent<EnemyBullet>().hasSkill2 = false;
-			bullet2.GetComponent<EnemyBullet>().baseOnDurationValue = 0f;
+			bullet.GetComponent<MeshRenderer>().sortingOrder = 2;
+			bullet.GetComponent<EnemyBullet>().PetDamageName = bulletName;
+			bullet.tag = base.tag;
+			bullet.GetComponent<PetDamage>().ParentCompanion = base.gameObject;
+			bullet.GetComponent<EnemyBullet>().isFromPet = true;
+			bullet.transform.parent = base.transform;
+			bullet.transform.localScale = Vector3.one;
+			bullet.transform.localPosition = new Vector3(0f, 0f, -0.1f);
+			bullet.GetComponent<EnemyBullet>().hasSkill1 = false;
+			bullet.GetComponent<EnemyBullet>().hasSkill2 = false;
+			bullet.GetComponent<EnemyBullet>().baseOnDurationValue = 0f;
 			if (attackAnim.Contains("Attack1"))
 			{
-				bullet2.GetComponent<SkeletonAnimation>().loop = false;
+				bullet.GetComponent<SkeletonAnimation>().loop = false;
 				if (counter == 1 || !this.attack1Different)
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim;
 				}
 				else
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
 				}
 				if (base.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = this.petAttack1Distance;
+					bullet.GetComponent<EnemyBullet>().distance = this.petAttack1Distance;
 				}
 				else
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = -this.petAttack1Distance;
+					bullet.GetComponent<EnemyBullet>().distance = -this.petAttack1Distance;
 				}
 			}
 			else if (attackAnim.Contains("Attack2"))
 			{
-				bullet2.GetComponent<SkeletonAnimation>().loop = false;
+				bullet.GetComponent<SkeletonAnimation>().loop = false;
 				if (counter == 1 || !this.attack2Different)
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim;
 				}
 				else
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
 				}
 				if (base.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = this.petAttack2Distance;
+					bullet.GetComponent<EnemyBullet>().distance = this.petAttack2Distance;
 				}
 				else
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = -this.petAttack2Distance;
+					bullet.GetComponent<EnemyBullet>().distance = -this.petAttack2Distance;
 				}
 			}
 			else if (attackAnim.Contains("Skill"))
 			{
-				bullet2.GetComponent<SkeletonAnimation>().loop = false;
-				if (bulletName2.Equals("Hillary"))
+				bullet.GetComponent<SkeletonAnimation>().loop = false;
+				if (bulletName.Equals("Hillary"))
 				{
-					bullet2.GetComponent<SkeletonAnimation>().loop = true;
-					bullet2.GetComponent<EnemyBullet>().baseOnDurationValue = 12f;
+					bullet.GetComponent<SkeletonAnimation>().loop = true;
+					bullet.GetComponent<EnemyBullet>().baseOnDurationValue = 12f;
 				}
-				else if (bulletName2.Equals("Alexia"))
+				else if (bulletName.Equals("Alexia"))
 				{
-					bullet2.GetComponent<SkeletonAnimation>().loop = true;
-					bullet2.GetComponent<EnemyBullet>().baseOnDurationValue = this.PetAdditionalAbsorbDamageToPlayerDuration;
+					bullet.GetComponent<SkeletonAnimation>().loop = true;
+					bullet.GetComponent<EnemyBullet>().baseOnDurationValue = this.PetAdditionalAbsorbDamageToPlayerDuration;
 				}
 				if (counter == 1 || !this.skillDifferent)
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + 2;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim + 2;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + 2;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim + 2;
 				}
 				else
 				{
-					bullet2.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
-					bullet2.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
+					bullet.GetComponent<SkeletonAnimation>().AnimationName = attackAnim + counter;
+					bullet.GetComponent<EnemyBullet>().attackName = attackAnim + counter;
 				}
 				if (base.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = this.petSkillDistance;
+					bullet.GetComponent<EnemyBullet>().distance = this.petSkillDistance;
 				}
 				else
 				{
-					bullet2.GetComponent<EnemyBullet>().distance = -this.petSkillDistance;
+					bullet.GetComponent<EnemyBullet>().distance = -this.petSkillDistance;
 				}
-				bullet2.GetComponent<EnemyBullet>().hasSkill2 = true;
-				bullet2.GetComponent<EnemyBullet>().isBulletSkillFollowPosition = this.isBulletSkillFollowPosition;
+				bullet.GetComponent<EnemyBullet>().hasSkill2 = true;
+				bullet.GetComponent<EnemyBullet>().isBulletSkillFollowPosition = this.isBulletSkillFollowPosition;
 			}
-			bullet2.GetComponent<EnemyBullet>().enemy = base.gameObject;
-			bullet2.GetComponent<EnemyBullet>().characterEnemy = destination;
-			bullet2.GetComponent<EnemyBullet>().isSkillBaseOnDistance = this.isSkillBaseOnDistance;
+			bullet.GetComponent<EnemyBullet>().enemy = base.gameObject;
+			bullet.GetComponent<EnemyBullet>().characterEnemy = destination;
+			bullet.GetComponent<EnemyBullet>().isSkillBaseOnDistance = this.isSkillBaseOnDistance;
 			if (this.isSkillBaseOnDistance)
 			{
-				bullet2.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance;
+				bullet.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance;
 			}
-			bullet2.GetComponent<EnemyBullet>().CheckDirectAttack();
+			bullet.GetComponent<EnemyBullet>().CheckDirectAttack();
 			if (base.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 			{
-				bullet2.GetComponent<SkeletonAnimation>().skeleton.FlipX = true;
+				bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = true;
 			}
 			else
 			{
-				bullet2.GetComponent<SkeletonAnimation>().skeleton.FlipX = false;
+				bullet.GetComponent<SkeletonAnimation>().skeleton.FlipX = false;
 			}
-			bullet2.GetComponent<EnemyBullet>().origPosition = base.transform.position.x;
-			bullet2.GetComponent<EnemyBullet>().canMove = true;
+			bullet.GetComponent<EnemyBullet>().origPosition = base.transform.position.x;
+			bullet.GetComponent<EnemyBullet>().canMove = true;
 		}
 	}
 
