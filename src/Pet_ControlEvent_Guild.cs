@@ -542,8 +542,8 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 						// gives 100 again. The int casts truncate, so 151 / 1.5 also gives 100.
 						if (this.tempPetAdditionalAttackToCompanion[i] <= 9f)
 						{
-							this.pet_Info.petAtkMin = (int)((float)this.pet_Info.petAtkMin / (this.tempPetAdditionalAttackToCompanion[i] + 1f));
-							this.pet_Info.petAtkMax = (int)((float)this.pet_Info.petAtkMax / (this.tempPetAdditionalAttackToCompanion[i] + 1f));
+							this.pet_Info.petAtkMin = (int)(this.pet_Info.petAtkMin / (this.tempPetAdditionalAttackToCompanion[i] + 1f));
+							this.pet_Info.petAtkMax = (int)(this.pet_Info.petAtkMax / (this.tempPetAdditionalAttackToCompanion[i] + 1f));
 						}
 						else
 						{
@@ -560,7 +560,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 					{
 						if (this.tempPetAdditionalDefToCompanion[i] <= 9f)
 						{
-							this.pet_Info.petDef = (int)((float)this.pet_Info.petDef / (this.tempPetAdditionalDefToCompanion[i] + 1f));
+							this.pet_Info.petDef = (int)(this.pet_Info.petDef / (this.tempPetAdditionalDefToCompanion[i] + 1f));
 						}
 						else
 						{
@@ -593,7 +593,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 					this.tempPetAdditionalAttackSpeedToCompanionDuration[i] -= Time.deltaTime;
 					if (this.tempPetAdditionalAttackSpeedToCompanionDuration[i] <= 0f)
 					{
-						this.petAttackSpeedTimeScale = (int)((float)this.petAttackSpeedTimeScale / (this.tempPetAdditionalAttackSpeedToCompanion[i] + 1f));
+						this.petAttackSpeedTimeScale = (int)(this.petAttackSpeedTimeScale / (this.tempPetAdditionalAttackSpeedToCompanion[i] + 1f));
 						this.tempPetAdditionalAttackSpeedToCompanion[i] = 0f;
 					}
 				}
@@ -1691,8 +1691,8 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		{
 			if (this.PetAdditionalAttackToCompanion <= 9f)
 			{
-				petBuffed.GetComponent<Pet_Info>().petAtkMin += Mathf.RoundToInt(this.PetAdditionalAttackToCompanion * (float)petBuffed.GetComponent<Pet_Info>().petAtkMin);
-				petBuffed.GetComponent<Pet_Info>().petAtkMax += Mathf.RoundToInt(this.PetAdditionalAttackToCompanion * (float)petBuffed.GetComponent<Pet_Info>().petAtkMax);
+				petBuffed.GetComponent<Pet_Info>().petAtkMin += Mathf.RoundToInt(this.PetAdditionalAttackToCompanion * petBuffed.GetComponent<Pet_Info>().petAtkMin);
+				petBuffed.GetComponent<Pet_Info>().petAtkMax += Mathf.RoundToInt(this.PetAdditionalAttackToCompanion * petBuffed.GetComponent<Pet_Info>().petAtkMax);
 			}
 			else
 			{
@@ -1708,7 +1708,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		{
 			if (this.PetAdditionalDefToCompanion <= 9f)
 			{
-				petBuffed.GetComponent<Pet_Info>().petDef += Mathf.RoundToInt(this.PetAdditionalDefToCompanion * (float)petBuffed.GetComponent<Pet_Info>().petDef);
+				petBuffed.GetComponent<Pet_Info>().petDef += Mathf.RoundToInt(this.PetAdditionalDefToCompanion * petBuffed.GetComponent<Pet_Info>().petDef);
 			}
 			else
 			{
@@ -1747,8 +1747,8 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		{
 			if (this.PetSubtractAttackToEnemy <= 9f)
 			{
-				monsterDebuffed.GetComponent<EnemyInfo>().tempBaseEnemyAttack -= Mathf.RoundToInt(this.PetSubtractAttackToEnemy * (float)monsterDebuffed.GetComponent<EnemyInfo>().tempBaseEnemyAttack);
-				monsterDebuffed.GetComponent<EnemyInfo>().tempMaxEnemyAttack -= Mathf.RoundToInt(this.PetSubtractAttackToEnemy * (float)monsterDebuffed.GetComponent<EnemyInfo>().tempMaxEnemyAttack);
+				monsterDebuffed.GetComponent<EnemyInfo>().tempBaseEnemyAttack -= Mathf.RoundToInt(this.PetSubtractAttackToEnemy * monsterDebuffed.GetComponent<EnemyInfo>().tempBaseEnemyAttack);
+				monsterDebuffed.GetComponent<EnemyInfo>().tempMaxEnemyAttack -= Mathf.RoundToInt(this.PetSubtractAttackToEnemy * monsterDebuffed.GetComponent<EnemyInfo>().tempMaxEnemyAttack);
 			}
 			else
 			{
@@ -1783,7 +1783,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		{
 			if (this.PetSubtractDefToEnemy <= 9f)
 			{
-				monsterDebuffed.GetComponent<EnemyInfo>().tempEnemyDEF -= Mathf.RoundToInt(this.PetSubtractDefToEnemy * (float)monsterDebuffed.GetComponent<EnemyInfo>().tempEnemyDEF);
+				monsterDebuffed.GetComponent<EnemyInfo>().tempEnemyDEF -= Mathf.RoundToInt(this.PetSubtractDefToEnemy * monsterDebuffed.GetComponent<EnemyInfo>().tempEnemyDEF);
 			}
 			else
 			{
@@ -2014,7 +2014,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 	private IEnumerator SetAttack(string attackAnim, float totNumAttack, List<float> frameAtk, GameObject destination, bool isParent, float baseOnDistance = 0f)
 	{
 		int counter = 1;
-		while ((float)counter <= totNumAttack)
+		while (counter <= totNumAttack)
 		{
 			if (!attackAnim.Contains("Skill"))
 			{
@@ -2225,11 +2225,11 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 			{
 				if (base.GetComponent<SkeletonAnimation>().skeleton.FlipX)
 				{
-					bullet.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance + (float)counter - 1f;
+					bullet.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance + counter - 1f;
 				}
 				else
 				{
-					bullet.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance - (float)counter + 1f;
+					bullet.GetComponent<EnemyBullet>().baseOnDistanceValue = baseOnDistance - counter + 1f;
 				}
 			}
 			// Runs after every field above is set, because it reads the configured values.
@@ -2502,7 +2502,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 				base.StopAllCoroutines();
 			}
 		}
-		base.GetComponent<Pet_Info>().tempPetHp -= (float)totalEnemyDamage;
+		base.GetComponent<Pet_Info>().tempPetHp -= totalEnemyDamage;
 		TestGeneratorParent.GetClass().isPetNoTakenDamage = 0;
 		this.InstantiateDamageText(totalEnemyDamage);
 		if (PhotonNetwork.connected)
@@ -2584,7 +2584,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 				this.PlaySFX(this.OriginalName + "_Damage");
 			}
 			// Drives the fill bar: 300 of 1200 HP gives 0.25.
-			double hpRatio = (double)(base.GetComponent<Pet_Info>().tempPetHp / base.GetComponent<Pet_Info>().origPetHp);
+			double hpRatio = base.GetComponent<Pet_Info>().tempPetHp / base.GetComponent<Pet_Info>().origPetHp;
 			this.ChangeForegroundHp((float)hpRatio, true);
 			if (PhotonNetwork.connected)
 			{
@@ -2623,7 +2623,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 		{
 			// Reflection value plus the damage left after this companion's defence. For example,
 			// 10 + (50 − round(20 + 5)) = 35.
-			int damage = Mathf.RoundToInt((float)this.pet_Info.DamageReflection + (float)(totalEnemyDamage - Mathf.RoundToInt((float)this.pet_Info.petDef + this.pet_Info.Defence)));
+			int damage = Mathf.RoundToInt(this.pet_Info.DamageReflection + (totalEnemyDamage - Mathf.RoundToInt(this.pet_Info.petDef + this.pet_Info.Defence)));
 			if (Forest)
 			{
 				enemy.GetComponent<EnemyInfo>().EnemyTakeDamage(damage, 1, 0);
