@@ -15,7 +15,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
         List<GameObject> enemyList = EnemyPool;
         GameObject result = null;
         Vector3 playerPosition = PlayerControllerParent.GetController().player.transform.parent.position;
-        float temp = Mathf.Infinity;
+        float lowestHp = Mathf.Infinity;
         List<int> resultListAttack = new List<int>();
 
         foreach (GameObject gameObjectEnemy in enemyList)
@@ -68,10 +68,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                     {
                                         // The lowest tempEnemyHp wins. The first enemy always
                                         // beats the starting value of Infinity.
-                                        if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < temp)
+                                        if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                         {
                                             result = gameObjectEnemy;
-                                            temp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                            lowestHp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                         }
                                         // An enemy inside the band is picked on hit points alone
                                         // and skips the reach checks, so randomAttack keeps its
@@ -142,7 +142,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
 
                                 if (resultListAttack.Count > 0)
                                 {
-                                    if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < temp)
+                                    if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                     {
                                         // A move is picked at random from the ones in range, but a
                                         // skill in range always wins. For example, a list of {1,
@@ -153,7 +153,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                             randomAttack = 3;
                                         }
                                         result = gameObjectEnemy;
-                                        temp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                        lowestHp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                     }
                                 }
 
@@ -174,10 +174,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                 {
                                     if (petLeftPosition > gameObjectEnemy.transform.GetChild(0).position.x)
                                     {
-                                        if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < temp)
+                                        if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                         {
                                             result = gameObjectEnemy;
-                                            temp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                            lowestHp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                         }
                                         continue;
                                     }
@@ -237,7 +237,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                 }
                                 if (resultListAttack.Count > 0)
                                 {
-                                    if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < temp)
+                                    if (gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                     {
                                         randomAttack = resultListAttack[Random.Range(0, resultListAttack.Count)];
                                         if (resultListAttack.Contains(3))
@@ -245,7 +245,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                             randomAttack = 3;
                                         }
                                         result = gameObjectEnemy;
-                                        temp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                        lowestHp = gameObjectEnemy.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                     }
                                 }
                             }
@@ -273,7 +273,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
     GameObject FindEnemyForTanker()
     {
         GameObject result = null;
-        float temp = Mathf.Infinity;
+        float lowestAllyHp = Mathf.Infinity;
         List<int> resultListAttack = new List<int>();
         List<GameObject> petInfo = GeneratorParent.forestGenerator.petForestEquipped;
 
@@ -288,9 +288,9 @@ public partial class Pet_ControlEvent : MonoBehaviour
                 bool playerFlipped = PlayerControllerParent.GetController().player.skeleton.FlipX;
                 if (gameObjectPetInfo.tempPetHp > 0)
                 {
-                    // Only allies that currently have a target count. temp tracks the lowest ally
-                    // HP, so the most hurt ally's target is the one protected.
-                    if (isPetRendererVisible && gameObjectPetInfo.tempPetHp < temp && gameObjectPet.GetComponent<Pet_ControlEvent>().targetEnemy != null)
+                    // Only allies that currently have a target count. lowestAllyHp tracks the
+                    // lowest ally HP, so the most hurt ally's target is the one protected.
+                    if (isPetRendererVisible && gameObjectPetInfo.tempPetHp < lowestAllyHp && gameObjectPet.GetComponent<Pet_ControlEvent>().targetEnemy != null)
                     {
                         float gameObjectPetDestination = gameObjectPet.GetComponent<Pet_ControlEvent>().targetEnemy.transform.GetChild(0).position.x;
 
@@ -305,7 +305,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                              )
                             {
                                 result = gameObjectPet.GetComponent<Pet_ControlEvent>().targetEnemy;
-                                temp = gameObjectPetInfo.tempPetHp;
+                                lowestAllyHp = gameObjectPetInfo.tempPetHp;
                             }
                         }
                         else
@@ -318,14 +318,14 @@ public partial class Pet_ControlEvent : MonoBehaviour
                               )
                             {
                                 result = gameObjectPet.GetComponent<Pet_ControlEvent>().targetEnemy;
-                                temp = gameObjectPetInfo.tempPetHp;
+                                lowestAllyHp = gameObjectPetInfo.tempPetHp;
                             }
                         }
                     }
                 }
             }
         }
-        GameObject result2 = null;
+        GameObject nearestEnemy = null;
         if (GameInformation.CurHp > 0)
         {
             bool playerFlipped = PlayerControllerParent.GetController().player.skeleton.FlipX;
@@ -337,14 +337,14 @@ public partial class Pet_ControlEvent : MonoBehaviour
                 {
                     // The closest enemy is measured from the player, not from this pet. It
                     // replaces any ally target found above, but only if it lies in the band.
-                    result2 = FindClosestEnemy();
-                    if (result2 != null)
+                    nearestEnemy = FindClosestEnemy();
+                    if (nearestEnemy != null)
                     {
-                        float enemyDestination = result2.transform.GetChild(0).position.x;
+                        float enemyDestination = nearestEnemy.transform.GetChild(0).position.x;
                         if ((petLeftPosition + petMovementDistance > enemyDestination)
                             && (petLeftPosition < enemyDestination))
                         {
-                            result = result2;
+                            result = nearestEnemy;
                         }
                     }
                 }
@@ -355,13 +355,13 @@ public partial class Pet_ControlEvent : MonoBehaviour
                 if ((petLeftPosition - petMovementDistance < transform.position.x)
                     && (petLeftPosition > transform.position.x))
                 {
-                    result2 = FindClosestEnemy();
-                    if (result2 != null)
+                    nearestEnemy = FindClosestEnemy();
+                    if (nearestEnemy != null)
                     {
-                        if ((petLeftPosition - petMovementDistance < result2.transform.GetChild(0).position.x)
-                            && (petLeftPosition > result2.transform.GetChild(0).position.x))
+                        if ((petLeftPosition - petMovementDistance < nearestEnemy.transform.GetChild(0).position.x)
+                            && (petLeftPosition > nearestEnemy.transform.GetChild(0).position.x))
                         {
-                            result = result2;
+                            result = nearestEnemy;
                         }
                     }
                 }
@@ -414,7 +414,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
     {
         List<GameObject> enemyList = EnemyPool;
         GameObject result = null;
-        float temp = Mathf.Infinity;
+        float closestDistanceSquare = Mathf.Infinity;
         Vector3 playerPosition = PlayerControllerParent.GetController().player.transform.parent.position;
 
         foreach (GameObject gameObjectEnemy in enemyList)
@@ -447,16 +447,16 @@ public partial class Pet_ControlEvent : MonoBehaviour
                     Vector3 offsetPosition = gameObjectEnemy.transform.GetChild(0).position - playerPosition;
                     float distanceSquare = (offsetPosition).sqrMagnitude;
 
-                    if (distanceSquare < temp)
+                    if (distanceSquare < closestDistanceSquare)
                     {
                         result = gameObjectEnemy;
-                        temp = distanceSquare;
+                        closestDistanceSquare = distanceSquare;
                     }
                 }
             }
         }
         // This is used as a yes/no test. Any count above zero returns the enemy.
-        int resultListAttackSupport = 0;
+        int applicableBuffCount = 0;
         if (result != null && result.transform.GetChild(0).gameObject.activeInHierarchy)
         {
             if (PetAdditionalHpToPlayer != 0)
@@ -466,89 +466,89 @@ public partial class Pet_ControlEvent : MonoBehaviour
                 // 100 or less.
                 if ((PetHpRequiredToPlayer * GameInformation.MaxHp) >= GameInformation.CurHp)
                 {
-                    resultListAttackSupport++;
+                    applicableBuffCount++;
                 }
             }
             if (PetAdditionalHpRegenToPlayer != 0)
             {
                 if ((PetHpRegenRequiredToPlayer * GameInformation.MaxHp) >= GameInformation.CurHp)
                 {
-                    resultListAttackSupport++;
+                    applicableBuffCount++;
                 }
             }
             if (PetAdditionalMpToPlayer != 0)
             {
                 if ((PetMpRequiredToPlayer * GameInformation.MaxMp) >= GameInformation.CurMp)
                 {
-                    resultListAttackSupport++;
+                    applicableBuffCount++;
                 }
             }
             if (PetAdditionalMpRegenToPlayer != 0)
             {
                 if ((PetMpRegenRequiredToPlayer * GameInformation.MaxMp) >= GameInformation.CurMp)
                 {
-                    resultListAttackSupport++;
+                    applicableBuffCount++;
                 }
             }
             // Stat and status effects count whenever they are nonzero, with no threshold, so a pet
             // with any of them always acts once an enemy is found.
             if (PetAdditionalAttackDamageToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalAttackSpeedToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalCritDamageToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalCritRateToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalSkillBonusDamageToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalHitRateToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalDefToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalDodgeRateToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalArmorPointsToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalReturnDamageToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalPoisonToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalStunToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalFreezeToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
             if (PetAdditionalAbsorbDamageToPlayer != 0)
             {
-                resultListAttackSupport++;
+                applicableBuffCount++;
             }
-            if (resultListAttackSupport > 0)
+            if (applicableBuffCount > 0)
             {
                 return result;
             }
@@ -566,7 +566,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
     {
         List<GameObject> enemyList = EnemyPool;
         GameObject result = null;
-        float temp = Mathf.Infinity;
+        float closestDistanceSquare = Mathf.Infinity;
         // The name is misleading here: distances are measured from this pet, not from the player.
         Vector3 playerPosition = transform.position;
         float distanceSquare;
@@ -618,10 +618,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                     {
                                         distanceSquare = (offsetPosition).sqrMagnitude;
 
-                                        if (distanceSquare < temp)
+                                        if (distanceSquare < closestDistanceSquare)
                                         {
                                             result = gameObjectEnemy;
-                                            temp = distanceSquare;
+                                            closestDistanceSquare = distanceSquare;
                                         }
                                         continue;
                                     }
@@ -684,7 +684,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                 {
                                     distanceSquare = (offsetPosition).sqrMagnitude;
 
-                                    if (distanceSquare < temp)
+                                    if (distanceSquare < closestDistanceSquare)
                                     {
                                         randomAttack = resultListAttack[Random.Range(0, resultListAttack.Count)];
                                         if (resultListAttack.Contains(3))
@@ -692,7 +692,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                             randomAttack = 3;
                                         }
                                         result = gameObjectEnemy;
-                                        temp = distanceSquare;
+                                        closestDistanceSquare = distanceSquare;
                                     }
                                 }
 
@@ -712,10 +712,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                     {
                                         distanceSquare = (offsetPosition).sqrMagnitude;
 
-                                        if (distanceSquare < temp)
+                                        if (distanceSquare < closestDistanceSquare)
                                         {
                                             result = gameObjectEnemy;
-                                            temp = distanceSquare;
+                                            closestDistanceSquare = distanceSquare;
                                         }
                                         continue;
                                     }
@@ -776,7 +776,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                 if (resultListAttack.Count > 0)
                                 {
                                     distanceSquare = (offsetPosition).sqrMagnitude;
-                                    if (distanceSquare < temp)
+                                    if (distanceSquare < closestDistanceSquare)
                                     {
                                         randomAttack = resultListAttack[Random.Range(0, resultListAttack.Count)];
 
@@ -786,7 +786,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
                                         }
 
                                         result = gameObjectEnemy;
-                                        temp = distanceSquare;
+                                        closestDistanceSquare = distanceSquare;
                                     }
                                 }
                             }
@@ -813,7 +813,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
     {
         List<GameObject> enemyList = EnemyPool;
         GameObject result = null;
-        float temp = Mathf.Infinity;
+        float closestDistanceSquare = Mathf.Infinity;
         Vector3 playerPosition = PlayerControllerParent.GetController().player.transform.parent.position;
         float distanceSquare;
 
@@ -846,10 +846,10 @@ public partial class Pet_ControlEvent : MonoBehaviour
                 {
                     distanceSquare = (gameObjectEnemy.transform.GetChild(0).position - playerPosition).sqrMagnitude;
 
-                    if (distanceSquare < temp)
+                    if (distanceSquare < closestDistanceSquare)
                     {
                         result = gameObjectEnemy;
-                        temp = distanceSquare;
+                        closestDistanceSquare = distanceSquare;
                     }
                 }
             }
