@@ -315,9 +315,9 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
         GameObject nearestCreep = null;
         //Lowest hpCreep
         Vector3 posPlayerAlive = PlayerControllerParent.GetController().player.transform.parent.position;
-        // Here distance holds the lowest enemy HP seen so far, not a distance. Starting at
+        // Here lowestHp holds the lowest enemy HP seen so far. Starting at
         // infinity lets the first qualifying creep win.
-        float distance = Mathf.Infinity;
+        float lowestHp = Mathf.Infinity;
         List<int> randomAttackList = new List<int>();
         foreach (GameObject creep in EnemyList)
         {
@@ -353,10 +353,10 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                 {
                                     // HP is compared with a strict less-than, so on equal HP the
                                     // creep met first in the pool keeps the slot.
-                                    if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < distance)
+                                    if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                     {
                                         nearestCreep = creep;
-                                        distance = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                        lowestHp = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                     }
                                 }
                                 else
@@ -428,7 +428,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                         // An out-of-zone creep reachable by an action replaces the
                                         // current pick only if its HP is lower. When it does,
                                         // randomAttack is set from the actions that reached it.
-                                        if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < distance)
+                                        if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                         {
                                             randomAttack = randomAttackList[Random.Range(0, randomAttackList.Count)];
                                             if (randomAttackList.Contains(3))
@@ -436,7 +436,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                                 randomAttack = 3;
                                             }
                                             nearestCreep = creep;
-                                            distance = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                            lowestHp = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                         }
                                     }
                                 }
@@ -454,10 +454,10 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                             {
                                 if (backwardPos - petMovementDistance < creep.transform.GetChild(0).position.x && backwardPos > creep.transform.GetChild(0).position.x)
                                 {
-                                    if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < distance)
+                                    if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                     {
                                         nearestCreep = creep;
-                                        distance = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                        lowestHp = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                     }
                                 }
                                 else
@@ -525,7 +525,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 
                                     if (randomAttackList.Count > 0)
                                     {
-                                        if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < distance)
+                                        if (creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp < lowestHp)
                                         {
                                             randomAttack = randomAttackList[Random.Range(0, randomAttackList.Count)];
                                             if (randomAttackList.Contains(3))
@@ -533,7 +533,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                                 randomAttack = 3;
                                             }
                                             nearestCreep = creep;
-                                            distance = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
+                                            lowestHp = creep.transform.GetChild(0).GetComponent<EnemyInfo>().tempEnemyHp;
                                         }
                                     }
                                 }
@@ -568,7 +568,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
     GameObject FindEnemyForTanker()
     {
         GameObject nearestFriend = null;
-        float distance1 = Mathf.Infinity;
+        float lowestAllyHp = Mathf.Infinity;
         //Prioritize FriendPet Lowest hpPetEnemy
         List<int> randomAttackList = new List<int>();
         List<GameObject> FriendPool = GeneratorParent.forestGenerator.petForestEquipped;
@@ -587,10 +587,10 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                 Pet_Info friendPetInfo = friend.GetComponent<Pet_Info>();
                 if (friendPetInfo.tempPetHp > 0)
                 {
-                    // distance1 tracks the lowest teammate HP seen so far. A teammate counts only
+                    // lowestAllyHp tracks the lowest teammate HP seen so far. A teammate counts only
                     // if it is alive, visible, currently targeting something, and weaker than any
                     // earlier match.
-                    if (isFriendVisible && friendPetInfo.tempPetHp < distance1 && friend.GetComponent<Pet_ControlEvent>().targetEnemy != null)
+                    if (isFriendVisible && friendPetInfo.tempPetHp < lowestAllyHp && friend.GetComponent<Pet_ControlEvent>().targetEnemy != null)
                     {
                         float posEnemy = friend.GetComponent<Pet_ControlEvent>().targetEnemy.transform.GetChild(0).position.x;
                         if ((PlayerControllerParent.GetController().player.skeleton.FlipX == true && (petPositionIndex == 1 || petPositionIndex == 2)) || (PlayerControllerParent.GetController().player.skeleton.FlipX == false && (petPositionIndex == 3 || petPositionIndex == 4)))
@@ -607,7 +607,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                             // The value stored is the teammate's enemy, not the
                                             // teammate itself.
                                             nearestFriend = friend.GetComponent<Pet_ControlEvent>().targetEnemy;
-                                            distance1 = friendPetInfo.tempPetHp;
+                                            lowestAllyHp = friendPetInfo.tempPetHp;
                                         }
                                     }
                                 }
@@ -625,7 +625,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                                         if (backwardPos > posEnemy)
                                         {
                                             nearestFriend = friend.GetComponent<Pet_ControlEvent>().targetEnemy;
-                                            distance1 = friendPetInfo.tempPetHp;
+                                            lowestAllyHp = friendPetInfo.tempPetHp;
                                         }
                                     }
                                 }
@@ -811,7 +811,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
             {
                 // This counts the buffs that currently apply. The count is used only to check that
                 // it is nonzero.
-                int randomPossibility = 0;
+                int applicableBuffCount = 0;
                 
                 if (PetAdditionalHpToPlayer != 0)
                 {
@@ -820,13 +820,13 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                     // PetHpRequiredToPlayer=0.3 with MaxHp=1000 applies at CurHp of 300 or less.
                     if (PetHpRequiredToPlayer * GameInformation.MaxHp >= GameInformation.CurHp)
                     {
-                        randomPossibility += 1;
+                        applicableBuffCount += 1;
                     }
                 }if (PetAdditionalHpRegenToPlayer != 0)
                 {
                     if (PetHpRegenRequiredToPlayer * GameInformation.MaxHp >= GameInformation.CurHp)
                     {
-                        randomPossibility += 1;
+                        applicableBuffCount += 1;
                     }
                 }
                 // The MP buffs follow the same threshold rule as the HP ones, against MaxMp and
@@ -835,76 +835,76 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
                 {
                     if (PetMpRequiredToPlayer * GameInformation.MaxMp >= GameInformation.CurMp)
                     {
-                        randomPossibility += 1;
+                        applicableBuffCount += 1;
                     }
                 }if (PetAdditionalMpRegenToPlayer != 0)
                 {
                     if (PetMpRegenRequiredToPlayer * GameInformation.MaxMp >= GameInformation.CurMp)
                     {
-                        randomPossibility += 1;
+                        applicableBuffCount += 1;
                     }
                 }
                 // Stat and effect buffs have no threshold. Any nonzero value makes them apply
                 // every time.
                 if (PetAdditionalAttackDamageToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalAttackSpeedToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalCritDamageToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalCritRateToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalSkillBonusDamageToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalHitRateToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalDefToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalDodgeRateToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalArmorPointsToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalReturnDamageToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalPoisonToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalStunToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalFreezeToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 if (PetAdditionalAbsorbDamageToPlayer != 0)
                 {
-                    randomPossibility += 1;
+                    applicableBuffCount += 1;
                 }
                 // When no buff applies, the nearest creep is found but not returned, so the
                 // support holds off.
-                if(randomPossibility > 0)
+                if(applicableBuffCount > 0)
                 { 
                     return nearestCreep; }
             }
