@@ -581,8 +581,8 @@ public partial class Pet_ControlEvent : MonoBehaviour
                     {
                         // When the premium skill is blocked, a random normal attack is used
                         // instead. Range(1, 3) with ints returns 1 or 2.
-                        int result = UnityEngine.Random.Range(1, 3);
-                        AttackNormal(result, targetEnemy, isParent);
+                        int attackNum = UnityEngine.Random.Range(1, 3);
+                        AttackNormal(attackNum, targetEnemy, isParent);
                     }
                     else
                     {

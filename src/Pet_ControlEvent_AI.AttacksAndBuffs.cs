@@ -279,8 +279,8 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
                     // attacking.
                     if (!petTypeName.Equals("SupportBuff"))
                     {
-                        int num = Random.Range(1, 3);
-                        AttackNormal(num, targetEnemy, isParent);
+                        int attackNum = Random.Range(1, 3);
+                        AttackNormal(attackNum, targetEnemy, isParent);
                     }
                     else
                         petBehaviourEvent = PetBehaviourEvent.Clear;
