@@ -55,10 +55,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
         float _myZ;
         _myZ = GameInformation.SceneName == "ArenaField" ? _enemyZ : transform.position.z;
 
-        bool isRight = false;
+        bool isInAttackRange = false;
         // Only pets in position slots 1 and 2 may take the extra approach-from-the-left allowance
         // in the side tests below.
-        bool isRight2 = petPositionIndex == 1 || petPositionIndex == 2;
+        bool isLeftPetPosition = petPositionIndex == 1 || petPositionIndex == 2;
         if (attackNumber == 1)
         {
             if (totalNumberAttack1 == 0)
@@ -68,15 +68,15 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // In Guild Wars2 the pet is in range anywhere within the attack distance on
                     // x, as long as its y is within 0.15 of the enemy's, so the spot 0.3 inside
                     // the distance that the chase heads for counts as in range.
-                    isRight = CheckBool(new bool[] { Math.Abs(transform.position.x - _enemy) <= petAttack1Distance && Math.Abs(transform.position.y - _enemyY) <= 0.15f });
+                    isInAttackRange = CheckBool(new bool[] { Math.Abs(transform.position.x - _enemy) <= petAttack1Distance && Math.Abs(transform.position.y - _enemyY) <= 0.15f });
                 }
                 else
                 {
                     // In other scenes the pet is in range anywhere within the attack distance on
                     // x, as long as its y is within 0.15 of the enemy's.
-                    isRight = CheckBool(new bool[] { Math.Abs(transform.position.x - _enemy) <= petAttack1Distance && Math.Abs(transform.position.y - _enemyY) <= 0.15f });
+                    isInAttackRange = CheckBool(new bool[] { Math.Abs(transform.position.x - _enemy) <= petAttack1Distance && Math.Abs(transform.position.y - _enemyY) <= 0.15f });
                 }
-                if (isRight)
+                if (isInAttackRange)
                 {
                     PetAttack(attackNumber, enemy.gameObject, false, false);
                 }
@@ -102,7 +102,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     }
 
 
-                    bool isChaseRight = false;
+                    bool isNegative = false;
                     if (GameInformation.SceneName == "Guild Wars2")
                     {
                         // This picks which side of the enemy to approach from. The left spot is
@@ -110,15 +110,15 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                         // petMinusMovementDistance. For a slot 1 or 2 pet, it is also used when
                         // the master is not flipped and the spot lies within the allowance
                         // measured from the master's other side.
-                        isChaseRight = CheckBool(new bool[] { (_enemy - petAttack1Distance >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - petAttack1Distance >= _master + petMinusMovementDistance - petMovementDistance) });
+                        isNegative = CheckBool(new bool[] { (_enemy - petAttack1Distance >= _master - petMinusMovementDistance)
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - petAttack1Distance >= _master + petMinusMovementDistance - petMovementDistance) });
                     }
                     else
                     {
-                        isChaseRight = CheckBool(new bool[] { (_enemy - petAttack1Distance >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - petAttack1Distance >= _master + petMinusMovementDistance - petMovementDistance) });
+                        isNegative = CheckBool(new bool[] { (_enemy - petAttack1Distance >= _master - petMinusMovementDistance)
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - petAttack1Distance >= _master + petMinusMovementDistance - petMovementDistance) });
                     }
-                    if (isChaseRight)
+                    if (isNegative)
                     {
                         // If the left spot would reach minX or beyond, the pet goes to the right
                         // side instead, so it stays inside the playfield.
@@ -182,7 +182,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // enemy rather than the attack distance. The destination itself still uses the
                     // attack distance.
                     if ((_enemy - 4 >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
                     {
                         if (_enemy - petAttack1Distance > minX)
                         {
@@ -240,7 +240,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // The side choice here is the same as for attack 1, but uses
                     // petAttack2Distance.
                     if ((_enemy - petAttack2Distance >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - petAttack2Distance >= _master + petMinusMovementDistance - petMovementDistance))
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - petAttack2Distance >= _master + petMinusMovementDistance - petMovementDistance))
                     {
                         if (_enemy - petAttack2Distance > minX)
                         {
@@ -293,7 +293,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // After the first use of attack 2, the side choice uses the fixed 4-unit
                     // offset, as it does for attack 1.
                     if ((_enemy - 4 >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
                     {
                         FaceToDestination(_enemy - petAttack2Distance);
                         if (_enemy - petAttack2Distance > minX)
@@ -352,7 +352,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // The skill's side choice uses petSkillDistance, so a long-range skill can
                     // approach from the left even when the enemy is close to the master.
                     if ((_enemy - petSkillDistance >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - petSkillDistance >= _master + petMinusMovementDistance - petMovementDistance))
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - petSkillDistance >= _master + petMinusMovementDistance - petMovementDistance))
                     {
                         if (_enemy - petSkillDistance > minX)
                         {
@@ -408,7 +408,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     // short-range skill, the pet may therefore pick a side that differs from the
                     // one chosen on the first use.
                     if ((_enemy - 4 >= _master - petMinusMovementDistance)
-                            || (!_masterFlipX && isRight2 && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
+                            || (!_masterFlipX && isLeftPetPosition && _enemy - 4 >= _master + petMinusMovementDistance - petMovementDistance))
                     {
                         if (_enemy - petSkillDistance > minX)
                         {
