@@ -418,12 +418,12 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				colliderPetInfo = col.GetComponent<EnemyBulletDamage>().bullet.GetComponent<PetDamage>().ParentCompanion.GetComponent<Pet_Info>();
 			}
 			//AI Enemy's attack
-			int temp = Mathf.RoundToInt(Random.Range(colliderPetInfo.petAtkMin, colliderPetInfo.petAtkMax) * colliderPetInfo.SkillDamage * 0.01f);
+			int attackRoll = Mathf.RoundToInt(Random.Range(colliderPetInfo.petAtkMin, colliderPetInfo.petAtkMax) * colliderPetInfo.SkillDamage * 0.01f);
          float getCritRate = colliderPetInfo.CriticalRate * 0.01f;
          // The crit roll lies in 0.01 to 1, so a CriticalRate of 0 never crits and a rate of 100
          // or more always does.
          float criticalRate = Random.Range(0.01f, 1);
-         int damageDealt = GameFormulas.Instance.PetTotalDamage(temp, Mathf.RoundToInt(thisPetInfo.Defence), 0, 0);
+         int damageDealt = GameFormulas.Instance.PetTotalDamage(attackRoll, Mathf.RoundToInt(thisPetInfo.Defence), 0, 0);
          if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + colliderPetInfo.CriticalDamage * 0.01f));
 
 
@@ -450,7 +450,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		else if (col.tag.Equals("DamagePet"))
 		{
 
-			int temp = Random.Range(colliderPetInfo.petAtkMin, colliderPetInfo.petAtkMax);
+			int attackRoll = Random.Range(colliderPetInfo.petAtkMin, colliderPetInfo.petAtkMax);
 			float dodgeRate = Random.Range(0.01f, 1);
 			float petDodge = (thisPetInfo.Dodge * 0.01f);
 			float petHit = (colliderPetInfo.HitRate * 0.01f);
@@ -461,7 +461,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 
             float getCritRate = colliderPetInfo.CriticalRate * 0.01f;
             float criticalRate = Random.Range(0.01f, 1);
-            int damageDealt = GameFormulas.Instance.PetTotalDamage(temp, Mathf.RoundToInt(thisPetInfo.Defence), 0, 0);
+            int damageDealt = GameFormulas.Instance.PetTotalDamage(attackRoll, Mathf.RoundToInt(thisPetInfo.Defence), 0, 0);
             // Here the crit scales the defence-reduced damage. With 40 damage and CriticalDamage
             // 50, that gives 60.
             if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + colliderPetInfo.CriticalDamage * 0.01f));
@@ -589,24 +589,24 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 	{
 		if (ArenaHandler.isUser != (int) ArenaType.NPC)
 			return;
-		GameObject obj = col.transform.root.GetChild(0).gameObject;
+		GameObject attacker = col.transform.root.GetChild(0).gameObject;
 		Pet_Info thisPetInfo = GetComponent<Pet_Info>();
-		ArenaPlayerData temp = MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData;
+		ArenaPlayerData attackerData = MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData;
 		if (col.tag.Equals("sword"))
 		{
 			/////AI ENEMY'S ATTACK SENDER/////
-			int playerDmgSkill = Mathf.RoundToInt(Random.Range(temp.AttackMin, temp.AttackMax));
+			int playerDmgSkill = Mathf.RoundToInt(Random.Range(attackerData.AttackMin, attackerData.AttackMax));
 			float dodgeRate = Random.Range(0.01f, 1);
 			float petDodge = (thisPetInfo.Dodge * 0.01f);
-			float petHit = (temp.HitRate);
+			float petHit = (attackerData.HitRate);
 			if (petDodge <= dodgeRate + petHit)
 			{
 
-            float getCritRate = temp.CriticalRate;
+            float getCritRate = attackerData.CriticalRate;
             float criticalRate = Random.Range(0.01f, 1);
             int damageDealt = GameFormulas.Instance.PlayerTotalDamage(playerDmgSkill,
                Mathf.RoundToInt(thisPetInfo.Defence), 0, 0, false);
-            if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + temp.CriticalDamage));
+            if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + attackerData.CriticalDamage));
             float petReturnDamage = thisPetInfo.DamageReflection * 0.01f;
 				if (petReturnDamage > 0)
 				{
@@ -621,7 +621,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						GetComponent<PhotonView>().RPC("Player_RDamage", PhotonTargets.Others, returnDMG, col.transform.root.GetComponent<PhotonView>().viewID);
 					}
 				}
-				PetTakeDamage(obj, damageDealt);
+				PetTakeDamage(attacker, damageDealt);
 			}
 			else
 			{
@@ -652,9 +652,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 			int damageDealt = GameFormulas.Instance.SkillDamage(playerDmgSkill, skillMulti);
 			damageDealt = damageDealt + (int)(damageDealt * MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.SkillDamageBonus) + Mathf.RoundToInt(MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.AddSkillBonusDMG * damageDealt);
 
-         float getCritRate = temp.CriticalRate;
+         float getCritRate = attackerData.CriticalRate;
          float criticalRate = Random.Range(0.01f, 1);
-         if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + temp.CriticalDamage));
+         if (getCritRate > criticalRate) damageDealt = Mathf.RoundToInt(damageDealt * (1 + attackerData.CriticalDamage));
 
          if (damageDealt <= 1) damageDealt = 1;
 
@@ -677,7 +677,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 				}
 			}
 			// The pet takes the full damage whether or not any reflection was sent.
-			PetTakeDamage(obj, damageDealt);
+			PetTakeDamage(attacker, damageDealt);
 
 		}
 	}
