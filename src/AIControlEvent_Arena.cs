@@ -1276,8 +1276,6 @@ public class AIControlEvent_Arena : MonoBehaviour
 
     public IEnumerator NowStatus()
     {
-        Vector3 v3 = Vector3.zero;
-
         FirstPattern();
         while (gameObject.activeSelf && AIStatInfo.CurHp > 0)
         {
@@ -1467,8 +1465,7 @@ public class AIControlEvent_Arena : MonoBehaviour
 
     public float callZ(float y)
     {
-        float num = (y + 3f) * 2;
-        return num;
+        return (y + 3f) * 2;
     }
 
     IEnumerator Move(Vector3 movement, float PlusSpeed = 1f)
@@ -1532,15 +1529,15 @@ public class AIControlEvent_Arena : MonoBehaviour
 
         if (fDixtanceX < AttackDistance && fDixtanceY < 0.5f)
         {
-            bool random1 = (Well512.Next(0, 2) != 0);
-            if (AIStatInfo.CurHp / AIStatInfo.MaxHp <= 0.2f) random1 = false;
+            bool preferAttack = (Well512.Next(0, 2) != 0);
+            if (AIStatInfo.CurHp / AIStatInfo.MaxHp <= 0.2f) preferAttack = false;
             if (secondPattern)
             {
                 m_status = Status.Skill;
                 secondPattern = false;
                 return;
             }
-            if (random1 || skillCoolTime.Count <= 0)
+            if (preferAttack || skillCoolTime.Count <= 0)
             {
                 m_status = Status.Attack;
             }
