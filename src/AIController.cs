@@ -457,8 +457,8 @@ public class AIController : MonoBehaviour
     /// </summary>
     private void SetSFX(string skillName)
     {
-        int a = GameInformation.CharacterPlayer;
-        Debug.Log(a.ToString() + "_" + skillName);
+        int character = GameInformation.CharacterPlayer;
+        Debug.Log(character.ToString() + "_" + skillName);
         MemoryPool<MemoryPool_Sound, AudioSource>.Instance.NewItem(GameInformation.CharacterPlayer.ToString() + "_" + skillName);
     }
     public void instantiateSkillEffect(string skillName, GameObject player)

@@ -171,24 +171,24 @@ public class AI_PhotonController : Photon.MonoBehaviour
     [PunRPC]
     public void AiInstantiateSkillEffect(string skillName, int Id)
     {
-        GameObject gameObject = PhotonView.Find(Id).gameObject;
-        AIControlEvent_Arena 컨트롤_이벤트 = gameObject.GetComponentInChildren<AIControlEvent_Arena>();
-        컨트롤_이벤트.InstantiateSkillEffect(skillName, gameObject);
+        GameObject aiObject = PhotonView.Find(Id).gameObject;
+        AIControlEvent_Arena 컨트롤_이벤트 = aiObject.GetComponentInChildren<AIControlEvent_Arena>();
+        컨트롤_이벤트.InstantiateSkillEffect(skillName, aiObject);
     }
 
     [PunRPC]
     public void AiInstantiateHitEffect(string skillName, int Id)
     {
-        Transform transform = PhotonView.Find(Id).transform.GetChild(0);
-        AIControlEvent_Arena 컨트롤_이벤트 = transform.GetComponent<AIControlEvent_Arena>();
+        Transform aiTransform = PhotonView.Find(Id).transform.GetChild(0);
+        AIControlEvent_Arena 컨트롤_이벤트 = aiTransform.GetComponent<AIControlEvent_Arena>();
         컨트롤_이벤트.InstantiateHitEffect(skillName);
     }
 
     [PunRPC]
     public void AiInstantiateDamageText(int Id, string DamageTypeName, int takeDamage)
     {
-        Transform transform = PhotonView.Find(Id).transform;
-        AIControlEvent_Arena 컨트롤_이벤트 = transform.GetChild(0).GetComponent<AIControlEvent_Arena>();
+        Transform aiTransform = PhotonView.Find(Id).transform;
+        AIControlEvent_Arena 컨트롤_이벤트 = aiTransform.GetChild(0).GetComponent<AIControlEvent_Arena>();
 
         if (DamageTypeName.Equals("TakeDamage"))
         {
@@ -207,8 +207,8 @@ public class AI_PhotonController : Photon.MonoBehaviour
     [PunRPC]
     public void UpdateHpBar(int Id, float fillamount)
     {
-        Transform transform = PhotonView.Find(Id).transform.GetChild(0);
-        AIControlEvent_Arena 컨트롤_이벤트 = transform.GetComponent<AIControlEvent_Arena>();
+        Transform aiTransform = PhotonView.Find(Id).transform.GetChild(0);
+        AIControlEvent_Arena 컨트롤_이벤트 = aiTransform.GetComponent<AIControlEvent_Arena>();
 
         컨트롤_이벤트.HpSliderChange(fillamount);
     }
