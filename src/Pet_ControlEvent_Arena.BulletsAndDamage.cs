@@ -682,7 +682,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
             }
             else
             {
-                if (ArenaHandler.isUser == 0)
+                if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
                 {
                     if (go.tag != "AIPet" && go.tag != "Pet" && go.tag != "EnemyPet")
                     {
@@ -708,7 +708,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                         }
                     }
                 }
-                else if (ArenaHandler.isUser == 1)
+                else if (ArenaHandler.isUser == (int) ArenaType.NPC)
                 {
                     if (!IsAi)
                     {

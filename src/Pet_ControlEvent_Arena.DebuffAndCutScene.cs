@@ -18,7 +18,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
         if(PetSubtractAttackToEnemy != 0)
         {
             //atk
-            if (ArenaHandler.isUser == 0)
+            if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
             {
                 if (monsterDebuffed.tag != "Pet" && monsterDebuffed.tag != "AIPet" && targetEnemy.tag != "EnemyPet")
                 {
@@ -50,7 +50,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     }
                 }
             }
-            else if (ArenaHandler.isUser == 1)
+            else if (ArenaHandler.isUser == (int) ArenaType.NPC)
             {
                 if (!IsAi)
                 {
@@ -119,14 +119,14 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
             //network
             if (PhotonNetwork.connected)
             {
-                if(ArenaHandler.isUser == 0)
+                if(ArenaHandler.isUser == (int) ArenaType.PLAYER)
                 {
                     // The absolute stat after the debuff is sent, not the change, so other clients
                     // set the same number. OthersBuffered replays it to players who join later.
                     monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempBaseEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.AttackMin);
                     monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempMaxEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.AttackMax);
                 }
-                else if(ArenaHandler.isUser == 1)
+                else if(ArenaHandler.isUser == (int) ArenaType.NPC)
                 {
                     monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempBaseEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<AIControlEvent_Arena>().aiArenaData.AttackMin);
                     monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempMaxEnemyAttack", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<AIControlEvent_Arena>().aiArenaData.AttackMax);
@@ -138,7 +138,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
         // 8, while 12 removes 12.
         if(PetSubtractDefToEnemy != 0)
         {
-            if (ArenaHandler.isUser == 0)
+            if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
             {
                 //def
                 if (monsterDebuffed.tag != "Pet" && monsterDebuffed.tag != "AIPet" && targetEnemy.tag != "EnemyPet")
@@ -164,7 +164,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     }
                 }
             }
-            else if (ArenaHandler.isUser == 1)
+            else if (ArenaHandler.isUser == (int) ArenaType.NPC)
             {
                 if (!IsAi)
                 {
@@ -224,7 +224,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
             // with isUser 1. The per-slot arrays are sent whole so remote copies match every slot.
             if (PhotonNetwork.connected)
             {
-                if (ArenaHandler.isUser == 0)
+                if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
                 {
                     if (monsterDebuffed.GetComponent<PlayerControlEvent_Arena>() != null)
                         monsterDebuffed.transform.parent.GetComponent<PhotonView>().RPC("TempEnemyDEF", PhotonTargets.OthersBuffered, monsterDebuffed.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.Def);
@@ -508,7 +508,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     InstantiateBullet(attackAnim, destination, i, baseOnDistance);
                     // Only the isUser 0 side sends bullet RPCs, so remote clients spawn the same
                     // hit index and distance without running this loop.
-                    if (PhotonNetwork.connected && ArenaHandler.isUser == 0)
+                    if (PhotonNetwork.connected && ArenaHandler.isUser == (int) ArenaType.PLAYER)
                     {
 
                         if (isParent)

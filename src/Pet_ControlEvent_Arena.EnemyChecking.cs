@@ -49,7 +49,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
             }
             else
             {
-                if (ArenaHandler.isUser == 0)
+                if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
                 {
                     // When isUser is 0, HP is read from this pet's own master data, not from the
                     // target object.
@@ -64,7 +64,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                         triggerHP = MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[EnemyCount].petCurHP;
                     }
                 }
-                else if (ArenaHandler.isUser == 1)
+                else if (ArenaHandler.isUser == (int) ArenaType.NPC)
                 {
                     if (!IsAi)
                     {
@@ -165,7 +165,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                     {
                         TransformForIsVisible = targetEnemy.transform;
                     }
-                    if (ArenaHandler.isUser == 0)
+                    if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
                     {
                         if (targetEnemy.tag != "Pet" && targetEnemy.tag != "AIPet" && targetEnemy.tag != "EnemyPet")
                         {
@@ -176,7 +176,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
                             triggerHP = MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[EnemyCount].petCurHP;
                         }
                     }
-                    else if (ArenaHandler.isUser == 1)
+                    else if (ArenaHandler.isUser == (int) ArenaType.NPC)
                     {
                         if (!IsAi)
                         {

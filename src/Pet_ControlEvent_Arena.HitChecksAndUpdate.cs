@@ -15,7 +15,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
     {
         // Damage is only resolved where ArenaHandler.isUser is 1, so any other value returns
         // before any roll is made.
-        if (ArenaHandler.isUser != 1)
+        if (ArenaHandler.isUser != (int) ArenaType.NPC)
         {
             return;
         }

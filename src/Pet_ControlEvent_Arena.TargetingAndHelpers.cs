@@ -65,7 +65,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 0)
+				else if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
 				{
 					if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 					{
@@ -79,7 +79,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 1)
+				else if (ArenaHandler.isUser == (int) ArenaType.NPC)
 				{
 					if (!this.IsAi)
 					{
@@ -114,7 +114,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						// Lowest-HP comparison repeats the liveness branches; in "Guild Wars2"
 						// with isUser outside 0 and 1 a live enemy passes but never becomes
 						// result.
-						if (ArenaHandler.isUser == 0)
+						if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
 						{
 							if (gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "EnemyPet")
 							{
@@ -130,7 +130,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 								lowestHp = this.MyMaster.GetComponent<PlayerControlEvent_Arena>().tempPlayerData.petItem[this.EnemyCount].petCurHP;
 							}
 						}
-						else if (ArenaHandler.isUser == 1)
+						else if (ArenaHandler.isUser == (int) ArenaType.NPC)
 						{
 							if (!this.IsAi)
 							{
@@ -306,7 +306,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 0)
+				else if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
 				{
 					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
@@ -320,7 +320,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 1)
+				else if (ArenaHandler.isUser == (int) ArenaType.NPC)
 				{
 					if (!this.IsAi)
 					{
@@ -521,7 +521,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 0)
+				else if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
 				{
 					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
@@ -535,7 +535,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 1)
+				else if (ArenaHandler.isUser == (int) ArenaType.NPC)
 				{
 					if (!this.IsAi)
 					{
@@ -634,7 +634,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 0)
+				else if (ArenaHandler.isUser == (int) ArenaType.PLAYER)
 				{
 					if (gameObjectEnemy.tag != "Pet" && gameObjectEnemy.tag != "AIPet" && gameObjectEnemy.tag != "EnemyPet")
 					{
@@ -648,7 +648,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 						isEnemyHealthy = true;
 					}
 				}
-				else if (ArenaHandler.isUser == 1)
+				else if (ArenaHandler.isUser == (int) ArenaType.NPC)
 				{
 					if (!this.IsAi)
 					{
