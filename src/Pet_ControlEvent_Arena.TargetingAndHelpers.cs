@@ -365,7 +365,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour
 		}
 		if (result != null && result.transform.GetChild(0).gameObject.activeInHierarchy)
 		{
-			// applicableBuffCount counts applicable buffs; its value beyond zero is never used.
+			// Only whether applicableBuffCount is above zero is used.
 			int applicableBuffCount = 0;
 			float masterMaxHp = 0f;
 			float masterHp = 0f;
