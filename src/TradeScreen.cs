@@ -385,9 +385,9 @@ public class TradeScreen : ActiveScreen
 			// Every category key exists after this loop even when it has no listings.
 			for (int j = 1; j < Enum.GetNames(typeof(LoadTradeType)).Length; j++)
 			{
-				TradeItemData value = default(TradeItemData);
-				value.Init();
-				trade_item.Add((LoadTradeType)j, value);
+				TradeItemData typeItems = default(TradeItemData);
+				typeItems.Init();
+				trade_item.Add((LoadTradeType)j, typeItems);
 			}
 			// ALL shares the same list instances as the trade field, because the struct copy keeps
 			// references to them. Clearing trade on the next load therefore also empties the ALL
@@ -401,8 +401,7 @@ public class TradeScreen : ActiveScreen
 				// The "type" column is parsed as a LoadTradeType value, so a listing of type 3
 				// lands in the GAUNTLET bucket. A non-numeric value throws FormatException and
 				// stops the rest of the load.
-				int num = int.Parse(result["type"][k]);
-				LoadTradeType key = (LoadTradeType)num;
+				LoadTradeType key = (LoadTradeType)int.Parse(result["type"][k]);
 				if (trade_item.ContainsKey(key))
 				{
 					trade_item[key].TradeID.Add(result["MARKET_ID"][k]);
@@ -419,18 +418,18 @@ public class TradeScreen : ActiveScreen
 				{
 					// A type outside the enum range still gets its own bucket here, built the same
 					// way as the pre-seeded ones, so no listing is dropped.
-					TradeItemData value2 = default(TradeItemData);
-					value2.Init();
-					value2.TradeID.Add(result["MARKET_ID"][k]);
-					value2.TradeType.Add(result["isOWNER"][k]);
-					value2.TradeItemName.Add(result["ITEM_NAME"][k]);
-					value2.TradeItemRank.Add(result["ITEM_STAR"][k]);
-					value2.TradeItemAmount.Add(result["ITEM_COUNT"][k]);
-					value2.TradeItemUpgradeLevel.Add(result["UPGRADE_LEVEL"][k]);
-					value2.TradeItemGoldPrice.Add(result["GOLD_PRICE"][k]);
-					value2.TradeItemDiamondPrice.Add(result["DIA_PRICE"][k]);
-					value2.TradeItemExpiration.Add(result["ITEM_EXPIRATION"][k]);
-					trade_item.Add(key, value2);
+					TradeItemData otherTypeItems = default(TradeItemData);
+					otherTypeItems.Init();
+					otherTypeItems.TradeID.Add(result["MARKET_ID"][k]);
+					otherTypeItems.TradeType.Add(result["isOWNER"][k]);
+					otherTypeItems.TradeItemName.Add(result["ITEM_NAME"][k]);
+					otherTypeItems.TradeItemRank.Add(result["ITEM_STAR"][k]);
+					otherTypeItems.TradeItemAmount.Add(result["ITEM_COUNT"][k]);
+					otherTypeItems.TradeItemUpgradeLevel.Add(result["UPGRADE_LEVEL"][k]);
+					otherTypeItems.TradeItemGoldPrice.Add(result["GOLD_PRICE"][k]);
+					otherTypeItems.TradeItemDiamondPrice.Add(result["DIA_PRICE"][k]);
+					otherTypeItems.TradeItemExpiration.Add(result["ITEM_EXPIRATION"][k]);
+					trade_item.Add(key, otherTypeItems);
 				}
 			}
 			for (int l = 0; l < scrollContent.transform.childCount; l++)
@@ -471,22 +470,22 @@ public class TradeScreen : ActiveScreen
 		}
 		if (isShowMyItems)
 		{
-			int num = 0;
+			int ownListingCount = 0;
 			for (int i = 0; i < trade.TradeType.Count; i++)
 			{
 				if (trade.TradeType[i].Equals("1"))
 				{
-					num++;
+					ownListingCount++;
 				}
 			}
 			// Two slots are kept out of each page, so with 12 slots a page holds 10 listings: 23
 			// own listings give ceil(23 / 10) = 3 pages. At least one page is always reported,
 			// even with no listings. Fewer than three slots makes the divisor zero or negative.
-			maxPage = Mathf.Max(1, Mathf.CeilToInt((float)num / (float)(tradeSlots.Count - 2)));
+			maxPage = Mathf.Max(1, Mathf.CeilToInt((float)ownListingCount / (tradeSlots.Count - 2)));
 		}
 		else
 		{
-			maxPage = Mathf.Max(1, Mathf.CeilToInt((float)trade.TradeID.Count / (float)(tradeSlots.Count - 2)));
+			maxPage = Mathf.Max(1, Mathf.CeilToInt((float)trade.TradeID.Count / (tradeSlots.Count - 2)));
 		}
 	}
 
@@ -498,26 +497,26 @@ public class TradeScreen : ActiveScreen
 		}
 		// The first listing index for a page skips the listings shown on earlier pages, using the
 		// same per-page size as InitPageNum. Page 3 with 12 slots starts at (12 - 2) * 2 = 20.
-		int num = (tradeSlots.Count - 2) * (curPage - 1);
-		int num2 = 0;
-		int num3 = 0;
+		int firstListingIndex = (tradeSlots.Count - 2) * (curPage - 1);
+		int listingOffset = 0;
+		int loadResult = 0;
 		// Fills up to Count - 1 slots. A -2 result advances the listing index but retries the same
 		// slot, so filtered-out listings leave no gaps; -1 stops at the end of the data.
 		for (int j = 0; j < tradeSlots.Count - 1; j++)
 		{
-			num3 = LoadTradeInfo(num + num2, j);
-			if (num3 == -1)
+			loadResult = LoadTradeInfo(firstListingIndex + listingOffset, j);
+			if (loadResult == -1)
 			{
 				return;
 			}
-			if (num3 == -2)
+			if (loadResult == -2)
 			{
-				num2++;
+				listingOffset++;
 				j--;
 				continue;
 			}
 			tradeSlots[j].gameObject.SetActive(true);
-			num2++;
+			listingOffset++;
 		}
 	}
 
@@ -540,10 +539,10 @@ public class TradeScreen : ActiveScreen
 		tradeSlots[slotIndex].gameObject.SetActive(true);
 		tradeSlots[slotIndex].ResetData();
 		tradeSlots[slotIndex].InitializeDefaultTradeSlot();
-		BoxCollider component = tradeSlots[slotIndex].GetComponent<BoxCollider>();
-		if (component != null)
+		BoxCollider slotCollider = tradeSlots[slotIndex].GetComponent<BoxCollider>();
+		if (slotCollider != null)
 		{
-			component.enabled = true;
+			slotCollider.enabled = true;
 		}
 		// Own listings hide the buy button so a player cannot buy their own item.
 		if (tradeItemData.TradeType[index].Equals("1"))
@@ -615,15 +614,15 @@ public class TradeScreen : ActiveScreen
 	public void ResetTabPosition()
 	{
 		ClearTradeInfo();
-		RectTransform component = scrollContent.transform.gameObject.GetComponent<RectTransform>();
-		component.offsetMax = new Vector2(0f, -0.5f);
-		component.offsetMin = new Vector2(0f, 424.3072f);
+		RectTransform contentRect = scrollContent.transform.gameObject.GetComponent<RectTransform>();
+		contentRect.offsetMax = new Vector2(0f, -0.5f);
+		contentRect.offsetMin = new Vector2(0f, 424.3072f);
 		scrollRect.StopMovement();
 		// Moves the first five slots to the front in order 0 to 4, so child order matches slot
 		// order before positions are set. This needs at least five slots.
-		for (int num3 = 4; num3 >= 0; num3--)
+		for (int i = 4; i >= 0; i--)
 		{
-			tradeSlots[num3].gameObject.transform.SetAsFirstSibling();
+			tradeSlots[i].gameObject.transform.SetAsFirstSibling();
 		}
 		// Child 4 is placed above the first row and children 0 to 3 below it, 137.2 units apart.
 		scrollContent.transform.GetChild(4).localPosition = new Vector2(scrollContent.transform.GetChild(0).localPosition.x, 66.5f);
@@ -644,152 +643,152 @@ public class TradeScreen : ActiveScreen
 	/// </summary>
 	public void AnItemView(TradeItemData data)
 	{
-		int num = data.TradeID.Count;
+		int listingCount = data.TradeID.Count;
 		if (isShowMyItems)
 		{
-			int num2 = 0;
+			int ownSlotIndex = 0;
 			for (int i = 0; i < data.TradeID.Count; i++)
 			{
 				if (isShowMyItems && !data.TradeType[i].Equals("1"))
 				{
 					continue;
 				}
-				tradeSlots[num2].gameObject.SetActive(true);
-				BoxCollider component = tradeSlots[num2].GetComponent<BoxCollider>();
-				if (component != null)
+				tradeSlots[ownSlotIndex].gameObject.SetActive(true);
+				BoxCollider slotCollider = tradeSlots[ownSlotIndex].GetComponent<BoxCollider>();
+				if (slotCollider != null)
 				{
-					component.enabled = true;
+					slotCollider.enabled = true;
 				}
 				if (data.TradeType[i].Equals("1"))
 				{
-					tradeSlots[num2].BuyButton.gameObject.SetActive(false);
+					tradeSlots[ownSlotIndex].BuyButton.gameObject.SetActive(false);
 				}
 				else
 				{
-					tradeSlots[num2].BuyButton.gameObject.SetActive(true);
+					tradeSlots[ownSlotIndex].BuyButton.gameObject.SetActive(true);
 				}
 				// SlotIndex here is the listing index, not the slot position, unlike
 				// LoadTradeInfo.
-				tradeSlots[num2].SlotIndex = i;
-				tradeSlots[num2].NavIndex = i;
-				tradeSlots[num2].TradeID = int.Parse(data.TradeID[i]);
-				tradeSlots[num2].ItemRank = int.Parse(data.TradeItemRank[i]);
-				tradeSlots[num2].ItemPriceGold = int.Parse(data.TradeItemGoldPrice[i]);
-				tradeSlots[num2].ItemPriceDiamond = int.Parse(data.TradeItemDiamondPrice[i]);
-				tradeSlots[num2].IdNumberLabel.text = data.TradeID[i];
-				tradeSlots[num2].TradeType = int.Parse(data.TradeType[i]);
+				tradeSlots[ownSlotIndex].SlotIndex = i;
+				tradeSlots[ownSlotIndex].NavIndex = i;
+				tradeSlots[ownSlotIndex].TradeID = int.Parse(data.TradeID[i]);
+				tradeSlots[ownSlotIndex].ItemRank = int.Parse(data.TradeItemRank[i]);
+				tradeSlots[ownSlotIndex].ItemPriceGold = int.Parse(data.TradeItemGoldPrice[i]);
+				tradeSlots[ownSlotIndex].ItemPriceDiamond = int.Parse(data.TradeItemDiamondPrice[i]);
+				tradeSlots[ownSlotIndex].IdNumberLabel.text = data.TradeID[i];
+				tradeSlots[ownSlotIndex].TradeType = int.Parse(data.TradeType[i]);
 				if (int.Parse(data.TradeItemDiamondPrice[i]) != 0)
 				{
-					tradeSlots[num2].DiamondSprite.gameObject.SetActive(true);
-					tradeSlots[num2].ItemPriceDiamondLabel.gameObject.SetActive(true);
-					tradeSlots[num2].ItemPriceDiamondLabel.text = data.TradeItemDiamondPrice[i];
+					tradeSlots[ownSlotIndex].DiamondSprite.gameObject.SetActive(true);
+					tradeSlots[ownSlotIndex].ItemPriceDiamondLabel.gameObject.SetActive(true);
+					tradeSlots[ownSlotIndex].ItemPriceDiamondLabel.text = data.TradeItemDiamondPrice[i];
 				}
 				if (int.Parse(data.TradeItemGoldPrice[i]) != 0)
 				{
-					tradeSlots[num2].GoldSprite.gameObject.SetActive(true);
-					tradeSlots[num2].ItemPriceGoldLabel.gameObject.SetActive(true);
-					tradeSlots[num2].ItemPriceGoldLabel.text = data.TradeItemGoldPrice[i];
+					tradeSlots[ownSlotIndex].GoldSprite.gameObject.SetActive(true);
+					tradeSlots[ownSlotIndex].ItemPriceGoldLabel.gameObject.SetActive(true);
+					tradeSlots[ownSlotIndex].ItemPriceGoldLabel.text = data.TradeItemGoldPrice[i];
 				}
-				tradeSlots[num2].InitializeTimerCountdown(float.Parse(data.TradeItemExpiration[i]));
-				if (tradeSlots[num2].ItemRank != 0)
+				tradeSlots[ownSlotIndex].InitializeTimerCountdown(float.Parse(data.TradeItemExpiration[i]));
+				if (tradeSlots[ownSlotIndex].ItemRank != 0)
 				{
-					tradeSlots[num2].InitializeRank();
+					tradeSlots[ownSlotIndex].InitializeRank();
 					if (int.Parse(data.TradeItemUpgradeLevel[i]) > 0)
 					{
 						if (data.TradeItemName[i].Contains("Shirt") || data.TradeItemName[i].Contains("Pants") || data.TradeItemName[i].Contains("Gauntlet") || data.TradeItemName[i].Contains("Shoes") || data.TradeItemName[i].Contains("Skirt"))
 						{
-							tradeSlots[num2].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]) + "+" + data.TradeItemUpgradeLevel[i];
+							tradeSlots[ownSlotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]) + "+" + data.TradeItemUpgradeLevel[i];
 						}
 						else
 						{
-							tradeSlots[num2].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]) + "+" + data.TradeItemUpgradeLevel[i];
+							tradeSlots[ownSlotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]) + "+" + data.TradeItemUpgradeLevel[i];
 						}
 					}
 					else if (data.TradeItemName[i].Contains("Shirt") || data.TradeItemName[i].Contains("Pants") || data.TradeItemName[i].Contains("Gauntlet") || data.TradeItemName[i].Contains("Shoes") || data.TradeItemName[i].Contains("Skirt"))
 					{
-						tradeSlots[num2].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]);
+						tradeSlots[ownSlotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]);
 					}
 					else
 					{
-						tradeSlots[num2].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]);
+						tradeSlots[ownSlotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[i]);
 					}
 				}
 				else
 				{
-					tradeSlots[num2].ItemAmount = int.Parse(data.TradeItemAmount[i]);
-					tradeSlots[num2].ItemNameLabel.text = Localization.Localize(data.TradeItemName[i]) + "(" + tradeSlots[num2].ItemAmount + ")";
+					tradeSlots[ownSlotIndex].ItemAmount = int.Parse(data.TradeItemAmount[i]);
+					tradeSlots[ownSlotIndex].ItemNameLabel.text = Localization.Localize(data.TradeItemName[i]) + "(" + tradeSlots[ownSlotIndex].ItemAmount + ")";
 				}
-				num2++;
+				ownSlotIndex++;
 			}
 			return;
 		}
-		int num3 = 0;
-		for (int j = 0; j < num; j++)
+		int slotIndex = 0;
+		for (int j = 0; j < listingCount; j++)
 		{
-			tradeSlots[num3].gameObject.SetActive(true);
-			BoxCollider component2 = tradeSlots[num3].GetComponent<BoxCollider>();
-			if (component2 != null)
+			tradeSlots[slotIndex].gameObject.SetActive(true);
+			BoxCollider slotCollider = tradeSlots[slotIndex].GetComponent<BoxCollider>();
+			if (slotCollider != null)
 			{
-				component2.enabled = true;
+				slotCollider.enabled = true;
 			}
 			if (data.TradeType[j].Equals("1"))
 			{
-				tradeSlots[num3].BuyButton.gameObject.SetActive(false);
+				tradeSlots[slotIndex].BuyButton.gameObject.SetActive(false);
 			}
 			else
 			{
-				tradeSlots[num3].BuyButton.gameObject.SetActive(true);
+				tradeSlots[slotIndex].BuyButton.gameObject.SetActive(true);
 			}
-			tradeSlots[num3].SlotIndex = j;
-			tradeSlots[num3].NavIndex = j;
-			tradeSlots[num3].TradeID = int.Parse(data.TradeID[j]);
-			tradeSlots[num3].ItemRank = int.Parse(data.TradeItemRank[j]);
-			tradeSlots[num3].ItemPriceGold = int.Parse(data.TradeItemGoldPrice[j]);
-			tradeSlots[num3].ItemPriceDiamond = int.Parse(data.TradeItemDiamondPrice[j]);
-			tradeSlots[num3].IdNumberLabel.text = data.TradeID[j];
-			tradeSlots[num3].TradeType = int.Parse(data.TradeType[j]);
+			tradeSlots[slotIndex].SlotIndex = j;
+			tradeSlots[slotIndex].NavIndex = j;
+			tradeSlots[slotIndex].TradeID = int.Parse(data.TradeID[j]);
+			tradeSlots[slotIndex].ItemRank = int.Parse(data.TradeItemRank[j]);
+			tradeSlots[slotIndex].ItemPriceGold = int.Parse(data.TradeItemGoldPrice[j]);
+			tradeSlots[slotIndex].ItemPriceDiamond = int.Parse(data.TradeItemDiamondPrice[j]);
+			tradeSlots[slotIndex].IdNumberLabel.text = data.TradeID[j];
+			tradeSlots[slotIndex].TradeType = int.Parse(data.TradeType[j]);
 			if (int.Parse(data.TradeItemDiamondPrice[j]) != 0)
 			{
-				tradeSlots[num3].DiamondSprite.gameObject.SetActive(true);
-				tradeSlots[num3].ItemPriceDiamondLabel.gameObject.SetActive(true);
-				tradeSlots[num3].ItemPriceDiamondLabel.text = data.TradeItemDiamondPrice[j];
+				tradeSlots[slotIndex].DiamondSprite.gameObject.SetActive(true);
+				tradeSlots[slotIndex].ItemPriceDiamondLabel.gameObject.SetActive(true);
+				tradeSlots[slotIndex].ItemPriceDiamondLabel.text = data.TradeItemDiamondPrice[j];
 			}
 			if (int.Parse(data.TradeItemGoldPrice[j]) != 0)
 			{
-				tradeSlots[num3].GoldSprite.gameObject.SetActive(true);
-				tradeSlots[num3].ItemPriceGoldLabel.gameObject.SetActive(true);
-				tradeSlots[num3].ItemPriceGoldLabel.text = data.TradeItemGoldPrice[j];
+				tradeSlots[slotIndex].GoldSprite.gameObject.SetActive(true);
+				tradeSlots[slotIndex].ItemPriceGoldLabel.gameObject.SetActive(true);
+				tradeSlots[slotIndex].ItemPriceGoldLabel.text = data.TradeItemGoldPrice[j];
 			}
-			tradeSlots[num3].InitializeTimerCountdown(float.Parse(data.TradeItemExpiration[j]));
-			if (tradeSlots[num3].ItemRank != 0)
+			tradeSlots[slotIndex].InitializeTimerCountdown(float.Parse(data.TradeItemExpiration[j]));
+			if (tradeSlots[slotIndex].ItemRank != 0)
 			{
-				tradeSlots[num3].InitializeRank();
+				tradeSlots[slotIndex].InitializeRank();
 				if (int.Parse(data.TradeItemUpgradeLevel[j]) > 0)
 				{
 					if (data.TradeItemName[j].Contains("Shirt") || data.TradeItemName[j].Contains("Pants") || data.TradeItemName[j].Contains("Gauntlet") || data.TradeItemName[j].Contains("Shoes") || data.TradeItemName[j].Contains("Skirt"))
 					{
-						tradeSlots[num3].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]) + "+" + data.TradeItemUpgradeLevel[j];
+						tradeSlots[slotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]) + "+" + data.TradeItemUpgradeLevel[j];
 					}
 					else
 					{
-						tradeSlots[num3].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]) + "+" + data.TradeItemUpgradeLevel[j];
+						tradeSlots[slotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]) + "+" + data.TradeItemUpgradeLevel[j];
 					}
 				}
 				else if (data.TradeItemName[j].Contains("Shirt") || data.TradeItemName[j].Contains("Pants") || data.TradeItemName[j].Contains("Gauntlet") || data.TradeItemName[j].Contains("Shoes") || data.TradeItemName[j].Contains("Skirt"))
 				{
-					tradeSlots[num3].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]);
+					tradeSlots[slotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]);
 				}
 				else
 				{
-					tradeSlots[num3].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]);
+					tradeSlots[slotIndex].ItemNameLabel.text = TranslateItemName(data.TradeItemName[j]);
 				}
 			}
 			else
 			{
-				tradeSlots[num3].ItemAmount = int.Parse(data.TradeItemAmount[j]);
-				tradeSlots[num3].ItemNameLabel.text = Localization.Localize(data.TradeItemName[j]) + "(" + tradeSlots[num3].ItemAmount + ")";
+				tradeSlots[slotIndex].ItemAmount = int.Parse(data.TradeItemAmount[j]);
+				tradeSlots[slotIndex].ItemNameLabel.text = Localization.Localize(data.TradeItemName[j]) + "(" + tradeSlots[slotIndex].ItemAmount + ")";
 			}
-			num3++;
+			slotIndex++;
 		}
 	}
 
@@ -804,14 +803,14 @@ public class TradeScreen : ActiveScreen
 		{
 			return name;
 		}
-		string text = string.Empty;
-		string[] array = name.Split(' ');
-		for (int i = 0; i < array.Length - 1; i++)
+		string translatedName = string.Empty;
+		string[] words = name.Split(' ');
+		for (int i = 0; i < words.Length - 1; i++)
 		{
-			text = text + Localization.Localize(array[i]) + " ";
+			translatedName = translatedName + Localization.Localize(words[i]) + " ";
 		}
-		text += Localization.Localize(array[array.Length - 1]);
-		return text;
+		translatedName += Localization.Localize(words[words.Length - 1]);
+		return translatedName;
 	}
 
 	/// <summary>
@@ -1081,9 +1080,9 @@ public class TradeScreen : ActiveScreen
 	/// The label names the view the button switches to, not the current one. Page numbers are
 	/// recomputed because the listing count depends on the filter.
 	/// </summary>
-	private void SetShowMyItems(bool flag)
+	private void SetShowMyItems(bool showMyItems)
 	{
-		isShowMyItems = flag;
+		isShowMyItems = showMyItems;
 		if (isShowMyItems)
 		{
 			isShowMyItemsLabel.text = Localization.Localize("Total Items");
