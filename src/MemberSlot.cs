@@ -129,11 +129,11 @@ public class MemberSlot : MonoBehaviour
 	{
 		GuildScreenController guildScreen = UIScreenManager.Instance.GetActiveScreen<GuildScreenController>();
 		// Every action except Information needs the viewed guild to be the player's own guild.
-		if (buttonState != 0 && GameInformation.GuildNames != guildScreen.m_DataScreen.m_GuildName)
+		if (buttonState != ButtonState.Infomation && GameInformation.GuildNames != guildScreen.m_DataScreen.m_GuildName)
 		{
 			UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-			DynamicErrorScreen obj = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-			obj.InitializeMessage("You do not have access to the feature.");
+			DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+			dynamicErrorScreen.InitializeMessage("You do not have access to the feature.");
 			return;
 		}
 		switch (buttonState)
@@ -147,14 +147,14 @@ public class MemberSlot : MonoBehaviour
 			if (GameInformation.GuildPoition < 10)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj6 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj6.InitializeMessage("You do not have access to the feature.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("You do not have access to the feature.");
 			}
 			else if (m_PlayerID == GameInformation.UserIDRandNumber && m_Gender == GameInformation.CharacterPlayer)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj7 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj7.InitializeMessage("You can not delegate to yourself.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("You can not delegate to yourself.");
 			}
 			else
 			{
@@ -164,33 +164,33 @@ public class MemberSlot : MonoBehaviour
 			break;
 		case ButtonState.Appointment:
 		{
-			List<MemberSlot> list = guildScreen.m_DataScreen.memberSlots.FindAll((MemberSlot x) => x.m_Position == 9);
+			List<MemberSlot> subLeaders = guildScreen.m_DataScreen.memberSlots.FindAll((MemberSlot x) => x.m_Position == 9);
 			// Example: with 25 members, 25 × 0.1 truncates to 2, so this branch refuses while
 			// there are 2 or more sub-leaders (position 9). At 10 members or fewer this check is
 			// skipped.
-			if (guildScreen.m_DataScreen.m_PeopleCount > 10 && list.Count >= (int)((float)guildScreen.m_DataScreen.m_PeopleCount * 0.1f))
+			if (guildScreen.m_DataScreen.m_PeopleCount > 10 && subLeaders.Count >= (int)(guildScreen.m_DataScreen.m_PeopleCount * 0.1f))
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj2.InitializeMessage("The position of the sub-guild master is full.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("The position of the sub-guild master is full.");
 			}
-			else if (guildScreen.m_DataScreen.m_PeopleCount == GameInformation.g_GuildMemberMaxCount && list.Count >= 4)
+			else if (guildScreen.m_DataScreen.m_PeopleCount == GameInformation.g_GuildMemberMaxCount && subLeaders.Count >= 4)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj3 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj3.InitializeMessage("The position of the sub-guild master is full.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("The position of the sub-guild master is full.");
 			}
 			else if (GameInformation.GuildPoition < 10)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj4 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj4.InitializeMessage("You do not have access to the feature.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("You do not have access to the feature.");
 			}
 			else if (GameInformation.GuildPoition < 9)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj5 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj5.InitializeTradeMessage(m_PlayerName, "is already a sub-guild master.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeTradeMessage(m_PlayerName, "is already a sub-guild master.");
 			}
 			else
 			{
@@ -205,14 +205,14 @@ public class MemberSlot : MonoBehaviour
 			if (GameInformation.GuildPoition == 10 && m_PlayerID == GameInformation.UserIDRandNumber && m_Gender == GameInformation.CharacterPlayer)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj8 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj8.InitializeMessage("You can not kick yourself out.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("You can not kick yourself out.");
 			}
 			else if (GameInformation.GuildPoition <= m_Position)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj9 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj9.InitializeMessage("My position is low and I can not expel it.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("My position is low and I can not expel it.");
 			}
 			else if (m_Position == 9)
 			{
@@ -309,8 +309,8 @@ public class MemberSlot : MonoBehaviour
 				else if (NextPosition == 9)
 				{
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-					DynamicErrorScreen obj2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					obj2.InitializeMessage(string.Format(Localization.Localize("Appointed as a subordinate guild master. {0} to"), m_PlayerName));
+					DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					dynamicErrorScreen.InitializeMessage(string.Format(Localization.Localize("Appointed as a subordinate guild master. {0} to"), m_PlayerName));
 				}
 				InitializeText();
 				// Set after a change to the guild's membership.
@@ -318,10 +318,10 @@ public class MemberSlot : MonoBehaviour
 			}
 		};
 		yield return StartCoroutine(ServerFunction.Guild.SetDelegationAndAppointment(NextPosition, m_PlayerID, m_Gender, action));
-		LoadingWindowScreen obj = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-		if (obj != null)
+		LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+		if (loadingWindowScreen != null)
 		{
-			obj.OnBack();
+			loadingWindowScreen.OnBack();
 		}
 	}
 
@@ -334,8 +334,8 @@ public class MemberSlot : MonoBehaviour
 			if (value)
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj2.InitializeTradeMessage(m_PlayerName, "is being kicked out.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeTradeMessage(m_PlayerName, "is being kicked out.");
 				// The slot is removed from the list before its object is destroyed, so the list
 				// never holds a destroyed row.
 				guildScreen.m_DataScreen.memberSlots.Remove(this);
@@ -350,10 +350,10 @@ public class MemberSlot : MonoBehaviour
 			}
 		};
 		yield return StartCoroutine(ServerFunction.Guild.ExitPlayer(m_PlayerID, m_Gender, action));
-		LoadingWindowScreen obj = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-		if (obj != null)
+		LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+		if (loadingWindowScreen != null)
 		{
-			obj.OnBack();
+			loadingWindowScreen.OnBack();
 		}
 	}
 
