@@ -38,13 +38,13 @@ public class TestForTutorial : MonoBehaviour
         SetTutorialVar((int)TutorialState);
         Debug.Log(TutorialState.ToString() + "로 변경");
     }
-    void SetTutorialVar(int num)
+    void SetTutorialVar(int doneTutorialCount)
     {
         GameInformation.IsTutorialDisconnect = false;
         bool[] Vars = new bool[11];
         for (int i = 0; i < Vars.Length; i++)
         {
-            if (i < num)
+            if (i < doneTutorialCount)
                 Vars[i] = true;
             else
                 Vars[i] = false;
@@ -91,46 +91,46 @@ public class TestForTutorial : MonoBehaviour
     }
     public void ValueChange(int value)
     {
-        int num = 0;
+        int stateValue = 0;
         switch (value)
         {
             case 1:
-                num = 0;
+                stateValue = 0;
                 break;
             case 2:
-                num = 1;
+                stateValue = 1;
                 break;
             case 3:
-                num = 3;
+                stateValue = 3;
                 break;
             case 4:
-                num = 4;
+                stateValue = 4;
                 break;
             case 5:
-                num = 5;
+                stateValue = 5;
                 break;
             case 6:
-                num = 6;
+                stateValue = 6;
                 break;
             case 7:
-                num = 7;
+                stateValue = 7;
                 break;
             case 8:
-                num = 8;
+                stateValue = 8;
                 break;
             case 9:
-                num = 9;
+                stateValue = 9;
                 break;
             case 10:
-                num = 10;
+                stateValue = 10;
                 break;
             case 0:
-                num = -1;
+                stateValue = -1;
                 break;
         }
-        TutorialState = (eTutorialState)num;
+        TutorialState = (eTutorialState)stateValue;
 
-        Debug.Log("@int : " + num);
+        Debug.Log("@int : " + stateValue);
         Debug.Log("현재 튜토리얼 상태 : " + TutorialState.ToString());
 
     }
