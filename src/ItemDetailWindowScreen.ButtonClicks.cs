@@ -28,20 +28,17 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 						{
 							case "Amulet:":
 								{
-									object obj = data;
-									data = string.Concat(obj, slots.PetItemData.AmuletData.InventoryID.ToString());
+									data += slots.PetItemData.AmuletData.InventoryID.ToString();
 									break;
 								}
 							case "Ring1:":
 								{
-									object obj2 = data;
-									data = string.Concat(obj2, slots.PetItemData.Ring1Data.InventoryID.ToString());
+									data += slots.PetItemData.Ring1Data.InventoryID.ToString();
 									break;
 								}
 							case "Ring2:":
 								{
-									object obj3 = data;
-									data = string.Concat(obj3, slots.PetItemData.Ring2Data.InventoryID.ToString());
+									data += slots.PetItemData.Ring2Data.InventoryID.ToString();
 									break;
 								}
 						}
@@ -54,10 +51,9 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 					// not append a second status.
 					if (slots.OldSlotIndex != 0)
 					{
-						object obj4 = data;
 						// With OldSlotIndex 3 and _name "Ring1:" this yields
 						// "Ring1:3+<status>UNCEQUIPPED+".
-						data = string.Concat(obj4, slots.OldSlotIndex);
+						data += slots.OldSlotIndex;
 						// If OldSlotIndex is 0 the catch does not return, and the record continues
 						// below as CEQUIPPED with no id after the name.
 						data += "+";
@@ -70,8 +66,7 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 			}
 			else if (slots.OldSlotIndex != 0)
 			{
-				object obj5 = data;
-				data = string.Concat(obj5, slots.OldSlotIndex);
+				data += slots.OldSlotIndex;
 				data += "+";
 				data += _status;
 				data += "UNCEQUIPPED";
@@ -249,33 +244,33 @@ public partial class ItemDetailWindowScreen : ActiveScreen
 		dynamicYesNoConfirmationScreen.IsRemoveGemstone = true;
 		// The removal cost grows by 10 gems per slot, 20 for slot 0 up to 70 for slot 5; any other
 		// index shows a cost of 0.
-		int num = 0;
+		int removalCost = 0;
 		if (gemStoneSlot.GemSlotIndex == 0)
 		{
-			num = 20;
+			removalCost = 20;
 		}
 		else if (gemStoneSlot.GemSlotIndex == 1)
 		{
-			num = 30;
+			removalCost = 30;
 		}
 		else if (gemStoneSlot.GemSlotIndex == 2)
 		{
-			num = 40;
+			removalCost = 40;
 		}
 		else if (gemStoneSlot.GemSlotIndex == 3)
 		{
-			num = 50;
+			removalCost = 50;
 		}
 		else if (gemStoneSlot.GemSlotIndex == 4)
 		{
-			num = 60;
+			removalCost = 60;
 		}
 		else if (gemStoneSlot.GemSlotIndex == 5)
 		{
-			num = 70;
+			removalCost = 70;
 		}
 		// The cost text is not localized and has no space before "gems".
-		dynamicYesNoConfirmationScreen.InitializeMessage("Removing Gemstones cost " + num + "gems Would you like to proceed?");
+		dynamicYesNoConfirmationScreen.InitializeMessage("Removing Gemstones cost " + removalCost + "gems Would you like to proceed?");
 		dynamicYesNoConfirmationScreen.InitializeGemStoneValues(gemStoneSlot);
 	}
 
