@@ -234,9 +234,9 @@ public partial class ItemDetailWindowScreen : ActiveScreen
                 for (int i = 1; i < data.Length; i++)
                 {
                     string[] temp = data[i].Split('+');
-                    string str = temp[0];
-                    string num = temp[1];
-                    dictionary.Add(str, num);
+                    string rewardName = temp[0];
+                    string rewardAmount = temp[1];
+                    dictionary.Add(rewardName, rewardAmount);
                 }
             }
             else
