@@ -28,15 +28,15 @@ public class StaminaTimer : MonoBehaviour
 		}
 		// Converts elapsed seconds into whole stamina points. Example: 750 s with MaxStaminaTimer
 		// 300 gives 2 points and leaves 150 s in the timer.
-		int num = (int)(GameInformation.CurrentStaminaTimer / GameInformation.MaxStaminaTimer);
-		if (num > 0)
+		int gainedStamina = (int)(GameInformation.CurrentStaminaTimer / GameInformation.MaxStaminaTimer);
+		if (gainedStamina > 0)
 		{
 			GameInformation.CurrentStaminaTimer %= GameInformation.MaxStaminaTimer;
 			// Offline gain is capped at max stamina, and it is not added at all when stamina is
 			// already full.
 			if (GameInformation.PlayerStamina < GameInformation.PlayerMaxStamina)
 			{
-				GameInformation.PlayerStamina += num;
+				GameInformation.PlayerStamina += gainedStamina;
 				if (GameInformation.PlayerStamina > GameInformation.PlayerMaxStamina)
 				{
 					GameInformation.PlayerStamina = GameInformation.PlayerMaxStamina;

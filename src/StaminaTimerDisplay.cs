@@ -34,21 +34,21 @@ public class StaminaTimerDisplay : MonoBehaviour
 	private void ShowTimer()
 	{
 		// The timer can pass its limit for one frame, so the remaining time is clamped at 0.
-		float num = GameInformation.MaxStaminaTimer - GameInformation.CurrentStaminaTimer;
-		if (num < 0f)
+		float remainingSeconds = GameInformation.MaxStaminaTimer - GameInformation.CurrentStaminaTimer;
+		if (remainingSeconds < 0f)
 		{
-			num = 0f;
+			remainingSeconds = 0f;
 		}
-		int num2 = (int)(num / 60f);
+		int minutes = (int)(remainingSeconds / 60f);
 		// Float % 60 stays below 60, so the check below only guards the cast. Example: 125.7 s
 		// shows "2: 05".
-		int num3 = (int)(num % 60f);
-		if (num3 == 60)
+		int seconds = (int)(remainingSeconds % 60f);
+		if (seconds == 60)
 		{
-			num2++;
-			num3 = 0;
+			minutes++;
+			seconds = 0;
 		}
-		this.displayTimer.text = string.Format("{0}: {1:00}", num2, num3);
+		this.displayTimer.text = string.Format("{0}: {1:00}", minutes, seconds);
 	}
 
 	// Token: 0x0400177C RID: 6012
