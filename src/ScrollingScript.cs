@@ -199,25 +199,25 @@ public class ScrollingScript : MonoBehaviour
 	//배경의 위치를 조절합니다.
 	private void SetPosition(int SetIndex, int refIndex, bool plus)
 	{
-		float num = 0f;
+		float offsetX = 0f;
 		// Sign picks the direction: plus places the tile right of the reference, minus places it
 		// left.
 		if (plus)
 		{
-			num = this.value;
+			offsetX = this.value;
 		}
 		else
 		{
-			num = -this.value;
+			offsetX = -this.value;
 		}
 
 		// 포어그라운드 X 포지션
-		this.layer.BackLayer[SetIndex].transform.localPosition = new Vector3(this.layer.BackLayer[refIndex].transform.localPosition.x + num, this.layer.BackLayer[SetIndex].transform.localPosition.y, this.layer.BackLayer[SetIndex].transform.parent.transform.localPosition.z);
+		this.layer.BackLayer[SetIndex].transform.localPosition = new Vector3(this.layer.BackLayer[refIndex].transform.localPosition.x + offsetX, this.layer.BackLayer[SetIndex].transform.localPosition.y, this.layer.BackLayer[SetIndex].transform.parent.transform.localPosition.z);
 		// Unlike the other layers, z is taken from the reference tile instead of the parent.
-		this.layer.FirstLayer[SetIndex].transform.localPosition = new Vector3(this.layer.FirstLayer[refIndex].transform.localPosition.x + num, this.layer.FirstLayer[SetIndex].transform.localPosition.y, this.layer.FirstLayer[refIndex].transform.localPosition.z);
-		this.layer.SecondLayer[SetIndex].transform.localPosition = new Vector3(this.layer.SecondLayer[refIndex].transform.localPosition.x + num, this.layer.SecondLayer[SetIndex].transform.localPosition.y, this.layer.SecondLayer[SetIndex].transform.parent.transform.localPosition.z);
-		this.layer.ThirdLayer[SetIndex].transform.localPosition = new Vector3(this.layer.ThirdLayer[refIndex].transform.localPosition.x + num, this.layer.ThirdLayer[SetIndex].transform.localPosition.y, this.layer.ThirdLayer[SetIndex].transform.parent.transform.localPosition.z);
-		this.layer.FrontLayer[SetIndex].transform.localPosition = new Vector3(this.layer.FrontLayer[refIndex].transform.localPosition.x + num, this.layer.FrontLayer[SetIndex].transform.localPosition.y, this.layer.FrontLayer[SetIndex].transform.parent.transform.localPosition.z);
+		this.layer.FirstLayer[SetIndex].transform.localPosition = new Vector3(this.layer.FirstLayer[refIndex].transform.localPosition.x + offsetX, this.layer.FirstLayer[SetIndex].transform.localPosition.y, this.layer.FirstLayer[refIndex].transform.localPosition.z);
+		this.layer.SecondLayer[SetIndex].transform.localPosition = new Vector3(this.layer.SecondLayer[refIndex].transform.localPosition.x + offsetX, this.layer.SecondLayer[SetIndex].transform.localPosition.y, this.layer.SecondLayer[SetIndex].transform.parent.transform.localPosition.z);
+		this.layer.ThirdLayer[SetIndex].transform.localPosition = new Vector3(this.layer.ThirdLayer[refIndex].transform.localPosition.x + offsetX, this.layer.ThirdLayer[SetIndex].transform.localPosition.y, this.layer.ThirdLayer[SetIndex].transform.parent.transform.localPosition.z);
+		this.layer.FrontLayer[SetIndex].transform.localPosition = new Vector3(this.layer.FrontLayer[refIndex].transform.localPosition.x + offsetX, this.layer.FrontLayer[SetIndex].transform.localPosition.y, this.layer.FrontLayer[SetIndex].transform.parent.transform.localPosition.z);
 
 		Vector3 temp = Vector3.zero;
 		// Updates five animation children per tile, so each parent must have a first child with
