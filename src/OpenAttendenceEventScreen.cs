@@ -42,14 +42,13 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 	// Token: 0x06001418 RID: 5144 RVA: 0x00037AF8 File Offset: 0x00035EF8
 	protected override void AttendenceAnimation()
 	{
-		SkeletonAnimation component = this.attendenceAnimation.GetComponent<SkeletonAnimation>();
-		Transform component2 = this.attendenceAnimation.GetComponent<Transform>();
-		component2.position = this.activeButton.transform.position;
+		SkeletonAnimation skeletonAnimation = this.attendenceAnimation.GetComponent<SkeletonAnimation>();
+		this.attendenceAnimation.GetComponent<Transform>().position = this.activeButton.transform.position;
 		this.attendenceAnimation.SetActive(true);
-		component.OneShotStart();
+		skeletonAnimation.OneShotStart();
 		// The handler is added on each run and never removed, so the flag below keeps the message
 		// from opening twice.
-		component.AnimationState.End += this.AnimationState_End;
+		skeletonAnimation.AnimationState.End += this.AnimationState_End;
 	}
 
 	// Token: 0x06001419 RID: 5145 RVA: 0x00037B76 File Offset: 0x00035F76
