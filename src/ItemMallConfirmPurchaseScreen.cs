@@ -483,7 +483,7 @@ public class ItemMallConfirmPurchaseScreen : ActiveScreen
         PurchaseCountInputPanel.SetActive(false);
     }
 
-    public void SetPriceToText(int num)
+    public void SetPriceToText(int digit)
     {
         // The clamp below keeps the text at two digits at most, so this length limit does not come
         // into play in normal input.
@@ -495,7 +495,7 @@ public class ItemMallConfirmPurchaseScreen : ActiveScreen
         if (InputCountText.text.Equals("0"))
             InputCountText.text = string.Empty;
 
-        InputCountText.text += num.ToString();
+        InputCountText.text += digit.ToString();
 
         // Any entry above 99 snaps to 99. For example, typing 1, 2, 3 gives 12 and then 99.
         if (int.Parse(InputCountText.text) > nMaxItemCanBuy)

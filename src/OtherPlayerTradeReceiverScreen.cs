@@ -82,8 +82,8 @@ public class OtherPlayerTradeReceiverScreen : ActiveScreen {
 		}		
 	}
 	
-	public void ShowTradeReady(bool flag) {
-		this.tradeStatusBack.SetActive(flag);
+	public void ShowTradeReady(bool isReady) {
+		this.tradeStatusBack.SetActive(isReady);
 	}
 	
 	void ResetData() {

@@ -421,7 +421,7 @@ public class TradeToScreen : ActiveScreen
         priceInputCalc.SetActive(false);
     }
 
-    public void SetPriceToText(int num)
+    public void SetPriceToText(int digit)
     {
         // Caps the keypad at nine digits, so the longest entry is 999999999, which still fits in
         // an int.
@@ -433,7 +433,7 @@ public class TradeToScreen : ActiveScreen
         if (tempPriceInputField.text.Equals("0"))
             tempPriceInputField.text = string.Empty;
 
-        tempPriceInputField.text += num.ToString();
+        tempPriceInputField.text += digit.ToString();
     }
 
     public void DeletePriceToText()
