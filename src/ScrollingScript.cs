@@ -128,10 +128,10 @@ public class ScrollingScript : MonoBehaviour
 
 	void InstantiateAnimation(GameObject Anim, Transform parent)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(Anim);
-		gameObject.transform.parent = parent;
-		gameObject.transform.localPosition = UnityEngine.Vector3.zero;
-		gameObject.transform.localScale = UnityEngine.Vector3.one;
+		GameObject animationObject = UnityEngine.Object.Instantiate<GameObject>(Anim);
+		animationObject.transform.parent = parent;
+		animationObject.transform.localPosition = UnityEngine.Vector3.zero;
+		animationObject.transform.localScale = UnityEngine.Vector3.one;
 	}
 
 	//백그라운드를 정열한다.
@@ -140,8 +140,7 @@ public class ScrollingScript : MonoBehaviour
 		// 이미지 X 절대좌표 15, -14, -42 로 배치및 정렬
 		this.renderers.Sort(delegate (Renderer x1, Renderer x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
@@ -151,8 +150,7 @@ public class ScrollingScript : MonoBehaviour
 		// 애니메이션 X 절대좌표 15, -14, -42 로 배치및 정렬
 		this.layer.BackLayer.Sort(delegate (GameObject x1, GameObject x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
@@ -160,8 +158,7 @@ public class ScrollingScript : MonoBehaviour
 		});
 		this.layer.FrontLayer.Sort(delegate (GameObject x1, GameObject x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
@@ -169,8 +166,7 @@ public class ScrollingScript : MonoBehaviour
 		});
 		this.layer.FirstLayer.Sort(delegate (GameObject x1, GameObject x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
@@ -178,8 +174,7 @@ public class ScrollingScript : MonoBehaviour
 		});
 		this.layer.SecondLayer.Sort(delegate (GameObject x1, GameObject x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
@@ -187,8 +182,7 @@ public class ScrollingScript : MonoBehaviour
 		});
 		this.layer.ThirdLayer.Sort(delegate (GameObject x1, GameObject x2)
 		{
-			float x3 = x1.transform.localPosition.x;
-			if (x3 < x2.transform.localPosition.x)
+			if (x1.transform.localPosition.x < x2.transform.localPosition.x)
 			{
 				return -1;
 			}
