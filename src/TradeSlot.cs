@@ -463,10 +463,10 @@ public class TradeSlot : MonoBehaviour
 	public void HideContainer()
 	{
 		gameObject.SetActive(false);
-		BoxCollider component = GetComponent<BoxCollider>();
-		if (component != null)
+		BoxCollider boxCollider = GetComponent<BoxCollider>();
+		if (boxCollider != null)
 		{
-			component.enabled = false;
+			boxCollider.enabled = false;
 		}
 	}
 

@@ -56,8 +56,8 @@ public class UGUIjoystick : MonoBehaviour, IDragHandler, IPointerDownHandler, IP
                 UGUIjoystick.instance = GameObject.FindObjectOfType<UGUIjoystick>();
                 if (UGUIjoystick.instance == null)
                 {
-                    GameObject gameObject = new GameObject("UGUIJoystick");
-                    UGUIjoystick.instance = gameObject.AddComponent<UGUIjoystick>();
+                    GameObject joystickObject = new GameObject("UGUIJoystick");
+                    UGUIjoystick.instance = joystickObject.AddComponent<UGUIjoystick>();
                 }
             }
             return UGUIjoystick.instance;
