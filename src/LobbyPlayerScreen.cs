@@ -574,7 +574,7 @@ public class LobbyPlayerScreen : ActiveScreen {
 		}
 
 		try{
-			string strStatus = (string)p.CustomProperties [(object)"Status"];
+			string strStatus = (string)p.CustomProperties ["Status"];
 			PlayerSaveData Psd = (PlayerSaveData)JsonUtility.FromJson (strStatus, typeof(PlayerSaveData));
 			if (Psd.PartyNoApply) {
 				partyTextLabel.text = Localization.Localize("Decline");

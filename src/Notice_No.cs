@@ -16,7 +16,7 @@ public class Notice_No : MonoBehaviour
 
     private void OnClick()
     {
-        if (!((Object) base.gameObject == (Object) this.noticeNo))
+        if (!(base.gameObject == this.noticeNo))
             return;
         SoundManager.Instance.PlaySFX("ButtonTap", false, 0.0f, 1f, -1);
         this.noticeWindow.gameObject.SetActive(false);

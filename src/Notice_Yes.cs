@@ -21,7 +21,7 @@ public class Notice_Yes : MonoBehaviour
 
     private void OnClick()
     {
-        if (!((Object) base.gameObject == (Object) this.yesButton))
+        if (!(base.gameObject == this.yesButton))
             return;
         SoundManager.Instance.PlaySFX("ButtonTap", false, 0.0f, 1f, -1);
         if (GameInformation.isCharSelect)

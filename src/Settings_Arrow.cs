@@ -17,7 +17,7 @@ public class Settings_Arrow : MonoBehaviour
 
     private void OnClick()
     {
-        if ((Object) base.gameObject == (Object) this.leftArrow)
+        if (base.gameObject == this.leftArrow)
         {
             Settings_Arrow.count = Settings_Arrow.count - 1;
             if (Settings_Arrow.count == 0)
@@ -26,7 +26,7 @@ public class Settings_Arrow : MonoBehaviour
         }
         else
         {
-            if (!((Object) base.gameObject == (Object) this.rightArrow))
+            if (!(base.gameObject == this.rightArrow))
                 return;
             Settings_Arrow.count = Settings_Arrow.count + 1;
             if (Settings_Arrow.count == 4)

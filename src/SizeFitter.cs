@@ -13,7 +13,7 @@ public class SizeFitter : MonoBehaviour
     {
         // Scales y by 16:9 divided by the screen's width/height ratio. At 1920x1080 scaleY is 1.0,
         // and at 2560x1080 it is about 0.75.
-        double temp = (aspect * ((double)Screen.height / (double)Screen.width));
+        double temp = (aspect * ((double)Screen.height / Screen.width));
         float scaleY = (float)temp;
         panel.transform.localScale = new Vector3(panel.transform.localScale.x, scaleY, panel.transform.localScale.z);
     }
