@@ -26,7 +26,7 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 					}
 					// Starts the fixed 3-second cooldown that Update drains; MAX_TIMER holds the
 					// same value.
-					this.cdTimer = 3f;
+					this.cdTimer = MAX_TIMER;
 					this.isOnCooldown = true;
 					this.potionCooldownSprite.fillAmount = 1f;
 					// Heals by a fraction of current HP, not max HP, rounded up and capped at max.
@@ -58,7 +58,7 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 					{
 						this.itemData.itemCount = 0;
 					}
-					this.cdTimer = 3f;
+					this.cdTimer = MAX_TIMER;
 					this.isOnCooldown = true;
 					this.potionCooldownSprite.fillAmount = 1f;
 					// Restores by a fraction of current MP, rounded up and capped at max. Example:
@@ -98,7 +98,7 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 			}
 			// Shrinks the fill linearly from 1 to 0 over 3 seconds. Example: 1.5 s left gives 0.5.
 			// The final tick writes 0, which unlocks the next use.
-			this.potionCooldownSprite.fillAmount = this.cdTimer / 3f;
+			this.potionCooldownSprite.fillAmount = this.cdTimer / MAX_TIMER;
 		}
 	}
 
