@@ -48,7 +48,7 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 			// The gemstone slot count comes from the item held by the screen's UpgradeSlotItem,
 			// not from armorItemData. The armor branch therefore reads activeScreen whenever that
 			// screen is active, and otherwise shows no bonus rows.
-			int gemstoneSlotMaxCount = activeScreen != null ? (int)activeScreen.UpgradeSlotItem.ArmorItemData.maxGemstoneSlot : 0;
+			int gemstoneSlotMaxCount = activeScreen != null ? activeScreen.UpgradeSlotItem.ArmorItemData.maxGemstoneSlot : 0;
 
 			// The first upgrade arrow shows for every armor piece, whether or not it has any bonus
 			// rows.
@@ -332,7 +332,7 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 		{
 			// As in the armor branch, the slot count is read through activeScreen.UpgradeSlotItem,
 			// not from weaponItemData.
-			int gemstoneSlotMaxCount = activeScreen != null ? (int)activeScreen.UpgradeSlotItem.WeaponItemData.maxGemstoneSlot : 0;
+			int gemstoneSlotMaxCount = activeScreen != null ? activeScreen.UpgradeSlotItem.WeaponItemData.maxGemstoneSlot : 0;
 			
 			advanceArrowSpriteZero.gameObject.SetActive(true);
 			

@@ -1372,35 +1372,35 @@ public class InventorySystemScreen : ActiveScreen
                 string colorName = "NORMAL";
                 int grade = 0;
 
-                if ((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.ONESTAR)
+                if (inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.ONESTAR)
                 {
                     colorName = "NORMAL";
                     grade = 1;
                 }
-                else if((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.TWOSTAR)
+                else if(inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.TWOSTAR)
                 {
                     colorName = "ENHANCED";
                     grade = 2;
                 }
-                else if((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.THREESTAR)
+                else if(inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.THREESTAR)
                 {
                     colorName = "MAGICAL";
                     grade = 3;
                 }
 
-                else if((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.FOURSTAR)
+                else if(inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.FOURSTAR)
                 {
                     colorName = "RARE";
                     grade = 4;
                 }
 
-                else if((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.FIVESTAR)
+                else if(inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.FIVESTAR)
                 {
                     colorName = "EPIC";
                     grade = 5;
                 }
 
-                else if((inventorySlotList[i].WeaponItemData as WeaponItem).itemGrade == WeaponItem.ItemGrade.SIXSTAR)
+                else if(inventorySlotList[i].WeaponItemData.itemGrade == WeaponItem.ItemGrade.SIXSTAR)
                 {
                     colorName = "LEGENDARY";
                     grade = 6;
@@ -1411,14 +1411,14 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeRequiredLevellabel((int)(inventorySlotList[i].WeaponItemData as WeaponItem).requiredLevel);
-                inventorySlotList[i].InitializeUpgradeLevelLabel((int)(inventorySlotList[i].WeaponItemData as WeaponItem).itemUpgradeLevel);
+                inventorySlotList[i].InitializeRequiredLevellabel(inventorySlotList[i].WeaponItemData.requiredLevel);
+                inventorySlotList[i].InitializeUpgradeLevelLabel(inventorySlotList[i].WeaponItemData.itemUpgradeLevel);
 
                 // ResetLabels runs after the level labels and before the equipped overlay, so the
                 // overlay set below is not cleared.
                 inventorySlotList[i].ResetLabels();
 
-                if ((inventorySlotList[i].WeaponItemData as WeaponItem).itemStatus == WeaponItem.ItemStatus.EQUIPPED)
+                if (inventorySlotList[i].WeaponItemData.itemStatus == WeaponItem.ItemStatus.EQUIPPED)
                 {
                     inventorySlotList[i].EquippedLabel.gameObject.SetActive(true);
                     inventorySlotList[i].CancelLabel.gameObject.SetActive(false);
@@ -1503,7 +1503,7 @@ public class InventorySystemScreen : ActiveScreen
                             // match wins.
                             foreach(InventorySlot inventorySlot in InventoryDataHandler.Instance.WeaponInventorySlot)
                             {
-                                if((inventorySlot.WeaponItemData as WeaponItem).itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.WeaponItemData.itemID))
+                                if(inventorySlot.WeaponItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.WeaponItemData.itemID))
                                 {
                                     index = inventorySlot.SlotIndex - ((16 * (pageCounter - 1)));
                                 }
@@ -1514,7 +1514,7 @@ public class InventorySystemScreen : ActiveScreen
                             foreach(InventorySlot inventorySlot in InventoryDataHandler.Instance.WeaponInventorySlot)
                             {
 
-                                if((inventorySlot.WeaponItemData as WeaponItem).itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.WeaponItemData.itemID))
+                                if(inventorySlot.WeaponItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.WeaponItemData.itemID))
                                 {
                                     blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.SlotIndex = inventorySlot.SlotIndex;
                                 }
@@ -1749,7 +1749,7 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeItemCountLabel(((MaterialItem)inventorySlotList[i].MaterialItemData).materialCount);
+                inventorySlotList[i].InitializeItemCountLabel(inventorySlotList[i].MaterialItemData.materialCount);
                 inventorySlotList[i].ResetLabels();
 
                 // The detail window and loading window are closed inside the loop, once per filled
@@ -2033,35 +2033,35 @@ public class InventorySystemScreen : ActiveScreen
                 string colorName = "NORMAL";
                 int grade = 0;
 
-                if ((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade== ArmorItem.ItemGrade.ONESTAR)
+                if (inventorySlotList[i].ArmorItemData.itemGrade== ArmorItem.ItemGrade.ONESTAR)
                 {
                     colorName = "NORMAL";
                     grade = 1;
                 }
-                else if((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade == ArmorItem.ItemGrade.TWOSTAR)
+                else if(inventorySlotList[i].ArmorItemData.itemGrade == ArmorItem.ItemGrade.TWOSTAR)
                 {
                     colorName = "ENHANCED";
                     grade = 2;
                 }
-                else if((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade == ArmorItem.ItemGrade.THREESTAR)
+                else if(inventorySlotList[i].ArmorItemData.itemGrade == ArmorItem.ItemGrade.THREESTAR)
                 {
                     colorName = "MAGICAL";
                     grade = 3;
                 }
 
-                else if((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade == ArmorItem.ItemGrade.FOURSTAR)
+                else if(inventorySlotList[i].ArmorItemData.itemGrade == ArmorItem.ItemGrade.FOURSTAR)
                 {
                     colorName = "RARE";
                     grade = 4;
                 }
 
-                else if((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade == ArmorItem.ItemGrade.FIVESTAR)
+                else if(inventorySlotList[i].ArmorItemData.itemGrade == ArmorItem.ItemGrade.FIVESTAR)
                 {
                     colorName = "EPIC";
                     grade = 5;
                 }
 
-                else if((inventorySlotList[i].ArmorItemData as ArmorItem).itemGrade == ArmorItem.ItemGrade.SIXSTAR)
+                else if(inventorySlotList[i].ArmorItemData.itemGrade == ArmorItem.ItemGrade.SIXSTAR)
                 {
                     colorName = "LEGENDARY";
                     grade = 6;
@@ -2072,13 +2072,13 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeRequiredLevellabel((int)(inventorySlotList[i].ArmorItemData as ArmorItem).requiredLevel);
-                inventorySlotList[i].InitializeUpgradeLevelLabel((int)(inventorySlotList[i].ArmorItemData as ArmorItem).itemUpgradeLevel);
+                inventorySlotList[i].InitializeRequiredLevellabel(inventorySlotList[i].ArmorItemData.requiredLevel);
+                inventorySlotList[i].InitializeUpgradeLevelLabel(inventorySlotList[i].ArmorItemData.itemUpgradeLevel);
                 // Unlike the weapon tab, here the grade is set before ResetLabels.
                 inventorySlotList[i].InitializeGrade(grade);
                 inventorySlotList[i].ResetLabels();
 
-                if ((inventorySlotList[i].ArmorItemData as ArmorItem).itemStatus == ArmorItem.ItemStatus.EQUIPPED)
+                if (inventorySlotList[i].ArmorItemData.itemStatus == ArmorItem.ItemStatus.EQUIPPED)
                 {
                     inventorySlotList[i].EquippedLabel.gameObject.SetActive(true);
                     inventorySlotList[i].CancelLabel.gameObject.SetActive(false);
@@ -2385,7 +2385,7 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeItemCountLabel(((Item)inventorySlotList[i].ItemData).itemCount);
+                inventorySlotList[i].InitializeItemCountLabel(inventorySlotList[i].ItemData.itemCount);
                 inventorySlotList[i].ResetLabels();
 
                 if(inventorySlotList[i].ItemData.itemStatus == Item.ItemStatus.EQUIPPED)
@@ -2612,7 +2612,7 @@ public class InventorySystemScreen : ActiveScreen
 
                 inventorySlotList[i].ItemCategorySprite.color = Color.white;
 
-                inventorySlotList[i].InitializeUpgradeLevelLabel((int)inventorySlotList[i].AccessoryItemData.ItemUpgradeLevel);
+                inventorySlotList[i].InitializeUpgradeLevelLabel(inventorySlotList[i].AccessoryItemData.ItemUpgradeLevel);
 
                 inventorySlotList[i].ResetLabels();
 
@@ -2741,7 +2741,7 @@ public class InventorySystemScreen : ActiveScreen
                 
                 inventorySlotList[i].ResetLabels();
 
-                if((inventorySlotList[i].ArmorItemData as ArmorItem).itemStatus == ArmorItem.ItemStatus.EQUIPPED)
+                if(inventorySlotList[i].ArmorItemData.itemStatus == ArmorItem.ItemStatus.EQUIPPED)
                 {
                     inventorySlotList[i].EquippedLabel.gameObject.SetActive(true);
                     inventorySlotList[i].CancelLabel.gameObject.SetActive(false);
@@ -3326,9 +3326,9 @@ public class InventorySystemScreen : ActiveScreen
             {
                 // The cast runs on every slot until a match is found, so a slot without material
                 // data raises and sends the call to the catch path.
-                InventorySlot tempInventorySlot = inventorySlotList.Find(x => ((MaterialItem)x.MaterialItemData).materialName == name);
-                ((MaterialItem)tempInventorySlot.MaterialItemData).materialCount++;
-                tempInventorySlot.InitializeItemCountLabel(((MaterialItem)tempInventorySlot.MaterialItemData).materialCount);
+                InventorySlot tempInventorySlot = inventorySlotList.Find(x => x.MaterialItemData.materialName == name);
+                tempInventorySlot.MaterialItemData.materialCount++;
+                tempInventorySlot.InitializeItemCountLabel(tempInventorySlot.MaterialItemData.materialCount);
             }
             catch
             {
@@ -3347,7 +3347,7 @@ public class InventorySystemScreen : ActiveScreen
         yield return StartCoroutine(InitializeMaterialsTab());
         foreach(InventorySlot tempInventorySlot in inventorySlotList)
         {
-            tempInventorySlot.InitializeItemCountLabel(((MaterialItem)tempInventorySlot.MaterialItemData).materialCount);
+            tempInventorySlot.InitializeItemCountLabel(tempInventorySlot.MaterialItemData.materialCount);
         }
     }
 
