@@ -254,9 +254,9 @@ public class LeaderboardScreen : ActiveScreen
 	{
 		Transform tr = scrollViewPanel.GetComponent<Transform>();
 		if (showTop)
-			tr.localPosition = new Vector3((float)tr.localPosition.x, 179f, (float)tr.localPosition.z);
+			tr.localPosition = new Vector3(tr.localPosition.x, 179f, tr.localPosition.z);
 		else
-			tr.localPosition = new Vector3((float)tr.localPosition.x, 753f, (float)tr.localPosition.z);
+			tr.localPosition = new Vector3(tr.localPosition.x, 753f, tr.localPosition.z);
 		highlights.SetActive(false);
 		// All pooled rows are hidden first, so a page with fewer than 10 entries leaves the rest
 		// hidden.
@@ -288,7 +288,7 @@ public class LeaderboardScreen : ActiveScreen
 				{
 				highlights.GetComponent<Transform>().SetParent(tr.GetChild(x % 10).GetChild(0));
 				highlights.SetActive(true);
-				highlights.GetComponent<Transform>().localPosition = new Vector3((float)highlights.GetComponent<Transform>().localPosition.x, 0f, (float)highlights.GetComponent<Transform>().localPosition.z);
+				highlights.GetComponent<Transform>().localPosition = new Vector3(highlights.GetComponent<Transform>().localPosition.x, 0f, highlights.GetComponent<Transform>().localPosition.z);
 				}
 			}
 			else
@@ -300,7 +300,7 @@ public class LeaderboardScreen : ActiveScreen
 				{
 				highlights.GetComponent<Transform>().SetParent(tr.GetChild(x % 10).GetChild(0));
 				highlights.SetActive(true);
-				highlights.GetComponent<Transform>().localPosition = new Vector3((float)highlights.GetComponent<Transform>().localPosition.x, 0f, (float)highlights.GetComponent<Transform>().localPosition.z);
+				highlights.GetComponent<Transform>().localPosition = new Vector3(highlights.GetComponent<Transform>().localPosition.x, 0f, highlights.GetComponent<Transform>().localPosition.z);
 				}
 			}
 

@@ -112,7 +112,7 @@ public class LobbyGenerator : MonoBehaviour
 		}
 		else
 		{
-			pet = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.AnimationPrefabURL, GameInformation.animationPrefabBundleVersion, petName), transform.position, Quaternion.identity) as GameObject;
+			pet = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.AnimationPrefabURL, GameInformation.animationPrefabBundleVersion, petName), transform.position, Quaternion.identity);
 		}
 
 		Pet_LobbyControlEvent control = pet.GetComponent<Pet_LobbyControlEvent>();

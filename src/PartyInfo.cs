@@ -136,7 +136,7 @@ public class PartyInfo : MonoBehaviour
 
         // The clone copies the name settings set just above, including raycastTarget false and min
         // size 10, before it is resized and moved.
-        GameObject PartyMembersLevelText = Instantiate(transform.GetChild(1).gameObject, transform) as GameObject;
+        GameObject PartyMembersLevelText = Instantiate(transform.GetChild(1).gameObject, transform);
         PartyMembersLevelText.name = "MemeberLevel";
         PartyMembersLevelText.transform.SetAsLastSibling();
         PartyMembersLevelText.GetComponent<RectTransform>().sizeDelta = new Vector2(70f, 35);

@@ -259,7 +259,7 @@ public class WorldMapStage : MonoBehaviour
 
         if (GameInformation.partyMembersName.Count == 0)
         {
-            switch ((int)GameInformation.CharacterPlayer)
+            switch (GameInformation.CharacterPlayer)
             {
                 case (int)EPlayerGender.MALE:                    
 
@@ -299,7 +299,7 @@ public class WorldMapStage : MonoBehaviour
 
     void InitPlayerSorintOrder()
     {
-        switch((int)GameInformation.CharacterPlayer)
+        switch(GameInformation.CharacterPlayer)
         {
             case (int)EPlayerGender.MALE:
                 maleSwordsman.gameObject.GetComponent<MeshRenderer>().sortingOrder = 1;
@@ -357,7 +357,7 @@ public class WorldMapStage : MonoBehaviour
     {        
         SkeletonAnimation sk = null;
 
-        switch ((int)GameInformation.CharacterPlayer)
+        switch (GameInformation.CharacterPlayer)
         {                
             case (int)EPlayerGender.MALE:
                 sk = maleSwordsman;
@@ -401,7 +401,7 @@ public class WorldMapStage : MonoBehaviour
 
         while (true)
         {
-            switch ((int)GameInformation.CharacterPlayer)
+            switch (GameInformation.CharacterPlayer)
             {
                 case (int)EPlayerGender.MALE:
                     if (m_pStageSelect.m_bMapSelect) maleSwordsman.gameObject.SetActive(false);
@@ -576,7 +576,7 @@ public class WorldMapStage : MonoBehaviour
                 StoryGenerator.UserName = GameInformation.FinalUsername;
                 StoryGenerator.Timing = (int)StoryGenerator.E_TIMING.E_BEFORESTORY;
                 StoryGenerator.Area = mapNumber;
-                StoryGenerator.Class = (int)GameInformation.CharacterPlayer;
+                StoryGenerator.Class = GameInformation.CharacterPlayer;
                 StoryGenerator.Number = stageonclick + 1;
 
                 nClearStage = WorldMapUtility.GetAvailStage();
