@@ -239,10 +239,10 @@ public class LobbyHUDScreen_Tutorial : LobbyHUDScreen_Base {
                 // The arrow overlay and the sorting-layer changes are only set up when no
                 // TutorialPanel is already open, so the two panels are not stacked.
                 if (tutScreen == null) {
-                    GameObject obj = Instantiate(Resources.Load("Prefab/UI/ArrowTutorialPanel")) as GameObject;
-                    obj.transform.SetParent(LobbyGenerator.Instance.transform.parent, false);
+                    GameObject arrowPanel = Instantiate(Resources.Load("Prefab/UI/ArrowTutorialPanel")) as GameObject;
+                    arrowPanel.transform.SetParent(LobbyGenerator.Instance.transform.parent, false);
                     // Z of -30 pulls the arrow in front of the lobby scene objects.
-                    obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, -30);
+                    arrowPanel.transform.localPosition = new Vector3(arrowPanel.transform.localPosition.x, arrowPanel.transform.localPosition.y, -30);
                     SetController();
                     // SetController runs immediately and again after 0.35 s, so the controller is
                     // set once more after the newly shown panels have had time to initialise.
@@ -402,9 +402,9 @@ public class LobbyHUDScreen_Tutorial : LobbyHUDScreen_Base {
             HandTutorialScreen handTutScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
             if (tutScreen == null)
             {
-                GameObject obj = Instantiate(Resources.Load("Prefab/UI/ArrowTutorialPanel")) as GameObject;
-                obj.transform.SetParent(LobbyGenerator.Instance.transform.parent, false);
-                obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, -30);
+                GameObject arrowPanel = Instantiate(Resources.Load("Prefab/UI/ArrowTutorialPanel")) as GameObject;
+                arrowPanel.transform.SetParent(LobbyGenerator.Instance.transform.parent, false);
+                arrowPanel.transform.localPosition = new Vector3(arrowPanel.transform.localPosition.x, arrowPanel.transform.localPosition.y, -30);
                 SetController();
                 LobbyHUDScreen hudScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
                 hudScreen.HudContainer.gameObject.SetActive(true);
