@@ -54,7 +54,7 @@ public static partial class ServerFunction
             // chain alive.
             if (Load_Achievements_post.error != null)
             {
-                yield return ServerFunction.StartCoroutine((IEnumerator)ServerFunction.Achievement.GetAchievements(category, isUnachievedTab));
+                yield return ServerFunction.StartCoroutine(ServerFunction.Achievement.GetAchievements(category, isUnachievedTab));
                 yield break;
             }
 
@@ -65,7 +65,7 @@ public static partial class ServerFunction
                 Achievements.ClearAchievements();
                 Achievements.OldSetAchievementInfo(Achievements.Achievements);
                 LoadingWindowScreen loadingWindowPanel2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-                if (loadingWindowPanel2 != (UnityEngine.Object)null)
+                if (loadingWindowPanel2 != null)
                 {
                     loadingWindowPanel2.OnBack();
                 }
@@ -76,158 +76,157 @@ public static partial class ServerFunction
                 // The reply holds at least 22 pipe-separated columns. Each column is a
                 // comma-separated list with one value per achievement, and all columns are indexed
                 // in parallel. A reply with fewer columns throws here.
-                string[] strArray = Load_Achievements_post.text.Split(new char[1] { '|' });
-                List<string> list1 = new List<string>();
-                List<string> list2 = new List<string>();
-                List<string> list3 = new List<string>();
-                List<string> list4 = new List<string>();
-                List<string> list7 = new List<string>();
-                List<string> list8 = new List<string>();
-                List<string> list9 = new List<string>();
-                List<string> list10 = new List<string>();
-                List<string> list11 = new List<string>();
-                List<string> list12 = new List<string>();
-                List<string> list13 = new List<string>();
-                List<string> list14 = new List<string>();
-                List<string> list15 = new List<string>();
-                List<string> list16 = new List<string>();
-                List<string> list17 = new List<string>();
-                List<string> list18 = new List<string>();
-                List<string> list19 = new List<string>();
-                List<string> list20 = new List<string>();
-                List<string> list21 = new List<string>();
-                List<string> list22 = new List<string>();
-                List<string> list23 = new List<string>();
-                List<string> list24 = new List<string>();
-                // Columns are read by position, and several are not copied into the list with the
-                // matching number. For example, column 4 (source4) goes to list22 as current
-                // progress and column 5 (source5) goes to list4 as the target. Keep this mapping
-                // in step with the server's column order.
-                string[] source1 = strArray[0].Split(new char[1] { ',' });
-                string[] source2 = strArray[1].Split(new char[1] { ',' });
-                string[] source3 = strArray[2].Split(new char[1] { ',' });
-                string[] source4 = strArray[3].Split(new char[1] { ',' });
-                string[] source5 = strArray[4].Split(new char[1] { ',' });
-                string[] source6 = strArray[5].Split(new char[1] { ',' });
-                string[] source7 = strArray[6].Split(new char[1] { ',' });
-                string[] source8 = strArray[7].Split(new char[1] { ',' });
-                string[] source9 = strArray[8].Split(new char[1] { ',' });
-                string[] source10 = strArray[9].Split(new char[1] { ',' });
-                string[] source11 = strArray[10].Split(new char[1] { ',' });
-                string[] source12 = strArray[11].Split(new char[1] { ',' });
-                string[] source13 = strArray[12].Split(new char[1] { ',' });
-                string[] source14 = strArray[13].Split(new char[1] { ',' });
-                string[] source15 = strArray[14].Split(new char[1] { ',' });
-                string[] source16 = strArray[15].Split(new char[1] { ',' });
-                string[] source17 = strArray[16].Split(new char[1] { ',' });
-                string[] source18 = strArray[17].Split(new char[1] { ',' });
-                string[] source19 = strArray[18].Split(new char[1] { ',' });
-                string[] source20 = strArray[19].Split(new char[1] { ',' });
-                string[] source21 = strArray[20].Split(new char[1] { ',' });
-                string[] source22 = strArray[21].Split(new char[1] { ',' });
-                list1.AddRange((IEnumerable<string>)source1);
-                list2.AddRange((IEnumerable<string>)source2);
-                list3.AddRange((IEnumerable<string>)source3);
-                // list4 holds the target progress from column 5, and list22 holds the current
-                // progress from column 4.
-                list4.AddRange((IEnumerable<string>)source5);
-                list23.AddRange((IEnumerable<string>)source6);
-                list22.AddRange((IEnumerable<string>)source4);
-                list24.AddRange((IEnumerable<string>)source7);
-                list7.AddRange((IEnumerable<string>)source8);
+                string[] columnTexts = Load_Achievements_post.text.Split(new char[1] { '|' });
+                List<string> achievementIds = new List<string>();
+                List<string> achievementNames = new List<string>();
+                List<string> achievementDescriptions = new List<string>();
+                List<string> targetProgress = new List<string>();
+                List<string> rewardTypes = new List<string>();
+                List<string> rewardValues = new List<string>();
+                List<string> rewardNames = new List<string>();
+                List<string> rewardStars = new List<string>();
+                List<string> rewardReqLevels = new List<string>();
+                List<string> rewardValues2 = new List<string>();
+                List<string> rewardNames2 = new List<string>();
+                List<string> rewardTypes2 = new List<string>();
+                List<string> rewardStars2 = new List<string>();
+                List<string> rewardReqLevels2 = new List<string>();
+                List<string> rewardTypes3 = new List<string>();
+                List<string> rewardValues3 = new List<string>();
+                List<string> rewardNames3 = new List<string>();
+                List<string> rewardStars3 = new List<string>();
+                List<string> rewardReqLevels3 = new List<string>();
+                List<string> currentProgress = new List<string>();
+                List<string> achievementStates = new List<string>();
+                List<string> achievementTypes = new List<string>();
+                // Columns are read by position, and several are not copied in column order. For
+                // example, column 4 (column4) goes to currentProgress and column 5 (column5) goes
+                // to targetProgress. Keep this mapping in step with the server's column order.
+                string[] column1 = columnTexts[0].Split(new char[1] { ',' });
+                string[] column2 = columnTexts[1].Split(new char[1] { ',' });
+                string[] column3 = columnTexts[2].Split(new char[1] { ',' });
+                string[] column4 = columnTexts[3].Split(new char[1] { ',' });
+                string[] column5 = columnTexts[4].Split(new char[1] { ',' });
+                string[] column6 = columnTexts[5].Split(new char[1] { ',' });
+                string[] column7 = columnTexts[6].Split(new char[1] { ',' });
+                string[] column8 = columnTexts[7].Split(new char[1] { ',' });
+                string[] column9 = columnTexts[8].Split(new char[1] { ',' });
+                string[] column10 = columnTexts[9].Split(new char[1] { ',' });
+                string[] column11 = columnTexts[10].Split(new char[1] { ',' });
+                string[] column12 = columnTexts[11].Split(new char[1] { ',' });
+                string[] column13 = columnTexts[12].Split(new char[1] { ',' });
+                string[] column14 = columnTexts[13].Split(new char[1] { ',' });
+                string[] column15 = columnTexts[14].Split(new char[1] { ',' });
+                string[] column16 = columnTexts[15].Split(new char[1] { ',' });
+                string[] column17 = columnTexts[16].Split(new char[1] { ',' });
+                string[] column18 = columnTexts[17].Split(new char[1] { ',' });
+                string[] column19 = columnTexts[18].Split(new char[1] { ',' });
+                string[] column20 = columnTexts[19].Split(new char[1] { ',' });
+                string[] column21 = columnTexts[20].Split(new char[1] { ',' });
+                string[] column22 = columnTexts[21].Split(new char[1] { ',' });
+                achievementIds.AddRange(column1);
+                achievementNames.AddRange(column2);
+                achievementDescriptions.AddRange(column3);
+                // targetProgress holds the target progress from column 5, and currentProgress holds
+                // the current progress from column 4.
+                targetProgress.AddRange(column5);
+                achievementStates.AddRange(column6);
+                currentProgress.AddRange(column4);
+                achievementTypes.AddRange(column7);
+                rewardTypes.AddRange(column8);
                 // Reward 1 takes its value from column 10, its type from column 8 and its name
                 // from column 9.
-                list8.AddRange((IEnumerable<string>)source10);
-                list9.AddRange((IEnumerable<string>)source9);
-                list10.AddRange((IEnumerable<string>)source11);
-                list11.AddRange((IEnumerable<string>)source12);
+                rewardValues.AddRange(column10);
+                rewardNames.AddRange(column9);
+                rewardStars.AddRange(column11);
+                rewardReqLevels.AddRange(column12);
                 // Reward 2 takes its value from column 15, its type from column 13 and its name
                 // from column 14.
-                list12.AddRange((IEnumerable<string>)source15);
-                list13.AddRange((IEnumerable<string>)source14);
-                list14.AddRange((IEnumerable<string>)source13);
-                list15.AddRange((IEnumerable<string>)source16);
-                list16.AddRange((IEnumerable<string>)source17);
-                list17.AddRange((IEnumerable<string>)source18);
+                rewardValues2.AddRange(column15);
+                rewardNames2.AddRange(column14);
+                rewardTypes2.AddRange(column13);
+                rewardStars2.AddRange(column16);
+                rewardReqLevels2.AddRange(column17);
+                rewardTypes3.AddRange(column18);
                 // Reward 3 takes its value from column 20, its type from column 18 and its name
                 // from column 19.
-                list18.AddRange((IEnumerable<string>)source20);
-                list19.AddRange((IEnumerable<string>)source19);
-                list20.AddRange((IEnumerable<string>)source21);
-                list21.AddRange((IEnumerable<string>)source22);
+                rewardValues3.AddRange(column20);
+                rewardNames3.AddRange(column19);
+                rewardStars3.AddRange(column21);
+                rewardReqLevels3.AddRange(column22);
                 List<Achievement> achievementList = new List<Achievement>();
-                int index1;
-                int index2;
-                int index3;
+                int keptIndex;
+                int rowIndex;
+                int entryIndex;
                 if (isUnachievedTab)
                 {
-                    index1 = 0;
+                    keptIndex = 0;
                     achievementList.Clear();
                     // The row count comes from the id column alone. Every other column must have
                     // at least as many entries, or indexing throws.
-                    for (index2 = 0; index2 < list1.Count; ++index2)
+                    for (rowIndex = 0; rowIndex < achievementIds.Count; ++rowIndex)
                     {
                         // Only unfinished achievements are kept here: current progress must be
                         // strictly below the target. For example, 3 of 5 is kept and 5 of 5 is
                         // dropped. Non-numeric text throws FormatException.
-                        if (int.Parse(list22[index2]) < int.Parse(list4[index2]))
+                        if (int.Parse(currentProgress[rowIndex]) < int.Parse(targetProgress[rowIndex]))
                         {
-                            // index1 counts only the rows kept, so it lags behind index2 whenever
+                            // keptIndex counts only the rows kept, so it lags behind rowIndex whenever
                             // a finished row is skipped. The new entry is always the one at
-                            // index1.
+                            // keptIndex.
                             achievementList.Add(new Achievement(0, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, 0, 0, 0, 0, 0, 0, 0));
-                            achievementList[index1].achievementID = int.Parse(list1[index2]);
-                            achievementList[index1].achievementName = Localization.Localize(list2[index2]);
-                            achievementList[index1].achievementDescription = Localization.Localize(list3[index2]);
-                            achievementList[index1].achievementType = int.Parse(list24[index2]);
-                            achievementList[index1].achievementRewardValue = list8[index2];
-                            achievementList[index1].achievementRewardType = list7[index2];
-                            achievementList[index1].achievementRewardName = list9[index2];
+                            achievementList[keptIndex].achievementID = int.Parse(achievementIds[rowIndex]);
+                            achievementList[keptIndex].achievementName = Localization.Localize(achievementNames[rowIndex]);
+                            achievementList[keptIndex].achievementDescription = Localization.Localize(achievementDescriptions[rowIndex]);
+                            achievementList[keptIndex].achievementType = int.Parse(achievementTypes[rowIndex]);
+                            achievementList[keptIndex].achievementRewardValue = rewardValues[rowIndex];
+                            achievementList[keptIndex].achievementRewardType = rewardTypes[rowIndex];
+                            achievementList[keptIndex].achievementRewardName = rewardNames[rowIndex];
                             // The star and required-level fields are optional. An empty string
                             // leaves whatever default the constructor gave.
-                            if (!string.IsNullOrEmpty(list10[index2]) && list10[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(rewardStars[rowIndex]) && rewardStars[rowIndex] != string.Empty)
                             {
-                                achievementList[index1].achievementRewardStar = list10[index2];
+                                achievementList[keptIndex].achievementRewardStar = rewardStars[rowIndex];
                             }
-                            if (!string.IsNullOrEmpty(list11[index2]) && list11[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(rewardReqLevels[rowIndex]) && rewardReqLevels[rowIndex] != string.Empty)
                             {
-                                achievementList[index1].achievementRewardReqLevel = list11[index2];
+                                achievementList[keptIndex].achievementRewardReqLevel = rewardReqLevels[rowIndex];
                             }
 
                             // A second reward named "Varmint" marks that the achievement has no
                             // second reward, so all reward-2 fields keep their defaults.
-                            if (list13[index2] != "Varmint")
+                            if (rewardNames2[rowIndex] != "Varmint")
                             {
-                                achievementList[index1].achievementRewardValue2 = list12[index2];
-                                achievementList[index1].achievementRewardType2 = list14[index2];
-                                achievementList[index1].achievementRewardName2 = list13[index2];
-                                if (!string.IsNullOrEmpty(list15[index2]) && list15[index2] != string.Empty)
+                                achievementList[keptIndex].achievementRewardValue2 = rewardValues2[rowIndex];
+                                achievementList[keptIndex].achievementRewardType2 = rewardTypes2[rowIndex];
+                                achievementList[keptIndex].achievementRewardName2 = rewardNames2[rowIndex];
+                                if (!string.IsNullOrEmpty(rewardStars2[rowIndex]) && rewardStars2[rowIndex] != string.Empty)
                                 {
-                                    achievementList[index1].achievementRewardStar2 = list15[index2];
+                                    achievementList[keptIndex].achievementRewardStar2 = rewardStars2[rowIndex];
                                 }
-                                if (!string.IsNullOrEmpty(list16[index2]) && list16[index2] != string.Empty)
+                                if (!string.IsNullOrEmpty(rewardReqLevels2[rowIndex]) && rewardReqLevels2[rowIndex] != string.Empty)
                                 {
-                                    achievementList[index1].achievementRewardReqLevel2 = list16[index2];
+                                    achievementList[keptIndex].achievementRewardReqLevel2 = rewardReqLevels2[rowIndex];
                                 }
                             }
-                            achievementList[index1].achievementRewardValue3 = list18[index2];
-                            achievementList[index1].achievementRewardType3 = list17[index2];
-                            achievementList[index1].achievementRewardName3 = list19[index2];
-                            if (!string.IsNullOrEmpty(list20[index2]) && list20[index2] != string.Empty)
+                            achievementList[keptIndex].achievementRewardValue3 = rewardValues3[rowIndex];
+                            achievementList[keptIndex].achievementRewardType3 = rewardTypes3[rowIndex];
+                            achievementList[keptIndex].achievementRewardName3 = rewardNames3[rowIndex];
+                            if (!string.IsNullOrEmpty(rewardStars3[rowIndex]) && rewardStars3[rowIndex] != string.Empty)
                             {
-                                achievementList[index1].achievementRewardStar3 = list20[index2];
+                                achievementList[keptIndex].achievementRewardStar3 = rewardStars3[rowIndex];
                             }
-                            if (!string.IsNullOrEmpty(list21[index2]) && list21[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(rewardReqLevels3[rowIndex]) && rewardReqLevels3[rowIndex] != string.Empty)
                             {
-                                achievementList[index1].achievementRewardReqLevel3 = list21[index2];
+                                achievementList[keptIndex].achievementRewardReqLevel3 = rewardReqLevels3[rowIndex];
                             }
                             // Both current and total progress take the raw server value. In this
                             // branch it is always below the target, so no clamping is needed.
-                            achievementList[index1].achievementCurProgress = int.Parse(list22[index2]);
-                            achievementList[index1].achievementTotalProgress = int.Parse(list22[index2]);
-                            achievementList[index1].achievementMaxProgress = int.Parse(list4[index2]);
-                            achievementList[index1].achievementState = int.Parse(list23[index2]);
-                            ++index1;
+                            achievementList[keptIndex].achievementCurProgress = int.Parse(currentProgress[rowIndex]);
+                            achievementList[keptIndex].achievementTotalProgress = int.Parse(currentProgress[rowIndex]);
+                            achievementList[keptIndex].achievementMaxProgress = int.Parse(targetProgress[rowIndex]);
+                            achievementList[keptIndex].achievementState = int.Parse(achievementStates[rowIndex]);
+                            ++keptIndex;
                         }
                     }
                 }
@@ -236,69 +235,69 @@ public static partial class ServerFunction
                     achievementList.Clear();
                     // Every row is kept in this branch, so the loop index and the list index are
                     // the same.
-                    for (index3 = 0; index3 < list1.Count; ++index3)
+                    for (entryIndex = 0; entryIndex < achievementIds.Count; ++entryIndex)
                     {
                         achievementList.Add(new Achievement(0, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, 0, 0, 0, 0, 0, 0, 0));
-                        achievementList[index3].achievementID = int.Parse(list1[index3]);
-                        achievementList[index3].achievementName = Localization.Localize(list2[index3]);
-                        achievementList[index3].achievementDescription = Localization.Localize(list3[index3]);
-                        achievementList[index3].achievementType = int.Parse(list24[index3]);
-                        achievementList[index3].achievementRewardValue = list8[index3];
-                        achievementList[index3].achievementRewardType = list7[index3];
-                        achievementList[index3].achievementRewardName = list9[index3];
-                        if (!string.IsNullOrEmpty(list10[index3]) && list10[index3] != string.Empty)
+                        achievementList[entryIndex].achievementID = int.Parse(achievementIds[entryIndex]);
+                        achievementList[entryIndex].achievementName = Localization.Localize(achievementNames[entryIndex]);
+                        achievementList[entryIndex].achievementDescription = Localization.Localize(achievementDescriptions[entryIndex]);
+                        achievementList[entryIndex].achievementType = int.Parse(achievementTypes[entryIndex]);
+                        achievementList[entryIndex].achievementRewardValue = rewardValues[entryIndex];
+                        achievementList[entryIndex].achievementRewardType = rewardTypes[entryIndex];
+                        achievementList[entryIndex].achievementRewardName = rewardNames[entryIndex];
+                        if (!string.IsNullOrEmpty(rewardStars[entryIndex]) && rewardStars[entryIndex] != string.Empty)
                         {
-                            achievementList[index3].achievementRewardStar = list10[index3];
+                            achievementList[entryIndex].achievementRewardStar = rewardStars[entryIndex];
                         }
-                        if (!string.IsNullOrEmpty(list11[index3]) && list11[index3] != string.Empty)
+                        if (!string.IsNullOrEmpty(rewardReqLevels[entryIndex]) && rewardReqLevels[entryIndex] != string.Empty)
                         {
-                            achievementList[index3].achievementRewardReqLevel = list11[index3];
+                            achievementList[entryIndex].achievementRewardReqLevel = rewardReqLevels[entryIndex];
                         }
 
-                        if (list13[index3] != "Varmint")
+                        if (rewardNames2[entryIndex] != "Varmint")
                         {
-                            achievementList[index3].achievementRewardValue2 = list12[index3];
-                            achievementList[index3].achievementRewardType2 = list14[index3];
-                            achievementList[index3].achievementRewardName2 = list13[index3];
-                            if (!string.IsNullOrEmpty(list15[index3]) && list15[index3] != string.Empty)
+                            achievementList[entryIndex].achievementRewardValue2 = rewardValues2[entryIndex];
+                            achievementList[entryIndex].achievementRewardType2 = rewardTypes2[entryIndex];
+                            achievementList[entryIndex].achievementRewardName2 = rewardNames2[entryIndex];
+                            if (!string.IsNullOrEmpty(rewardStars2[entryIndex]) && rewardStars2[entryIndex] != string.Empty)
                             {
-                                achievementList[index3].achievementRewardStar2 = list15[index3];
+                                achievementList[entryIndex].achievementRewardStar2 = rewardStars2[entryIndex];
                             }
-                            if (!string.IsNullOrEmpty(list16[index3]) && list16[index3] != string.Empty)
+                            if (!string.IsNullOrEmpty(rewardReqLevels2[entryIndex]) && rewardReqLevels2[entryIndex] != string.Empty)
                             {
-                                achievementList[index3].achievementRewardReqLevel2 = list16[index3];
+                                achievementList[entryIndex].achievementRewardReqLevel2 = rewardReqLevels2[entryIndex];
                             }
                         }
-                        achievementList[index3].achievementRewardValue3 = list18[index3];
-                        achievementList[index3].achievementRewardType3 = list17[index3];
-                        achievementList[index3].achievementRewardName3 = list19[index3];
-                        if (!string.IsNullOrEmpty(list20[index3]) && list20[index3] != string.Empty)
+                        achievementList[entryIndex].achievementRewardValue3 = rewardValues3[entryIndex];
+                        achievementList[entryIndex].achievementRewardType3 = rewardTypes3[entryIndex];
+                        achievementList[entryIndex].achievementRewardName3 = rewardNames3[entryIndex];
+                        if (!string.IsNullOrEmpty(rewardStars3[entryIndex]) && rewardStars3[entryIndex] != string.Empty)
                         {
-                            achievementList[index3].achievementRewardStar3 = list20[index3];
+                            achievementList[entryIndex].achievementRewardStar3 = rewardStars3[entryIndex];
                         }
-                        if (!string.IsNullOrEmpty(list21[index3]) && list21[index3] != string.Empty)
+                        if (!string.IsNullOrEmpty(rewardReqLevels3[entryIndex]) && rewardReqLevels3[entryIndex] != string.Empty)
                         {
-                            achievementList[index3].achievementRewardReqLevel3 = list21[index3];
+                            achievementList[entryIndex].achievementRewardReqLevel3 = rewardReqLevels3[entryIndex];
                         }
-                        achievementList[index3].achievementCurProgress = int.Parse(list22[index3]);
+                        achievementList[entryIndex].achievementCurProgress = int.Parse(currentProgress[entryIndex]);
                         // Total progress keeps the unclamped server value, while current progress
                         // is clamped below. For example, a server value of 12 with a target of 10
                         // gives total 12 and current 10.
-                        achievementList[index3].achievementTotalProgress = int.Parse(list22[index3]);
-                        achievementList[index3].achievementMaxProgress = int.Parse(list4[index3]);
+                        achievementList[entryIndex].achievementTotalProgress = int.Parse(currentProgress[entryIndex]);
+                        achievementList[entryIndex].achievementMaxProgress = int.Parse(targetProgress[entryIndex]);
                         // Caps the displayed progress at the target, so a value of 12 against a
                         // target of 10 shows 10 of 10.
-                        if (achievementList[index3].achievementCurProgress > achievementList[index3].achievementMaxProgress)
+                        if (achievementList[entryIndex].achievementCurProgress > achievementList[entryIndex].achievementMaxProgress)
                         {
-                            achievementList[index3].achievementCurProgress = achievementList[index3].achievementMaxProgress;
+                            achievementList[entryIndex].achievementCurProgress = achievementList[entryIndex].achievementMaxProgress;
                         }
-                        achievementList[index3].achievementState = int.Parse(list23[index3]);
+                        achievementList[entryIndex].achievementState = int.Parse(achievementStates[entryIndex]);
                         // A state of 0 with progress at or over the target is raised to 1, so an
                         // achievement the server has not yet flagged still shows as completed.
                         // Other states are left as the server sent them.
-                        if (achievementList[index3].achievementState == 0 && achievementList[index3].achievementCurProgress >= achievementList[index3].achievementMaxProgress)
+                        if (achievementList[entryIndex].achievementState == 0 && achievementList[entryIndex].achievementCurProgress >= achievementList[entryIndex].achievementMaxProgress)
                         {
-                            achievementList[index3].achievementState = 1;
+                            achievementList[entryIndex].achievementState = 1;
                         }
                     }
                 }
@@ -306,14 +305,14 @@ public static partial class ServerFunction
                 // exception above leaves the old list and the loading panel in place.
                 Achievements.Achievements = achievementList;
                 LoadingWindowScreen loadingWindowPanel2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-                if (loadingWindowPanel2 != (UnityEngine.Object)null)
+                if (loadingWindowPanel2 != null)
                 {
                     loadingWindowPanel2.OnBack();
                 }
                 // Closes the reward panel if it is open, so a refresh after a claim returns to the
                 // list.
                 ObtainScreen obtainScreen = UIScreenManager.Instance.GetActiveScreen("ObtainPanel") as ObtainScreen;
-                if (obtainScreen != (UnityEngine.Object)null)
+                if (obtainScreen != null)
                 {
                     obtainScreen.OnBack();
                 }
@@ -356,7 +355,7 @@ public static partial class ServerFunction
             else
             {
                 LoadingWindowScreen loadingWindowPanel2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-                if (loadingWindowPanel2 != (UnityEngine.Object)null)
+                if (loadingWindowPanel2 != null)
                 {
                     loadingWindowPanel2.OnBack();
                 }
@@ -368,7 +367,7 @@ public static partial class ServerFunction
                     GameInformation.PlayerGold = int.Parse(Update_Achievement_State_post.text);
                     // The HUD labels are refreshed only if the lobby HUD is the active screen.
                     LobbyHUDScreen lobbyHudPanel = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
-                    if (lobbyHudPanel != (UnityEngine.Object)null)
+                    if (lobbyHudPanel != null)
                     {
                         lobbyHudPanel.InitializeHUDLabels();
                     }
@@ -739,7 +738,7 @@ public static partial class ServerFunction
             ArenaForm.AddField("judg", judg);
             ArenaForm.AddField("type", arenaType);
             WWW ArenaResult = new WWW(Arena_PHP_URL, ArenaForm);
-            yield return (object)ArenaResult.Get;
+            yield return ArenaResult.Get;
             if (!string.IsNullOrEmpty(ArenaResult.error))
             {
                 ++iCount;
@@ -753,7 +752,7 @@ public static partial class ServerFunction
                 }
                 else
                 {
-                    Debug.Log((object)ArenaResult.error);
+                    Debug.Log(ArenaResult.error);
                     yield return CoroutineHandler.Instance.StartCoroutine(ArenaClear(judg));
                 }
             }
@@ -779,12 +778,12 @@ public static partial class ServerFunction
                 }
                 catch (Exception ex)
                 {
-                    Debug.Log((object)ex.Message);
+                    Debug.Log(ex.Message);
                     ArenaHandler.ToLobby();
                 }
                 // Waits one second after success before the coroutine ends, so the caller resumes
                 // only after that delay.
-                yield return (object)new WaitForSeconds(1f);
+                yield return new WaitForSeconds(1f);
             }
         }
 
@@ -805,7 +804,7 @@ public static partial class ServerFunction
             ArenaForm.AddField("codec", MD5Code);
             ArenaForm.AddField("type", ArenaHandler.GetArenaType());
             WWW ArenaRankInfo = new WWW(Arena_PHP_URL, ArenaForm);
-            yield return (object)ArenaRankInfo.Get;
+            yield return ArenaRankInfo.Get;
             if (!string.IsNullOrEmpty(ArenaRankInfo.error))
             {
                 ++iCount;
@@ -834,51 +833,51 @@ public static partial class ServerFunction
             {
                 try
                 {
-                    int num = 0;
+                    int rankIndex = 0;
                     iCount = 0;
                     // The reply has five '@'-separated columns: rank, character id, gender, name
                     // and score. Each column is a comma-separated list in parallel order. For
                     // example, "1,2@10,11@0,1@A,B@500,480" gives two players.
-                    string[] strArray = ArenaRankInfo.text.Split(new char[1] { '@' });
-                    char[] chArray = new char[1] { ',' };
-                    string[] strArray1 = strArray[0].Split(chArray);
-                    chArray = new char[1] { ',' };
-                    string[] strArray2 = strArray[1].Split(chArray);
-                    chArray = new char[1] { ',' };
-                    string[] strArray3 = strArray[2].Split(chArray);
-                    chArray = new char[1] { ',' };
-                    string[] strArray4 = strArray[3].Split(chArray);
-                    chArray = new char[1] { ',' };
-                    string[] strArray5 = strArray[4].Split(chArray);
-                    ArenaStaticData.ArenaRank = new int[strArray1.Length];
-                    ArenaStaticData.ArenaRankID = new int[strArray2.Length];
-                    ArenaStaticData.ArenaRankGender = new int[strArray3.Length];
-                    ArenaStaticData.ArenaRankName = new string[strArray4.Length];
-                    ArenaStaticData.ArenaRankPoint = new int[strArray5.Length];
+                    string[] columnTexts = ArenaRankInfo.text.Split(new char[1] { '@' });
+                    char[] separator = new char[1] { ',' };
+                    string[] ranks = columnTexts[0].Split(separator);
+                    separator = new char[1] { ',' };
+                    string[] characterIds = columnTexts[1].Split(separator);
+                    separator = new char[1] { ',' };
+                    string[] genders = columnTexts[2].Split(separator);
+                    separator = new char[1] { ',' };
+                    string[] names = columnTexts[3].Split(separator);
+                    separator = new char[1] { ',' };
+                    string[] points = columnTexts[4].Split(separator);
+                    ArenaStaticData.ArenaRank = new int[ranks.Length];
+                    ArenaStaticData.ArenaRankID = new int[characterIds.Length];
+                    ArenaStaticData.ArenaRankGender = new int[genders.Length];
+                    ArenaStaticData.ArenaRankName = new string[names.Length];
+                    ArenaStaticData.ArenaRankPoint = new int[points.Length];
                     // The row count comes from the rank column. A shorter column throws, and the
                     // catch below only logs the error.
-                    for (int i = 0; i < strArray1.Length; ++i)
+                    for (int i = 0; i < ranks.Length; ++i)
                     {
-                        if (GameInformation.FinalUsername == strArray4[i])
+                        if (GameInformation.FinalUsername == names[i])
                         {
-                            ArenaStaticData.ArenaMyRank = int.Parse(strArray1[i]);
+                            ArenaStaticData.ArenaMyRank = int.Parse(ranks[i]);
                         }
-                        ArenaStaticData.ArenaRank[num] = int.Parse(strArray1[i]);
-                        ArenaStaticData.ArenaRankID[num] = int.Parse(strArray2[i]);
-                        ArenaStaticData.ArenaRankGender[num] = int.Parse(strArray3[i]);
-                        ArenaStaticData.ArenaRankName[num] = strArray4[i];
-                        ArenaStaticData.ArenaRankPoint[num] = int.Parse(strArray5[i]);
-                        ++num;
+                        ArenaStaticData.ArenaRank[rankIndex] = int.Parse(ranks[i]);
+                        ArenaStaticData.ArenaRankID[rankIndex] = int.Parse(characterIds[i]);
+                        ArenaStaticData.ArenaRankGender[rankIndex] = int.Parse(genders[i]);
+                        ArenaStaticData.ArenaRankName[rankIndex] = names[i];
+                        ArenaStaticData.ArenaRankPoint[rankIndex] = int.Parse(points[i]);
+                        ++rankIndex;
                     }
                 }
                 catch (Exception ex)
                 {
-                    Debug.Log((object)ex.Message);
+                    Debug.Log(ex.Message);
                 }
                 // Set even when parsing failed, so the UI may show partly filled or previous
                 // arrays.
                 ArenaStaticData.ArenaRankUpdate = true;
-                yield return (object)new WaitForSeconds(0.3f);
+                yield return new WaitForSeconds(0.3f);
             }
         }
     }
