@@ -11,8 +11,8 @@ public class InitializeData
 {
 	public delegate void DelForestTypeFunc();
 	public string[] m_arrMonsterSpawnInfo = new string[0];
-	private string[] array1;
-	private string[][] array2;
+	private string[] spawnWaveRows;
+	private string[][] spawnWaveCounts;
 	public bool isAlreadyLoad;
 	public InitializeData.DelForestTypeFunc[] m_arrDelForestTypeFunc = new InitializeData.DelForestTypeFunc[4];
 	public GameObject m_objMonsterManager;
@@ -93,22 +93,22 @@ public class InitializeData
 	}
 	private void InitForestSpawnWave()
 	{
-		GameInformation.MonsterOfficialSpawnCount = new int[this.array1.Length, GameInformation.MonsterNameSpawn.Length];
+		GameInformation.MonsterOfficialSpawnCount = new int[this.spawnWaveRows.Length, GameInformation.MonsterNameSpawn.Length];
 		int waveCount = 0;
 		int maxSpawnCount = 0;
-		for (int i = 0; i < this.array1.Length; i++)
+		for (int i = 0; i < this.spawnWaveRows.Length; i++)
 		{
 			for (int j = 0; j < GameInformation.MonsterNameSpawn.Length; j++)
 			{
-				GameInformation.MonsterOfficialSpawnCount[i, j] = int.Parse(this.array2[i][j]);
+				GameInformation.MonsterOfficialSpawnCount[i, j] = int.Parse(this.spawnWaveCounts[i][j]);
 				if (j == 0 && GameInformation.MonsterOfficialSpawnCount[i, j] > 0)
 				{
 					waveCount++;
 				}
-				GameInformation.MonsterNeedToKill += int.Parse(this.array2[i][j]);
-				if (int.Parse(this.array2[i][j]) > maxSpawnCount)
+				GameInformation.MonsterNeedToKill += int.Parse(this.spawnWaveCounts[i][j]);
+				if (int.Parse(this.spawnWaveCounts[i][j]) > maxSpawnCount)
 				{
-					maxSpawnCount = int.Parse(this.array2[i][j]);
+					maxSpawnCount = int.Parse(this.spawnWaveCounts[i][j]);
 				}
 			}
 		}
@@ -122,14 +122,14 @@ public class InitializeData
 	}
 	private void InitMonsterOfficialSpawnCount()
 	{
-		GameInformation.MonsterOfficialSpawnCount = new int[this.array1.Length, GameInformation.MonsterNameSpawn.Length];
-		for (int i = 0; i < this.array1.Length; i++)
+		GameInformation.MonsterOfficialSpawnCount = new int[this.spawnWaveRows.Length, GameInformation.MonsterNameSpawn.Length];
+		for (int i = 0; i < this.spawnWaveRows.Length; i++)
 		{
 			int monsterIndex = 0;
 			int spawnSum = 0;
 			while (monsterIndex < GameInformation.MonsterNameSpawn.Length)
 			{
-				GameInformation.MonsterOfficialSpawnCount[i, monsterIndex] = int.Parse(this.array2[i][monsterIndex]);
+				GameInformation.MonsterOfficialSpawnCount[i, monsterIndex] = int.Parse(this.spawnWaveCounts[i][monsterIndex]);
 				if (GameInformation.MonsterOfficialSpawnCount[i, monsterIndex] > 0)
 				{
 					spawnSum += GameInformation.MonsterOfficialSpawnCount[i, monsterIndex];
@@ -148,25 +148,25 @@ public class InitializeData
 	}
 	private void InitMonsterNeedToKill()
 	{
-		for (int i = 0; i < this.array1.Length; i++)
+		for (int i = 0; i < this.spawnWaveRows.Length; i++)
 		{
 			for (int j = 0; j < GameInformation.MonsterNameSpawn.Length; j++)
 			{
-				GameInformation.MonsterNeedToKill += int.Parse(this.array2[i][j]);
+				GameInformation.MonsterNeedToKill += int.Parse(this.spawnWaveCounts[i][j]);
 			}
 		}
 	}
 	private void InitChaosGateTotalWave()
 	{
-		for (int i = 0; i < this.array1.Length; i++)
+		for (int i = 0; i < this.spawnWaveRows.Length; i++)
 		{
-			this.array2[i] = this.array1[i].Split(new char[]
+			this.spawnWaveCounts[i] = this.spawnWaveRows[i].Split(new char[]
 			{
 				','
 			});
-			for (int j = 0; j < this.array2[i].Length; j++)
+			for (int j = 0; j < this.spawnWaveCounts[i].Length; j++)
 			{
-				if (int.Parse(this.array2[i][j]) > 0)
+				if (int.Parse(this.spawnWaveCounts[i][j]) > 0)
 				{
 					GameInformation.TotalWave++;
 					break;
@@ -178,20 +178,20 @@ public class InitializeData
 	{
 		int parsedCount = 0;
 		int totalPoints = 0;
-		for (int i = 0; i < this.array1.Length; i++)
+		for (int i = 0; i < this.spawnWaveRows.Length; i++)
 		{
-			this.array2[i] = this.array1[i].Split(new char[]
+			this.spawnWaveCounts[i] = this.spawnWaveRows[i].Split(new char[]
 			{
 				','
 			});
-			for (int j = 0; j < this.array2[i].Length; j++)
+			for (int j = 0; j < this.spawnWaveCounts[i].Length; j++)
 			{
-				if (!int.TryParse(this.array2[i][j], out parsedCount))
+				if (!int.TryParse(this.spawnWaveCounts[i][j], out parsedCount))
 				{
 					parsedCount = 0;
 				}
-				GameInformation.MonsterTotal += int.Parse(this.array2[i][j]);
-				totalPoints += int.Parse(this.array2[i][j]) * GameInformation.MonsterEventPoints[j];
+				GameInformation.MonsterTotal += int.Parse(this.spawnWaveCounts[i][j]);
+				totalPoints += int.Parse(this.spawnWaveCounts[i][j]) * GameInformation.MonsterEventPoints[j];
 			}
 		}
 		GameInformation.MonsterEventTotalPoints = totalPoints;
@@ -222,8 +222,8 @@ public class InitializeData
 				'/'
 			});
 		}
-		GameInformation.MonsterOfficialSpawnPosition = new string[this.array1.Length, GameInformation.MonsterNameSpawn.Length];
-		for (int j = 0; j < this.array1.Length; j++)
+		GameInformation.MonsterOfficialSpawnPosition = new string[this.spawnWaveRows.Length, GameInformation.MonsterNameSpawn.Length];
+		for (int j = 0; j < this.spawnWaveRows.Length; j++)
 		{
 			for (int k = 0; k < GameInformation.MonsterNameSpawn.Length; k++)
 			{
@@ -469,11 +469,11 @@ public class InitializeData
 		skill1FreqList.AddRange(Array.ConvertAll<string, float>(skill1FreqValues, skill1FreqParser));
 		GameInformation.Stage_All_MonsterCount = int.Parse(this.m_arrMonsterSpawnInfo[31]);
 		GameInformation.MonsterTotal = 0;
-		this.array1 = this.m_arrMonsterSpawnInfo[11].Split(new char[]
+		this.spawnWaveRows = this.m_arrMonsterSpawnInfo[11].Split(new char[]
 		{
 			'+'
 		});
-		this.array2 = new string[this.array1.Length][];
+		this.spawnWaveCounts = new string[this.spawnWaveRows.Length][];
 		Singleton<CUtil>.Instance.SetListInt_IntArrayFromStringArr(attackMinBuffer, attackMins, GameInformation.Monster_AttackMin);
 		Singleton<CUtil>.Instance.SetListInt_IntArrayFromStringArr(attackMaxBuffer, attackMaxs, GameInformation.Monster_AttackMax);
 		Singleton<CUtil>.Instance.SetListInt_IntArrayFromStringArr(hpBuffer, hps, GameInformation.Monster_HP);
