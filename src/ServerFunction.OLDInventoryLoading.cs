@@ -165,40 +165,40 @@ public static partial class ServerFunction
                     {
                         InventoryDataHandler.Instance.IsFusionActive = false;
                         InventoryDataHandler.Instance.InitializeMaterialTab();
-                        // counter2 packs the matching items into consecutive slots from 0 upward,
+                        // fusionSlot packs the matching items into consecutive slots from 0 upward,
                         // while u walks the full server list. For example, if items 0, 3 and 4
                         // match, they land in slots 0, 1 and 2.
-                        int counter2 = 0;
+                        int fusionSlot = 0;
                         for (int u = 0; u < Id.Length; u++)
                         {
                             // Only material types 18 and 22 to 27 are shown while fusion is
                             // active.
                             if (type[u] == 18 || type[u] == 22 || type[u] == 23 || type[u] == 24 || type[u] == 25 || type[u] == 26 || type[u] == 27)
                             {
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].InventorySlotState = InventorySlot.SlotState.FULL;
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialName = materialInvent_name[u];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialDescription = materialInvent_description[u];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialSellPrice = Price[u];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialCount = Count[u];
-                                if (materialInvent_equipSlot[counter2] != null && !string.IsNullOrEmpty(materialInvent_equipSlot[u]))
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].InventorySlotState = InventorySlot.SlotState.FULL;
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialName = materialInvent_name[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialDescription = materialInvent_description[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialSellPrice = Price[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialCount = Count[u];
+                                if (materialInvent_equipSlot[fusionSlot] != null && !string.IsNullOrEmpty(materialInvent_equipSlot[u]))
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.equipmentSlot = int.Parse(materialInvent_equipSlot[u]);
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.equipmentSlot = int.Parse(materialInvent_equipSlot[u]);
                                 }
                                 if (materialInvent_bonusID[u] != null && !string.IsNullOrEmpty(materialInvent_bonusID[u]))
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.bonus_ID = int.Parse(materialInvent_bonusID[u]);
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.bonus_ID = int.Parse(materialInvent_bonusID[u]);
                                 }
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.bonus_rate = bonusRate[u];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.itemID = Id[u];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialType_ID = type[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.bonus_rate = bonusRate[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.itemID = Id[u];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialType_ID = type[u];
                                 // A type 21 material always shows a count of 1, whatever the
                                 // server sent.
-                                if (InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialType_ID == 21)
+                                if (InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialType_ID == 21)
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.materialCount = 1;
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.materialCount = 1;
                                 }
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter2].MaterialItemData.material_EquipmentID = equip_Id[u];
-                                counter2++;
+                                InventoryDataHandler.Instance.MaterialInventorySlot[fusionSlot].MaterialItemData.material_EquipmentID = equip_Id[u];
+                                fusionSlot++;
                             }
                         }
                     }
@@ -207,37 +207,37 @@ public static partial class ServerFunction
                         // Like the fusion flag, the advancement flag is cleared after one use.
                         InventoryDataHandler.Instance.IsAdvanceActive = false;
                         InventoryDataHandler.Instance.InitializeMaterialTab();
-                        // counter3 packs the matching items into consecutive slots, as counter2
+                        // advanceSlot packs the matching items into consecutive slots, as fusionSlot
                         // does for fusion.
-                        int counter3 = 0;
+                        int advanceSlot = 0;
                         for (int v = 0; v < Id.Length; v++)
                         {
                             // Only material types 10, 18 and 20 are shown while advancement is
                             // active.
                             if (type[v] == 10 || type[v] == 18 || type[v] == 20)
                             {
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].InventorySlotState = InventorySlot.SlotState.FULL;
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialName = materialInvent_name[v];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialDescription = materialInvent_description[v];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialSellPrice = Price[v];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialCount = Count[v];
-                                if (materialInvent_equipSlot[counter3] != null && !string.IsNullOrEmpty(materialInvent_equipSlot[v]))
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].InventorySlotState = InventorySlot.SlotState.FULL;
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialName = materialInvent_name[v];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialDescription = materialInvent_description[v];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialSellPrice = Price[v];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialCount = Count[v];
+                                if (materialInvent_equipSlot[advanceSlot] != null && !string.IsNullOrEmpty(materialInvent_equipSlot[v]))
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.equipmentSlot = int.Parse(materialInvent_equipSlot[v]);
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.equipmentSlot = int.Parse(materialInvent_equipSlot[v]);
                                 }
                                 if (materialInvent_bonusID[v] != null && !string.IsNullOrEmpty(materialInvent_bonusID[v]))
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.bonus_ID = int.Parse(materialInvent_bonusID[v]);
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.bonus_ID = int.Parse(materialInvent_bonusID[v]);
                                 }
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.bonus_rate = bonusRate[v];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.itemID = Id[v];
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialType_ID = type[v];
-                                if (InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialType_ID == 21)
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.bonus_rate = bonusRate[v];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.itemID = Id[v];
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialType_ID = type[v];
+                                if (InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialType_ID == 21)
                                 {
-                                    InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.materialCount = 1;
+                                    InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.materialCount = 1;
                                 }
-                                InventoryDataHandler.Instance.MaterialInventorySlot[counter3].MaterialItemData.material_EquipmentID = equip_Id[v];
-                                counter3++;
+                                InventoryDataHandler.Instance.MaterialInventorySlot[advanceSlot].MaterialItemData.material_EquipmentID = equip_Id[v];
+                                advanceSlot++;
                             }
                         }
                     }
@@ -366,37 +366,37 @@ public static partial class ServerFunction
             }
             // Records are separated by '_'. The reply ends with a '_', so the last piece is empty
             // and the loop stops one short of it.
-            string[] parse0 = load_accessoryInvent_info_post.text.Split(new char[]
+            string[] records = load_accessoryInvent_info_post.text.Split(new char[]
             {
                 '_'
             });
             // Record k always goes to slot k, so the server order decides the slot until the sort
             // below.
-            for (int k = 0; k < parse0.Length - 1; k++)
+            for (int k = 0; k < records.Length - 1; k++)
             {
                 try
                 {
-                    string[] parse2 = parse0[k].Split(new char[]
+                    string[] fields = records[k].Split(new char[]
                     {
                         ','
                     });
                     // Records that ErrorCheck flags under E_0001 are skipped and their slot stays
                     // EMPTY.
-                    if (!ErrorCheck.EchoErrorCheck("E_0001", parse2))
+                    if (!ErrorCheck.EchoErrorCheck("E_0001", fields))
                     {
                         // Field 20 holds the equip status. A CEQUIPPED record is skipped
                         // completely, so its slot stays an empty item and is removed before
                         // sorting.
-                        string text = parse2[20];
-                        if (text != null)
+                        string equipStatus = fields[20];
+                        if (equipStatus != null)
                         {
-                            if (text == "EQUIPPED")
+                            if (equipStatus == "EQUIPPED")
                             {
                                 InventoryDataHandler.Instance.AccessoryItemsSlot[k].Status = AccessoryItem.ItemStatus.EQUIPPED;
                             }
                             else
                             {
-                                if (text == "CEQUIPPED")
+                                if (equipStatus == "CEQUIPPED")
                                 {
                                     continue;
                                 }
@@ -408,35 +408,35 @@ public static partial class ServerFunction
                             InventoryDataHandler.Instance.AccessoryItemsSlot[k].Status = AccessoryItem.ItemStatus.EMPTY;
                         }
                         InventoryDataHandler.Instance.AccessoryItemsSlot[k].slotState = AccessoryItem.SlotState.FULL;
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemName = parse2[0];
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].AccessoryType = int.Parse(parse2[1]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemName = fields[0];
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].AccessoryType = int.Parse(fields[1]);
                         // The server grade starts at 0 and the enum value is one higher. For
                         // example, a server grade of 2 becomes enum value 3.
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Grade = (AccessoryItem.AccessoryGrade)(int.Parse(parse2[2]) + 1);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Grade = (AccessoryItem.AccessoryGrade)(int.Parse(fields[2]) + 1);
                         // Called after Grade is set and before the upgrade level is assigned.
                         InventoryDataHandler.Instance.AccessoryItemsSlot[k].SetMaxLevel();
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemUpgradeLevel = int.Parse(parse2[3]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemUpgradeExp = int.Parse(parse2[4]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Deal = (int.Parse(parse2[5]) != 0);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].RequiredLevel = int.Parse(parse2[6]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].UpgradeTryCount = int.Parse(parse2[7]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemUpgradeLevel = int.Parse(fields[3]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemUpgradeExp = int.Parse(fields[4]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Deal = (int.Parse(fields[5]) != 0);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].RequiredLevel = int.Parse(fields[6]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].UpgradeTryCount = int.Parse(fields[7]);
                         // The accessory type from field 1 is passed to every option, both main and
                         // sub.
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].MainOption = new AccessoryItem.AccessoryOption(int.Parse(parse2[8]), float.Parse(parse2[9]), int.Parse(parse2[1]), true);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].MainOption = new AccessoryItem.AccessoryOption(int.Parse(fields[8]), float.Parse(fields[9]), int.Parse(fields[1]), true);
                         // Field 10 gives the sub-option count. Each sub-option takes an id and
                         // value pair starting at field 11, so a count of 3 uses fields 11 to 16.
                         // Fields 17 to 19 are read at fixed positions after that.
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].SubOptions = new AccessoryItem.AccessoryOption[int.Parse(parse2[10])];
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].SubOptions = new AccessoryItem.AccessoryOption[int.Parse(fields[10])];
                         int available = 11;
-                        for (int r = 0; r < int.Parse(parse2[10]); r++)
+                        for (int r = 0; r < int.Parse(fields[10]); r++)
                         {
-                            InventoryDataHandler.Instance.AccessoryItemsSlot[k].SubOptions[r] = new AccessoryItem.AccessoryOption(int.Parse(parse2[available]), float.Parse(parse2[available + 1]), int.Parse(parse2[1]), false);
+                            InventoryDataHandler.Instance.AccessoryItemsSlot[k].SubOptions[r] = new AccessoryItem.AccessoryOption(int.Parse(fields[available]), float.Parse(fields[available + 1]), int.Parse(fields[1]), false);
                             available += 2;
                         }
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Itemsprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.belretor.com/DatabasePhp/AssetBundles/NewVer3/itemitembundle", GameInformation.itemItemBundleVersion, parse2[0]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemId = int.Parse(parse2[17]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].InventoryID = int.Parse(parse2[18]);
-                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Sell_Price = int.Parse(parse2[19]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Itemsprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.belretor.com/DatabasePhp/AssetBundles/NewVer3/itemitembundle", GameInformation.itemItemBundleVersion, fields[0]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].ItemId = int.Parse(fields[17]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].InventoryID = int.Parse(fields[18]);
+                        InventoryDataHandler.Instance.AccessoryItemsSlot[k].Sell_Price = int.Parse(fields[19]);
                     }
                 }
                 catch
@@ -518,21 +518,21 @@ public static partial class ServerFunction
             }
             else if (www_load_armorInvent_InitData_post.text == "errno")
             {
-                LoadingWindowScreen loadingWindowScreen2 = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
-                if (loadingWindowScreen2 != null)
+                LoadingWindowScreen loadingWindowScreen = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
+                if (loadingWindowScreen != null)
                 {
-                    loadingWindowScreen2.OnBack();
+                    loadingWindowScreen.OnBack();
                 }
                 UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                DynamicErrorScreen dynamicErrorScreen2 = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
-                dynamicErrorScreen2.InitializeMessage("No Data");
+                DynamicErrorScreen dynamicErrorScreen = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
+                dynamicErrorScreen.InitializeMessage("No Data");
             }
             else
             {
-                LoadingWindowScreen loadingWindowScreen3 = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
-                if (loadingWindowScreen3 != null)
+                LoadingWindowScreen loadingWindowScreen = (UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen);
+                if (loadingWindowScreen != null)
                 {
-                    loadingWindowScreen3.OnBack();
+                    loadingWindowScreen.OnBack();
                 }
                 // The layout matches the material response: field 0 is the row flag and fields 2
                 // to 10 are comma-separated columns aligned by index.
@@ -628,34 +628,34 @@ public static partial class ServerFunction
                         }
                         // TryParse leaves the constructor default in place when a column entry is
                         // blank or malformed, instead of throwing.
-                        int num;
-                        if (int.TryParse(item_exp[i], out num))
+                        int expGiven;
+                        if (int.TryParse(item_exp[i], out expGiven))
                         {
-                            Item.expGiven = num;
+                            Item.expGiven = expGiven;
                         }
-                        int num2;
-                        if (int.TryParse(item_def[i], out num2))
+                        int defValue;
+                        if (int.TryParse(item_def[i], out defValue))
                         {
-                            Item.defValue = num2;
+                            Item.defValue = defValue;
                             // The next defence value is computed from requiredLevel as the
                             // constructor set it, because the server data does not set that field
                             // here.
                             Item.nextDefValue = GameFormulas.Instance.ArmorUpgradeDef(Item.requiredLevel, Item.defValue);
                         }
-                        int num3;
-                        if (int.TryParse(item_id[i], out num3))
+                        int itemId;
+                        if (int.TryParse(item_id[i], out itemId))
                         {
-                            Item.itemID = num3;
+                            Item.itemID = itemId;
                         }
-                        float num4;
-                        if (float.TryParse(item_HPBonus[i], out num4))
+                        float hpBonus;
+                        if (float.TryParse(item_HPBonus[i], out hpBonus))
                         {
-                            Item.hPBonus = num4;
+                            Item.hPBonus = hpBonus;
                         }
-                        float num5;
-                        if (float.TryParse(item_MPBonus[i], out num5))
+                        float mpBonus;
+                        if (float.TryParse(item_MPBonus[i], out mpBonus))
                         {
-                            Item.mPBonus = num5;
+                            Item.mPBonus = mpBonus;
                         }
                         InventoryDataHandler.Instance.ArmorCostumeInventorySlot[i].InitializeArmorItemData(Item);
                     }
