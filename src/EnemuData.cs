@@ -49,11 +49,11 @@ public class EnemuData : MonoBehaviour
 	/// </summary>
 	public void ReLoad()
 	{
-		List<GameObject> list = new List<GameObject>();
-		list.AddRange(GameObject.FindGameObjectsWithTag("EnemyPlayer"));
-		list.RemoveAll((GameObject x) => OnOffEnemy(x));
+		List<GameObject> taggedEnemies = new List<GameObject>();
+		taggedEnemies.AddRange(GameObject.FindGameObjectsWithTag("EnemyPlayer"));
+		taggedEnemies.RemoveAll((GameObject x) => OnOffEnemy(x));
 		m_EnemyTransform.Clear();
-		m_EnemyTransform.AddRange(list);
+		m_EnemyTransform.AddRange(taggedEnemies);
 	}
 
 	/// <summary>
@@ -68,40 +68,40 @@ public class EnemuData : MonoBehaviour
 		}
 		// Destroyed objects are removed first so the following checks do not touch them.
 		m_EnemyTransform.RemoveAll((GameObject x) => x == null);
-		List<GameObject> list = m_EnemyTransform.FindAll((GameObject x) => x.gameObject.activeSelf);
+		List<GameObject> activeEnemies = m_EnemyTransform.FindAll((GameObject x) => x.gameObject.activeSelf);
 		// The best distance starts at the range, so an enemy must be strictly closer to be chosen;
 		// for example, with range 5, enemies at x-gaps 6 and 3 give the one at 3.
-		float num = distance;
-		float num2 = 0f;
-		int num3 = -1;
-		for (int i = 0; i < list.Count; i++)
+		float closestDistance = distance;
+		float hp = 0f;
+		int closestIndex = -1;
+		for (int i = 0; i < activeEnemies.Count; i++)
 		{
-			float num4 = Mathf.Abs(vPos.x - list[i].transform.position.x);
-			if (Mathf.Abs(num) > num4)
+			float xDistance = Mathf.Abs(vPos.x - activeEnemies[i].transform.position.x);
+			if (Mathf.Abs(closestDistance) > xDistance)
 			{
-				if (list[i] != null)
+				if (activeEnemies[i] != null)
 				{
-					if (list[i].transform.GetComponent<Pet_Info>() == null)
+					if (activeEnemies[i].transform.GetComponent<Pet_Info>() == null)
 					{
-						num2 = list[i].transform.GetComponent<PhotonNetworkMovement_Guild>().m_HP;
+						hp = activeEnemies[i].transform.GetComponent<PhotonNetworkMovement_Guild>().m_HP;
 					}
 					else
 					{
-						num2 = list[i].transform.GetComponent<Pet_Info>().tempPetHp;
+						hp = activeEnemies[i].transform.GetComponent<Pet_Info>().tempPetHp;
 					}
 				}
 				// HP is checked so dead entries are skipped even when they are closest.
-				if (num2 > 0f)
+				if (hp > 0f)
 				{
-					num = num4;
-					num3 = i;
+					closestDistance = xDistance;
+					closestIndex = i;
 				}
 			}
 		}
-		if (num3 == -1)
+		if (closestIndex == -1)
 		{
 			return null;
 		}
-		return list[num3];
+		return activeEnemies[closestIndex];
 	}
 }
