@@ -64,11 +64,11 @@ public class PrefabNode_EVTAFEN  : PrefabNode
 		switch (_strBundleKinds)
 		{
 			case "Friend":
-				return Object.Instantiate((Object)Resources.Load(m_listLocalDirectory[0] +_strFrefabName)) as GameObject;
+				return Object.Instantiate(Resources.Load(m_listLocalDirectory[0] +_strFrefabName)) as GameObject;
 				
 		}
 		// If Resources.Load finds nothing, Instantiate receives null and throws.
-		return Object.Instantiate((Object)Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
+		return Object.Instantiate(Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
 	}
 }
 
@@ -82,7 +82,7 @@ public class PrefabNode_GARVIVIK : PrefabNode
 
 	public override GameObject Create(string _strFrefabName, PrefabManager.EPrefabKinds _ePrefabKinds, string _strBundleKinds = "")
 	{
-		return Object.Instantiate((Object)Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
+		return Object.Instantiate(Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
 	}
 }
 
@@ -97,7 +97,7 @@ public class PrefabNode_LHS : PrefabNode
 
 	public override GameObject Create(string _strFrefabName, PrefabManager.EPrefabKinds _ePrefabKinds, string _strBundleKinds = "")
 	{
-		return Object.Instantiate((Object)Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
+		return Object.Instantiate(Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
 	}
 }
 
@@ -111,6 +111,6 @@ public class PrefabNode_LJW : PrefabNode
 
 	public override GameObject Create(string _strFrefabName, PrefabManager.EPrefabKinds _ePrefabKinds, string _strBundleKinds = "")
 	{
-		return Object.Instantiate((Object)Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
+		return Object.Instantiate(Resources.Load(m_strLocalDirectory + _strFrefabName)) as GameObject;
 	}
 }
