@@ -27,7 +27,7 @@ public class EventManager
 	{
 		// Throws KeyNotFoundException when no handler of type T was created, which for now means
 		// no type-1 event arrived.
-		return (T)((object)this.eventdata[typeof(T)]);
+		return (T)this.eventdata[typeof(T)];
 	}
 
 	// Token: 0x06001430 RID: 5168 RVA: 0x00037C50 File Offset: 0x00036050
@@ -35,16 +35,16 @@ public class EventManager
 	{
 		// Walks both lists in step. Matching needs userDataList to be in the same order as
 		// infoDataList and to be a subset of it.
-		int num = 0;
+		int userIndex = 0;
 		for (int i = 0; i < infoDataList.Count; i++)
 		{
 			JSONNode userData = null;
 			// An info entry with no matching user entry gets null user data, and the user index
 			// stays where it is.
-			if (infoDataList[i]["Id"].AsInt == userDataList[num]["Id"].AsInt)
+			if (infoDataList[i]["Id"].AsInt == userDataList[userIndex]["Id"].AsInt)
 			{
-				userData = userDataList[num];
-				num++;
+				userData = userDataList[userIndex];
+				userIndex++;
 			}
 			this.CreateEventDataHandler(infoDataList[i]["Id"].AsInt, infoDataList[i]["Type"].AsInt, infoDataList[i], userData);
 		}
