@@ -108,11 +108,11 @@ public class StoryManager : MonoBehaviour
         {
             // Only the first entry matching all four keys is removed from StoryData.StoryPlayings;
             // -1 means none matched.
-            int num = StoryData.StoryPlayings.FindIndex(x => x.area == StoryGenerator.Area && x.number == StoryGenerator.Number && x.timing == StoryGenerator.Timing && x.classJob == StoryGenerator.Class);
+            int playingIndex = StoryData.StoryPlayings.FindIndex(x => x.area == StoryGenerator.Area && x.number == StoryGenerator.Number && x.timing == StoryGenerator.Timing && x.classJob == StoryGenerator.Class);
 
-            if (num > -1)
+            if (playingIndex > -1)
             {
-                StoryData.StoryPlayings.RemoveAt(num);
+                StoryData.StoryPlayings.RemoveAt(playingIndex);
             }
         }
 
