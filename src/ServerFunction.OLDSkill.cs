@@ -43,8 +43,7 @@ public static partial class ServerFunction
 				yield break;
 			}
 			SkillNoticeScreen skillNoticeScreen = UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel") as SkillNoticeScreen;
-			bool flag = Levelup_skill_post.text == "1";
-			if (flag)
+			if (Levelup_skill_post.text == "1")
 			{
 				LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
 				if (loadingWindowScreen != null)
@@ -64,15 +63,15 @@ public static partial class ServerFunction
 				}
 				if (Levelup_skill_post.text == "3")
 				{
-					LoadingWindowScreen loadingWindowScreen2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-					if (loadingWindowScreen2 != null)
+					LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+					if (loadingWindowScreen != null)
 					{
-						loadingWindowScreen2.OnBack();
+						loadingWindowScreen.OnBack();
 					}
 					skillNoticeScreen.OnBack();
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					dynamicErrorScreen2.InitializeMessage(SkillNames.GetCondition(skillsScreen.CurrentSlot.SkillItemData.skillID));
+					DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					dynamicErrorScreen.InitializeMessage(SkillNames.GetCondition(skillsScreen.CurrentSlot.SkillItemData.skillID));
 				}
 				else
 				{
@@ -130,8 +129,7 @@ public static partial class ServerFunction
 				yield break;
 			}
 			SkillNoticeScreen skillNoticeScreen = UIScreenManager.Instance.GetActiveScreen("SkillNoticePanel") as SkillNoticeScreen;
-			bool flag = Levelup_skill_post.text == "1";
-			if (flag)
+			if (Levelup_skill_post.text == "1")
 			{
 				LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
 				if (loadingWindowScreen != null)
@@ -151,15 +149,15 @@ public static partial class ServerFunction
 				}
 				if (Levelup_skill_post.text == "3")
 				{
-					LoadingWindowScreen loadingWindowScreen2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
-					if (loadingWindowScreen2 != null)
+					LoadingWindowScreen loadingWindowScreen = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
+					if (loadingWindowScreen != null)
 					{
-						loadingWindowScreen2.OnBack();
+						loadingWindowScreen.OnBack();
 					}
 					skillNoticeScreen.OnBack();
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					dynamicErrorScreen2.InitializeMessage(SkillNames.GetCondition(skillsScreen.CurrentSlot.SkillItemData.skillID));
+					DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					dynamicErrorScreen.InitializeMessage(SkillNames.GetCondition(skillsScreen.CurrentSlot.SkillItemData.skillID));
 				}
 				else
 				{
