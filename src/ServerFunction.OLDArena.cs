@@ -122,16 +122,16 @@ public static partial class ServerFunction
 
             WWWForm AiForm = new WWWForm();
             // Arena type 1 is sent to the server as type 0.
-            int temp = ArenaHandler.GetArenaType();
-            if (temp == 1)
+            int arenaType = ArenaHandler.GetArenaType();
+            if (arenaType == 1)
             {
-                temp = 0;
+                arenaType = 0;
             }
 
-            if (temp == 2)
+            if (arenaType == 2)
             {
                 // myTeam is always empty here, so type 2 is always sent as 2.
-                temp = (myTeam.Count != 1 ? 2 : 3);
+                arenaType = (myTeam.Count != 1 ? 2 : 3);
             }
 
             AiForm.AddField("idnum1", GameInformation.UserIDRandNumber);
@@ -157,7 +157,7 @@ public static partial class ServerFunction
             }
 
             AiForm.AddField("codec", codec);
-            AiForm.AddField("type", temp);
+            AiForm.AddField("type", arenaType);
 
             WWW AiInfo = new WWW(PHP_URL, AiForm);
             yield return AiInfo.Get;
