@@ -102,18 +102,18 @@ public static partial class ServerFunction
                     // only after the effect ends.
                     yield return new WaitForSeconds(instance.Play_anim.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("Enhancement light effects").duration);
                     instance.Play_anim.gameObject.SetActive(false);
-                    string temp = string.Empty;
+                    string resultMessage = string.Empty;
                     // Korean places the item name before the verb, so the sentence is built in a
                     // different order per language.
                     if (Localization.instance.currentLanguage == "Korean")
                     {
-                        temp = "<color=yellow>" + Localization.Localize(reusltName) + "</color>을 획득했습니다.";
+                        resultMessage = "<color=yellow>" + Localization.Localize(reusltName) + "</color>을 획득했습니다.";
                     }
                     else
                     {
-                        temp = "You got <color=yellow>a " + Localization.Localize(reusltName) + "</color>";
+                        resultMessage = "You got <color=yellow>a " + Localization.Localize(reusltName) + "</color>";
                     }
-                    instance.Result_success_text.text = temp;
+                    instance.Result_success_text.text = resultMessage;
                     instance.Result_success.SetActive(true);
                 }
                 // Gold is deducted and the inventory refreshed only when a result panel is already
