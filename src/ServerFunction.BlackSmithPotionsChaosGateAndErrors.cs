@@ -101,13 +101,13 @@ public static partial class ServerFunction
                         PMS.Play_anim.gameObject.SetActive(true);
                         yield return new WaitForSeconds(PMS.Play_anim.SkeletonDataAsset.GetSkeletonData(true).FindAnimation("Enhancement light effects").duration);
                         PMS.Play_anim.gameObject.SetActive(false);
-                        string temp = string.Empty;
+                        string resultMessage = string.Empty;
                         if (Localization.instance.currentLanguage == "Korean")
-                            temp = "<color=yellow>" + Localization.Localize(reusltName) + "</color>을 획득했습니다.";
+                            resultMessage = "<color=yellow>" + Localization.Localize(reusltName) + "</color>을 획득했습니다.";
                         else
-                            temp = "You got <color=yellow>a " + Localization.Localize(reusltName) + "</color>";
+                            resultMessage = "You got <color=yellow>a " + Localization.Localize(reusltName) + "</color>";
 
-                        PMS.Result_success_text.text = temp;
+                        PMS.Result_success_text.text = resultMessage;
                         PMS.Result_success.SetActive(true);
                         break;
                 }
@@ -163,8 +163,8 @@ public static partial class ServerFunction
 
             if (post.error == null)
             {
-                string[] temp = post.text.Split(new char[] { ',' });
-                PMS.Current_mat_countList = Array.ConvertAll(temp, int.Parse);
+                string[] materialCounts = post.text.Split(new char[] { ',' });
+                PMS.Current_mat_countList = Array.ConvertAll(materialCounts, int.Parse);
                 for (int i = 0; i < PMS.Current_mat_countList.Length; i++)
                 {
                     if (i >= PMS.Manufacturing_matNum_texts.Length)
@@ -236,13 +236,13 @@ public static partial class ServerFunction
                     {
                         JSONNode RewardNode = node["reward_info"][i];
 
-                        ChaosGateData.tagRewardsInfo temp = default(ChaosGateData.tagRewardsInfo);
+                        ChaosGateData.tagRewardsInfo rewardInfo = default(ChaosGateData.tagRewardsInfo);
 
-                        temp.nID = RewardNode["Reward_No"].AsInt;
-                        temp.strName = RewardNode["EquipmentName"].ToString();
-                        temp.nNum = RewardNode["Quantity"].AsInt;
+                        rewardInfo.nID = RewardNode["Reward_No"].AsInt;
+                        rewardInfo.strName = RewardNode["EquipmentName"].ToString();
+                        rewardInfo.nNum = RewardNode["Quantity"].AsInt;
 
-                        Singleton<ChaosGateData>.Instance.m_listRewards.Add(temp);
+                        Singleton<ChaosGateData>.Instance.m_listRewards.Add(rewardInfo);
                     }
 
                     Singleton<ChaosGateData>.Instance.m_arrDataLoading[3] = true;
