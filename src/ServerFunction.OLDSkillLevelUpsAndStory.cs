@@ -94,8 +94,8 @@ public static partial class ServerFunction
 
                 GameInformation.SkillAdditionalHPRegen = SkillsDataHandler.Instance.AllSkillsSlotList.Find(x => x.SkillItemData.skillName.Contains("HP Recovery")).SkillItemData.firstSkillEffectRate;
 
-                GameStatsInfo temp = new GameStatsInfo();
-                temp.UpdateStatsInfo(false);
+                GameStatsInfo statsInfo = new GameStatsInfo();
+                statsInfo.UpdateStatsInfo(false);
             }
         }
 
@@ -136,8 +136,8 @@ public static partial class ServerFunction
                 GameInformation.SkillAdditionalAttack = SkillsDataHandler.Instance.AllSkillsSlotList.Find(x => x.SkillItemData.skillName.Contains("Physical Training")).SkillItemData.passiveEffectRate;
                 GameInformation.AttackMax += (int)GameInformation.SkillAdditionalAttack;
                 GameInformation.AttackMin += (int)GameInformation.SkillAdditionalAttack;
-                GameStatsInfo temp = new GameStatsInfo();
-                temp.UpdateStatsInfo(false);
+                GameStatsInfo statsInfo = new GameStatsInfo();
+                statsInfo.UpdateStatsInfo(false);
             }
         }
 
