@@ -152,9 +152,9 @@ public static partial class ServerFunction
 
                     for (int i = 0; i < jsonDatas["requestGuildAlliance"]["Alliance_info"].Count; i++)
                     {
-                        var val = jsonDatas["requestGuildAlliance"]["Alliance_info"][i];
-                        m_NameDatas.Add(val["Alliance_Name"].ToString());
-                        m_RankDatas.Add(val["Alliance_Rank"].AsInt);
+                        var alliance = jsonDatas["requestGuildAlliance"]["Alliance_info"][i];
+                        m_NameDatas.Add(alliance["Alliance_Name"].ToString());
+                        m_RankDatas.Add(alliance["Alliance_Rank"].AsInt);
                     }
                     
                     SucessAction(m_NameDatas, m_RankDatas);
@@ -324,7 +324,7 @@ public static partial class ServerFunction
                     Screen.m_DataScreen.memberSlots.Clear();
                     for (int i = 0; i < jsonDatas["guildPlayerList"]["PlayerList"].Count; i++)
                     {
-                        var val = jsonDatas["guildPlayerList"]["PlayerList"][i];
+                        var member = jsonDatas["guildPlayerList"]["PlayerList"][i];
                         MemberSlot slots = null;
                         if (Screen.m_DataScreen.memberSlots.Count > i)
                         {
@@ -336,26 +336,26 @@ public static partial class ServerFunction
                             slots = slotClone.GetComponent<MemberSlot>();
                             Screen.m_DataScreen.memberSlots.Add(slots);
                         }
-                        slots.m_PlayerID = val["Guild_Player_CharID"].AsInt;
-                        slots.m_Gender = val["Guild_Player_CharGen"].AsInt;
-                        slots.m_PlayerName = val["Guild_PlayerCharacterName"].ToString();
-                        slots.m_Position = val["Guild_Player_Position"].AsInt;
-                        slots.m_ChechkLoint = val["Guild_Attendance_Check"].AsInt;
+                        slots.m_PlayerID = member["Guild_Player_CharID"].AsInt;
+                        slots.m_Gender = member["Guild_Player_CharGen"].AsInt;
+                        slots.m_PlayerName = member["Guild_PlayerCharacterName"].ToString();
+                        slots.m_Position = member["Guild_Player_Position"].AsInt;
+                        slots.m_ChechkLoint = member["Guild_Attendance_Check"].AsInt;
                         // The local player's rank is cached only when the row is the player's own
                         // character and the list belongs to the player's own guild. Viewing
                         // another guild's roster never changes it.
-                        if (val["Guild_PlayerCharacterName"].ToString().Equals(GameInformation.FinalUsername) && GuildName.Equals(GameInformation.GuildNames))
+                        if (member["Guild_PlayerCharacterName"].ToString().Equals(GameInformation.FinalUsername) && GuildName.Equals(GameInformation.GuildNames))
                         {
                             GameInformation.GuildPoition = slots.m_Position;
                         }
                         // Online members get a green "Exist" label in place of a last-login time.
-                        if (val["PlayerStatus"].ToString().Equals("Online"))
+                        if (member["PlayerStatus"].ToString().Equals("Online"))
                         {
                             slots.m_LastLogin = string.Format("<color=#00FF00FF>{0}</color>", Localization.Localize("Exist"));
                         }
                         else
                         {
-                            string time = val["Guild_Player_Active_Date"].ToString();
+                            string time = member["Guild_Player_Active_Date"].ToString();
                             // An empty or single-space date shows a red "long ago" label rather
                             // than being passed to DateCalculation.
                             if (string.IsNullOrEmpty(time) || time.Equals(" "))
@@ -364,11 +364,11 @@ public static partial class ServerFunction
                             }
                             else
                             {
-                                slots.m_LastLogin = Guild_Instance.DateCalculation(val["Guild_Player_Active_Date"].ToString());
+                                slots.m_LastLogin = Guild_Instance.DateCalculation(member["Guild_Player_Active_Date"].ToString());
                             }
                         }
-                        slots.MyGuild = val["Guild_Join_Check"].AsInt;
-                        slots.m_PlayerLevel = val["Guild_Player_Level"].AsInt;
+                        slots.MyGuild = member["Guild_Join_Check"].AsInt;
+                        slots.m_PlayerLevel = member["Guild_Player_Level"].AsInt;
                         slots.InitializeText();
                     }
                     // This sorts by position from highest to lowest. For example, positions 3, 8
@@ -419,7 +419,7 @@ public static partial class ServerFunction
                     }
                     for (int i = 0; i < jsonDatas["getGuildLimit"]["Limit_PlayerLists"].Count; i++)
                     {
-                        var val = jsonDatas["getGuildLimit"]["Limit_PlayerLists"][i];
+                        var applicant = jsonDatas["getGuildLimit"]["Limit_PlayerLists"][i];
                         SingupSlot singupSlot = null;
                         if (guildNews.m_singupSlots.Count > i)
                         {
@@ -432,10 +432,10 @@ public static partial class ServerFunction
                             singupSlot = slotClone.GetComponent<SingupSlot>();
                             guildNews.m_singupSlots.Add(singupSlot);
                         }
-                        singupSlot.PlayerID = val["Guild_Player_CharID"].AsInt;
-                        singupSlot.playerGender = val["Guild_Player_CharGen"].AsInt;
-                        singupSlot.playerName = val["Guild_PlayerCharacterName"].ToString();
-                        singupSlot.PlayerLevel = val["Guild_PlayerLevel"].AsInt;
+                        singupSlot.PlayerID = applicant["Guild_Player_CharID"].AsInt;
+                        singupSlot.playerGender = applicant["Guild_Player_CharGen"].AsInt;
+                        singupSlot.playerName = applicant["Guild_PlayerCharacterName"].ToString();
+                        singupSlot.PlayerLevel = applicant["Guild_PlayerLevel"].AsInt;
                         singupSlot.OnTextInitialized();
                     }
                     return null;
@@ -477,7 +477,7 @@ public static partial class ServerFunction
                     }
                     for (int i = 0; i < jsonDatas["getRankingGuild"]["Rank"].Count; i++)
                     {
-                        var val = jsonDatas["getRankingGuild"]["Rank"][i];
+                        var rankedGuild = jsonDatas["getRankingGuild"]["Rank"][i];
                         GuildRankingSlot guildRankingSlot = null;
                         // Ranking slots in the caller's list are reused by index, and new ones are
                         // appended to that same list, so the caller keeps every slot created here.
@@ -491,11 +491,11 @@ public static partial class ServerFunction
                             guildRankingSlot = clone.GetComponent<GuildRankingSlot>();
                             m_GuildRankingSlots.Add(guildRankingSlot);
                         }
-                        guildRankingSlot.m_GuildName = val["Guild_Name"].ToString();
-                        guildRankingSlot.m_RankingNumber = val["Guild_Rank"].AsInt;
-                        guildRankingSlot.m_GuildMaster = val["Guild_Master_Name"].ToString();
-                        guildRankingSlot.m_GuildMemberCount = val["Guild_Player"].AsInt;
-                        guildRankingSlot.m_GuildIntroduction = val["Guild_Introduce"].ToString();
+                        guildRankingSlot.m_GuildName = rankedGuild["Guild_Name"].ToString();
+                        guildRankingSlot.m_RankingNumber = rankedGuild["Guild_Rank"].AsInt;
+                        guildRankingSlot.m_GuildMaster = rankedGuild["Guild_Master_Name"].ToString();
+                        guildRankingSlot.m_GuildMemberCount = rankedGuild["Guild_Player"].AsInt;
+                        guildRankingSlot.m_GuildIntroduction = rankedGuild["Guild_Introduce"].ToString();
                         // The image fields are reset to zero first, so a reused slot does not keep
                         // an earlier guild's image size or format.
                         guildRankingSlot.m_Width = 0;
@@ -507,18 +507,18 @@ public static partial class ServerFunction
                         // reads the image size and format from the reply.
                         for (int k = 0; k < 6; k++)
                         {
-                            if (val["Guild_Binary_Data"].ToString() == k.ToString())
+                            if (rankedGuild["Guild_Binary_Data"].ToString() == k.ToString())
                             {
-                                guildRankingSlot.m_binaryData = val["Guild_Binary_Data"].ToString();
+                                guildRankingSlot.m_binaryData = rankedGuild["Guild_Binary_Data"].ToString();
                                Completed = true;
                             }
                         }
                         if (Completed == false)
                         {
-                            guildRankingSlot.m_Width = val["Guild_Image_Width"].AsInt;
-                            guildRankingSlot.m_Height = val["Guild_Image_Height"].AsInt;
-                            guildRankingSlot.m_Format = val["Guild_Image_Format"].AsInt;
-                            guildRankingSlot.m_binaryData = val["Guild_Binary_Data"].ToString();
+                            guildRankingSlot.m_Width = rankedGuild["Guild_Image_Width"].AsInt;
+                            guildRankingSlot.m_Height = rankedGuild["Guild_Image_Height"].AsInt;
+                            guildRankingSlot.m_Format = rankedGuild["Guild_Image_Format"].AsInt;
+                            guildRankingSlot.m_binaryData = rankedGuild["Guild_Binary_Data"].ToString();
                         }
                         guildRankingSlot.OnInitializedText();
                         guildRankingSlot.transform.SetParent(ParentTransform);        
