@@ -34,29 +34,29 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["buyCompanion"]["retCode"].AsInt;
+					int retCode = node["buyCompanion"]["retCode"].AsInt;
 					// A retCode below 1 is a failure. Gold (-16), diamond (-17) and full companion
 					// slots (-40) get their own popups; any other code becomes an exception
 					// carrying WWWUtility's error text.
-					if (retCode2 < 1)
+					if (retCode < 1)
 					{
-						if (retCode2 == -16)
+						if (retCode == -16)
 						{
 							Error.GoldErrorPopup();
 						}
-						else if (retCode2 == -17)
+						else if (retCode == -17)
 						{
 							Error.DiamondErrorPopup();
 						}
-						else if (retCode2 == -40)
+						else if (retCode == -40)
 						{
 							UIScreenManager.Instance.Show("DynamicErrorPanel");
-							DynamicErrorScreen errScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-							errScreen2.InitializeMessage(Localization.Localize("Companion slots are full."));
+							DynamicErrorScreen errScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+							errScreen.InitializeMessage(Localization.Localize("Companion slots are full."));
 						}
 						else
 						{
-							return new Exception(wwwUtility.ErrorString(retCode2));
+							return new Exception(wwwUtility.ErrorString(retCode));
 						}
 					}
 					else
@@ -100,16 +100,14 @@ public static partial class ServerFunction
 				// active. The names and grades are appended to the lists already there and never
 				// cleared.
 				ItemMall.Companion_Name.AddRange(petName);
-				List<int> companion_Grade = ItemMall.Companion_Grade;
-				string[] value = petGrade;
 				// int.Parse runs outside the callback's try, so a non-numeric grade entry throws
 				// out of this coroutine and is not turned into a returned error.
-				companion_Grade.AddRange(Array.ConvertAll(value, int.Parse));
+				ItemMall.Companion_Grade.AddRange(Array.ConvertAll(petGrade, int.Parse));
 			}
 			else
 			{
-				int playerGem2 = response["buyCompanion"]["Dia"].AsInt;
-				GameInformation.PlayerGem = playerGem2;
+				int playerGem = response["buyCompanion"]["Dia"].AsInt;
+				GameInformation.PlayerGem = playerGem;
 				ItemMall.Companion_Name.Add(response["buyCompanion"]["name"].ToString());
 				ItemMall.Companion_Grade.Add(response["buyCompanion"]["grade"].AsInt);
 			}
@@ -161,10 +159,10 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["itemMallDateList"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["itemMallDateList"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						return new Exception(wwwUtility.ErrorString(retCode2));
+						return new Exception(wwwUtility.ErrorString(retCode));
 					}
 					// The raw JSON text goes to the caller only when retCode is 1 or more.
 					action(EchoData);
@@ -190,20 +188,20 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["expandInventory"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["expandInventory"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						if (retCode2 == -17)
+						if (retCode == -17)
 						{
 							Error.DiamondErrorPopup();
 						}
-						else if (retCode2 == -116)
+						else if (retCode == -116)
 						{
 							Error.InventoryFull();
 						}
 						else
 						{
-							return new Exception(wwwUtility.ErrorString(retCode2));
+							return new Exception(wwwUtility.ErrorString(retCode));
 						}
 					}
 					else
@@ -253,8 +251,8 @@ public static partial class ServerFunction
 							backPanel.InitializePlayerCurrency();
 						}
 						UIScreenManager.Instance.Show("DynamicErrorPanel");
-						DynamicErrorScreen errScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-						InventorySystemScreen invenSystem2 = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
+						DynamicErrorScreen errScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+						InventorySystemScreen invenSystem = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
 						string message = string.Empty;
 						// The bag type maps as 1 weapon, 2 armor, 3 accessory, 4 materials or
 						// items, 5 companion. Any other value leaves the message key empty. A tab
@@ -264,16 +262,16 @@ public static partial class ServerFunction
 						{
 						case 1:
 							message = "무기구";
-							if (invenSystem2 != null && invenSystem2.IsWeaponTabOpen)
+							if (invenSystem != null && invenSystem.IsWeaponTabOpen)
 							{
-								invenSystem2.OnWeaponTabButtonClick();
+								invenSystem.OnWeaponTabButtonClick();
 							}
 							break;
 						case 2:
 							message = "방어구";
-							if (invenSystem2 != null && invenSystem2.IsArmorTabOpen)
+							if (invenSystem != null && invenSystem.IsArmorTabOpen)
 							{
-								invenSystem2.OnArmorTabButtonClick();
+								invenSystem.OnArmorTabButtonClick();
 							}
 							break;
 						case 5:
@@ -281,26 +279,26 @@ public static partial class ServerFunction
 							break;
 						case 4:
 							message = "잡화";
-							if (invenSystem2 != null && invenSystem2.IsMaterialsTabOpen)
+							if (invenSystem != null && invenSystem.IsMaterialsTabOpen)
 							{
-								invenSystem2.OnMaterialTabButtonClick();
+								invenSystem.OnMaterialTabButtonClick();
 							}
-							else if (invenSystem2 != null && invenSystem2.IsItemsTabOpen)
+							else if (invenSystem != null && invenSystem.IsItemsTabOpen)
 							{
-								invenSystem2.OnItemTabButtonClick();
+								invenSystem.OnItemTabButtonClick();
 							}
 							break;
 						case 3:
 							message = "장신구";
-							if (invenSystem2 != null && invenSystem2.IsAccessoryTabOpen)
+							if (invenSystem != null && invenSystem.IsAccessoryTabOpen)
 							{
-								invenSystem2.OnAccessoryTabButtonClick();
+								invenSystem.OnAccessoryTabButtonClick();
 							}
 							break;
 						}
 						// The bag name and "Bag" are localized separately and shown in orange
 						// above the expansion text.
-						errScreen2.InitializeRichMessage(string.Format("<color=#FF6F00FF>[{0} {1}]</color>\n{2}", Localization.Localize(message), Localization.Localize("Bag"), Localization.Localize("Expands selected inventory space by one tab")));
+						errScreen.InitializeRichMessage(string.Format("<color=#FF6F00FF>[{0} {1}]</color>\n{2}", Localization.Localize(message), Localization.Localize("Bag"), Localization.Localize("Expands selected inventory space by one tab")));
 						EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
 						if (equipmentScreen != null)
 						{
@@ -341,10 +339,10 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["getCostumeStats"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["getCostumeStats"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						return new Exception(wwwUtility.ErrorString(retCode2));
+						return new Exception(wwwUtility.ErrorString(retCode));
 					}
 					// The loading panel is closed only on success; on failure it stays open here.
 					LoadingWindowScreen loadingWindowPanel2 = UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") as LoadingWindowScreen;
@@ -375,10 +373,10 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["potions"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["potions"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						return new Exception(wwwUtility.ErrorString(retCode2));
+						return new Exception(wwwUtility.ErrorString(retCode));
 					}
 					// The count tracks only entries whose Item_User is "Player". The slot index,
 					// however, is the entry's position in the server list, so skipped entries
@@ -453,22 +451,22 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["buyMaterials"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["buyMaterials"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						if (retCode2 == -16)
+						if (retCode == -16)
 						{
 							Error.GoldErrorPopup();
 						}
 						else
 						{
-							return new Exception(wwwUtility.ErrorString(retCode2));
+							return new Exception(wwwUtility.ErrorString(retCode));
 						}
 					}
 					else
 					{
-						int playerGold2 = node["buyMaterials"]["Gold"].AsInt;
-						GameInformation.PlayerGold = playerGold2;
+						int playerGold = node["buyMaterials"]["Gold"].AsInt;
+						GameInformation.PlayerGold = playerGold;
 						BackScreen backPanel = UIScreenManager.Instance.GetActiveScreen("BackPanel") as BackScreen;
 						LobbyHUDScreen lobbyHUD = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
 						MineHUDPanel mineHUD = UIScreenManager.Instance.GetActiveScreen("MinePanel") as MineHUDPanel;
@@ -574,10 +572,10 @@ public static partial class ServerFunction
 				try
 				{
 					SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(EchoData);
-					int retCode2 = node["token"]["retCode"].AsInt;
-					if (retCode2 < 1)
+					int retCode = node["token"]["retCode"].AsInt;
+					if (retCode < 1)
 					{
-						return new Exception(wwwUtility.ErrorString(retCode2));
+						return new Exception(wwwUtility.ErrorString(retCode));
 					}
 					InitializeData.Instance.MerchantItemCount = 0;
 					// Unlike the potion list, every token entry is counted and written to slots 0
@@ -651,8 +649,8 @@ public static partial class ServerFunction
 			else if (ItemMall_Buy_post.text == "4")
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel");
-				DynamicErrorScreen errScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				errScreen2.InitializeMessage("error code");
+				DynamicErrorScreen errScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				errScreen.InitializeMessage("error code");
 			}
 			else if (ItemMall_Buy_post.text.Split('+')[0] == "0")
 			{
