@@ -17,8 +17,8 @@ public class CoroutineHandler : MonoBehaviour
         {
             if (null == _instance)
             {
-                GameObject gameObject = new GameObject("CoroutineHandler");
-                _instance = gameObject.AddComponent<CoroutineHandler>();
+                GameObject handlerObject = new GameObject("CoroutineHandler");
+                _instance = handlerObject.AddComponent<CoroutineHandler>();
                 _instance.name = "CoroutineHandler";
             }
             return _instance;
