@@ -403,14 +403,14 @@ public class StoryManager : MonoBehaviour
         
         timerLoadingScreen_Tutorial.SetTutorialValue(timerLoadingScreen_Tutorial.EToScene.FOREST);
 
-        float fvalue1 = 0f;
-        float float2 = 1f;
+        float elapsed = 0f;
+        float fadeDuration = 1f;
 
         // Fades to black over about one second, with alpha as elapsed/1.
-        while (fvalue1 < float2)
+        while (elapsed < fadeDuration)
         {
-            fvalue1 = fvalue1 + Time.deltaTime;
-            FadeColot.a = fvalue1 / float2;
+            elapsed = elapsed + Time.deltaTime;
+            FadeColot.a = elapsed / fadeDuration;
             FadeImage.color = FadeColot;
             yield return null;
         }
