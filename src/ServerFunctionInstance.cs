@@ -243,9 +243,9 @@ public static partial class ServerFunction
             time = new DateTime();
             time = DateTime.Now;
 
-            string[] s1 = Date.Split(' ')[0].Split('-');
-            string[] s2 = Date.Split(' ')[1].Split(':');
-            DateTime m_datetime = new DateTime(int.Parse(s1[0]), int.Parse(s1[1]), int.Parse(s1[2]), int.Parse(s2[0]), int.Parse(s2[1]), int.Parse(s2[2]));
+            string[] dateParts = Date.Split(' ')[0].Split('-');
+            string[] timeParts = Date.Split(' ')[1].Split(':');
+            DateTime m_datetime = new DateTime(int.Parse(dateParts[0]), int.Parse(dateParts[1]), int.Parse(dateParts[2]), int.Parse(timeParts[0]), int.Parse(timeParts[1]), int.Parse(timeParts[2]));
             TimeSpan m_ts = time - m_datetime;
 
             int totalDays = (int)m_ts.TotalDays;
