@@ -116,8 +116,8 @@ public static partial class ServerFunction
             string PHP_URL = "https://www.belretor.example/DatabasePhp/Arena/ArenaRandomAi.php";
 
             string getcode = timerLoadingScreen.key_val;
-            int id1 = GameInformation.UserIDRandNumber;
-            string codec = GameInformation.Md5Sum(id1.ToString() + GameInformation.CharacterPlayer + getcode);
+            int userID = GameInformation.UserIDRandNumber;
+            string codec = GameInformation.Md5Sum(userID.ToString() + GameInformation.CharacterPlayer + getcode);
             List<PhotonPlayer> myTeam = new List<PhotonPlayer>();
 
             WWWForm AiForm = new WWWForm();
