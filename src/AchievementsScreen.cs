@@ -157,28 +157,28 @@ public class AchievementsScreen : ActiveScreen {
         form.AddField("uuid", GameInformation.UserUniqueID);
         form.AddField("cat", category);
 
-        WWWUtility wWWUtility = new WWWUtility();
-        yield return (StartCoroutine(wWWUtility.CreateWWW(url, form, (string EchoData) =>
+        WWWUtility wwwUtility = new WWWUtility();
+        yield return (StartCoroutine(wwwUtility.CreateWWW(url, form, (string EchoData) =>
         {
             try
             {
-                JSONNode jSON = JSON.Parse(EchoData);
+                JSONNode json = JSON.Parse(EchoData);
 
                 // A retCode below 1 is a failure. Returning the exception hands it to WWWUtility
                 // instead of throwing inside the callback.
-                if (jSON["CharacterAchievementList"]["retCode"].AsInt < 1)
+                if (json["CharacterAchievementList"]["retCode"].AsInt < 1)
                 {
-                    return new Exception(wWWUtility.ErrorString(jSON["CharacterAchievementList"]["retCode"].AsInt));
+                    return new Exception(wwwUtility.ErrorString(json["CharacterAchievementList"]["retCode"].AsInt));
                 }
 
                 achievements.Clear();
-                for (int i = 0; i < jSON["CharacterAchievementList"]["AchievementList"].Count; i++)
+                for (int i = 0; i < json["CharacterAchievementList"]["AchievementList"].Count; i++)
                 {
                     Achievement achievement = new Achievement(0, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, 0, 0, 0, 0, 0, 0, 0, 0);
 
-                    JSONNode achievementJN = jSON["CharacterAchievementList"]["AchievementList"][i];
+                    JSONNode achievementJN = json["CharacterAchievementList"]["AchievementList"][i];
 
                     achievement.achievementID = achievementJN["AchievementID"].AsInt;
                     // ToString on a SimpleJSON string node returns the value with its JSON quotes.
@@ -396,28 +396,28 @@ public class AchievementsScreen : ActiveScreen {
                 string[] AchievementEquipmentReqLevel3 = RawData[21].Split(new char[] { ',' });
 
 
-                achievementID.AddRange((IEnumerable<string>)AchievementID);
-                achievementName.AddRange((IEnumerable<string>)AchievementName);
-                achievementDesc.AddRange((IEnumerable<string>)AchievementDescription);
-                achievementRequiredCount.AddRange((IEnumerable<string>)AchievementRequiredCount);
-                achievementEquipmentStar.AddRange((IEnumerable<string>)AchievementEquipmentStar);
-                achievementRewardType.AddRange((IEnumerable<string>)AchievementRewardType);
-                achievementCount.AddRange((IEnumerable<string>)AchievementCount);
-                achievementState.AddRange((IEnumerable<string>)AchievementState);
-                achievementRewardValue.AddRange((IEnumerable<string>)AchievementRewardValue);
-                achievementEquipmentReward.AddRange((IEnumerable<string>)AchievementEquipmentReward);
+                achievementID.AddRange(AchievementID);
+                achievementName.AddRange(AchievementName);
+                achievementDesc.AddRange(AchievementDescription);
+                achievementRequiredCount.AddRange(AchievementRequiredCount);
+                achievementEquipmentStar.AddRange(AchievementEquipmentStar);
+                achievementRewardType.AddRange(AchievementRewardType);
+                achievementCount.AddRange(AchievementCount);
+                achievementState.AddRange(AchievementState);
+                achievementRewardValue.AddRange(AchievementRewardValue);
+                achievementEquipmentReward.AddRange(AchievementEquipmentReward);
                 achievementRewardType3.AddRange(AchievementRewardType3);
                 achievementRewardValue3.AddRange(AchievementRewardValue3);
                 achievementEquipmentReward3.AddRange(AchievementEquipmentReward3);
-                achievementRewardType_2.AddRange((IEnumerable<string>)AchievementRewardType2);
-                achievementRewardValue_2.AddRange((IEnumerable<string>)AchievementRewardValue2);
-                achievementEquipmentReward2.AddRange((IEnumerable<string>)AchievementEquipmentReward2);
-                achievementType.AddRange((IEnumerable<string>)AchievementType);
-                achievementEquipmentStar2.AddRange((IEnumerable<string>)AchievementEquipmentStar2);
-                achievementEquipmentStar3.AddRange((IEnumerable<string>)AchievementEquipmentStar3);
-                achievementEquipmentReqLevel.AddRange((IEnumerable<string>)AchievementEquipmentReqLevel);
-                achievementEquipmentReqLevel2.AddRange((IEnumerable<string>)AchievementEquipmentReqLevel2);
-                achievementEquipmentReqLevel3.AddRange((IEnumerable<string>)AchievementEquipmentReqLevel3);
+                achievementRewardType_2.AddRange(AchievementRewardType2);
+                achievementRewardValue_2.AddRange(AchievementRewardValue2);
+                achievementEquipmentReward2.AddRange(AchievementEquipmentReward2);
+                achievementType.AddRange(AchievementType);
+                achievementEquipmentStar2.AddRange(AchievementEquipmentStar2);
+                achievementEquipmentStar3.AddRange(AchievementEquipmentStar3);
+                achievementEquipmentReqLevel.AddRange(AchievementEquipmentReqLevel);
+                achievementEquipmentReqLevel2.AddRange(AchievementEquipmentReqLevel2);
+                achievementEquipmentReqLevel3.AddRange(AchievementEquipmentReqLevel3);
 
                 // The unachieved tab keeps only entries whose count is below the required count.
                 // The kept entries are packed densely, with count as the write index, separate
@@ -426,80 +426,80 @@ public class AchievementsScreen : ActiveScreen {
                 {
                     int count = 0;
                     achievements.Clear();
-                    for (int index2 = 0; index2 < achievementID.Count; index2++)
+                    for (int sourceIndex = 0; sourceIndex < achievementID.Count; sourceIndex++)
                     {
                         // int.Parse throws on a non-numeric count. Nothing in this coroutine
                         // catches it.
-                        if (int.Parse(achievementCount[index2]) < int.Parse(achievementRequiredCount[index2]))
+                        if (int.Parse(achievementCount[sourceIndex]) < int.Parse(achievementRequiredCount[sourceIndex]))
                         {
                             achievements.Add(new Achievement(0, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, 0, 0, 0, 0, 0, 0, 0, 0));
-                            achievements[count].achievementID = int.Parse(achievementID[index2]);
-                            achievements[count].achievementName = Localization.Localize(achievementName[index2]);
-                            achievements[count].achievementDescription = Localization.Localize(achievementDesc[index2]);
-                            achievements[count].achievementType = int.Parse(achievementType[index2]);
-                            achievements[count].achievementRewardValue = achievementRewardValue[index2];
-                            achievements[count].achievementRewardType = achievementRewardType[index2];
-                            achievements[count].achievementRewardName = achievementEquipmentReward[index2];
+                            achievements[count].achievementID = int.Parse(achievementID[sourceIndex]);
+                            achievements[count].achievementName = Localization.Localize(achievementName[sourceIndex]);
+                            achievements[count].achievementDescription = Localization.Localize(achievementDesc[sourceIndex]);
+                            achievements[count].achievementType = int.Parse(achievementType[sourceIndex]);
+                            achievements[count].achievementRewardValue = achievementRewardValue[sourceIndex];
+                            achievements[count].achievementRewardType = achievementRewardType[sourceIndex];
+                            achievements[count].achievementRewardName = achievementEquipmentReward[sourceIndex];
                             // The IsNullOrEmpty test already covers the comparison with
                             // string.Empty. When the field is empty, the constructor's empty
                             // default stays in place.
-                            if (!string.IsNullOrEmpty(achievementEquipmentStar[index2])
-                                && achievementEquipmentStar[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(achievementEquipmentStar[sourceIndex])
+                                && achievementEquipmentStar[sourceIndex] != string.Empty)
                             {
                                 achievements[count].achievementRewardStar =
-                                    achievementEquipmentStar[index2];
+                                    achievementEquipmentStar[sourceIndex];
                             }
-                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel[index2])
-                                && achievementEquipmentReqLevel[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel[sourceIndex])
+                                && achievementEquipmentReqLevel[sourceIndex] != string.Empty)
                             {
                                 achievements[count].achievementRewardReqLevel =
-                                    achievementEquipmentReqLevel[index2];
+                                    achievementEquipmentReqLevel[sourceIndex];
                             }
 
                             // When the second reward name is "Varmint", every second-reward field
                             // stays empty. The slot is then skipped when rendering, because its
                             // type stays empty.
-                            if (achievementEquipmentReward2[index2] != "Varmint")
+                            if (achievementEquipmentReward2[sourceIndex] != "Varmint")
                             {
-                                achievements[count].achievementRewardValue2 = achievementRewardValue_2[index2];
-                                achievements[count].achievementRewardType2 = achievementRewardType_2[index2];
-                                achievements[count].achievementRewardName2 = achievementEquipmentReward2[index2];
-                                if (!string.IsNullOrEmpty(achievementEquipmentStar2[index2])
-                                    && achievementEquipmentStar2[index2] != string.Empty)
+                                achievements[count].achievementRewardValue2 = achievementRewardValue_2[sourceIndex];
+                                achievements[count].achievementRewardType2 = achievementRewardType_2[sourceIndex];
+                                achievements[count].achievementRewardName2 = achievementEquipmentReward2[sourceIndex];
+                                if (!string.IsNullOrEmpty(achievementEquipmentStar2[sourceIndex])
+                                    && achievementEquipmentStar2[sourceIndex] != string.Empty)
                                 {
                                     achievements[count].achievementRewardStar2 =
-                                        achievementEquipmentStar2[index2];
+                                        achievementEquipmentStar2[sourceIndex];
                                 }
-                                if (!string.IsNullOrEmpty(achievementEquipmentReqLevel2[index2])
-                                    && achievementEquipmentReqLevel2[index2] != string.Empty)
+                                if (!string.IsNullOrEmpty(achievementEquipmentReqLevel2[sourceIndex])
+                                    && achievementEquipmentReqLevel2[sourceIndex] != string.Empty)
                                 {
                                     achievements[count].achievementRewardReqLevel2 =
-                                        achievementEquipmentReqLevel2[index2];
+                                        achievementEquipmentReqLevel2[sourceIndex];
                                 }
                             }
                             // The third reward is copied without a sentinel check. An empty or "0"
                             // type still hides it when rendering.
-                            achievements[count].achievementRewardValue3 = achievementRewardValue3[index2];
-                            achievements[count].achievementRewardType3 = achievementRewardType3[index2];
-                            achievements[count].achievementRewardName3 = achievementEquipmentReward3[index2];
-                            if (!string.IsNullOrEmpty(achievementEquipmentStar3[index2])
-                                && achievementEquipmentStar3[index2] != string.Empty)
+                            achievements[count].achievementRewardValue3 = achievementRewardValue3[sourceIndex];
+                            achievements[count].achievementRewardType3 = achievementRewardType3[sourceIndex];
+                            achievements[count].achievementRewardName3 = achievementEquipmentReward3[sourceIndex];
+                            if (!string.IsNullOrEmpty(achievementEquipmentStar3[sourceIndex])
+                                && achievementEquipmentStar3[sourceIndex] != string.Empty)
                             {
                                 achievements[count].achievementRewardStar3 =
-                                    achievementEquipmentStar3[index2];
+                                    achievementEquipmentStar3[sourceIndex];
                             }
-                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel3[index2])
-                                && achievementEquipmentReqLevel3[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel3[sourceIndex])
+                                && achievementEquipmentReqLevel3[sourceIndex] != string.Empty)
                             {
                                 achievements[count].achievementRewardReqLevel3 =
-                                    achievementEquipmentReqLevel3[index2];
+                                    achievementEquipmentReqLevel3[sourceIndex];
                             }
-                            achievements[count].achievementCurProgress = int.Parse(achievementCount[index2]);
-                            achievements[count].achievementTotalProgress = int.Parse(achievementCount[index2]);
-                            achievements[count].achievementMaxProgress = int.Parse(achievementRequiredCount[index2]);
-                            achievements[count].achievementState = int.Parse(achievementState[index2]);
+                            achievements[count].achievementCurProgress = int.Parse(achievementCount[sourceIndex]);
+                            achievements[count].achievementTotalProgress = int.Parse(achievementCount[sourceIndex]);
+                            achievements[count].achievementMaxProgress = int.Parse(achievementRequiredCount[sourceIndex]);
+                            achievements[count].achievementState = int.Parse(achievementState[sourceIndex]);
                             count++;
                         }
                     }
@@ -509,77 +509,77 @@ public class AchievementsScreen : ActiveScreen {
                     // The all tab keeps every entry in server order, so the write index equals the
                     // source index.
                     achievements.Clear();
-                    for (int index2 = 0; index2 < achievementID.Count; index2++)
+                    for (int sourceIndex = 0; sourceIndex < achievementID.Count; sourceIndex++)
                     {
                         achievements.Add(new Achievement(0, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, 0, 0, 0, 0, 0, 0, 0, 0));
-                        achievements[index2].achievementID = int.Parse(achievementID[index2]);
-                        achievements[index2].achievementName = Localization.Localize(achievementName[index2]);
-                        achievements[index2].achievementDescription = Localization.Localize(achievementDesc[index2]);
-                        achievements[index2].achievementType = int.Parse(achievementType[index2]);
-                        achievements[index2].achievementRewardValue = achievementRewardValue[index2];
-                        achievements[index2].achievementRewardType = achievementRewardType[index2];
-                        achievements[index2].achievementRewardName = achievementEquipmentReward[index2];
-                        if (!string.IsNullOrEmpty(achievementEquipmentStar[index2])
-                            && achievementEquipmentStar[index2] != string.Empty)
+                        achievements[sourceIndex].achievementID = int.Parse(achievementID[sourceIndex]);
+                        achievements[sourceIndex].achievementName = Localization.Localize(achievementName[sourceIndex]);
+                        achievements[sourceIndex].achievementDescription = Localization.Localize(achievementDesc[sourceIndex]);
+                        achievements[sourceIndex].achievementType = int.Parse(achievementType[sourceIndex]);
+                        achievements[sourceIndex].achievementRewardValue = achievementRewardValue[sourceIndex];
+                        achievements[sourceIndex].achievementRewardType = achievementRewardType[sourceIndex];
+                        achievements[sourceIndex].achievementRewardName = achievementEquipmentReward[sourceIndex];
+                        if (!string.IsNullOrEmpty(achievementEquipmentStar[sourceIndex])
+                            && achievementEquipmentStar[sourceIndex] != string.Empty)
                         {
-                            achievements[index2].achievementRewardStar =
-                                achievementEquipmentStar[index2];
+                            achievements[sourceIndex].achievementRewardStar =
+                                achievementEquipmentStar[sourceIndex];
                         }
-                        if (!string.IsNullOrEmpty(achievementEquipmentReqLevel[index2])
-                            && achievementEquipmentReqLevel[index2] != string.Empty)
+                        if (!string.IsNullOrEmpty(achievementEquipmentReqLevel[sourceIndex])
+                            && achievementEquipmentReqLevel[sourceIndex] != string.Empty)
                         {
-                            achievements[index2].achievementRewardReqLevel =
-                                achievementEquipmentReqLevel[index2];
+                            achievements[sourceIndex].achievementRewardReqLevel =
+                                achievementEquipmentReqLevel[sourceIndex];
                         }
-                        if (achievementEquipmentReward2[index2] != "Varmint")
+                        if (achievementEquipmentReward2[sourceIndex] != "Varmint")
                         {
-                            achievements[index2].achievementRewardValue2 = achievementRewardValue_2[index2];
-                            achievements[index2].achievementRewardType2 = achievementRewardType_2[index2];
-                            achievements[index2].achievementRewardName2 = achievementEquipmentReward2[index2];
-                            if (!string.IsNullOrEmpty(achievementEquipmentStar2[index2])
-                                && achievementEquipmentStar2[index2] != string.Empty)
+                            achievements[sourceIndex].achievementRewardValue2 = achievementRewardValue_2[sourceIndex];
+                            achievements[sourceIndex].achievementRewardType2 = achievementRewardType_2[sourceIndex];
+                            achievements[sourceIndex].achievementRewardName2 = achievementEquipmentReward2[sourceIndex];
+                            if (!string.IsNullOrEmpty(achievementEquipmentStar2[sourceIndex])
+                                && achievementEquipmentStar2[sourceIndex] != string.Empty)
                             {
-                                achievements[index2].achievementRewardStar2 =
-                                    achievementEquipmentStar2[index2];
+                                achievements[sourceIndex].achievementRewardStar2 =
+                                    achievementEquipmentStar2[sourceIndex];
                             }
-                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel2[index2])
-                                && achievementEquipmentReqLevel2[index2] != string.Empty)
+                            if (!string.IsNullOrEmpty(achievementEquipmentReqLevel2[sourceIndex])
+                                && achievementEquipmentReqLevel2[sourceIndex] != string.Empty)
                             {
-                                achievements[index2].achievementRewardReqLevel2 =
-                                    achievementEquipmentReqLevel2[index2];
+                                achievements[sourceIndex].achievementRewardReqLevel2 =
+                                    achievementEquipmentReqLevel2[sourceIndex];
                             }
                         }
 
-                        achievements[index2].achievementRewardValue3 = achievementRewardValue3[index2];
-                        achievements[index2].achievementRewardType3 = achievementRewardType3[index2];
-                        achievements[index2].achievementRewardName3 = achievementEquipmentReward3[index2];
-                        if (!string.IsNullOrEmpty(achievementEquipmentStar3[index2])
-                            && achievementEquipmentStar3[index2] != string.Empty)
+                        achievements[sourceIndex].achievementRewardValue3 = achievementRewardValue3[sourceIndex];
+                        achievements[sourceIndex].achievementRewardType3 = achievementRewardType3[sourceIndex];
+                        achievements[sourceIndex].achievementRewardName3 = achievementEquipmentReward3[sourceIndex];
+                        if (!string.IsNullOrEmpty(achievementEquipmentStar3[sourceIndex])
+                            && achievementEquipmentStar3[sourceIndex] != string.Empty)
                         {
-                            achievements[index2].achievementRewardStar3 =
-                                achievementEquipmentStar3[index2];
+                            achievements[sourceIndex].achievementRewardStar3 =
+                                achievementEquipmentStar3[sourceIndex];
                         }
-                        if (!string.IsNullOrEmpty(achievementEquipmentReqLevel3[index2])
-                            && achievementEquipmentReqLevel3[index2] != string.Empty)
+                        if (!string.IsNullOrEmpty(achievementEquipmentReqLevel3[sourceIndex])
+                            && achievementEquipmentReqLevel3[sourceIndex] != string.Empty)
                         {
-                            achievements[index2].achievementRewardReqLevel3 =
-                                achievementEquipmentReqLevel3[index2];
+                            achievements[sourceIndex].achievementRewardReqLevel3 =
+                                achievementEquipmentReqLevel3[sourceIndex];
                         }
-                        achievements[index2].achievementCurProgress = int.Parse(achievementCount[index2]);
-                        achievements[index2].achievementTotalProgress = int.Parse(achievementCount[index2]);
-                        achievements[index2].achievementMaxProgress = int.Parse(achievementRequiredCount[index2]);
+                        achievements[sourceIndex].achievementCurProgress = int.Parse(achievementCount[sourceIndex]);
+                        achievements[sourceIndex].achievementTotalProgress = int.Parse(achievementCount[sourceIndex]);
+                        achievements[sourceIndex].achievementMaxProgress = int.Parse(achievementRequiredCount[sourceIndex]);
                         // Progress is capped and state 0 is promoted to claimable here, the same
                         // as in the JSON path.
-                        if (achievements[index2].achievementCurProgress > achievements[index2].achievementMaxProgress)
+                        if (achievements[sourceIndex].achievementCurProgress > achievements[sourceIndex].achievementMaxProgress)
                         {
-                            achievements[index2].achievementCurProgress = achievements[index2].achievementMaxProgress;
+                            achievements[sourceIndex].achievementCurProgress = achievements[sourceIndex].achievementMaxProgress;
                         }
-                        achievements[index2].achievementState = int.Parse(achievementState[index2]);
-                        if (achievements[index2].achievementState == 0 && achievements[index2].achievementCurProgress >= achievements[index2].achievementMaxProgress)
+                        achievements[sourceIndex].achievementState = int.Parse(achievementState[sourceIndex]);
+                        if (achievements[sourceIndex].achievementState == 0 && achievements[sourceIndex].achievementCurProgress >= achievements[sourceIndex].achievementMaxProgress)
                         {
-                            achievements[index2].achievementState = 1;
+                            achievements[sourceIndex].achievementState = 1;
                         }
                     }
                 }
@@ -645,8 +645,8 @@ public class AchievementsScreen : ActiveScreen {
             if (tabChildCounter <= achievements.Count - 1)
             {
                 windowTabTransform.GetChild(tabChildCounter).gameObject.SetActive(true);
-                AchievementReward ar = (windowTabTransform.GetChild(tabChildCounter)
-                .transform as Transform).GetComponent<AchievementReward>();
+                AchievementReward ar = windowTabTransform.GetChild(tabChildCounter)
+                .transform.GetComponent<AchievementReward>();
                 // The row is reset first, so reward slots left from the entry that used this row
                 // before are cleared. Only the slots with data are switched on again below.
                 ar.ResetAchievement();
@@ -863,12 +863,12 @@ public class AchievementsScreen : ActiveScreen {
             amountXText.gameObject.SetActive(false);
             amountText.gameObject.SetActive(false);
 
-            int x = 0;
+            int starCount = 0;
             // A star string that does not parse becomes 0, so no stars are lit. The star container
             // needs at least as many children as the largest star count, or GetChild throws.
-            Int32.TryParse(star, out x);
+            Int32.TryParse(star, out starCount);
 
-            for (int index = 0; index < x; index++)
+            for (int index = 0; index < starCount; index++)
             {
                 starItemCounter.GetChild(index).gameObject.SetActive(true);
             }
@@ -1158,7 +1158,7 @@ public class AchievementsScreen : ActiveScreen {
         ButtonImageHolder = adventureButton;
         ButtonImageHolderV2 = allButton;
 
-        SkeletonAnimation captain = captainAnim.transform.GetComponent<SkeletonAnimation> () as SkeletonAnimation;
+        SkeletonAnimation captain = captainAnim.transform.GetComponent<SkeletonAnimation> ();
         captain.skeleton.flipX = true;
 
         // code is stored on the instance because OLD_ClaimAchievement and OLD_ClaimAchievementV2
@@ -1423,23 +1423,23 @@ public class AchievementsScreen : ActiveScreen {
         Claim_Achievement_Form.AddField("uuid", GameInformation.UserUniqueID);
         Claim_Achievement_Form.AddField("achievementid", achievementID);
 
-        WWWUtility wWWUtility = new WWWUtility();
-        yield return (StartCoroutine(wWWUtility.CreateWWW(Claim_Achievement_URL, Claim_Achievement_Form, (string EchoData) =>
+        WWWUtility wwwUtility = new WWWUtility();
+        yield return (StartCoroutine(wwwUtility.CreateWWW(Claim_Achievement_URL, Claim_Achievement_Form, (string EchoData) =>
         {
             try
             {
-                JSONNode jSON = JSON.Parse(EchoData);
+                JSONNode json = JSON.Parse(EchoData);
 
-                int value = jSON["ClaimAchievement"]["retCode"].AsInt;
+                int value = json["ClaimAchievement"]["retCode"].AsInt;
                 if (value < 1)
                 {
-                    return new Exception(wWWUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(value));
                 }
 
                 // Gold and gem are taken from the response as absolute totals, not added to the
                 // current values.
-                GameInformation.PlayerGold = jSON["ClaimAchievement"][GOLD_ICON_STRING].AsInt;
-                GameInformation.PlayerGem = jSON["ClaimAchievement"][GEM_ICON_STRING].AsInt;
+                GameInformation.PlayerGold = json["ClaimAchievement"][GOLD_ICON_STRING].AsInt;
+                GameInformation.PlayerGem = json["ClaimAchievement"][GEM_ICON_STRING].AsInt;
                 initializeCurrencies();
                 OpenObtainScreen(reward);
 
@@ -1586,26 +1586,26 @@ public class AchievementsScreen : ActiveScreen {
         form.AddField("uuid", GameInformation.UserUniqueID);
         form.AddField("achievementid", achievementID);
 
-        WWWUtility wWWUtility = new WWWUtility();
-        yield return (StartCoroutine(wWWUtility.CreateWWW(url, form, (string EchoData) =>
+        WWWUtility wwwUtility = new WWWUtility();
+        yield return (StartCoroutine(wwwUtility.CreateWWW(url, form, (string EchoData) =>
         {
             try
             {
-                JSONNode jSON = JSON.Parse(EchoData);
+                JSONNode json = JSON.Parse(EchoData);
 
-                int value = jSON["ClaimCharacterAchievement"]["retCode"].AsInt;
+                int value = json["ClaimCharacterAchievement"]["retCode"].AsInt;
                 if (value < 1)
                 {
-                    return new Exception(wWWUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(value));
                 }
 
                 // Gold, gem, experience and stamina are replaced with the totals from the
                 // response. The HUD labels and experience slider are then redrawn.
-                GameInformation.PlayerGold = jSON["ClaimCharacterAchievement"][GOLD_ICON_STRING].AsInt;
-                GameInformation.PlayerGem = jSON["ClaimCharacterAchievement"][GEM_ICON_STRING].AsInt;
+                GameInformation.PlayerGold = json["ClaimCharacterAchievement"][GOLD_ICON_STRING].AsInt;
+                GameInformation.PlayerGem = json["ClaimCharacterAchievement"][GEM_ICON_STRING].AsInt;
                 
-                GameInformation.Expirience = jSON["ClaimCharacterAchievement"]["Exp"].AsInt;
-                GameInformation.PlayerStamina = jSON["ClaimCharacterAchievement"]["Sta"].AsInt;
+                GameInformation.Expirience = json["ClaimCharacterAchievement"]["Exp"].AsInt;
+                GameInformation.PlayerStamina = json["ClaimCharacterAchievement"]["Sta"].AsInt;
                 
                 initializeCurrencies();
 
@@ -1844,20 +1844,20 @@ public class AchievementsScreen : ActiveScreen {
         Update_Achievement_State_URL_Form.AddField("uuid", GameInformation.UserUniqueID);
         Update_Achievement_State_URL_Form.AddField("achievementid", reward.AchievementID);
 
-        WWWUtility wWWUtility = new WWWUtility();
-        yield return (StartCoroutine(wWWUtility.CreateWWW(Update_Achievement_State_URL, Update_Achievement_State_URL_Form, (string EchoData) =>
+        WWWUtility wwwUtility = new WWWUtility();
+        yield return (StartCoroutine(wwwUtility.CreateWWW(Update_Achievement_State_URL, Update_Achievement_State_URL_Form, (string EchoData) =>
         {
             try
             {
-                JSONNode jSON = JSON.Parse(EchoData);
+                JSONNode json = JSON.Parse(EchoData);
 
-                int value = jSON["UpdateCharacterAchievement"]["retCode"].AsInt;
+                int value = json["UpdateCharacterAchievement"]["retCode"].AsInt;
                 if (value < 1)
                 {
-                    return new Exception(wWWUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(value));
                 }
 
-                GameInformation.PlayerGold = jSON["UpdateCharacterAchievement"]["PlayerGold"].AsInt;
+                GameInformation.PlayerGold = json["UpdateCharacterAchievement"]["PlayerGold"].AsInt;
                 initializeCurrencies();
                 return null;
             }
@@ -2155,10 +2155,10 @@ public class AchievementsScreen : ActiveScreen {
         isAllButtonTabActive = false;
         isUnachievedTabActive = true;
 
-        Image imgA = (unachievedButton.transform as Transform).GetComponent<Image>();
+        Image imgA = unachievedButton.transform.GetComponent<Image>();
         imgA.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/buttonbundle", GameInformation.buttonBundleVersion,
             "button blue 2");
-        Image imgB = (allButton.transform as Transform).GetComponent<Image>();
+        Image imgB = allButton.transform.GetComponent<Image>();
         imgB.sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gamestudio.example/DatabasePhp/AssetBundles/NewVer3/buttonbundle", GameInformation.buttonBundleVersion,
             "button grey 2");
 
@@ -2233,7 +2233,7 @@ public class AchievementsScreen : ActiveScreen {
             UIScreenManager.Instance.Show("BackPanel");
 
             InventorySystemScreen iss = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
-            (iss.transform.GetChild(0).GetComponent<Image>() as Image).enabled = false;
+            iss.transform.GetChild(0).GetComponent<Image>().enabled = false;
             iss.MessageOverlay.gameObject.SetActive(false);
         }
         else if (reward.AchievementType == 3)
@@ -2288,7 +2288,7 @@ public class AchievementsScreen : ActiveScreen {
             UIScreenManager.Instance.Show("BlacksmithUpgradeEquipmentPanel");
             InventorySystemScreen iss = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
             iss.MessageOverlay.gameObject.SetActive(false);
-            (iss.transform.GetChild(0).GetComponent<Image>() as Image).enabled = false;
+            iss.transform.GetChild(0).GetComponent<Image>().enabled = false;
         }
 
         else if (reward.AchievementType == 13)
@@ -2300,7 +2300,7 @@ public class AchievementsScreen : ActiveScreen {
             UIScreenManager.Instance.Show("BlacksmithAdvancePanel");
             InventorySystemScreen iss = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
             iss.MessageOverlay.gameObject.SetActive(false);
-            (iss.transform.GetChild(0).GetComponent<Image>() as Image).enabled = false;
+            iss.transform.GetChild(0).GetComponent<Image>().enabled = false;
         }
         else if (reward.AchievementType == 14)
         {
@@ -2311,7 +2311,7 @@ public class AchievementsScreen : ActiveScreen {
             UIScreenManager.Instance.Show("BlacksmithFusionSystemPanel");
             InventorySystemScreen iss = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
             iss.MessageOverlay.gameObject.SetActive(false);
-            (iss.transform.GetChild(0).GetComponent<Image>() as Image).enabled = false;
+            iss.transform.GetChild(0).GetComponent<Image>().enabled = false;
         }
         else if (reward.AchievementType == 16)
         {
