@@ -347,19 +347,19 @@ public class AccessoryEvolution : AccessoryParent
             Blacksmith_From.AddField("accessory_type", item_data.AccessoryType);
 
 
-            WWWUtility wWWUtility = new WWWUtility();
+            WWWUtility wwwUtility = new WWWUtility();
             string ErrorString = "";
             SimpleJSON.JSONNode node = null;
 
             {
-                yield return StartCoroutine(wWWUtility.CreateWWW(Blacksmith_Url, Blacksmith_From,
+                yield return StartCoroutine(wwwUtility.CreateWWW(Blacksmith_Url, Blacksmith_From,
                     (EchoData) =>
                     {
                         try
                         {
                             node = SimpleJSON.JSON.Parse(EchoData);
                             int retCode = node["AdvancementAccessory"]["retCode"].AsInt;
-                            ErrorString = wWWUtility.ErrorString(retCode);
+                            ErrorString = wwwUtility.ErrorString(retCode);
                         }
                         catch (System.Exception ex)
                         {

@@ -455,11 +455,11 @@ public class AccessoryFabrication : ActiveScreen
 			Debug.Log(ownedCount);
 			AccessoryFrom.AddField("materialcount_" + (iCnt - iStart + 1).ToString(), ownedCount);
 		}
-		WWWUtility wWWUtility = new WWWUtility();
+		WWWUtility wwwUtility = new WWWUtility();
 		// The callback parses the SimpleJSON reply into locals that are read after the yield.
 		// Errormessage starts at 1, so if the callback never runs, the flow falls through to the
 		// success branch with null arrays.
-		yield return StartCoroutine(wWWUtility.CreateWWW(Accessory_url, AccessoryFrom, new Func<string, Exception>((string EchoData) =>
+		yield return StartCoroutine(wwwUtility.CreateWWW(Accessory_url, AccessoryFrom, new Func<string, Exception>((string EchoData) =>
 		{
 			SimpleJSON.JSONNode result = SimpleJSON.JSON.Parse(EchoData);
 			Errormessage = result["MakingAccessory"]["retCode"].AsInt;

@@ -1507,7 +1507,7 @@ public class AccessoryUpgrade : AccessoryParent
     IEnumerator renew_UltimateUpgradeAccessory()
     {
         string Accessory_Upgrade_Url = "https://www.game-server.example/DatabasePhp/Generate_Items/Blacksmith/MakingAccessories/renew_GetAccessoryEventualityReinforce.php";//&&&& 결과URL
-        WWWUtility wWWUtility = new WWWUtility();
+        WWWUtility wwwUtility = new WWWUtility();
         var form = new WWWForm();
         form.AddField("uuid", GameInformation.UserUniqueID);
         form.AddField("targetid", itemdata.InventoryID);
@@ -1525,7 +1525,7 @@ public class AccessoryUpgrade : AccessoryParent
         SoundManager.Instance.PlaySFX("UpgradeAndGivingOption");
         yield return new WaitForSeconds(1f);
 
-        yield return StartCoroutine(wWWUtility.CreateWWW(Accessory_Upgrade_Url, form,
+        yield return StartCoroutine(wwwUtility.CreateWWW(Accessory_Upgrade_Url, form,
             (EchoData) => {
                 try
                 {
@@ -1534,7 +1534,7 @@ public class AccessoryUpgrade : AccessoryParent
                     // after the request coroutine ends.
                     if (ParseObj["AccessoryEventualityReinforce"]["retCode"].AsInt < 1)
                     {
-                        ErrorString = wWWUtility.ErrorString(ParseObj["AccessoryEventualityReinforce"]["retCode"].AsInt);
+                        ErrorString = wwwUtility.ErrorString(ParseObj["AccessoryEventualityReinforce"]["retCode"].AsInt);
                     }
                     else
                     {
@@ -1901,8 +1901,8 @@ public class AccessoryUpgrade : AccessoryParent
             AccessoryItem newitemdata = null;
             int level = 0, exp = 0; float amount = 0;
 
-            WWWUtility wWWUtility = new WWWUtility();
-            yield return StartCoroutine(wWWUtility.CreateWWW(Accessory_Status_Url, AccessoryUpgrade,
+            WWWUtility wwwUtility = new WWWUtility();
+            yield return StartCoroutine(wwwUtility.CreateWWW(Accessory_Status_Url, AccessoryUpgrade,
                 (EchoData) => {
                     try
                     {
@@ -1913,7 +1913,7 @@ public class AccessoryUpgrade : AccessoryParent
 
                         if (iResult <= 0)
                         {
-                            ErrorString = ErrorString = wWWUtility.ErrorString(iResult);
+                            ErrorString = ErrorString = wwwUtility.ErrorString(iResult);
                             UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
                             DynamicErrorScreen panel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
                             panel.InitializeMessage(ErrorString);

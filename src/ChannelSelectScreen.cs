@@ -95,8 +95,8 @@ public class ChannelSelectScreen : ChannelParent
         Save_Channel.AddField("min", 1);
         Save_Channel.AddField("max", 50);                   //일단 50개 채널까지만 표현하자~
 
-        WWWUtility wWWUtility = new WWWUtility();
-        yield return StartCoroutine(wWWUtility.CreateWWW(Save_Channel_URL, Save_Channel, (string EchoData) => {
+        WWWUtility wwwUtility = new WWWUtility();
+        yield return StartCoroutine(wwwUtility.CreateWWW(Save_Channel_URL, Save_Channel, (string EchoData) => {
 
             SimpleJSON.JSONNode N = null;
             int nRetCode;
@@ -107,7 +107,7 @@ public class ChannelSelectScreen : ChannelParent
                 nRetCode = N["ChannelStatus"]["retCode"].AsInt;
                 if (nRetCode < 1)
                 {
-                    e = new System.Exception(wWWUtility.ErrorString(nRetCode));
+                    e = new System.Exception(wwwUtility.ErrorString(nRetCode));
                     return e;
                 }
                 int maxNumber = 0;

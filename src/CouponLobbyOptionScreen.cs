@@ -65,8 +65,8 @@ public class CouponLobbyOptionScreen : MonoBehaviour
 		form.AddField("uuid", GameInformation.UserUniqueID);
 		form.AddField("couponNO", m_pInputField.text);
 
-		WWWUtility wWWUtility = new WWWUtility();
-		yield return StartCoroutine(wWWUtility.CreateWWW(url, form, (EchoData) =>
+		WWWUtility wwwUtility = new WWWUtility();
+		yield return StartCoroutine(wwwUtility.CreateWWW(url, form, (EchoData) =>
 		{
 			try
 			{
@@ -88,7 +88,7 @@ public class CouponLobbyOptionScreen : MonoBehaviour
 				else
 				{
 					// The returned exception is passed back to CreateWWW for its own handling.
-					return new Exception(wWWUtility.ErrorString(message));
+					return new Exception(wwwUtility.ErrorString(message));
 				}
 				return null;
 			}
