@@ -110,24 +110,24 @@ public class CostumStore : MonoBehaviour
         {
             Male[i].GetComponent<MeshRenderer>().sortingOrder = 7;
             Male[i].transform.localScale = new Vector3(42f, 42f, 1);
-            Male[i].transform.localPosition = new Vector3(10, -40, (float)(i * 50));
+            Male[i].transform.localPosition = new Vector3(10, -40, i * 50);
 
             if (i == 0)
             {
                 Male[i].transform.localScale = new Vector3(98f, 100f, 1);
-                Male[i].transform.localPosition = new Vector3(20, -250f, (float)(i * 50));
+                Male[i].transform.localPosition = new Vector3(20, -250f, i * 50);
             }
         }
 
         for (int i = 0; i < FeMale.Length; i++)
         {
             FeMale[i].GetComponent<MeshRenderer>().sortingOrder = 7;
-            FeMale[i].transform.localPosition = new Vector3(14, -40, (float)(i * 50));
+            FeMale[i].transform.localPosition = new Vector3(14, -40, i * 50);
 
             if (i == 0)
             {
                 FeMale[i].transform.localScale = new Vector3(110f, 120f, 1);
-                FeMale[i].transform.localPosition = new Vector3(30, -252, (float)(i * 50));
+                FeMale[i].transform.localPosition = new Vector3(30, -252, i * 50);
             }
         }
     }
@@ -138,10 +138,10 @@ public class CostumStore : MonoBehaviour
         var pantsString = CostumType[PreviewPart1];
         SkinMerge.SetSkin(CostumList[(int)CharacterType][0].GetComponent<SkeletonAnimation>(), shirtString, pantsString, true);
         BaseEquipment(CostumList[(int)CharacterType][0].GetComponent<SkeletonAnimation>(), true, false);
-        foreach (GameObject a in CostumList[(int)CharacterType])
+        foreach (GameObject costumObject in CostumList[(int)CharacterType])
         {
-            a.SetActive(true);
-            BaseEquipment(a.GetComponent<SkeletonAnimation>(), false, true);
+            costumObject.SetActive(true);
+            BaseEquipment(costumObject.GetComponent<SkeletonAnimation>(), false, true);
         }
         CostumPart = CType.Weapon;
         MenuButton(0);
@@ -270,7 +270,7 @@ public class CostumStore : MonoBehaviour
     }
 
 
-    public void ChangeSolt(int num)
+    public void ChangeSolt(int slotIndex)
     {
         if(IsInfoClick)
         {
@@ -281,18 +281,18 @@ public class CostumStore : MonoBehaviour
         {
             Slot[i].sprite = EmptySlot;
 
-            if (i == num)
+            if (i == slotIndex)
             {
                 Slot[i].sprite = SelectSlot;
             }
         }
 
         IsSlotClick = true;
-        ChangeButton(num);
+        ChangeButton(slotIndex);
         IsSlotClick = false;
     }
 
-    public void ChangeButton(int num)
+    public void ChangeButton(int slotIndex)
     {
 
         for (int i = 0; i < Button.Length; i++)
@@ -306,7 +306,7 @@ public class CostumStore : MonoBehaviour
             {
                 Button[i].GetComponentInChildren<Text>().text = "착용하기";
             }
-            if (i == num)
+            if (i == slotIndex)
             {
                 Button[i].GetComponent<Image>().sprite = SelectButton;
                 Button[i].GetComponentInChildren<Text>().text = "장착해제";
@@ -316,7 +316,7 @@ public class CostumStore : MonoBehaviour
         {
             return;
         }
-        if (BInfo[num] != "0")
+        if (BInfo[slotIndex] != "0")
         {
             return;
         }
@@ -351,7 +351,7 @@ public class CostumStore : MonoBehaviour
         }));
     }
 
-    public void ChangePreview(int num)
+    public void ChangePreview(int costumTypeIndex)
     {
         if (IsInfoClick)
         {
@@ -362,14 +362,14 @@ public class CostumStore : MonoBehaviour
         switch (CostumPart)
         {
             case CType.Set:
-                if (PreviewPart1.Equals(num) && PreviewPart2.Equals(num))
+                if (PreviewPart1.Equals(costumTypeIndex) && PreviewPart2.Equals(costumTypeIndex))
                 {
                     return;
                 }
                 else
                 {
-                    PreviewPart1 = num;
-                    PreviewPart2 = num;
+                    PreviewPart1 = costumTypeIndex;
+                    PreviewPart2 = costumTypeIndex;
                 }
                 break;
 
@@ -377,13 +377,13 @@ public class CostumStore : MonoBehaviour
                 break;
             case CType.Shirt:
 
-                if (PreviewPart1.Equals(num))
+                if (PreviewPart1.Equals(costumTypeIndex))
                 {
                     return;
                 }
                 else
                 {
-                    PreviewPart1 = num;
+                    PreviewPart1 = costumTypeIndex;
                     if (CharacterType.Equals(Type.FeMale))
                     {
                         if (PreviewPart2.Equals(3) || PreviewPart2.Equals(4))
@@ -394,13 +394,13 @@ public class CostumStore : MonoBehaviour
                 }
                 break;
             case CType.Pants:
-                if (PreviewPart2.Equals(num))
+                if (PreviewPart2.Equals(costumTypeIndex))
                 {
                     return;
                 }
                 else
                 {
-                    PreviewPart2 = num;
+                    PreviewPart2 = costumTypeIndex;
                     if (CharacterType.Equals(Type.FeMale))
                     {
                         if (PreviewPart1.Equals(3) || PreviewPart1.Equals(4))
@@ -452,7 +452,7 @@ public class CostumStore : MonoBehaviour
         switch (CostumPart)
         {
             case CType.Set:
-                if ((int)CharacterType == 0)
+                if (CharacterType == Type.Male)
                 {
                     if (InfoText.transform.parent.name.Contains("1"))
                     {
@@ -527,7 +527,7 @@ public class CostumStore : MonoBehaviour
             case CType.Hair:
                 break;
             case CType.Shirt:
-                if ((int)CharacterType == 0)
+                if (CharacterType == Type.Male)
                 {
                     if (InfoText.transform.parent.name.Contains("1"))
                     {
@@ -583,7 +583,7 @@ public class CostumStore : MonoBehaviour
                 }
                 break;
             case CType.Pants:
-                if ((int)CharacterType == 0)
+                if (CharacterType == Type.Male)
                 {
                     if (InfoText.transform.parent.name.Contains("1"))
                     {
@@ -676,7 +676,7 @@ public class CostumStore : MonoBehaviour
     }
     public void BaseEquipment(SkeletonAnimation preview, bool sword = false, bool olnyhair = true)
     {
-        if ((int)CharacterType == 0)
+        if (CharacterType == Type.Male)
         {
             meshPartsChanger.ChangeEquipment(preview, slotNames.male_hair_slot, attachmentNames.male_hair_attacgment, GameInformation.HairAtlas, regionNames.male_hair_region, this);
             meshPartsChanger.ChangeEquipment(preview, slotNames.male_Face_slot, attachmentNames.male_Face_attachment, GameInformation.FaceAtlas, regionNames.male_Face_region, this);
