@@ -433,11 +433,10 @@ public class GuildControlScreen : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		Text[] array = UnityEngine.Object.FindObjectsOfType<Text>();
+		Text[] sceneTexts = UnityEngine.Object.FindObjectsOfType<Text>();
 		strSkillName[0] = strMaleSkillName;
 		strSkillName[1] = strFemaleSkillName;
-		Text[] array2 = array;
-		foreach (Text text in array2)
+		foreach (Text text in sceneTexts)
 		{
 			if (text.text.Contains(":"))
 			{
@@ -765,11 +764,9 @@ public class GuildControlScreen : MonoBehaviour
 				GuildGenerator.guildGenerator.MpSliderChange();
 				PlayerControlWars.playerController.isPressJump = false;
 				PlayerControlWars.playerController.FindAllEnemySeenInCameraForSkill();
-				List<GameObject> list = GuildGenerator.guildGenerator.petForestEquipped;
 				// Pets that were destroyed (Unity null) or named "null" are dropped before the
 				// skill searches for targets.
-				Predicate<GameObject> match = (GameObject x) => x == null || x.name == "null";
-				list.RemoveAll(match);
+				GuildGenerator.guildGenerator.petForestEquipped.RemoveAll((GameObject x) => x == null || x.name == "null");
 				skillNameUsed = skillName;
 				GuildGenerator.guildGenerator.currentSkill = skillNameUsed;
 				skillMultiplierUsed = SkillsDataHandler.Instance.EquippedSkillsSlotList[i].SkillItemData.currentSkillDamageMultiplier;
@@ -880,19 +877,19 @@ public class GuildControlScreen : MonoBehaviour
 				// slot keeps its skill and shows a full cooldown overlay.
 				if (totalSkillEquipped > 4 && index < totalSkillEquipped)
 				{
-					// i > 3 means a backup skill was used. num becomes 1 only if its primary (i-4)
+					// i > 3 means a backup skill was used. swapsToPrimary becomes 1 only if its primary (i-4)
 					// is equipped, and then the slot switches back to it and shows that primary's
 					// remaining cooldown.
 					if (i > 3)
 					{
-						int num = 0;
+						int swapsToPrimary = 0;
 						if (SkillsDataHandler.Instance.EquippedSkillsSlotList[i - 4].SkillItemData.skillStatus == SkillsItem.SkillStatus.EQUIPPED)
 						{
-							num = 1;
+							swapsToPrimary = 1;
 							skillAnim[index].GetComponent<Button>().enabled = false;
 							// The button stays disabled until ChangeSkillImage finishes both
 							// animation halves, which prevents double taps during the swap.
-							StartCoroutine(ChangeSkillImage(skillAnim[index], index, i - 4 * num));
+							StartCoroutine(ChangeSkillImage(skillAnim[index], index, i - 4 * swapsToPrimary));
 							SkillCoolReset[i].GetComponent<SkeletonAnimation>().skeletonDataAsset = AssetBundleLoader.Instance.GetAssetBundleSkeletonDataAsset("https://assets.example/DatabasePhp/AssetBundles/NewVer3/forestskeletondataassetbundle", GameInformation.forestSkeletonDataAssetBundleVersion, "SkillCoolResetBlue");
 						}
 						else
@@ -902,8 +899,8 @@ public class GuildControlScreen : MonoBehaviour
 						// The used skill's own countdown always starts from its full cooldown,
 						// whichever branch runs.
 						SkillsDataHandler.Instance.EquippedSkillsSlotList[i].SkillItemData.skillCountdownTimer = SkillsDataHandler.Instance.EquippedSkillsSlotList[i].SkillItemData.currentSkillCooldown;
-						skillSlotTimer[index] = SkillsDataHandler.Instance.EquippedSkillsSlotList[i - 4 * num].SkillItemData.skillCountdownTimer;
-						skillOrigSlotTimer[index] = SkillsDataHandler.Instance.EquippedSkillsSlotList[i - 4 * num].SkillItemData.currentSkillCooldown;
+						skillSlotTimer[index] = SkillsDataHandler.Instance.EquippedSkillsSlotList[i - 4 * swapsToPrimary].SkillItemData.skillCountdownTimer;
+						skillOrigSlotTimer[index] = SkillsDataHandler.Instance.EquippedSkillsSlotList[i - 4 * swapsToPrimary].SkillItemData.currentSkillCooldown;
 					}
 					else if (SkillsDataHandler.Instance.EquippedSkillsSlotList[i + 4].SkillItemData.skillStatus == SkillsItem.SkillStatus.EQUIPPED)
 					{
