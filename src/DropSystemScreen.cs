@@ -106,8 +106,7 @@ public class DropSystemScreen : ActiveScreen
 		// aspect by height/width gives the Y scale that keeps it fitting vertically. On 1280x720
 		// the result is 1.0. On a 4:3 screen it is 1.7778 * 0.75 = 1.333, so the chest is
 		// stretched taller.
-		double asd = aspect * ((double)Screen.height / (double)Screen.width);
-		float highScaleHeight = (float)asd;
+		float highScaleHeight = (float)(aspect * ((double)Screen.height / Screen.width));
 		
 		// aspect into X prespective skewed aspect
 		//	result = difference between computed aspect and baseline aspect (height fit / vertical)
@@ -304,14 +303,14 @@ public class DropSystemScreen : ActiveScreen
                 // straight back into a stage they cannot collect rewards from.
                 GameInformation.isAutoRepeat = false;
                 UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                DynamicErrorScreen asd = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
-                asd.InitializeMessage("Inventory is full. Rewards cannot be received.");
+                DynamicErrorScreen dynamicErrorScreen = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
+                dynamicErrorScreen.InitializeMessage("Inventory is full. Rewards cannot be received.");
 
                 if (GameInformation.SceneName == "Forest")
                 {
                     // In the Forest scene the panel's canvas is raised to sorting order 6, above
                     // the sparkle at 5.
-                    asd.GetComponent<Canvas>().sortingOrder = 6;
+                    dynamicErrorScreen.GetComponent<Canvas>().sortingOrder = 6;
                 }
             }
         }
@@ -322,12 +321,12 @@ public class DropSystemScreen : ActiveScreen
                 OffSparkle();
                 GameInformation.isAutoRepeat = false;
                 UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                DynamicErrorScreen asd =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
-                asd.InitializeMessage("Companion Inventory is full. Reward Companion cannot be received.");
+                DynamicErrorScreen dynamicErrorScreen =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
+                dynamicErrorScreen.InitializeMessage("Companion Inventory is full. Reward Companion cannot be received.");
 
                 if (GameInformation.SceneName == "Forest")
                 {
-                    asd.GetComponent<Canvas>().sortingOrder = 6;
+                    dynamicErrorScreen.GetComponent<Canvas>().sortingOrder = 6;
                 }
             }
         }
@@ -343,12 +342,12 @@ public class DropSystemScreen : ActiveScreen
                     OffSparkle();
                     GameInformation.isAutoRepeat = false;
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen asd =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
-                    asd.InitializeMessage("Your companion and equipment inventory has less than 4 spaces left. Please free up space to make room for new companions.");
+                    DynamicErrorScreen dynamicErrorScreen =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
+                    dynamicErrorScreen.InitializeMessage("Your companion and equipment inventory has less than 4 spaces left. Please free up space to make room for new companions.");
 
                     if (GameInformation.SceneName == "Forest")
                     {
-                        asd.GetComponent<Canvas>().sortingOrder = 6;
+                        dynamicErrorScreen.GetComponent<Canvas>().sortingOrder = 6;
                     }
                 }
             }
@@ -361,22 +360,22 @@ public class DropSystemScreen : ActiveScreen
                 OffSparkle();
                 GameInformation.isAutoRepeat = false;
                 UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                DynamicErrorScreen asd =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
+                DynamicErrorScreen dynamicErrorScreen =  (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen); 
                 // When both bags are low, the armor message overwrites the weapon message, because
                 // the second InitializeMessage call runs last.
                 if (weaponInventorySlotLeft < 4)
                 {
-                    asd.InitializeMessage("무기구 가방에 공간이 부족합니다.");
+                    dynamicErrorScreen.InitializeMessage("무기구 가방에 공간이 부족합니다.");
                 }
 
                 if (armorInventorySlotLeft < 4)
                 {
-                    asd.InitializeMessage("방어구 가방에 공간이 부족합니다.");
+                    dynamicErrorScreen.InitializeMessage("방어구 가방에 공간이 부족합니다.");
                 }
 
                 if (GameInformation.SceneName == "Forest")
                 {
-                    asd.GetComponent<Canvas>().sortingOrder = 6;
+                    dynamicErrorScreen.GetComponent<Canvas>().sortingOrder = 6;
                 }
             }
         }
@@ -386,12 +385,12 @@ public class DropSystemScreen : ActiveScreen
             OffSparkle();
             GameInformation.isAutoRepeat = false;
             UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-            DynamicErrorScreen asd = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
-            asd.InitializeMessage("Your companion inventory has less than 4 spaces left. Please free up space to make room for new companions.");
+            DynamicErrorScreen dynamicErrorScreen = (UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen);
+            dynamicErrorScreen.InitializeMessage("Your companion inventory has less than 4 spaces left. Please free up space to make room for new companions.");
 
             if (GameInformation.SceneName == "Forest")
             {
-                asd.GetComponent<Canvas>().sortingOrder = 6;
+                dynamicErrorScreen.GetComponent<Canvas>().sortingOrder = 6;
             }
         }
 
@@ -653,7 +652,7 @@ public class DropSystemScreen : ActiveScreen
 
         // Adds a WorldMapStartScreen component to this object just to run its start routine. Each
         // call adds another component.
-        var wms = gameObject.AddComponent<WorldMapStartScreen>() as WorldMapStartScreen;
+        var wms = gameObject.AddComponent<WorldMapStartScreen>();
         wms.WorldMapStartFunction();
     }
 
