@@ -195,9 +195,9 @@ public class ChatUI : MonoBehaviour {
         public int Number;
         public string state;
 
-        public Memberdata(int num, string data)
+        public Memberdata(int number, string data)
         {
-            Number = num;
+            Number = number;
             state = data;
         }
     }
@@ -240,7 +240,7 @@ public class ChatUI : MonoBehaviour {
             char_data["reputation"] = GameInformation.PlayerReputationPoints.ToString();
 
             // This request is started and never awaited or read.
-            WWW w = new WWW("https://game-server.example/DatabasePhp/UpdatePlayerStatus/UpdatePlayerCheckStatusOnline.php");
+            WWW onlineStatusRequest = new WWW("https://game-server.example/DatabasePhp/UpdatePlayerStatus/UpdatePlayerCheckStatusOnline.php");
             socket.Emit("USER_CONNECT", new JSONObject(char_data));
             
             socket.On("SPREDMSG", ChatEvt);
