@@ -75,8 +75,8 @@ public class GuildNewsScreen : MonoBehaviour
 			catch
 			{
 				UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
-				DynamicErrorScreen obj = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-				obj.InitializeMessage("You do not have access to the feature.");
+				DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+				dynamicErrorScreen.InitializeMessage("You do not have access to the feature.");
 				return;
 			}
 		}
@@ -160,9 +160,9 @@ public class GuildNewsScreen : MonoBehaviour
 			}
 			else
 			{
-				GameObject gameObject = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "AllianceGuildData"));
-				gameObject.transform.SetParent(ContentParents[2]);
-				allianceGuildSlot = gameObject.GetComponent<AllianceGuildSlot>();
+				GameObject slotObject = Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "AllianceGuildData"));
+				slotObject.transform.SetParent(ContentParents[2]);
+				allianceGuildSlot = slotObject.GetComponent<AllianceGuildSlot>();
 				m_AllianceSlots.Add(allianceGuildSlot);
 			}
 			allianceGuildSlot.GuildName = Name[iCnt];
@@ -185,24 +185,24 @@ public class GuildNewsScreen : MonoBehaviour
 		{
 			// The plain-text reply keeps only the part before the first '$' and splits it on '@'.
 			// Fields 1 to 4 are the data, width, height and format; field 0 is not used.
-			string[] array2 = EchoData.Split(new char[1]
+			string[] fields = EchoData.Split(new char[1]
 			{
 				'$'
 			})[0].Split('@');
-			slot.m_binaryData = array2[1];
-			slot.m_Width = int.Parse(array2[2]);
-			slot.m_Height = int.Parse(array2[3]);
-			slot.m_Format = int.Parse(array2[4]);
+			slot.m_binaryData = fields[1];
+			slot.m_Width = int.Parse(fields[2]);
+			slot.m_Height = int.Parse(fields[3]);
+			slot.m_Format = int.Parse(fields[4]);
 		};
 		System.Action<string> renew_Action = delegate(string JSONString)
 		{
-			SimpleJSON.JSONNode jSONNode = SimpleJSON.JSON.Parse(JSONString);
+			SimpleJSON.JSONNode json = SimpleJSON.JSON.Parse(JSONString);
 			// ToString on a SimpleJSON string node includes the surrounding quotes, unlike its
 			// Value property.
-			slot.m_binaryData = jSONNode["getGuildInfo"]["guildInformation"]["Guild_Binary_Data"].ToString();
-			slot.m_Width = jSONNode["getGuildInfo"]["guildInformation"]["Guild_Image_Width"].AsInt;
-			slot.m_Height = jSONNode["getGuildInfo"]["guildInformation"]["Guild_Image_Height"].AsInt;
-			slot.m_Format = jSONNode["getGuildInfo"]["guildInformation"]["Guild_Image_Format"].AsInt;
+			slot.m_binaryData = json["getGuildInfo"]["guildInformation"]["Guild_Binary_Data"].ToString();
+			slot.m_Width = json["getGuildInfo"]["guildInformation"]["Guild_Image_Width"].AsInt;
+			slot.m_Height = json["getGuildInfo"]["guildInformation"]["Guild_Image_Height"].AsInt;
+			slot.m_Format = json["getGuildInfo"]["guildInformation"]["Guild_Image_Format"].AsInt;
 		};
 		yield return StartCoroutine(ServerFunction.Guild.GuildData(slot.GuildName, (!ReadOnlyValue.LocalServer) ? OLD_Action : renew_Action));
 	}

@@ -25,13 +25,13 @@ public class GuildWarfare : MonoBehaviour
     }
 
     /// <summary>
-    /// The num argument picks the team, 0 for blue and 1 for green; any other value keeps the
+    /// The teamIndex argument picks the team, 0 for blue and 1 for green; any other value keeps the
     /// previous team and channel but still loads the guild war.
     /// </summary>
-    public void OnStartGuildWarfare(int num)
+    public void OnStartGuildWarfare(int teamIndex)
     {
         {
-            if (num == 0)
+            if (teamIndex == 0)
             {
                 TestStaticData.m_eTeam = TestStaticData.eTeam.blue;
                 GameInformation.channelToConnect = TestStaticData.Team1Channel;
@@ -39,7 +39,7 @@ public class GuildWarfare : MonoBehaviour
 
             }
 
-            else if (num == 1)
+            else if (teamIndex == 1)
             {
                 TestStaticData.m_eTeam = TestStaticData.eTeam.Green;
                 GameInformation.channelToConnect = TestStaticData.Team2Channel;
