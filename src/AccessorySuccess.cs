@@ -143,19 +143,19 @@ public class AccessorySuccess : MonoBehaviour
         base.gameObject.GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://assets.example/DatabasePhp/AssetBundles/NewVer3/itemmallbundle", GameInformation.itemMallBundleVersion, "heaven nebula");
         // Builds the looping background skeleton once. Because it runs in Awake, it is not rebuilt
         // on reopen.
-        GameObject gameObject = new GameObject();
-        gameObject.AddComponent<SkeletonAnimation>();
-        gameObject.transform.SetParent(base.transform);
-        SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
+        GameObject backgroundObject = new GameObject();
+        backgroundObject.AddComponent<SkeletonAnimation>();
+        backgroundObject.transform.SetParent(base.transform);
+        SkeletonAnimation backgroundAnimation = backgroundObject.GetComponent<SkeletonAnimation>();
         // Sorting order 1 keeps this skeleton drawn above the default-order content.
-        gameObject.GetComponent<MeshRenderer>().sortingOrder = 1;
-        gameObject.transform.localPosition = new Vector3(0f, -300f, 0f);
-        gameObject.transform.localScale = new Vector2(100f, 100f);
-        component.skeletonDataAsset = AssetBundleLoader.Instance.GetAssetBundleSkeletonDataAsset("https://assets.example/DatabasePhp/AssetBundles/NewVer3/extrasskeletondataassetbundle", GameInformation.extrasSkeletonDataAssetBundleVersion, "GachaBackgroundAngel");
-        component.loop = true;
-        component.Initialize(false);
-        component.AnimationName = "Angel bg";
-        component.timeScale = 2f;
+        backgroundObject.GetComponent<MeshRenderer>().sortingOrder = 1;
+        backgroundObject.transform.localPosition = new Vector3(0f, -300f, 0f);
+        backgroundObject.transform.localScale = new Vector2(100f, 100f);
+        backgroundAnimation.skeletonDataAsset = AssetBundleLoader.Instance.GetAssetBundleSkeletonDataAsset("https://assets.example/DatabasePhp/AssetBundles/NewVer3/extrasskeletondataassetbundle", GameInformation.extrasSkeletonDataAssetBundleVersion, "GachaBackgroundAngel");
+        backgroundAnimation.loop = true;
+        backgroundAnimation.Initialize(false);
+        backgroundAnimation.AnimationName = "Angel bg";
+        backgroundAnimation.timeScale = 2f;
         StartCoroutine(Centor());
     }
 
@@ -272,10 +272,9 @@ public class AccessorySuccess : MonoBehaviour
         // Marked opened here, before the fade finishes. When every card is flagged, the button
         // switches to OK.
         Openbool[inum] = true;
-        bool[] openbool = Openbool;
-        foreach (bool flag in openbool)
+        foreach (bool isOpened in Openbool)
         {
-            if (!flag)
+            if (!isOpened)
             {
                 return;
             }
