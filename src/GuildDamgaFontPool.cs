@@ -27,8 +27,7 @@ public class GuildDamgaFontPool : MonoBehaviour
 				instance = FindObjectOfType<GuildDamgaFontPool>();
 				if (instance == null)
 				{
-					GameObject gameObject = new GameObject("DamageFontPool");
-					instance = gameObject.AddComponent<GuildDamgaFontPool>();
+					instance = new GameObject("DamageFontPool").AddComponent<GuildDamgaFontPool>();
 				}
 			}
 			return instance;
@@ -39,26 +38,26 @@ public class GuildDamgaFontPool : MonoBehaviour
 	/// With no object given, a fresh DamageText prefab is instantiated; either way it is stored
 	/// inactive at unit scale.
 	/// </summary>
-	public void Add(GameObject obj = null)
+	public void Add(GameObject damageTextObject = null)
 	{
-		if (obj == null)
+		if (damageTextObject == null)
 		{
-			obj = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", GameInformation.uiPrefabBundleVersion, "DamageText"));
+			damageTextObject = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://assets.example/DatabasePhp/AssetBundles/NewVer3/uiprefabbundle", GameInformation.uiPrefabBundleVersion, "DamageText"));
 		}
-		if (obj.GetComponent<EnemyShowText>() == null)
+		if (damageTextObject.GetComponent<EnemyShowText>() == null)
 		{
 			Debug.Log("No DamageTextComponent");
-			obj.AddComponent<EnemyShowText>();
+			damageTextObject.AddComponent<EnemyShowText>();
 		}
 		if (parentDamage == null)
 		{
 			parentDamage = new GameObject("ParentDamage");
 		}
 		// Parenting can change the world scale, so the local scale is reset to one afterwards.
-		obj.transform.SetParent(parentDamage.transform);
-		obj.SetActive(value: false);
-		obj.transform.localScale = Vector3.one;
-		DamageText.Add(obj);
+		damageTextObject.transform.SetParent(parentDamage.transform);
+		damageTextObject.SetActive(value: false);
+		damageTextObject.transform.localScale = Vector3.one;
+		DamageText.Add(damageTextObject);
 	}
 
 	/// <summary>
@@ -73,21 +72,21 @@ public class GuildDamgaFontPool : MonoBehaviour
 		}
 		if (index == -1)
 		{
-			int num = 0;
+			int activeCount = 0;
 			using (List<GameObject>.Enumerator enumerator = DamageText.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					GameObject current = enumerator.Current;
-					if (!current.activeSelf)
+					GameObject damageTextObject = enumerator.Current;
+					if (!damageTextObject.activeSelf)
 					{
-						current.SetActive(value: true);
-						return current;
+						damageTextObject.SetActive(value: true);
+						return damageTextObject;
 					}
-					num++;
+					activeCount++;
 				}
 			}
-			if (DamageText.Count == num)
+			if (DamageText.Count == activeCount)
 			{
 				Add();
 				// The entry just added is inactive, so the recursive call finds it and returns.
@@ -103,24 +102,22 @@ public class GuildDamgaFontPool : MonoBehaviour
 
 	public void StartText(Color color, Vector3 vPos, int maxSize, int height, int totalEnemyDamage)
 	{
-		GameObject gameObject = GetObject(-1);
-		if (gameObject == null)
+		GameObject damageTextObject = GetObject(-1);
+		if (damageTextObject == null)
 		{
 			return;
 		}
-		gameObject.GetComponent<EnemyShowText>().DamageCounter.color = color;
-		gameObject.GetComponent<EnemyShowText>().transform.position = vPos;
-		gameObject.GetComponent<EnemyShowText>().DamagePlayAnim(maxSize, height);
+		damageTextObject.GetComponent<EnemyShowText>().DamageCounter.color = color;
+		damageTextObject.GetComponent<EnemyShowText>().transform.position = vPos;
+		damageTextObject.GetComponent<EnemyShowText>().DamagePlayAnim(maxSize, height);
 		// A damage of zero is shown as "Miss" instead of the number 0.
 		if (totalEnemyDamage == 0)
 		{
-			Text damageCounter = gameObject.GetComponent<EnemyShowText>().DamageCounter;
-			damageCounter.text = "Miss";
+			damageTextObject.GetComponent<EnemyShowText>().DamageCounter.text = "Miss";
 		}
 		else
 		{
-			Text damageCounter2 = gameObject.GetComponent<EnemyShowText>().DamageCounter;
-			damageCounter2.text = totalEnemyDamage.ToString();
+			damageTextObject.GetComponent<EnemyShowText>().DamageCounter.text = totalEnemyDamage.ToString();
 		}
 	}
 
