@@ -349,13 +349,13 @@ public class DailyRewardsScreen : ActiveScreen
             {
                 var root = SimpleJSON.JSON.Parse(EchoData);
 
-                int num1 = (int)root["GetTotalAttendance"]["retCode"];
+                int retCode = (int)root["GetTotalAttendance"]["retCode"];
 
 
 
-                if (num1 < 1)
+                if (retCode < 1)
                 {
-                    string msg = www.ErrorString(num1);
+                    string msg = www.ErrorString(retCode);
                     throw new Exception(msg);
                 }
 
