@@ -85,9 +85,9 @@ public class DictionaryCompanionScreen : MonoBehaviour
         }
         for (int i = 0; i < stageDropCompList.Count; i++)
         {
-            int index1 = 1 + ((stageDropCompList[i].Stage_Number - 1) / 15);
-            int index2 = 1 + ((stageDropCompList[i].Stage_Number - 1) % 15);
-            dropedStages = dropedStages + index1 + "-" + index2;
+            int chapterNumber = 1 + ((stageDropCompList[i].Stage_Number - 1) / 15);
+            int stageInChapter = 1 + ((stageDropCompList[i].Stage_Number - 1) % 15);
+            dropedStages = dropedStages + chapterNumber + "-" + stageInChapter;
             if (i < stageDropCompList.Count - 1)
             {
                 dropedStages = dropedStages + ", ";
