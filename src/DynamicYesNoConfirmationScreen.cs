@@ -88,12 +88,12 @@ public class DynamicYesNoConfirmationScreen : ActiveScreen
 	public void InitializeMessage(string message, string message2 = "")
 	{
 		m_eAnswer = EAnswer.NONE;
-		string text = Localization.Localize(message);
+		string messageText = Localization.Localize(message);
 		if (!string.IsNullOrEmpty(message2))
 		{
-			text += "\n" + Localization.Localize(message2);
+			messageText += "\n" + Localization.Localize(message2);
 		}
-		MessageLabel.text = text;
+		MessageLabel.text = messageText;
 	}
 
 	public void InitializeMailID(int mailID, int mailType)
