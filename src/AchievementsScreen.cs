@@ -1430,10 +1430,10 @@ public class AchievementsScreen : ActiveScreen {
             {
                 JSONNode json = JSON.Parse(EchoData);
 
-                int value = json["ClaimAchievement"]["retCode"].AsInt;
-                if (value < 1)
+                int retCode = json["ClaimAchievement"]["retCode"].AsInt;
+                if (retCode < 1)
                 {
-                    return new Exception(wwwUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(retCode));
                 }
 
                 // Gold and gem are taken from the response as absolute totals, not added to the
@@ -1593,10 +1593,10 @@ public class AchievementsScreen : ActiveScreen {
             {
                 JSONNode json = JSON.Parse(EchoData);
 
-                int value = json["ClaimCharacterAchievement"]["retCode"].AsInt;
-                if (value < 1)
+                int retCode = json["ClaimCharacterAchievement"]["retCode"].AsInt;
+                if (retCode < 1)
                 {
-                    return new Exception(wwwUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(retCode));
                 }
 
                 // Gold, gem, experience and stamina are replaced with the totals from the
@@ -1851,10 +1851,10 @@ public class AchievementsScreen : ActiveScreen {
             {
                 JSONNode json = JSON.Parse(EchoData);
 
-                int value = json["UpdateCharacterAchievement"]["retCode"].AsInt;
-                if (value < 1)
+                int retCode = json["UpdateCharacterAchievement"]["retCode"].AsInt;
+                if (retCode < 1)
                 {
-                    return new Exception(wwwUtility.ErrorString(value));
+                    return new Exception(wwwUtility.ErrorString(retCode));
                 }
 
                 GameInformation.PlayerGold = json["UpdateCharacterAchievement"]["PlayerGold"].AsInt;
