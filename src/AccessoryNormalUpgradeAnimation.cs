@@ -26,8 +26,7 @@ public class AccessoryNormalUpgradeAnimation : MonoBehaviour
                 instance = Object.FindObjectOfType(typeof(AccessoryNormalUpgradeAnimation)) as AccessoryNormalUpgradeAnimation;
                 if (instance == null)
                 {
-                    GameObject gameObject = new GameObject("AccessoryNormalUpgradeAnimation");
-                    instance = gameObject.AddComponent<AccessoryNormalUpgradeAnimation>();
+                    instance = new GameObject("AccessoryNormalUpgradeAnimation").AddComponent<AccessoryNormalUpgradeAnimation>();
                 }
             }
             return instance;
