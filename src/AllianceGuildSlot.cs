@@ -133,8 +133,8 @@ public class AllianceGuildSlot : MonoBehaviour
             {
                 case 0:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen a = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    a.InitializeMessage("The guild alliance was concluded.");
+                    DynamicErrorScreen concludedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    concludedPanel.InitializeMessage("The guild alliance was concluded.");
 
                     guildScreen.m_DataScreen.m_GuildAllianceNames.Add(GuildName);
                     guildScreen.m_NewsScreen.m_AllianceSlots.Remove(this);
@@ -142,8 +142,8 @@ public class AllianceGuildSlot : MonoBehaviour
                     break;
                 case 1:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen b = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    b.InitializeMessage("Alliance guild is already four places.");
+                    DynamicErrorScreen allianceFullPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    allianceFullPanel.InitializeMessage("Alliance guild is already four places.");
 
                     guildScreen.m_NewsScreen.m_AllianceSlots.Remove(this);
                     Destroy(gameObject);
@@ -154,8 +154,8 @@ public class AllianceGuildSlot : MonoBehaviour
                     break;
                 case 4:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen c = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    c.InitializeMessage("You do not have access to the feature.");
+                    DynamicErrorScreen noAccessPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    noAccessPanel.InitializeMessage("You do not have access to the feature.");
                     break;
             }
         }));

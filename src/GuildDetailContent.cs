@@ -243,28 +243,28 @@ public class GuildDetailContent : MonoBehaviour {
 					break;
 				case 2:
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen GuildScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					GuildScreen.InitializeMessage("already has a guild.");
+					DynamicErrorScreen hasGuildPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					hasGuildPanel.InitializeMessage("already has a guild.");
 					break;
 				case -2:
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen GuildScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					GuildScreen2.InitializeTradeMessage(string.Format("[ {0} ] ", dataScreen.m_GuildName), "Error");
+					DynamicErrorScreen failedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					failedPanel.InitializeTradeMessage(string.Format("[ {0} ] ", dataScreen.m_GuildName), "Error");
 					break;
 				case 4:
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen GuildScreen4 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					GuildScreen4.InitializeMessage("I already applied for subscription.");
+					DynamicErrorScreen alreadyAppliedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					alreadyAppliedPanel.InitializeMessage("I already applied for subscription.");
 					break;
 				case 5:
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen GuildScreen5 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					GuildScreen5.InitializeMessage("24 hours after leaving the guild did not go.");
+					DynamicErrorScreen rejoinWaitPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					rejoinWaitPanel.InitializeMessage("24 hours after leaving the guild did not go.");
 					break;
 				default:
 					UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-					DynamicErrorScreen GuildScreen9 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-					GuildScreen9.InitializeTradeMessage(string.Format("[ {0} ] ", dataScreen.m_GuildName), "Error");
+					DynamicErrorScreen errorPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+					errorPanel.InitializeTradeMessage(string.Format("[ {0} ] ", dataScreen.m_GuildName), "Error");
 					break;
 			}
 		}, dataScreen.m_GuildName));

@@ -171,34 +171,34 @@ public class GuildRankingSlot : MonoBehaviour
                     GameInformation.GuildPoition = 8;
                     UIScreenManager.Instance.Show("GuildPanel", "https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion);
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen a = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    a.InitializeMessage("Your guild subscription is complete.");
+                    DynamicErrorScreen subscribedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    subscribedPanel.InitializeMessage("Your guild subscription is complete.");
                     break;
                 case 3:
                     GameInformation.GuildMemeberApply = true;
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen b = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    b.InitializeTradeMessage(string.Format("[ {0} ] ", m_GuildName), "I applied for a guild membership.");
+                    DynamicErrorScreen appliedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    appliedPanel.InitializeTradeMessage(string.Format("[ {0} ] ", m_GuildName), "I applied for a guild membership.");
                     break;
                 case 2:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen g = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    g.InitializeMessage("already has a guild.");
+                    DynamicErrorScreen hasGuildPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    hasGuildPanel.InitializeMessage("already has a guild.");
                     break;
                 case -2:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen h = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    h.InitializeTradeMessage(string.Format("[ {0} ] ", m_GuildName), "Error");
+                    DynamicErrorScreen failedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    failedPanel.InitializeTradeMessage(string.Format("[ {0} ] ", m_GuildName), "Error");
                     break;
                 case 4:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen i = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    i.InitializeMessage("I already applied for subscription.");
+                    DynamicErrorScreen alreadyAppliedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    alreadyAppliedPanel.InitializeMessage("I already applied for subscription.");
                     break;
                 case 5:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-                    DynamicErrorScreen j = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                    j.InitializeMessage("24 hours after leaving the guild did not go.");
+                    DynamicErrorScreen rejoinWaitPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                    rejoinWaitPanel.InitializeMessage("24 hours after leaving the guild did not go.");
                     break;
                 default:
                     UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
