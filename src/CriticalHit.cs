@@ -2,10 +2,8 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x02000490 RID: 1168
 public class CriticalHit : MonoBehaviour
 {
-	// Token: 0x06001937 RID: 6455 RVA: 0x00043AF8 File Offset: 0x00041EF8
 	public IEnumerator CriticalSlideRight()
 	{
 		base.GetComponent<Animation>().AddClip(GeneratorParent.forestGenerator.criticalHitSlideToRight, "criticalHitSlideToRight");
@@ -16,7 +14,6 @@ public class CriticalHit : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001938 RID: 6456 RVA: 0x00043B14 File Offset: 0x00041F14
 	public IEnumerator CriticalSlideUp()
 	{
 		base.GetComponent<Animation>().AddClip(GeneratorParent.forestGenerator.criticalHitSlideToUp, "criticalHitSlideToUp");
@@ -32,13 +29,11 @@ public class CriticalHit : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001939 RID: 6457 RVA: 0x00043B2F File Offset: 0x00041F2F
 	public void CallingCritSlideRight()
 	{
 		base.StartCoroutine(this.CriticalSlideRight());
 	}
 
-	// Token: 0x0600193A RID: 6458 RVA: 0x00043B3E File Offset: 0x00041F3E
 	public void CallingCritSlideUp()
 	{
 		// Stops any slide that is still running so the two can't fight over the same Animation.

@@ -1,9 +1,7 @@
 using System;
 
-// Token: 0x02000428 RID: 1064
 public class ErrorCheck
 {
-	// Token: 0x06001582 RID: 5506 RVA: 0x0003ABF0 File Offset: 0x00038FF0
 	public static bool EchoErrorCheck(string ErrorCode, string[] Data)
 	{
 		// Any null or empty entry makes the whole reply count as an error. The message shows the
@@ -28,7 +26,6 @@ public class ErrorCheck
 		return false;
 	}
 
-	// Token: 0x06001583 RID: 5507 RVA: 0x0003AC94 File Offset: 0x00039094
 	public static bool EchoErrorCheck(string ErrorCode, string Data)
 	{
 		// Same checks as the array overload, applied to a single reply. It returns true when an

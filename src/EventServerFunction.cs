@@ -4,10 +4,8 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Events;
 
-// Token: 0x020003C0 RID: 960
 public class EventServerFunction
 {
-	// Token: 0x0600141D RID: 5149 RVA: 0x0003773C File Offset: 0x00035B3C
 	public static IEnumerator Execute(int eventID, int eventType, int executeID = 0, UnityAction<JSONNode> action = null, bool openLoadingWindow = true)
 	{
 		string url = "https://www.belretor.com/DatabasePhp/Event/EventExecute.php";
@@ -64,12 +62,10 @@ public class EventServerFunction
 		}, false, false));
 	}
 
-	// Token: 0x0600141E RID: 5150 RVA: 0x00037767 File Offset: 0x00035B67
 	private static void AfterExecuteEvent(int returnCode)
 	{
 	}
 
-	// Token: 0x0600141F RID: 5151 RVA: 0x0003776F File Offset: 0x00035B6F
 	public EventServerFunction()
 	{
 	}
