@@ -201,14 +201,14 @@ public class AccessoryGivingOptions : AccessoryParent
             if (string.IsNullOrEmpty(ItemData.ItemName))
             {
                 UIScreenManager.Instance.Show("DynamicErrorPanel");
-                var screen4 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                screen4.InitializeMessage("Register equipment.");
+                var dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                dynamicErrorScreen.InitializeMessage("Register equipment.");
             }
             else if (ScrollID == 0)
             {
                 UIScreenManager.Instance.Show("DynamicErrorPanel");
-                var screen4 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                screen4.InitializeMessage("No option conversion scrolling found for the machine.");
+                var dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                dynamicErrorScreen.InitializeMessage("No option conversion scrolling found for the machine.");
             }
             else if (slider && Loading)
             {
@@ -218,8 +218,8 @@ public class AccessoryGivingOptions : AccessoryParent
         catch
         {
             UIScreenManager.Instance.Show("DynamicErrorPanel");
-            var screen4 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-            screen4.InitializeMessage("Register equipment.");
+            var dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+            dynamicErrorScreen.InitializeMessage("Register equipment.");
         }
     }
 

@@ -38,9 +38,9 @@ public class BlacksmithScreen_Tutorial : BlacksmithScreen_Base
 				handTutorialScreen.OnBack();
 			}
 			UIScreenManager.Instance.Show("HandTutorialPanel");
-			HandTutorialScreen handTutorialScreen2 = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+			HandTutorialScreen newHandTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
 			base.ChildUpgradeButton = base.transform.Find("MainMenuBlacksmithPanel").Find("Background").Find("MenuWeapon").GetChild(0).gameObject;
-			handTutorialScreen2.LobbyUpgradeBlacksmithThirdPosition();
+			newHandTutorialScreen.LobbyUpgradeBlacksmithThirdPosition();
 		}
 	}
 

@@ -19,8 +19,8 @@ public class ErrorCheck
 		if (Array.Exists<string>(Data, (string x) => x.Equals("<br />")))
 		{
 			UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-			DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-			dynamicErrorScreen2.InitializeMessage("ErrorCode : " + ErrorCode + "_2");
+			DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+			dynamicErrorScreen.InitializeMessage("ErrorCode : " + ErrorCode + "_2");
 			return true;
 		}
 		return false;
@@ -40,8 +40,8 @@ public class ErrorCheck
 		if (Data.Equals("<br />"))
 		{
 			UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1);
-			DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-			dynamicErrorScreen2.InitializeMessage("ErrorCode : " + ErrorCode + "_2");
+			DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+			dynamicErrorScreen.InitializeMessage("ErrorCode : " + ErrorCode + "_2");
 			return true;
 		}
 		return false;

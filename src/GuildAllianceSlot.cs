@@ -149,14 +149,14 @@ public class GuildAllianceSlot : MonoBehaviour
 
                     case 1:
                         UIScreenManager.Instance.Show("DynamicErrorPanel");
-                        DynamicErrorScreen dynamicErrorScreen2 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                        dynamicErrorScreen2.InitializeMessage("Failed to unlock the guild alliance. please try again.");
+                        DynamicErrorScreen unlockFailedPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                        unlockFailedPanel.InitializeMessage("Failed to unlock the guild alliance. please try again.");
                         break;
 
                     case 4:
                         UIScreenManager.Instance.Show("DynamicErrorPanel");
-                        DynamicErrorScreen dynamicErrorScreen3 = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
-                        dynamicErrorScreen3.InitializeMessage("You do not have access to the feature.");
+                        DynamicErrorScreen noAccessPanel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
+                        noAccessPanel.InitializeMessage("You do not have access to the feature.");
                         break;
                 }
             }));
