@@ -205,8 +205,8 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
         if (GameInformation.IsInventoryTutorialDone == false)
         {
             UIScreenManager.Instance.Show("HandTutorialPanel");
-            HandTutorialScreen h = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-            h.EnhanceSecondPosition();
+            HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+            handTutorialScreen.EnhanceSecondPosition();
         }
     }
 
@@ -911,11 +911,11 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
             
             if (GameInformation.IsUpgradeEquipmentTutorialDone == false)
             {
-                HandTutorialScreen h = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
-                h.RemoveCanvasLobbyUpgradeBlacksmithFifthPosition();   
-                h.canStart = true;
-                h.EnhanceFirstPosition();
-                h.isReadyforEnhance = true;
+                HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+                handTutorialScreen.RemoveCanvasLobbyUpgradeBlacksmithFifthPosition();   
+                handTutorialScreen.canStart = true;
+                handTutorialScreen.EnhanceFirstPosition();
+                handTutorialScreen.isReadyforEnhance = true;
             }
         }
         else if (upgradeSlotItem.ArmorItemData != null)
@@ -1192,22 +1192,22 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
     public void OnStartUpgradeEquipment()
     {
 
-        HandTutorialScreen h;
+        HandTutorialScreen handTutorial;
 
         if (GameInformation.IsUpgradeEquipmentTutorialDone == false)
         {
-            h = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+            handTutorial = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
 
-            if (h != null)
+            if (handTutorial != null)
             {
-                h.canStart = false;
-                if (h.canBack)
+                handTutorial.canStart = false;
+                if (handTutorial.canBack)
                 {
                     return;
                 }
             }
 
-            if (h.isReadyforEnhance == false)
+            if (handTutorial.isReadyforEnhance == false)
             {
                 return;
             }
@@ -1853,12 +1853,12 @@ public class BlacksmithUpgradeEquipmentScreen : ActiveScreen, IPointerClickHandl
 
 		if(GameInformation.IsUpgradeEquipmentTutorialDone == false)
 		{
-			HandTutorialScreen h = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
+			HandTutorialScreen handTutorialScreen = UIScreenManager.Instance.GetActiveScreen("HandTutorialPanel") as HandTutorialScreen;
 
-			if (h == null)
+			if (handTutorialScreen == null)
 				return;
 			
-			if (h.canBack == false)
+			if (handTutorialScreen.canBack == false)
 				return;
 		}
 			
