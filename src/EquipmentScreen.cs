@@ -1189,8 +1189,8 @@ public class EquipmentScreen : ActiveScreen
         int nSpriteIndex = 1;
         string strSprite = "NORMAL";
 
-        string strTemp1 = SkinMerge.CostumPart1;
-        string strTemp2 = SkinMerge.CostumPart2;
+        string shirtCostumPart = SkinMerge.CostumPart1;
+        string pantsCostumPart = SkinMerge.CostumPart2;
 
         if (weaponSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED)
         {
@@ -1207,7 +1207,7 @@ public class EquipmentScreen : ActiveScreen
 
         if (shirtSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED)
         {
-            strTemp1 = EquipmentDataHandlerVer2.Instance.ShirtCostumeSlot.ShirtItemData.itemName.Split(' ')[0];
+            shirtCostumPart = EquipmentDataHandlerVer2.Instance.ShirtCostumeSlot.ShirtItemData.itemName.Split(' ')[0];
 
             shirtSlot.SlotIndex = EquipmentDataHandlerVer2.Instance.ShirtCostumeSlot.SlotIndex;
             if(GameInformation.CharacterPlayer == 0)
@@ -1230,12 +1230,12 @@ public class EquipmentScreen : ActiveScreen
 
         else
         {
-            strTemp1 = "Armor1";
+            shirtCostumPart = "Armor1";
         }
 
         if (pantsSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED)
         {
-            strTemp2 = EquipmentDataHandlerVer2.Instance.PantsCostumeSlot.PantsItemData.itemName.Split(' ')[0];
+            pantsCostumPart = EquipmentDataHandlerVer2.Instance.PantsCostumeSlot.PantsItemData.itemName.Split(' ')[0];
 
             pantsSlot.SlotIndex = EquipmentDataHandlerVer2.Instance.PantsCostumeSlot.SlotIndex;
             if(GameInformation.CharacterPlayer == 0)
@@ -1258,7 +1258,7 @@ public class EquipmentScreen : ActiveScreen
 
         else
         {
-            strTemp2 = "Armor1";
+            pantsCostumPart = "Armor1";
         }
 
         if (gauntletSlot.EquipSlotStatus == EquipmentSlot.SlotStatus.EQUIPPED)
@@ -1303,16 +1303,16 @@ public class EquipmentScreen : ActiveScreen
             shoesSlot.ItemCategorySprite.enabled = true;
         }
 
-        if(strTemp1 != SkinMerge.CostumPart1 || strTemp2 != SkinMerge.CostumPart2)
+        if(shirtCostumPart != SkinMerge.CostumPart1 || pantsCostumPart != SkinMerge.CostumPart2)
         {
-            SkinMerge.CostumPart1 = strTemp1;
-            SkinMerge.CostumPart2 = strTemp2;
+            SkinMerge.CostumPart1 = shirtCostumPart;
+            SkinMerge.CostumPart2 = pantsCostumPart;
 
             if (GameInformation.CharacterPlayer.Equals(1))
             {
-                if (strTemp1.Equals("Party") || strTemp1.Equals("Hanbok2"))
+                if (shirtCostumPart.Equals("Party") || shirtCostumPart.Equals("Hanbok2"))
                 {
-                    SkinMerge.CostumPart2 = strTemp1;
+                    SkinMerge.CostumPart2 = shirtCostumPart;
                 }
             }
         }
