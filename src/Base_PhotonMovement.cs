@@ -73,7 +73,7 @@ public class Base_PhotonMovement : Photon.MonoBehaviour
             for(int i=0;i< streamDatas.Length; i++)
             {
                 streamDatas[i].m_type = (StreamType)stream.ReceiveNext();
-                streamDatas[i].m_data = (object)stream.ReceiveNext();
+                streamDatas[i].m_data = stream.ReceiveNext();
             }
             Tick();
         }

@@ -168,7 +168,7 @@ public class BlacksmithUpgradeConfirmScreen : ActiveScreen
             // INITIALIZE SLIDER, TYPE AND ICON
             itemName.text = upgradeSlot.WeaponItemData.itemName;
 
-            itemEXPSlider.value = (float)upgradeSlot.WeaponItemData.currentExp / (float)upgradeSlot.WeaponItemData.requiredExp;
+            itemEXPSlider.value = (float)upgradeSlot.WeaponItemData.currentExp / upgradeSlot.WeaponItemData.requiredExp;
             itemEXPLabel.text = (Mathf.RoundToInt(itemEXPSlider.value * 100)) + "%";
 
             // DYNAMIC WINDOW
@@ -200,7 +200,7 @@ public class BlacksmithUpgradeConfirmScreen : ActiveScreen
             // INITIALIZE SLIDER, TYPE AND ICON
             itemName.text = upgradeSlot.ArmorItemData.itemName;
 
-            itemEXPSlider.value = (float)upgradeSlot.ArmorItemData.currentExp / (float)upgradeSlot.ArmorItemData.requiredExp;
+            itemEXPSlider.value = (float)upgradeSlot.ArmorItemData.currentExp / upgradeSlot.ArmorItemData.requiredExp;
             itemEXPLabel.text = (Mathf.RoundToInt(itemEXPSlider.value * 100)) + "%";
 
             // DYNAMIC WINDOW
@@ -278,7 +278,7 @@ public class BlacksmithUpgradeConfirmScreen : ActiveScreen
                 upgradeSlot.WeaponItemData.attackMaxValue = int.Parse(GetUpgradedStats[2]);
                 upgradeSlot.WeaponItemData.requiredExp = int.Parse(GetUpgradedStats[3]);
 
-                itemEXPSlider.value = (float)upgradeSlot.WeaponItemData.currentExp / (float)upgradeSlot.WeaponItemData.requiredExp;
+                itemEXPSlider.value = (float)upgradeSlot.WeaponItemData.currentExp / upgradeSlot.WeaponItemData.requiredExp;
                 itemEXPLabel.text = (Mathf.RoundToInt(itemEXPSlider.value * 100)) + "%";
 
                 itemUpgradeLevelOnEXPLabel.text = "+" + upgradeSlot.WeaponItemData.itemUpgradeLevel;
@@ -298,7 +298,7 @@ public class BlacksmithUpgradeConfirmScreen : ActiveScreen
                 upgradeSlot.ArmorItemData.defValue = int.Parse(GetUpgradedStats[1]);
                 upgradeSlot.ArmorItemData.requiredExp = int.Parse(GetUpgradedStats[2]);
 
-                itemEXPSlider.value = (float)upgradeSlot.ArmorItemData.currentExp / (float)upgradeSlot.ArmorItemData.requiredExp;
+                itemEXPSlider.value = (float)upgradeSlot.ArmorItemData.currentExp / upgradeSlot.ArmorItemData.requiredExp;
                 itemEXPLabel.text = (Mathf.RoundToInt(itemEXPSlider.value * 100)) + "%";
 
                 itemUpgradeLevelOnEXPLabel.text = "+" + upgradeSlot.ArmorItemData.itemUpgradeLevel;

@@ -241,7 +241,7 @@ public class CollectionCompanionSkillPreview : ActiveScreen
     /// </summary>
     public void SetCompanion(string companionObjectName)
     {
-        GameObject companion = (GameObject)Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.animationPrefabBundleURL, GameInformation.animationPrefabBundleVersion, companionObjectName + "Collection"));
+        GameObject companion = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab(GameInformation.animationPrefabBundleURL, GameInformation.animationPrefabBundleVersion, companionObjectName + "Collection"));
         companion.GetComponent<Transform>().SetParent(this.companion.transform, false);
         ouputname1 = string.Empty;
 

@@ -14,7 +14,7 @@ public struct CustomUtility
 	{
 		// Uses the runtime type, so a subclass instance copies into a subclass component.
 		System.Type type = original.GetType();
-		Component copy = (Component)destination.GetComponent(type);
+		Component copy = destination.GetComponent(type);
 
 		if (copy == null)
 			copy = destination.AddComponent(type);
