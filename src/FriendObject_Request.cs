@@ -27,13 +27,13 @@ public class FriendObject_Request : FriendObject {
         // Name, ID, Sex, Level, Online, Channel and Date.
         for (int i = 0; i < m_listMethod.Count; i++)
         {
-            m_listMethod[i].m_arrData[0] = gameObject.transform.Find("Name").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[3] = gameObject.transform.Find("ID").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[2] = gameObject.transform.Find("Sex").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[1] = gameObject.transform.Find("Level").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[4] = gameObject.transform.Find("Online").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[5] = gameObject.transform.Find("Channel").GetComponent<Text>().text;
-            m_listMethod[i].m_arrData[6] = gameObject.transform.Find("Date").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.NAME] = gameObject.transform.Find("Name").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.ID] = gameObject.transform.Find("ID").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.SEX] = gameObject.transform.Find("Sex").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.LEVEL] = gameObject.transform.Find("Level").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.ONLINE] = gameObject.transform.Find("Online").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.CHANNEL] = gameObject.transform.Find("Channel").GetComponent<Text>().text;
+            m_listMethod[i].m_arrData[(int)FriendDataFunc.EData.DATE] = gameObject.transform.Find("Date").GetComponent<Text>().text;
         }
     }
 
