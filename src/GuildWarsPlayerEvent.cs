@@ -203,22 +203,22 @@ public class GuildWarsPlayerEvent : MonoBehaviour
     	    return;
 
 		if(col.tag.Equals("sword")) {	// 플레이어가 다른 플레이어에게 공격을 받았다면 실행
-			Transform p = col.GetComponent<MultiPlayerInfo>().player.transform.parent;
+			Transform attacker = col.GetComponent<MultiPlayerInfo>().player.transform.parent;
 			// Hits are ignored when the attacker's y lies more than 20 units above or below this
 			// character, since each side of the test is offset by 10. Example: attacker y=125,
 			// self y=100 gives 115 > 110, so the hit is dropped.
-			if(p.position.y - 10f > transform.transform.parent.transform.position.y + 10f || p.position.y + 10f < transform.parent.transform.position.y - 10f)
+			if(attacker.position.y - 10f > transform.transform.parent.transform.position.y + 10f || attacker.position.y + 10f < transform.parent.transform.position.y - 10f)
 				return;
-			if(p.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam == TestStaticData.m_eTeam)
+			if(attacker.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam == TestStaticData.m_eTeam)
 	        {
 	            return;
 	        }
 			// Team value 0 on either side means no team has been assigned, and no damage is
 			// applied.
-			if((int)(p.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam) == 0 || (int)(TestStaticData.m_eTeam) == 0) {
+			if(attacker.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam == TestStaticData.eTeam.none || TestStaticData.m_eTeam == TestStaticData.eTeam.none) {
 				return;
 			}
-			if(p.GetComponent<PhotonView>().isMine) {
+			if(attacker.GetComponent<PhotonView>().isMine) {
 				return;
 			}
 			// Only the owner of this character works out its damage, so one hit is not applied
@@ -281,7 +281,7 @@ public class GuildWarsPlayerEvent : MonoBehaviour
 			if(col.GetComponent<MultiPlayerInfo>().player.transform.parent.GetComponent<PhotonView>().isMine) {
 				return;
 			}
-			if((int)(col.GetComponent<MultiPlayerInfo>().player.transform.parent.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam) == 0 || (int)(TestStaticData.m_eTeam) == 0) {
+			if(col.GetComponent<MultiPlayerInfo>().player.transform.parent.GetComponent<PhotonNetworkMovement_Guild>().LocalTeam == TestStaticData.eTeam.none || TestStaticData.m_eTeam == TestStaticData.eTeam.none) {
 				return;
 			}
 			if(!transform.parent.GetComponent<PhotonNetworkMovement_Guild>().photonView.isMine) {
@@ -354,7 +354,7 @@ public class GuildWarsPlayerEvent : MonoBehaviour
 				    return;
 				}
 				// 펫의 Leader Team이 0이면 리턴
-				if((int)(col.GetComponentInParent<PetDamage>().ParentCompanion.GetComponent<PhotonNetworkPetController>().LocalTeam) == 0) {
+				if(col.GetComponentInParent<PetDamage>().ParentCompanion.GetComponent<PhotonNetworkPetController>().LocalTeam == TestStaticData.eTeam.none) {
 					return;
 				}
 			}
