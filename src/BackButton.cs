@@ -15,9 +15,9 @@ public class BackButton : MonoBehaviour {
 	{
 		m_pObj = UIScreenManager.Instance.CreateObject ("Back Button", "back button", _pParentTr);
 
-		(m_pObj.GetComponent<RectTransform> () as RectTransform).localPosition = new Vector2 (_nPosX, _nPosY);
+		m_pObj.GetComponent<RectTransform> ().localPosition = new Vector2 (_nPosX, _nPosY);
 		m_pObj.GetComponent<RectTransform> ().sizeDelta = new Vector2 (_nSizeX, _nSizeY);
-		(m_pObj.GetComponent<RectTransform> () as RectTransform).localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+		m_pObj.GetComponent<RectTransform> ().localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 
 		m_pObj.GetComponent<Button> ().onClick.AddListener (delegate
 		{ 

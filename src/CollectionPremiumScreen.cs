@@ -293,7 +293,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 					                                   .GetAssetBundleAnimationPrefab
 					                                   ("https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", 
 					                                    GameInformation.animationPrefabBundleVersion, 
-					                                    companionNameDescendingOrder[companionCountToDisplay + a] +"Collection")) as GameObject ;
+					                                    companionNameDescendingOrder[companionCountToDisplay + a] +"Collection"));
 					abAnimObj.GetComponent<Transform> ().SetParent (companionParent[a].transform, false);
 				}else{
 					companionParent[a].GetComponent<Image>().sprite = AssetBundleLoader.Instance.GetAssetBundleSprite("https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/companiondimbundle",
@@ -494,7 +494,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 				                                   .GetAssetBundleAnimationPrefab
 				                                   ("https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", 
 				                                    GameInformation.animationPrefabBundleVersion, 
-				                                    companionNameDescendingOrder[companionCountToDisplay + IndexofElement] +"Collection")) as GameObject ;
+				                                    companionNameDescendingOrder[companionCountToDisplay + IndexofElement] +"Collection"));
 				abAnimObj.GetComponent<Transform> ().SetParent (
 					gameobj.transform.GetChild(0).gameObject
 					.transform, false);
@@ -540,7 +540,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 				                                   .GetAssetBundleAnimationPrefab
 				                                   ("https://www.gameserver.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", 
 				                                    GameInformation.animationPrefabBundleVersion, 
-				                                    companionNameDescendingOrder[companionCountToDisplay + IndexofElement] +"Collection")) as GameObject ;
+				                                    companionNameDescendingOrder[companionCountToDisplay + IndexofElement] +"Collection"));
 				abAnimObj.GetComponent<Transform> ().SetParent (
 					gameobj.transform.GetChild(0).gameObject
 					       .transform, false);

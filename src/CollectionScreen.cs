@@ -985,7 +985,7 @@ public class CollectionScreen : ActiveScreen
         GameObject thisCompanion;
         if (hasCompanion[orderIndex])
         {
-            thisCompanion = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://game-server.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, companionNameDescendingOrder[orderIndex] + "Collection"))as GameObject;
+            thisCompanion = Instantiate(AssetBundleLoader.Instance.GetAssetBundleAnimationPrefab("https://game-server.example/DatabasePhp/AssetBundles/NewVer3/animationprefabbundle", GameInformation.animationPrefabBundleVersion, companionNameDescendingOrder[orderIndex] + "Collection"));
             thisCompanion.GetComponent<Transform>().SetParent(companionParent[containerIndex].transform, false);
             thisCompanion.GetComponent<MeshRenderer>().sortingOrder = 1; 
             
