@@ -22,8 +22,8 @@ public class ChannelSelectScreen : ChannelParent
     {
         string passcode = timerLoadingScreen.key_val;
         string code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode);
-        string temp = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
-        int number = int.Parse(temp);
+        string channelDigit = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
+        int number = int.Parse(channelDigit);
 
         string Save_Channel_URL = "https://www.gamestudio.example/DatabasePhp/Channel/PlayerChannel_Status.php";
 
@@ -153,8 +153,8 @@ public class ChannelSelectScreen : ChannelParent
     {
         string passcode = timerLoadingScreen.key_val;
         string code = GameInformation.Md5Sum(GameInformation.UserIDRandNumber + GameInformation.CharacterPlayer.ToString() + passcode);
-        string temp = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
-        int number = int.Parse(temp);
+        string channelDigit = GameInformation.channelToConnect[GameInformation.channelToConnect.Length - 1].ToString();
+        int number = int.Parse(channelDigit);
 
         string Save_Channel_URL = "https://www.gamestudio.example/DatabasePhp/Channel/PlayerChannel_Status.php";
 

@@ -58,8 +58,8 @@ public class CollectionCompanionSkillPreview : ActiveScreen
         // Show still runs.
         try
         {
-            Transform test = transform.Find("CompanionExplaneScreen");
-            test.gameObject.SetActive(false);
+            Transform explainScreen = transform.Find("CompanionExplaneScreen");
+            explainScreen.gameObject.SetActive(false);
         }
         catch (System.Exception e)
         {

@@ -78,15 +78,15 @@ public class DistributionScreen : MonoBehaviour
 public void Renewal()
     {
         GuildScreenController guildScreen = UIScreenManager.Instance.GetActiveScreen<GuildScreenController>();
-        int temp = 0;
+        int enteredGold = 0;
 
         try
         {
-            temp = int.Parse(m_GuildDistributionInputGold.text);
+            enteredGold = int.Parse(m_GuildDistributionInputGold.text);
         }
         catch
         {
-            temp = guildScreen.m_DataScreen.m_Gold;
+            enteredGold = guildScreen.m_DataScreen.m_Gold;
         }
         try
         {
@@ -96,12 +96,12 @@ public void Renewal()
             }
             else
             {
-                if (temp <= 0)
+                if (enteredGold <= 0)
                 {
                     throw new Exception();
                 }
 
-                m_OnePaymentsPerPersonText.text = string.Format(Localization.Localize("{0} gold"), (temp / guildScreen.m_DataScreen.m_PeopleCount).ToString("###,###"));
+                m_OnePaymentsPerPersonText.text = string.Format(Localization.Localize("{0} gold"), (enteredGold / guildScreen.m_DataScreen.m_PeopleCount).ToString("###,###"));
             }
         }
         catch

@@ -88,20 +88,20 @@ public class DonateScreen : MonoBehaviour
 
 	public void OnInputGold()
 	{
-		int temp = 0;
+		int enteredGold = 0;
 
 		try
 		{
-			temp = int.Parse(m_DonaeFundInputField.text);
+			enteredGold = int.Parse(m_DonaeFundInputField.text);
 		}
 		catch
 		{
-			temp = GameInformation.PlayerGold;
+			enteredGold = GameInformation.PlayerGold;
 		}
 
-		m_DonaeGold = temp;
+		m_DonaeGold = enteredGold;
 
-		if (temp > GameInformation.PlayerGold)
+		if (enteredGold > GameInformation.PlayerGold)
 		{
 			m_DonaeGold = GameInformation.PlayerGold;
 			m_DonaeFundInputField.text = GameInformation.PlayerGold.ToString();
