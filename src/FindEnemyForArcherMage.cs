@@ -24,7 +24,7 @@ public class FindEnemyForArcherMage : FindEnemyFor
         GameObject nearestEnemy = null;
         // Starts at infinity so the first qualifying enemy always wins the distance comparison.
         float closestSqrDist = Mathf.Infinity;
-        Vector3 A = m_pPet_ControlEvent.transform.position;
+        Vector3 petPosition = m_pPet_ControlEvent.transform.position;
         float sqrDist;
         // One list is shared across all enemies and cleared before each enemy's reaches are
         // collected, so it only holds reaches for the enemy being checked.
@@ -59,7 +59,7 @@ public class FindEnemyForArcherMage : FindEnemyFor
             {
                 if (hpMoreThanZero)
                 {
-                    Vector3 B = enemy.transform.GetChild(0).position - A;
+                    Vector3 toEnemy = enemy.transform.GetChild(0).position - petPosition;
 
                     // True when the pet's slot is on the side behind the player for the current
                     // facing: slots 1–2 when FlipX is set, 3–4 otherwise. The zone then spans from
@@ -77,7 +77,7 @@ public class FindEnemyForArcherMage : FindEnemyFor
                         {
                             if (DistanceForBack + petMovementDistance > enemy.transform.GetChild(0).position.x && DistanceForBack < enemy.transform.GetChild(0).position.x)
                             {
-                                sqrDist = B.sqrMagnitude;
+                                sqrDist = toEnemy.sqrMagnitude;
                                 if (sqrDist < closestSqrDist)
                                 {
                                     nearestEnemy = enemy;
@@ -152,7 +152,7 @@ public class FindEnemyForArcherMage : FindEnemyFor
 
                                 if (listRandomAttack.Count > 0)
                                 {
-                                    sqrDist = B.sqrMagnitude;
+                                    sqrDist = toEnemy.sqrMagnitude;
                                     if (sqrDist < closestSqrDist)
                                     {
                                         // Random.Range with ints excludes the maximum, so every
@@ -183,7 +183,7 @@ public class FindEnemyForArcherMage : FindEnemyFor
                         {
                             if (DistanceForBack - petMovementDistance < enemy.transform.GetChild(0).position.x && DistanceForBack > enemy.transform.GetChild(0).position.x)
                             {
-                                sqrDist = B.sqrMagnitude;
+                                sqrDist = toEnemy.sqrMagnitude;
                                 if (sqrDist < closestSqrDist)
                                 {
                                     nearestEnemy = enemy;

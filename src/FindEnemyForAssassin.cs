@@ -21,8 +21,8 @@ public class FindEnemyForAssassin : FindEnemyFor
     {
         List<GameObject> enemyPool = EnemyPool;
         GameObject nearestEnemy = null;
-        // A is the player's parent position; only its x is used to place the zone.
-        Vector3 A = PlayerControllerParent.GetController().player.transform.parent.position;
+        // playerPosition is the player's parent position; only its x is used to place the zone.
+        Vector3 playerPosition = PlayerControllerParent.GetController().player.transform.parent.position;
         // Starts at infinity so the first qualifying enemy always becomes the current lowest.
         float closestEnemyHp = Mathf.Infinity;
         // One list is shared across every enemy in the loop and cleared for each enemy, so earlier
@@ -63,7 +63,7 @@ public class FindEnemyForAssassin : FindEnemyFor
                         // Zone runs from player x minus petMinusMovementDistance over
                         // petMovementDistance to the right. Example: player 10, minus 2, movement
                         // 5 gives 8 < x < 13.
-                        float DistanceForBack = A.x - petMinusMovementDistance;
+                        float DistanceForBack = playerPosition.x - petMinusMovementDistance;
 
                         if (DistanceForBack + petMovementDistance > m_pPet_ControlEvent.transform.position.x && DistanceForBack < m_pPet_ControlEvent.transform.position.x)
                         {
@@ -169,7 +169,7 @@ public class FindEnemyForAssassin : FindEnemyFor
                     {
                         // Mirrored zone: from player x plus petMinusMovementDistance, extending
                         // petMovementDistance to the left.
-                        float DistanceForBack = A.x + petMinusMovementDistance;
+                        float DistanceForBack = playerPosition.x + petMinusMovementDistance;
 
                         // The pet must stand inside the zone before any enemy counts, including
                         // through the reach fallback.

@@ -23,7 +23,7 @@ public class FindEnemyForFighter : FindEnemyFor
         GameObject nearestEnemy = null;
         // Infinity makes the first qualifying enemy always become the nearest.
         float closestSqrDist = Mathf.Infinity;
-        Vector3 A = m_pPet_ControlEvent.transform.position;
+        Vector3 petPosition = m_pPet_ControlEvent.transform.position;
         float sqrDist;
         List<int> listRandomAttack = new List<int>();
 
@@ -58,7 +58,7 @@ public class FindEnemyForFighter : FindEnemyFor
                 {
                     // Squared distance is enough for comparing; it avoids a square root and keeps
                     // the same order.
-                    Vector3 B = enemy.transform.GetChild(0).position - A;
+                    Vector3 toEnemy = enemy.transform.GetChild(0).position - petPosition;
 
                     // Slots 1–2 use the right-hand zone when FlipX is set; slots 3–4 use it when
                     // FlipX is not set. The other cases use the mirrored zone.
@@ -66,12 +66,12 @@ public class FindEnemyForFighter : FindEnemyFor
                     {
                         // Example: player x 10, minus 3, movement 6 gives the open zone 7 < x < 13
                         // for both the pet and the enemy.
-                        float DistnaceB = PlayerControllerParent.GetController().player.transform.parent.position.x - petMinusMovementDistance;
-                        if (DistnaceB + petMovementDistance > m_pPet_ControlEvent.transform.position.x && DistnaceB < m_pPet_ControlEvent.transform.position.x)
+                        float DistanceForBack = PlayerControllerParent.GetController().player.transform.parent.position.x - petMinusMovementDistance;
+                        if (DistanceForBack + petMovementDistance > m_pPet_ControlEvent.transform.position.x && DistanceForBack < m_pPet_ControlEvent.transform.position.x)
                         {
-                            if (DistnaceB + petMovementDistance > enemy.transform.GetChild(0).position.x && DistnaceB < enemy.transform.GetChild(0).position.x)
+                            if (DistanceForBack + petMovementDistance > enemy.transform.GetChild(0).position.x && DistanceForBack < enemy.transform.GetChild(0).position.x)
                             {
-                                sqrDist = B.sqrMagnitude;
+                                sqrDist = toEnemy.sqrMagnitude;
                                 if (sqrDist < closestSqrDist)
                                 {
                                     nearestEnemy = enemy;
@@ -84,12 +84,12 @@ public class FindEnemyForFighter : FindEnemyFor
                     {
                         // Mirrored zone: from player x plus petMinusMovementDistance, extending
                         // petMovementDistance to the left.
-                        float DistnaceB = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
-                        if (DistnaceB - petMovementDistance < m_pPet_ControlEvent.transform.position.x && DistnaceB > m_pPet_ControlEvent.transform.position.x)
+                        float DistanceForBack = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
+                        if (DistanceForBack - petMovementDistance < m_pPet_ControlEvent.transform.position.x && DistanceForBack > m_pPet_ControlEvent.transform.position.x)
                         {
-                            if (DistnaceB - petMovementDistance < enemy.transform.GetChild(0).position.x && DistnaceB > enemy.transform.GetChild(0).position.x)
+                            if (DistanceForBack - petMovementDistance < enemy.transform.GetChild(0).position.x && DistanceForBack > enemy.transform.GetChild(0).position.x)
                             {
-                                sqrDist = B.sqrMagnitude;
+                                sqrDist = toEnemy.sqrMagnitude;
                                 if (sqrDist < closestSqrDist)
                                 {
                                     nearestEnemy = enemy;
