@@ -553,7 +553,7 @@ public class AccessoryGivingOptions : AccessoryParent
         string url = "https://www.game-server.example/DatabasePhp/Generate_Items/Blacksmith/MakingAccessories/renew_GetGivingOptionsAccessories.php";
         WWWForm form = new WWWForm();
 
-        WWWUtility wu = new WWWUtility();
+        WWWUtility wwwUtility = new WWWUtility();
 
         form.AddField("uuid", GameInformation.UserUniqueID);
         form.AddField("targetid", ItemData.InventoryID);
@@ -564,12 +564,12 @@ public class AccessoryGivingOptions : AccessoryParent
         SimpleJSON.JSONNode node = null;
         // The callback hands any parse exception back to WWWUtility instead of throwing. A
         // non-empty ErrorString afterwards means the server refused the roll.
-        yield return StartCoroutine(wu.CreateWWW(url, form, (EchoData) => {
+        yield return StartCoroutine(wwwUtility.CreateWWW(url, form, (EchoData) => {
             try
             {
                 node = SimpleJSON.JSON.Parse(EchoData);
                 var retCode = node["GivingOptionsAccessories"]["retCode"].AsInt;
-                ErrorString = wu.ErrorString(retCode);
+                ErrorString = wwwUtility.ErrorString(retCode);
                 return null;
             }
             catch (Exception e)

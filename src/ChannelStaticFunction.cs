@@ -12,9 +12,9 @@ public struct ChannelStaticFunction {
 	{
 		if(channel.Contains("MineChannel") || channel.Contains("JungleChannel") || channel.Contains("Channel"))
 		{
-			string str = new string(channel.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+			string channelDigits = new string(channel.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
 
-			int channelNumber = int.Parse(str);
+			int channelNumber = int.Parse(channelDigits);
 
 			return string.Format("{0} {1}", Localization.Localize("Channel"), channelNumber);
 		}

@@ -573,33 +573,33 @@ public class CraftingScreen : ActiveScreen
 		    UIScreenManager.Instance.ForceHide("LoadingWindowPanel2");
 
             {
-                JSONNode p = node["data2"];
+                JSONNode lifeData = node["data2"];
                 
                 // AsInt turns a missing or non-numeric field into 0, so the slot code's int.Parse
                 // always gets a number here.
-                StonePurification_Level = p["Stone_Purification_SkillLevel"].AsInt.ToString();
-                Total_LifeFrag = p["Total_LifeFragment_Count"].AsInt.ToString();
-                Total_Current_LifeFrag = p["CurrentFrag"].AsInt.ToString();
-                Fragment_Required = p["Fragment_Required"].AsInt.ToString();
-                Fighter_MasteryLevel = p["FighterEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Mage_MasteryLevel = p["MageEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Tank_MasteryLevel = p["TankEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Support_MasteryLevel = p["SupportEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Assassin_MasteryLevel = p["AssassinEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Archer_MasteryLevel = p["ArcherEvoStone_CraftMastery_Level"].AsInt.ToString();
-                Fighter_EvoCount = p["FighterEvoStone_Count"].AsInt.ToString();
-                Mage_EvoCount = p["MageEvoStone_Count"].AsInt.ToString();
-                Tank_EvoCount = p["TankEvoStone_Count"].AsInt.ToString();
-                Support_EvoCount = p["SupportEvoStone_Count"].AsInt.ToString();
-                Assassin_EvoCount = p["AssassinEvoStone_Count"].AsInt.ToString();
-                Archer_EvoCount = p["ArcherEvoStone_Count"].AsInt.ToString();
+                StonePurification_Level = lifeData["Stone_Purification_SkillLevel"].AsInt.ToString();
+                Total_LifeFrag = lifeData["Total_LifeFragment_Count"].AsInt.ToString();
+                Total_Current_LifeFrag = lifeData["CurrentFrag"].AsInt.ToString();
+                Fragment_Required = lifeData["Fragment_Required"].AsInt.ToString();
+                Fighter_MasteryLevel = lifeData["FighterEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Mage_MasteryLevel = lifeData["MageEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Tank_MasteryLevel = lifeData["TankEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Support_MasteryLevel = lifeData["SupportEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Assassin_MasteryLevel = lifeData["AssassinEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Archer_MasteryLevel = lifeData["ArcherEvoStone_CraftMastery_Level"].AsInt.ToString();
+                Fighter_EvoCount = lifeData["FighterEvoStone_Count"].AsInt.ToString();
+                Mage_EvoCount = lifeData["MageEvoStone_Count"].AsInt.ToString();
+                Tank_EvoCount = lifeData["TankEvoStone_Count"].AsInt.ToString();
+                Support_EvoCount = lifeData["SupportEvoStone_Count"].AsInt.ToString();
+                Assassin_EvoCount = lifeData["AssassinEvoStone_Count"].AsInt.ToString();
+                Archer_EvoCount = lifeData["ArcherEvoStone_Count"].AsInt.ToString();
 
-                Stone = new string[p["EvoStone_Data"].Count];
-                Required = new string[p["EvoStone_Data"].Count];
+                Stone = new string[lifeData["EvoStone_Data"].Count];
+                Required = new string[lifeData["EvoStone_Data"].Count];
 		        for(int i = 0; i < Stone.Length; i++)
 		        {
-                    Stone[i] = p["EvoStone_Data"][i]["Equipment_Name"].ToString();
-                    Required[i] = p["EvoStone_Data"][i]["Required_Count"].AsInt.ToString();
+                    Stone[i] = lifeData["EvoStone_Data"][i]["Equipment_Name"].ToString();
+                    Required[i] = lifeData["EvoStone_Data"][i]["Required_Count"].AsInt.ToString();
 		        }
             }
 

@@ -47,8 +47,8 @@ public class DummyTest : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col) {
 		if (col.tag.Equals("sword")) {
-			int temp = UnityEngine.Random.Range(GameInformation.AttackMin, GameInformation.AttackMax);
-			int play_damage = temp;
+			int attack = UnityEngine.Random.Range(GameInformation.AttackMin, GameInformation.AttackMax);
+			int play_damage = attack;
 			// Sword and skill hits always deal at least 1, even when the rolled or scaled damage
 			// is zero or negative.
 			if(play_damage <= 1) {

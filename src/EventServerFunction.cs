@@ -23,12 +23,12 @@ public class EventServerFunction
 			// Parses the reply before checking retCode, so JsonData is set even when the call
 			// fails.
 			JsonData = JSON.Parse(EchoData);
-			int asInt = JsonData["Inventory"]["retCode"].AsInt;
-			if (asInt < 1)
+			int retCode = JsonData["Inventory"]["retCode"].AsInt;
+			if (retCode < 1)
 			{
-				return new Exception(utility.ErrorString(asInt));
+				return new Exception(utility.ErrorString(retCode));
 			}
-			EventServerFunction.AfterExecuteEvent(asInt);
+			EventServerFunction.AfterExecuteEvent(retCode);
 			return null;
 		}, false, openLoadingWindow));
 		if (action != null)
@@ -52,10 +52,10 @@ public class EventServerFunction
 		yield return CoroutineHandler.Instance.StartCoroutine(utility.CreateWWW(url, form, delegate(string EchoData)
 		{
 			JSONNode JsonData = JSON.Parse(EchoData);
-			int asInt = JsonData["EventList"]["retCode"].AsInt;
-			if (asInt < 1)
+			int retCode = JsonData["EventList"]["retCode"].AsInt;
+			if (retCode < 1)
 			{
-				return new Exception(utility.ErrorString(asInt));
+				return new Exception(utility.ErrorString(retCode));
 			}
 			EventManager.Instance.SetEventData(JsonData["EventList"]["Info"], JsonData["EventList"]["User"]);
 			return null;
