@@ -347,7 +347,7 @@ public class AccessoryUpgrade : AccessoryParent
                 // one material must be listed.
                 if (itemdata.ItemUpgradeLevel < mainmaxLevel && CheckerAccesory.Count > 1 && subitem)
                 {
-                    bool istrueorfalse = false;
+                    bool hasEnhancedMaterial = false;
                     // If any material has upgrade levels, the player has to confirm through the
                     // yes/no panel before sending, so enhanced items are not used up by accident.
                     foreach (var item in MaterialAccessoryItems)
@@ -356,12 +356,12 @@ public class AccessoryUpgrade : AccessoryParent
                         {
                             if (item.ItemUpgradeLevel > 0)
                             {
-                                istrueorfalse = true;
+                                hasEnhancedMaterial = true;
                                 break;
                             }
                         }
                     }
-                    if (istrueorfalse)
+                    if (hasEnhancedMaterial)
                     {
                         UIScreenManager.Instance.Show("DynamicYesNoConfirmationPanel", string.Empty);
                         DynamicYesNoConfirmationScreen panel = UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel") as DynamicYesNoConfirmationScreen;
@@ -888,21 +888,21 @@ public class AccessoryUpgrade : AccessoryParent
         {
             // The ultimate tab accepts only Legendary. The grade cap is still set first so that
             // the check against max level below can use it.
-            bool istrueorfalse = false;
+            bool isBelowLegendary = false;
             switch (item.Grade)
             {
                 case AccessoryItem.AccessoryGrade.Normal:
-                    istrueorfalse = true;
+                    isBelowLegendary = true;
                     mainmaxExp = ReadOnlyValue.AccessoryMaxEXP[0];
                     mainmaxLevel = 5;
                     break;
                 case AccessoryItem.AccessoryGrade.Rare:
-                    istrueorfalse = true;
+                    isBelowLegendary = true;
                     mainmaxExp = ReadOnlyValue.AccessoryMaxEXP[1];
                     mainmaxLevel = 10;
                     break;
                 case AccessoryItem.AccessoryGrade.Unique:
-                    istrueorfalse = true;
+                    isBelowLegendary = true;
                     mainmaxExp = ReadOnlyValue.AccessoryMaxEXP[2];
                     mainmaxLevel = 15;
                     break;
@@ -913,7 +913,7 @@ public class AccessoryUpgrade : AccessoryParent
                     mainmaxLevel = 20;
                     break;
             }
-            if (istrueorfalse == true)
+            if (isBelowLegendary == true)
             {
                 UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
                 DynamicErrorScreen panel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
