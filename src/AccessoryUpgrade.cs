@@ -2380,25 +2380,25 @@ public class AccessoryUpgrade : AccessoryParent
         if (EquipmentDataHandlerVer2.Instance.NecklaceSlot.NecklaceData.ItemId == itemdata.ItemId && EquipmentDataHandlerVer2.Instance.NecklaceSlot.NecklaceData.AccessoryType == itemdata.AccessoryType)
         {
 
-            var value = EquipmentDataHandlerVer2.Instance.NecklaceSlot.NecklaceData;
+            var equippedAccessory = EquipmentDataHandlerVer2.Instance.NecklaceSlot.NecklaceData;
             GameStatsInfo gamestatsinfo = new GameStatsInfo();
-            gamestatsinfo.AccessoryBonuses(value.MainOption.OptionKinds, value.MainOption.Value, false);
-            value.ItemUpgradeLevel = int.Parse(datas[0]);
-            value.ItemUpgradeExp = int.Parse(datas[1]);
-            value.MainOption.Value = int.Parse(datas[2]);
+            gamestatsinfo.AccessoryBonuses(equippedAccessory.MainOption.OptionKinds, equippedAccessory.MainOption.Value, false);
+            equippedAccessory.ItemUpgradeLevel = int.Parse(datas[0]);
+            equippedAccessory.ItemUpgradeExp = int.Parse(datas[1]);
+            equippedAccessory.MainOption.Value = int.Parse(datas[2]);
             switch (itemdata.MainOption.OptionKinds)
             {
                 case AccessoryItem.ItemOptions.ATK:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.DEF:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.HP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.MP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, equippedAccessory.MainOption.Value, true);
                     break;
             }
             if (equipment != null)
@@ -2408,25 +2408,25 @@ public class AccessoryUpgrade : AccessoryParent
         }
         else if (EquipmentDataHandlerVer2.Instance.Ring1Slot.Ring1Data.ItemId == itemdata.ItemId && EquipmentDataHandlerVer2.Instance.Ring1Slot.Ring1Data.AccessoryType == itemdata.AccessoryType)
         {
-            var value = EquipmentDataHandlerVer2.Instance.Ring1Slot.Ring1Data;
+            var equippedAccessory = EquipmentDataHandlerVer2.Instance.Ring1Slot.Ring1Data;
             GameStatsInfo gamestatsinfo = new GameStatsInfo();
-            gamestatsinfo.AccessoryBonuses(value.MainOption.OptionKinds, value.MainOption.Value, false);
-            value.ItemUpgradeLevel = int.Parse(datas[0]);
-            value.ItemUpgradeExp = int.Parse(datas[1]);
-            value.MainOption.Value = int.Parse(datas[2]);
+            gamestatsinfo.AccessoryBonuses(equippedAccessory.MainOption.OptionKinds, equippedAccessory.MainOption.Value, false);
+            equippedAccessory.ItemUpgradeLevel = int.Parse(datas[0]);
+            equippedAccessory.ItemUpgradeExp = int.Parse(datas[1]);
+            equippedAccessory.MainOption.Value = int.Parse(datas[2]);
             switch (itemdata.MainOption.OptionKinds)
             {
                 case AccessoryItem.ItemOptions.ATK:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.DEF:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.HP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.MP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, equippedAccessory.MainOption.Value, true);
                     break;
             }
             if (equipment != null)
@@ -2436,25 +2436,25 @@ public class AccessoryUpgrade : AccessoryParent
         }
         else if (EquipmentDataHandlerVer2.Instance.Ring2Slot.Ring2Data.ItemId == itemdata.ItemId && EquipmentDataHandlerVer2.Instance.Ring2Slot.Ring2Data.AccessoryType == itemdata.AccessoryType)
         {
-            var value = EquipmentDataHandlerVer2.Instance.Ring2Slot.Ring2Data;
+            var equippedAccessory = EquipmentDataHandlerVer2.Instance.Ring2Slot.Ring2Data;
             GameStatsInfo gamestatsinfo = new GameStatsInfo();
-            gamestatsinfo.AccessoryBonuses(value.MainOption.OptionKinds, value.MainOption.Value, false);
-            value.ItemUpgradeLevel = int.Parse(datas[0]);
-            value.ItemUpgradeExp = int.Parse(datas[1]);
-            value.MainOption.Value = int.Parse(datas[2]);
+            gamestatsinfo.AccessoryBonuses(equippedAccessory.MainOption.OptionKinds, equippedAccessory.MainOption.Value, false);
+            equippedAccessory.ItemUpgradeLevel = int.Parse(datas[0]);
+            equippedAccessory.ItemUpgradeExp = int.Parse(datas[1]);
+            equippedAccessory.MainOption.Value = int.Parse(datas[2]);
             switch (itemdata.MainOption.OptionKinds)
             {
                 case AccessoryItem.ItemOptions.ATK:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.ATK, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.DEF:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.DEF, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.HP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.HP, equippedAccessory.MainOption.Value, true);
                     break;
                 case AccessoryItem.ItemOptions.MP:
-                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, value.MainOption.Value, true);
+                    gamestatsinfo.AccessoryBonuses(AccessoryItem.ItemOptions.MP, equippedAccessory.MainOption.Value, true);
                     break;
             }
             if (equipment != null)
