@@ -1913,7 +1913,7 @@ public class AccessoryUpgrade : AccessoryParent
 
                         if (iResult <= 0)
                         {
-                            ErrorString = ErrorString = wwwUtility.ErrorString(iResult);
+                            ErrorString = wwwUtility.ErrorString(iResult);
                             UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
                             DynamicErrorScreen panel = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel") as DynamicErrorScreen;
                             panel.InitializeMessage(ErrorString);
