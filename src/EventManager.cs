@@ -5,11 +5,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
-// Token: 0x020003C4 RID: 964
 public class EventManager
 {
-	// Token: 0x170004EC RID: 1260
-	// (get) Token: 0x0600142E RID: 5166 RVA: 0x00037C06 File Offset: 0x00036006
 	public static EventManager Instance
 	{
 		get
@@ -22,7 +19,6 @@ public class EventManager
 		}
 	}
 
-	// Token: 0x0600142F RID: 5167 RVA: 0x00037C1F File Offset: 0x0003601F
 	public T GetEventData<T>() where T : AbstaractEventDataHandler
 	{
 		// Throws KeyNotFoundException when no handler of type T was created, which for now means
@@ -30,7 +26,6 @@ public class EventManager
 		return (T)this.eventdata[typeof(T)];
 	}
 
-	// Token: 0x06001430 RID: 5168 RVA: 0x00037C50 File Offset: 0x00036050
 	public void SetEventData(JSONNode infoDataList, JSONNode userDataList)
 	{
 		// Walks both lists in step. Matching needs userDataList to be in the same order as
@@ -56,7 +51,6 @@ public class EventManager
 		}
 	}
 
-	// Token: 0x06001431 RID: 5169 RVA: 0x00037CFC File Offset: 0x000360FC
 	private void CreateEventDataHandler(int id, int type, JSONNode infoData, JSONNode userData)
 	{
 		// Only type 1, the attendance event, has a handler; other types are skipped.
@@ -75,7 +69,6 @@ public class EventManager
 		}));
 	}
 
-	// Token: 0x06001432 RID: 5170 RVA: 0x00037D6A File Offset: 0x0003616A
 	public void OnSceneLoadedCreateEventNPC(Scene scene, LoadSceneMode mode)
 	{
 		// The NPC is spawned only when the lobby scene loads.
@@ -86,12 +79,9 @@ public class EventManager
 		UnityEngine.Object.Instantiate<GameObject>(AssetBundleLoader.Instance.GetEventAsset<GameObject>("EventNPC.prefab"));
 	}
 
-	// Token: 0x0400146E RID: 5230
 	private static EventManager instance;
 
-	// Token: 0x0400146F RID: 5231
 	public bool OnEventNPC;
 
-	// Token: 0x04001470 RID: 5232
 	private readonly Dictionary<Type, AbstaractEventDataHandler> eventdata = new Dictionary<Type, AbstaractEventDataHandler>();
 }

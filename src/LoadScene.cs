@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Token: 0x02000498 RID: 1176
 public class LoadScene : MonoBehaviour
 {
-	// Token: 0x06001954 RID: 6484 RVA: 0x00044034 File Offset: 0x00042434
 	private void Start()
 	{
 		this.objLoadingAssetBundle = GameObject.Find("CanvasSlider");
@@ -39,7 +37,6 @@ public class LoadScene : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001955 RID: 6485 RVA: 0x000440FE File Offset: 0x000424FE
 	private IEnumerator LoadTitleScreen()
 	{
 		if (this.objLoadingAssetBundle != null && !GameInformation.isLogout)
@@ -57,7 +54,6 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001956 RID: 6486 RVA: 0x0004411D File Offset: 0x0004251D
 	private IEnumerator LoadLobby()
 	{
 		// Waits one frame before loading, presumably so the loading screen can draw first.
@@ -66,7 +62,6 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001957 RID: 6487 RVA: 0x0004411D File Offset: 0x0004251D
 	private IEnumerator LoadForest()
 	{
 		yield return null;
@@ -74,7 +69,6 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001958 RID: 6488 RVA: 0x0004411D File Offset: 0x0004251D
 	private IEnumerator LoadWorldMap()
 	{
 		yield return null;
@@ -82,7 +76,6 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001959 RID: 6489 RVA: 0x0004411D File Offset: 0x0004251D
 	private IEnumerator LoadForestBoss()
 	{
 		yield return null;
@@ -90,7 +83,6 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x0600195A RID: 6490 RVA: 0x0004411D File Offset: 0x0004251D
 	private IEnumerator LoadMine()
 	{
 		yield return null;
@@ -98,13 +90,10 @@ public class LoadScene : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x04001744 RID: 5956
 	private GameObject objLoadingAssetBundle;
 
-	// Token: 0x04001745 RID: 5957
 	private GameObject titleScreenGenerator;
 
-	// Token: 0x04001746 RID: 5958
 	[SerializeField]
 	private GameObject cameraMain;
 }

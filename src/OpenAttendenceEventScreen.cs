@@ -7,10 +7,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-// Token: 0x020003BF RID: 959
 public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 {
-	// Token: 0x06001416 RID: 5142 RVA: 0x00037AAA File Offset: 0x00035EAA
 	public override void Show()
 	{
 		// The lines below index attendenceObject with MyCount, so the array must hold an entry at
@@ -26,7 +24,6 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		DailyRewardsScreen.onBackAction = null;
 	}
 
-	// Token: 0x06001417 RID: 5143 RVA: 0x00037AC4 File Offset: 0x00035EC4
 	protected override void AfterServerFunction(JSONNode node)
 	{
 		// Whichever finishes last, the reply or the animation, opens the message. If the animation
@@ -39,7 +36,6 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		this.data = node;
 	}
 
-	// Token: 0x06001418 RID: 5144 RVA: 0x00037AF8 File Offset: 0x00035EF8
 	protected override void AttendenceAnimation()
 	{
 		SkeletonAnimation skeletonAnimation = this.attendenceAnimation.GetComponent<SkeletonAnimation>();
@@ -51,7 +47,6 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		skeletonAnimation.AnimationState.End += this.AnimationState_End;
 	}
 
-	// Token: 0x06001419 RID: 5145 RVA: 0x00037B76 File Offset: 0x00035F76
 	private void AnimationState_End(TrackEntry trackEntry)
 	{
 		// If no reply has arrived yet, AfterServerFunction will open the message when it comes.
@@ -65,7 +60,6 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		}
 	}
 
-	// Token: 0x0600141A RID: 5146 RVA: 0x00037BB0 File Offset: 0x00035FB0
 	private void OpenMessage(int myCount)
 	{
 		DynamicErrorScreen dynamicErrorScreen = UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty, -1) as DynamicErrorScreen;
@@ -75,7 +69,6 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		dynamicErrorScreen.onOkayButtonClick = (UnityAction)Delegate.Combine(dynamicErrorScreen.onOkayButtonClick, new UnityAction(this.OnBack));
 	}
 
-	// Token: 0x0600141B RID: 5147 RVA: 0x00037C0C File Offset: 0x0003600C
 	public override void OnBack()
 	{
 		DynamicErrorScreen activeScreen = UIScreenManager.Instance.GetActiveScreen<DynamicErrorScreen>();
@@ -86,10 +79,8 @@ public class OpenAttendenceEventScreen : AbstractAttendenceEventScreen
 		base.OnBack();
 	}
 
-	// Token: 0x04001467 RID: 5223
 	private bool endAttendenceAnimation;
 
-	// Token: 0x04001468 RID: 5224
 	private JSONNode data;
 
 	private GameObject activeButton;

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// Token: 0x020004D4 RID: 1236
 public class PotionSlot : MonoBehaviour, IPointerDownHandler
 {
-	// Token: 0x06001AA1 RID: 6817 RVA: 0x00047784 File Offset: 0x00045B84
 	void IPointerDownHandler.OnPointerDown(PointerEventData eventData)
 	{
 		// Only an equipped slot holding an item reacts to a press; an empty slot does nothing, not
@@ -85,7 +83,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x06001AA2 RID: 6818 RVA: 0x00047ABC File Offset: 0x00045EBC
 	private void Update()
 	{
 		if (this.isOnCooldown)
@@ -102,9 +99,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005EE RID: 1518
-	// (get) Token: 0x06001AA3 RID: 6819 RVA: 0x00047B12 File Offset: 0x00045F12
-	// (set) Token: 0x06001AA4 RID: 6820 RVA: 0x00047B1A File Offset: 0x00045F1A
 	public int SlotIndex
 	{
 		get
@@ -117,9 +111,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005EF RID: 1519
-	// (get) Token: 0x06001AA5 RID: 6821 RVA: 0x00047B23 File Offset: 0x00045F23
-	// (set) Token: 0x06001AA6 RID: 6822 RVA: 0x00047B2B File Offset: 0x00045F2B
 	public PotionSlot.SlotStatus PotionSlotStatus
 	{
 		get
@@ -132,9 +123,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005F0 RID: 1520
-	// (get) Token: 0x06001AA7 RID: 6823 RVA: 0x00047B34 File Offset: 0x00045F34
-	// (set) Token: 0x06001AA8 RID: 6824 RVA: 0x00047B3C File Offset: 0x00045F3C
 	public Item ItemData
 	{
 		get
@@ -147,8 +135,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005F1 RID: 1521
-	// (get) Token: 0x06001AA9 RID: 6825 RVA: 0x00047B45 File Offset: 0x00045F45
 	public Image PotionIconSprite
 	{
 		get
@@ -157,8 +143,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005F2 RID: 1522
-	// (get) Token: 0x06001AAA RID: 6826 RVA: 0x00047B4D File Offset: 0x00045F4D
 	public Image PotionCooldownSprite
 	{
 		get
@@ -167,8 +151,6 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x170005F3 RID: 1523
-	// (get) Token: 0x06001AAB RID: 6827 RVA: 0x00047B55 File Offset: 0x00045F55
 	public Text PotionAmountLabel
 	{
 		get
@@ -177,52 +159,39 @@ public class PotionSlot : MonoBehaviour, IPointerDownHandler
 		}
 	}
 
-	// Token: 0x04001630 RID: 5680
 	private const float MAX_TIMER = 3f;
 
-	// Token: 0x04001631 RID: 5681
 	[Space(10f)]
 	[Header("DATA")]
 	[SerializeField]
 	private int slotIndex;
 
-	// Token: 0x04001632 RID: 5682
 	[SerializeField]
 	private PotionSlot.SlotStatus potionSlotStatus;
 
-	// Token: 0x04001633 RID: 5683
 	[SerializeField]
 	private Item itemData;
 
-	// Token: 0x04001634 RID: 5684
 	[Space(10f)]
 	[Header("POTION ICONS, AMOUNT")]
 	[SerializeField]
 	private Image potionIconSprite;
 
-	// Token: 0x04001635 RID: 5685
 	[SerializeField]
 	private Image potionCooldownSprite;
 
-	// Token: 0x04001636 RID: 5686
 	[SerializeField]
 	private Text potionAmountLabel;
 
-	// Token: 0x04001637 RID: 5687
 	[SerializeField]
 	private float cdTimer;
 
-	// Token: 0x04001638 RID: 5688
 	private bool isOnCooldown;
 
-	// Token: 0x020004D5 RID: 1237
 	public enum SlotStatus
 	{
-		// Token: 0x0400163A RID: 5690
 		EMPTY,
-		// Token: 0x0400163B RID: 5691
 		EQUIPPED,
-		// Token: 0x0400163C RID: 5692
 		SIZE
 	}
 }

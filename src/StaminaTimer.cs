@@ -2,23 +2,19 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-// Token: 0x020004A5 RID: 1189
 public class StaminaTimer : MonoBehaviour
 {
-	// Token: 0x06001991 RID: 6545 RVA: 0x00045366 File Offset: 0x00043766
 	private void Awake()
 	{
 		// Survives scene loads so stamina keeps regenerating in every scene.
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 	}
 
-	// Token: 0x06001992 RID: 6546 RVA: 0x00045374 File Offset: 0x00043774
 	private void Start()
 	{
 		this.Init();
 	}
 
-	// Token: 0x06001993 RID: 6547 RVA: 0x0004537C File Offset: 0x0004377C
 	private void Init()
 	{
 		if (GameInformation.CurrentStaminaTimer < 0f)
@@ -47,7 +43,6 @@ public class StaminaTimer : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001994 RID: 6548 RVA: 0x00045404 File Offset: 0x00043804
 	private void Update()
 	{
 		if (GameInformation.PlayerStamina < GameInformation.PlayerMaxStamina)
@@ -124,22 +119,18 @@ public class StaminaTimer : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001995 RID: 6549 RVA: 0x00045625 File Offset: 0x00043A25
 	private void SavePlayerStamina(int type)
 	{
 		base.StartCoroutine(this.StartSavePlayerStamina(type));
 	}
 
-	// Token: 0x06001996 RID: 6550 RVA: 0x00045636 File Offset: 0x00043A36
 	private IEnumerator StartSavePlayerStamina(int type)
 	{
 		yield return base.StartCoroutine(ServerFunction.StartSavePlayerStamina(type));
 		yield break;
 	}
 
-	// Token: 0x04001780 RID: 6016
 	public float timer;
 
-	// Token: 0x04001781 RID: 6017
 	public float chat_repPoints_timer;
 }

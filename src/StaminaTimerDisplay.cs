@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x020004A3 RID: 1187
 public class StaminaTimerDisplay : MonoBehaviour
 {
-	// Token: 0x0600198A RID: 6538 RVA: 0x00044F60 File Offset: 0x00043360
 	private void Awake()
 	{
 		// Localizes the label's starting text, then replaces the font with the bundled CJK font.
@@ -15,7 +13,6 @@ public class StaminaTimerDisplay : MonoBehaviour
 		this.staminaTimer = GameObject.FindWithTag("StaminaTimer").GetComponent<StaminaTimer>();
 	}
 
-	// Token: 0x0600198B RID: 6539 RVA: 0x00044FD6 File Offset: 0x000433D6
 	private void Update()
 	{
 		if (GameInformation.PlayerStamina < GameInformation.PlayerMaxStamina)
@@ -30,7 +27,6 @@ public class StaminaTimerDisplay : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600198C RID: 6540 RVA: 0x00045010 File Offset: 0x00043410
 	private void ShowTimer()
 	{
 		// The timer can pass its limit for one frame, so the remaining time is clamped at 0.
@@ -51,9 +47,7 @@ public class StaminaTimerDisplay : MonoBehaviour
 		this.displayTimer.text = string.Format("{0}: {1:00}", minutes, seconds);
 	}
 
-	// Token: 0x0400177C RID: 6012
 	public Text displayTimer;
 
-	// Token: 0x0400177D RID: 6013
 	private StaminaTimer staminaTimer;
 }
