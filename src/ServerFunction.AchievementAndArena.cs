@@ -76,7 +76,7 @@ public static partial class ServerFunction
                 // The reply holds at least 22 pipe-separated columns. Each column is a
                 // comma-separated list with one value per achievement, and all columns are indexed
                 // in parallel. A reply with fewer columns throws here.
-                string[] columnTexts = Load_Achievements_post.text.Split(new char[1] { '|' });
+                string[] columnTexts = Load_Achievements_post.text.Split('|');
                 List<string> achievementIds = new List<string>();
                 List<string> achievementNames = new List<string>();
                 List<string> achievementDescriptions = new List<string>();
@@ -102,28 +102,28 @@ public static partial class ServerFunction
                 // Columns are read by position, and several are not copied in column order. For
                 // example, column 4 (column4) goes to currentProgress and column 5 (column5) goes
                 // to targetProgress. Keep this mapping in step with the server's column order.
-                string[] column1 = columnTexts[0].Split(new char[1] { ',' });
-                string[] column2 = columnTexts[1].Split(new char[1] { ',' });
-                string[] column3 = columnTexts[2].Split(new char[1] { ',' });
-                string[] column4 = columnTexts[3].Split(new char[1] { ',' });
-                string[] column5 = columnTexts[4].Split(new char[1] { ',' });
-                string[] column6 = columnTexts[5].Split(new char[1] { ',' });
-                string[] column7 = columnTexts[6].Split(new char[1] { ',' });
-                string[] column8 = columnTexts[7].Split(new char[1] { ',' });
-                string[] column9 = columnTexts[8].Split(new char[1] { ',' });
-                string[] column10 = columnTexts[9].Split(new char[1] { ',' });
-                string[] column11 = columnTexts[10].Split(new char[1] { ',' });
-                string[] column12 = columnTexts[11].Split(new char[1] { ',' });
-                string[] column13 = columnTexts[12].Split(new char[1] { ',' });
-                string[] column14 = columnTexts[13].Split(new char[1] { ',' });
-                string[] column15 = columnTexts[14].Split(new char[1] { ',' });
-                string[] column16 = columnTexts[15].Split(new char[1] { ',' });
-                string[] column17 = columnTexts[16].Split(new char[1] { ',' });
-                string[] column18 = columnTexts[17].Split(new char[1] { ',' });
-                string[] column19 = columnTexts[18].Split(new char[1] { ',' });
-                string[] column20 = columnTexts[19].Split(new char[1] { ',' });
-                string[] column21 = columnTexts[20].Split(new char[1] { ',' });
-                string[] column22 = columnTexts[21].Split(new char[1] { ',' });
+                string[] column1 = columnTexts[0].Split(',');
+                string[] column2 = columnTexts[1].Split(',');
+                string[] column3 = columnTexts[2].Split(',');
+                string[] column4 = columnTexts[3].Split(',');
+                string[] column5 = columnTexts[4].Split(',');
+                string[] column6 = columnTexts[5].Split(',');
+                string[] column7 = columnTexts[6].Split(',');
+                string[] column8 = columnTexts[7].Split(',');
+                string[] column9 = columnTexts[8].Split(',');
+                string[] column10 = columnTexts[9].Split(',');
+                string[] column11 = columnTexts[10].Split(',');
+                string[] column12 = columnTexts[11].Split(',');
+                string[] column13 = columnTexts[12].Split(',');
+                string[] column14 = columnTexts[13].Split(',');
+                string[] column15 = columnTexts[14].Split(',');
+                string[] column16 = columnTexts[15].Split(',');
+                string[] column17 = columnTexts[16].Split(',');
+                string[] column18 = columnTexts[17].Split(',');
+                string[] column19 = columnTexts[18].Split(',');
+                string[] column20 = columnTexts[19].Split(',');
+                string[] column21 = columnTexts[20].Split(',');
+                string[] column22 = columnTexts[21].Split(',');
                 achievementIds.AddRange(column1);
                 achievementNames.AddRange(column2);
                 achievementDescriptions.AddRange(column3);
@@ -838,17 +838,12 @@ public static partial class ServerFunction
                     // The reply has five '@'-separated columns: rank, character id, gender, name
                     // and score. Each column is a comma-separated list in parallel order. For
                     // example, "1,2@10,11@0,1@A,B@500,480" gives two players.
-                    string[] columnTexts = ArenaRankInfo.text.Split(new char[1] { '@' });
-                    char[] separator = new char[1] { ',' };
-                    string[] ranks = columnTexts[0].Split(separator);
-                    separator = new char[1] { ',' };
-                    string[] characterIds = columnTexts[1].Split(separator);
-                    separator = new char[1] { ',' };
-                    string[] genders = columnTexts[2].Split(separator);
-                    separator = new char[1] { ',' };
-                    string[] names = columnTexts[3].Split(separator);
-                    separator = new char[1] { ',' };
-                    string[] points = columnTexts[4].Split(separator);
+                    string[] columnTexts = ArenaRankInfo.text.Split('@');
+                    string[] ranks = columnTexts[0].Split(',');
+                    string[] characterIds = columnTexts[1].Split(',');
+                    string[] genders = columnTexts[2].Split(',');
+                    string[] names = columnTexts[3].Split(',');
+                    string[] points = columnTexts[4].Split(',');
                     ArenaStaticData.ArenaRank = new int[ranks.Length];
                     ArenaStaticData.ArenaRankID = new int[characterIds.Length];
                     ArenaStaticData.ArenaRankGender = new int[genders.Length];

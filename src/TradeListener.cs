@@ -965,7 +965,7 @@ public class TradeListener : MonoBehaviour
 
         if (ProcessTrade_post.text.Contains(","))
         {
-            data = ProcessTrade_post.text.Split(new char[1] { ',' })[0];
+            data = ProcessTrade_post.text.Split(',')[0];
         }
         else
         {
@@ -997,7 +997,7 @@ public class TradeListener : MonoBehaviour
 
                     PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
 
-                    GameInformation.PlayerGold = int.Parse(ProcessTrade_post.text.Split(new char[1] { ',' })[1]);
+                    GameInformation.PlayerGold = int.Parse(ProcessTrade_post.text.Split(',')[1]);
                     LobbyHUDScreen lobbyMainScreen = UIScreenManager.Instance.GetActiveScreen("LobbyHUDPanel") as LobbyHUDScreen;
                     if (lobbyMainScreen != null)
                     {
@@ -1006,7 +1006,7 @@ public class TradeListener : MonoBehaviour
 
                     if (player != null)
                     {
-                        GameInformation.MyPhotonView.RPC("PlayerTradeSuccess", player, int.Parse(ProcessTrade_post.text.Split(new char[1] { ',' })[2]));
+                        GameInformation.MyPhotonView.RPC("PlayerTradeSuccess", player, int.Parse(ProcessTrade_post.text.Split(',')[2]));
                     }
 
                     GameInformation.otherTraderName = string.Empty;
