@@ -378,8 +378,7 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 			FaceToDestination(posX - petSkillDistance);
 
 			if (totalNumberSkill == 0) {
-				if (transform.position.x >= posX - petSkillDistance - 0.15f && transform.position.x <= posX - petSkillDistance + 0.15f
-					&& transform.position.x <= posY - petSkillDistance + 0.15f && transform.position.x <= posY - petSkillDistance + 0.15f) {
+				if (transform.position.x >= posX - petSkillDistance - 0.15f && transform.position.x <= posX - petSkillDistance + 0.15f) {
 			
 					// The true, true arguments mark this as the call made from the master.
 					PetAttack (3, MyMaster.GetComponent<SkeletonAnimation> ().transform.parent.gameObject, true, true);

@@ -1156,7 +1156,7 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 			this.FaceToDestination(PlayerControllerParent.GetController().player.transform.parent.position.x - this.petSkillDistance);
 			if (this.totalNumberSkill == 0f)
 			{
-				if (base.transform.position.x >= PlayerControllerParent.GetController().player.transform.parent.position.x - this.petSkillDistance - 0.15f && base.transform.position.x <= PlayerControllerParent.GetController().player.transform.parent.position.x - this.petSkillDistance + 0.15f && base.transform.position.x <= PlayerControllerParent.GetController().player.transform.parent.position.y - this.petSkillDistance + 0.15f && base.transform.position.x <= PlayerControllerParent.GetController().player.transform.parent.position.y - this.petSkillDistance + 0.15f)
+				if (base.transform.position.x >= PlayerControllerParent.GetController().player.transform.parent.position.x - this.petSkillDistance - 0.15f && base.transform.position.x <= PlayerControllerParent.GetController().player.transform.parent.position.x - this.petSkillDistance + 0.15f)
 				{
 					this.petBehaviourEvent = Pet_ControlEvent_Guild.PetBehaviourEvent.Attack;
 					this.PetAttack(3, PlayerControllerParent.GetController().player.transform.parent.gameObject, true, true);
