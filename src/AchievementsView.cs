@@ -54,14 +54,8 @@ public class AchievementsView : MonoBehaviour
             // filled for index i before any code reads that index.
             QuestDatas[i] = slotObject.GetComponent<AchievementsData>();
 
-            SetButtonClickEvent(i);
-            StartCoroutine(SetTextAndTexture(i));
-
-            // Each pass creates two slots at the same position. The second clone's button is
-            // stored in QustButton, and the first clone's AchievementsData is stored in
-            // QuestDatas.
-            QuestSlots[i] = Instantiate(questSlot, questSlot.transform.position, Quaternion.identity, ContentRT);
-            QuestSlots[i].GetComponent<RectTransform>().localPosition = new Vector3(questSlot.transform.localPosition.x, questSlot.transform.localPosition.y - i * 177, questSlot.transform.localPosition.z);
+            // The slot's button is stored in QustButton, next to its AchievementsData in QuestDatas.
+            QuestSlots[i] = slotObject;
             QustButton[i] = QuestSlots[i].GetComponentInChildren<Button>();
             SetButtonClickEvent(i);
             StartCoroutine(SetTextAndTexture(i));

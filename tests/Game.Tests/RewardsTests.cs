@@ -50,6 +50,23 @@ namespace Game.Tests
 			Assert.DoesNotContain("ObtainPanel", UIScreenManager.Instance.ScreenStacks);
 		}
 
+		// The achievements list (AchievementsView) clones its first row once for each entry, each titled.
+		[Fact]
+		public void AchievementsListHasOneTitledRowPerEntry()
+		{
+			GameHarness.Begin();
+			RectTransform content = new GameObject("Content").AddComponent<RectTransform>();
+			AchievementsData row = Program.Child<AchievementsData>(content, "Row");
+			row.TitleText = Program.Child<UnityEngine.UI.Text>(row, "Title");
+			Program.Child<UnityEngine.UI.Button>(row, "Receive");
+			new GameObject("AchievementsView").AddComponent<AchievementsView>().ContentRT = content;
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(5, content.childCount);
+			for (int i = 0; i < 4; i++)
+				Assert.Equal(i + "테스트", content.GetChild(i + 1).GetComponent<AchievementsData>().TitleText.text);
+		}
+
 		// The daily rewards check off the days the character has attended; the day's first look pays the day's reward.
 		[Fact]
 		public void DailyRewardsCheckTheAttendedDays()
