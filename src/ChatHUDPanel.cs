@@ -189,11 +189,14 @@ public class ChatHUDPanel : MonoBehaviour
         {
             UpdateMacroText();
         }
-        // Here index 2 goes to the party, while the chat button sends index 1 to party and 2 to
-        // guild.
-        if (SelectChatFunc.selectedItemIndex == 2)
+        // As with the chat button, index 1 goes to the party and 2 to the guild.
+        if (SelectChatFunc.selectedItemIndex == 1)
         {
             ChatUI.chatUi.SendMessageToParty(NGUITools.StripSymbols(MacroChatText[inum]), GameInformation.PartyID);
+        }
+        else if (SelectChatFunc.selectedItemIndex == 2)
+        {
+            ChatUI.chatUi.SendMessageToGuild(GameInformation.GuildNames, NGUITools.StripSymbols(MacroChatText[inum]), null);
         }
         else
         {

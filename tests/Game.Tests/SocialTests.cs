@@ -61,6 +61,25 @@ namespace Game.Tests
 			Assert.Equal("Let's hunt slimes!", MacroString.ChatingMacro.LobbyMacro[1]);
 		}
 
+		// A chat phrase goes to the channel the chat's buttons picked, as a typed line does: with the party's button, to the party.
+		[Fact]
+		public void ChatPhraseGoesToThePickedChannel()
+		{
+			ShopWorld.EnterLobby(0);
+			Assert.True(EngineHost.RunUntil(() => GameInformation.isConnectedToSocket, 300), "the chat did not connect");
+			GameInformation.PartyID = "p7";
+			ChattingManager.Get.m_pChatButton[1].GetComponent<Button>().onClick.Invoke();
+
+			Program.Field<List<Button>>(ChatHUDPanel.Get, "MacroOutputButtons")[0].onClick.Invoke();
+			bool said = EngineHost.RunUntil(() => ChatUI.chatUi.Msgs.Exists(m => m.Message == ChatHUDPanel.MacroChatText[0]), 100);
+			string channel = Program.Field<string>(ChatUI.chatUi, "Reciever");
+			GameInformation.PartyID = null;
+			SelectChatFunc.selectedItemIndex = 0;
+
+			Assert.True(said, "the phrase was not said");
+			Assert.Equal("1@p7", channel);
+		}
+
 		// A request to another player (a second one is refused: already asked), accepted by the other, who had asked the player
 		// too (neither request is left), whose next request to the player is refused (already friends).
 		[Fact]
