@@ -133,10 +133,9 @@ public class SandSelectionScreen : ActiveScreen {
         {
             GemStoneCreationScreen gemStoneScreen = (GemStoneCreationScreen)UIScreenManager.Instance.GetActiveScreen("GemStoneCreationPanel");
 
-            gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
-
             if (gemStoneScreen != null)
             {
+                gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
 
                 // Finds the sand's ID by its position in the parallel name and ID arrays; the name
                 // must be in AvailableEnhancementMaterials.
@@ -161,10 +160,9 @@ public class SandSelectionScreen : ActiveScreen {
         {
             GemStoneCreationScreen gemStoneScreen = (GemStoneCreationScreen)UIScreenManager.Instance.GetActiveScreen("GemStoneCreationPanel");
 
-            gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
-
             if (gemStoneScreen != null)
             {
+                gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
 
                 int index = System.Array.IndexOf(InventoryDataHandler.Instance.AvailableEnhancementMaterials, GREATER_SAND_STRING);
                 gemStoneScreen.SandID = int.Parse(InventoryDataHandler.Instance.AvailableEnhancementMaterialsID[index]);
@@ -187,10 +185,9 @@ public class SandSelectionScreen : ActiveScreen {
         {
             GemStoneCreationScreen gemStoneScreen = (GemStoneCreationScreen)UIScreenManager.Instance.GetActiveScreen("GemStoneCreationPanel");
 
-            gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
-
             if (gemStoneScreen != null)
             {
+                gemStoneScreen.InitializeSelectedSand(sandSprite.sprite.name, unrefinedSandReqValue);
 
                 int index = System.Array.IndexOf(InventoryDataHandler.Instance.AvailableEnhancementMaterials, ILLUSTROUS_SAND_STRING);
                 gemStoneScreen.SandID = int.Parse(InventoryDataHandler.Instance.AvailableEnhancementMaterialsID[index]);
