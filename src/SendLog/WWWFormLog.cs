@@ -207,19 +207,19 @@ namespace SendLog
         }
 
         /// <summary>
-        /// Calls itself with the same argument, so it recurses until the stack overflows.
+        /// Starts a logged request for url and returns its texture, as far as it has downloaded.
         /// </summary>
         public static UnityEngine.Texture2D GetTextureFromURL(string url)
         {
-            return GetTextureFromURL(url);
+            return new WWW(url).texture;
         }
 
         /// <summary>
-        /// Calls itself with the same argument, so it recurses until the stack overflows.
+        /// Starts a logged request for url and returns its text, as far as it has downloaded.
         /// </summary>
         public static string GetURL(string url)
         {
-            return GetURL(url);
+            return new WWW(url).text;
         }
 
         //Downloads an AssetBundle from url. After checking the local Cache. Version must be an incrementing number (which could also be a timestamp).
