@@ -98,15 +98,15 @@ public static partial class ServerFunction{
 				int[] Weapon_InventoryID = new int[WeaponCount];
 				int counter = 0;
 
-				// In the odd branch only the first WeaponCount - 1 slots are filled from the list,
-				// and the last slot starts at zero.
+				// In the odd branch the last slot takes the unpaired last entry.
 				for (int i = 0; i < WeaponCount; ++i) {
 					if (i != WeaponCount - 1) {
 						Weapon_InventoryID [counter] = itemID_List [i * 2];
 						++counter;
 					} else {
-						// The last slot still holds zero here, so this looks for an inventory
-						// weapon with ID 0 and bumps the slot to 1 when one is found.
+						Weapon_InventoryID [counter] = itemID_List [i * 2];
+						// If that weapon is already in the inventory, its stored ID is incremented
+						// by one before it is sent.
 						if (InventoryDataHandler.Instance.WeaponInventorySlot.Find (x => x.WeaponItemData.itemID.Equals (Weapon_InventoryID [counter])) != null) {
 							++Weapon_InventoryID [counter];
 							++value;
@@ -152,8 +152,8 @@ public static partial class ServerFunction{
 		{
 			int value = 0;
 			if (itemID_List.Count % 2 != 0) {
-				// For example, 3 entries gives (int)(1.5) + 1 = 2 slots, and the last slot starts
-				// at zero.
+				// For example, 3 entries gives (int)(1.5) + 1 = 2 slots, and the last slot takes
+				// the unpaired last entry.
 				int ArmorCount = (int)(itemID_List.Count * 0.5f) + 1;
 				int[] Armor_InventoryID = new int[ArmorCount];
 				int counter = 0;
@@ -163,6 +163,7 @@ public static partial class ServerFunction{
 						Armor_InventoryID [counter] = itemID_List [i * 2];
 						++counter;
 					} else {
+						Armor_InventoryID [counter] = itemID_List [i * 2];
 						if (InventoryDataHandler.Instance.ArmorInventorySlot.Find (x => x.ArmorItemData.itemID.Equals (Armor_InventoryID [counter])) != null) {
 							++Armor_InventoryID [counter];
 							++value;

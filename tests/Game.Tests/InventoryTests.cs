@@ -177,6 +177,17 @@ namespace Game.Tests
 			Assert.Equal("UNEQUIPPED", (string)Stored("weapons", "InventoryID", 502)["Status"]);
 		}
 
+		// The old back end's weapon list of an odd length: every other entry is sent, the unpaired last one too.
+		[Fact]
+		public void AnOddLengthWeaponListSendsItsLastWeaponToo()
+		{
+			GameHarness.Begin();
+			SendLog.testServerLog log = new GameObject("log").AddComponent<SendLog.testServerLog>();
+			GameHarness.Run(new ServerFunction.OLDInventory().Set_a_Item_inInventory(0, new List<int> { 501, 1, 502, 1, 503 }));
+			UnityEngine.Object.DestroyImmediate(log.gameObject);
+			Assert.Contains(log.Lines, l => l.Contains("Set_Weapon_Inventory.php") && l.Contains("item_ids, value(string) :501,502,503\n"));
+		}
+
 		// Touching a weapon fetches its current stats (here upgraded since the bag was loaded) for its detail window.
 		[Fact]
 		public void TouchingAWeaponShowsTheStatsTheServerHoldsNow()
