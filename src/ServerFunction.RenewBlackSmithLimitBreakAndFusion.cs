@@ -42,8 +42,9 @@ public static partial class ServerFunction {
             bool Sucess = true;
 
             // isError means stop without playing any animation, but the cleanup and inventory
-            // reload after the result branches still run.
-            bool isError = false;
+            // reload after the result branches still run. It starts true and is cleared only when
+            // the answer is a break or a failed break.
+            bool isError = true;
             // The callback returns null on success and an Exception on failure; only the isError
             // and Sucess flags it sets decide what this coroutine does next.
             yield return StartCoroutine(utility.CreateWWW(url, form, EchoData => {
@@ -78,6 +79,7 @@ public static partial class ServerFunction {
                                 return new Exception(utility.ErrorString(intRetCode));
                         }
                     }
+                    isError = false;
                     return null;
                 } catch (Exception ex) {
                     return ex;
@@ -88,8 +90,8 @@ public static partial class ServerFunction {
             InventorySystemScreen inventoryScreen = UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel") as InventorySystemScreen;
             EquipmentScreen equipmentScreen = UIScreenManager.Instance.GetActiveScreen("EquipmentPanel") as EquipmentScreen;
 
-            // Skipped only when isError is set. A parse exception in the callback leaves isError
-            // false and Sucess true, so the success path still runs.
+            // Skipped when isError is still set: an error code, an answer that cannot be read, or
+            // no answer at all.
             if (!isError) {
                 if (Sucess) {
 

@@ -271,6 +271,37 @@ namespace Game.Tests
 			Assert.Equal(5000, GameInformation.PlayerGold);
 		}
 
+		// A limit break whose request gets no answer (the connection refused) shows no success.
+		[Fact]
+		public void LimitBreakWithNoAnswerShowsNoSuccess()
+		{
+			EnterLobby();
+			Me()["gold"] = 25000;
+			GameInformation.PlayerGold = 25000;
+			Me()["weapons"] = new JsonArray { Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnAdvanceButtonClick();
+			EngineHost.RunFrames(30);
+			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			SelectMain(24, "BlacksmithAdvanceInventoryItemDetailPanel");
+			TapBag(25);
+
+			string server = EngineHost.ServerBaseUrl;
+			EngineHost.ServerBaseUrl = "http://127.0.0.1:1";
+			advance.OnStartButtonClick();
+			EngineHost.ServerBaseUrl = server;
+			bool shown = false;
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				shown |= UIScreenManager.Instance.GetActiveScreen("UpgradeSucessPanel") != null;
+				return UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null && !advance.advancingAnimation.gameObject.activeSelf;
+			}, 600));
+
+			Assert.False(shown);
+			Assert.Equal("FOURSTAR", (string)Me()["weapons"][0]["Star_Grade"]);
+		}
+
 		// The worn shirt advanced from its item window (at its last upgrade level its enhancement is the advance) is worn at its new
 		// grade: the character's shirt slot holds the advanced shirt.
 		[Fact]
