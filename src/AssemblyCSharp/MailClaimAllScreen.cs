@@ -120,10 +120,11 @@ public class MailClaimAllScreen1 : ActiveScreen
 		
 		yield return Claim_All_Mail_post.Get;
 		
-		// On error it restarts itself and waits for the retry. Each retry calls Show again for the
-		// loading panel.
+		// On error it restarts itself after a pause and waits for the retry. Each retry calls Show
+		// again for the loading panel.
 		if (Claim_All_Mail_post.error != null) 
 		{
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(ClaimAllAvailableMail());
 		}
 		else
