@@ -250,6 +250,7 @@ public class MailScreen : ActiveScreen
 
 		if (Load_Mail_post.error != null)
 		{
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(LoadMail());
 			yield break;
 		}
