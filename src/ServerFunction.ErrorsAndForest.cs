@@ -139,8 +139,9 @@ public static partial class ServerFunction
 
             if (Load_Spawn_Data_post.error != null)
             {
-                // On a transport error the whole request is retried with the same stage, with no
-                // limit or delay; it recurses until a request gets through.
+                // On a transport error the whole request is retried with the same stage after a
+                // pause; it recurses until a request gets through.
+                yield return new WaitForSeconds(3f);
                 yield return StartCoroutine(DropPreview(stage));
                 yield break;
             }
