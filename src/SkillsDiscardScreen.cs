@@ -81,6 +81,7 @@ public class SkillsDiscardScreen : ActiveScreen {
         yield return SkillsEquipped_post;
         if (SkillsEquipped_post.error != null)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(ProductionSkill());
             yield break;
         }
