@@ -1106,9 +1106,10 @@ public class UpgradeSlot : MonoBehaviour, IPointerClickHandler
 
 		if(display_next_stat_post.error != null)
 		{
-			// Any request error retries with the same arguments and waits for the retry, so this
-			// coroutine only finishes once a request succeeds; with the server down it never ends
-			// and starts a new request on every failure.
+			// Any request error retries with the same arguments after a pause and waits for the
+			// retry, so this coroutine only finishes once a request succeeds; with the server down
+			// it never ends and starts a new request after each failure.
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(DisplayNextStat(curdef, atkmin, atkmax, itemlevel, EquipType));
 			yield break;
 		}
@@ -1158,10 +1159,13 @@ public class UpgradeSlot : MonoBehaviour, IPointerClickHandler
 
 		if (display_next_stat_post.error != null)
 		{
-			// On failure this starts DisplayNextStat without waiting and returns at once, so the
-			// loading window found above is not closed by this call on that path; the retry keeps
-			// going on its own until a request succeeds.
-			StartCoroutine(DisplayNextStat(curdef, atkmin, atkmax, itemlevel, EquipType));
+			// On failure this waits for DisplayNextStat, which retries until a request succeeds,
+			// then closes the loading window found above as the success path does.
+			yield return StartCoroutine(DisplayNextStat(curdef, atkmin, atkmax, itemlevel, EquipType));
+			if (_loadingWindowScreen != null)
+			{
+				_loadingWindowScreen.OnBack();
+			}
 			yield break;
 		}
 

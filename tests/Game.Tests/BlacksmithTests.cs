@@ -185,6 +185,36 @@ namespace Game.Tests
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2"));
 		}
 	
+		// The next-stat request failing once (the server stopped): once its retry gets through, the loading window closes as on success.
+		[Fact]
+		public void NextStatRetriedAfterAFailureClosesTheLoadingWindow()
+		{
+			EnterLobby();
+			Me()["weapons"] = new JsonArray { Weapon(19, "TWOSTAR", 0) };
+			BlacksmithScreen blacksmith = OpenBlacksmith();
+			blacksmith.OnClickWeaponMenu();
+			blacksmith.OnUpgradeEquipmentButtonClick();
+			EngineHost.RunFrames(30);
+			UpgradeSlot slot = (UIScreenManager.Instance.GetActiveScreen("BlacksmithUpgradeEquipmentPanel") as BlacksmithUpgradeEquipmentScreen).UpgradeSlotItem;
+			SelectMain(19, "BlacksmithUpgradeInventoryItemDetailPanel");
+			slot.WeaponItemData.nextAttackMinValue = 0;
+			UIScreenManager.Instance.Show("LoadingWindowPanel2");
+			using (GameServerStandIn.GameServer stopped = GameServerStandIn.GameServer.Start(0))
+				EngineHost.ServerBaseUrl = stopped.BaseUrl;
+			try
+			{
+				slot.StartCoroutine(slot.FinalDisplayNextStat(0, 10, 20, 0, "Weapon"));
+				EngineHost.RunFrames(2);
+			}
+			finally
+			{
+				EngineHost.ServerBaseUrl = GameHarness.Server.BaseUrl;
+			}
+
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("LoadingWindowPanel2") == null, 300));
+			Assert.True(slot.WeaponItemData.nextAttackMinValue > 10);
+		}
+
 		static string ErrorMessage()
 		{
 			ActiveScreen error = UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel");
