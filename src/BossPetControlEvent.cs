@@ -1410,8 +1410,6 @@ public class BossPetControlEvent : MonoBehaviour {
 		if(totalEnemyDamage <= 1) {
 			totalEnemyDamage = 1;
 		}
-
-		totalEnemyDamage = 1;
 		
 		// While a skill animation plays, the hit does not interrupt it. Otherwise every running
 		// coroutine stops, including pending shots and the animation-end wait.
