@@ -81,12 +81,11 @@ public class FindEnemyForSupportDeBuff:FindEnemyFor{
                         }
                     }
                 }
+            }
 
-                // This check sits inside the loop, so the first qualifying enemy whose child is
-                // active is returned at once, not necessarily the closest one in the whole pool.
-                if (_targetEnemy != null && _targetEnemy.transform.GetChild(0).gameObject.activeInHierarchy) {
-                    return _targetEnemy;
-                }
+            // The nearest qualifying enemy is returned only if its first child is active.
+            if (_targetEnemy != null && _targetEnemy.transform.GetChild(0).gameObject.activeInHierarchy) {
+                return _targetEnemy;
             }
         }
         return null;

@@ -442,6 +442,36 @@ namespace Game.Tests
 			Assert.Equal(mp - 12, GameInformation.CurMp);
 		}
 
+		// A debuffing companion's target finder (FindEnemyForSupportDeBuff) takes the nearest of the slimes in its band, not the
+		// first the pool lists.
+		[Fact]
+		public void ADebuffingCompanionTargetsTheNearestMonster()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
+				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"CurExp\":10,\"ReqExp\":30,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			FirstStagesSlime();
+			Assert.True(EngineHost.RunUntil(() => GeneratorParent.forestGenerator.AllEnemyPool.FindAll(IsSlimeOut).Count >= 2, 600), "no second slime came out");
+			// The camera stands back from the stage, as a 2D scene's does, so that the slimes are in its view.
+			Camera.main.transform.position += new Vector3(0, 0, -10);
+			Pet_ControlEvent pet = GeneratorParent.forestGenerator.petForestEquipped[0].GetComponent<Pet_ControlEvent>();
+			pet.targetEnemy = null;
+			// Its slot on the player's facing side (FlipX: slots 1 and 2), its band wide enough for the slimes.
+			PlayerController.playerController.player.skeleton.FlipX = true;
+			pet.petPositionIndex = 1;
+			pet.petMinusMovementDistance = 20;
+			pet.petMovementDistance = 40;
+			// Two slimes, the farther from the companion listed first.
+			List<GameObject> slimes = GeneratorParent.forestGenerator.AllEnemyPool.FindAll(IsSlimeOut).GetRange(0, 2);
+			slimes.Sort((a, b) => Vector3.Distance(b.transform.GetChild(0).position, pet.transform.position)
+				.CompareTo(Vector3.Distance(a.transform.GetChild(0).position, pet.transform.position)));
+			pet.SetEnemyPool(slimes);
+
+			Assert.Same(slimes[1], new FindEnemyForSupportDeBuff(pet).Find());
+		}
+
 		// A player beaten in a stage gets the game over screen; reviving pays its gems and stands up at full health; the
 		// way back to the village leads there.
 		[Fact]
