@@ -65,17 +65,17 @@ public class FindEnemyForSupportDeBuff:FindEnemyFor{
                                     _closestDistance = _distanceSquared;
                                 }
                             }
-                        } else {
-                            // The mirrored band ends petMinusMovementDistance past the player's x
-                            // and extends petMovementDistance back from there.
-                            float _reverseMinMovementDistance = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
-                            if (_reverseMinMovementDistance - petMovementDistance < m_pPet_ControlEvent.transform.position.x && _reverseMinMovementDistance > m_pPet_ControlEvent.transform.position.x) {
-                                if (_reverseMinMovementDistance - petMovementDistance < _currentEnemy.transform.GetChild(0).position.x && _reverseMinMovementDistance > _currentEnemy.transform.GetChild(0).position.x) {
-                                    _distanceSquared = _directionToTarget.sqrMagnitude;
-                                    if (_distanceSquared < _closestDistance) {
-                                        _targetEnemy = _currentEnemy;
-                                        _closestDistance = _distanceSquared;
-                                    }
+                        }
+                    } else {
+                        // The mirrored band ends petMinusMovementDistance past the player's x
+                        // and extends petMovementDistance back from there.
+                        float _reverseMinMovementDistance = PlayerControllerParent.GetController().player.transform.parent.position.x + petMinusMovementDistance;
+                        if (_reverseMinMovementDistance - petMovementDistance < m_pPet_ControlEvent.transform.position.x && _reverseMinMovementDistance > m_pPet_ControlEvent.transform.position.x) {
+                            if (_reverseMinMovementDistance - petMovementDistance < _currentEnemy.transform.GetChild(0).position.x && _reverseMinMovementDistance > _currentEnemy.transform.GetChild(0).position.x) {
+                                _distanceSquared = _directionToTarget.sqrMagnitude;
+                                if (_distanceSquared < _closestDistance) {
+                                    _targetEnemy = _currentEnemy;
+                                    _closestDistance = _distanceSquared;
                                 }
                             }
                         }

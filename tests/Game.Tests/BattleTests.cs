@@ -443,9 +443,12 @@ namespace Game.Tests
 		}
 
 		// A debuffing companion's target finder (FindEnemyForSupportDeBuff) takes the nearest of the slimes in its band, not the
-		// first the pool lists.
-		[Fact]
-		public void ADebuffingCompanionTargetsTheNearestMonster()
+		// first the pool lists: in its slot on the player's facing side (FlipX: slots 1 and 2) and in the mirrored band of the
+		// other side's slots.
+		[Theory]
+		[InlineData(1)]
+		[InlineData(3)]
+		public void ADebuffingCompanionTargetsTheNearestMonster(int slot)
 		{
 			BattleWorld.Login();
 			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
@@ -458,9 +461,9 @@ namespace Game.Tests
 			Camera.main.transform.position += new Vector3(0, 0, -10);
 			Pet_ControlEvent pet = GeneratorParent.forestGenerator.petForestEquipped[0].GetComponent<Pet_ControlEvent>();
 			pet.targetEnemy = null;
-			// Its slot on the player's facing side (FlipX: slots 1 and 2), its band wide enough for the slimes.
+			// Its band wide enough for the slimes on either side.
 			PlayerController.playerController.player.skeleton.FlipX = true;
-			pet.petPositionIndex = 1;
+			pet.petPositionIndex = slot;
 			pet.petMinusMovementDistance = 20;
 			pet.petMovementDistance = 40;
 			// Two slimes, the farther from the companion listed first.
