@@ -112,6 +112,20 @@ public class Character_Delete : MonoBehaviour
 
 		confirmationPanel.gameObject.SetActive(false);
 
+		// All tutorial flags and the player level are reset once the deletion is confirmed, so
+		// cancelling on the second panel keeps them.
+		GameInformation.IsLobbyFirstTutorialDone = false;
+		GameInformation.IsForestTutorialDones = false;
+		GameInformation.IsLobbySecondTutorialDone = false;
+		GameInformation.IsUpgradeEquipmentTutorialDone = false;
+		GameInformation.IsInventoryTutorialDone = false;
+		GameInformation.IsCompanionEquipTutorialDone = false;
+		GameInformation.IsCompanionStrengthenTutorialDone = false;
+		GameInformation.isCompanionEvolveTutorialDone = false;
+		GameInformation.IsSkillTutorialDone = false;
+		GameInformation.IsAccountTutorialDone = false;
+		GameInformation.g_nPlayerLevel = 0;
+
 		StartCoroutine(Delete_Player_Character(GameInformation.CharacterPlayer));
 
 		DeleteConfirmationAgainPanel.SetActive(false);
@@ -164,25 +178,10 @@ public class Character_Delete : MonoBehaviour
 		// Both must be bound to the same input for the second panel to show the compared name.
 		if (CharName.Equals(InputFieldName.text))
 		{
-			// All tutorial flags and the player level are reset here, before the server has
-			// deleted anything. Cancelling on the second panel does not restore them.
-			GameInformation.IsLobbyFirstTutorialDone = false;
-			GameInformation.IsForestTutorialDones = false;
-			GameInformation.IsLobbySecondTutorialDone = false;
-			GameInformation.IsUpgradeEquipmentTutorialDone = false;
-			GameInformation.IsInventoryTutorialDone = false;
-			GameInformation.IsCompanionEquipTutorialDone = false;
-			GameInformation.IsCompanionStrengthenTutorialDone = false;
-			GameInformation.isCompanionEvolveTutorialDone = false;
-			GameInformation.IsSkillTutorialDone = false;
-			GameInformation.IsAccountTutorialDone = false;
-
 			confirmationPanel.gameObject.SetActive(false);
 
 			ConfirmName.text = m_inputField.text;
 			DeleteConfirmationAgainPanel.SetActive(true);
-
-			GameInformation.g_nPlayerLevel = 0;
 		}
 		else
 		{

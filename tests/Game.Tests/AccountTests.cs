@@ -441,6 +441,24 @@ namespace Game.Tests
 			Assert.Equal(name, AccountFlow.Character(0)["name"].ToString());
 		}
 
+		// The right name, then cancel on the second confirmation: the character keeps its tutorial progress and level.
+		[Fact]
+		public void CancellingTheSecondConfirmationKeepsTheCharactersProgress()
+		{
+			AccountFlow.TutorialDone(true);
+			AccountFlow.CharacterSelect(() => AccountFlow.Character(0)["level"] = 4);
+			int level = GameInformation.g_nPlayerLevel;
+			Character_Delete delete = DeleteButton(GameInformation.MaleName);
+			Assert.True(Panel(delete, "DeleteConfirmationAgainPanel").activeSelf);
+
+			delete.onAgainCancelClick();
+
+			Assert.True(GameInformation.IsLobbyFirstTutorialDone);
+			Assert.True(GameInformation.IsAccountTutorialDone);
+			Assert.Equal(4, level);
+			Assert.Equal(level, GameInformation.g_nPlayerLevel);
+		}
+
 		static T Screen<T>(string name) where T : ActiveScreen
 		{
 			return UIScreenManager.Instance.GetActiveScreen(name) as T;
