@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using SimpleJSON;
 /// <summary>
-/// Both coroutines run side by side: ToIntroScene changes scenes itself, while CorRun waits for the
-/// bar to load GameSceneName.
+/// CorRun first waits for ToIntroScene, which sets GameSceneName, then for the bar to load it.
 /// </summary>
 public class LoadingFirst_Intro : LoadingFirst
 {
@@ -11,12 +10,12 @@ public class LoadingFirst_Intro : LoadingFirst
     {
         base.Init(_pTimerLoadingScreen);
 
-        StartCoroutine(ToIntroScene());
         StartCoroutine(CorRun());
     }
 
     public override IEnumerator CorRun()
     {
+        yield return StartCoroutine(ToIntroScene());
         yield return StartCoroutine(base.CorRun());
     }
 

@@ -67,5 +67,35 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 			Assert.NotNull(Object.FindObjectOfType<LobbyHUDScreen_Normal>());
 		}
+
+		// A new character's first play goes through the loading screen to the intro; its character status comes back only after
+		// the bar is full (the requests held, as while the session id is renewed), and the intro still loads.
+		[Fact]
+		public void ALateCharacterStatusStillLeadsToTheIntro()
+		{
+			GameHarness.Begin();
+			File.Delete(Path.Combine(Application.persistentDataPath, "GameAgre.skip"));
+			GameInformation.CharacterPlayer = 0;
+			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
+			{
+				Program.Root<AssetManager>();
+				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
+			}
+			Program.RegisterScenes();
+			Program.RegisterPrefabs();
+			SceneManager.LoadScene("TitleScreenVersion2");
+			EngineHost.Frame();
+			GameHarness.Login();
+			GameHarness.Run(AccountLogin.Instance.CharacterData());
+			EngineHost.RunFrames(5);
+
+			Object.FindObjectOfType<Character_Button>().StartPlay();
+			Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "LoadingScreen", 3000), "the loading screen did not load");
+			WWWUtility.m_bUUIDChange = true;
+			EngineHost.RunFrames(400);
+			WWWUtility.m_bUUIDChange = false;
+
+			Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Intro", 300), "the intro did not load: " + SceneManager.GetActiveScene().name);
+		}
 	}
 }
