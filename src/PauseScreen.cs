@@ -57,6 +57,12 @@ public class PauseScreen : ActiveScreen
         // Party state is reset only in the Forest scene; other scenes keep it.
         if (GameInformation.SceneName.Equals("Forest"))
         {
+            // The other members are told before the lists that LeaveParty reads are cleared.
+            if (GameInformation.partyMembersName.Count > 0)
+            {
+                PartyListener.Get.LeaveParty();
+            }
+
             GameInformation.PartyID = string.Empty;
             GameInformation.ePartyMaster = GameInformation.E_PARTYMASTER.E_NONE;
             GameInformation.partyMembersName.Clear();
@@ -68,11 +74,6 @@ public class PauseScreen : ActiveScreen
             GameInformation.partyMembersID.Clear();
             // Replaced by a fresh zeroed array of the maximum party size.
             GameInformation.partyStageAvail = new int[GameInformation.PARTY_MEMBER_MAX];
-
-            if (GameInformation.partyMembersName.Count > 0)
-            {
-                PartyListener.Get.LeaveParty();
-            }
         }
     }
 

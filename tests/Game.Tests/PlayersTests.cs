@@ -358,6 +358,38 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
 		}
 
+		// The member in the party's stage goes back to the village from the pause menu: the master is told the member left.
+		[Fact]
+		public void AMemberLeavingTheStageForTheVillageLeavesTheParty()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement master = PlayersWorld.OtherJoins(other);
+			PlayersWorld.Invited(other, master.viewID, 7);
+			PlayersWorld.InvitePopup().OnAcceptPartyInviteClick();
+			master.PartyEnterWorldPlayer((string)other["name"]);
+			master.LoadLevelConfirm();
+			((DynamicYesNoConfirmationScreen)UIScreenManager.Instance.GetActiveScreen("DynamicYesNoConfirmationPanel")).transform.GetChild(0).GetChild(0).GetComponent<Button>().onClick.Invoke();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
+			EngineHost.RunFrames(30);
+			// The master's stage click, then its start (the RPCs on the member's world map).
+			WorldMapPhoton map = UnityEngine.Object.FindObjectOfType<WorldMapPhoton>();
+			map.WorldMapStageClick(0);
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("WorldMapStartPanel") != null, 300), "the stage did not open");
+			map.PartyStageStartRPC();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load");
+			// The master in the stage's room too.
+			PhotonNetwork.TestHookOtherPlayerJoins((string)other["name"], new Hashtable { { "PartyID", GameInformation.PartyID } });
+			PlayersWorld.Sent.Clear();
+
+			// The HUD's pause button (ForestHUDScreen.OnPauseClick), then its return to the village.
+			UIScreenManager.Instance.Show("PausePanel");
+			((PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel")).OnBackToVillageClick();
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
+		}
+
 		// Another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
 		// master on the applicant's avatar: the master's matching screen lists both, and the team is handed to the member.
 		[Fact]
