@@ -7,7 +7,7 @@ public class UIScreenManager_Friend : UIScreenManager_Base
         m_listScreenName.Add("FriendListPanel");
     }
 	/// <summary>
-	/// Always returns true on success, even if the prefab manager returned null.
+	/// Returns true only when the prefab manager gave a screen object.
 	/// </summary>
 	public override bool Run(string _strScreenName)
 	{
@@ -15,7 +15,7 @@ public class UIScreenManager_Friend : UIScreenManager_Base
         try
         {
             Singleton<UIScreenManager_Manager>.Instance.m_pUIScreenManager.go = Singleton<PrefabManager>.Instance.GetPrefab(_strScreenName, PrefabManager.EPrefabKinds.BUNDLE, "Friend");
-            return true;
+            return Singleton<UIScreenManager_Manager>.Instance.m_pUIScreenManager.go != null;
         }
         catch (System.Exception e)
         {
