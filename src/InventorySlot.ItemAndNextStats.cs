@@ -138,7 +138,8 @@ public partial class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointe
 
         if (display_next_stat_post.error != null)
         {
-            // A network error retries forever, the same way as the item stats request.
+            // A network error retries after a pause until a request succeeds.
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(DisplayNextStat(curdef, atkmin, atkmax, itemlevel, EquipType));
             yield break;
         }

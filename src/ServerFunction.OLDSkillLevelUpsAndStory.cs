@@ -158,6 +158,7 @@ public static partial class ServerFunction
 
             if (SkillsEquipped_post.error != null)
             {
+                yield return new WaitForSeconds(3f);
                 yield return StartCoroutine(ProductionSkill());
                 yield break;
             }
