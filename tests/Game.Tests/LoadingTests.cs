@@ -16,13 +16,10 @@ namespace Game.Tests
 			return null;
 		}
 
-		// The loading screen's account load: a character who has played before (level 7, saved gold, gems, bag sizes, past the
-		// tutorial) is chosen at the character select and enters the lobby holding what the server keeps for it.
-		[Fact]
-		public void AReturningCharacterEntersTheLobbyWithItsSavedState()
+		// A new install (no character played last, so the male shows first) logged in at the title's character select.
+		static void ToCharacterSelect()
 		{
 			GameHarness.Begin();
-			// A new install: no character played last, so the male shows first.
 			File.Delete(Path.Combine(Application.persistentDataPath, "GameAgre.skip"));
 			GameInformation.CharacterPlayer = 0;
 			// The title's bundles, downloaded once a run (they stay in AssetBundleLoader).
@@ -37,6 +34,14 @@ namespace Game.Tests
 			SceneManager.LoadScene("TitleScreenVersion2");
 			EngineHost.Frame();
 			GameHarness.Login();
+		}
+
+		// The loading screen's account load: a character who has played before (level 7, saved gold, gems, bag sizes, past the
+		// tutorial) is chosen at the character select and enters the lobby holding what the server keeps for it.
+		[Fact]
+		public void AReturningCharacterEntersTheLobbyWithItsSavedState()
+		{
+			ToCharacterSelect();
 			JsonObject male = Character(0);
 			male["level"] = 7;
 			male["gold"] = 12345;
@@ -73,19 +78,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALateCharacterStatusStillLeadsToTheIntro()
 		{
-			GameHarness.Begin();
-			File.Delete(Path.Combine(Application.persistentDataPath, "GameAgre.skip"));
-			GameInformation.CharacterPlayer = 0;
-			if (AssetBundleLoader.Instance.dictAssetBundleRef.Count == 0)
-			{
-				Program.Root<AssetManager>();
-				Assert.True(EngineHost.RunUntil(() => AssetBundleLoader.Instance.dictAssetBundleRef.Count > 0 && !GameInformation.AssetLoading, 1000));
-			}
-			Program.RegisterScenes();
-			Program.RegisterPrefabs();
-			SceneManager.LoadScene("TitleScreenVersion2");
-			EngineHost.Frame();
-			GameHarness.Login();
+			ToCharacterSelect();
 			GameHarness.Run(AccountLogin.Instance.CharacterData());
 			EngineHost.RunFrames(5);
 
