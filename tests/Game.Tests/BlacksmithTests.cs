@@ -221,16 +221,22 @@ namespace Game.Tests
 			return error == null ? null : Program.Field<Text>(error, "messageLabel").text;
 		}
 
-		[Fact]
-		public void AdvanceWithoutARecipeIsRefusedAndTheWeaponStays()
+		// The blacksmith's advance panel, over a bag of these weapons.
+		static BlacksmithAdvanceScreen OpenAdvance(params JsonNode[] weapons)
 		{
-			EnterLobby();
-			Me()["weapons"] = new JsonArray { Weapon(21, "TWOSTAR", 0) };
+			Me()["weapons"] = new JsonArray(weapons);
 			BlacksmithScreen blacksmith = OpenBlacksmith();
 			blacksmith.OnClickWeaponMenu();
 			blacksmith.OnAdvanceButtonClick();
 			EngineHost.RunFrames(30);
-			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			return UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+		}
+
+		[Fact]
+		public void AdvanceWithoutARecipeIsRefusedAndTheWeaponStays()
+		{
+			EnterLobby();
+			BlacksmithAdvanceScreen advance = OpenAdvance(Weapon(21, "TWOSTAR", 0));
 			Assert.NotNull(advance);
 
 			// What the advance panel's item picker (not in the source) does: the weapon in the slot, its next grade previewed.
@@ -253,12 +259,7 @@ namespace Game.Tests
 			EnterLobby();
 			Me()["gold"] = 12000;
 			GameInformation.PlayerGold = 12000;
-			Me()["weapons"] = new JsonArray { Weapon(22, "TWOSTAR", 10), Weapon(23, "TWOSTAR", 0) };
-			BlacksmithScreen blacksmith = OpenBlacksmith();
-			blacksmith.OnClickWeaponMenu();
-			blacksmith.OnAdvanceButtonClick();
-			EngineHost.RunFrames(30);
-			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			BlacksmithAdvanceScreen advance = OpenAdvance(Weapon(22, "TWOSTAR", 10), Weapon(23, "TWOSTAR", 0));
 
 			// The fully upgraded weapon through its detail panel, the other one as the recipe.
 			SelectMain(22, "BlacksmithAdvanceInventoryItemDetailPanel");
@@ -281,12 +282,7 @@ namespace Game.Tests
 			EnterLobby();
 			Me()["gold"] = 25000;
 			GameInformation.PlayerGold = 25000;
-			Me()["weapons"] = new JsonArray { Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0) };
-			BlacksmithScreen blacksmith = OpenBlacksmith();
-			blacksmith.OnClickWeaponMenu();
-			blacksmith.OnAdvanceButtonClick();
-			EngineHost.RunFrames(30);
-			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			BlacksmithAdvanceScreen advance = OpenAdvance(Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0));
 
 			SelectMain(24, "BlacksmithAdvanceInventoryItemDetailPanel");
 			Assert.True(advance.isLimitBreak);
@@ -308,12 +304,7 @@ namespace Game.Tests
 			EnterLobby();
 			Me()["gold"] = 25000;
 			GameInformation.PlayerGold = 25000;
-			Me()["weapons"] = new JsonArray { Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0) };
-			BlacksmithScreen blacksmith = OpenBlacksmith();
-			blacksmith.OnClickWeaponMenu();
-			blacksmith.OnAdvanceButtonClick();
-			EngineHost.RunFrames(30);
-			BlacksmithAdvanceScreen advance = UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvancePanel") as BlacksmithAdvanceScreen;
+			BlacksmithAdvanceScreen advance = OpenAdvance(Weapon(24, "FOURSTAR", 10), Weapon(25, "FIVESTAR", 0));
 			SelectMain(24, "BlacksmithAdvanceInventoryItemDetailPanel");
 			TapBag(25);
 
