@@ -134,10 +134,10 @@ public class StoryManager : MonoBehaviour
 
             StoryFrame.SoundData soundData = m_StoryFrame.BGMSound;
 
+            // The previous BGM volume is kept here so both scene transitions can restore it.
+            BGMSoundVolume = SoundManager.Instance.BGMVolume;
             if (!string.IsNullOrEmpty(soundData.SoundClipName))
             {
-                // The previous BGM volume is kept here so both scene transitions can restore it.
-                BGMSoundVolume = SoundManager.Instance.BGMVolume;
                 SoundManager.Instance.BGMVolume = m_StoryFrame.BGMSound.SoundVolume;
                 SoundManager.Instance.PlayBGM(m_StoryFrame.BGMSound.SoundClipName, true, -1f, m_StoryFrame.BGMSound.SoundPitch);
             }

@@ -238,6 +238,7 @@ namespace Game.Tests
 			// The first stage cleared in this session, the second one reached.
 			GameInformation.ChangeStageAvail = GameInformation.StageAvailable = 1;
 			BattleWorld.ToWorldMap();
+			float musicVolume = SoundManager.Instance.BGMVolume;
 
 			BattleWorld.OpenStage(1).OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Story", 300), "the story did not start");
@@ -249,6 +250,8 @@ namespace Game.Tests
 				buttons.OnTouchButtonClick();
 				return BattleWorld.Scene == "Forest";
 			}, 1500), "the stage did not load after the story");
+			// The story has no music of its own, and the music keeps the volume it had before it.
+			Assert.Equal(musicVolume, SoundManager.Instance.BGMVolume);
 
 			// Back on the world map (the stage's return button), the same stage starts without its story.
 			GeneratorParent.forestGenerator.OnClickReturnWorldMapAction();
