@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the attached AudioSource on every frame in which the player behaviour is Idle.
+/// Plays the attached AudioSource while the player behaviour is Idle, starting it again once it has ended.
 /// </summary>
 public class sounds : MonoBehaviour {
 public AudioClip shootSound;
@@ -13,7 +13,7 @@ source = GetComponent<AudioSource>();
 }
 
 void Update() {
-if(PlayerControlEvent.playerBehaviourEvent == PlayerControlEvent.PlayerBehaviourEvent.Idle) {
+if(PlayerControlEvent.playerBehaviourEvent == PlayerControlEvent.PlayerBehaviourEvent.Idle && !source.isPlaying) {
 source.Play();
 }
 }
