@@ -552,8 +552,9 @@ public class Character_Generator : MonoBehaviour {
             {
                 GameInformation.UpdateCharacter_Playtime(false);
                 // On a request error the play-time flag is cleared and the same request is started
-                // again with the same arguments, with no delay and no retry limit, so this
+                // again with the same arguments after a 3 s pause, with no retry limit, so this
                 // coroutine keeps going until the server answers.
+                yield return new WaitForSeconds(3f);
                 yield return CoroutineHandler.Instance.StartCoroutine(Update_Plyer_Playtime(CharGen, AddTime, mono));
             }
             else

@@ -399,6 +399,7 @@ public class DailyRewardsScreen : ActiveScreen
         yield return www;
         if (www.error != null)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(GetTotalAttendance());
             yield break;
         }

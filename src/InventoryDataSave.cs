@@ -150,6 +150,7 @@ public static class InventoryDataSave
          if (Saving_Companionstatus_post.error != null) 
          {
             Debug.Log(Saving_Companionstatus_post.error);
+            yield return new WaitForSeconds(3f);
             yield return mono.StartCoroutine (
                InventorySave (mono, inventoryType, item_id, status, itemType, item_id2, status2, itemType2));
             yield break;
