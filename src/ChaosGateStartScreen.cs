@@ -225,6 +225,11 @@ public class ChaosGateStartScreen : ActiveScreen
             if (loadingWindowScreen != null)
                 loadingWindowScreen.OnBack();
 
+            // Only a reply of "0" (the stamina spent) starts the stage; any other keeps the player
+            // on this screen.
+            if (VerifySta_post.text != "0")
+                yield break;
+
             PhotonNetwork.Disconnect();
             GameInformation.ToForest = true;
             GameInformation.englishMapName = "Chaos Gate";

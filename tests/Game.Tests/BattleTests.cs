@@ -665,6 +665,18 @@ namespace Game.Tests
 			Assert.Equal(3, (int)BattleWorld.Character["stamina"]);
 		}
 
+		// The older stamina request (with the hashed code) answered but refused (the stand-in knows no such path: "-1") starts no stage.
+		[Fact]
+		public void TheChaosGatesOlderStaminaCheckStartsNoRefusedStage()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			ChaosGateStartScreen gate = (ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel");
+			GameHarness.Run(gate.OLD_CheckStamina());
+			EngineHost.RunFrames(60);
+			Assert.Equal("Lobby", BattleWorld.Scene);
+		}
+
 		// The first start after a world map stage (stage 13, 9 stamina, left as the stage) takes the gate's 5 stamina.
 		[Fact]
 		public void TheChaosGatesFirstStartAfterAStageTakesTheGatesStamina()
