@@ -235,6 +235,14 @@ public class ChaosGateStartScreen : ActiveScreen
             GameInformation.englishMapName = "Chaos Gate";
             GameInformation.StageAvailable = 3000;
             Application.LoadLevel("LoadingScreen");
+            if (stamina == 0)
+                GameInformation.PlayerStamina -= GameInformation.PlayerRequiredStamina;
+            else
+            {
+                GameInformation.PlayerStardust -= GameInformation.PlayerRequiredStamina - GameInformation.PlayerStamina;
+                GameInformation.PlayerStamina = 0;
+                InventoryDataHandler.Instance.FirstLoadMaterial = false;
+            }
         }
     }
 
