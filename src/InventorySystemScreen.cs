@@ -340,6 +340,11 @@ public class InventorySystemScreen : ActiveScreen
             // even if the tab was opened from fusion or advance.
             StartCoroutine(InitializeMaterialsTab(false, false));
         }
+        else if (isCostumeTabOpen)
+        {
+            InventoryDataHandler.Instance.FirstLoadArmorCostume = true;
+            StartCoroutine(InitializeArmorCostume(false, true));
+        }
         else if (isAccessoryTabOpen)
         {
             InventoryDataHandler.Instance.FirstLoadAccessory = true;
@@ -447,8 +452,6 @@ public class InventorySystemScreen : ActiveScreen
         }
         else if (isCostumeTabOpen)
         {
-            // Only the right arrow has a costume branch. The left arrow has none, so a left press
-            // with the costume tab open changes the counter and label without reloading the slots.
             if (pageCounter > (GameInformation.Costum_UnlockInventory_Count / 16))
             {
                 pageCounter = (GameInformation.Costum_UnlockInventory_Count / 16);

@@ -246,6 +246,29 @@ namespace Game.Tests
 			Assert.Equal(72, InventoryDataHandler.Instance.AccessoryItemsSlot[0].InventoryID);
 		}
 
+		// Costumes on two pages (a bag of 32 costume slots): the left arrow from the second page shows the first page's again.
+		[Fact]
+		public void TheLeftArrowTakesTheCostumeTabBackAPage()
+		{
+			EnterLobby();
+			JsonArray costumes = new JsonArray();
+			for (int id = 801; id <= 817; id++)
+				costumes.Add(new JsonObject { ["ArmorID"] = id, ["Armor"] = "Campus Shirt", ["Price"] = 0, ["Status"] = "UNEQUIPPED",
+					["ArmorEquipmentType"] = "SHIRT", ["Defense"] = 1, ["ExpRate"] = 0, ["Character_ID"] = 1 });
+			Me()["costumes"] = costumes;
+			Me()["unlock"]["costume"] = 32;
+			GameHarness.BagSizes(Me());
+			InventorySystemScreen screen = OpenInventory();
+
+			screen.OnCostumeTabButtonClick();
+			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ArmorItemData?.itemID == 801, 300));
+			screen.OnRightArrowButtonClick();
+			Assert.True(EngineHost.RunUntil(() => screen.InventorySlotList[0].ArmorItemData?.itemID == 817, 300));
+			screen.OnLeftArrowButtonClick();
+			EngineHost.RunFrames(10);
+			Assert.Equal(801, screen.InventorySlotList[0].ArmorItemData.itemID);
+		}
+
 		static JsonObject Accessory(int id, int type, string status)
 		{
 			return new JsonObject { ["InventoryAccessoryID"] = id, ["Equipment_ID"] = 1, ["AccessoryName"] = "Copper Ring", ["Status"] = status,
