@@ -92,7 +92,6 @@ public class PauseScreen : ActiveScreen
         else
         {
             SoundManager.Instance.PlaySFX("ButtonTap");
-            RemoveParty();
             // The potion save starts before the player confirms, so it runs even if they choose
             // No.
             StartCoroutine(SavePotion());
@@ -142,6 +141,8 @@ public class PauseScreen : ActiveScreen
     {
         // Uses the variant that outlives the scene load triggered below.
         SoundManager.Instance.PlaySFXDontDestroy("ButtonTap");
+        // The party is left only on Yes, while still in the room its members are told in.
+        RemoveParty();
         GameInformation.ToLobby = true;
         if (PhotonNetwork.connected)
         {

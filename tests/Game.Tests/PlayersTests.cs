@@ -362,6 +362,36 @@ namespace Game.Tests
 		[Fact]
 		public void AMemberLeavingTheStageForTheVillageLeavesTheParty()
 		{
+			JsonObject other = MemberInThePartysStage();
+
+			// The HUD's pause button (ForestHUDScreen.OnPauseClick), then its return to the village, yes.
+			UIScreenManager.Instance.Show("PausePanel");
+			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
+			pause.OnBackToVillageClick();
+			pause.OnNoticeYesClick();
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
+		}
+
+		// The member who asks to go back to the village but says no stays in the stage's party: nobody is told it left.
+		[Fact]
+		public void AMemberSayingNoToTheVillageStaysInTheParty()
+		{
+			JsonObject other = MemberInThePartysStage();
+
+			UIScreenManager.Instance.Show("PausePanel");
+			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
+			pause.OnBackToVillageClick();
+			pause.OnNoticeNoClick();
+
+			Assert.Equal(new List<string> { (string)other["name"] }, GameInformation.partyMembersName);
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "ReleaseParty");
+		}
+
+		// A member of the other player's party, in the stage the master started (the master in its room too).
+		static JsonObject MemberInThePartysStage()
+		{
 			PlayersWorld.EnterLobby();
 			JsonObject other = BattleWorld.Rivals[0];
 			PhotonNetworkMovement master = PlayersWorld.OtherJoins(other);
@@ -381,13 +411,7 @@ namespace Game.Tests
 			// The master in the stage's room too.
 			PhotonNetwork.TestHookOtherPlayerJoins((string)other["name"], new Hashtable { { "PartyID", GameInformation.PartyID } });
 			PlayersWorld.Sent.Clear();
-
-			// The HUD's pause button (ForestHUDScreen.OnPauseClick), then its return to the village.
-			UIScreenManager.Instance.Show("PausePanel");
-			((PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel")).OnBackToVillageClick();
-
-			Assert.Empty(GameInformation.partyMembersName);
-			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
+			return other;
 		}
 
 		// Another player's application to this player's boss raid team (BossTeamList's, or its yes to the invite) reaches the
