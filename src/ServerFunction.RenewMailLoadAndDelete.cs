@@ -182,10 +182,8 @@ public static partial class ServerFunction {
                                 }
                                 else
                                 {
-                                    // The third reward is attached to the last entry and is also
-                                    // added as an entry of its own.
+                                    // The third reward is attached to the most recent mail too.
                                     mailsGroup[mailsGroup.Count - 1].otherReward2 = tmpMail;
-                                    mailsGroup.Add(tmpMail);
                                 }
                             }
                         }

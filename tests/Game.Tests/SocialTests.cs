@@ -205,6 +205,22 @@ namespace Game.Tests
 			Assert.Single((JsonArray)me["mail"]);
 		}
 
+		// A mail with three rewards is one mail of the list (its second and third rewards go with it), not two.
+		[Fact]
+		public void AMailOfThreeRewardsIsListedOnce()
+		{
+			JsonObject me = ShopWorld.EnterLobby(100);
+			JsonObject three = SocialWorld.Mail(601, 0, "1", "Gold", "300");
+			three["mail_reward2_Type"] = "2"; three["mail_reward2_Item"] = "Diamond"; three["mail_reward2_Count"] = "20";
+			three["mail_reward3_Type"] = "10"; three["mail_reward3_Item"] = "Stamina"; three["mail_reward3_Count"] = "10";
+			me["mail"] = new JsonArray(three, SocialWorld.Mail(602, 0, "1", "Gold", "100"));
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnMailButtonClick();
+			MailScreen mail = ShopWorld.WaitFor<MailScreen>("MailPanel");
+			EngineHost.RunFrames(10);
+			Assert.Equal(new[] { 601, 602 }, mail.mailsArray.Select(m => m.mailID));
+		}
+
 		// The level ranking ranks the stored characters (the game's other players too) by their stored level, a page of 10 from the
 		// top; the friends tab lists only the player and its friends.
 		[Fact]
