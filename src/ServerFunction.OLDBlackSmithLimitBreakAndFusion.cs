@@ -100,9 +100,9 @@ public static partial class ServerFunction
 					if (AdvancedScreen.UpgradeSlotItem.WeaponItemData != null)
 					{
 						// The working Weapon gets the advanced item id while keeping the price of
-						// the weapon currently in the equipped slot.
+						// the weapon being upgraded.
 						AdvancedScreen.Weapon.itemID = AdvancedScreen.Advancing_ID;
-						AdvancedScreen.Weapon.itemPrice = EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemPrice;
+						AdvancedScreen.Weapon.itemPrice = AdvancedScreen.UpgradeSlotItem.WeaponItemData.itemPrice;
 						AdvancedScreen.slotAnimation.ResetData();
 						AdvancedScreen.slotAnimation.InitializeDefaultSlot();
 						// Cloned so that later changes to the inventory slot item do not change

@@ -112,10 +112,10 @@ public static partial class ServerFunction {
                     //CAN BE EITHER WEAPON OR ARMOR
                     //PROCESS WEAPON
                     if (thisScreen.UpgradeSlotItem.WeaponItemData != null) {
-                        // The upgraded weapon gets the advanced item ID. Its price is copied from
-                        // the equipped weapon slot, not from the slot being upgraded.
+                        // The upgraded weapon gets the advanced item ID and keeps the price of the
+                        // slot being upgraded.
                         thisScreen.Weapon.itemID = thisScreen.Advancing_ID;
-                        thisScreen.Weapon.itemPrice = EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemPrice; //Keep the price of the upgrade slot
+                        thisScreen.Weapon.itemPrice = thisScreen.UpgradeSlotItem.WeaponItemData.itemPrice; //Keep the price of the upgrade slot
                         thisScreen.slotAnimation.ResetData();
                         thisScreen.slotAnimation.InitializeDefaultSlot();
                         // The preview data is cloned so that the animation slot does not share its

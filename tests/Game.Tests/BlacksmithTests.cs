@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -321,6 +322,39 @@ namespace Game.Tests
 
 			Assert.False(shown);
 			Assert.Equal("FOURSTAR", (string)Me()["weapons"][0]["Star_Grade"]);
+		}
+
+		// A bag weapon limit broken while another one is worn keeps its own price, not the worn one's.
+		[Fact]
+		public void LimitBrokenBagWeaponKeepsItsOwnPrice()
+		{
+			EnterLobby();
+			Me()["gold"] = 400000;
+			GameInformation.PlayerGold = 400000;
+			JsonObject worn = Weapon(20, "ONESTAR", 0);
+			worn["Status"] = "EQUIPPED";
+			worn["Sell_Price"] = 40;
+			List<JsonNode> weapons = new List<JsonNode> { worn, Weapon(24, "FOURSTAR", 10) };
+			for (int id = 30; id < 46; id++)
+				weapons.Add(Weapon(id, "FIVESTAR", 0));
+			BlacksmithAdvanceScreen advance = OpenAdvance(weapons.ToArray());
+			GameHarness.Run(UnityEngine.Object.FindObjectOfType<AccountLogin>().Char_Equipment(0));
+			Assert.Equal(40, EquipmentDataHandlerVer2.Instance.WeaponSlot.WeaponItemData.itemPrice);
+
+			// The break succeeds at the row's chance: on a failed one the next recipe is tried.
+			for (int recipe = 30; ; recipe++)
+			{
+				SelectMain(24, "BlacksmithAdvanceInventoryItemDetailPanel");
+				TapBag(recipe);
+				advance.OnStartButtonClick();
+				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null
+					&& !advance.advancingAnimation.gameObject.activeSelf, 600));
+				if ((string)((JsonArray)Me()["weapons"]).First(w => (int)w["InventoryID"] == 24)["Star_Grade"] == "FIVESTAR")
+					break;
+				(UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") as BlacksmithAdvanceConfirmScreen).OnConfirmButtonClick();
+				EngineHost.RunFrames(60);
+			}
+			Assert.Equal(100, advance.Weapon.itemPrice);
 		}
 
 		// The worn shirt advanced from its item window (at its last upgrade level its enhancement is the advance) is worn at its new
