@@ -256,6 +256,10 @@ public class TradeListener : MonoBehaviour
 
         TopNotificationManager.Instance.TopNotificationPanel.TopNotificationStop();
 
+        // A failed accept cancelled the trade and left no trade id.
+        if (string.IsNullOrEmpty(GameInformation.TradeID))
+            yield break;
+
         processRestartCount = 0;
         yield return StartCoroutine(ProcessTrade());
     }
@@ -317,6 +321,7 @@ public class TradeListener : MonoBehaviour
                                 }
                                 else
                                 {
+                                    GameInformation.TradeID = null;
                                     UIScreenManager.Instance.AllBack();
 
                                     PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
@@ -341,6 +346,7 @@ public class TradeListener : MonoBehaviour
 
             if (!string.IsNullOrEmpty(ErrorString))
             {
+                GameInformation.TradeID = null;
                 StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderID, GameInformation.otherTraderGender));
 
                 PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
@@ -386,6 +392,7 @@ public class TradeListener : MonoBehaviour
             {
                 if (string.IsNullOrEmpty(TradePost.text) || TradePost.text.Equals("-1"))
                 {
+                    GameInformation.TradeID = null;
                     StartCoroutine(ServerFunction.Cancel_Trade(GameInformation.otherTraderID, GameInformation.otherTraderGender));
 
                     PhotonPlayer player = Array.Find(PhotonNetwork.otherPlayers, x => x.NickName.Equals(GameInformation.otherTraderName));
@@ -409,6 +416,7 @@ public class TradeListener : MonoBehaviour
                     }
                     else
                     {
+                        GameInformation.TradeID = null;
                         UIScreenManager.Instance.AllBack();
 
                         Debug.Log(TradePost.text);

@@ -287,6 +287,35 @@ namespace Game.Tests
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess" && (int)rpc[2] == 300);
 		}
 
+		// A trade both agreed whose accept the server refuses (the account's session ended there: its uuid is no longer known) is
+		// cancelled with the refusal shown, and not saved after.
+		[Fact]
+		public void ATradeWhoseAcceptIsRefusedIsCancelledAndNotSaved()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
+			EngineHost.RunFrames(2);
+			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+			((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
+			avatar.PlayerTradeReady();
+			EngineHost.RunFrames(2);
+
+			JsonObject account = BattleWorld.Account;
+			account["uuid"] = 1;
+			account["lastUuid"] = 1;
+			int requests = GameInformation.phpLogString.Count;
+			((TradePlayerResponseScreen)UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel")).OnYesButtonClick();
+			avatar.PlayerTradeConfirm();
+
+			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Exists(rpc => (string)rpc[1] == "CancelTradeID"), 600), "the trade was not cancelled");
+			EngineHost.RunFrames(120);
+			Assert.Equal("NoUserCharacter", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel"), "messageLabel").text);
+			Assert.DoesNotContain(GameInformation.phpLogString.GetRange(requests, GameInformation.phpLogString.Count - requests), url => url.Contains("Process_TradeItems"));
+		}
+
 		// Another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
 		// new member; leaving the party (its management screen, confirmed) ends it and tells the inviter.
 		[Fact]
