@@ -102,12 +102,6 @@ public class EnemyDamage : MonoBehaviour
                         flDodgeValue = GameFormulas.Instance.PlayerDodgeDamage(GameInformation.Agility);
                     }
 
-                    // Whatever the level-based branch above computed, the agility term is
-                    // discarded here, so the dodge roll uses only GameInformation.Dodge plus the
-                    // pet dodge bonus. Adding -1 means the sum must exceed the roll on those two
-                    // alone.
-                    flDodgeValue = -1f;
-
                     if (nRandNumber <= flDodgeValue + GameInformation.Dodge + GameInformation.PetAdditionalDodgeRateToPlayer)
                     {
                         PlayerControlEvent.playerControlEvent.PlayerDodgeDamage();
@@ -328,7 +322,7 @@ public class EnemyDamage : MonoBehaviour
                     flDodgeValue = GameFormulas.Instance.PlayerDodgeDamage(GameInformation.Agility);
                 }
 
-                // Unlike the other two player paths, the boss scene keeps the agility-based dodge
+                // As in the other two player paths, the boss scene keeps the agility-based dodge
                 // term. For example, a level difference of 4 gives 0.20; with an agility dodge of
                 // 0.30 the term becomes 0.10, and Dodge and the pet bonus are added to that.
                 if (nRandNumber <= flDodgeValue + GameInformation.Dodge + GameInformation.PetAdditionalDodgeRateToPlayer)
@@ -573,11 +567,6 @@ public class EnemyDamage : MonoBehaviour
             {
                 flDodgeValue = GameFormulas.Instance.PlayerDodgeDamage(GameInformation.Agility);
             }
-
-            // The agility-based value is thrown away here just as in the area-damage path, so
-            // outside the boss scene the dodge chance is GameInformation.Dodge plus
-            // PetAdditionalDodgeRateToPlayer, minus one.
-            flDodgeValue = -1f;
 
             if (nRandNumber <= flDodgeValue + GameInformation.Dodge + GameInformation.PetAdditionalDodgeRateToPlayer)
             {

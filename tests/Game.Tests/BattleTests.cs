@@ -752,5 +752,23 @@ namespace Game.Tests
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<PRODUCTION.MiningProduction>());
 			Assert.Equal(ProductionEffectAnimation.EffectKinds.None, Assert.Single(ProductionEffectAnimation.Get.m_OtherEffectKinds));
 		}
+
+		// A player whose agility makes its dodge certain (agility / 4.5 percent: 450 and more) dodges a slime's strike and keeps its HP.
+		[Fact]
+		public void AnAgilePlayerDodgesAMonstersStrike()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			BattleWorld.ToWorldMap();
+			EnemyDamage strike = FirstStagesSlime().GetComponentInChildren<EnemyDamage>();
+			GameInformation.Agility = 1000;
+			float hp = GameInformation.CurHp;
+
+			Collider body = PlayerController.playerController.GetComponent<Collider>();
+			typeof(EnemyDamage).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(strike, new object[] { body });
+			strike.OnTriggerExit(body);
+			EngineHost.RunFrames(5);
+			Assert.Equal(hp, GameInformation.CurHp);
+		}
 	}
 }
