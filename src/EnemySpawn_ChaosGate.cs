@@ -248,8 +248,8 @@ public class EnemySpawn_ChaosGate : EnemySpawn_Base
     /// </summary>
     public void InitEliteMonster()
     {
-        // Buffs start at zero, so the *= lines below keep them zero; only the Random.Range
-        // assignments set a nonzero value.
+        // Buffs start at zero, so the *= lines below keep them zero; only the assignments (a
+        // rank's Random.Range, the top tier's) set a nonzero value.
         m_fBuffHP = m_fBuffAtt = m_fBuffDef = 0f;
 
         float nRandom   = Random.Range(0f, EnemySpawn_ChaosGate.LULU_GOLD_SPAWN);
@@ -294,9 +294,9 @@ public class EnemySpawn_ChaosGate : EnemySpawn_Base
         }
         else if (nRandom > (int)EEliteRank.ZERO)
         {
-            m_fBuffHP   *= EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
-            m_fBuffAtt  *= EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
-            m_fBuffDef  *= EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
+            m_fBuffHP    = EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
+            m_fBuffAtt   = EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
+            m_fBuffDef   = EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * EnemySpawn_ChaosGate.BUFF * nCount;
             m_pEnemySpawn.obj.transform.GetChild(0).GetComponent<SkeletonAnimation>().Skeleton.SetColor(new Color(0f, 0f, 0f, 1));
         }
     }
