@@ -102,13 +102,12 @@ public class BossRaidInfoScreen : ActiveScreen
         // The participant count is shown against a fixed 5, the number of slots. InfoPlayers must
         // hold at least as many entries as parties.
         this.PlayerCountText.text = string.Format(Localization.Localize("Participants: {0} / {1}"), parties.Count, 5);
+        // The party master comes first, then the local player, then the other members.
         parties.Sort(delegate (Party a, Party B)
         {
-            if (!B.name.Equals(GameInformation.partyMasterName))
-            {
-                return (!B.name.Equals(GameInformation.FinalUsername)) ? -1 : 1;
-            }
-            return 2;
+            int rankA = a.name.Equals(GameInformation.partyMasterName) ? 0 : (a.name.Equals(GameInformation.FinalUsername) ? 1 : 2);
+            int rankB = B.name.Equals(GameInformation.partyMasterName) ? 0 : (B.name.Equals(GameInformation.FinalUsername) ? 1 : 2);
+            return rankA.CompareTo(rankB);
         });
         {
             int iCnt = 0;

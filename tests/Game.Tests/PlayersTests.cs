@@ -616,5 +616,25 @@ namespace Game.Tests
 			rpc.Invoke(otherView, new object[] { "BossReleaseMemeber", new object[] { 7 } });
 			Assert.Equal("1", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
 		}
+
+		// The raid's screen of a party's master lists the party's members in its slots: the master (this player) first, then the
+		// members in the order they joined, as the party lists them.
+		[Fact]
+		public void TheRaidScreenListsThePartyMasterFirstThenItsMembers()
+		{
+			PlayersWorld.EnterLobby(3);
+			List<string> names = new List<string> { GameInformation.FinalUsername };
+			foreach (JsonObject other in new[] { BattleWorld.Rivals[0], BattleWorld.Rivals[2], BattleWorld.Rivals[4] })
+			{
+				PlayersWorld.OtherJoins(other).PartyPushMember((string)other["name"], 0, (int)other["gender"], (int)other["level"], 100, 100, (int)other["id"]);
+				names.Add((string)other["name"]);
+			}
+
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+
+			BossRaidInfoPlayer[] slots = Program.Field<BossRaidInfoPlayer[]>(UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel"), "InfoPlayers");
+			Assert.Equal(names, new List<string> { slots[0].NameText.text, slots[1].NameText.text, slots[2].NameText.text, slots[3].NameText.text });
+		}
 	}
 }
