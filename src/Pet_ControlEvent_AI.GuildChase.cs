@@ -33,16 +33,13 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
         {
             if (totalNumberAttack1 == 0)
             {
-                // && binds tighter than ||, so this passes when any one of three tests holds. The
-                // first is that x is within 0.15 of (target.x - distance). The second needs both x
-                // within 0.15 of (target.x + distance) and y within 0.15 of (target.y - distance).
-                // The third is that y is within 0.15 of (target.y + distance). For example, with
-                // petAttack1Distance = 3 and target.x = 10, any x in [6.85, 7.15] attacks,
-                // whatever y is.
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance - 0.15f)
+                // This passes when x is within 0.15 of (target.x - distance) or of (target.x +
+                // distance), and y is within 0.15 of the height the chase heads for. For example,
+                // with petAttack1Distance = 3 and target.x = 10, x in [6.85, 7.15] or [12.85,
+                // 13.15] attacks.
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     // The enemy's first child is passed as the attack target, not the enemy root.
                     // The two false flags are passed the same way on every attack path in this
@@ -97,12 +94,11 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             {
                 // Once attack 1 has been used at least once, the band is wider. On the left it
                 // runs from distance + 0.15 to 3.85 units from the target. For example, with
-                // distance 6 and target.x = 10, x in [3.85, 6.15] passes. The same three-way
-                // precedence as the first check applies.
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f)
+                // distance 6 and target.x = 10, x in [3.85, 6.15] passes. The same height test as
+                // the first check applies.
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
                 }
@@ -147,10 +143,9 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             // Same structure as attack 1, using petAttack2Distance and totalNumberAttack2.
             if (totalNumberAttack2 == 0)
             {
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance - 0.15f)
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
                 }
@@ -191,10 +186,9 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             {
                 // Wider band once attack 2 has been used. It reaches from the attack distance in
                 // to 4 units from the target.
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f)
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
                 }
@@ -237,11 +231,10 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             // it has been used.
             if (totalNumberSkill == 0 || isSkillBaseOnDistance)
             {
-                // Same three-way test as the attack paths, using petSkillDistance.
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petSkillDistance + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petSkillDistance - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petSkillDistance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petSkillDistance + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petSkillDistance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petSkillDistance - 0.15f)
+                // Same test as the attack paths, using petSkillDistance.
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petSkillDistance + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petSkillDistance - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
                 }
@@ -278,10 +271,9 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
             else
             {
                 // Wider skill band, reaching from petSkillDistance in to 4 units from the target.
-                if (transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f
-                    && transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petSkillDistance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-                    || transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petSkillDistance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f)
+                if ((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+                    || transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
+                    && Mathf.Abs(transform.position.y - YvalueForGuild) <= 0.15f)
                 {
                     PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
                 }

@@ -41,12 +41,11 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 				
 				// The slot is the enemy's x minus or plus petAttack1Distance, with 0.15 of slack
 				// on each side. With the enemy at x = 10 and a distance of 3, x from 6.85 to 7.15
-				// passes on the left. In C#, && binds tighter than ||, so the y tests apply only
-				// as the code groups them.
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance - 0.15f) {
+				// passes on the left. On either side the y must also be within 0.15 of the
+				// height the chase heads for.
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 
 					// Once in range, the pet attacks and does not move this call.
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
@@ -112,10 +111,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 
 				// Band test for a repeat attack. With the enemy at x = 10 and a distance of 6, any
 				// x from 3.85 to 6.15 on the left side counts as in range.
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack1Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack1Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f) {
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack1Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack1Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 
@@ -165,10 +163,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 			// Same two-stage range test as attack 1, using petAttack2Distance.
 			if (totalNumberAttack2 == 0) {
 
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance - 0.15f) {
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 
@@ -212,10 +209,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 			} else {
 
 				// Band test using petAttack2Distance as the outer edge and 4 as the inner edge.
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4 + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4 - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petAttack2Distance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petAttack2Distance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f) {
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petAttack2Distance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4 + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petAttack2Distance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4 - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 					
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 					
@@ -263,10 +259,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 			if (totalNumberSkill == 0 || isSkillBaseOnDistance) {
 
 
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petSkillDistance + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petSkillDistance - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petSkillDistance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - petSkillDistance + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petSkillDistance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + petSkillDistance - 0.15f) {
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - petSkillDistance + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + petSkillDistance - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 					
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 					
@@ -312,10 +307,9 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 
 
 				// Band test for a repeat skill, from petSkillDistance in to 4.
-				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f
-					&& transform.position.y >= targetEnemy.transform.GetChild(0).position.y - petSkillDistance - 0.15f && transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f
-					|| transform.position.y <= targetEnemy.transform.GetChild(0).position.y + petSkillDistance + 0.15f && transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f) {
+				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
+					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
 					
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 					
