@@ -354,7 +354,7 @@ public class ArenaMatchingScreen : ActiveScreen
             }
             ArenaHandler.TeamListReset();
             // The creator is the first Blue member and is put on the Blue team. A joiner adds the
-            // current master to Blue, because the master is the creator.
+            // master to Blue in OnJoinedRoom, once the join is answered, because the master is the creator.
             ArenaHandler.roomBluePlayer.Add(PhotonNetwork.player);
             ArenaStaticData.m_eTeam = eTeam.Blue;
         }
@@ -367,8 +367,14 @@ public class ArenaMatchingScreen : ActiveScreen
                 yield break;
             }
             ArenaHandler.TeamListReset();
-            ArenaHandler.roomBluePlayer.Add(PhotonNetwork.masterClient);
         }
+    }
+
+    // The master is known only once the join is answered.
+    private void OnJoinedRoom()
+    {
+        if (PhotonNetwork.isMasterClient == false)
+            ArenaHandler.roomBluePlayer.Add(PhotonNetwork.masterClient);
     }
 
     /// <summary>

@@ -494,5 +494,37 @@ namespace Game.Tests
 			Assert.Null(Screen<ArenaMatchingScreen>("MatchingPanel"));
 			Assert.NotNull(Screen<ArenaLobbyScreen>("ArenaLobbyPanel"));
 		}
+
+		// Another player's open 1 vs 1 room found: the matching joins it, and once the join is answered the room's master (the
+		// maker) is in the joiner's Blue team list, not what the master was while the join was pending (none).
+		[Fact]
+		public void JoiningAnOpenArenaRoomPutsItsMasterInBlue()
+		{
+			BattleWorld.Login();
+			ArenaLobbyScreen lobby = OneOnOneArena();
+			string name = (string)BattleWorld.OtherPlayers()[0]["name"];
+			// The other client, as TwoClientsTests plays it on the server's relay: it makes the room the arena's matching makes.
+			Action<JsonObject> other = op => new System.Net.Http.HttpClient().PostAsync(GameHarness.Server.BaseUrl + "/relay",
+				new System.Net.Http.StringContent(new JsonObject { ["client"] = "other", ["ops"] = new JsonArray(op) }.ToJsonString())).Result.EnsureSuccessStatusCode();
+			RelayClient.Url = GameHarness.Server.BaseUrl;
+			try
+			{
+				other(new JsonObject { ["op"] = "join", ["mode"] = "create", ["room"] = "arena-other", ["nick"] = name, ["max"] = 2,
+					["open"] = true, ["visible"] = true, ["playerProps"] = new JsonObject(), ["props"] = RelayClient.EncodeTable(new ExitGames.Client.Photon.Hashtable {
+					{ "ArenaType", ArenaStaticData.Arena_Room_Name_1Vs }, { "RoomEnable", true.ToString() }, { "CreateTime", DateTime.Now.ToString() } }) });
+
+				lobby.OnClickMatchingStart();
+				Assert.True(EngineHost.RunUntil(() => PhotonNetwork.inRoom, 300), "the room was not joined");
+
+				Assert.Equal("arena-other", PhotonNetwork.room.Name);
+				Assert.Equal(name, Assert.Single(ArenaHandler.roomBluePlayer)?.NickName);
+			}
+			finally
+			{
+				PhotonNetwork.Disconnect();
+				RelayClient.Url = null;
+				other(new JsonObject { ["op"] = "leave" });
+			}
+		}
 	}
 }
