@@ -454,7 +454,7 @@ public partial class Pet_ControlEvent : MonoBehaviour
     public void PetAttack(int attackNumber, GameObject targetEnemy, bool isParent, bool isPlayerTarget = false)
     {
         //Attack Event
-        StopCoroutine(TimerForQuestionMark());
+        StopCoroutine("TimerForQuestionMark");
         isOnAttackTimer = false;
         petBehaviourEvent = PetBehaviourEvent.Attack;
         FaceEnemy(targetEnemy);

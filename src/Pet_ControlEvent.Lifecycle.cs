@@ -405,7 +405,7 @@ public partial class Pet_ControlEvent : MonoBehaviour {
 
         // TimerForQuestionMark starts on every fixed step while the player fights with no target.
         if (playerControlParent.isBattling && targetEnemy == null) {
-            StartCoroutine(TimerForQuestionMark());
+            StartCoroutine("TimerForQuestionMark");
         } else {
             isOnAttackTimer = false;
         }

@@ -138,7 +138,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour
     /// </summary>
     public void PetAttack(int attackNumber, GameObject targetEnemy, bool isParent, bool isPlayerTarget = false)
     {
-        StopCoroutine(TimerForQuestionMark());
+        StopCoroutine("TimerForQuestionMark");
         // Clears the waiting flag and sets the behaviour to Attack before any branch runs, so
         // every path leaves the pet in the attack state.
         isOnAttackTimer = false;

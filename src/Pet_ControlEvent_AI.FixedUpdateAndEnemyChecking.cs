@@ -16,7 +16,7 @@ public partial class Pet_ControlEvent_AI : MonoBehaviour {
 		// The question-mark timer is started on every physics tick while the player is battling
 		// with no target. Any guard against stacking has to live inside the coroutine.
 		if(playerControlParent.isBattling && targetEnemy == null) {
-			StartCoroutine(TimerForQuestionMark());
+			StartCoroutine("TimerForQuestionMark");
 		} else {
 			isOnAttackTimer = false;
 		}

@@ -321,5 +321,43 @@ namespace Game.Tests
 			fairy.OnGoButtonClick(fairy);
 			Assert.True(GameInformation.ToWorldMap);
 		}
+
+		// A companion's attack (PetAttack) stops the question-mark timer that ran while the player fought with no monster in its reach, so
+		// the timer started again after it counts its 2.5 s alone: 1.7 s after the attack the mark is not up yet.
+		[Fact]
+		public void ACompanionsAttackStopsItsQuestionMarkTimer()
+		{
+			BattleWorld.Login();
+			BattleWorld.Character["companions"] = JsonNode.Parse("[{\"CompanionID\":50,\"Companion\":\"Cave Orc\",\"Grade\":\"ONESTAR\",\"CompanionType\":\"Fighter\","
+				+ "\"StatusPvM\":\"EQUIPPED\",\"StatusPvP\":\"UNEQUIPPED\",\"teamIndex\":0,\"Level\":1,\"AttackMin\":5,\"AttackMax\":8,\"HP\":60,\"Defense\":2,\"CritRate\":1}]");
+			try
+			{
+				BattleWorld.EnterLobby();
+				BattleWorld.ToWorldMap();
+				BattleWorld.OpenStage(0).OnStartButtonClick();
+				Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest" && GeneratorParent.forestGenerator.entranceComplete
+					&& GeneratorParent.forestGenerator.AllEnemyPool.Exists(m => m.transform.GetChild(0).gameObject.activeInHierarchy), 1500), "the monsters did not come out");
+				GameObject slime = GeneratorParent.forestGenerator.AllEnemyPool.Find(m => m.transform.GetChild(0).gameObject.activeInHierarchy);
+				// The summoned companion with its hit points (the stand-in's prefab leaves them at 0, a fallen one's) and no target (the
+				// prefab's is a blank object).
+				Pet_ControlEvent pet = GeneratorParent.forestGenerator.petForestEquipped[0].GetComponent<Pet_ControlEvent>();
+				pet.GetComponent<Pet_Info>().origPetHp = pet.GetComponent<Pet_Info>().tempPetHp = 60;
+				pet.targetEnemy = null;
+				// The player fights (for 3 s after its last blow) and the companion's timer runs half a second.
+				PlayerController.playerController.isBattling = true;
+				EngineHost.RunFrames(15);
+				Assert.True(pet.isOnAttackTimer);
+
+				// Its attack on a slime (as ChaseEnemy calls it), and 50 frames on.
+				pet.PetAttack(1, slime, false);
+				EngineHost.RunFrames(50);
+				Assert.False(pet.questionMark.activeSelf, "the question mark came up early");
+				Assert.InRange(pet.questionTimer, 1.6f, 1.7f);
+			}
+			finally
+			{
+				BattleWorld.Leave();
+			}
+		}
 	}
 }
