@@ -354,7 +354,8 @@ public class ArenaMatchingScreen : ActiveScreen
             }
             ArenaHandler.TeamListReset();
             // The creator is the first Blue member and is put on the Blue team. A joiner adds the
-            // master to Blue in OnJoinedRoom, once the join is answered, because the master is the creator.
+            // master to Blue in OnJoinedRoom, once the join is answered, because the master is the
+            // creator.
             ArenaHandler.roomBluePlayer.Add(PhotonNetwork.player);
             ArenaStaticData.m_eTeam = eTeam.Blue;
         }
