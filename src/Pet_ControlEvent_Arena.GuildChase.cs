@@ -306,10 +306,10 @@ public partial class Pet_ControlEvent_Arena : MonoBehaviour {
 			} else {
 
 
-				// Band test for a repeat skill, from petSkillDistance in to 4.
-				if((transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
-					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)
-					&& Mathf.Abs(transform.position.y - yAxiTargetTroop) <= 0.15f) {
+				// Band test for a repeat skill, from petSkillDistance in to 4. The chase below keeps
+				// the pet's height, so only x is tested.
+				if(transform.position.x >= targetEnemy.transform.GetChild(0).position.x - petSkillDistance - 0.15f && transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f
+					||transform.position.x <= targetEnemy.transform.GetChild(0).position.x + petSkillDistance + 0.15f && transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f) {
 					
 					PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
 					
