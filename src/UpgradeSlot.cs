@@ -429,8 +429,8 @@ public class UpgradeSlot : MonoBehaviour, IPointerClickHandler
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.EMPTY;
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.SlotIndex = -1;
 
-				// Only the other item type is cleared here, so WeaponItemData is still set after
-				// the slot is emptied.
+				// Both item fields are cleared, so the emptied slot holds no removed item.
+				_BlacksmithAdvanceScreen.UpgradeSlotItem.WeaponItemData = null;
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.ArmorItemData = null;
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.InitializeDefaultSlot();
 
@@ -457,9 +457,9 @@ public class UpgradeSlot : MonoBehaviour, IPointerClickHandler
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.UpgradeSlotState = UpgradeSlot.SlotState.EMPTY;
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.SlotIndex = -1;
 
-				// Only the other item type is cleared here, so ArmorItemData is still set after
-				// the slot is emptied.
+				// Both item fields are cleared, so the emptied slot holds no removed item.
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.WeaponItemData = null;
+				_BlacksmithAdvanceScreen.UpgradeSlotItem.ArmorItemData = null;
 				_BlacksmithAdvanceScreen.UpgradeSlotItem.InitializeDefaultSlot();
 
 				_BlacksmithAdvanceScreen.MaterialSlotItem.ResetData();

@@ -276,6 +276,22 @@ namespace Game.Tests
 			Assert.Equal(2000, (int)Me()["gold"]);
 		}
 
+		// The weapon taken out of the advance's slot (its remove button) leaves the slot empty, holding no removed weapon.
+		[Fact]
+		public void AWeaponRemovedFromTheAdvanceSlotLeavesItEmpty()
+		{
+			EnterLobby();
+			BlacksmithAdvanceScreen advance = OpenAdvance(Weapon(22, "TWOSTAR", 10), Weapon(23, "TWOSTAR", 0));
+			SelectMain(22, "BlacksmithAdvanceInventoryItemDetailPanel");
+			Assert.Equal(22, advance.UpgradeSlotItem.WeaponItemData.itemID);
+
+			advance.UpgradeSlotItem.OnRemoveThisMainItem();
+			EngineHost.RunFrames(60);
+
+			Assert.Equal(UpgradeSlot.SlotState.EMPTY, advance.UpgradeSlotItem.UpgradeSlotState);
+			Assert.Null(advance.UpgradeSlotItem.WeaponItemData);
+		}
+
 		// A limit break (the advance's start with a four star weapon) takes its price from the client's gold as the store does.
 		[Fact]
 		public void LimitBreakTakesItsGoldOnTheClientToo()
