@@ -2174,6 +2174,7 @@ public class EquipmentScreen : ActiveScreen
         WWW load_equippedItems_post = new WWW(load__equippedItems_Url, Equipped_Items_Form); yield return load_equippedItems_post;
         if (load_equippedItems_post.error != null)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(SelectedPlayerEquipped_Items());
         }
 
@@ -3068,6 +3069,7 @@ public class EquipmentScreen : ActiveScreen
 
         if (load_infostats_post.error != null)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(Load_Info_and_Stats());
         }
 
