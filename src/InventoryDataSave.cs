@@ -239,6 +239,7 @@ public static class InventoryDataSave
 
          if (Saving_Costum_post.error != null) {
             Debug.Log (Saving_Costum_post.error);
+            yield return new WaitForSeconds (3f);
             yield return mono.StartCoroutine (InventoryCostumSave (mono, item_id, status));
             yield break;
          }
