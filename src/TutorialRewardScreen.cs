@@ -168,6 +168,7 @@ public class TutorialRewardScreen : ActiveScreen
 		yield return load_infostats_post.Get;
 		if( load_infostats_post.error != null)
 		{
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(Load_Info_and_Stats());
 		}
 		else if(load_infostats_post.text == "2")
