@@ -212,9 +212,8 @@ public class BossRaidInfoScreen : ActiveScreen
                 }
                 if (bestInfoArray[0].Equals("Spirit Reaver"))
                 {
-                    // Add throws if Argus is already present, for example when a later request
-                    // reaches this point a second time.
-                    this.BossRaidData.Add(BossType.Argus, new BossData(int.Parse(bestInfoArray[1]), int.Parse(bestInfoArray[2])));
+                    // A later load on the same screen (a rebuild) replaces the Argus entry.
+                    this.BossRaidData[BossType.Argus] = new BossData(int.Parse(bestInfoArray[1]), int.Parse(bestInfoArray[2]));
                 }
             }
             // Runs on any non-empty reply. It reads the Argus entry and throws if that entry was

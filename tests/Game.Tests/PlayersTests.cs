@@ -617,6 +617,35 @@ namespace Game.Tests
 			Assert.Equal("1", ((string)PhotonNetwork.player.CustomProperties["BossTeamString"]).Split(',')[2]);
 		}
 
+		// A party master's raid screen is built again (its Update) while a member is out of the channel, and each build loads the boss
+		// again on the same screen: the loads go through (none fails on the boss the screen already holds) and the boss's values stay shown.
+		[Fact]
+		public void TheRaidScreenBuiltAgainAfterAMemberLeftLoadsItsBossAgain()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement member = PlayersWorld.OtherJoins(other);
+			member.PartyPushMember((string)other["name"], member.viewID, (int)other["gender"], (int)other["level"], 100, 100, (int)other["id"]);
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.IO.TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try
+			{
+				PlayersWorld.OtherLeaves(member);
+				EngineHost.RunFrames(30);
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+
+			Assert.DoesNotContain("GetBossInfo", log.ToString());
+			Assert.Equal("Recommended attack: 320\nRecommended armor: 150", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel"), "BossInfoText").text);
+		}
+
 		// The raid's screen of a party's master lists the party's members in its slots: the master (this player) first, then the
 		// members in the order they joined, as the party lists them.
 		[Fact]
