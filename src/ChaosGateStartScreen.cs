@@ -414,15 +414,14 @@ public class ChaosGateStartScreen : ActiveScreen
         float fPosY = m_pTotalNormalRank.GetComponent<RectTransform>().localPosition.y;
         float fPosZ = m_pTotalNormalRank.GetComponent<RectTransform>().localPosition.z;
 
-        // Content height is 100 units per row, matching the 100-unit step below; for example 37
-        // entries give a height of 3700. This reads Length before the null check below, so a null
-        // array fails here first.
-        m_pTotalNormalContent.GetComponent<RectTransform>().sizeDelta = new Vector2(564, RANK_TOP100 * Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length);
-
         // Every entry is shown here, without the top-100 cap or the stop at an empty ID that the
         // other tabs use.
         if (Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData != null)
         {
+            // Content height is 100 units per row, matching the 100-unit step below; for example 37
+            // entries give a height of 3700.
+            m_pTotalNormalContent.GetComponent<RectTransform>().sizeDelta = new Vector2(564, RANK_TOP100 * Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length);
+
             int arrayLength = Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length;
             for (int iCnt = 0; iCnt < arrayLength; ++iCnt)
             {
@@ -452,11 +451,11 @@ public class ChaosGateStartScreen : ActiveScreen
         float fPosY = m_pNormalRank.GetComponent<RectTransform>().localPosition.y;
         float fPosZ = m_pNormalRank.GetComponent<RectTransform>().localPosition.z;
 
-        // Height is sized for every entry even though at most 100 rows are drawn below.
-        m_pNormalContent.GetComponent<RectTransform>().sizeDelta = new Vector2(564, RANK_TOP100 * Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length);
-
         if (Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData != null)
         {
+            // Height is sized for every entry even though at most 100 rows are drawn below.
+            m_pNormalContent.GetComponent<RectTransform>().sizeDelta = new Vector2(564, RANK_TOP100 * Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length);
+
             int arrayLength = Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData.Length;
             // Caps the list at 100 rows; a shorter array is used as is.
             arrayLength = arrayLength >= RANK_TOP100 ? RANK_TOP100 : arrayLength;

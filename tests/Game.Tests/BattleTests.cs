@@ -80,7 +80,7 @@ namespace Game.Tests
 
 		// The logged-in account's male character chosen to play (Character_Button.StartPlay: the stories told, the static data),
 		// through the loading screen into the lobby, a player past the tutorials.
-		public static void EnterLobby()
+		public static void EnterLobby(int settleFrames = 10)
 		{
 			GameInformation.MaleName = GameInformation.FinalUsername = (string)Character["name"];
 			GameHarness.Run(StoryUtility.StoryGenerator.StoryChechk());
@@ -97,7 +97,7 @@ namespace Game.Tests
 			GameHarness.Run(ServerFunction.ClearAllTutorial(r => { }));
 			GameInformation.IsAccountTutorialDone = true;
 			Assert.True(EngineHost.RunUntil(() => Scene == "Lobby", 1500), "the lobby did not load");
-			EngineHost.RunFrames(10);
+			EngineHost.RunFrames(settleFrames);
 		}
 
 		// The player's sword hits a monster: the trigger the engine calls with the sword's collider, then its exit.
@@ -707,6 +707,29 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene != "Lobby", 300), "the chaos gate did not start");
 			Assert.Equal(15, (int)BattleWorld.Character["stamina"]);
 			Assert.Equal(15, GameInformation.PlayerStamina);
+		}
+
+		// The Chaos Gate start panel's top 100 and all tabs tapped before the lobby's ranking has come show no rows; tapped once it
+		// has come, they list it.
+		[Fact]
+		public void TheChaosGatesRankingTabsTappedBeforeTheRankingCameListItOnceItCame()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby(0);
+			ChaosGateStartScreen gate = (ChaosGateStartScreen)UIScreenManager.Instance.Show("ChaosGateStartPanel");
+			Assert.Null(Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData);
+
+			gate.OnClickRank(1);
+			gate.OnClickRank(2);
+			Assert.Equal(0, gate.m_pNormalContent.transform.childCount);
+			Assert.Equal(0, gate.m_pTotalNormalContent.transform.childCount);
+
+			Assert.True(EngineHost.RunUntil(() => Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData != null, 300), "the ranking did not come");
+			gate.OnClickRank(1);
+			gate.OnClickRank(2);
+			ChaosGateData.tagPlayerData[] ranking = Singleton<ChaosGateData>.Instance.m_arrTotalPlayerData;
+			Assert.Equal(ranking.Length, gate.m_pTotalNormalContent.transform.childCount);
+			Assert.Equal(ranking[0].strID, gate.m_pNormalContent.transform.GetChild(0).Find("PlayerName").GetComponent<Text>().text);
 		}
 
 		// The Chaos Gate's own lobby is left by its back button: the panel closes and the loading screen goes back to the Lobby.
