@@ -216,9 +216,12 @@ public class BossRaidInfoScreen : ActiveScreen
                     this.BossRaidData[BossType.Argus] = new BossData(int.Parse(bestInfoArray[1]), int.Parse(bestInfoArray[2]));
                 }
             }
-            // Runs on any non-empty reply. It reads the Argus entry and throws if that entry was
-            // never added.
-            this.BossBannerAndInfoSet();
+            // Runs on any non-empty reply; the boss's values are shown only once the Argus entry
+            // has been filled.
+            if (this.BossRaidData != null && this.BossRaidData.ContainsKey(BossType.Argus))
+            {
+                this.BossBannerAndInfoSet();
+            }
             base.Show();
         }
     }
