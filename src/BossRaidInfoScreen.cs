@@ -120,7 +120,7 @@ public class BossRaidInfoScreen : ActiveScreen
                 if (index == -1)
                 {
                     parties.RemoveAt(iCnt);
-                    iCnt = 0;
+                    continue;
                 }
 
                 iCnt++;

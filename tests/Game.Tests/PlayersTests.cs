@@ -646,6 +646,25 @@ namespace Game.Tests
 			Assert.Equal("Recommended attack: 320\nRecommended armor: 150", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel"), "BossInfoText").text);
 		}
 
+		// A party master's raid screen while its connection to the channel is down (the channel's room rejoined a frame later): its
+		// Update builds it again with no one in the room, and it lists none of the members as a participant.
+		[Fact]
+		public void TheRaidScreenListsNoMemberWhileThePlayerIsOutOfTheChannel()
+		{
+			PlayersWorld.EnterLobby(2);
+			foreach (JsonObject other in new[] { BattleWorld.Rivals[0], BattleWorld.Rivals[2] })
+				PlayersWorld.OtherJoins(other).PartyPushMember((string)other["name"], 0, (int)other["gender"], (int)other["level"], 100, 100, (int)other["id"]);
+			UnityEngine.Object.FindObjectOfType<LobbyHUDScreen_Normal>().OnBossRaidButtonClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel") != null, 300), "the raid screen did not open");
+			BossRaidInfoPlayer[] slots = Program.Field<BossRaidInfoPlayer[]>(UIScreenManager.Instance.GetActiveScreen("BossRaidInfoPanel"), "InfoPlayers");
+
+			PhotonNetwork.Disconnect();
+			EngineHost.Frame();
+
+			Assert.False(PhotonNetwork.inRoom);
+			Assert.DoesNotContain(slots, slot => slot.gameObject.activeSelf && GameInformation.partyMembersName.Contains(slot.NameText.text));
+		}
+
 		// The raid's screen of a party's master lists the party's members in its slots: the master (this player) first, then the
 		// members in the order they joined, as the party lists them.
 		[Fact]
