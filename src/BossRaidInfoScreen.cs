@@ -192,10 +192,11 @@ public class BossRaidInfoScreen : ActiveScreen
         Boss_Info_Form.AddField("codec", code);
         WWW Boss_Info_post = new WWW(Boss_Info_Url, Boss_Info_Form);
         yield return Boss_Info_post;
-        // On a network error the request re-runs, with no retry limit, and the screen stays hidden
-        // until a reply arrives.
+        // On a network error the request re-runs after a 3 s pause, with no retry limit, and the
+        // screen stays hidden until a reply arrives.
         if (Boss_Info_post.error != null)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(GetBossInfo());
         }
         else if (!string.IsNullOrEmpty(Boss_Info_post.text))

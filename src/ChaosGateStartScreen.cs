@@ -212,10 +212,11 @@ public class ChaosGateStartScreen : ActiveScreen
 
         yield return VerifySta_post.Get;
 
-        // On a network error the whole check runs again through CheckStamina, with no retry limit
-        // or delay.
+        // On a network error the whole check runs again through CheckStamina after a 3 s pause,
+        // with no retry limit.
         if (null != VerifySta_post.error)
         {
+            yield return new WaitForSeconds(3f);
             yield return StartCoroutine(CheckStamina());
         }
         else
