@@ -157,7 +157,7 @@ namespace StoryUtility
                     }
                     else {
                         if(!String.IsNullOrEmpty(this.storyStrings[this.indexer][this.SubIndex].HexColor))
-                            this.tempString = string.Format("{0}{1}</color>", this.storyStrings[this.indexer][this.SubIndex].HexColor, this.tempString);
+                            this.tempString = this.tempString.Insert(this.tempString.Length - this.tempIndex, this.storyStrings[this.indexer][this.SubIndex].HexColor) + "</color>";
                        
                         this.m_NameLabel.text = StoryGenerator.storyLines[this.indexer].m_FoucsName;
                         this.SubIndex++;
@@ -174,7 +174,7 @@ namespace StoryUtility
                         this.m_StringLabel.text = this.tempString;
                     }
                     else {
-                        this.m_StringLabel.text = string.Format("{0}{1}</color>",this.storyStrings[this.indexer][this.SubIndex].HexColor, this.tempString);
+                        this.m_StringLabel.text = this.tempString.Insert(this.tempString.Length - this.tempIndex, this.storyStrings[this.indexer][this.SubIndex].HexColor) + "</color>";
                     }
 
                 }
@@ -265,9 +265,11 @@ namespace StoryUtility
                                 var backArgument = origin.IndexOf(colorEnd) + colorEnd.Length;
 
                                 origin = origin.Substring(backArgument, origin.Length - backArgument);
+                                if (tagStart > 0) { colors.Add(string.Empty); }
                                 colors.Add(hexColor);
                                 if (origin.Contains("<color=#")) { continue; }
                             }
+                            if (origin.Length > 0) { colors.Add(string.Empty); }
 
                             origin = x.m_StoryString;
 
@@ -287,6 +289,10 @@ namespace StoryUtility
 
                                 var backArgument = origin.IndexOf(colorEnd) + colorEnd.Length;
 
+                                // Uncoloured text before a tag, and after the last one, is kept as a
+                                // segment with no colour, as the first loop keeps an empty colour for it.
+                                if (tagStart > 0) { contentStrings.Add(origin.Substring(0, tagStart)); }
+
                                 origin = origin.Substring(backArgument, origin.Length - backArgument);
 
                                 // A content string is kept for every colour tag, and the
@@ -296,6 +302,7 @@ namespace StoryUtility
                                 contentStrings.Add(ContentString);
 
                             }
+                            if (origin.Length > 0) { contentStrings.Add(origin); }
 
                             for (int i = 0; i < colors.Count; i++)
                             {

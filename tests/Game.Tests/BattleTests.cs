@@ -262,6 +262,34 @@ namespace Game.Tests
 			Assert.Equal("LoadingScreen", BattleWorld.Scene);
 		}
 
+		// A story line with colours is typed out with its uncoloured words before, between and after the coloured ones (each
+		// colour on its own words), and then shown whole.
+		[Fact]
+		public void AColouredStoryLineIsTypedWithItsPlainWords()
+		{
+			BattleWorld.Login();
+			BattleWorld.EnterLobby();
+			GameInformation.ChangeStageAvail = GameInformation.StageAvailable = 1;
+			BattleWorld.ToWorldMap();
+
+			BattleWorld.OpenStage(1).OnStartButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Story", 300), "the story did not start");
+			// The story's first line, loaded and not yet told, with colours (the shipped lines have none).
+			string line = "Take the <color=#ffcc00>key</color> and the <color=#ff0000>map</color> home.";
+			StoryUtility.StoryGenerator.storyLines[0].m_StoryString = line;
+			Text text = StoryManager.Instance.ContentsText;
+			List<string> shown = new List<string>();
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				if (shown.Count == 0 || shown[shown.Count - 1] != text.text)
+					shown.Add(text.text);
+				return text.text == line;
+			}, 600), "the line was not shown whole");
+			Assert.Contains("Take the ", shown);
+			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>m</color>", shown);
+			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>map</color> h", shown);
+		}
+
 		// The lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
 		// and a created team waits for others on the matching screen.
 		[Fact]
