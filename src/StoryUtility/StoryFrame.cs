@@ -260,9 +260,9 @@ namespace StoryUtility
                                 // after it, so the tag is found wherever it starts.
                                 var tagStart = origin.IndexOf("<color=#");
                                 var hexColor = origin.Substring(tagStart, origin.IndexOf(">", tagStart) - tagStart + 1);
-                                var ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd) - tagStart - hexColor.Length);
+                                var ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd, tagStart) - tagStart - hexColor.Length);
 
-                                var backArgument = origin.IndexOf(colorEnd) + colorEnd.Length;
+                                var backArgument = origin.IndexOf(colorEnd, tagStart) + colorEnd.Length;
 
                                 origin = origin.Substring(backArgument, origin.Length - backArgument);
                                 if (tagStart > 0) { colors.Add(string.Empty); }
@@ -277,17 +277,20 @@ namespace StoryUtility
                             {
                                 var tagStart = origin.IndexOf("<color=#");
                                 var hexColor = origin.Substring(tagStart, origin.IndexOf(">", tagStart) - tagStart + 1);
-                                string ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd) - tagStart - hexColor.Length);
+                                string ContentString = origin.Substring(tagStart + hexColor.Length, origin.IndexOf(colorEnd, tagStart) - tagStart - hexColor.Length);
 
+                                // A colour tag inside the content is cut from where it starts and dropped,
+                                // so its words are typed in the outer colour.
                                 if (ContentString.Contains("<color=#")) {
                                     for (; ContentString.Contains("<color=#");) {
-                                        var hex = ContentString.Substring(origin.IndexOf("<color=#"), ContentString.IndexOf(">") + 1);
-                                        ContentString = ContentString.Substring(hex.Length, ContentString.Length - hex.Length);
+                                        var innerStart = ContentString.IndexOf("<color=#");
+                                        var hex = ContentString.Substring(innerStart, ContentString.IndexOf(">", innerStart) - innerStart + 1);
+                                        ContentString = ContentString.Remove(innerStart, hex.Length);
                                         continue;
                                     }
                                 }
 
-                                var backArgument = origin.IndexOf(colorEnd) + colorEnd.Length;
+                                var backArgument = origin.IndexOf(colorEnd, tagStart) + colorEnd.Length;
 
                                 // Uncoloured text before a tag, and after the last one, is kept as a
                                 // segment with no colour, as the first loop keeps an empty colour for it.

@@ -263,7 +263,7 @@ namespace Game.Tests
 		}
 
 		// A story line with colours is typed out with its uncoloured words before, between and after the coloured ones (each
-		// colour on its own words), and then shown whole.
+		// colour on its own words), and then shown whole; a line with a colour inside another is told too.
 		[Fact]
 		public void AColouredStoryLineIsTypedWithItsPlainWords()
 		{
@@ -274,9 +274,12 @@ namespace Game.Tests
 
 			BattleWorld.OpenStage(1).OnStartButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Story", 300), "the story did not start");
-			// The story's first line, loaded and not yet told, with colours (the shipped lines have none).
+			// The story's lines, loaded and not yet told, with colours (the shipped lines have none); the second has a colour inside
+			// another, and one after them.
 			string line = "Take the <color=#ffcc00>key</color> and the <color=#ff0000>map</color> home.";
+			string nested = "Run, <color=#ff0000>now, <color=#00ff00>fast</color>!</color> Go <color=#0000ff>home</color>.";
 			StoryUtility.StoryGenerator.storyLines[0].m_StoryString = line;
+			StoryUtility.StoryGenerator.storyLines[1].m_StoryString = nested;
 			Text text = StoryManager.Instance.ContentsText;
 			List<string> shown = new List<string>();
 			Assert.True(EngineHost.RunUntil(() =>
@@ -288,6 +291,21 @@ namespace Game.Tests
 			Assert.Contains("Take the ", shown);
 			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>m</color>", shown);
 			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>map</color> h", shown);
+
+			// The second line is told too (its inner words in the outer colour), and the stage loads after it.
+			Assert.True(EngineHost.RunUntil(() => StoryManager.Instance.m_StoryFrame.LineEnd, 60), "the first line did not end");
+			ButtonManager buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
+			buttons.OnTouchButtonClick();
+			shown.Clear();
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				if (shown.Count == 0 || shown[shown.Count - 1] != text.text)
+					shown.Add(text.text);
+				return text.text == nested;
+			}, 600), "the second line was not shown whole");
+			Assert.Contains("Run, <color=#ff0000>now, f</color>", shown);
+			buttons.OnTouchButtonClick();
+			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load after the story");
 		}
 
 		// The lobby's boss raid button opens the raid screen with the boss's recommended attack and armour from the server,
