@@ -953,7 +953,8 @@ public class Pet_ControlEvent_Guild : MonoBehaviour
 			}
 			else
 			{
-				if ((base.transform.position.x >= targetEnemy.transform.GetChild(0).position.x - this.petAttack1Distance - 0.15f && base.transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f) || (base.transform.position.x <= targetEnemy.transform.GetChild(0).position.x + this.petAttack1Distance + 0.15f && base.transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f && base.transform.position.y >= targetEnemy.transform.GetChild(0).position.y - 0.15f && base.transform.position.y <= targetEnemy.transform.GetChild(0).position.y - 4f + 0.15f) || (base.transform.position.y <= targetEnemy.transform.GetChild(0).position.y + 0.15f && base.transform.position.y >= targetEnemy.transform.GetChild(0).position.y + 4f - 0.15f))
+				// The band on either side of the target, at the height the chase below heads for.
+				if (((base.transform.position.x >= targetEnemy.transform.GetChild(0).position.x - this.petAttack1Distance - 0.15f && base.transform.position.x <= targetEnemy.transform.GetChild(0).position.x - 4f + 0.15f) || (base.transform.position.x <= targetEnemy.transform.GetChild(0).position.x + this.petAttack1Distance + 0.15f && base.transform.position.x >= targetEnemy.transform.GetChild(0).position.x + 4f - 0.15f)) && Mathf.Abs(base.transform.position.y - targetY) <= 0.15f)
 				{
 					this.petBehaviourEvent = Pet_ControlEvent_Guild.PetBehaviourEvent.Attack;
 					this.PetAttack(attackNumber, targetEnemy.transform.GetChild(0).gameObject, false, false);
