@@ -334,7 +334,7 @@ public class EnemyDamage : MonoBehaviour
                         PlayerControllerBoss.playerControllerBoss.transform.parent.GetComponent<PhotonView>().RPC(
                             "PlayerInstantiateDamageText",
                             PhotonTargets.Others,
-                            PlayerControlEvent.playerControlEvent.transform.parent.GetComponent<PhotonView>().viewID,
+                            PlayerControllerBoss.playerControllerBoss.transform.parent.GetComponent<PhotonView>().viewID,
                             "DodgeDamage", 0);
                     }
                 }
