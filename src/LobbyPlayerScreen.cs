@@ -143,6 +143,14 @@ public class LobbyPlayerScreen : ActiveScreen {
 
 		PhotonPlayer p = Array.Find (PhotonNetwork.otherPlayers, x => x.NickName.Equals (playerName));
 
+		if (p == null) {
+			OnBack ();
+			UIScreenManager.Instance.Show("DynamicErrorPanel", string.Empty);
+			DynamicErrorScreen  dynamicErroeScreen = UIScreenManager.Instance.GetActiveScreen ("DynamicErrorPanel") as DynamicErrorScreen;
+			dynamicErroeScreen.InitializeMessage ("The connection to the server is unstable. please try again.");
+			return;
+		}
+
 		if (string.IsNullOrEmpty (p.CustomProperties ["PartyID"].ToString ())) {
 			GameInformation.MyPhotonView.RPC ("PartyInvite", p, GameInformation.FinalUsername, GameInformation.MyPhotonView.viewID, GameInformation.CharacterPlayer, GameInformation.PlayerLevel);
 			TopNotificationManager.Instance.TopNotificationPanel.Initialize(string.Format(Localization.Localize("You invited {0} to the party."), p.NickName));

@@ -493,6 +493,22 @@ namespace Game.Tests
 			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PartyInvite");
 		}
 
+		// Another player who leaves the channel while their panel is open can't be invited: the panel closes, nothing is sent.
+		[Fact]
+		public void InvitingAPlayerWhoJustLeftClosesTheirPanel()
+		{
+			PlayersWorld.EnterLobby();
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(BattleWorld.Rivals[0]);
+			LobbyPlayerScreen panel = PlayersWorld.Tap(avatar);
+			PlayersWorld.OtherLeaves(avatar);
+
+			panel.OnInviteToPartyClick();
+			EngineHost.RunFrames(2);
+
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel"));
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PartyInvite");
+		}
+
 		// Another player who is in a party (the party id their client publishes) can't be invited to the player's.
 		[Fact]
 		public void APlayerInAPartyCannotBeInvited()
