@@ -411,12 +411,14 @@ public static partial class ServerFunction
                     {
                         return new Exception(www.ErrorString(retCode));
                     }
-                    // Slots from an earlier load are reused by index. Only rows beyond the current
-                    // slot count are instantiated and parented to ContentParents[1].
+                    // Slots from an earlier load are reused by index and shown again; those beyond
+                    // the reply's rows stay hidden. Only rows beyond the current slot count are
+                    // instantiated and parented to ContentParents[1].
                     if (guildNews.m_singupSlots == null)
                     {
                         guildNews.m_singupSlots = new List<SingupSlot>();
                     }
+                    guildNews.m_singupSlots.ForEach(x => x.gameObject.SetActive(false));
                     for (int i = 0; i < jsonDatas["getGuildLimit"]["Limit_PlayerLists"].Count; i++)
                     {
                         var applicant = jsonDatas["getGuildLimit"]["Limit_PlayerLists"][i];
@@ -424,6 +426,7 @@ public static partial class ServerFunction
                         if (guildNews.m_singupSlots.Count > i)
                         {
                             singupSlot = guildNews.m_singupSlots[i];
+                            singupSlot.gameObject.SetActive(true);
                         }
                         else
                         {

@@ -190,6 +190,7 @@ public static partial class ServerFunction
             {
                 guildNews.m_singupSlots = new System.Collections.Generic.List<SingupSlot>();
             }
+            guildNews.m_singupSlots.ForEach(x => x.gameObject.SetActive(false));
             for (int i = 0; i < User_id.Length; i++)
             {
                 SingupSlot Slot = null;
@@ -197,11 +198,12 @@ public static partial class ServerFunction
                 {
                     //있으면..
                     Slot = guildNews.m_singupSlots[i];
+                    Slot.gameObject.SetActive(true);
                 }
                 else
                 {
                     // New slots are added only when the list is shorter than the reply. Slots
-                    // beyond the reply's row count are left as they were.
+                    // beyond the reply's row count stay hidden.
                     GameObject go = UnityEngine.Object.Instantiate(AssetBundleLoader.Instance.GetAssetBundleUiPrefab("https://www.belretor.example/DatabasePhp/AssetBundles/NewVer3/lobbybundle", GameInformation.lobbyBundleVersion, "SingupData"));
                     go.transform.SetParent(guildNews.ContentParents[1]);
                     Slot = go.GetComponent<SingupSlot>();

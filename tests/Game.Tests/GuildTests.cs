@@ -218,6 +218,33 @@ namespace Game.Tests
 			Assert.Contains(panel.m_NewsScreen.m_newsSlots, n => n.newsType == NewsSlot.NewsType.GuildApple && n.m_PlayerName == applicant["name"].ToString());
 		}
 
+		// The applicants loaded again after the first of three is accepted: the other two show, each once.
+		[Fact]
+		public void TheApplicantsLoadedAgainAreThoseLeft()
+		{
+			JsonObject first = OtherPlayer(), second = OtherPlayer(), third = OtherPlayer();
+			EnterLobby();
+			GuildScreenController panel = FoundGuild(0);
+			string guild = GameInformation.GuildNames;
+			Join(first, guild);
+			Join(second, guild);
+			Join(third, guild);
+			panel.OnTabButtonClick(1);
+			Settle();
+			panel.m_NewsScreen.OnButtonClick(1);
+			Settle();
+			panel.m_NewsScreen.m_singupSlots.Find(s => s.playerName == first["name"].ToString()).OnButtonClick(0);
+			Settle();
+
+			panel.m_NewsScreen.OnButtonClick(0);
+			Settle();
+			panel.m_NewsScreen.OnButtonClick(1);
+			Settle();
+
+			Assert.Equal(new[] { second["name"].ToString(), third["name"].ToString() }.OrderBy(n => n),
+				panel.m_NewsScreen.m_singupSlots.Where(s => s.gameObject.activeSelf).Select(s => s.playerName).OrderBy(n => n));
+		}
+
 		// Only the master edits the introduction; a member's tap on a detail tab leaves it locked.
 		[Fact]
 		public void AMembersDetailTabLeavesTheIntroductionLocked()
