@@ -148,6 +148,8 @@ public class MailAnnouncementScreen : ActiveScreen
 		CloseButton.GetComponent<Button>().interactable = false;
 		DeleteButton.GetComponent<Button>().interactable = false;
 		StartCoroutine(FadeWindow(DeleteNoticeContainer.GetComponent<CanvasGroup>()));
+		// On CoroutineHandler, as the claim, so the delete outlives this screen's close.
+		CoroutineHandler.Instance.StartCoroutine(ServerFunction.Mail.DeleteMail(mailID));
 	}
 	/// <summary>
 	/// Only types 1, 5 and 6 have their own branches; every other type is treated as reward mail.
