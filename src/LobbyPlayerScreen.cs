@@ -183,6 +183,7 @@ public class LobbyPlayerScreen : ActiveScreen {
 
 		int ret;
 		if (Party_Invite_post.error != null) {
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(PartyInvite());
 		}
 		else if (Party_Invite_post.text == "0") {
@@ -696,6 +697,7 @@ public class LobbyPlayerScreen : ActiveScreen {
 
 		if (load_infostats_post.error != null)
 		{
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(Load_Info_and_StatsRanking());
 			yield break;
 		}

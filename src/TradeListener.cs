@@ -384,6 +384,7 @@ public class TradeListener : MonoBehaviour
             {
                 Debug.Log(TradePost.error);
 
+                yield return new WaitForSeconds(3f);
                 StartCoroutine(AcceptTradeInvite());
 
                 yield break;
