@@ -385,7 +385,7 @@ public class TradeListener : MonoBehaviour
                 Debug.Log(TradePost.error);
 
                 yield return new WaitForSeconds(3f);
-                StartCoroutine(AcceptTradeInvite());
+                yield return StartCoroutine(AcceptTradeInvite());
 
                 yield break;
             }
