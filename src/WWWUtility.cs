@@ -206,14 +206,17 @@ public class WWWUtility
             if (string.IsNullOrEmpty(www.error) == false)
             {
                 UnityEngine.Debug.Log(www.error);
+                GameInformation.phpLogString.Add(url + " :: Error");
+                DebugLogHandler.LogError(url + " :: Error");
 
-                // ErrorCount is per instance and is not reset on a plain failure. Only every 61st
-                // consecutive failure on this instance triggers a retry. Earlier failures just
-                // log, and the url stays in g_setURL.
+                // ErrorCount is per instance and counts the failures since the last success. Every
+                // failure pauses 3 s (the url stays in g_setURL meanwhile), then sends the request
+                // again and waits for it, so EchoFunction runs once a request gets through.
                 ErrorCount++;
 
-                if(ErrorCount > 60)
+                if(ErrorCount > 0)
                 {
+                    yield return new WaitForSeconds(3f);
                     Loading(true);
 
                     // Add returning false means the url is still registered. It is removed here so
@@ -226,13 +229,10 @@ public class WWWUtility
                     
                     // The retry always sends a form POST with the loading window on, whatever
                     // FormNULL and OpenLoadingWindow were on the first call.
-                    CoroutineHandler.Instance.StartCoroutine(CreateWWW(url, form, EchoFunction, false, true));
+                    yield return CoroutineHandler.Instance.StartCoroutine(CreateWWW(url, form, EchoFunction, false, true));
 
                     ErrorCount = 0;
                 }
-
-                GameInformation.phpLogString.Add(url + " :: Error");
-                DebugLogHandler.LogError(url + " :: Error");
             }
             else
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -209,6 +210,37 @@ namespace Game.Tests
 			GameHarness.Run(AccountLogin.Instance.LoadCharactersData(), 300);
 			Assert.NotEqual(first, GameInformation.UserUniqueID);
 			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
+		}
+
+		// A request that fails on the network (the server unreachable for a moment) is sent again after a pause: the caller
+		// waits for its answer, and the url is free again for the next request.
+		[Fact]
+		public void ARequestThatFailsOnTheNetworkIsSentAgain()
+		{
+			AccountFlow.Title();
+			GameHarness.Login();
+			bool done = false;
+			IEnumerator Load()
+			{
+				yield return AccountLogin.Instance.StartCoroutine(AccountLogin.Instance.LoadCharactersData());
+				done = true;
+			}
+
+			GameInformation.MaleName = string.Empty;
+			EngineHost.ServerBaseUrl = "http://127.0.0.1:1";
+			try
+			{
+				CoroutineHandler.Instance.StartCoroutine(Load());
+				EngineHost.RunFrames(2);
+			}
+			finally
+			{
+				EngineHost.ServerBaseUrl = GameHarness.Server.BaseUrl;
+			}
+
+			Assert.True(EngineHost.RunUntil(() => done, 300), "the characters' load did not end");
+			Assert.Equal(AccountFlow.Character(0)["name"].ToString(), GameInformation.MaleName);
+			Assert.Empty(CustomUtility.g_setURL);
 		}
 
 		// The character select shows both characters as the server keeps them, with the equipped weapon in the attack (10 from

@@ -314,7 +314,8 @@ namespace Game.Tests
 			Assert.Equal(5000, GameInformation.PlayerGold);
 		}
 
-		// A limit break whose request gets no answer (the connection refused) shows no success.
+		// A limit break whose request gets no answer (the connection refused) shows no success: it waits, sending the request
+		// again, and takes no gold meanwhile.
 		[Fact]
 		public void LimitBreakWithNoAnswerShowsNoSuccess()
 		{
@@ -327,16 +328,23 @@ namespace Game.Tests
 
 			string server = EngineHost.ServerBaseUrl;
 			EngineHost.ServerBaseUrl = "http://127.0.0.1:1";
-			advance.OnStartButtonClick();
-			EngineHost.ServerBaseUrl = server;
 			bool shown = false;
-			Assert.True(EngineHost.RunUntil(() =>
+			try
 			{
-				shown |= UIScreenManager.Instance.GetActiveScreen("UpgradeSucessPanel") != null;
-				return UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null && !advance.advancingAnimation.gameObject.activeSelf;
-			}, 600));
+				advance.OnStartButtonClick();
+				Assert.False(EngineHost.RunUntil(() =>
+				{
+					shown |= UIScreenManager.Instance.GetActiveScreen("UpgradeSucessPanel") != null;
+					return UIScreenManager.Instance.GetActiveScreen("BlacksmithAdvanceConfirmPanel") != null && !advance.advancingAnimation.gameObject.activeSelf;
+				}, 600));
+			}
+			finally
+			{
+				EngineHost.ServerBaseUrl = server;
+			}
 
 			Assert.False(shown);
+			Assert.Equal(25000, GameInformation.PlayerGold);
 			Assert.Equal("FOURSTAR", (string)Me()["weapons"][0]["Star_Grade"]);
 		}
 
