@@ -119,13 +119,14 @@ public class WWWUtility
         // 통신
         WWW ChangeUUIDWWW = new WWW(url, form);
 
-        // On a network error or a retCode below 1, a fresh UUIDChange coroutine is started with no
-        // delay or attempt limit. m_bUUIDChange stays true throughout, so every CreateWWW request
-        // stays parked.
+        // On a network error (after a 3 s pause) or a retCode below 1 (at once), a fresh UUIDChange
+        // coroutine is started with no attempt limit. m_bUUIDChange stays true throughout, so every
+        // CreateWWW request stays parked.
         yield return ChangeUUIDWWW;
 
         if (string.IsNullOrEmpty(ChangeUUIDWWW.error) == false)
         {
+            yield return new WaitForSeconds(3f);
             CoroutineHandler.Instance.StartCoroutine(UUIDChange());
         }
         else
