@@ -480,6 +480,7 @@ public class PVP_Generator : MonoBehaviour
 
         if (update_Player_RepPoints_post.error != null)
         {
+            yield return new WaitForSeconds(3f);
             StartCoroutine(UpdatePlayerReputationPoints(isWin, battlemode, curRep, curClass, true));
             yield break;
         }
