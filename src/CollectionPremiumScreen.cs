@@ -478,10 +478,10 @@ public class CollectionPremiumScreen : ActiveScreen {
 		/*Resets the stars of the element*/
 		ResetStarTransferredElement(gameobj.transform.GetChild(1).gameObject);		
 		
-		/*Peek to the next element and access and change it's index*/
+		/*Peek to the next element through the container's index*/
 		CompanionPremiumInfo cpParent = gameobj.transform.GetComponent<CompanionPremiumInfo>();
-		// Moves this container one step forward and draws the companion at its new offset.
-		cpParent.CompanionIndex += 1;
+		// The container keeps its index; the display offset moves one step forward and the
+		// container draws the companion at its place in the moved view.
 		int IndexofElement = cpParent.CompanionIndex;
 		cpParent.CompanionIndex = IndexofElement;
 		
@@ -528,7 +528,6 @@ public class CollectionPremiumScreen : ActiveScreen {
 		ResetStarTransferredElement(gameobj.transform.GetChild(1).gameObject);
 
 		CompanionPremiumInfo cpParent = gameobj.transform.GetComponent<CompanionPremiumInfo>();
-		cpParent.CompanionIndex -= 1;
 		int IndexofElement = cpParent.CompanionIndex;
 		cpParent.CompanionIndex = IndexofElement;
 		
