@@ -126,7 +126,8 @@ public class UIScreenManager_StartScreen : MonoBehaviour
             return;
         }
 
-        if (loadedScreens.ContainsKey(screenName))
+        bool isCached = loadedScreens.ContainsKey(screenName);
+        if (isCached)
         {
             targetScreen = loadedScreens[screenName];
         }
@@ -201,9 +202,10 @@ public class UIScreenManager_StartScreen : MonoBehaviour
         List<Text> textList = new List<Text>();
 
         // Inactive children are included. Empty texts are not localized but still get the language
-        // font. Other texts are treated as localization keys, so calling Show again on a cached
-        // panel looks up text that has already been localized.
-        foreach (Text text in targetScreen.GetComponentsInChildren<Text>(true))
+        // font. Other texts are treated as localization keys. A cached panel's texts were localized
+        // and given the font when it was loaded, so they are left as they are.
+        Text[] texts = isCached ? new Text[0] : targetScreen.GetComponentsInChildren<Text>(true);
+        foreach (Text text in texts)
         {
             if (string.IsNullOrEmpty(text.text))
             {
