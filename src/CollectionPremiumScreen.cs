@@ -124,9 +124,10 @@ public class CollectionPremiumScreen : ActiveScreen {
 		
 		yield return load_collectibles_post;
 
-		// A transport error restarts the whole request. This run ends once the restarted run has
-		// finished.
+		// A transport error restarts the whole request after a 3 s pause. This run ends once the
+		// restarted run has finished.
 		if (load_collectibles_post.error != null) {
+			yield return new WaitForSeconds(3f);
 			yield return StartCoroutine(Collection());
 			yield break;
 		}
