@@ -176,6 +176,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 		companionNameDescendingOrder.Clear ();
 		companionStarDescendingOrder.Clear ();
 		companionStageDescendingOrder.Clear ();
+		totalCompanionObtainedCount = 0;
 		
 		/*Fills up the contents of companionNameDescendingOrder. Reversed loop is done purposely to maintain the 
 		 * Descending order in Star sorting*/
@@ -342,8 +343,7 @@ public class CollectionPremiumScreen : ActiveScreen {
 			}
 		}
 
-		// The obtained count comes from Collection and only grows there. ResetTotalCompObtained
-		// sets it back to zero.
+		// The obtained count comes from Collection, which counts it afresh on each load.
 		totalCompObtained.GetComponent<Text>().text = "Obtained: "+ totalCompanionObtainedCount.ToString();
 		yield return 0;
 	}

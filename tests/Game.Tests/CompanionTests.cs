@@ -322,6 +322,22 @@ namespace Game.Tests
 			Assert.True(GameInformation.ToWorldMap);
 		}
 
+		// The premium button tapped on the premium collection loads it again: the held Fairy still counts once.
+		[Fact]
+		public void PremiumCollectionLoadedAgainCountsItsCompanionsOnce()
+		{
+			BlacksmithTests.EnterLobby();
+			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(203, "Fairy") };
+			LoadCompanions();
+			CollectionPremiumScreen premium = UIScreenManager.Instance.Show("CollectionPremiumPanel") as CollectionPremiumScreen;
+			Assert.True(EngineHost.RunUntil(() => premium.companionNameDescendingOrder.Count == 1, 300));
+			EngineHost.RunFrames(10);
+
+			premium.OnPremiumButtonClick();
+			EngineHost.RunFrames(30);
+			Assert.Equal("Obtained: 1", Program.Field<GameObject>(premium, "totalCompObtained").GetComponent<Text>().text);
+		}
+
 		// A companion's attack (PetAttack) stops the question-mark timer that ran while the player fought with no monster in its reach, so
 		// the timer started again after it counts its 2.5 s alone: 1.7 s after the attack the mark is not up yet.
 		[Fact]
