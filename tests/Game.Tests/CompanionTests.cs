@@ -313,6 +313,11 @@ namespace Game.Tests
 			Assert.Equal("Fairy", Program.Field<Text[]>(premium, "companionName")[0].text);
 			Assert.Equal("X 1", Program.Field<Text[]>(premium, "companionAmountLabel")[0].text);
 
+			// Its premium button loads it again: the held Fairy still counts once.
+			premium.OnPremiumButtonClick();
+			EngineHost.RunFrames(30);
+			Assert.Equal("Obtained: 1", Program.Field<GameObject>(premium, "totalCompObtained").GetComponent<Text>().text);
+
 			// Its Go, with a sword worn and its stage reached, leaves for the world map.
 			EquipmentDataHandlerVer2.Instance.WeaponSlot.EquipSlotStatus = EquipmentSlot.SlotStatus.EQUIPPED;
 			GameInformation.ChangeStageAvail = 2;
@@ -320,22 +325,6 @@ namespace Game.Tests
 			CompanionPremiumInfo fairy = Program.Field<GameObject[]>(premium, "companionParent")[0].transform.parent.GetComponent<CompanionPremiumInfo>();
 			fairy.OnGoButtonClick(fairy);
 			Assert.True(GameInformation.ToWorldMap);
-		}
-
-		// The premium button tapped on the premium collection loads it again: the held Fairy still counts once.
-		[Fact]
-		public void PremiumCollectionLoadedAgainCountsItsCompanionsOnce()
-		{
-			BlacksmithTests.EnterLobby();
-			BlacksmithTests.Me()["companions"] = new JsonArray { Companion(203, "Fairy") };
-			LoadCompanions();
-			CollectionPremiumScreen premium = UIScreenManager.Instance.Show("CollectionPremiumPanel") as CollectionPremiumScreen;
-			Assert.True(EngineHost.RunUntil(() => premium.companionNameDescendingOrder.Count == 1, 300));
-			EngineHost.RunFrames(10);
-
-			premium.OnPremiumButtonClick();
-			EngineHost.RunFrames(30);
-			Assert.Equal("Obtained: 1", Program.Field<GameObject>(premium, "totalCompObtained").GetComponent<Text>().text);
 		}
 
 		// A companion's attack (PetAttack) stops the question-mark timer that ran while the player fought with no monster in its reach, so
