@@ -282,12 +282,14 @@ namespace Game.Tests
 			StoryUtility.StoryGenerator.storyLines[1].m_StoryString = nested;
 			Text text = StoryManager.Instance.ContentsText;
 			List<string> shown = new List<string>();
-			Assert.True(EngineHost.RunUntil(() =>
+			// Runs until the whole line shows, keeping each text the label showed on the way.
+			bool TypedOut(string whole) => EngineHost.RunUntil(() =>
 			{
 				if (shown.Count == 0 || shown[shown.Count - 1] != text.text)
 					shown.Add(text.text);
-				return text.text == line;
-			}, 600), "the line was not shown whole");
+				return text.text == whole;
+			}, 600);
+			Assert.True(TypedOut(line), "the line was not shown whole");
 			Assert.Contains("Take the ", shown);
 			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>m</color>", shown);
 			Assert.Contains("Take the <color=#ffcc00>key</color> and the <color=#ff0000>map</color> h", shown);
@@ -297,12 +299,7 @@ namespace Game.Tests
 			ButtonManager buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
 			buttons.OnTouchButtonClick();
 			shown.Clear();
-			Assert.True(EngineHost.RunUntil(() =>
-			{
-				if (shown.Count == 0 || shown[shown.Count - 1] != text.text)
-					shown.Add(text.text);
-				return text.text == nested;
-			}, 600), "the second line was not shown whole");
+			Assert.True(TypedOut(nested), "the second line was not shown whole");
 			Assert.Contains("Run, <color=#ff0000>now, f</color>", shown);
 			buttons.OnTouchButtonClick();
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "Forest", 1500), "the stage did not load after the story");

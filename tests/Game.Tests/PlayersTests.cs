@@ -387,28 +387,14 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => BattleWorld.Scene == "WorldMap", 600), "the member did not go to the world map");
 		}
 
-		// The member in the party's stage goes back to the village from the pause menu: the master is told the member left.
+		// The member in the party's stage asks to go back to the village from the pause menu: a no keeps it in the party, nobody
+		// told; a yes leaves it, and the master is told the member left.
 		[Fact]
 		public void AMemberLeavingTheStageForTheVillageLeavesTheParty()
 		{
 			JsonObject other = MemberInThePartysStage();
 
-			// The HUD's pause button (ForestHUDScreen.OnPauseClick), then its return to the village, yes.
-			UIScreenManager.Instance.Show("PausePanel");
-			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
-			pause.OnBackToVillageClick();
-			pause.OnNoticeYesClick();
-
-			Assert.Empty(GameInformation.partyMembersName);
-			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
-		}
-
-		// The member who asks to go back to the village but says no stays in the stage's party: nobody is told it left.
-		[Fact]
-		public void AMemberSayingNoToTheVillageStaysInTheParty()
-		{
-			JsonObject other = MemberInThePartysStage();
-
+			// The HUD's pause button (ForestHUDScreen.OnPauseClick), then its return to the village, no.
 			UIScreenManager.Instance.Show("PausePanel");
 			PauseScreen pause = (PauseScreen)UIScreenManager.Instance.GetActiveScreen("PausePanel");
 			pause.OnBackToVillageClick();
@@ -416,6 +402,13 @@ namespace Game.Tests
 
 			Assert.Equal(new List<string> { (string)other["name"] }, GameInformation.partyMembersName);
 			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "ReleaseParty");
+
+			// Asked again, yes.
+			pause.OnBackToVillageClick();
+			pause.OnNoticeYesClick();
+
+			Assert.Empty(GameInformation.partyMembersName);
+			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "ReleaseParty");
 		}
 
 		// A member of the other player's party, in the stage the master started (the master in its room too).
