@@ -1825,15 +1825,16 @@ public class ChatUI : MonoBehaviour {
                         else
                         {
                             // Our own messages returned by the poll are skipped because the socket
-                            // already showed them. This also exits the coroutine, so no next poll
-                            // is started.
+                            // already showed them; the next poll is started as after any other.
                             if (split[0].Equals(GameInformation.FinalUsername))
                             {
+                                StartCoroutine(LoadChannelMessagesDB());
                                 yield break;
                             }
 
                             if (split[0] == string.Empty || split[1] == string.Empty)
                             {
+                                StartCoroutine(LoadChannelMessagesDB());
                                 yield break;
                             }
 
