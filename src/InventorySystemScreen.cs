@@ -2151,14 +2151,14 @@ public class InventorySystemScreen : ActiveScreen
                     if(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.ArmorItemData != null
                         && blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.SlotIndex != -1)
                     {
-                        // Find returns null when no armor matches the itemID, and reading
-                        // SlotIndex from it then throws. This branch has no try block.
+                        // Find returns null when no armor matches the itemID; as on the weapon
+                        // tab, nothing is then marked and the upgrade slot keeps its index.
                         int index = 
-                            InventoryDataHandler.Instance.ArmorInventorySlot.Find(x => x.ArmorItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.ArmorItemData.itemID)).SlotIndex 
+                            (InventoryDataHandler.Instance.ArmorInventorySlot.Find(x => x.ArmorItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.ArmorItemData.itemID))?.SlotIndex ?? -1) 
                             - ((16 * (pageCounter - 1)));
 
                         blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.SlotIndex = 
-                            InventoryDataHandler.Instance.ArmorInventorySlot.Find(x => x.ArmorItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.ArmorItemData.itemID)).SlotIndex;
+                            InventoryDataHandler.Instance.ArmorInventorySlot.Find(x => x.ArmorItemData.itemID.Equals(blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.ArmorItemData.itemID))?.SlotIndex ?? blacksmithUpgradeEquipmentScreen.UpgradeSlotItem.SlotIndex;
 
                         if(index >= 0 && index < 16)
                         {
