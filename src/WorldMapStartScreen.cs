@@ -1034,7 +1034,7 @@ public class WorldMapStartScreen : ActiveScreen
                 {
                     mStage = string.Format("{0}", json[iCnt]["monster"].ToString());
                 }
-                else if (!mStage.Equals(json[iCnt]["monster"].ToString()))
+                else if (Array.IndexOf(mStage.Split(','), json[iCnt]["monster"].ToString()) < 0)
                 {
                     mStage += string.Format(",{0}", json[iCnt]["monster"].ToString());
                 }
