@@ -453,6 +453,9 @@ public class TradeListener : MonoBehaviour
     IEnumerator renew_ProcessTrade()
     {
         MyPlayerTradeScreen myPlayerTradeScreen = UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") as MyPlayerTradeScreen;
+        if (myPlayerTradeScreen == null)
+            yield break;
+
         OtherPlayerTradeReceiverScreen otherPlayerTradeReceiverScreen = UIScreenManager.Instance.GetActiveScreen("OtherPlayerTradeReceieverPanel") as OtherPlayerTradeReceiverScreen;
   
         UIScreenManager.Instance.Show("LoadingWindowPanel2");
