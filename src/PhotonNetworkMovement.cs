@@ -583,12 +583,14 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 
 	/// <summary>
 	/// The trade ended without exchange: the trade screens close and the reason (text or error
-	/// code) is shown.
+	/// code) is shown; neither side's yes counts in the next trade.
 	/// </summary>
 	[PunRPC]
 	public void PlayerTradeFail(string _strMessage)
 	{
 		TradeListener.tradeState = TradeListener.TradeState.None;
+		TradeListener.Get.IsGoodForTradingToDB = false;
+		TradeListener.Get.IsOtherGoodForTradingToDb = false;
 		ClearTrader();
 
 		UIScreenManager.Instance.AllBack();

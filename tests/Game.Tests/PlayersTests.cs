@@ -316,6 +316,37 @@ namespace Game.Tests
 			Assert.DoesNotContain(GameInformation.phpLogString.GetRange(requests, GameInformation.phpLogString.Count - requests), url => url.Contains("Process_TradeItems"));
 		}
 
+		// A trade the player refused after the other's yes, then a new one: the player's yes alone saves nothing until the other's.
+		[Fact]
+		public void ARefusedTradesYesDoesNotCountInTheNextTrade()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			TradePlayerResponseScreen Ask()
+			{
+				GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
+				EngineHost.RunFrames(2);
+				UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
+				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+				((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
+				avatar.PlayerTradeReady();
+				EngineHost.RunFrames(2);
+				return (TradePlayerResponseScreen)UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel");
+			}
+			TradePlayerResponseScreen ask = Ask();
+			avatar.PlayerTradeConfirm();
+			ask.OnNoButtonClick();
+
+			int requests = GameInformation.phpLogString.Count;
+			Ask().OnYesButtonClick();
+			EngineHost.RunFrames(60);
+			Assert.DoesNotContain(GameInformation.phpLogString.GetRange(requests, GameInformation.phpLogString.Count - requests), url => url.Contains("Process_TradeItems"));
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeSuccess");
+			avatar.PlayerTradeConfirm();
+			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Exists(rpc => (string)rpc[1] == "PlayerTradeSuccess"), 600), "the trade was not saved");
+		}
+
 		// Another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
 		// new member; leaving the party (its management screen, confirmed) ends it and tells the inviter.
 		[Fact]
