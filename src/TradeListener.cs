@@ -1134,7 +1134,7 @@ public class TradeListener : MonoBehaviour
             {
                 if (p.NickName == GameInformation.otherTraderName)
                 {
-                    photonView.RPC("PlayerTradeFail", p);
+                    photonView.RPC("PlayerTradeFail", p, "E_0012");
                 }
             }
         }
