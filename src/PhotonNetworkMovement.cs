@@ -583,14 +583,19 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 
 	/// <summary>
 	/// The trade ended without exchange: the trade screens close and the reason (text or error
-	/// code) is shown; neither side's yes counts in the next trade.
+	/// code) is shown; neither side's ready or yes counts in the next trade.
 	/// </summary>
 	[PunRPC]
 	public void PlayerTradeFail(string _strMessage)
 	{
 		TradeListener.tradeState = TradeListener.TradeState.None;
+		TradeListener.Get.IsMyTradeReady = false;
+		TradeListener.Get.IsOtherTraderReady = false;
 		TradeListener.Get.IsGoodForTradingToDB = false;
 		TradeListener.Get.IsOtherGoodForTradingToDb = false;
+		// The other's refusal ends this side's question too: its countdown would refuse again when it runs out.
+		if (TradeListener.Get.currentCoroutine != null)
+			TradeListener.Get.StopCountdownCoroutine();
 		ClearTrader();
 
 		UIScreenManager.Instance.AllBack();

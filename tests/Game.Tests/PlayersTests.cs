@@ -347,6 +347,39 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => PlayersWorld.Sent.Exists(rpc => (string)rpc[1] == "PlayerTradeSuccess"), 600), "the trade was not saved");
 		}
 
+		// The other's refusal ends the player's question: a ready that came with it asks nothing, and a refusal that came while
+		// the player is asked stops the countdown, so no refusal of the player's own follows it.
+		[Fact]
+		public void TheOthersRefusalEndsThePlayersQuestion()
+		{
+			PlayersWorld.EnterLobby();
+			JsonObject other = BattleWorld.Rivals[0];
+			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
+			PhotonNetworkMovement mine = GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>();
+			void OpenReady()
+			{
+				mine.InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
+				EngineHost.RunFrames(2);
+				UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
+				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+				((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
+			}
+			OpenReady();
+			avatar.PlayerTradeReady();
+			mine.PlayerTradeFail("Rival has refused to trade.");
+			EngineHost.RunFrames(2);
+			Assert.Null(UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel"));
+
+			OpenReady();
+			avatar.PlayerTradeReady();
+			EngineHost.RunFrames(2);
+			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel"));
+			mine.PlayerTradeFail("Rival has refused to trade.");
+			EngineHost.RunFrames(400);
+			Assert.Equal("Rival has refused to trade.", Program.Field<Text>(UIScreenManager.Instance.GetActiveScreen("DynamicErrorPanel"), "messageLabel").text);
+			Assert.DoesNotContain(PlayersWorld.Sent, rpc => (string)rpc[1] == "PlayerTradeFail");
+		}
+
 		// Another player's party invite (from the chat server) accepted: the inviter is the party's master and hears of the
 		// new member; leaving the party (its management screen, confirmed) ends it and tells the inviter.
 		[Fact]
