@@ -583,7 +583,8 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 
 	/// <summary>
 	/// The trade ended without exchange: the trade screens close and the reason (text or error
-	/// code) is shown; neither side's ready or yes counts in the next trade.
+	/// code) is shown; neither side's ready or yes counts in the next trade. The other trader stays
+	/// known: the trade listener's failures call this first and then tell the other.
 	/// </summary>
 	[PunRPC]
 	public void PlayerTradeFail(string _strMessage)
@@ -596,7 +597,6 @@ public class PhotonNetworkMovement : Photon.MonoBehaviour
 		// The other's refusal ends this side's question too: its countdown would refuse again when it runs out.
 		if (TradeListener.Get.currentCoroutine != null)
 			TradeListener.Get.StopCountdownCoroutine();
-		ClearTrader();
 
 		UIScreenManager.Instance.AllBack();
 		UIScreenManager.Instance.Show("DynamicErrorPanel");
