@@ -66,6 +66,16 @@ namespace Game.Tests
 			return (LobbyPlayerScreen)UIScreenManager.Instance.GetActiveScreen("LobbyPlayerPanel");
 		}
 
+		// The other player's trade invite, accepted: both trade screens open; gives the player's.
+		public static MyPlayerTradeScreen OpenTrade(JsonObject other, PhotonNetworkMovement avatar)
+		{
+			GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
+			EngineHost.RunFrames(2);
+			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
+			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+			return (MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel");
+		}
+
 		// The party invite's popup (PartyListener.partyPopUp, as the start builds it).
 		public static PartyInviter InvitePopup()
 		{
@@ -248,12 +258,8 @@ namespace Game.Tests
 			InventoryDataHandler.Instance.FirstLoadMaterial = true;
 			JsonObject other = BattleWorld.Rivals[0];
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
-			PhotonNetworkMovement mine = GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>();
 
-			mine.InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
-			EngineHost.RunFrames(2);
-			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
+			PlayersWorld.OpenTrade(other, avatar);
 			Assert.Contains(PlayersWorld.Sent, rpc => (string)rpc[0] == (string)other["name"] && (string)rpc[1] == "AcceptTradeInvite");
 
 			InventorySystemScreen bag = (InventorySystemScreen)UIScreenManager.Instance.GetActiveScreen("InventorySystemPanel");
@@ -295,11 +301,7 @@ namespace Game.Tests
 			PlayersWorld.EnterLobby();
 			JsonObject other = BattleWorld.Rivals[0];
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
-			GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
-			EngineHost.RunFrames(2);
-			UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
-			Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
-			((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
+			PlayersWorld.OpenTrade(other, avatar).OnReadyButtonClick();
 			avatar.PlayerTradeReady();
 			EngineHost.RunFrames(2);
 
@@ -325,11 +327,7 @@ namespace Game.Tests
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
 			TradePlayerResponseScreen Ask()
 			{
-				GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>().InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
-				EngineHost.RunFrames(2);
-				UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
-				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
-				((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
+				PlayersWorld.OpenTrade(other, avatar).OnReadyButtonClick();
 				avatar.PlayerTradeReady();
 				EngineHost.RunFrames(2);
 				return (TradePlayerResponseScreen)UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel");
@@ -356,21 +354,13 @@ namespace Game.Tests
 			JsonObject other = BattleWorld.Rivals[0];
 			PhotonNetworkMovement avatar = PlayersWorld.OtherJoins(other);
 			PhotonNetworkMovement mine = GameInformation.MyPhotonView.GetComponent<PhotonNetworkMovement>();
-			void OpenReady()
-			{
-				mine.InitiateTradeWithPlayer((int)other["gender"], (int)other["id"], avatar.viewID, (string)other["name"]);
-				EngineHost.RunFrames(2);
-				UnityEngine.Object.FindObjectOfType<TradeInviter>().OnAcceptTradeInviteClick();
-				Assert.True(EngineHost.RunUntil(() => UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel") != null, 300), "the trade did not open");
-				((MyPlayerTradeScreen)UIScreenManager.Instance.GetActiveScreen("MyPlayerTradePanel")).OnReadyButtonClick();
-			}
-			OpenReady();
+			PlayersWorld.OpenTrade(other, avatar).OnReadyButtonClick();
 			avatar.PlayerTradeReady();
 			mine.PlayerTradeFail("Rival has refused to trade.");
 			EngineHost.RunFrames(2);
 			Assert.Null(UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel"));
 
-			OpenReady();
+			PlayersWorld.OpenTrade(other, avatar).OnReadyButtonClick();
 			avatar.PlayerTradeReady();
 			EngineHost.RunFrames(2);
 			Assert.NotNull(UIScreenManager.Instance.GetActiveScreen("TradePlayerResponsePanel"));
